@@ -1,0 +1,7 @@
+namespace Newtonsoft.Json.ObservableSupport
+{
+    /// <summary>
+    /// Handler for CollectionChanged; e carries the action and the affected items.
+    /// </summary>
+    public delegate void NotifyCollectionChangedEventHandler(object sender, NotifyCollectionChangedEventArgs e);
+}

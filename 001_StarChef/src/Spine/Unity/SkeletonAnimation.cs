@@ -1,0 +1,6 @@
+using UnityEngine;
+using Spine.Unity.MeshGeneration;
+
+namespace Spine.Unity {
+	public delegate void MeshGeneratorDelegate (MeshGenerator meshGenerator);
+}

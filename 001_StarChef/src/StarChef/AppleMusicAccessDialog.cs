@@ -1,0 +1,32 @@
+using UnityEngine;
+using Neuron;
+using UnityEngine.UI;
+
+namespace StarChef{
+	public class AppleMusicAccessDialog : DialogScene {
+		
+		public Text m_HeaderText;
+		public Text m_DescText1;
+		public Text m_DescText2;
+		public Text m_OkText;
+	
+		public override void SetupScene()
+		{
+			base.SetupScene();
+
+			m_HeaderText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("APL_ACS_HD"));
+			m_DescText1.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("APL_ACS_DESC1"));
+			m_DescText2.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("APL_ACS_DESC2"));
+			m_OkText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("OK"));
+		}
+
+		public void OnOkButtonClick()
+		{
+			#if UNITY_IPHONE
+			SCTutorialManager.Instance().GetTutorialHandler().AppleMusicAccessDialogOkButtonTappedCallback();			
+			#endif
+
+			CloseDialog();
+		}		
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Neuron;
+using Game.Promotion;
+
+namespace StarChef
+{
+	/// <summary>
+	/// Holds references for the daily calendar icon shown before the calendar opens.
+	/// </summary>
+	public class DailyCalendarComingSoonIcon : MonoBehaviour
+	{
+		public 	GameObject 		mDailyCalendarCmngSoonStarGlow;
+		public  GameObject[]	mDailyCalCmngSoonSparleAnim;
+		public  GameObject 		mDailyCalCmngSoonIcon;
+		
+		public	GameObject 		mDilyCalComngSoonCntrlIcon;
+		
+		public 	Text			mDailyCalCmngSoonRemTimetext;
+
+	}
+
+}

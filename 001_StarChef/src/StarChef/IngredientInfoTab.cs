@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+using P31;
+using StarChef;
+using SmartLocalization;
+using Server;
+
+namespace StarChef
+{
+    /// <summary>
+    /// Explicit values 0 and 1 can serve as tab indexes.
+    /// </summary>
+    public enum IngredientInfoTab
+    {
+        eIngredientInfoTabDescription = 0,
+        eIngredientInfoTabCartInfo = 1
+
+    }
+}

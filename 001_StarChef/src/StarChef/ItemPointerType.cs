@@ -1,0 +1,20 @@
+using UnityEngine;
+using P31;
+using StarChef;
+using SmartLocalization;
+using Server;
+
+namespace StarChef
+{
+    /// <summary>
+    /// Down is zero, so a default value reads as a pointer down event.
+    /// </summary>
+    public enum ItemPointerType
+    {
+        eItemPointerTypeDown = 0,
+        eItemPointerTypeUp,
+        eItemPointerTypeClick,
+        eItemPointerTypeExit,
+        eItemPointerTypeEndDrag
+    }
+}

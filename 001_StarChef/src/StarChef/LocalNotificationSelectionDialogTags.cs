@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using P31;
+using Server;
+using SmartLocalization;
+using StarChef;
+
+namespace StarChef
+{
+	/// <summary>
+	/// Serialized references set in the inspector.
+	/// </summary>
+	[Serializable]
+	public struct LocalNotificationSelectionDialogTags
+	{
+		public GameObject m_List;
+		public GameObject m_Close;
+		public Text		  m_HeaderText;
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using P31;
+using Server;
+using SmartLocalization;
+using StarChef;
+
+namespace StarChef
+{
+	/// <summary>
+	/// Serialized references set in the inspector for the offer wall reward dialog.
+	/// </summary>
+	[Serializable]
+	public struct OfferWallRewardDialogTags
+	{
+		public GameObject 	m_OkControl;
+		public GameObject 	m_Glow;
+		public GameObject 	m_CashIcon;
+		public Text     	m_CashText;
+		public Text     	m_Desc;
+		public Text     	m_Header;
+		public GameObject 	m_CloseControl;
+		public GameObject 	m_MysteryGift;
+		public Text     	m_PlayText;
+		public GameObject 	m_Tv;
+
+	}
+}

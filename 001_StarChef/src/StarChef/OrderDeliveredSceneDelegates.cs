@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+using P31;
+using Server;
+using SmartLocalization;
+using StarChef;
+
+namespace StarChef
+{
+	/// <summary>
+	/// Called with the index of the tapped cell.
+	/// </summary>
+	public delegate void OrderDeliverdSceneOnCellClicked(int inIndex);
+}

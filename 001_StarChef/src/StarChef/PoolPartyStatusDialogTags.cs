@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+using P31;
+using SmartLocalization;
+using StarChef;
+
+namespace StarChef
+{
+	/// <summary>
+	/// Fixed tag for the status dialog's ok button.
+	/// </summary>
+	public enum PoolPartyStatusDialogTags
+	{
+		eSCPoolPartyStatusOkButton 					= 12310,
+	}
+}

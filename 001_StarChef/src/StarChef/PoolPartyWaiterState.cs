@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+using P31;
+using SmartLocalization;
+using StarChef;
+
+namespace StarChef
+{
+	/// <summary>
+	/// Idle is zero, so a default waiter is idle.
+	/// </summary>
+	enum PoolPartyWaiterState
+	{
+		eSCPoolPartyWaiterStateIdle = 0, 
+		eSCPoolPartyWaiterStateWalk
+	}
+}

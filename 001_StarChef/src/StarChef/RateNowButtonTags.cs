@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using P31;
+using Server;
+using SmartLocalization;
+using StarChef;
+
+namespace StarChef
+{
+	/// <summary>
+	/// Rate is zero, so a default value refers to the rate control.
+	/// </summary>
+	public enum RateNowButtonTags
+	{
+		RateControl = 0,
+		NeverAskControl,
+		RemindLaterControl
+	}
+	
+	/// <summary>
+	/// Serialized references set in the inspector; the sparkle array length is set there too.
+	/// </summary>
+	[Serializable]
+	public struct RateNowSceneTags
+	{
+		public GameObject m_Bg;
+		public GameObject m_Welcome;
+		public GameObject m_RayGlow;
+		public GameObject m_GoodiesIcon;
+		public GameObject m_RateControl;
+		public GameObject m_NeverAskControl;
+		public GameObject m_RemindLaterControl;
+		public Text     m_RateUsDesc;
+		public Text     m_ThankyouText;
+		public Text     m_GiftCountText;
+		public Text     m_RateText;
+		public Text     m_NeverAskText;
+		public Text     m_RemindLaterText;
+		public Text     m_HeaderText;
+		public GameObject m_StarGlowAnim;
+		public GameObject[] m_SparkleAnims;
+	}
+}

@@ -1,0 +1,12 @@
+namespace StarChef
+{
+    /// <summary>
+    /// Zero means no pattern.
+    /// </summary>
+    public enum SCBasicDecorativePattern
+    {
+        ePatternNone = 0,
+        ePatternWall = 1,
+        ePatternFloor = 2
+    }
+}

@@ -1,0 +1,11 @@
+namespace StarChef
+{
+    /// <summary>
+    /// Sink is the only event type.
+    /// </summary>
+    public enum SCCommunityEventType
+    {
+        eSCCommunityEventTypeNone = 0,
+        eSCCommunityEventTypeSink = 1
+    }
+}

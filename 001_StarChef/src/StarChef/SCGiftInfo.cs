@@ -1,0 +1,12 @@
+using UnityEngine;
+using System.Security.Cryptography;
+
+namespace StarChef
+{
+	public class SCGiftInfo
+    {
+		public int mGiftType;
+		public int mGiftAmount;
+		public int mGiftMaxCountPerDay;
+    }
+}

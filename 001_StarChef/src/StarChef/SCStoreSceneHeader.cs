@@ -1,0 +1,17 @@
+using UnityEngine;
+using Neuron;
+using AI.FSM;
+using UnityEngine.UI;
+
+namespace StarChef
+{
+	/// <summary>
+	/// Has no fields and an empty constructor.
+	/// </summary>
+	public class SCStoreSceneHeader
+	{
+		public SCStoreSceneHeader ()
+		{
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Neuron;
+using Game.Promotion;
+
+namespace StarChef
+{
+	/// <summary>
+	/// Holds references for a special event goal icon.
+	/// </summary>
+	public class ThanksGivingIcon : MonoBehaviour 
+	{
+		public 	GameObject 		mSplEventGoalStarGlow;
+
+		public 	GameObject 		mSplEventGoalIcon;
+		
+		public  Text			mSplEventGoalTimeText;
+
+		public  GameObject[]	mSplEventGoalSparkleAnim;
+	}
+
+}
