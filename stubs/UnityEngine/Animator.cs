@@ -1,0 +1,37 @@
+// Stand-in for the Unity engine: Animator. It keeps the state that was played and its time; nothing is animated.
+namespace UnityEngine
+{
+	public sealed class Animator : Behaviour
+	{
+		int m_State;
+		float m_StartTime;
+
+		public float speed { get; set; } = 1f;
+
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+		public AnimatorCullingMode cullingMode { get; set; }
+
+		public AnimatorUpdateMode updateMode { get; set; }
+
+		public static int StringToHash(string name) { unchecked { int h = 0; foreach (char c in name) h = h * 31 + c; return h; } }
+
+		public void Play(string stateName) { Play(StringToHash(stateName), -1, 0f); }
+
+		public void Play(string stateName, int layer) { Play(StringToHash(stateName), layer, 0f); }
+
+		public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
+
+		public void Play(int stateNameHash, int layer, float normalizedTime) { m_State = stateNameHash; m_StartTime = Time.time - normalizedTime; }
+
+		public void SetInteger(string name, int value) { }
+
+		public void StopPlayback() { }
+
+		public void Update(float deltaTime) { m_StartTime -= deltaTime; }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(m_State, (Time.time - m_StartTime) * speed, 1f); }
+
+		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
+	}
+}

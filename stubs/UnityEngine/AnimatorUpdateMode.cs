@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: the enum AnimatorUpdateMode.
+namespace UnityEngine
+{
+	public enum AnimatorUpdateMode
+	{
+		Normal, AnimatePhysics, UnscaledTime
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: EventTriggerType.
+namespace UnityEngine.EventSystems
+{
+	public enum EventTriggerType
+	{
+		PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel
+	}
+}

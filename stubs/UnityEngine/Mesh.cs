@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine: Mesh, kept as its arrays.
+namespace UnityEngine
+{
+	public sealed class Mesh : Object
+	{
+		public Vector3[] vertices { get; set; } = new Vector3[0];
+
+		public Vector2[] uv { get; set; } = new Vector2[0];
+
+		public int[] triangles { get; set; } = new int[0];
+
+		public void RecalculateBounds() { }
+
+		public void RecalculateNormals() { }
+	}
+}

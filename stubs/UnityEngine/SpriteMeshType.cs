@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: the enum SpriteMeshType.
+namespace UnityEngine
+{
+	public enum SpriteMeshType
+	{
+		FullRect, Tight
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: UnityException, what the engine throws.
+using System;
+
+namespace UnityEngine
+{
+	public class UnityException : Exception
+	{
+		public UnityException(string message) : base(message) { }
+	}
+}
