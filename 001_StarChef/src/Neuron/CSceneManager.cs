@@ -5,8 +5,6 @@ namespace Neuron
 	using System.Collections.Generic;
 
 	using UnityEngine;
-	using Security;
-	using P31RestKit;
 	using StarChef;
 	
 	/// <summary>

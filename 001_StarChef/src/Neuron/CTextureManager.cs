@@ -4,7 +4,6 @@ using System.IO;
 using System.Collections.Generic;
 using StarChef;
 using Neuron;
-using CodeStage.AdvancedFPSCounter;
 
 namespace Neuron
 {

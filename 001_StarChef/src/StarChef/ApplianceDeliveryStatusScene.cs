@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Neuron.Core;
-using Neuron.CustomAttributes;
 
 namespace StarChef
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Neuron.Core;
 #pragma warning disable
 
 namespace StarChef

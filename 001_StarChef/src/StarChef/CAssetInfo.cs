@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Tayx.Graphy;
 using UnityEngine;
 using Neuron;
 #if UNITY_IOS

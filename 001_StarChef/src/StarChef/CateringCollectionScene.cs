@@ -1,11 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Neuron.Core.Meta;
-using Neuron.Core;
-using Neuron.Core.Events;
-using Neuron.Core.Logging;
-using Neuron.Utilities;
 using StarChef;
 
 namespace StarChef

@@ -1,7 +1,4 @@
-using UI.Common;
 using Neuron;
-using Neuron.Core;
-using Neuron.Tween;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

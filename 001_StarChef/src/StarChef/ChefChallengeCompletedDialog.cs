@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Neuron;
-using Neuron.Core;
 
 namespace StarChef
 {

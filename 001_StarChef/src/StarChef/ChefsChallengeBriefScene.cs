@@ -1,6 +1,3 @@
-using Neuron.Core;
-using Neuron.Core.Logging;
-using Neuron.Core.Meta;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -1,6 +1,3 @@
-using Neuron.Core;
-using Neuron.Core.Logging;
-using Neuron.Core.Meta;
 using StarChef;
 using UnityEngine;
 using UnityEngine.UI;

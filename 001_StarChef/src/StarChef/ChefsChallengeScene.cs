@@ -1,9 +1,7 @@
-using Neuron.Core.Events;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Neuron;
-using Neuron.Core;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 

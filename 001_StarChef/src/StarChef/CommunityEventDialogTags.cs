@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using P31;
-using SmartLocalization;
 using StarChef;
-using Server;
 
 namespace StarChef
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
-using P31;
 using StarChef;
-using SmartLocalization;
-using Server;
 using UnityEngine.UI;
 
 namespace StarChef

@@ -3,7 +3,6 @@ using System;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
 using Neuron;
-using SimpleJSON;
 using StarChef;
 using UnityEngine.UI;
 

@@ -1,13 +1,6 @@
 using UnityEngine;
 using Neuron;
-using Game;
-using FSMEngine;
-using CustomJsonData;
-using GameRuntimeData;
-using Crittercism;
-using AppDataSec;
 using UnityEngine.UI;
-using AbilityUnlockScene;
 
 namespace StarChef
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using P31;
 using StarChef;
 
 namespace StarChef

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using SmartLocalization;
 using StarChef;
-using Server;
 
 namespace StarChef
 {

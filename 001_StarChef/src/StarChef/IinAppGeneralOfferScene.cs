@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using P31;
 using StarChef;
 using System.Net.Sockets;
 using System;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using GameDataEditor;
 using UnityEngine;
 using UnityEngine.UI;
-using Neuron.Core.Scenes;
 using UnityEngine.SceneManagement;
-using Neuron.Core;
 using System;
 
 namespace StarChef{

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using P31;
-using Server;
-using SmartLocalization;
 using StarChef;
 
 namespace StarChef

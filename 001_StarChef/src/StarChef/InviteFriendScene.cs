@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Neuron.Core.Scenes;
-using Neuron.Core;
 using UnityEngine.Events;
 
 namespace StarChef{

@@ -1,8 +1,5 @@
 using UnityEngine;
-using P31;
 using StarChef;
-using SmartLocalization;
-using Server;
 
 namespace StarChef
 {

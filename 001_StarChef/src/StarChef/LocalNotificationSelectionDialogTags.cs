@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using P31;
-using Server;
-using SmartLocalization;
 using StarChef;
 
 namespace StarChef

@@ -1,14 +1,9 @@
 using System.Collections.Generic;
-using P31.Utils;
 using StarChef;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;
 
-using I2.Loc;
-using Newtonsoft.Json;
-using KeyValuePair=P31.Utils.KeyValuePair;
-using com.ootii.Messages;
 
 
 namespace StarChef

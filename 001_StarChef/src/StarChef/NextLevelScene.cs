@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Neuron;
-using Neuron.Core;
-using Neuron.Core.Graphics;
 
 namespace StarChef
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NeuronInterface; 
 using StarChef;
 using Neuron; 
 

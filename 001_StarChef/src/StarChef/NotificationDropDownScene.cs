@@ -1,12 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using StarChef;
-using Game;
-using GameApp;
-using GameRuntimeData;
-using StarChefAudio;
 using Neuron;
-using AbilityUnlockScene;
 using UnityEngine.UI;
 
 namespace StarChef

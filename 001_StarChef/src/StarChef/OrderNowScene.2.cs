@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using P31;
 using StarChef;
-using SmartLocalization;
-using Server;
 
 namespace StarChef
 {

@@ -2,9 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Neuron.Core;
-using Prime31;
-using SoltaVex;
 
 /**
  * Class handling Order Now Dialog Scene

@@ -1,10 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using P31;
 using StarChef;
 using System;
-using SmartLocalization;
-using Server;
 
 namespace StarChef
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Facebook.MiniJSON;
-using Amazon.S3.Model;
 using Neuron;
 
 namespace StarChef

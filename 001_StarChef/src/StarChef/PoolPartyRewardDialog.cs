@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Neuron;
-using Facebook.MiniJSON;
 
 namespace StarChef
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using P31;
-using SmartLocalization;
 using StarChef;
 
 namespace StarChef

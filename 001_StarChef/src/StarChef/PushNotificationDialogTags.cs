@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using P31;
-using Server;
-using SmartLocalization;
 using StarChef;
 
 namespace StarChef

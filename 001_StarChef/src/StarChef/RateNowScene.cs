@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Neuron;
-using Neuron.VisualDebugging;
-using Unibill;
 namespace StarChef
 {
 	/// <summary>

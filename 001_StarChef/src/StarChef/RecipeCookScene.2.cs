@@ -5,7 +5,6 @@ using System.Linq;
 using Neuron;
 using UnityEngine;
 using UnityEngine.UI;
-using JsonFx.Json;
 
 using PlayerId = System.UInt32;
 

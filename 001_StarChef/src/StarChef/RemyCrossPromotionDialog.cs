@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using Neuron;
-using Neuron.Core;
 using SegTar;
 namespace StarChef
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Neuron;
 using System.Collections.Generic;
-using Neuron.Extensions;
 using StarChef;
 using AppleMusic;
 

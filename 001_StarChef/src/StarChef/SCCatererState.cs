@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using AI.FSM;
 using Neuron;
 
 namespace StarChef{

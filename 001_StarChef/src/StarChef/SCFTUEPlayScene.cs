@@ -1,6 +1,5 @@
 namespace StarChef
 {
-	using Macros;
 	using Neuron;
 	using System.Collections.Generic;
 	using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Neuron.Core;
-using StarChef.Core;
 
 namespace StarChef
 {

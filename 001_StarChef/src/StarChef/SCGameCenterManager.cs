@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using UnityEngine.SocialPlatforms;
-using GooglePlayGames.BasicApi.SavedGame;
 using Neuron;
 
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Neuron;
-using Security;
 
 namespace StarChef{
     public partial class SCGameObjectManager{

@@ -3,14 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using P31.ThreadSafe;
-using Neuron.Tweener;
 using Neuron;
-using Neuron.Mediation;
-using Spine.Unity.Modules;
 using Spine.Unity;
 using Spine;
-using EventManager = Spine.Unity.EventManager;
 
 namespace StarChef
 {

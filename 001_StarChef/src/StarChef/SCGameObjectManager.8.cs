@@ -4,7 +4,6 @@ using System.Linq;
 using Neuron;
 using Spine.Unity;
 using UnityEngine;
-using SimpleJson;
 
 namespace StarChef
 {

@@ -12,9 +12,7 @@ using Neuron;
 #if UNITY_ANDROID
 using Security;
 #endif
-using P31RestKit;
 using Facebook.Unity;
-using Stores;
 
 namespace StarChef
 {

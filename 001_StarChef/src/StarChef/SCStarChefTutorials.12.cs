@@ -1,6 +1,5 @@
 using AppleMusic;
 using Neuron;
-using Server;
 using System;
 
 namespace StarChef

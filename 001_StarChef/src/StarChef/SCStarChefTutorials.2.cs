@@ -1,12 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Amazon;
 using System.Xml.Serialization;
-using AssetBundles;
-using P31.P31RestKit;
-using Stores;
-using StarChef.UIModules;
 
 namespace StarChef
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SimpleDB;
 using Neuron;
 using UnityEngine;
 using UnityEngine.UI;

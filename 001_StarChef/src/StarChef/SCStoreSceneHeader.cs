@@ -1,6 +1,5 @@
 using UnityEngine;
 using Neuron;
-using AI.FSM;
 using UnityEngine.UI;
 
 namespace StarChef

@@ -2,12 +2,9 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using LOM;
 using Neuron;
-using Neuron.Core;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
-using SCTwitterPluginAPI;
 using StarChef;
 using System.Security.Cryptography;
 

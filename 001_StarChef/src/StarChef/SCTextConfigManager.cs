@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Neuron;
-using P31RestKit;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,14 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Neuron;
-using SimpleJSON;
-using Starchef.Api;
-using Starchef.Api.Request.Container;
-using Starchef.Api.Request.Game;
-using Starchef.Api.Request.IAP;
-using Starchef.Api.Response;
-using Starchef.Api.Request;
-using Starchef.Api.Request.BackgroundImages;
 using Spine.Unity;
 
 namespace StarChef{

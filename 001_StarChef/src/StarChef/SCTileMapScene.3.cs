@@ -8,8 +8,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Neuron;
-using Neuron.Push.Notifications;
-using Commlink;
 using StarChef;
 #endregion
 

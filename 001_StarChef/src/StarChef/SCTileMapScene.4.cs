@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Neuron;
-using SCSpriteAnimationSystem;
-using Stores;
 namespace StarChef
 {
     public partial class SCTileMapScene : MonoBehaviour

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Neuron;
 using System.Linq;
-using uCookAPI;
-using uCookAPI.Model;
 using UnityEngine;
 
 namespace StarChef

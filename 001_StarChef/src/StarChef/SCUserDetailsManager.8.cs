@@ -1,5 +1,4 @@
 using StarChef;
-using StarChefServer;
 
 namespace StarChef
 {

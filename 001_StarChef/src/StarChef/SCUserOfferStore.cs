@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Foundation;
 using System;
 using System.Collections.Generic;
 

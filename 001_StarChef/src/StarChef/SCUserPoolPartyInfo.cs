@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using Neuron.Core.Meta;
-using Neuron.Core;
-using Neuron.Core.Logging;
-using Neuron.Tools.Math;
 
 namespace StarChef
 {

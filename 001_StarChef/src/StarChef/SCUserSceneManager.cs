@@ -1,4 +1,3 @@
-using StarChefServer;
 
 namespace StarChef
 {

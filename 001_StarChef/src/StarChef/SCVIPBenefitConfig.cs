@@ -1,5 +1,4 @@
 using UnityEngine;
-using Neuron.Core.Meta;
 using System;
 using System.Collections.Generic;
 

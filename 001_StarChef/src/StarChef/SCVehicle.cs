@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Neuron;
-using C2d;
 using Spine.Unity;
 
 namespace StarChef

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Neuron;
-using C2d;
 
 namespace StarChef
 {

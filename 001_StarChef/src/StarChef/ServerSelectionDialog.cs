@@ -1,6 +1,5 @@
 namespace StarChef
 {
-	using Neuron.Core.Meta;
 	using System.Collections.Generic;
 	using UnityEngine;
 	using UnityEngine.UI;

@@ -1,7 +1,6 @@
 namespace StarChef
 {
 	using System.Collections.Generic;
-	using Neuron.Core.Debug;
 	using UnityEngine;
 	using UnityEngine.UI;
 

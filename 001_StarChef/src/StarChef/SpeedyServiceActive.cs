@@ -2,7 +2,6 @@ namespace StarChef
 {
 	using UnityEngine;
 	using UnityEngine.UI;
-	using Neuron.Core.Debug;
 
 	/// <summary>
 	/// Notice telling the player a speed bonus is active for a given number of services.

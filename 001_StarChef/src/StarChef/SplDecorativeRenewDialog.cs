@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Neuron.Tweener;
 using Neuron;
 
 namespace StarChef

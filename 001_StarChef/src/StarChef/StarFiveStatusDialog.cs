@@ -2,7 +2,6 @@ namespace StarChef
 {
 	using UnityEngine;
 	using UnityEngine.UI;
-	using Neuron.Core.Debug;
 
 	/// <summary>
 	/// Coming-soon notice with two description lines and an OK button that just closes it.

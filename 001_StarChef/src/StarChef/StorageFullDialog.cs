@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using Neuron.UnitySupport;
 
 namespace StarChef
 {

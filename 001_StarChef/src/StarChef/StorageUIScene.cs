@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using StarChef;
 using Neuron;
-using StateInfo;
 
 namespace StarChef
 {

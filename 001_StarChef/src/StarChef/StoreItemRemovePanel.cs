@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using StateInfo;
 using Neuron;
 
 namespace StarChef

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Neuron.Core.Meta;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Serialization;
-using UnityEngine.Scripting;
 using System.Collections.ObjectModel;
 
 namespace StarChef

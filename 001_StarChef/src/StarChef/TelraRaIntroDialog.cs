@@ -1,12 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Serialization;
 
-using Neuron.Core.Meta;
-using Engine.Signals;
-using Engine.InApp;
-using WebP;
-using Analytics;
 
 namespace StarChef
 {

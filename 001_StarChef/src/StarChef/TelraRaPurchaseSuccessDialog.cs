@@ -2,13 +2,7 @@ using System;
 
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Serialization;
 
-using Neuron.Core.Meta;
-using Engine.Signals;
-using Engine.InApp;
-using WebP;
-using Analytics;
 
 
 namespace StarChef

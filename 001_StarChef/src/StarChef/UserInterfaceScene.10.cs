@@ -1,12 +1,8 @@
 namespace StarChef
 {
 	using System;
-	using Facebook;
 	using Facebook.Unity;
 	using Neuron;
-	using Neuron.Tweener;
-	using Obsavo.Generic;
-	using RGModule;
 	using UnityEngine;
 	using UnityEngine.UI;
 

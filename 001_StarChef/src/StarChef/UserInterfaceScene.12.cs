@@ -1,11 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime;
-using Neuron.GameCore;
-using Neuron.AssetManagement;
-using Neuron.MathStructures;
-using Neuron.Testing;
-using Neuron.Core.Maths;
-using Neuron.Platform.Services;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

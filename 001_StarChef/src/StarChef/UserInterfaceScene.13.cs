@@ -1,18 +1,8 @@
 #pragma warning disable 1692, 1591
 using Facebook.Unity;
 using Neuron;
-using Neuron.Core;
-using Neuron.Core.Meta;
-using Neuron.Extensions;
 using SegTar;
-using Security;
-using Social;
-using StarChef.JasonProperties;
-using StarChef.ServerComm;
-using StarChef.SocialPost;
-using StarChef.UIConfigurationManager;
 using System.Collections.Generic;
-using UjjFileImageDownloader;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

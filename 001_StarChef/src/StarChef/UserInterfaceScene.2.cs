@@ -2,18 +2,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using FenleNix.SimpleHttpClient;
 
-using ExternalPropertyAttributes;
 
-using FenleNix;
 using Neuron;
-using Game;
-using Idaka;
 
 namespace StarChef
 {
-	using Tapjoy;
 
 	public partial class UserInterfaceScene : MonoBehaviour
 	{

@@ -1,23 +1,11 @@
 using UnityEngine;
-using GameApp;
-using GameRuntimeData;
 using Neuron;
-using StarChefAudio;
-using Game;
-using FSMEngine;	
-using CustomJsonData;
-using UI;
-using CFG;
 using UnityEngine.UI;
-using Piercon.GameDirectorData;
 
 #if ENABLE_ANDROID_MARKET
 using UnityEngine.Purchasing;
 #endif
 using UnityEngine.Events;
-using Crittercism;
-using ClassLibraryCS;
-using AbilityUnlockScene;
 using TapjoyUnity;
 #if ENABLE_REVIEW_PLUG_IN
 using CrossPlatformInput;
@@ -25,7 +13,6 @@ using VoxelBusters.NativePlugins;
 #endif
 
 
-using PlayCrossPromoNameSpace;
 
 namespace StarChef
 {

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using Neuron;
-using SCServerAPI;
-using P31RestKit;
 
 namespace StarChef
 {

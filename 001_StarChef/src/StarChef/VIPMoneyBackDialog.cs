@@ -1,7 +1,5 @@
-using Neuron.Core;
 using UnityEngine;
 using UnityEngine.UI;
-using Neuron.UnitySupport;
 
 namespace StarChef
 {

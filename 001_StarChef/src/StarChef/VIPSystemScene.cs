@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Facebook.Unity;
 using Neuron;
-using SCLog;
 using Spine;
 using Spine.Unity;
 using UnityEngine;

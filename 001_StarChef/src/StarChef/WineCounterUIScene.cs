@@ -1,7 +1,6 @@
 namespace StarChef
 {
 	using Neuron;
-	using P31.Localization;
 	using System;
 	using System.Collections.Generic;
 	using UnityEngine;

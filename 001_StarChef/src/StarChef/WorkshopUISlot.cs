@@ -1,5 +1,4 @@
 using UnityEngine;
-using SC.XML;
 using UnityEngine.UI;
 
 namespace StarChef

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Spine.Unity.MeshGeneration;
 
 namespace Spine.Unity {
 	public delegate void MeshGeneratorDelegate (MeshGenerator meshGenerator);
