@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace RenraBex
+namespace StarChef
 {
     public partial class SCGameObjectManager
     {

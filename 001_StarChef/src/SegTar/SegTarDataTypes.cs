@@ -42,25 +42,4 @@ namespace SegTar
 		public uint mSourceCount				= 0;
 	}
 	#endregion
-
-	/// <summary>
-	/// SegTar learning tracking types.
-	/// 
-	/// </summary>
-	#region LearningTracking
-	public enum eGameActivityType
-	{
-		eCoreLoop,
-		eAdView,
-		ePayer,
-		eSocial,
-		eTrading,					// Number of trades for resources and recipes. peer to peer				 
-	}
-
-	public enum eGameCurrencyActivityType
-	{
-		eCurrencySink,
-		eCurrencySource,
-	}
-	#endregion
 }

@@ -24,14 +24,4 @@ namespace StarChef
 		eSCHelpRequestTypeCooking,
 		eSCHelpRequestTypeCatering,
 	}
-	
-	/// <summary>
-	/// Identifies a help request by object id, slot id and recipe id.
-	/// </summary>
-	public struct SCHelpRequestClearInfo
-	{
-		public uint mGameObjectId;
-		public int mSlotId;
-		public int mRecipeId;
-	}
 }

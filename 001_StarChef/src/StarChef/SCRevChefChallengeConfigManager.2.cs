@@ -6,38 +6,10 @@ namespace StarChef
 	/// Singleton that answers per-event configuration queries and holds the list of entity ids that
 	/// daily goal selection must skip.
 	/// </summary>
-	class SCRevChefChallengeConfigManager
+	public partial class SCRevChefChallengeConfigManager
 	{
-		/// <summary>
-		/// Created on first call to Instance(); never reset by this class.
-		/// </summary>
-		static SCRevChefChallengeConfigManager mInstance = null;
-		private List<SCEntityExcludeInfo> mEntityExcludeInfoList;
+		private List<SCEntityExcludeInfo> mEntityExcludeInfoList = new List<SCEntityExcludeInfo>();
 		public const int SC_DAILY_EXTENTED_CYCLE_DURATION = 1;
-
-		private SCRevChefChallengeConfigManager()
-		{
-			mEntityExcludeInfoList = new List<SCEntityExcludeInfo>();
-		}
-		
-		~SCRevChefChallengeConfigManager()
-		{
-
-		}
-		
-		
-		/// <summary>
-		/// Lazily creates the single instance. There is no locking, so it assumes all callers run
-		/// on one thread.
-		/// </summary>
-		public static SCRevChefChallengeConfigManager Instance()
-		{
-			if (mInstance == null) 
-			{
-				mInstance = new SCRevChefChallengeConfigManager();
-			}	
-			return mInstance;
-		}
 
 		/// <summary>
 		/// Each call appends to mEntityExcludeInfoList without clearing it first. Calling it twice
@@ -48,137 +20,12 @@ namespace StarChef
 			LoadExcludedEntityListDataFromServerResponse ();
 		}
 		
-		public int GetCurrentEventId()
-		{
-			int eventId = 0;
-			return eventId;
-		}
-		
-		public int GetDifficultyLevel(int inEventId)
-		{
-			int diffLvl = 0;
-			return diffLvl;
-		}
-		
-		public int GetDailyGoalRewardDivisionFactor(int inEventId)
-		{
-			int factor = 0;
-			return factor;
-		}
-		
-		public double GetEventEntryStartDate(int inEventId)
-		{
-			double startDate = 0;
-			return startDate;
-		}
-		
-		public double GetEventEntryEndDate(int inEventId)
-		{
-			double endDate = 0;
-			return endDate;
-		}
-		
-		public double GetEventEntryPrevDate(int inEventId)
-		{
-			double prevDate = 0;
-			return prevDate;			
-		}
-		
 		public double GetEventHaltDate(int inEventId)
 		{
 			double endDate = 0;
 			return endDate;			
 		}
 		
-		public int GetEventDurationInDays(int inEventId)
-		{
-			int duration = 0;
-			return duration;
-		}
-		
-		public int GetNumberOfCropGoals(int inEventId)
-		{
-			int numOfCrops = 0;
-			return numOfCrops;
-		}
-		
-		public int GetNumberOfRecipeGoals(int inEventId)
-		{
-			int numOfRecipes = 0;
-			return numOfRecipes;
-		}
-		
-		public int GetMaxCropQuantity(int inEventId)
-		{
-			int maxqty = 0;
-			return maxqty;
-		}
-		
-		public int GetMaxRecipeQuantity(int inEventId)
-		{
-			int maxqty = 0;
-			return maxqty;
-		}
-		
-		public int GetEasyGrowDuration(int inEventId)
-		{
-			int easyDur = 0;
-			return easyDur;
-		}
-		
-		public int GetMediumGrowDuration(int inEventId)
-		{
-			int medDur = 0;
-			return medDur;
-		}
-		
-		public int GetHardGrowDuration(int inEventId)
-		{
-			int hardDur = 0;
-			return hardDur;
-		}
-
-		public int GetEasyCookDuration(int inEventId)
-		{
-			int easyDur = 0;
-			return easyDur;
-		}
-		
-		public int GetMediumCookDuration(int inEventId)
-		{
-			int medDur = 0;
-			return medDur;
-		}
-		
-		public int GetHardCookDuration(int inEventId)
-		{
-			int hardDur = 0;
-			return hardDur;
-		}
-		
-		/// <summary>
-		/// The extended reward window, in seconds, is SC_DAILY_EXTENTED_CYCLE_DURATION days times
-		/// the seconds in one day. With the constant at 1, that is exactly one day. Callers divide
-		/// this back by SC_SECONDS_PER_DAY when they need a day count.
-		/// </summary>
-		public int GetExtentedRewardDuration(int inEventId)
-		{
-			int extDur = SC_DAILY_EXTENTED_CYCLE_DURATION * SCUtilities.SC_SECONDS_PER_DAY;
-			return extDur;
-		}
-		
-		public bool ShouldUseSecondaryReward(int inEventId)
-		{
-			bool result = false;
-			return result;
-		}
-		
-		public float GetItemSelectionOffset(int inEventId)
-		{
-			float offsetValue = 0.0f;
-			return offsetValue;
-		}
-
 		/// <summary>
 		/// Read as a percentage elsewhere, for example 33 means 33 percent.
 		/// </summary>
@@ -208,30 +55,6 @@ namespace StarChef
             return value;
         }
 
-		public int GetFinalRewardType(int inEventId, bool inUseSecondary)
-		{
-			int rewardType = 0;
-			return rewardType;			
-		}
-		
-		public int GetFinalRewardPercentOrMultiplier(int inEventId, bool inUseSecondary)
-		{
-			int multiplier = 0;
-			return multiplier;			
-		}
-		
-		public int GetFinalRewardAmtOrDura(int inEventId, bool inUseSecondary)
-		{
-			int value = 0;
-			return value;			
-		}
-		
-		public int GetFinalRewardFrequency(int inEventId, bool inUseSecondary)
-		{
-			int value = 0;
-			return value;			
-		}
-		
 		public double GetPilApparenceDelayTime(int inEventId)
 		{
 			float value = 0;
@@ -259,23 +82,6 @@ namespace StarChef
 					Upgrade.SetLevelUp(true);
 				}
 			}
-		}
-
-		public bool GetShouldTerminateEvent(int inEventId){
-			bool status = false;
-			return status;
-		}
-
-		public bool IsPreviewPeriodOfChefChallengeEvent()
-		{
-			bool result = false;
-			return result;
-		}
-		
-		public bool HasAnyChefChallengeEventToShow()
-		{
-			bool result = false;
-			return result;
 		}
 
 		/// <summary>

@@ -5,7 +5,7 @@ using System.Collections.Specialized;
 namespace StarChef
 {
 	// SCRevChefChallengeConfigManager class
-	public class SCRevChefChallengeConfigManager
+	public partial class SCRevChefChallengeConfigManager
 	{
 		// private constructor to disable instantiation by outsiders
 		private SCRevChefChallengeConfigManager ()

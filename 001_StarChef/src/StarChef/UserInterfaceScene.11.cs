@@ -14,12 +14,6 @@ namespace StarChef
 public partial class UserInterfaceScene  : MonoBehaviour
 {
 
-    public Button mCaterTruckButton;
-
-    public Button mFBShareButton;
-    public Button mCommunityEventTruckButton;
-
-    private bool mSuperSonicRewardClaimed = false;
     public void ShowSupportCreditDialog()
     {
         SCUserScene scene = SCUserSceneManager.Instance().GetCurrentUserScene();

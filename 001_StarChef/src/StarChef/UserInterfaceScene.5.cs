@@ -639,7 +639,6 @@ namespace StarChef
 			}
 		}
 		
-		uint mSalesTagSparkleIndex = 0;
 		public void UpdateCloseSalesTagSparkleAnimation(System.Object inObj)
 		{
 			if(mStoreCloseStateOffTag != null && GameObject_Ext.IsVisible(mStoreCloseStateOffTag.gameObject)){
@@ -681,7 +680,6 @@ namespace StarChef
 			}
 		}
 		
-		int mUITopMenuActiveMutex = 0;
 		public void SetUITopMenuVisibility(bool inVal, bool canAnimate)
 		{
 			// The show counter starts at zero, so the menu counts as visible while the counter is
@@ -749,7 +747,6 @@ namespace StarChef
 			}
 		}
 		
-		private int mUIChefHatsButtonActiveMutex = 0;
 		public void SetUIChefHatsButtonActive(bool inVal)
 		{
 			if(inVal){ mUIChefHatsButtonActiveMutex++; }
