@@ -14,5 +14,8 @@ namespace UnityEngine
 		public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events.Clear(); m_Events.AddRange(value); } }
 
 		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
+
+		// Nothing is animated here: sampling leaves the object as it is.
+		public void SampleAnimation(GameObject go, float time) { }
 	}
 }
