@@ -1,0 +1,10 @@
+// Stand-in for Unity IAP: UnityEngine.Purchasing.ProductType, how a product is bought.
+namespace UnityEngine.Purchasing
+{
+	public enum ProductType
+	{
+		Consumable,
+		NonConsumable,
+		Subscription
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in for Unity IAP: UnityEngine.Purchasing.StandardPurchasingModule, the module of the platform's store. It keeps
+// the Google Play settings; there is no store on this machine behind it.
+namespace UnityEngine.Purchasing
+{
+	public class StandardPurchasingModule : IPurchasingModule, IGooglePlayConfiguration
+	{
+		static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
+
+		string m_PublicKey;
+
+		StandardPurchasingModule() { }
+
+		public static StandardPurchasingModule Instance() { return instance; }
+
+		public void SetPublicKey(string key) { m_PublicKey = key; }
+	}
+}
