@@ -433,5 +433,43 @@ public class SCUnityCharacterLoader : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Loads the character into a parent object and draws it on the sorting layer of the parent's
+	/// render element.
+	/// </summary>
+	public void LoadCharacter(GameObject parentObj, int inCharId, string inCharName)
+	{
+		Neuron.CRenderElement parentElement = parentObj.GetComponent<Neuron.CRenderElement>();
+		this.LoadCharacter(inCharId, inCharName, parentObj, (parentElement != null) ? parentElement.SortingLayer : Neuron.CRenderElement.k_LayerNameDefault);
+	}
+
+	/// <summary>
+	/// The render element the character was loaded into (the parent of its pivot), or null.
+	/// </summary>
+	public Neuron.CRenderElement GetCharacterElement(int inCharId)
+	{
+		SCSpineCharacterObject charObj = null;
+		this.mCharacters.TryGetValue(inCharId, out charObj);
+		if (charObj == null || charObj.transform.parent == null || charObj.transform.parent.parent == null)
+		{
+			return null;
+		}
+		return charObj.transform.parent.parent.GetComponent<Neuron.CRenderElement>();
+	}
+
+	/// <summary>
+	/// Plays the animation, looping or once; inSelector gets the character's element each time
+	/// the animation completes.
+	/// </summary>
+	public void LoadAnimationForCharacter(int inCharId, string inAnimName, bool shouldLoop, Neuron.AniamtionSelector inSelector = null)
+	{
+		this.PlayAnimation(inAnimName, inCharId, false);
+		this.SetLoop(inCharId, shouldLoop);
+		if (inSelector != null)
+		{
+			this.SetCompleteHandler(inCharId, () => inSelector(this.GetCharacterElement(inCharId)));
+		}
+	}
+
 	public delegate void SpineAnimationHandler();
 }

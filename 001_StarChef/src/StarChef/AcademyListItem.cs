@@ -1103,7 +1103,7 @@ namespace StarChef {
 							{
 								SCRevChefChallengeEventManager.Instance().AddToFreeSkipOrSpeedupCount();
 							}
-							SCEventManager.Instance.SendCashSinksByLevelEvent((int)SCConstants.EventCashSink.AcademyUpgradeSpeedUp, dCmanna);
+							SCEventManager.Instance.SendCashSinksByLevelEvent((int)SCEventCashSinksByLevel.eSCEventCashSinksByLevelAttributeSinkAcademyUpgradeSpeedUp, dCmanna);
 							
 							((AcademyUIScene)mDelegate).HideArrow();
 							SCTutorialManager.Instance().GetTutorialHandler().AcademyUITapCallback(6);
@@ -1189,25 +1189,25 @@ namespace StarChef {
 			{
 			case (uint)SCCharacterEntity.SCCharacterType.eKim:
 			case (uint)SCCharacterEntity.SCCharacterType.eChina:
-				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCConstants.EventCoinSink.AcademyUpgradeHotChef, coinsSpent);
+				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyChefLevelUp, coinsSpent);
 				break;
 			case (uint)SCCharacterEntity.SCCharacterType.eTommy:
 			case (uint)SCCharacterEntity.SCCharacterType.eJenny:
 			case (uint)SCCharacterEntity.SCCharacterType.eThai:
-				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCConstants.EventCoinSink.AcademyUpgradeNonHotChef, coinsSpent);
+				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyJnrChefLevelUp, coinsSpent);
 				break;
 			case (uint)SCCharacterEntity.SCCharacterType.eSally:
-				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCConstants.EventCoinSink.AcademyUpgradeFroBuser, coinsSpent);
+				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyWaiterLevelUp, coinsSpent);
 				break;
 			case (uint)SCCharacterEntity.SCCharacterType.eGardner:
-				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCConstants.EventCoinSink.AcademyUpgradeNina, coinsSpent);
+				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyGardenerLevelUp, coinsSpent);
 				break;
 			case (uint)SCCharacterEntity.SCCharacterType.eJoe:
-				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCConstants.EventCoinSink.AcademyUpgradeOther, coinsSpent);
+				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyOtherCharLevelUp, coinsSpent);
 				break;
 			case (uint)SCCharacterEntity.SCCharacterType.ePaul:
 			case (uint)SCCharacterEntity.SCCharacterType.eElliteWaitress:
-				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCConstants.EventCoinSink.AcademyUpgradeEliteWaiter, coinsSpent);
+				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyWaiterLevelUp, coinsSpent);
 				break;
 			}
 		}

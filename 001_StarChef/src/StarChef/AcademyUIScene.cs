@@ -15,7 +15,7 @@ namespace StarChef
 		public TabOnOffControl	        mAcademyTabChef;
 		public TabOnOffControl	        mAcademyTabWaiter;
 		public TabOnOffControl	        mAcademyTabOther;
-		public AcademyUISlot[]			mAcademySlots;
+		public WorkshopUISlot[]			mAcademySlots;
 		public ListHandler		        mChefsListHandler;
 		public ListHandler		        mWaitersListHandler;
 		public ListHandler		        mOthersListHandler;
@@ -68,7 +68,7 @@ namespace StarChef
 			
 			for(int i = 0; i < mAcademySlots.Length; i++)
 			{
-				AcademyUISlot slot = mAcademySlots[i];
+				WorkshopUISlot slot = mAcademySlots[i];
 				// Slots past the available training count are hidden.
 				slot.mSlotGO.SetActive((i < SCAcademyManager.Instance().GetMaxAvailableTrainingSlots()));
 			
@@ -119,7 +119,7 @@ namespace StarChef
 
 			for(int i = 0; i < mAcademySlots.Length; i++)
 			{
-				AcademyUISlot slot = mAcademySlots[i];
+				WorkshopUISlot slot = mAcademySlots[i];
 				string slotTxt = CLocalizationManager.Instance().GetLocalizedStringForKey("SLOT");
 				slotTxt = Neuron.CUtilities.CStringWithFormat(slotTxt, (i + 1));
 				slot.mSlotTxt.SetText(slotTxt);
@@ -402,7 +402,7 @@ namespace StarChef
 
 			for(int i = 0; i < mAcademySlots.Length; i++)
 			{
-				AcademyUISlot slot = mAcademySlots[i];
+				WorkshopUISlot slot = mAcademySlots[i];
 				slot.mSlotGO.SetActive((i < SCAcademyManager.Instance().GetMaxAvailableTrainingSlots()));
 				UIUtilities.FillImage(slot.mSlotBgBtn.gameObject.GetComponent<Image>(), "assets/images/ui_graphics/academy_scene/academy_slot.png");
 
@@ -745,7 +745,7 @@ namespace StarChef
 			// expects that count to be no larger than mAcademySlots.Length.
 			for(int i = 0; i < SCAcademyManager.Instance().GetMaxAvailableTrainingSlots(); i++)
 			{
-				AcademyUISlot slot = mAcademySlots[i];
+				WorkshopUISlot slot = mAcademySlots[i];
 
 				SCAcademySlotInfo slotInfo = SCAcademyManager.Instance().GetSlotInfoForIndex (i);
 				
@@ -1108,7 +1108,7 @@ namespace StarChef
 			return tabName;
 		}
 
-		void PanToListItemWithSlot(AcademyUISlot inSlot)
+		void PanToListItemWithSlot(WorkshopUISlot inSlot)
 		{
 			// Goes from the slot's entity id to its character group, then to the tab that lists
 			// it.

@@ -197,7 +197,7 @@ namespace StarChef
         public void CheckForLevelUp()
         {
             int currUserScene = (int)SCUserSceneManager.Instance().GetCurrentUserScene();
-            if (currUserScene == (int)SCUserSceneType.eMainRestaurant)
+            if (currUserScene == (int)SCUserSceneTag.eSCUserSceneSelf)
             {
                 int currUserLevel = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
                 SCGameLevel nextLevel = SCGameLevelConfigManager.Instance().GetDetailsOfLevel((uint)currUserLevel);

@@ -285,7 +285,7 @@ namespace StarChef
 	{
 		// Level-up handling only runs in the kitchen scene; elsewhere it is skipped entirely.
 		int _currentLevel = (int)SCUserSceneManager.Instance().GetCurrentUserScene();
-		if(_currentLevel == (int)SCUserScene.eSCUserScene_Kitchen)
+		if(_currentLevel == (int)SCUserSceneTag.eSCUserSceneSelf)
 		{
 			int _userLeveNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			

@@ -161,7 +161,7 @@ namespace StarChef
     public void CheckForLevelUp()
     {
       int _currentLevel = (int)SCUserSceneManager.Instance().GetCurrentUserScene();
-      if(_currentLevel == (int)SCUserScene.eSCUserScene_Kitchen)
+      if(_currentLevel == (int)SCUserSceneTag.eSCUserSceneSelf)
       {
         int _userLeveNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 

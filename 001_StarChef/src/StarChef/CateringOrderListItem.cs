@@ -103,7 +103,7 @@ namespace StarChef
             
             int currUserScene = (int)SCUserSceneManager.Instance().GetCurrentUserScene();
             
-            if (currUserScene == (int)SCUserScenes.eSCGameScene)
+            if (currUserScene == (int)SCUserSceneTag.eSCUserSceneSelf)
             {
                 List<int> fillList = SCCateringOrderManager.Instance.GetFilledContainerIndexListForTruckIdAndRecipeId(mTruckId, recipeId);
                 // Each order has exactly 3 containers. The help icon shows if any container has an
@@ -133,7 +133,7 @@ namespace StarChef
             
             // The fill count is only shown on the main scene. The text is hidden elsewhere and is
             // never turned back on here.
-            if ((int)SCUserSceneManager.Instance().GetCurrentUserScene() != (int)SCUserScenes.eSCMainScene)
+            if ((int)SCUserSceneManager.Instance().GetCurrentUserScene() != (int)SCUserSceneTag.eSCUserSceneSelf)
             {
                 currText.gameObject.SetActive(false);
             }

@@ -76,7 +76,7 @@ namespace StarChef
             mSaleItemAnimationHolder = null;
 
             if (SCUserInterfaceManager.Instance().GetUserInterfaceScene() != null 
-                && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene 
+                && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf 
             )
             {
                 SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUIButtonsVisibility(false, true, false);
@@ -114,7 +114,7 @@ namespace StarChef
             LeanTween.cancel(gameObject);
 
             if (SCUserInterfaceManager.Instance().GetUserInterfaceScene() != null 
-                && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene
+                && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf
             )
             {
                 SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUIButtonsVisibility(true, true, false);
@@ -169,7 +169,7 @@ namespace StarChef
             // matters when the list can scroll.
             if (listHandler.CanScroll() && itemOrder.x > 0 && itemOrder.y > 0)
             {
-                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                 {
                     List<SCChefStoreSlotInfo> soldItems = SCChefStoreManager.Instance.GetSoldItems();
                     // Home: aim at the middle newly unlocked FB slot, or else at the first sold
@@ -384,7 +384,7 @@ namespace StarChef
         public override void DialogShowComplete(object inObject)
         {
             bool shouldShowMsg = false;
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 SCChefStoreManager.Instance.VisitChefStore();
                 
@@ -475,7 +475,7 @@ namespace StarChef
         /// </summary>
         public void EmptySlotTapped(int inSlotId)
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowStoreItemPickScene((uint)inSlotId);
             }
@@ -489,7 +489,7 @@ namespace StarChef
         public void OnKeptForSaleSlotTapped(GameObject inItem, int inSlotId, int inCoinCredited)
         {
             if (PlayerPrefsManager.Instance().GetDoubleTapRequirementForPlayer()
-                && SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserScenes.eSCUserHomeScene
+                && SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf
             )
             {
                 if (mHasTappedOnce == true && inSlotId == mTappedIndex)
@@ -525,7 +525,7 @@ namespace StarChef
         /// </summary>
         public void KeptForSaleSlotTapped(GameObject inItem, int inSlotId, int inCoinCredited)
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 GameObject storeItem = inItem;
                 if (storeItem != null)
@@ -723,7 +723,7 @@ namespace StarChef
         /// </summary>
         public void SoldSlotTapped(GameObject inItem, int inSlotId)
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
 
                 SCChefStoreSlotInfo soldInfo = SCChefStoreManager.Instance.GetSaleSlotInfo(inSlotId);
@@ -764,7 +764,7 @@ namespace StarChef
         /// </summary>
         public void UnlockNewSlot()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 SCChefStoreManager.Instance.UnlockNextSlot();
 
@@ -783,7 +783,7 @@ namespace StarChef
             if (inListItem != null)
             {
                 StoreSceneAddItem addItem = inListItem.GetComponent<StoreSceneAddItem>();
-                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                 {
                     GameObject_Ext.SetText(addItem.m_AddSceneAddText, CLocalizationManager.Instance().GetLocalizedStringForKey("CS_ADD", string.Empty));
                 }
@@ -814,7 +814,7 @@ namespace StarChef
                 uint playerCurrentLevel = SCUserDetailsManager.Instance.GetCurrentUserLevelNumber();
                 uint requiredUnlockLevel = (uint)entityInfo.GetUnlockLevel();
                 // Locking applies only to visitors whose level is below the item's unlock level.
-                if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserScenes.eSCUserHomeScene)
+                if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf)
                 {
                     if (requiredUnlockLevel > playerCurrentLevel)
                     {
@@ -845,7 +845,7 @@ namespace StarChef
                     string textVal = CLocalizationManager.Instance().GetLocalizedStringForKey("UNLOCKS_AT_LEVEL", string.Empty);
                     GameObject_Ext.SetText(unlockItem.m_UnlockSceneUnlockLevel, CUtilities.CStringWithFormat(textVal, requiredUnlockLevel));
 
-                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                     {
                         GameObject buyerGo = (unlockItem.m_UnlockSceneVisitAnim.transform.childCount > 0 ? unlockItem.m_UnlockSceneVisitAnim.transform.GetChild(0).gameObject : null);
                         if (buyerGo != null)
@@ -905,7 +905,7 @@ namespace StarChef
                 uint playerCurrentLevel = SCUserDetailsManager.Instance.GetCurrentUserLevelNumber();
                 uint requiredUnlockLevel = (uint)entityInfo.GetUnlockLevel();
 
-                if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserScenes.eSCUserHomeScene)
+                if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf)
                 {
                     if (requiredUnlockLevel > playerCurrentLevel)
                     {
@@ -935,7 +935,7 @@ namespace StarChef
                     string textVal = CLocalizationManager.Instance().GetLocalizedStringForKey("UNLOCKS_AT_LEVEL", string.Empty);
                     GameObject_Ext.SetText(unlockItem.m_UnlockSceneUnlockLevel, CUtilities.CStringWithFormat(textVal, requiredUnlockLevel));
 
-                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                     {
                         GameObject buyerGo = (unlockItem.m_UnlockSceneVisitAnim.transform.childCount > 0 ? unlockItem.m_UnlockSceneVisitAnim.transform.GetChild(0).gameObject : null);
                         if (buyerGo != null)
@@ -971,7 +971,7 @@ namespace StarChef
 
                     GameObject_Ext.SetText(soldItem.m_SoldSceneCoinValue, string.Format("{0:n0}", purchasedInfo.mSalePrice));
 
-                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                     {
                         GameObject buyerGo = (soldItem.m_SoldSceneVisitAnim.transform.childCount > 0 ? soldItem.m_SoldSceneVisitAnim.transform.GetChild(0).gameObject : null);
                         if (buyerGo != null)
@@ -1016,7 +1016,7 @@ namespace StarChef
             }
 
 
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 // A special tile is matched here instead of in the slot branch above, because
                 // special indices are at or above the unlocked slot count.
@@ -1098,7 +1098,7 @@ namespace StarChef
                 case ChefStoreSlotItemTypes.eSCChefStoreSlotTypeSale:
                     {
                         bool isLocked = false;
-                        if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserScenes.eSCUserHomeScene)
+                        if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf)
                         {
                             uint playerCurrentLevel = SCUserDetailsManager.Instance.GetCurrentUserLevelNumber();
                             SCGameEntity entityInfo = SCGameEntityManager.Instance.GetGameEntity((uint)saleInfo.mItermID);
@@ -1122,7 +1122,7 @@ namespace StarChef
                             item.transform.SetParent(inListItem.transform);
                             item.transform.localPosition = Vector3.zero;
                             item.transform.localScale = Vector3.one;
-                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                             {
                                 // The visit animation is rebuilt from scratch. Its nested children
                                 // supply the node where the buyer detail is attached.
@@ -1253,7 +1253,7 @@ namespace StarChef
                 case ChefStoreSlotItemTypes.eSCChefStoreSlotTypeSold:
                     {
                         bool isLocked = false;
-                        if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserScenes.eSCUserHomeScene)
+                        if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf)
                         {
                             uint playerCurrentLevel = SCUserDetailsManager.Instance.GetCurrentUserLevelNumber();
                             SCGameEntity entityInfo = SCGameEntityManager.Instance.GetGameEntity((uint)saleInfo.mItermID);
@@ -1277,7 +1277,7 @@ namespace StarChef
                             item.transform.SetParent(inListItem.transform);
                             item.transform.localPosition = Vector3.zero;
                             item.transform.localScale = Vector3.one;
-                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                             {
                                 unlockItem.m_UnlockSceneVisitAnim.RemoveAllChilds();
 
@@ -1331,7 +1331,7 @@ namespace StarChef
                             item.transform.localPosition = Vector3.zero;
                             item.transform.localScale = Vector3.one;
 
-                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                             {
                                 soldItem.m_SoldSceneVisitAnim.RemoveAllChilds();
                                 AnimationManager.Instance().LoadAnimationForElement(soldItem.m_SoldSceneVisitAnim, "ui/player_visit_anim", string.Empty, "assets/images/ui_graphics/chefs_store_ui", false);
@@ -1659,7 +1659,7 @@ namespace StarChef
             mLockedFBSlotIndex = -1;
             mNativeAdIndexIdInfos.Clear();
             mUnlockedFBSlotIndices.Clear();
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserHomeScene)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 int unlockedFBSlotsCount = SCChefStoreManager.Instance.GetUnlockedFBSlotsCount();
                 for (int indx = 0; indx < unlockedFBSlotsCount; indx++)

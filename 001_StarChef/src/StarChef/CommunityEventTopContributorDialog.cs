@@ -123,10 +123,10 @@ namespace StarChef
             List<KeyValuePair<int, int>> keyValuePairList = new List<KeyValuePair<int, int>>();
             keyValuePairList.Add(new KeyValuePair<int, int>(rewardConfig.GetRewardItemId(), rewardConfig.GetRewardItemCount()));
             SceneHandler.Instance().ShowEntityCollectionDialog(keyValuePairList,
-                                                               (int)SceneHandler.SC_SCENE_TYPE.SC_ENTITY_COLLECTION_DIALOG,
+                                                               (int)SceneHandler.SceneType.EntityCollectionDialog,
                                                                (int)Layer.COLLECTION);
 
-            EntityCollectionDialog entityCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>((int)SceneHandler.SC_SCENE_TYPE.SC_ENTITY_COLLECTION_DIALOG);
+            EntityCollectionDialog entityCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>((int)SceneHandler.SceneType.EntityCollectionDialog);
             // If the collection dialog can't be found, no finish callback is set, so the event is
             // not ended and this dialog stays open.
             if (entityCollectionDialog != null)
@@ -148,7 +148,7 @@ namespace StarChef
             //object is initialized it will set correct status.
             if (SceneHandler.Instance().IsCommunityEventDialogVisible())
             {
-                CommunityEventDialog communityEventDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>((int)SceneHandler.SC_SCENE_TYPE.SC_COMMUNITY_EVENT_DIALOG);
+                CommunityEventDialog communityEventDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>((int)SceneHandler.SceneType.CommunityEventDialog);
                 if (communityEventDialog != null)
                 {
                     communityEventDialog.TopContributorRewardCollectionDidFinish(this);

@@ -30,7 +30,7 @@ namespace StarChef
 		/// </summary>
 		int mLevelNumber;
 
-		public SyncAlertDialogTags m_Sync;
+		public GCPlayCurrentAlertDialogTags m_Sync;
 
 
 		//

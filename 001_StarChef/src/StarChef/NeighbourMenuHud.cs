@@ -280,7 +280,7 @@ namespace StarChef
 
 			// The like button needs a visit away from home, and both the owner's level and the
 			// player's level must be at or above the vote level.
-			if( SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserScene.SC_USER_SCENE_HOME &&
+			if( SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf &&
 			   SCUserDetailsManager.Instance.GetCurrentLevelNumber() >= SCGameVariablesConfigManager.Instance().GetRestaurantVoteLevel() &&
 			   SCUserDetailsManager.Instance.GetCurrentUserLevelNumber() >= SCGameVariablesConfigManager.Instance().GetRestaurantVoteLevel() )
 			{
@@ -377,7 +377,7 @@ namespace StarChef
 		public void RibbonBlastAnimDidEnd( object inObject )
 		{
 			SCUserInterfaceManager.Instance().GetUserInterfaceScene().SpecialAnimDidEnd(inObject);
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserScene.SC_USER_SCENE_HOME &&
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf &&
 			   SCBotConfigManager.Instance().CheckIsBotId( SCUserDetailsManager.Instance.GetFaceBookInfo().mFaceBookID ) == true)
 			{
 				SCUserDetailsManager.Instance.SetBotRestaurantLikes( SCUserDetailsManager.Instance.GetBotRestaurantLikes() + 1 );

@@ -146,7 +146,7 @@ namespace StarChef
 
 		public void OrderCancelButtonTapped()
 		{
-			SCUserDetailsManager.Instance.SetOrderNowState((int)ORDER_NOW_STATE.DISMISS_DIALOG);
+			SCUserDetailsManager.Instance.SetOrderNowState((int)OrderNowState.eOrderNowStateShortBreak);
 			SCUserInterfaceManager.Instance().GetGameScene().MoveDeliveryGuyToTakeRest();
 			SCUserInterfaceManager.Instance().GetGameScene().UpdateCallBooth(false);
 			
@@ -258,7 +258,7 @@ namespace StarChef
 						SCUserInterfaceManager.Instance().GetGameScene().UpdateStorages();
 						//Spend
 						SCUserDetailsManager.Instance.SpendCoins(salePrice);
-						SCUserDetailsManager.Instance.SetOrderNowState((int)ORDER_NOW_STATE.DELIVERY_BOOTH);
+						SCUserDetailsManager.Instance.SetOrderNowState((int)OrderNowState.eOrderNowStateNormalBreak);
 						SCUserInterfaceManager.Instance().GetGameScene().UpdateCallBooth(false);
 					
 						

@@ -57,11 +57,11 @@ namespace StarChef
 
 				// Buying uses the full break and declining the short one; any other state leaves
 				// breakTime at 0 and the break counts as over.
-				if(SCUserDetailsManager.Instance.GetOrderNowState() == (int)ORDER_NOW_STATE.DELIVERY_BOOTH)
+				if(SCUserDetailsManager.Instance.GetOrderNowState() == (int)OrderNowState.eOrderNowStateNormalBreak)
 				{
 					breakTime = SCGameVariablesConfigManager.Instance().GetOrderNowBreakTime();
 				}
-				else if(SCUserDetailsManager.Instance.GetOrderNowState() == ((int)ORDER_NOW_STATE.DISMISS_DIALOG))
+				else if(SCUserDetailsManager.Instance.GetOrderNowState() == ((int)OrderNowState.eOrderNowStateShortBreak))
 				{
 					breakTime = SCGameVariablesConfigManager.Instance().GetOrderNowShortBreakTime();
 				}
@@ -73,7 +73,7 @@ namespace StarChef
 				if(remainingTime <= 0)
 				{
 					SCUserInterfaceManager.Instance().GetGameScene().MoveDeliveryGuyToBoothAfterBreak();
-					SCUserDetailsManager.Instance.SetOrderNowState((int)ORDER_NOW_STATE.NO_ACTION);
+					SCUserDetailsManager.Instance.SetOrderNowState((int)OrderNowState.eOrderNowStateNone);
 				
 					CloseDialog();
 				}
@@ -123,13 +123,13 @@ namespace StarChef
 				int remainingTime = 0;
 				int breakTime = 0;
 				
-				if(SCUserDetailsManager.Instance.GetOrderNowState() == (int)ORDER_NOW_STATE.DELIVERY_BOOTH)
+				if(SCUserDetailsManager.Instance.GetOrderNowState() == (int)OrderNowState.eOrderNowStateNormalBreak)
 				{
 					breakTime = SCGameVariablesConfigManager.Instance().GetOrderNowBreakTime();
 					remainingTime = breakTime - (int)(currentTime - breakStartTime);
 						
 				}
-				else if(SCUserDetailsManager.Instance.GetOrderNowState() == (int)ORDER_NOW_STATE.DISMISS_DIALOG)
+				else if(SCUserDetailsManager.Instance.GetOrderNowState() == (int)OrderNowState.eOrderNowStateShortBreak)
 				{
 					breakTime = SCGameVariablesConfigManager.Instance().GetOrderNowShortBreakTime();
 					remainingTime = breakTime - (int)(currentTime - breakStartTime);	
@@ -180,13 +180,13 @@ namespace StarChef
 				int remainingTime = 0;
 				int breakTime = 0;
 				
-				if(SCUserDetailsManager.Instance.GetOrderNowState() == (int)ORDER_NOW_STATE.DELIVERY_BOOTH)
+				if(SCUserDetailsManager.Instance.GetOrderNowState() == (int)OrderNowState.eOrderNowStateNormalBreak)
 				{
 					breakTime = SCGameVariablesConfigManager.Instance().GetOrderNowBreakTime();
 					remainingTime = breakTime - (int)(currentTime - breakStartTime);
 					
 				}
-				else if(SCUserDetailsManager.Instance.GetOrderNowState() == (int)ORDER_NOW_STATE.DISMISS_DIALOG)
+				else if(SCUserDetailsManager.Instance.GetOrderNowState() == (int)OrderNowState.eOrderNowStateShortBreak)
 				{
 					breakTime = SCGameVariablesConfigManager.Instance().GetOrderNowShortBreakTime();
 					remainingTime = breakTime - (int)(currentTime - breakStartTime);	
@@ -204,7 +204,7 @@ namespace StarChef
 				{
 					SCUserInterfaceManager.Instance().GetGameScene().MoveDeliveryGuyToBoothAfterBreak();
 				
-					SCUserDetailsManager.Instance.SetOrderNowState((int)ORDER_NOW_STATE.NO_ACTION);
+					SCUserDetailsManager.Instance.SetOrderNowState((int)OrderNowState.eOrderNowStateNone);
 					// VIP money back is queued as a cash collectible and paid in addition to the
 					// full spend below.
 					if(SCVIPManager.Instance.IsBenefitAvailable(SCVIPBenefit.mSpeedUpTimeMoneyBack) && cash > 0)

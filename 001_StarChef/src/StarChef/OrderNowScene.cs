@@ -145,7 +145,7 @@ namespace StarChef
 
 			if(SCUserInterfaceManager.Instance().GetUserInterfaceScene() != null)
 			{
-				if(SCUserSceneManager.Instance().GetCurrentUserScene() == UserScene.eScene_Game)
+				if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 				{
 					SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUIButtonsVisibility(false, true);
 					SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUITopMenuVisibility(false, true);
@@ -231,7 +231,7 @@ namespace StarChef
 
 			if(SCUserInterfaceManager.Instance().GetUserInterfaceScene() != null)
 			{
-				if(SCUserSceneManager.Instance().GetCurrentUserScene() == UserScene.eScene_Game)
+				if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 				{
 					SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().SetUIButtonsVisibility (true, true);
 					SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUITopMenuVisibility(true, true);

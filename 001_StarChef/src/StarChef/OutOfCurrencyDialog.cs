@@ -133,7 +133,7 @@ namespace StarChef
 						showingScene.CloseDialog();
 					}
 
-					if((int)SCUserSceneManager.Instance().GetCurrentUserScene() == (int)UserScene.eGamePlayScene)
+					if((int)SCUserSceneManager.Instance().GetCurrentUserScene() == (int)SCUserSceneTag.eSCUserSceneSelf)
 					{
 						// Reports the cash still missing: required minus held.
 						SCEventManager.Instance.SendOutofCurrencyEvent(1,(int)mCashRequired - SCUserDetailsManager.Instance.GetCashCount());

@@ -198,7 +198,7 @@ namespace StarChef
 				
 				// Smoke or particles start only once cooking has begun. Product types other than
 				// "cold" and "hot" leave the path empty, and no animation is loaded for them.
-				if (cookingStationRef.GetSlotCookInfos()[mSelectedSlotIndex].mCookState >= SCCookStates.eSCCookStateStart)
+				if (cookingStationRef.GetSlotCookInfos()[mSelectedSlotIndex].mCookState >= SCCookStates.eSCCookStateStarted)
 				{	
 					string smokeAnimPath = string.Empty;
 					string smokeAnimBundle = string.Empty;

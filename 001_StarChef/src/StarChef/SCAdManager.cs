@@ -586,7 +586,7 @@ namespace StarChef
         // Refreshes the native ads
         public void CheckAndShowNativeAds()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScene.eSCUserSceneMain)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 // The gameobjects related to the native ads.
                 List<SCGameObject> aGameObjects = new List<SCGameObject>();

@@ -344,7 +344,7 @@ namespace StarChef
         /// </summary>
         public void OnRequestAuthorizationCompleted(string inStatus)
         {
-            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.SCUserSceneState.MAIN)
+            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if(Neuron.CSceneManager.Instance().CurrentScene() != null)
                 {
@@ -360,7 +360,7 @@ namespace StarChef
         
         public void OnRequestCapabilitiesCompleted(string inStatus)
         {
-            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.SCUserSceneState.MAIN)
+            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if(AppleMusicManager.Instance.CanPlayMusicCatalog())
                 {
@@ -388,7 +388,7 @@ namespace StarChef
         /// </summary>
         public void OnRecommendedResourcePreparedToPlay(string inResourceJSON)
         {
-            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.SCUserSceneState.MAIN)
+            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if(!string.IsNullOrEmpty(inResourceJSON))
                 {

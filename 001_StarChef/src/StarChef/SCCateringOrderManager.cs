@@ -1602,7 +1602,7 @@ namespace StarChef
 			{
 				SCGameEntity recipeEntity = SCGameEntityManager.Instance.GetGameEntity((uint)recipeId);
 
-				bool isHerbOrSpecialItem = (recipeEntity.GetHarvestState() == (int)SCHarvestState.eFarmHerb);
+				bool isHerbOrSpecialItem = (recipeEntity.GetHarvestState() == (int)SCHarvestState.eSCHarvestStateSapling);
 				if(isHerbOrSpecialItem)
 				{
 					// Herb recipes need the garden restaurant and a level of at least the build
@@ -2414,7 +2414,7 @@ namespace StarChef
 				character.SetTilePosition(tilePosToSpawn);
 				character.InitializeCharacterWithExpression("idle0");
 				
-				SCCharacterLoader.Instance.StartAnimationForCharacter((int)character.GetObjectID());
+				SCUnityCharacterLoader.Instance.StartAnimation((int)character.GetObjectID());
 				mCatererId = (int)character.GetObjectID();
 				
 				SCStateMachine stateMachine = new SCStateMachine();

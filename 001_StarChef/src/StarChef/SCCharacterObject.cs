@@ -68,7 +68,7 @@ namespace StarChef
 				aChildEle.RemoveAllAnimations();
 			}
 
-			SCGameCharacterLoader.Instance.UnloadCharacter((int)GetObjectID());
+			SCUnityCharacterLoader.Instance.UnloadAllObjectsFor((int)GetObjectID());
 
 			if (mStateMachine != null)
 			{
@@ -151,7 +151,7 @@ namespace StarChef
 				mShouldSkate = false;
 			}
 
-			SCGameCharacterLoader aGameCharLoader = SCGameCharacterLoader.Instance;
+			SCUnityCharacterLoader aGameCharLoader = SCUnityCharacterLoader.Instance;
 			if (null != aEntity)
 			{
 				Dictionary<string, string> aConfigData = aEntity.GetAnimationInfo();
@@ -192,7 +192,7 @@ namespace StarChef
 					}
 
 					int aObjId = (int)GetObjectID();
-					aGameCharLoader.LoadCharacter(aChildEle, aObjId, aAnp);
+					aGameCharLoader.LoadCharacter(aChildEle.gameObject, aObjId, aAnp);
 					SCUnityCharacterLoader.Instance.ApplyOutfitsForCharacter(aObjId, aOutfit);
 					mCharRole = SCUnityCharacterLoader.Instance.GetCharacterRole(aObjId);
 					mCharCategory = SCUnityCharacterLoader.Instance.GetCharacterCategory(aObjId);
@@ -201,7 +201,7 @@ namespace StarChef
 					aGameCharLoader.LoadAnimationForCharacter((int)GetObjectID(), aAnp, true, null);
 					// The animation is loaded and then stopped immediately, so initialization
 					// shows the first pose without playing it.
-					SCCharacterLoader.Instance.StopAnimationForCharacter((int)GetObjectID());
+					SCUnityCharacterLoader.Instance.StopAnimation((int)GetObjectID());
 				}
 
 				SCGameObjectManager.Instance.SwitchMode(this);
@@ -222,7 +222,7 @@ namespace StarChef
 					aChildEle = aEle;
 				}
 
-				SCGameCharacterLoader aGameCharLoader = SCGameCharacterLoader.Instance;
+				SCUnityCharacterLoader aGameCharLoader = SCUnityCharacterLoader.Instance;
 				string aExp = inExpression;
 				if(aEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor && aEntity.GetEntitySubType() == 5 && mShouldSkate)
 				{
@@ -296,7 +296,7 @@ namespace StarChef
 			
 		public void DoNothing()
 		{
-			SCCharacterLoader.Instance.StopAnimationForCharacter((int)GetObjectID());
+			SCUnityCharacterLoader.Instance.StopAnimation((int)GetObjectID());
 		}
 		#endregion
 
@@ -309,16 +309,16 @@ namespace StarChef
 				mStateMachine.Update(inVal);
 			}
 
-			SCCharacterLoader aGameCharLoader = SCCharacterLoader.Instance;
+			SCUnityCharacterLoader aGameCharLoader = SCUnityCharacterLoader.Instance;
 
 			// Role and category are fetched lazily from the loader until they are known. Update
-			// picks no idle behaviour while the role stays Unknown.
-			if (mCharCategory == SCCharacterCategory.Unknown)
+			// picks no idle behaviour while the role stays None.
+			if (mCharCategory == SCCharacterCategory.None)
 			{
 				mCharCategory = aGameCharLoader.GetCharacterCategory((int)mObjectID);
 			}
 
-			if (mCharRole == SCCharacterRole.Unknown)
+			if (mCharRole == SCCharacterRole.None)
 			{
 				mCharRole = aGameCharLoader.GetCharacterRole((int)mObjectID);
 			}
@@ -975,7 +975,7 @@ namespace StarChef
 		public void CurrentExpressionDidEnd(UnityEngine.Object inObject)
 		{
 			CRenderElement aEle = (CRenderElement)inObject;
-			CRenderElement aEleToUse = SCCharacterLoader.Instance.GetCharacterElement((int)GetObjectID());
+			CRenderElement aEleToUse = SCUnityCharacterLoader.Instance.GetCharacterElement((int)GetObjectID());
 			// End callbacks can arrive for other elements. The queue advances only when the
 			// finished element is this character's own element, so one character's animation never
 			// pops another's queue.
@@ -1066,7 +1066,7 @@ namespace StarChef
 		public float GetTotalTimeForCurrentExpression()
 		{
 			float aTotalTime = 0.0f;
-			CRenderElement aRenderElement = SCCharacterLoader.Instance.GetCharacterElement((int)GetObjectID());
+			CRenderElement aRenderElement = SCUnityCharacterLoader.Instance.GetCharacterElement((int)GetObjectID());
 			if (null != aRenderElement) 
 			{
 				List<CAnimation> aAnimations = aRenderElement.Animations ();

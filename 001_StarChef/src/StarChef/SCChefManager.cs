@@ -132,7 +132,7 @@ namespace StarChef
 				chefObject.InitializeCharacterWithExpression("idle0");				
 				
 			
-				SCCharacterLoader.Instance.StartAnimationForCharacter( (int)chefObject.GetObjectID() );
+				SCUnityCharacterLoader.Instance.StartAnimation( (int)chefObject.GetObjectID() );
 			
 				
 				SCStateMachine chefStateMachine = new SCStateMachine();

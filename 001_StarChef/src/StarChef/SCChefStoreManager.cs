@@ -469,7 +469,7 @@ public class SCChefStoreManager
 		// 2) ChefStore Tutorial is completed
 		// 3) Player has reached level 9
 		
-		if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScene.eSCUserSceneHome &&  
+		if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf &&  
 			SCGameStateManager.Instance.IsFacebookEnabled() &&
 			SCGameVariablesConfigManager.Instance().GetMaxFBChefStoreSlots() > 0 &&
 			SCTutorialManager.Instance().GetTutorialHandler().IsChefStoreTutorialCompleted() == true &&

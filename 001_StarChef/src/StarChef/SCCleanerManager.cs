@@ -254,7 +254,7 @@ namespace StarChef
 				// The expression and animation are set after the tile position so the character
 				// starts at its final spot.
 				gameObject.InitializeCharacterWithExpression("stand_2");
-				SCCharacterLoader.Instance.StartAnimationForCharacter((int)gameObject.GetObjectID());
+				SCUnityCharacterLoader.Instance.StartAnimation((int)gameObject.GetObjectID());
 				SCStateMachine stateMachine = new SCStateMachine();
 				SCCleanerState state = new SCCleanerState(gameObject.GetObjectID());
 				stateMachine.SetCurrentState(state);

@@ -1566,7 +1566,7 @@ namespace StarChef
                 // The login scene indexes the box table by the login selected count. Every other
                 // scene uses the friend visit count.
                 int inUserSceneIndex = (int)SCUserSceneManager.Instance().GetCurrentUserScene();
-                if (inUserSceneIndex == (int)SCUserSceneManager.SCUserSceneTask.eSCUserSceneTaskLogin)
+                if (inUserSceneIndex == (int)SCUserSceneTag.eSCUserSceneSelf)
                 {
                     inInfoToReturn = SCMysteryGiftBoxConfigManager.Instance.GetMysteryGiftBoxInfo(mMysteryGiftSelectedCount, inUserSceneIndex);
                 }

@@ -236,7 +236,7 @@ namespace StarChef
                     // Only in the intro scene are the loaded identity fields overwritten with the
                     // current device's UID, Facebook ID, Game Center ID and restaurant name. An
                     // empty UID or restaurant name keeps the loaded value.
-                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == USER_SCENE.INTRO)
+                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                     {
                         if (!string.IsNullOrEmpty(SCUIDManager.Instance.GetUIDFromStore()))
                         {
@@ -594,7 +594,7 @@ namespace StarChef
         {
             // Identity is refreshed only in the intro scene. Each field is replaced only when the
             // new value is available and differs.
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == USER_SCENE.INTRO)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if (SCUIDManager.Instance.GetUIDFromStore().Length > 0 && SCUIDManager.Instance.GetUIDFromStore() != mPlayerInfo.GetGameID())
                 {

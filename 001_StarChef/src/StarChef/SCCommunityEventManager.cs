@@ -277,7 +277,7 @@ namespace StarChef
 
         public void FetchPlayerExtraInfos()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.eSceneStates.GAME)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if (mCommunityEventInfo != null)
                 {
@@ -305,7 +305,7 @@ namespace StarChef
         {
             bool canRequestEventInfo = false;
 
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.eSceneStates.GAME)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 float eventInfoRefreshInterval = SCGameVariablesConfigManager.Instance().GetCommunityEventInfoRefreshInterval();
 
@@ -353,7 +353,7 @@ namespace StarChef
         {
             bool canRequestEventStatus = false;
 
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.eSceneStates.GAME)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 float eventStatusRefreshInterval = SCGameVariablesConfigManager.Instance().GetCommunityEventStatusRefreshInterval();
 
@@ -514,7 +514,7 @@ namespace StarChef
                             case (int)SC_MESSAGE_TYPE.SCM_COM_EVENT_INFO:
                                 {
 
-                                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.eSceneStates.GAME)
+                                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                                     {
                                         if (messageData.ContainsKey("ei"))
                                         {
@@ -593,7 +593,7 @@ namespace StarChef
                             case (int)SC_MESSAGE_TYPE.SCM_COM_EVENT_STATUS:
                                 {
 
-                                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.eSceneStates.GAME)
+                                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                                     {
                                         LoadFromServerJson(messageData);
 
@@ -623,7 +623,7 @@ namespace StarChef
 
                             case (int)SC_MESSAGE_TYPE.SCM_COM_EVENT_UPDATE:
                                 {
-                                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.eSceneStates.GAME)
+                                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                                     {
                                         if (messageData.ContainsKey("ei"))
                                         {
@@ -769,9 +769,9 @@ namespace StarChef
                                 }
                                 else
                                 {
-                                    SCUserSceneManager.eSceneStates sceneState = SCUserSceneManager.Instance().GetCurrentUserScene();
+                                    SCUserSceneTag sceneState = SCUserSceneManager.Instance().GetCurrentUserScene();
 
-                                    if (sceneState == SCUserSceneManager.eSceneStates.GAME)
+                                    if (sceneState == SCUserSceneTag.eSCUserSceneSelf)
                                         truckVehicle.SetFollowPathOn();
                                 }
 
@@ -791,9 +791,9 @@ namespace StarChef
                 {
                     if (truck.IsFollowPathOn() == false)
                     {
-                        SCUserSceneManager.eSceneStates sceneState = SCUserSceneManager.Instance().GetCurrentUserScene();
+                        SCUserSceneTag sceneState = SCUserSceneManager.Instance().GetCurrentUserScene();
 
-                        if (sceneState == SCUserSceneManager.eSceneStates.GAME)
+                        if (sceneState == SCUserSceneTag.eSCUserSceneSelf)
                             truck.SetParkOn();
                     }
                 }
@@ -876,7 +876,7 @@ namespace StarChef
         {
             if (SCUserInterfaceManager.Instance().GetGameScene() != null)
             {
-                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.eSceneStates.GAME)
+                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                 {
                     if (mCommunityEventInfo != null)
                     {

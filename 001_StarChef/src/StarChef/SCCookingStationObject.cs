@@ -424,7 +424,7 @@ namespace StarChef
 
                         // Open help requests for this slot are cleared only while the game area
                         // scene is active.
-                        if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserSceneGameArea)
+                        if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                         {
                             // Removing any help request for slot cooking completion immediately
                             SCHelpRequest lHelpRequest = SCHelpRequestManager.Instance.GetHelpRequestFor(mObjectID, lCount, 0);

@@ -149,7 +149,7 @@ namespace StarChef {
 
                 // Animation must start after the outfit and the initial pose are set, so that it
                 // begins from the idle frame.
-                SCCharacterLoader.Instance.StartAnimationForCharacter((int)characterObject.GetObjectID());
+                SCUnityCharacterLoader.Instance.StartAnimation((int)characterObject.GetObjectID());
 
                 SCStateMachine stateMachine = new SCStateMachine();
                 

@@ -372,6 +372,16 @@ namespace StarChef {
         private float mNextDialogDispalyDelay;
         private const float kNextDialogDisplayInterval = 0.8f;
 
+        // Z-orders of the dialogs opened from the map and the menus.
+        public const int SC_DIALOG_RECIPEMENU_PRIORITY = 50, SC_DIALOG_STORAGE_PRIORITY = 50, SC_DIALOG_CHEF_CIRCLE_PRIORITY = 50;
+        public const int SC_DIALOG_STORE_ITEMPICK_PRIORITY = 55, SC_DIALOG_CHANGE_FRIENDS_PRIORITY = 60, SC_DIALOG_INGREDIENTS_PRIORITY = 60;
+        public const int SC_DIALOG_CONSTRUCTOR_PRIORITY = 60, SC_DIALOG_SETTINGS_PRIORITY = 75, SC_DIALOG_SERVER_CHANGE_PRIORITY = 76;
+        public const int SC_DIALOG_INAPP_PRIORITY = 100, SC_DIALOG_GAMESYNC_PRIORITY = 110, SC_DIALOG_GCSYNC_ALERT_PRIORITY = 110;
+
+        // Tags of the community event dialogs.
+        public const int CommunityEventDialog = SceneHandler.SceneType.CommunityEventDialog, CommunityEventMilestoneDialog = 15109;
+        public const int CommunityEventRedeemAndMilestoneDialog = 15110, CommunityEventRewardOutOfShiftDialog = 15111, CommunityEventTutorialLeftPanelDialog = 15112;
+
 
 
     }

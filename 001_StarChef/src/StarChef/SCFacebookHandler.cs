@@ -748,7 +748,7 @@ public class SCFacebookHandler
     public              void                    InterstitialAdDidClick                      (System.Object inObject)
     {
         int aLevelNum = (int) SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-        if ((int) SCUserSceneManager.Instance().GetCurrentUserScene() != (int) eSCUserSceneID.eSCUserSceneIDMap)
+        if ((int) SCUserSceneManager.Instance().GetCurrentUserScene() != (int) SCUserSceneTag.eSCUserSceneSelf)
             aLevelNum = (int) SCUserDetailsManager.Instance.GetCurrentUserLevelNumber();
         SCEventManager.Instance.SendInterstitialAdsClickEvent((int) eSCInterstitialAdSource.eAdReward, aLevelNum );
     }

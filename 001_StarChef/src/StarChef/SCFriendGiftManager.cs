@@ -53,7 +53,7 @@ namespace StarChef
 				int aLevel = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 				// Outside the main scene, the user's own level is used in place of the current
 				// level number.
-				if((int)SCUserSceneManager.Instance().GetCurrentUserScene() != (int)eUserScene.eSCUserSceneTypesMain)
+				if((int)SCUserSceneManager.Instance().GetCurrentUserScene() != (int)SCUserSceneTag.eSCUserSceneSelf)
 				{
 					aLevel = (int)SCUserDetailsManager.Instance.GetCurrentUserLevelNumber();
 				}

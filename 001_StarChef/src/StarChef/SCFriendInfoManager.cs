@@ -1500,7 +1500,7 @@ namespace StarChef
 
             // The flag is stored only while the home scene is showing. In other scenes the
             // computed value is dropped.
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneHome && SCUserInterfaceManager.Instance().GetUserInterfaceScene() != null)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SCUserInterfaceManager.Instance().GetUserInterfaceScene() != null)
             {
                 SCUserDetailsManager.Instance.SetShouldShowNewHelpRequestIcon(aShouldShowNewHelpRequestIcon);
                 SCUserInterfaceManager.Instance().GetUserInterfaceScene().UpdateNewsLetterNotifIcon();
@@ -1746,7 +1746,7 @@ namespace StarChef
                 }
             }
             
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneHome && SCUserInterfaceManager.Instance().GetUserInterfaceScene() != null)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SCUserInterfaceManager.Instance().GetUserInterfaceScene() != null)
                 SCUserInterfaceManager.Instance().GetUserInterfaceScene().UpdateNewsLetterNotifIcon();
             else if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneFriend)
                 SCUserInterfaceManager.Instance().GetUserInterfaceScene().UpdateNeighbourRestaurantGiftIcon();

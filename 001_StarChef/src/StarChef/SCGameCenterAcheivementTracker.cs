@@ -112,7 +112,7 @@ namespace StarChef
 						{
 							SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().ShowGameCenterAchievementUI (inId);
 							int levelCompleted = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-							if( SCUserSceneManager.Instance().GetCurrentUserScene() != SC_USER_SCENE.SC_USER_SCENE_CHEF)
+							if( SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf)
 							{
 								levelCompleted = (int)SCUserDetailsManager.Instance.GetCurrentUserLevelNumber();
 							}

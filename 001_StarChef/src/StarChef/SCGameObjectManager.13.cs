@@ -285,7 +285,7 @@ namespace StarChef
 						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.RestaurantLike) {
 							// The like dialog shows only inside the restaurant scene and only when
 							// the feature is enabled.
-							if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTypes.Restaurant && SCGameVariablesConfigManager.Instance().IsRestaurantLikeEnabled())
+							if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SCGameVariablesConfigManager.Instance().IsRestaurantLikeEnabled())
 							{
 								SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowRestaurantLikeDialog();
 							}

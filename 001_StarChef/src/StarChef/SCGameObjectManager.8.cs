@@ -994,7 +994,7 @@ namespace StarChef
 
 			// The third waiter depends on the home player's hire flag at home, and on the friend's
 			// flag when visiting.
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserSceneHome)
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
             	if(SCUserDetailsManager.Instance.GetHasHiredThirdWaiter())
 				{

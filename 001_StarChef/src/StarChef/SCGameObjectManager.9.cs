@@ -395,7 +395,7 @@ namespace StarChef
                     }
                     // In another user's scene, the count is replaced by the bot or friend like
                     // count and the values above are ignored.
-                    if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneManager.UserSceneTypes.eSCUserSceneTypeOwn)
+                    if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf)
                     {
                         SCUserFaceBookInfo fbInfo       = SCUserDetailsManager.Instance.GetFaceBookInfo();
                         if (SCBotConfigManager.Instance().CheckIsBotId(fbInfo.mFaceBookID) == true)
@@ -448,7 +448,7 @@ namespace StarChef
                                         {
                                             trophyIconEle.SetCurrentGraphicsIndex(iter);
                                         }
-                                        if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.UserSceneTypes.eSCUserSceneTypeOwn)
+                                        if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                                         {
                                             int currentTrophyLevel      = SCUserDetailsManager.Instance.GetRestaurantLikeLevel();
                                             // The level is stored and the event sent only when the
@@ -477,7 +477,7 @@ namespace StarChef
                             }
                         }
                         bool shouldAnim     = false;
-                        if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.UserSceneTypes.eSCUserSceneTypeOwn)
+                        if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                         {
                             if ( SCUserDetailsManager.Instance.HasShownRestaurantLikeDialog() == false 
                                  || SCRestaurantLikeManager.Instance.HasAnyPlayerLikedRecently() == true)
@@ -685,7 +685,7 @@ namespace StarChef
                                 
                                 // The own scene gets the coin animation and other scenes the
                                 // notification animation, matching the popup choice below.
-                                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.UserSceneTypes.eSCUserSceneTypeOwn)
+                                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                                 {
                                     SCSchemaManager.Instance.LoadSpineAnimationForElement(calloutAnimEle, GetTileMapScene().renderScene, "store/coin_rotation", string.Empty);
                                 }
@@ -712,8 +712,8 @@ namespace StarChef
                                 // Popup places alternate by position: even indexes are used in the
                                 // player's own scene, odd indexes in other scenes, and the rest
                                 // are hidden.
-                                if ( (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.UserSceneTypes.eSCUserSceneTypeOwn && iter % 2 == 0)
-                                    || (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneManager.UserSceneTypes.eSCUserSceneTypeOwn && iter % 2 == 1))
+                                if ( (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && iter % 2 == 0)
+                                    || (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf && iter % 2 == 1))
                                 {
                                     calloutEle.SetIsVisible(shouldShow);
                                     // Animation is loaded only into an empty visible callout, so
@@ -721,7 +721,7 @@ namespace StarChef
                                     if (calloutEle.IsVisible() && calloutEle.GetSubElements().Count == 0)
                                     {
                                         string imgPath                      = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeStore, (int)SCStoreSubTypes.eSCStateTypeChefBase);
-                                        if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.UserSceneTypes.eSCUserSceneTypeOwn)
+                                        if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                                         {
                                             SCSchemaManager.Instance.LoadAnimationForElement(calloutEle, GetTileMapScene().renderScene, "store/chef_outlet_coin_anim", string.Empty, imgPath, true);
                                         }

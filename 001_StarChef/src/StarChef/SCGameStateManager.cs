@@ -1292,7 +1292,7 @@ namespace StarChef
 		{	
 			if(!mIsDataLoaded)
 			{
-				if(SCUserSceneManager.Instance().GetCurrentUserScene() == UserScene.USER_SCENE_RESTAURANT)
+				if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 				{
 					if(inJsonObject != null)
 					{

@@ -101,7 +101,7 @@ namespace StarChef
         public void CheckForGameSyncs()
         {
             // Runs only in the player's own game scene.
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SC_USER_SCENE_TYPE.GAME)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if (CanShowGameSyncAlert() && !IsSyncingGame())
                 {
@@ -246,7 +246,7 @@ namespace StarChef
          */
         void GameExists(int inGameSyncType, string inUserName, int inLevel, int inXP)
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SC_USER_SCENE_TYPE.GAME)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 int currentLevel = (int)SCUserDetailsManager.Instance.GetCurrentUserLevelNumber();
                 int currentXp = SCUserDetailsManager.Instance.GetXpCount();

@@ -185,7 +185,7 @@ namespace StarChef
                         newGardener.SetTilePosition(tileCoord);
                         newGardener.InitializeCharacterWithExpression("stand_1");
 
-                        SCCharacterLoader.Instance.StartAnimationForCharacter((int)newGardener.GetObjectID());
+                        SCUnityCharacterLoader.Instance.StartAnimation((int)newGardener.GetObjectID());
 
                         SCStateMachine stateMachine = new SCStateMachine();
                         SCState state = new SCGardenerState(newGardener.GetObjectID());

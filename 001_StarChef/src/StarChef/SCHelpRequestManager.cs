@@ -650,7 +650,7 @@ namespace StarChef
 
 			// The bot handles requests only at home and while the lifetime count is at or below
 			// the configured maximum.
-			if ((SCUserSceneTag.eSCUserSceneHome == SCUserSceneManager.Instance().GetCurrentUserScene()) 
+			if ((SCUserSceneTag.eSCUserSceneSelf == SCUserSceneManager.Instance().GetCurrentUserScene()) 
 			    && (mTotalReqSentSinceFirstLaunch <= SCGameVariablesConfigManager.Instance().GetMaximumHelpRequestForBot()))
 			{
 				handleByBot = true;
@@ -663,7 +663,7 @@ namespace StarChef
 		{
 			SCGameObjectManager gameObjManager = SCGameObjectManager.Instance;
 			
-			if (SCUserSceneTag.eSCUserSceneHome == SCUserSceneManager.Instance().GetCurrentUserScene())
+			if (SCUserSceneTag.eSCUserSceneSelf == SCUserSceneManager.Instance().GetCurrentUserScene())
 			{
 				// Keys are object ids, so two recipe-less requests for the same object with no
 				// game object make Add throw on the second.
@@ -930,7 +930,7 @@ namespace StarChef
 			if (mServerStatusCheckDeltaAccum > refreshInterval)
 			{
 				// Status checks go out only at home, but the timer resets in any scene.
-				if (SCUserSceneTag.eSCUserSceneHome == SCUserSceneManager.Instance().GetCurrentUserScene())
+				if (SCUserSceneTag.eSCUserSceneSelf == SCUserSceneManager.Instance().GetCurrentUserScene())
 				{
 					CheckAllHelpRequests();
 				}
@@ -1234,7 +1234,7 @@ namespace StarChef
 						SCSlotCookInfo sci = so.GetSlotCookInfos()[slotId];
 						if (sci != null)
 						{
-							if (sci.mCookState == SCCookStates.eSCCookStateNone || sci.mCookState == SCCookStates.eSCCookStateComplete)
+							if (sci.mCookState == SCCookStates.eSCCookStateIdle || sci.mCookState == SCCookStates.eSCCookStateComplete)
 							{
 								SCGameObjectManager.Instance.RemoveHelperIcon(objId);
 								if (sectionRemoved.ContainsKey(req.mGameObjectId) == false)
@@ -1287,7 +1287,7 @@ namespace StarChef
 			if ((SCUserInterfaceManager.Instance().GetGameScene() != null) &&
 			    (SCUserInterfaceManager.Instance().GetGameScene().IsGameLoadingCompleted() == true))
 			{
-				if (SCUserSceneTag.eSCUserSceneHome == SCUserSceneManager.Instance().GetCurrentUserScene())
+				if (SCUserSceneTag.eSCUserSceneSelf == SCUserSceneManager.Instance().GetCurrentUserScene())
 				{
 					SCCateringOrderManager.Instance.CheckAndUpdateCateringHelpInfo();
 				}

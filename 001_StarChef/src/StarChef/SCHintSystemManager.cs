@@ -824,7 +824,7 @@ namespace StarChef {
                                             SCSlotCookInfo slotCookInfo = slotCookInfoList[scIndex];
                                             // The first unlocked, idle slot is chosen. Its index
                                             // is kept so the tutorial step can point at that slot.
-                                            if (slotCookInfo.mIsUnlocked && slotCookInfo.mCookState == SCCookState.eSCCookStateNotCooking)
+                                            if (slotCookInfo.mIsUnlocked && slotCookInfo.mCookState == SCCookStates.eSCCookStateIdle)
                                             {
                                                 mHintInfo.mTableAreaId = (int)order.GetAreaID();
 
@@ -890,7 +890,7 @@ namespace StarChef {
                                                             for (int scIndex = 0; scIndex < slotCookInfoList.Count; scIndex++)
                                                             {
                                                                 SCSlotCookInfo slotCookInfo = slotCookInfoList[scIndex];
-                                                                if (slotCookInfo.mIsUnlocked && slotCookInfo.mCookState == SCCookState.eSCCookStateNotCooking)
+                                                                if (slotCookInfo.mIsUnlocked && slotCookInfo.mCookState == SCCookStates.eSCCookStateIdle)
                                                                 {
                                                                     mHintInfo.mTableAreaId = (int)order.GetAreaID();
 

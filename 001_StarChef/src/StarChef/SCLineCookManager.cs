@@ -214,7 +214,7 @@ namespace StarChef
 				// Per the existing note, this must run after the entity is set. It must also run
 				// before the animation is started on the next line.
 				newActorObject.InitializeCharacterWithExpression( "idle0" ); // must be called after setting the entity 
-				SCCharacterLoader.Instance.StartAnimationForCharacter( (int)newActorObject.GetObjectID( ));
+				SCUnityCharacterLoader.Instance.StartAnimation( (int)newActorObject.GetObjectID( ));
 				
 				// Each cook gets its own state machine that starts in SCLineCookState. Hide and
 				// show pause and restore this machine.

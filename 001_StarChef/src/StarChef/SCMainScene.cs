@@ -585,7 +585,7 @@ namespace StarChef
 						mIsCheckedDownloadedAssets = true;
 					}
                 
-					if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeRestaurant &&
+					if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf &&
 						mLoadingStage != SCGameLoadingStage.eSCGameLoadingStageDownloadAsset &&
 						SCAssetUpdater.Instance().IsDownloading() == false &&
 						SCAssetUpdater.Instance().IsCriticalUpdateInProgress() == false)
@@ -850,7 +850,7 @@ namespace StarChef
             SCUserInterfaceManager.Instance().GetGameScene().GameLoadingCompleted(false);
             // Interstitials show only in the restaurant scene. A pending request is dropped
             // anywhere else.
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneType.eSCUserSceneTypeRestaurant)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf)
             {
                 mCanShowAd = false;
             }
@@ -901,7 +901,7 @@ namespace StarChef
 				SCUserInterfaceManager.Instance().GetUserInterfaceScene().mInterfaceScene.ShowGDPRDialog();
 			}
 
-			if (mIsFromBackground && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeRestaurant)
+			if (mIsFromBackground && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				SCUserDetailsManager.Instance.SetLevelSessions(SCUserDetailsManager.Instance.GetLevelSessions() + 1); 
 			}
@@ -936,7 +936,7 @@ namespace StarChef
 
 			SCFacebookHandler.Instance.ClaimPendingFBShareRewards();
 
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeRestaurant)
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				renderElement.PerformSelectorAfterDelay(ClaimSpecialRewards, 0.7f);
 	
@@ -1194,7 +1194,7 @@ namespace StarChef
                     mLoadingStage = SCGameLoadingStage.eSCGameLoadingStageNone;
                     mLoadingPercent = 0;
 					
-                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeRestaurant)
+                    if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                     {
 						uiScene.mInterfaceScene.gameObject.SetActive(true);
                         SceneHandler.Instance().mTopMenu.gameObject.gameObject.SetActive(true);

@@ -71,7 +71,7 @@ namespace StarChef
 			// Fetches only in the restaurant scene and at most once per configured interval; the
 			// check time is set before the request, so a failed request also waits out the
 			// interval.
-			if((int)SCUserSceneManager.Instance().GetCurrentUserScene() == (int)eSCUserScene.eSCUserSceneRestaurant)
+			if((int)SCUserSceneManager.Instance().GetCurrentUserScene() == (int)SCUserSceneTag.eSCUserSceneSelf)
 			{
 				int updateInterval =  SCGameVariablesConfigManager.Instance().GetNewsLetterUpdateInterval();
 				double currentTime = SCGameTimeManager.Instance().GetCurrentTime();
@@ -240,7 +240,7 @@ namespace StarChef
 		/// </summary>
 		public void CheckAndUpdateGameObjectForNewsLetters()
 		{
-			if((int) SCUserSceneManager.Instance().GetCurrentUserScene() == (int) eSCUserScene.eSCUserSceneRestaurant)
+			if((int) SCUserSceneManager.Instance().GetCurrentUserScene() == (int) SCUserSceneTag.eSCUserSceneSelf)
 			{
 
 				double latestNewsId = GetLatestNewsLetterId();

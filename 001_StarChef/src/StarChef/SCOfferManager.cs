@@ -204,7 +204,7 @@ namespace StarChef
 		/// </summary>
 		public void CheckAndGeneratePersonalOfferPack()
 		{
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eUserSceneKitchen)
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				if(SCUserDetailsManager.Instance.GetCurrentLevelNumber() >= SCGameVariablesConfigManager.Instance().GetPersonalOfferPackLevel())
 				{

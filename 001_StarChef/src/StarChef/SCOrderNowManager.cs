@@ -271,11 +271,11 @@ namespace StarChef
 				// States other than delivered or browsing keep a break length of 0, so the break
 				// ends on the next check.
 				int orderNowBreakTime = 0;
-				if( SCUserDetailsManager.Instance.GetOrderNowState() == (int)ORDER_NOW_STATE.ORDER_NOW_STATE_DELIVERED )
+				if( SCUserDetailsManager.Instance.GetOrderNowState() == (int)OrderNowState.eOrderNowStateNormalBreak )
 				{
 					orderNowBreakTime = SCGameVariablesConfigManager.Instance().GetOrderNowBreakTime();
 				}
-				else if ( SCUserDetailsManager.Instance.GetOrderNowState() == (int)ORDER_NOW_STATE.ORDER_NOW_STATE_BROWSING )
+				else if ( SCUserDetailsManager.Instance.GetOrderNowState() == (int)OrderNowState.eOrderNowStateShortBreak )
 				{
 					orderNowBreakTime = SCGameVariablesConfigManager.Instance().GetOrderNowShortBreakTime();
 				}

@@ -36,7 +36,7 @@ namespace StarChef
 		/// </summary>
 		public void Update( float inDelta ) 
 		{
-			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SC_USER_SCENE_TYPE.SC_USER_SCENE_TYPE_STANDARD )
+			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf )
 			{
 				SCUserParkingLotInfo parkingLotInfo = SCUserDetailsManager.Instance.GetParkingLotInfo();
 				
@@ -89,7 +89,7 @@ namespace StarChef
 		public void ShowParkingLotDirtyDialog() 
 		{
 			SCUserInterfaceScene uiScene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();
-			List< SCGameObject > parkingLotList = SCGameObjectManager.Instance.GetGameObjectsOfEntityTypeWithTerrainGroupId ( SCGameEntityTypes.eSCGameEntityTypeSpecial, SCTerrainGroups.PARKING_LOT_TERRAIN_GROUP_ID ) ;
+			List< SCGameObject > parkingLotList = SCGameObjectManager.Instance.GetGameObjectsOfEntityTypeWithTerrainGroupId ( SCGameEntityTypes.eSCGameEntityTypeSpecial, (uint)SCTerrainGroups.eParkingLot ) ;
 			// Expects at least one parking lot object in the special terrain group; index 0 throws
 			// when there is none.
 			SCGameEntity parkingLot = parkingLotList[0].GetGameEntityRef();
@@ -228,7 +228,7 @@ namespace StarChef
 		
 		public void SpawnDirtyBoard() 
 		{
-			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SC_USER_SCENE_TYPE.SC_USER_SCENE_TYPE_STANDARD )
+			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf )
 			{
 				List< SCGameObject > dirtyBoardList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint ) SCUserTerrainIds.DIRTY_POPUP_TERRAIN_ID );
 				SCGameObject dirtyBoard = null;
@@ -317,7 +317,7 @@ namespace StarChef
 		
 		public void SpawnMaintenanceBoard() 
 		{
-			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SC_USER_SCENE_TYPE.SC_USER_SCENE_TYPE_STANDARD )
+			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf )
 			{
 				List< SCGameObject > maintenanceBoardList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint ) SCUserTerrainIds.MAINTENANCE_POPUP_TERRAIN_ID );
 				SCGameObject maintenanceBoard = null;
@@ -429,7 +429,7 @@ namespace StarChef
 		public void LoadParkingLot() 
 		{
 			// Only add the game object if user is in his own restaurant
-			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SC_USER_SCENE_TYPE.SC_USER_SCENE_TYPE_STANDARD )
+			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf )
 			{
 				SCUserParkingLotInfo parkingLotInfo = SCUserDetailsManager.Instance.GetParkingLotInfo();
 				

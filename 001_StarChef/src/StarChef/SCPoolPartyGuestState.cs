@@ -311,12 +311,12 @@ namespace StarChef
 	    				
 	    			case SCDefaults.SC_POOL_PARTY_GUEST_STATE.DANCE:
 	    				SetExpressionOfType("dance");
-	    				SCCharacterLoader.Instance.StartAnimationForCharacter(mGuestId);
+	    				SCUnityCharacterLoader.Instance.StartAnimation(mGuestId);
 	    				break;
 	    				
 	    			case SCDefaults.SC_POOL_PARTY_GUEST_STATE.SIT:
 	    				SetExpressionOfType("sit");
-	    				SCCharacterLoader.Instance.StartAnimationForCharacter(mGuestId);
+	    				SCUnityCharacterLoader.Instance.StartAnimation(mGuestId);
 	    				break;
 	    				
 	    			case SCDefaults.SC_POOL_PARTY_GUEST_STATE.FLOAT:
@@ -324,7 +324,7 @@ namespace StarChef
 	    				// switching at once, so an expression already playing, such as a slide,
 	    				// can finish first.
 	    				PlayNextExpressionOfType("float");
-	    				SCCharacterLoader.Instance.StartAnimationForCharacter(mGuestId);
+	    				SCUnityCharacterLoader.Instance.StartAnimation(mGuestId);
 	    				break;
 	    				
 	    			case SCDefaults.SC_POOL_PARTY_GUEST_STATE.SLIDE:
@@ -901,7 +901,7 @@ namespace StarChef
 				// walks out.
 				chaObj.GetRenderElementRef().SetScaleValue(CGeometry.CPointMake(1 * SCDefaults.kTileMapTileScale, 1 * SCDefaults.kTileMapTileScale));
 				
-				SCCharacterLoader.Instance.StartAnimationForCharacter(mGuestId);
+				SCUnityCharacterLoader.Instance.StartAnimation(mGuestId);
 			}
 			
 			public void ReachedShowerRoomDoorFromInside(object inObj)

@@ -154,7 +154,7 @@ namespace StarChef
 
         public void SpawnMenuCallout()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 List<SCGameObject> calloutObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177);
                 if (calloutObjectList.Count == 0)
@@ -181,7 +181,7 @@ namespace StarChef
         
         public void SpawnRewardCallout()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 List<SCGameObject> calloutObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10176);
                 if (calloutObjectList.Count == 0)
@@ -199,7 +199,7 @@ namespace StarChef
         
         public void SpawnDirtyBoard()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 List<SCGameObject> dirtyObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171);
                 SCGameObject dirtyBoard = null;
@@ -247,7 +247,7 @@ namespace StarChef
         
         public void SpawnMaintenanceBoard()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 List<SCGameObject> maintenanceObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172);
                 SCGameObject maintenanceBoard = null;
@@ -285,7 +285,7 @@ namespace StarChef
 
         public void StartCharacterSimulation()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 SCUserPoolPartyInfo userPoolPartyInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo();
 
@@ -312,7 +312,7 @@ namespace StarChef
                             SCCharacterObject characterObject = SCPoolPartyGuestManager.Instance.SpawnGuest(guestEntity, CGeometry.CPointMake(245, 190), userPoolPartyGuestInfo.GetCasualOutfitIndex(), 0);
                             userPoolPartyGuestInfo.SetObjectId((int)characterObject.GetObjectID());
                             characterObject.InitializeCharacterWithExpression("walk");
-                            SCCharacterLoader.Instance.StartAnimationForCharacter((int)characterObject.GetObjectID());
+                            SCUnityCharacterLoader.Instance.StartAnimation((int)characterObject.GetObjectID());
                             SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessagePoolPartyGuestDoParty, 0, characterObject.GetObjectID(), 0, null);
                         }
                     }
@@ -323,7 +323,7 @@ namespace StarChef
                             SCCharacterObject characterObject = SCPoolPartyGuestManager.Instance.SpawnGuest(guestEntity, CGeometry.CPointMake(245, 190), userPoolPartyGuestInfo.GetCasualOutfitIndex(), 0);
                             userPoolPartyGuestInfo.SetObjectId((int)characterObject.GetObjectID());
                             characterObject.InitializeCharacterWithExpression("walk");
-                            SCCharacterLoader.Instance.StartAnimationForCharacter((int)characterObject.GetObjectID());
+                            SCUnityCharacterLoader.Instance.StartAnimation((int)characterObject.GetObjectID());
                             SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessagePoolPartyGuestGoToParty, 0, characterObject.GetObjectID(), offset, null);
                             if ((i % 2) > 0)
                             {
@@ -345,7 +345,7 @@ namespace StarChef
         /// </summary>
         public void SetupCharacterSimulation()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 SCUserPoolPartyInfo userPoolPartyInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo();
 
@@ -364,7 +364,7 @@ namespace StarChef
                         SCCharacterObject characterObject = SCPoolPartyGuestManager.Instance.SpawnGuest(guestEntity, CGeometry.CPointMake(245, 190), userPoolPartyGuestInfo.GetCasualOutfitIndex(), 0);
                         userPoolPartyGuestInfo.SetObjectId((int)characterObject.GetObjectID());
                         characterObject.InitializeCharacterWithExpression("walk");
-                        SCCharacterLoader.Instance.StartAnimationForCharacter((int)characterObject.GetObjectID());
+                        SCUnityCharacterLoader.Instance.StartAnimation((int)characterObject.GetObjectID());
                         SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessagePoolPartyGuestDoParty, 0, characterObject.GetObjectID(), 0, null);
                     }
                 }
@@ -373,11 +373,11 @@ namespace StarChef
 
         public void StartWaiterSimulation()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 RemoveAllWaiterObjects();
                 SCCharacterObject waiter = SCWaiterManager.Instance.SpawnPoolPartyWaiter(CGeometry.CPointMake(183, 181));
-                SCCharacterLoader.Instance.StartAnimationForCharacter((int)waiter.GetObjectID());
+                SCUnityCharacterLoader.Instance.StartAnimation((int)waiter.GetObjectID());
                 SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessagePoolPartyWaiterWalk, 0, waiter.GetObjectID(), 0, null);
             }
         }
@@ -737,7 +737,7 @@ namespace StarChef
 
         public void LoadParty()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
 
                 SCUserPoolPartyInfo userPoolPartyInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo();
@@ -1568,7 +1568,7 @@ namespace StarChef
         
         public void CheckAndShowSpecialRecipeRequests()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 SCUserPoolPartyInfo userPoolPartyInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo();
                 List<SCUserPoolPartyRecipeRequestInfo> requestInfos = userPoolPartyInfo.GetSpecialRecipeRequestInfos();
@@ -1832,7 +1832,7 @@ namespace StarChef
         
         public void CheckAndShowGuestHappinessBubbles()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 SCUserPoolPartyInfo userPoolPartyInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo();
                 List<SCUserPoolPartyGuestHappinessBubbleInfo> bubbleInfos = userPoolPartyInfo.GetGuestHappinessBubbleInfos();
@@ -2434,7 +2434,7 @@ namespace StarChef
         /// </summary>
         public void Update(float inDelta)
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneTypeHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 SCUserPoolPartyInfo userPoolPartyInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo();
                 if (userPoolPartyInfo != null)

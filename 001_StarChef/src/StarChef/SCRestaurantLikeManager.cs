@@ -214,7 +214,7 @@ public class SCRestaurantLikeManager
 		{
 			if( mDelta <= 0 )
 			{
-				if( SCUserSceneManager.Instance().GetCurrentUserScene() == USER_SCENE_TYPE.USERSCENE_NEIGHBOURRESTAURANT && 
+				if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneFriend && 
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber() >= SCGameVariablesConfigManager.Instance().GetRestaurantVoteLevel() )
 				{
 					// every X seconds refresh list
@@ -513,7 +513,7 @@ public class SCRestaurantLikeManager
 	/// </summary>
 	public void RequestLikeRestaurantDidFail( object inObject )
 	{
-		if( SCUserSceneManager.Instance().GetCurrentUserScene() != USER_SCENE_TYPE.USERSCENE_NEIGHBOURRESTAURANT )
+		if( SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneFriend )
 		{
 			// vote failed, remove the ID of the restaurant
 			RemoveLikedRestaurantId( SCUserStateManager.Instance.GetGameId() );
@@ -521,7 +521,7 @@ public class SCRestaurantLikeManager
 			
 			SCUserInterfaceManager.Instance().GetUserInterfaceScene().UpdateNeighbourTopMenu();
 			
-			if( SCUserSceneManager.Instance().GetCurrentUserScene() != USER_SCENE_TYPE.USERSCENE_NEIGHBOURRESTAURANT &&
+			if( SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneFriend &&
 				SCBotConfigManager.Instance().CheckIsBotId( SCUserDetailsManager.Instance.GetFaceBookInfo().mFaceBookID ) )
 			{
 				if( SCUserDetailsManager.Instance.GetBotRestaurantLikes () > 0 )

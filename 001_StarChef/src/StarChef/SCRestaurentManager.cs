@@ -169,7 +169,7 @@ namespace StarChef
 				// let UpdateRestaurent see an empty queue and skip a chef.
 				mAssociateChefsForAppliances.Clear ();
 				SCUserDetailsManager.Instance.UpdatedStarUpGoals ();
-				if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTypes.eSCUserSceneTypeDecor)
+				if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 				{
 					SCUserInterfaceScene anUserInterfaceScene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();
 					if(!SCUserDetailsManager.Instance.GetIsThereAnyGoalAchievementToShow())

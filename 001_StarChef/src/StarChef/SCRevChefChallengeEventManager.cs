@@ -3122,7 +3122,7 @@ namespace StarChef
 			for (int i = 0; i < inRewardList.Count; i++) {
 				SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity((uint)inRewardList[i]);
 				
-				bool isCookedRecipe = gameEntity.GetHarvestState() == (int)SCHarvestStates.eSCHarvestStateCooked;
+				bool isCookedRecipe = gameEntity.GetHarvestState() == (int)SCHarvestState.eSCHarvestStateCooked;
 				
 				//if in entity list -  already present as cooked recipe.
 				if(isCookedRecipe)

@@ -11,6 +11,26 @@ namespace StarChef
 	public class SCSchemaManager
 	{
 		/// <summary>
+		/// Sub-types of the special objects that the special object dialog shows.
+		/// </summary>
+		public enum SC_SUB_TYPE
+		{
+			TUTOR_CABINET = (int)SCSpecialSubTypes.eSCSpecialTypeWineCounter,
+			BAND_PRACTICE_STAGE = (int)SCSpecialSubTypes.eSCSpecialTypeStage,
+			PARKING_STAGE = (int)SCSpecialSubTypes.eSCSpecialTypeParkingLot
+		}
+
+		/// <summary>
+		/// Button tags of the special object dialog, as the tutorial handler knows them.
+		/// </summary>
+		public enum SC_BUTTON_TYPE
+		{
+			ADD_SUPPLY = 5686,
+			CLOSE = 5687,
+			COLLECT = 5694
+		}
+
+		/// <summary>
 		/// The _instance.
 		/// </summary>
 		private static readonly SCSchemaManager instance = new SCSchemaManager();

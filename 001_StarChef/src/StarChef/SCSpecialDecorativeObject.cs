@@ -109,7 +109,7 @@ namespace StarChef
 		public override void Update(float inVal)
 		{
 			base.Update(inVal);
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == eSCUserScene.eUserSceneLocalKitchen)
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				mDelayAccum += inVal;
 

@@ -338,7 +338,7 @@ namespace StarChef
                                     }
                                     lCharacterObj.SetTilePosition(new CPoint(0, 0));
                                     lCharacterObj.InitializeCharacterWithExpression("idle", null);
-                                    SCCharacterLoader.Instance.StartAnimationForCharacter((int)lCharacterObj.GetObjectID());
+                                    SCUnityCharacterLoader.Instance.StartAnimation((int)lCharacterObj.GetObjectID());
                                     mActors.Clear();
                                     mActors.Add(lCharacterObj.GetObjectID());
 									lCharacterObj.Release();

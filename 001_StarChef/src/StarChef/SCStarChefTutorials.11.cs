@@ -287,8 +287,8 @@ namespace StarChef
 				else if(SCTutorialManager.Instance().GetCurrentTutorialNumber() == 221)//Level Up Restuarant Goal Dialog close tetrio
 				{
 					SCTutorialManager.Instance().TutorialStepCompleted();
-					SCUserSceneType userSceneType = SCUserSceneManager.Instance().GetCurrentUserScene();
-					if(userSceneType == SCUserSceneType.eSCUserSceneRestaurant && !SCTutorialManager.Instance().IsTutorialStepCompleted(133))
+					SCUserSceneTag userSceneType = SCUserSceneManager.Instance().GetCurrentUserScene();
+					if(userSceneType == SCUserSceneTag.eSCUserSceneSelf && !SCTutorialManager.Instance().IsTutorialStepCompleted(133))
 						SCTutorialManager.Instance().ShowTutorialStep(133);
 				}
 				return; // we are inside the tutorial so no need to initiate more tutorial
@@ -646,7 +646,7 @@ namespace StarChef
 		/// </summary>
 		public void ShowChefStoreTutorial()
 		{
-			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserSceneRestaurant && 
+			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && 
 				!SCTutorialManager.Instance().IsTutorialStepCompleted(130) && 
 				SCUserDetailsManager.Instance.GetCurrentLevelNumber() == 9 &&
 				!SCGameTimeManager.Instance().IsInLocalSave() &&

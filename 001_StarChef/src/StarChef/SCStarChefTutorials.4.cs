@@ -115,7 +115,7 @@ namespace StarChef
                             SCBotInfoManager.Instance.SetGiftSentByBotTime(kBotInfoMap[0].mId, SCGameTimeManager.Instance().GetCurrentTime());
                             // The newsletter notification is turned on only while the kitchen
                             // scene is current; on other scenes the gift time is still recorded.
-                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.SC_SCENE.EKITCHEN_SCENE)
+                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                             {
                                 SceneHandler.Instance().mUserInterfaceScene.mNewsLetterNotification.SetActive(true);
                             }
@@ -717,7 +717,7 @@ namespace StarChef
                             // The notification element is looked up by tag 4717 and shown only in
                             // the kitchen scene. The lookup result is used without a null check.
                             CRenderElement _socialNewGiftNotification = kUserInterfaceScene.renderElement.ChildWithTag(4717);
-                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.SC_SCENE.EKITCHEN_SCENE)
+                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                             {
                                 _socialNewGiftNotification.SetIsVisible(true);
                             }
@@ -1261,7 +1261,7 @@ namespace StarChef
                         // The text depends on the player's state: not authorized uses 02a,
                         // authorized but unable to play the catalog uses 02b, and fully able uses
                         // 02c.
-                        if ( AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus() != CloudServiceAuthorizationStatus.Authorized )
+                        if ( AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus() != CloudServiceAuthorizationStatus.CloudServiceAuthorizationStatusAuthorized )
                         {
                             kTutorialSmallBottomDialog.mDesc.SetText( CLocalizationManager.Instance().GetLocalizedStringForKey( "APL_MSC_TUT_02a", string.Empty ) );
                         }

@@ -763,7 +763,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 			// The text is chosen in order: not authorized comes first, then authorized but unable
 			// to play the catalog, then fully able. Only the first failing check decides which key
 			// is shown.
-			if (AppleMusic.AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus () != AppleMusic.CloudServiceAuthorizationStatus.Authorized) {
+			if (AppleMusic.AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus () != AppleMusic.CloudServiceAuthorizationStatus.CloudServiceAuthorizationStatusAuthorized) {
 				GameObject_Ext.SetText (dialogScene23.mDesc, CLocalizationManager.Instance ().GetLocalizedStringForKey ("APL_MSC_TUT_02a", string.Empty));
 			} else if (!AppleMusic.AppleMusicManager.Instance.CanPlayMusicCatalog ()) {
 				GameObject_Ext.SetText (dialogScene23.mDesc, CLocalizationManager.Instance ().GetLocalizedStringForKey ("APL_MSC_TUT_02b", string.Empty));

@@ -38,7 +38,7 @@ namespace StarChef
             int ingrCount = 0;
             int capacity = (int)mStorageCapacity;
 
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.SCURS_HOMEWINDOW)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if (inEntity.GetEntitySubType() == 0x00000002)//StorageType.REFRIGERATOR)
                 {

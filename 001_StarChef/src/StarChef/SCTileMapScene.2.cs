@@ -17,7 +17,7 @@ namespace StarChef{
             SCStarChefDelegate.Instance().initSegTar();
 
 			if (SCStarChefDelegate.Instance().isSegTarInitialized () 
-			    && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneTerrain)
+			    && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				SCEventManager.Instance.SendSegTarVirtualCurrencyData();
 			}
@@ -44,7 +44,7 @@ namespace StarChef{
 			uint lUserLevel = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			
 			CheckAndShowCateringBoard();
-			if (lUserSceneTag == SCUserSceneTag.eSCUserSceneTerrain)
+			if (lUserSceneTag == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				uint lCollectibleId = SCCollectiblesConfigManager.Instance().GetCollectibleToBeCollectedId();
 				int lCollectibleAmount = SCCollectiblesConfigManager.Instance().GetCollectibleToBeCollectedAmount();
@@ -395,7 +395,7 @@ namespace StarChef{
 			ChefStoreItemsUpdated (null);
 			// From level 9 on your own terrain, the camera pans only when the load is not instant
 			// and the chef store is enabled. When either check fails there is no pan at all.
-			if (lUserLevel >= 9 && lUserSceneTag == SCUserSceneTag.eSCUserSceneTerrain)	// for level 9 and onward.
+			if (lUserLevel >= 9 && lUserSceneTag == SCUserSceneTag.eSCUserSceneSelf)	// for level 9 and onward.
 			{
 				if (!isInstant && !SCGameVariablesConfigManager.Instance().IsChefStoreDisabled())
 				{
@@ -435,7 +435,7 @@ namespace StarChef{
 			
 			CheckAndCallTutorialCallback();
 			
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneTerrain)
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				// On your own terrain the zoom in waits until tutorial step 3 is done. On a
 				// friend's terrain it zooms in on every load that is not instant.
@@ -474,7 +474,7 @@ namespace StarChef{
 			SCUnityAnimationController.Instance().CanCloneNewObjectInUpdate = true;			
 
 
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneTerrain)
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				SCGameObjectManager.Instance.CheckAndShowAcademyProfilePic();
 				SCGameObjectManager.Instance.CheckAndShowWorkshopProfilePic();
@@ -508,7 +508,7 @@ namespace StarChef{
 
         private void AuthenticateGameCenter()
         {
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneTerrain)
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				if (SCGameCenterManager.Instance.CanAskForLogin())
 				{
@@ -686,7 +686,7 @@ namespace StarChef{
          * */
 		private void CheckAndCreateDeliveryGuy()
 		{
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneTerrain)
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				uint lLevel = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 				int orderUnlockLevel = SCGameVariablesConfigManager.Instance().GetOrderNowUnlockLevel();

@@ -623,7 +623,7 @@ namespace StarChef
                 }
 
 
-                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneRestaurant)
+                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                 {
                     // When an object claims the touch in the restaurant scene, no pan or pinch
                     // state is recorded, so the touch does not also move the map.
@@ -729,7 +729,7 @@ namespace StarChef
                 {
                     // Object dragging takes precedence over panning. The pan reference follows the
                     // drag so the camera does not jump when the drag stops.
-                    if ( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneRestaurant && SCGameObjectManager.Instance.HandleGameObjectTouchMove(currentTouchPoint) == true ) {
+                    if ( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SCGameObjectManager.Instance.HandleGameObjectTouchMove(currentTouchPoint) == true ) {
                         canContinue = true;
                         mPrevVelocity = 0;
                         mPreviousTouchTime = SCGameTimeManager.Instance().GetCurrentTime();
@@ -899,7 +899,7 @@ namespace StarChef
                         else
                         {
                             bool isHandled = false;
-                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneRestaurant && sqrCheckMoveDistance < 6.0f)
+                            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && sqrCheckMoveDistance < 6.0f)
                             {
                                 isHandled = SCGameObjectManager.Instance.HandleGameObjectTouchEnded(inTouches[0].currentPoint);
                             }

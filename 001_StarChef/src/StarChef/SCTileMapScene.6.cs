@@ -520,7 +520,7 @@ namespace StarChef
 						SCRestaurantLikeManager.Instance.Update(inDelta);
 					}
 					
-					if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScene.eSCUserKitchenScene)
+					if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 					{
 						SCOrderNowManager.Instance.UpdateOrderNowDetails();
 					}
@@ -555,7 +555,7 @@ namespace StarChef
                 }
                 else
                 {
-                    if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScene.eSCUserKitchenScene)
+                    if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                     {
                         SCTutorialManager.Instance().GetTutorialHandler().ShowTutorialForLevel();
                     }

@@ -102,7 +102,7 @@ namespace StarChef
 			}
 			
 			
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneType.eSCUserScenePlayer)
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				SCGameCenterManager.Instance.LogInToGameCenter();
 			}

@@ -141,7 +141,7 @@ namespace StarChef
 
 			// Inside the chef hut the callout marks newly sold items. Everywhere else it marks
 			// items on sale.
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == eUserScene.CHEF_HUT)
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				shouldShowTag = SCChefStoreManager.Instance.AnyNewSoldItems();
 			}

@@ -353,7 +353,7 @@ namespace StarChef
         {
             bool isAcceptableSeason = false;
             mDidRibbonflyAnimEnd = true;
-            if (inCollectibleState == 3 && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneRoot)
+            if (inCollectibleState == 3 && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 isAcceptableSeason = true;
             }
@@ -484,7 +484,7 @@ namespace StarChef
                             ret.InitializeCharacterWithExpression("show"); 
                         }
 
-                        SCCharacterLoader.Instance.StartAnimationForCharacter((int)ret.GetObjectID());
+                        SCUnityCharacterLoader.Instance.StartAnimation((int)ret.GetObjectID());
                         CRenderElement child = img.ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG);
                         if (child != null && child.GetSubElements().Count > 0)
                         {

@@ -334,7 +334,7 @@ namespace StarChef
 		/// </summary>
 		public void LoadTutorialsInfoFromJSONObject(Dictionary<string, object> inJsonObject)
 		{
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneType.eUserSceneTypeCurrentUser)
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf)
 			{
 				return;
 			}

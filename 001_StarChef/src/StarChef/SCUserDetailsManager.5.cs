@@ -16,7 +16,7 @@ namespace StarChef
 					// Likes from the server go to the player's own total only on the Home scene;
 					// on any other scene they belong to the friend restaurant being shown, and no
 					// achievements are posted.
-					if ( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScene.SCUS_Home)
+					if ( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 					{
 						mRestaurantLikes = Convert.ToInt32(usersDetails["rest_lks"]);
 						PostInVogueAchievements();
@@ -31,7 +31,7 @@ namespace StarChef
 		
 		public void UpdateCollectiblesFromFriendVisit()
 		{
-			if ( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScene.SCUS_Home )
+			if ( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf )
 			{
 				Dictionary<uint,int> collectibleMap	= SCUserStateManager.Instance.GetCollectiblesCollectedFromFriendMap( );
 				// Keys are copied into a separate list so the loop below can read the source map
@@ -739,7 +739,7 @@ namespace StarChef
 
         public void AddToRequestHelperInfo(SCHelpRequest request)
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScene.SCUS_Home)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 bool add = false;
                 foreach (SCRequestHelperInfo helperInfo in mReqHelperInfo)
@@ -791,7 +791,7 @@ namespace StarChef
         
         public void RemoveExcessHelperInfo()
         {
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScene.SCUS_Home)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 int cnt = SCGameVariablesConfigManager.Instance().GetMaxHelperCnt();
                 // Oldest helpers, at the end of the list, are removed until the count fits the

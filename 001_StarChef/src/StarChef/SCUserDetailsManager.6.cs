@@ -18,7 +18,7 @@ namespace StarChef
 		{
 		    	// Outside the kitchen scene, or before loading has finished, nothing is counted
 		    	// and both goal counters keep their previous values.
-		    	if (SCUserSceneManager.Instance().GetCurrentUserScene() == UserSceneState.UserSceneStateKitchen && mIsLoaded == true)
+		    	if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && mIsLoaded == true)
 			{
 			    	// Goals for moving up are read from the config entry of the star the player
 			    	// holds now. The entry for the next star is used only to tell whether a next

@@ -455,7 +455,7 @@ namespace StarChef
 		/// </summary>
 		public void PostInVogueAchievements()
 		{
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.UserScene.kOwnScene
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf
 			   	&& GetCurrentLevelNumber() >= SCGameVariablesConfigManager.Instance().GetRestaurantVoteLevel())
 			{
 				SCUserAchievementInfo lAchievementInfor  = null;

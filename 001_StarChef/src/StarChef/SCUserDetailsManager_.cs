@@ -679,7 +679,7 @@ namespace StarChef
 
                         // The dialog and the level-up events fire only in the home scene. In any
                         // other scene the level still rises, but without the popup.
-                        if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneHome)
+                        if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                         {
                             userInterfaceScene.ShowLevelUp();
                             SendLevelUpRelatedEvents();
@@ -727,7 +727,7 @@ namespace StarChef
             mIsDataUpdated = true;
             // The analytics level dimension is updated only in the home scene, so a level change
             // set elsewhere does not update it.
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 SCEventManager.Instance.SetLevelCustomDimension((int)mLevelNumber);
             }
@@ -856,7 +856,7 @@ namespace StarChef
         {
             mHasMadeInApp = inMadeInApp;
             // The purchase dimension is likewise updated only in the home scene.
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneHome)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 SCEventManager.Instance.SetIAPCustomDimension(HasMadeInApp());
             }

@@ -342,7 +342,7 @@ namespace StarChef
 		public void SaveUserStateForPlayer (bool isInstant = false, bool forceServerSave = false) {
 
 			// Only the player's own restaurant is ever saved, never a friend's or a bot's scene.
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneMine && SCUIDManager.Instance.CanSaveToUID()) {
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SCUIDManager.Instance.CanSaveToUID()) {
 				
 				int lInterval = 1;
 
@@ -542,7 +542,7 @@ namespace StarChef
 		
 		public void LoadUserStateForPlayer (string inODIN = "") {
 
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneMine) 
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf) 
 			{
 				
 				if (inODIN==string.Empty) 
@@ -744,7 +744,7 @@ namespace StarChef
 			mainScene.SetLoadingStage(SCGameLoadingStage.eSCGameLoadingStageReadProfile);
 			SCUnityAnimationController.Instance().CanCloneNewObjectInUpdate = false;
 			
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneMine)
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				document = (Dictionary<string, object>)SCUtilities.Deserialize(mUserGameState);
 				
@@ -1454,11 +1454,11 @@ namespace StarChef
 					SCRevChefChallengeEventManager.Instance().LoadSavedChefChallengeEvent(profileData);
 					// Community, academy, workshop and luxury data are loaded only for the
 					// player's own restaurant, never from a visited profile.
-					if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneMine){
+					if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf){
 						SCCommunityEventManager.Instance().LoadFromJson(profileData);
 					}
 
-					if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneMine){
+					if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf){
 						SCAcademyManager.Instance().LoadFromJsonServer(profileData);
 						SCAcademyOfferManager.Instance.LoadFromJson(profileData);
 						SCWorkshopManager.Instance().LoadFromJsonServer(profileData);
@@ -1530,7 +1530,7 @@ namespace StarChef
 				yield return new WaitForSeconds(durInSec);
 				
 				try{
-					if (SCUserSceneManager.Instance ().GetCurrentUserScene () == SCUserSceneTag.eSCUserSceneMine) {
+					if (SCUserSceneManager.Instance ().GetCurrentUserScene () == SCUserSceneTag.eSCUserSceneSelf) {
 						SCGameStateManager.Instance.CheckForUnlockedRecipes ();
 					} else {
 						SCRestaurentManager.Instance.SetAppliancesAsWorking ();
@@ -1814,7 +1814,7 @@ namespace StarChef
 			
 			string lGameId = string.Empty;
 
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneMine) {
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf) {
 				lGameId = SCUIDManager.Instance.GetUIDFromStore();
 			}
 			else if (mRandomChefId.Length > 0) {
@@ -2200,7 +2200,7 @@ namespace StarChef
 						// scene.
 						if (lStatus == (int)SC_APPLICATION_STATUS.SCA_SUCCESS) {
 							mIsUserStateSaved = true;
-							if (SCUserSceneManager.Instance().GetCurrentUserScene () == SCUserSceneTag.eSCUserSceneMine)  {
+							if (SCUserSceneManager.Instance().GetCurrentUserScene () == SCUserSceneTag.eSCUserSceneSelf)  {
 
 								SCTutorialManager.Instance().UpdatedToServer (lToken);
 								SCTerrainUnlockManager.Instance.UpdatedToServer (lToken);
@@ -2634,7 +2634,7 @@ namespace StarChef
 
 			SCCateringOrderManager.Instance.DeleteInstance ();
 			
-			SCCharacterLoader.Instance.DeleteInstance ();
+			SCUnityCharacterLoader.Instance.DeleteInstance ();
 			
 			SCDialogManager.Instance.DeleteInstance ();
 			
@@ -2669,7 +2669,7 @@ namespace StarChef
 		
 		public void UpdateGoodies () {
 			
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneMine) {
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf) {
 				
 				double lStartTime = SCUserDetailsManager.Instance.GetGoodiesRefillStartTime ();
 				

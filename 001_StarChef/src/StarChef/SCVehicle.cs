@@ -246,7 +246,7 @@ namespace StarChef
                             SetParkStartTime(SCGameTimeManager.Instance().GetCurrentTime());
                             SetParkOn();
                         }
-                        else if (entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderFoodtruck || entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderFoodtruck2)
+                        else if (entityID == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckOne || entityID == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckTwo)
                         {
                             // Truck cycle: state Zero means it has just reached the shop spot and
                             // becomes One; state Two means it has just reached the reload spot and
@@ -269,9 +269,9 @@ namespace StarChef
                                 SCFoodTruckManager.Instance.FoodTruckInReloadPosition();
                             }
                         }
-                        else if (entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCaterer ||
-                            entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringOriginal ||
-                            entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringSurprise)
+                        else if (entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckOne ||
+                            entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckTwo ||
+                            entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckThree)
                         {
                             if ((int)GetObjectState() == (int)SCGameObjectStates.eSCGameObjectStateZero)
                             {
@@ -288,7 +288,7 @@ namespace StarChef
                                 SCCateringOrderManager.Instance.CateringOrderTruckInDeliverPosition((int)entityID);
                             }
                         }
-                        else if (entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCommunityTruckSurprise)
+                        else if (entityID == (uint)SCGameEntityId.eSCGameEntityIdCommunityTruck)
 	                    {
                             if ((int)GetObjectState() == (int)SCGameObjectStates.eSCGameObjectStateZero)
                             {
@@ -419,12 +419,12 @@ namespace StarChef
             // their sprite as it is.
             if (subType == (uint)SCTrafficVehicleEntityTypes.eSCTrafficTypeNormalVehicle ||
                 subType == (uint)SCTrafficVehicleEntityTypes.eSCTrafficTypeClassicCar ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderFoodtruck ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderFoodtruck2 ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCommunityTruckSurprise ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringOriginal ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringSurprise ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCaterer)
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckOne ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckTwo ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCommunityTruck ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckTwo ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckThree ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckOne)
             {
                 float moveingY = coordinate.y;
                 CRect vehicleFrame = renderElement.GetFrame();
@@ -574,7 +574,7 @@ namespace StarChef
                         //On Park
                     }
                 }
-                else if (entityId == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderFoodtruck || entityId == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderFoodtruck2)
+                else if (entityId == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckOne || entityId == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckTwo)
                 {
                     // Food truck cycle: state One (at the shop) drives the reload path backwards
                     // and closes the shop; state Three (reloaded) drives the path forwards to the
@@ -631,10 +631,10 @@ namespace StarChef
                         }
                     }
                 }
-                else if (entityId == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCaterer ||
-                    entityId == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringOriginal ||
-                    entityId == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringSurprise ||
-                    entityId == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCommunityTruckSurprise)
+                else if (entityId == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckOne ||
+                    entityId == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckTwo ||
+                    entityId == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckThree ||
+                    entityId == (uint)SCGameEntityId.eSCGameEntityIdCommunityTruck)
                 {
                     // Catering and community trucks use their own region's path 0 to reach the
                     // shop and path 1 for the delivery leg, instead of reversing.
@@ -642,15 +642,15 @@ namespace StarChef
                     {
                         uint regionType = (uint)SCTrafficRegions.eSCTrafficTypeCatering;
                         int pathIndex = 0;
-                        if (entityId == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCommunityTruckSurprise)
+                        if (entityId == (uint)SCGameEntityId.eSCGameEntityIdCommunityTruck)
                         {
                             regionType = (uint)SCTrafficRegions.eSCTrafficTypeCommunityTruck;
                         }
-                        else if (entityId == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringOriginal)
+                        else if (entityId == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckTwo)
                         {
                             regionType = (uint)SCTrafficRegions.eSCTrafficTypeCatererOriginal;
                         }
-                        else if (entityId == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringSurprise)
+                        else if (entityId == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckThree)
                         {
                             regionType = (uint)SCTrafficRegions.eSCTrafficTypeCatererSurprise;
                         }
@@ -707,12 +707,12 @@ namespace StarChef
         {
             SCUtilityItem shopItem = (SCUtilityItem)GetGameEntityRef();
             uint entityID = shopItem.GetEntityID();
-            if (entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderFoodtruck ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderFoodtruck2 ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringOriginal ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringSurprise ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCommunityTruckSurprise ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCaterer)
+            if (entityID == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckOne ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckTwo ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckTwo ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckThree ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCommunityTruck ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckOne)
             {
                 CRenderElement renderElement = GetRenderElementRef();
                 SkeletonAnimation skeletonAnimation = null;
@@ -802,12 +802,12 @@ namespace StarChef
         {
             SCUtilityItem shopItem = (SCUtilityItem)GetGameEntityRef();
             uint entityID = shopItem.GetEntityID();
-            if (entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderFoodtruck ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderFoodtruck2 ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringOriginal ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCateringSurprise ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCommunityTruckSurprise ||
-                entityID == (uint)SCUtilityItem.EntityIdOrder.eEntityIdOrderCaterer)
+            if (entityID == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckOne ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckTwo ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckTwo ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckThree ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCommunityTruck ||
+                entityID == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckOne)
             {
                 CRenderElement renderElement = GetRenderElementRef();
                 SkeletonAnimation skeletonAnimation = null;

@@ -122,7 +122,7 @@ namespace StarChef {
 
 			// Refreshes the skater order dialog only while it is visible, so waiter count changes
 			// show up at once.
-			OrderViewScene vOrderScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(SCConstants.SC_ORDERVIEW_SKATER_DIALOG);
+			OrderViewScene vOrderScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(SceneHandler.SceneType.OrderViewScene);
 
 			if(vOrderScene != null && vOrderScene.gameObject.IsVisible()){
 				vOrderScene.UpdateOrders();
@@ -151,20 +151,20 @@ namespace StarChef {
 						// character is in academy training the three regular waiter types take
 						// over.
 						if (inOrderWheelType == SCApplianceSubTypes.eSCApplianceGardenOrderWheel) {
-							if (!SCAcademyManager.Instance().IsTraningCharacterWithEntityId(SCConstants.SC_GARDEN_ENTITY_ID)) {
-								if (vGameObject != null && vGameObject.GetGameEntityRef () != null && vGameObject.GetGameEntityRef ().GetEntityID () == SCConstants.SC_GARDEN_ENTITY_ID) {
+							if (!SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdGardenWaiter)) {
+								if (vGameObject != null && vGameObject.GetGameEntityRef () != null && vGameObject.GetGameEntityRef ().GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdGardenWaiter) {
 									vOutput = vWaiterId;
 								}
 							} else {
 								if (vGameObject != null && vGameObject.GetGameEntityRef () != null) {
-									if (vGameObject.GetGameEntityRef ().GetEntityID () == SCConstants.SC_SS_WAITER_ENTITY_ID || vGameObject.GetGameEntityRef ().GetEntityID () == SCConstants.SC_SS_SHADOW_ENTITY_ID || vGameObject.GetGameEntityRef ().GetEntityID () == SCConstants.SC_SS_WAITER3_ENTITY_ID) {
+									if (vGameObject.GetGameEntityRef ().GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdDefaultWaiter || vGameObject.GetGameEntityRef ().GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdFatWaiter || vGameObject.GetGameEntityRef ().GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdThirdWaiter) {
 										vOutput = vWaiterId;
 									}
 								}
 							}
 						} else {
 							if (vGameObject != null && vGameObject.GetGameEntityRef () != null) {
-								if (vGameObject.GetGameEntityRef ().GetEntityID () == SCConstants.SC_SS_WAITER_ENTITY_ID || vGameObject.GetGameEntityRef ().GetEntityID () == SCConstants.SC_SS_SHADOW_ENTITY_ID || vGameObject.GetGameEntityRef ().GetEntityID () == SCConstants.SC_SS_WAITER3_ENTITY_ID) {
+								if (vGameObject.GetGameEntityRef ().GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdDefaultWaiter || vGameObject.GetGameEntityRef ().GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdFatWaiter || vGameObject.GetGameEntityRef ().GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdThirdWaiter) {
 									vOutput = vWaiterId;
 								}
 							}
@@ -182,7 +182,7 @@ namespace StarChef {
 
 			// The pool party waiter is not tracked in mWaiters; its freedom comes only from the
 			// pool party state, and states 0, 1, 5 and 6 count as free.
-			if (inWaiterEnityID == SCConstants.SC_POOL_PARTY_WAITER_ENTITY_ID) {
+			if (inWaiterEnityID == (int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter) {
 				int vPoolPartState = SCUserDetailsManager.Instance.GetPoolPartyInfo().GetState();
 
 				if (vPoolPartState == 5 || vPoolPartState == 6 || vPoolPartState == 0 || vPoolPartState == 1) {
@@ -238,11 +238,11 @@ namespace StarChef {
 							// The garden waiter takes the first Japanese table in queue order at
 							// once and returns, ahead of any distance comparison, unless the
 							// garden character is in training.
-							if(vGameEntity.GetEntityID() == SCConstants.SC_GARDEN_ENTITY_ID){
+							if(vGameEntity.GetEntityID() == (int)SCGameEntityId.eSCGameEntityIdGardenWaiter){
 								foreach(uint vObjId in inTables){
 									SCGameObject vWaiterTable = SCGameObjectManager.Instance.GetGameObjectFromId(vObjId);
 									SCGameEntity vTableEntity = vWaiterTable.GetGameEntityRef();
-									if(vTableEntity != null && vTableEntity.GetEntitySubType() == (uint)SCPropertySubTypes.eSCPropertyJapaneseTable && !SCAcademyManager.Instance().IsTraningCharacterWithEntityId(SCConstants.SC_GARDEN_ENTITY_ID)){
+									if(vTableEntity != null && vTableEntity.GetEntitySubType() == (uint)SCPropertySubTypes.eSCPropertyJapaneseTable && !SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdGardenWaiter)){
 										outTableId = vObjId;
 										outWaiterId = vItem.Key;
 										return;
@@ -271,7 +271,7 @@ namespace StarChef {
 												outTableId = vObjId;
 												vFoundTable = true;
 										}
-									}else if(vTableEntity != null && vTableEntity.GetEntitySubType() == (uint)SCPropertySubTypes.eSCPropertyJapaneseTable && SCAcademyManager.Instance().IsTraningCharacterWithEntityId(SCConstants.SC_GARDEN_ENTITY_ID)){
+									}else if(vTableEntity != null && vTableEntity.GetEntitySubType() == (uint)SCPropertySubTypes.eSCPropertyJapaneseTable && SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdGardenWaiter)){
 										Neuron.CPoint vTablePosition = vWaiterTable.GetTilePosition();
 										float vDisTemp = Neuron.CGeometry.CDistanceBetweenPoints(vWaiterPosition, vTablePosition);
 
@@ -423,7 +423,7 @@ namespace StarChef {
 		/// GetNearestWaiterIDForTables must reset them, which it does.
 		/// </summary>
 		public void UpdateTablesToAttend() {
-			if(!mPaused && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eUserSceneTypeHome) {
+			if(!mPaused && SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf) {
 				uint vOutWaiterId = 0;
 				uint vOutTableId = 0;
 				if(mTablesToAttend.Count > 0) {
@@ -512,19 +512,19 @@ namespace StarChef {
 			if (vWaiter != null) {
 				SCGameEntity vEntity = vWaiter.GetGameEntityRef ();
 				if(vEntity != null){
-					if( vEntity.GetEntityID () == SCConstants.SC_SS_WAITER_ENTITY_ID){
+					if( vEntity.GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdDefaultWaiter){
 						vOutput = SCDefaults.SC_WAITER_DEFAULT_POS;
 					}
-						else if( vEntity.GetEntityID () == SCConstants.SC_SS_SHADOW_ENTITY_ID){
+						else if( vEntity.GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdFatWaiter){
 						vOutput = SCDefaults.SC_WAITER_DEFAULT_POS1;
 					}
-					else if( vEntity.GetEntityID () == SCConstants.SC_SS_WAITER3_ENTITY_ID){
+					else if( vEntity.GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdThirdWaiter){
 						vOutput = SCDefaults.SC_WAITER_3_DEFAULT_POS1;
 
 							if(!SCTerrainUnlockManager.Instance.IsTileCoordUnlocked (vOutput)) {
 							vOutput = SCDefaults.SC_WAITER_3_DEFAULT_POS2;
 							}
-					}else if( vEntity.GetEntityID () == SCConstants.SC_GARDEN_ENTITY_ID){
+					}else if( vEntity.GetEntityID () == (int)SCGameEntityId.eSCGameEntityIdGardenWaiter){
 						vOutput = SCDefaults.SC_WAITER_GR_DEFAULT_POS;
 					}
 				}
@@ -532,7 +532,7 @@ namespace StarChef {
 				
 			// In the home scene during the tutorial or below level 4, every waiter type shares the
 			// tutorial spot; this overrides the per-type choice.
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eUserSceneTypeHome) {
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf) {
 				if (SCTutorialManager.Instance().GetIsTutorialActive() || SCUserDetailsManager.Instance.GetCurrentLevelNumber() < 4) {
 					vOutput = SCDefaults.SC_WAITER_DEFAULT_POS_TUT;
 				}
@@ -552,12 +552,12 @@ namespace StarChef {
 			Neuron.CTileMap vTileMap = vTileMapScene.GetTileMapInfo ();
 
 			if (waiterId == 0) {
-				waiterId = SCConstants.SC_SS_WAITER_ENTITY_ID;
+				waiterId = (int)SCGameEntityId.eSCGameEntityIdDefaultWaiter;
 			}
 
 			SCCharacterEntity vWaiterEntity = (SCCharacterEntity)SCGameEntityManager.Instance.GetGameEntity (waiterId);
 			if (vWaiterEntity == null) {
-				vWaiterEntity = (SCCharacterEntity)SCGameEntityManager.Instance.GetGameEntity (SCConstants.SC_SS_WAITER_ENTITY_ID);
+				vWaiterEntity = (SCCharacterEntity)SCGameEntityManager.Instance.GetGameEntity ((int)SCGameEntityId.eSCGameEntityIdDefaultWaiter);
 			}
 
 			if (vWaiterEntity != null && vTileMap != null) {
@@ -570,21 +570,21 @@ namespace StarChef {
 					// Must pick the same spot as GetWaiterDefaultPosition, since distance ranking
 					// assumes the waiter starts there.
 					switch(waiterId){
-					case SCConstants.SC_SS_WAITER_ENTITY_ID:
+					case (int)SCGameEntityId.eSCGameEntityIdDefaultWaiter:
 						vWaiterDefaultPos = SCDefaults.SC_WAITER_DEFAULT_POS;
 						break;
 
-					case SCConstants.SC_SS_SHADOW_ENTITY_ID:
+					case (int)SCGameEntityId.eSCGameEntityIdFatWaiter:
 						vWaiterDefaultPos = SCDefaults.SC_WAITER_DEFAULT_POS1;
 						break;
-					case SCConstants.SC_SS_WAITER3_ENTITY_ID:
+					case (int)SCGameEntityId.eSCGameEntityIdThirdWaiter:
 						vWaiterDefaultPos = SCDefaults.SC_WAITER_3_DEFAULT_POS1;
 						if (!SCTerrainUnlockManager.Instance.IsTileCoordUnlocked (vWaiterDefaultPos)) {
 							vWaiterDefaultPos = SCDefaults.SC_WAITER_3_DEFAULT_POS2;
 						}
 						break;
 
-					case SCConstants.SC_GARDEN_ENTITY_ID:
+					case (int)SCGameEntityId.eSCGameEntityIdGardenWaiter:
 						vWaiterDefaultPos = SCDefaults.SC_WAITER_GR_DEFAULT_POS;
 						break;
 					default:
@@ -593,7 +593,7 @@ namespace StarChef {
 
 
 
-					if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eUserSceneTypeHome) {
+					if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf) {
 						if (SCTutorialManager.Instance().GetIsTutorialActive() || SCUserDetailsManager.Instance.GetCurrentLevelNumber() < 4) {
 							vWaiterDefaultPos = SCDefaults.SC_WAITER_DEFAULT_POS_TUT;
 						}
@@ -642,7 +642,7 @@ namespace StarChef {
 					vItemRenderElement.Release();
 					
 					vCharacterWaiter.SetOutfitSetID(0);
-					if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eUserSceneTypeHome) {
+					if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf) {
 						// Skating is on while speedy service charges remain, or while the luxury
 						// perk grants free skating waiters. It is applied only to models that have
 						// a skate_walk expression.
@@ -654,7 +654,7 @@ namespace StarChef {
 					}
 					vCharacterWaiter.SetTilePosition(vWaiterDefaultPos);
 					vCharacterWaiter.InitializeCharacterWithExpression("standing1");
-					SCCharacterLoader.Instance.StartAnimationForCharacter((int)vCharacterWaiter.GetObjectID());
+					SCUnityCharacterLoader.Instance.StartAnimation((int)vCharacterWaiter.GetObjectID());
 
 					// Registered before its state machine is set, so the register callback and
 					// order dialog refresh run while the waiter has no state yet.
@@ -682,7 +682,7 @@ namespace StarChef {
 			SCTileMapScene vTileMapScene = SCGameObjectManager.Instance.GetTileMapScene ();
 			Neuron.CTileMap vTileMap = vTileMapScene.GetTileMapInfo ();
 
-			SCCharacterEntity vWaiterEntity = (SCCharacterEntity)SCGameEntityManager.Instance.GetGameEntity (SCConstants.SC_POOL_PARTY_WAITER_ENTITY_ID);
+			SCCharacterEntity vWaiterEntity = (SCCharacterEntity)SCGameEntityManager.Instance.GetGameEntity ((int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter);
 
 			if (vWaiterEntity != null) {
 
@@ -711,7 +711,7 @@ namespace StarChef {
 				drawOffset.y = vDrawOffset.y - entitySize.height / 2;
 
 				vBaseElement.SetFrame(Neuron.CGeometry.CRectMake(drawOffset.x, drawOffset.y, entitySize.width, entitySize.height / 2), false);
-				vBaseElement.SetTag(SCConstants.SC_POOL_PARTY_BASE_ELEMENT_TAG);
+				vBaseElement.SetTag(SCGameObjectManager.SC_OBJECT_BASE_ELE_TAG);
 				vCharacterRenderElement.AddChild(vBaseElement, false);
 				vBaseElement.SendToBack();
 				vBaseElement.SetColor(SCDefaults.SC_RED_COLOR);
@@ -729,7 +729,7 @@ namespace StarChef {
 				vOutput.SetOutfitSetID(0);
 				vOutput.SetTilePosition(inSpawnPoint);
 				vOutput.InitializeCharacterWithExpression("standing1");
-				SCCharacterLoader.Instance.StartAnimationForCharacter((int)vOutput.GetObjectID());
+				SCUnityCharacterLoader.Instance.StartAnimation((int)vOutput.GetObjectID());
 
 				SCStateMachine vCharacterWaiterStateMachine = new SCStateMachine();
 				SCPoolPartyWaiterState vWaiterState = new SCPoolPartyWaiterState();
@@ -782,7 +782,7 @@ namespace StarChef {
 		/// including those not in mWaiters; the current skating state is left alone.
 		/// </summary>
 		public void UpdateWaitersForSkating() {
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eUserSceneTypeHome) {
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf) {
 				bool vShouldSkate = SCUserDetailsManager.Instance.GetSpeedyServiceCount() > 0 || ( SCTelraRaManager.Instance().IsActive() && SCTelraRaManager.Instance().GetBenifitValueForBenifitType(TelraRaBenifitType.eFreeSkatingWaiters) > 0);
 				List<SCGameObject> vWaiters = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntity.SCCharacterEntitySubTypes.eSCCharacterEntityTypeWaiter, false);
 				foreach(SCGameObject vItem in vWaiters) {

@@ -65,7 +65,7 @@ namespace StarChef
 		private List<int> GetVisibleKitchenSmallBaseWallObjectListForGIDAndLayer()
 		{
 			List<int> objectIdList = new List<int>();
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SMALL_WALL_BASE_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSmallWall));
 			
 			foreach (SCGameObject gameObject in objectList)
 			{
@@ -101,8 +101,8 @@ namespace StarChef
 		{
 			List<int> objectIdList = new List<int>();
 			
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN));
-			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_SPECIAL_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
+			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall));
 			// Special walls are appended after base walls, so callers always handle base walls
 			// first.
 			objectList.InsertRange(objectList.Count, specialObjectList);
@@ -134,8 +134,8 @@ namespace StarChef
 		{
 			List<int> objectIdList = new List<int>();
 			
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN));
-			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_SPECIAL_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
+			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall));
 			objectList.InsertRange(objectList.Count, specialObjectList);
 			
 			foreach (SCGameObject gameObject in objectList)
@@ -166,7 +166,7 @@ namespace StarChef
 			List<int> objectIdList = new List<int>();
 
 
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
 			
 			foreach (SCGameObject gameObject in objectList)
 			{
@@ -198,7 +198,7 @@ namespace StarChef
 			List<int> objectIdList = new List<int>();
 
 
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
 			
 			foreach (SCGameObject gameObject in objectList)
 			{
@@ -229,7 +229,7 @@ namespace StarChef
 			List<int> objectIdList = new List<int>();
 
 
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_SPECIAL_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall));
 			
 			foreach (SCGameObject gameObject in objectList)
 			{
@@ -259,8 +259,8 @@ namespace StarChef
 		{
 			List<int> objectIdList = new List<int>();
 			
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN));
-			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SPECIAL_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall));
+			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall));
 			objectList.InsertRange(objectList.Count, specialObjectList);
 			
 			foreach (SCGameObject gameObject in objectList)
@@ -289,8 +289,8 @@ namespace StarChef
 		{
 			List<int> objectIdList = new List<int>();
 			
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN));
-			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SPECIAL_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall));
+			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall));
 			objectList.InsertRange(objectList.Count, specialObjectList);
 			
 			foreach (SCGameObject gameObject in objectList)
@@ -320,7 +320,7 @@ namespace StarChef
 			List<int> objectIdList = new List<int>();
 
 
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall));
 			
 			foreach (SCGameObject gameObject in objectList)
 			{
@@ -351,7 +351,7 @@ namespace StarChef
 			List<int> objectIdList = new List<int>();
 
 
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall));
 			
 			foreach (SCGameObject gameObject in objectList)
 			{
@@ -382,7 +382,7 @@ namespace StarChef
 			List<int> objectIdList = new List<int>();
 
 
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SPECIAL_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall));
 			
 			foreach (SCGameObject gameObject in objectList)
 			{
@@ -412,8 +412,8 @@ namespace StarChef
 		{
 			List<int> objectIdList = new List<int>();
 			
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN));
-			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_SPECIAL_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall));
+			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall));
 			objectList.InsertRange(objectList.Count, specialObjectList);
 			
 			foreach (SCGameObject gameObject in objectList)
@@ -442,8 +442,8 @@ namespace StarChef
 		{
 			List<int> objectIdList = new List<int>();
 			
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN));
-			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_SPECIAL_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall));
+			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall));
 			objectList.InsertRange(objectList.Count, specialObjectList);
 			
 			foreach (SCGameObject gameObject in objectList)
@@ -473,7 +473,7 @@ namespace StarChef
 			List<int> objectIdList = new List<int>();
 
 
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall));
 			
 			foreach (SCGameObject gameObject in objectList)
 			{
@@ -504,7 +504,7 @@ namespace StarChef
 			List<int> objectIdList = new List<int>();
 
 
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall));
 			
 			foreach (SCGameObject gameObject in objectList)
 			{
@@ -535,7 +535,7 @@ namespace StarChef
 			List<int> objectIdList = new List<int>();
 
 
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_SPECIAL_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall));
 			
 			foreach (SCGameObject gameObject in objectList)
 			{
@@ -1510,7 +1510,7 @@ namespace StarChef
 		private uint CheckCanReplaceAndReturnWallObjectIdAtCoord(CPoint inTileCoord)
 		{
 			uint objectIdAtCoord = 0;
-			objectIdAtCoord = (uint) SCObjectLayerManager.Instance.GetObjectIdForCoordinate(inTileCoord, SCGameObjectLayer.eGameObjectLayerObject, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_WALL));
+			objectIdAtCoord = (uint) SCObjectLayerManager.Instance.GetObjectIdForCoordinate(inTileCoord, SCGameObjectLayer.eGameObjectLayerObject, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
 			SCGameObject replaceableObject = SCGameObjectManager.Instance.GetGameObjectFromId(objectIdAtCoord);
 			SCWallObject wallObject = replaceableObject as SCWallObject;
 			if (wallObject != null && wallObject.GetRenderElementRef().IsVisible() && CheckIsWallOfSameArea(wallObject) && !wallObject.GetIsSpecialPatternModified() && !GetIsReplacingPatternSameAsPrevious(wallObject))
@@ -1544,26 +1544,26 @@ namespace StarChef
 			// This relies on mPreviousWallObjectId still naming an existing object. Callers only
 			// reach it when the id is non-zero.
 			SCGameObject prevObject = SCGameObjectManager.Instance.GetGameObjectFromId(mPreviousWallObjectId);
-			if (prevObject.GetGameEntityRef().GetEntitySubType() == ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_SPECIAL_PATTERN))
+			if (prevObject.GetGameEntityRef().GetEntitySubType() == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall))
 			{
-				if (entitySubType == ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_SPECIAL_PATTERN) ||
-				    entitySubType == ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN))
+				if (entitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall) ||
+				    entitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall))
 				{
 					isWallOfSameArea = true;
 				}
 			}
-			else if (prevObject.GetGameEntityRef().GetEntitySubType() == ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SPECIAL_PATTERN))
+			else if (prevObject.GetGameEntityRef().GetEntitySubType() == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall))
 			{
-				if (entitySubType == ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SPECIAL_PATTERN) ||
-				    entitySubType == ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN))
+				if (entitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall) ||
+				    entitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall))
 				{
 					isWallOfSameArea = true;
 				}
 			}
-			else if (prevObject.GetGameEntityRef().GetEntitySubType() == ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_SPECIAL_PATTERN))
+			else if (prevObject.GetGameEntityRef().GetEntitySubType() == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall))
 			{
-				if (entitySubType == ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_SPECIAL_PATTERN) ||
-				    entitySubType == ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN))
+				if (entitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall) ||
+				    entitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall))
 				{
 					isWallOfSameArea = true;
 				}
@@ -1577,10 +1577,10 @@ namespace StarChef
 		/// </summary>
 		public void RevertTemparilyChangedWallBasePatterns(SCGameObject inGameObject)
 		{
-			List<SCGameObject> gameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN));
-			List<SCGameObject> kitchenGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN));
+			List<SCGameObject> gameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
+			List<SCGameObject> kitchenGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall));
 			gameObjectList.InsertRange(gameObjectList.Count, kitchenGameObjectList);
-			List<SCGameObject> gardenGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN));
+			List<SCGameObject> gardenGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall));
 			gameObjectList.InsertRange(gameObjectList.Count, gardenGameObjectList);
 			
 			foreach (SCGameObject gameObject in gameObjectList)
@@ -1644,7 +1644,7 @@ namespace StarChef
 				// The branch follows the selected wall's current entity subtype. A subtype outside
 				// the three base-pattern types commits nothing.
 				SCGameEntity entity = wallObject.GetGameEntityRef();
-				if (entity.GetEntitySubType() == ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN))
+				if (entity.GetEntitySubType() == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall))
 				{
 					List<int> objectsList = GetBaseObjectListForGIDAndLayer(gameGroupId);
 					for (int i = 0; i < objectsList.Count; i++)
@@ -1666,7 +1666,7 @@ namespace StarChef
 						}	
 					}
 				}
-				else if (entity.GetEntitySubType() == ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN))
+				else if (entity.GetEntitySubType() == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall))
 				{
 					List<int> objectsList = GetKitchenBaseObjectListForGIDAndLayer(gameGroupId);
 					for (int i = 0; i < objectsList.Count; i++)
@@ -1700,7 +1700,7 @@ namespace StarChef
 						}	
 					}
 				}
-				else if (entity.GetEntitySubType() == ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN))
+				else if (entity.GetEntitySubType() == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall))
 				{
 					List<int> objectsList = GetGardenBaseObjectListForGIDAndLayer(gameGroupId);
 					for (int i = 0; i < objectsList.Count; i++)
@@ -1745,7 +1745,7 @@ namespace StarChef
 			{
 				
 				SCGameEntity entity = wallObject.GetGameEntityRef();
-				if (entity.GetEntitySubType() == ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN))
+				if (entity.GetEntitySubType() == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall))
 				{
 					List<int> objectsList = GetBaseObjectListForGIDAndLayer(gameGroupId);
 					for (int i = 0; i != objectsList.Count; i++)
@@ -1767,7 +1767,7 @@ namespace StarChef
 						}	
 					}
 				}
-				else if (entity.GetEntitySubType() == ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN))
+				else if (entity.GetEntitySubType() == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall))
 				{
 					List<int> objectsList = GetKitchenBaseObjectListForGIDAndLayer(gameGroupId);
 					for (int i = 0; i < objectsList.Count; i++)
@@ -1799,7 +1799,7 @@ namespace StarChef
 						}	
 					}
 				}
-				else if (entity.GetEntitySubType() == ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN))
+				else if (entity.GetEntitySubType() == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall))
 				{
 					List<int> objectsList = GetGardenBaseObjectListForGIDAndLayer(gameGroupId);
 					for (int i = 0; i < objectsList.Count; i++)
@@ -2052,15 +2052,15 @@ namespace StarChef
 			List<SCGameObject> objectList = new List<SCGameObject>();
 			if (inArea == 0)
 			{
-				objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN));
+				objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
 			}
 			else if (inArea == 1)
 			{
-				objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN));
+				objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall));
 			}
 			else if (inArea == 2)
 			{
-				objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN));
+				objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall));
 			}
 			
 			foreach (SCGameObject gameObject in objectList)
@@ -2099,7 +2099,7 @@ namespace StarChef
 		{
 			List<SCGameObject> smallWallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(
 					SCGameEntityTypes.eSCGameEntityTypeDecorative, 
-					((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SMALL_WALL_BASE_PATTERN));
+					((uint)SCDecorativeSubTypes.eSCDecorativeTypeSmallWall));
 			inGameObjectList.InsertRange(inGameObjectList.Count, smallWallObjectList);
 		}
 
@@ -2109,22 +2109,22 @@ namespace StarChef
 		/// </summary>
 		private void GetAllWalls(List<SCGameObject> inGameObjectList)
 		{
-			List<SCGameObject> wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN));
+			List<SCGameObject> wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
 			inGameObjectList.InsertRange(inGameObjectList.Count, wallObjectList);
 			
-			wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN));
+			wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall));
 			inGameObjectList.InsertRange(inGameObjectList.Count, wallObjectList);
 			
-			wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN));
+			wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall));
 			inGameObjectList.InsertRange(inGameObjectList.Count, wallObjectList);
 			
-			wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_SPECIAL_PATTERN));
+			wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall));
 			inGameObjectList.InsertRange(inGameObjectList.Count, wallObjectList);
 			
-			wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SPECIAL_PATTERN));
+			wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall));
 			inGameObjectList.InsertRange(inGameObjectList.Count, wallObjectList);
 			
-			wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_SPECIAL_PATTERN));
+			wallObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall));
 			inGameObjectList.InsertRange(inGameObjectList.Count, wallObjectList);
 		}
 
@@ -2136,7 +2136,7 @@ namespace StarChef
 		{
 			uint objectIdToSelect = 0;
 			bool isSelected = false;
-			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_SPECIAL_PATTERN));
+			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall));
 			foreach (SCGameObject gameObject in specialObjectList)
 			{
 				SCWallObject wallObject = gameObject as SCWallObject;
@@ -2153,7 +2153,7 @@ namespace StarChef
 			
 			if (!isSelected)
 			{
-				List<SCGameObject> baseObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN));
+				List<SCGameObject> baseObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
 				foreach (SCGameObject gameObject in baseObjectList)
 				{
 					SCWallObject wallObject = gameObject as SCWallObject;
@@ -2177,7 +2177,7 @@ namespace StarChef
 		{
 			uint objectIdToSelect = 0;
 			bool isSelected = false;
-			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SPECIAL_PATTERN));
+			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall));
 			foreach (SCGameObject gameObject in specialObjectList)
 			{
 				SCWallObject wallObject = gameObject as SCWallObject;
@@ -2194,7 +2194,7 @@ namespace StarChef
 			
 			if (!isSelected)
 			{
-				List<SCGameObject> baseObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN));
+				List<SCGameObject> baseObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall));
 				foreach (SCGameObject gameObject in baseObjectList)
 				{
 					SCWallObject wallObject = gameObject as SCWallObject;
@@ -2219,7 +2219,7 @@ namespace StarChef
 		{
 			uint objectIdToSelect = 0;
 			bool isSelected = false;
-			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_SPECIAL_PATTERN));
+			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall));
 			foreach (SCGameObject gameObject in specialObjectList)
 			{
 				SCWallObject wallObject = gameObject as SCWallObject;
@@ -2236,7 +2236,7 @@ namespace StarChef
 			
 			if (!isSelected)
 			{
-				List<SCGameObject> baseObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN));
+				List<SCGameObject> baseObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall));
 				foreach (SCGameObject gameObject in baseObjectList)
 				{
 					SCWallObject wallObject = gameObject as SCWallObject;
@@ -2261,7 +2261,7 @@ namespace StarChef
 		{
 			uint objectEntityIdToSelect = 0;
 			bool isSelected = false;
-			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_SPECIAL_PATTERN));
+			List<SCGameObject> specialObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall));
 			foreach (SCGameObject gameObject in specialObjectList)
 			{
 				SCWallObject wallObject = gameObject as SCWallObject;
@@ -2278,8 +2278,8 @@ namespace StarChef
 			
 			if (!isSelected)
 			{
-				List<SCGameObject> kitchenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SPECIAL_PATTERN));
-				List<SCGameObject> gardenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_SPECIAL_PATTERN));
+				List<SCGameObject> kitchenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall));
+				List<SCGameObject> gardenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall));
 				kitchenObjectList.InsertRange(kitchenObjectList.Count, gardenObjectList);
 				foreach (SCGameObject gameObject in kitchenObjectList)
 				{
@@ -2298,7 +2298,7 @@ namespace StarChef
 			
 			if (!isSelected)
 			{
-				List<SCGameObject> baseObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN));
+				List<SCGameObject> baseObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
 				foreach (SCGameObject gameObject in baseObjectList)
 				{
 					SCWallObject wallObject = gameObject as SCWallObject;
@@ -2316,8 +2316,8 @@ namespace StarChef
 				// marked wall whose pattern ID is 0 also leads on to this search.
 				if (objectEntityIdToSelect == 0)
 				{
-					List<SCGameObject> baseKitchenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN));
-					List<SCGameObject> baseGardenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN));
+					List<SCGameObject> baseKitchenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall));
+					List<SCGameObject> baseGardenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall));
 					baseKitchenObjectList.InsertRange(baseKitchenObjectList.Count, baseGardenObjectList);
 					
 					foreach (SCGameObject gameObject in baseKitchenObjectList)
@@ -2451,10 +2451,10 @@ namespace StarChef
 		/// </summary>
 		public void RearrangeModeRemovePreviousSelection()
 		{
-			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_SPECIAL_PATTERN));
-			List<SCGameObject> kitchenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SPECIAL_PATTERN));
+			List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall));
+			List<SCGameObject> kitchenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall));
 			objectList.InsertRange(objectList.Count, kitchenObjectList);
-			List<SCGameObject> gardenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_SPECIAL_PATTERN));
+			List<SCGameObject> gardenObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall));
 			objectList.InsertRange(objectList.Count, gardenObjectList);
 			
 			foreach (SCGameObject gameObject in objectList)
@@ -2489,18 +2489,18 @@ namespace StarChef
 					objectIdInitialPattern = GetSelectedGardenObjectIDToRearrange();
 				}
 			}
-			else if (inEntitySubType == ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_BASE_PATTERN) || 
-				inEntitySubType == ((uint)SCConstants.SCDecorativeSubTypesEnum.SC_DECORATIVE_SPECIAL_PATTERN))
+			else if (inEntitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall) || 
+				inEntitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall))
 			{
 				objectIdInitialPattern = GetSelectedObjectIDToRearrange();
 			}
-			else if (inEntitySubType == ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_BASE_PATTERN) || 
-				inEntitySubType == ((uint)SCConstants.SCKitchenSubTypesEnum.SC_KITCHEN_SPECIAL_PATTERN))
+			else if (inEntitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall) || 
+				inEntitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall))
 			{
 				objectIdInitialPattern = GetSelectedKitchenObjectIDToRearrange();
 			}
-			else if (inEntitySubType == ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_BASE_PATTERN) || 
-				inEntitySubType == ((uint)SCConstants.SCGardenSubTypesEnum.SC_GARDEN_SPECIAL_PATTERN))
+			else if (inEntitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall) || 
+				inEntitySubType == ((uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall))
 			{
 				objectIdInitialPattern = GetSelectedGardenObjectIDToRearrange();
 			}

@@ -9,6 +9,22 @@ namespace StarChef {
   /// sibling order in step with each DialogInfo zOrder.
   /// </summary>
   public class SceneHandler : MonoBehaviour {
+    /// <summary>
+    /// Dialog tags by scene; the ones also opened by number elsewhere keep that number.
+    /// </summary>
+    public static class SceneType {
+      public const int ET_RECIPE = 15018, RecipeCookScene = 15018, ET_INGREDIENT = 15017, IngredientsScene = 15017;
+      public const int StaffsScene = 15015, ChefCircleScene = 15029, ChefStoreScene = 15040, CateringOrderScene = 15056;
+      public const int CommunityEventDialog = 15098, OrderViewScene = 5202, StoreWineCounter = 17004, StoreWoodenCabinet = 17005;
+      public const int InAppPurchaseScene = 28000, SettingsScene = 28006, EntityCollectionDialog = 30008;
+      public const int TutorialBigDialog = 25000, TutorialSmallTopDialog = 25001, TutorialSmallBottomDialog = 25002, TutorialSmallMiddleDialog = 25003;
+      public const int TutorialIngredientStoreDialog = 25004, TutorialIntroScene = 25005, TutorialCalloutDialog = 25006, TutorialNewBigDialog = 25007;
+      public const int TutorialGoalDialog = 25008, TutorialChefHatDialog = 25009, NextLevelScene = 28010, OrderDeliverySpecialOfferScene = 28011;
+      public const int RestaurantBoardPlacementScene = 28012, LanguageSelectionDialog = 28013, LocalNotificationSelectionDialog = 28014;
+      public const int ChangeRestaurantNameDialog = 28015, FacebookLevelUpDialog = 28016, CuisineIntroDialog = 28017, CateringOrderCompletionDialog = 28018;
+      public const int RedesignVIPMemberDialog = 28019, RemyCrossPromotionDialog = 28020, InAppCollectDialog = 28021;
+    }
+
     static SceneHandler _instance;
 
     private GameObject mSceneHandlerTopObj;

@@ -78,7 +78,7 @@ namespace StarChef
 			// The chef store is offered only on the player's own base scene from level 9 up. The
 			// store must also be enabled or a tutorial active, and the game must not be in local
 			// save unless the server is reachable.
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == ScreenPatternType.BASE_SCENE
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf
 				&& SCUserDetailsManager.Instance.GetCurrentUserLevelNumber() >= 9)
 			{
 				if(SCGameVariablesConfigManager.Instance().IsChefStoreDisabled() == false 
@@ -221,7 +221,7 @@ namespace StarChef
 
 			// In any other scene, such as a friend's, the OK action is not offered and the friend
 			// description is shown instead.
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == ScreenPatternType.BASE_SCENE)
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				if(mCanUpgradeStorage == true || isStorageEmpty == true)
 				{

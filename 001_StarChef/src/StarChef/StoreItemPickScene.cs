@@ -989,7 +989,7 @@ namespace StarChef
 		/// </summary>
 		public void SellIngredient()
 		{
-			ChefStoreScene chefDiag = SceneHandler.Instance().GetDialogScene<ChefStoreScene>( (int)SceneHandler.DialogSceneIDTags.eDST_ChefStore );
+			ChefStoreScene chefDiag = SceneHandler.Instance().GetDialogScene<ChefStoreScene>( (int)SceneHandler.SceneType.ChefStoreScene );
 			if ( chefDiag != null && chefDiag.gameObject.activeSelf  )
 			{
 				// Ids and the slot are passed as int, narrowed from the uint fields.

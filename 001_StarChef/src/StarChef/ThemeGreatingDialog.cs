@@ -54,7 +54,7 @@ namespace StarChef
 		{
 			if(PlayerPrefsManager.Instance().IsThemeMusicEnabled())
 			{
-				if(AppleMusic.AppleMusicManager.Instance.GetPlaybackState() == AppleMusic.AppleMusicPlaybackState.Playing)
+				if(AppleMusic.AppleMusicManager.Instance.GetPlaybackState() == AppleMusic.AppleMusicPlaybackState.AppleMusicPlaybackStatePlaying)
 				{
 					AppleMusic.AppleMusicManager.Instance.Pause();
 				}

@@ -122,10 +122,10 @@ namespace StarChef
                     mDispObjectOneItem1.SetActive(true);
                     // Character ID 50 is loaded here and in display three, but only one branch
                     // runs, so it is loaded once per setup.
-                    SCGameCharacterLoader.Instance.LoadCharacter(mDispObjectOneItem1, 50, "m_gard_harv");
-                    SCGameCharacterLoader.Instance.LoadAnimationForCharacter(50, "m_gard_harv", true);
-                    SCGameCharacterLoader.Instance.ApplyOutfitsForCharacter(50, SCGameCharacterParts.eGameCharacterPartMisc, 1);
-                    SCCharacterLoader.Instance.StartAnimationForCharacter(50);
+                    SCUnityCharacterLoader.Instance.LoadCharacter(mDispObjectOneItem1, 50, "m_gard_harv");
+                    SCUnityCharacterLoader.Instance.LoadAnimationForCharacter(50, "m_gard_harv", true);
+                    SCUnityCharacterLoader.Instance.ApplyOutfitsForCharacter(50, new SCOutfitSetInfo());
+                    SCUnityCharacterLoader.Instance.StartAnimation(50);
                     // iPad uses larger scales because the character is rendered at a different
                     // size there.
                     if (!SCUtilities.IsDeviceIPad())
@@ -157,10 +157,10 @@ namespace StarChef
                 if (SCGameConfigManager.Instance().GetConfigId() == 4)   //check for standalone-station
                 {
                     mDispObjectThreeItem1.SetActive(true);
-                    SCGameCharacterLoader.Instance.LoadCharacter(mDispObjectThreeItem1, 50, "m_gard_harv");
-                    SCGameCharacterLoader.Instance.LoadAnimationForCharacter(50, "m_gard_harv", true);
-                    SCGameCharacterLoader.Instance.ApplyOutfitsForCharacter(50, SCGameCharacterParts.eGameCharacterPartMisc, 1);
-                    SCCharacterLoader.Instance.StartAnimationForCharacter(50);
+                    SCUnityCharacterLoader.Instance.LoadCharacter(mDispObjectThreeItem1, 50, "m_gard_harv");
+                    SCUnityCharacterLoader.Instance.LoadAnimationForCharacter(50, "m_gard_harv", true);
+                    SCUnityCharacterLoader.Instance.ApplyOutfitsForCharacter(50, new SCOutfitSetInfo());
+                    SCUnityCharacterLoader.Instance.StartAnimation(50);
                     if (!SCUtilities.IsDeviceIPad())
                         mDispObjectThreeItem1.transform.localScale = new Vector3(0.35f, 0.35f, 1.0f);
                     else
@@ -213,10 +213,10 @@ namespace StarChef
                 else
                 {
                     mDispObjectFiveItem1.SetActive(true);
-                    SCGameCharacterLoader.Instance.LoadCharacter(mDispObjectFiveItem1, 51, "f_singer_sing");
-                    SCGameCharacterLoader.Instance.LoadAnimationForCharacter(51, "f_singer_sing", true);
-                    SCGameCharacterLoader.Instance.ApplyOutfitsForCharacter(51, SCGameCharacterParts.eGameCharacterPartMisc, 1);
-                    SCCharacterLoader.Instance.StartAnimationForCharacter(51);
+                    SCUnityCharacterLoader.Instance.LoadCharacter(mDispObjectFiveItem1, 51, "f_singer_sing");
+                    SCUnityCharacterLoader.Instance.LoadAnimationForCharacter(51, "f_singer_sing", true);
+                    SCUnityCharacterLoader.Instance.ApplyOutfitsForCharacter(51, new SCOutfitSetInfo());
+                    SCUnityCharacterLoader.Instance.StartAnimation(51);
                     if (!SCUtilities.IsDeviceIPad())
                         mDispObjectFiveItem1.transform.localScale = new Vector3(-0.25f, 0.25f, 1.0f);
                     else

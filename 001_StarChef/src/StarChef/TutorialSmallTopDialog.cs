@@ -58,7 +58,7 @@ namespace StarChef
 					// nextTutStep is not null-checked, so mNextTutStep must refer to an existing
 					// step.
 					if((tutStep.mDialogTypeID != nextTutStep.mDialogTypeID) && 
-					   (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneManager.USER_MAP_VIEW_SCENE)
+					   (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 					   )
 					{
 						userInterfaceScene.ShowTopMenu(true);

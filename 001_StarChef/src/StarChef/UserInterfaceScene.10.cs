@@ -672,7 +672,7 @@ namespace StarChef
 		public void ShowGMESupportCreditDialog()
 		{
 			// Only Show on Menu Scene
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == UserScene.SC_MENU_SCENE)
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				int lSTECashValue = SCStarChefDelegate.Instance().getSTECashValue();
 				int lSTECoinValue = SCStarChefDelegate.Instance().getSTECoinValue();

@@ -16,8 +16,8 @@ public partial class UserInterfaceScene  : MonoBehaviour
 
     public void ShowSupportCreditDialog()
     {
-        SCUserScene scene = SCUserSceneManager.Instance().GetCurrentUserScene();
-        if (scene == SCUserScene.SInterfaceScene && !SCUserStateManager.Instance.IsServerCreditDialogDisplayed() )
+        SCUserSceneTag scene = SCUserSceneManager.Instance().GetCurrentUserScene();
+        if (scene == SCUserSceneTag.eSCUserSceneSelf && !SCUserStateManager.Instance.IsServerCreditDialogDisplayed() )
         {
            
             //Check if user has any credit and show the alert dialog if credited.
@@ -118,8 +118,8 @@ public partial class UserInterfaceScene  : MonoBehaviour
     /// </summary>
     public void UpdateUserProfileWithServerCredit()
     {
-        SCUserScene scene = SCUserSceneManager.Instance().GetCurrentUserScene();
-        if (scene == SCUserScene.SInterfaceScene)
+        SCUserSceneTag scene = SCUserSceneManager.Instance().GetCurrentUserScene();
+        if (scene == SCUserSceneTag.eSCUserSceneSelf)
         {
             //Update user profile with the credited values and save the states.
             SCUserStateManager.Instance.SetServerCreditDialogDisplayed(false);
@@ -214,8 +214,8 @@ public partial class UserInterfaceScene  : MonoBehaviour
     /// </summary>
     public void UpdateUserProfileGMECredit(int cashVal, int coinVal, int goodieVal, int standardChefHatVal, int premiumChefHatVal)
     {
-        SCUserScene scene = SCUserSceneManager.Instance().GetCurrentUserScene();
-        if (scene == SCUserScene.SInterfaceScene)
+        SCUserSceneTag scene = SCUserSceneManager.Instance().GetCurrentUserScene();
+        if (scene == SCUserSceneTag.eSCUserSceneSelf)
         {
             //Update user profile with the credited values and save the states.
             SCUserInterfaceScene interfaceScene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();

@@ -282,7 +282,7 @@ namespace StarChef
 
                 // Event managers only advance in the normal user scene. In any other scene, the
                 // special event goal control is removed if it is visible.
-                if (SCUserSceneManager.Instance().GetCurrentUserScene() == UserScene.Normal)
+                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                 {
                     SCDailyChallengeGoalManager.Instance.UpdateEvent();
                     UpdateDailyChallengeGoalControl();

@@ -162,7 +162,7 @@ public partial class UserInterfaceScene : MonoBehaviour
 		int lScenetype = (int)SCUserSceneManager.Instance().GetCurrentUserScene();
 		SCCollectibleTasks lTaskType;
 		
-		if(lScenetype == (int)SCUserScene.HOME_SCENE)
+		if(lScenetype == (int)SCUserSceneTag.eSCUserSceneSelf)
 		{
 			lTaskType = SCCollectibleTasks.eSCCollectibleDailyLogin;
 		}
@@ -338,7 +338,7 @@ public partial class UserInterfaceScene : MonoBehaviour
 		// In the home scene, currencies, XP and chef hats are credited here as the flight starts,
 		// not when it lands. The top menu counters catch up in
 		// CollectiblesMoveAnimationDidComplete.
-		if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScene.HOME_SCENE)
+		if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 		{
 			switch(lCollectedEntity.GetEntitySubType())
 			{

@@ -486,7 +486,7 @@ namespace StarChef
 			// All four conditions must hold: the kitchen scene, the feature enabled in config, the
 			// platform service available and the level reached. Otherwise nothing happens, not
 			// even the intro dialog.
-			if((SCUserSceneManager.SC_USER_SCENE_TYPE.CHEFS_KITCHEN ==  SCUserSceneManager.Instance().GetCurrentUserScene()) &&
+			if((SCUserSceneTag.eSCUserSceneSelf ==  SCUserSceneManager.Instance().GetCurrentUserScene()) &&
 			   (true == SCMusicConfigManager.Instance.IsAppleMusicEnabled()) && 
 			   AppleMusic.AppleMusicManager.Instance.IsAppleMusicAvailable() && 
 			   (SCUserDetailsManager.Instance.GetCurrentLevelNumber() >= SCMusicConfigManager.Instance.GetAppleMusicLevel())){
@@ -494,11 +494,11 @@ namespace StarChef
 				// playback. Each step runs only after the one before it is done.
 				if(SCTutorialManager.Instance().GetTutorialHandler().IsAppleMusicIntroTutorialCompleted()){
 					if(SCTutorialManager.Instance().GetTutorialHandler().IsAppleMusicSettingsTutorialCompleted()){
-						if(AppleMusic.CloudServiceAuthorizationStatus.NotDetermined == AppleMusic.AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus()){
+						if(AppleMusic.CloudServiceAuthorizationStatus.CloudServiceAuthorizationStatusNotDetermined == AppleMusic.AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus()){
 							// show apple music access dialog
 							ShowAppleMusicAccessDialog();
 						}
-						else if(AppleMusic.CloudServiceAuthorizationStatus.Authorized == AppleMusic.AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus()){
+						else if(AppleMusic.CloudServiceAuthorizationStatus.CloudServiceAuthorizationStatusAuthorized == AppleMusic.AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus()){
 							if(isLaunch)
 							{
 								// The on-launch flag is read only at launch. Calls that are not at
@@ -530,7 +530,7 @@ namespace StarChef
 							}
 						}
 					}
-					else if((AppleMusic.CloudServiceAuthorizationStatus.NotDetermined == AppleMusic.AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus()) || (AppleMusic.CloudServiceAuthorizationStatus.Authorized == AppleMusic.AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus())){
+					else if((AppleMusic.CloudServiceAuthorizationStatus.CloudServiceAuthorizationStatusNotDetermined == AppleMusic.AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus()) || (AppleMusic.CloudServiceAuthorizationStatus.CloudServiceAuthorizationStatusAuthorized == AppleMusic.AppleMusicManager.Instance.GetCloudServiceAuthorizationStatus())){
 						if(!SCDialogManager.Instance.IsShowingOrQueuedAnyDialog() && !SCTutorialManager.Instance().GetIsTutorialActive()){
 							if(!SCTutorialManager.Instance().GetTutorialHandler().IsAppleMusicSettingsTutorialStarted()){
 								SCTutorialManager.Instance().GetTutorialHandler().StartAppleMusicSettingsTutorial();

@@ -16,7 +16,7 @@ namespace StarChef
 		/// <summary>
 		/// Runs only after player data has loaded. Each yield ends one batch of start-up checks, so
 		/// the work is spread over several frames instead of one long stall. On the player's own
-		/// restaurant (UserScene.User) the full sequence runs; on any other scene only the
+		/// restaurant (SCUserSceneTag.eSCUserSceneSelf) the full sequence runs; on any other scene only the
 		/// friend-visit branch runs. Banner ads are hidden and the offer wall check runs in both
 		/// cases.
 		/// </summary>
@@ -25,7 +25,7 @@ namespace StarChef
             // The wait is tiny, so each WaitForSeconds only defers the next batch to a later frame
             // rather than adding a real delay.
             float durInSec = 0.0001f;
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == UserScene.User)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 //This function checks suerstate and updates completed tutorial step list, in order to ensure sync between player and server. 
                 SCTutorialManager.Instance().CheckAndUpdateCompletedTutorialList();
@@ -334,7 +334,7 @@ namespace StarChef
 		/// </summary>
 		public void CheckReferRewards()
 		{
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == UserScene.User && 
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && 
                 SCUserStateManager.Instance.IsVisitingOthersRestaurent()==false)
 			{
 				if (!SCReferralLinkManager.Instance().mIsRewardFetched)
@@ -394,7 +394,7 @@ namespace StarChef
 				mChefHatsPanel.SetDefaultChefHats();
 			}
 
-            if (SCUserSceneManager.Instance().GetCurrentUserScene() == UserScene.User)
+            if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
 				SCEventManager.Instance.CheckAndSetInitialPayerStatusCustomDimension ();
 				SCEventManager.Instance.CheckAndSetInitialDailyChallengeCustomDimension ();

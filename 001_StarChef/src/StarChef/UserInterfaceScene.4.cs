@@ -637,7 +637,7 @@ namespace StarChef
                     ShowOrderDeliveredScene();
                 }
 
-                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault)
+                if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                 {
                     bool bFBInterShown = false ;
                     bFBInterShown = SCAdManager.Instance.ShowFBInterstitialWithPlacement(12);
@@ -686,7 +686,7 @@ namespace StarChef
         /// </summary>
         public void CheckAndShowChefStoreTutorial()
         {
-            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault)
+            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if(SCDialogManager.Instance.IsShowingOrQueuedAnyDialog())
                 {
@@ -713,7 +713,7 @@ namespace StarChef
         
         public void ShowChefStoreTutorial()
         {
-            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault)
+            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if(SCDialogManager.Instance.IsShowingOrQueuedAnyDialog())
                 {
@@ -731,7 +731,7 @@ namespace StarChef
         
         public void CheckAndShowChefHatTutorial()
         {
-            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault)
+            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if(SCDialogManager.Instance.IsShowingOrQueuedAnyDialog())
                 {
@@ -779,7 +779,7 @@ namespace StarChef
 		
 		public void CheckAndShowExistingPayerVIPTutorial()
         {
-            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault)
+            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if(SCDialogManager.Instance.IsShowingOrQueuedAnyDialog())
                 {
@@ -802,7 +802,7 @@ namespace StarChef
 
         public void CheckAndShowFortuneHutTutorial()
         {
-            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault)
+            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if(SCDialogManager.Instance.IsShowingOrQueuedAnyDialog())
                 {
@@ -838,7 +838,7 @@ namespace StarChef
         // Help Request tutorial
         public void CheckAndShowHelpRequestTutorial()
         {
-            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault)
+            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if(SCDialogManager.Instance.IsShowingOrQueuedAnyDialog())
                 {
@@ -905,7 +905,7 @@ namespace StarChef
         
         public void CheckAndShowFoodTutorial()
         {
-            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault)
+            if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
             {
                 if(SCDialogManager.Instance.IsShowingOrQueuedAnyDialog())
                 {

@@ -200,7 +200,7 @@ namespace StarChef
 						// The tutorial is offered only at exactly the unlock level, and only in
 						// the player's own restaurant.
 						if( playerLevel == tapjoyOffersUnlockLevel &&  
-								SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault){
+								SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf){
 							ShowOfferWallTutorial();
 								
 						}
@@ -557,7 +557,7 @@ namespace StarChef
 			ShowChefDesigIconForStar();
 			SetupRedesignScene();
 			
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault)
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				setupBasicDecorativeDoneControl();
 				SetupRedesignControl();
@@ -587,7 +587,7 @@ namespace StarChef
 		
 		public void UpdateBottomMenuButton()
 		{
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault){
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf){
 				int storeUnlockCount = SCGameStateManager.Instance.GetCountOfUnlockedTerrainEntities();
 
 	      uint currentLevel = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
@@ -820,7 +820,7 @@ namespace StarChef
 		
 		public void ShowChefDesigIconForStar()
 		{
-			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneDefault){
+			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf){
 				UpdateTopMenu();
 			}
 		}

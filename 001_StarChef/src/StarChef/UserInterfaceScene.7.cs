@@ -329,7 +329,7 @@ namespace StarChef
 		{
 			// The `this != null` test uses Unity's overloaded equality, which treats a destroyed
 			// component as null, so a callback firing after destruction does nothing.
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.eSCUserSceneGame && this != null)
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && this != null)
 			{
 				// The category buttons are enabled only during normal gameplay with the bar open.
 				this.EnableBottomBarControl(this.mUIMode == SCUserInterfaceMode.eUIModeGamePlay && this.mIsMenuBarVisible);

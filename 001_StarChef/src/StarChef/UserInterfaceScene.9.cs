@@ -23,7 +23,7 @@ namespace StarChef
 		/// </summary>
 		public void SlideOutSpecialEventPanel()
 		{
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.GAMEPLAY)
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				GameObject splEventGoalControl = mSplEventGoalControl;
 				if (splEventGoalControl != null && GameObject_Ext.IsVisible(splEventGoalControl))
@@ -46,7 +46,7 @@ namespace StarChef
 		/// </summary>
 		public void SlideOutDailyChallengePanel()
 		{
-			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserScenes.GAMEPLAY)
+			if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 			{
 				GameObject splEventGoalControl = mSplEventGoalControl;
 				if (splEventGoalControl != null && GameObject_Ext.IsVisible(splEventGoalControl))

@@ -317,7 +317,7 @@ namespace StarChef
           this.mTraineeLevelUpgradeInfo.mTrainToLevelTxt.SetText(Neuron.CUtilities.CStringWithFormat(CLocalizationManager.Instance().GetLocalizedStringForKey("UPGRADE_TO_LEVEL", string.Empty), num + 1));
         ((Component) this.mTraineeLevelUpgradeInfo.mUpgradeBenifitTxt).gameObject.SetActive(true);
         ((Component) this.mTraineeLevelUpgradeInfo.mIsBusyTxt).gameObject.SetActive(false);
-        if (this.mListItemTabName == WorkshopUITabNames.eAppliance)
+        if (this.mListItemTabName == WorkshopUITabNames.eWorkshopUITabAppliance)
           this.mTraineeLevelUpgradeInfo.mUpgradeBenifitTxt.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("WRKSHP_APPLNCE_BENIFIT_TXT", string.Empty));
         else
           this.mTraineeLevelUpgradeInfo.mUpgradeBenifitTxt.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey(this.mItemGameEnityID == 0 || this.mItemGameEnityID == 4001 || (this.mItemGameEnityID == 4014 || this.mItemGameEnityID == 10087) || (this.mItemGameEnityID == 10115 || this.mItemGameEnityID == 10107) ? (this.mItemGameEnityID == 4001 ? "SOILPLOT_UPGRADE_BENIFIT_TXT" : (this.mItemGameEnityID == 4014 ? "SOILLAYER_UPGRADE_BENIFIT_TXT" : (this.mItemGameEnityID == 10087 ? "FOODTRUCK_UPGRADE_BENIFIT_TXT" : (this.mItemGameEnityID == 10115 ? "OFFERBOOTH_UPGRADE_BENIFIT_TXT" : (this.mItemGameEnityID == 10107 ? "CATERTRUCK_UPGRADE_BENIFIT_TXT" : string.Empty))))) : string.Empty, string.Empty));
@@ -548,7 +548,7 @@ namespace StarChef
     public void OnClickHireBtn()
     {
       // The appliance store opens after a short delay, once this dialog has closed.
-      if (this.mListItemTabName == WorkshopUITabNames.eAppliance)
+      if (this.mListItemTabName == WorkshopUITabNames.eWorkshopUITabAppliance)
         LeanTween.delayedCall(0.1f, (Action) (() => SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowApplicancesScene(this.mItemGameEnityID)));
       ((WorkshopUIScene) this.mDelegate).CloseDialog();
     }
@@ -737,7 +737,7 @@ namespace StarChef
     private bool IsUnderConstruction(SCGameEntity entity)
     {
       bool flag = false;
-      if (this.mListItemTabName == WorkshopUITabNames.eAppliance)
+      if (this.mListItemTabName == WorkshopUITabNames.eWorkshopUITabAppliance)
       {
         SCCookingStationObject cookingStationObject = this.GetCookingStationObject();
         if (cookingStationObject != null && !cookingStationObject.IsAvailableForCooking())
@@ -771,7 +771,7 @@ namespace StarChef
     private string GetBonusTextKey()
     {
       string str = string.Empty;
-      if (this.mListItemTabName == WorkshopUITabNames.eAppliance)
+      if (this.mListItemTabName == WorkshopUITabNames.eWorkshopUITabAppliance)
         str = "APPLNCE_BONUS_TXT";
       else if (this.mItemGameEnityID == 4001)
         str = "SOILPLOT_BONUS_TXT";
@@ -828,7 +828,7 @@ namespace StarChef
     {
       bool flag = false;
       // Chef-hat upgrades apply only to appliances unlocked at level 50 or above.
-      if (this.mListItemTabName == WorkshopUITabNames.eAppliance && (int) SCGameStateManager.Instance.GetGameEntityUnlockLevel(inEntity) >= 50)
+      if (this.mListItemTabName == WorkshopUITabNames.eWorkshopUITabAppliance && (int) SCGameStateManager.Instance.GetGameEntityUnlockLevel(inEntity) >= 50)
         flag = true;
       return flag;
     }
