@@ -1,0 +1,10 @@
+// Stand-in for the Spine runtime: Attachment, what a slot shows (an image region, a mesh, ...).
+namespace Spine
+{
+	public abstract class Attachment
+	{
+		internal readonly string name;
+
+		protected Attachment(string name) { this.name = name; }
+	}
+}
