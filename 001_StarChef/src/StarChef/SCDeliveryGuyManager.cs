@@ -69,7 +69,7 @@ namespace StarChef {
                 // Before the order-now feature starts, the character waits at a temporary spot
                 // instead of the usual source tile.
                 int orderNowState = SCUserDetailsManager.Instance.GetOrderNowState();
-                if (orderNowState == (int)SCDefaults.OrderNowState.NOT_YET_START) {
+                if (orderNowState == (int)OrderNowState.eOrderNowStateNone) {
                     tileMapDeliveryGuyPosition = SCDefaults.SC_DELIVERY_GUY_TEMP_SRC_POSITION;
                 }
                 //New position for Delivery guy state is not yet started.

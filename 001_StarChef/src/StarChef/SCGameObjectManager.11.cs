@@ -266,7 +266,7 @@ namespace StarChef
             }
 			// Default objects wait until the restaurant tile group is unlocked. After that, each
 			// one is placed at most once across the whole session.
-			if (SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((UInt32)SCDefaults.TerrainTileGroupID.RestaurantTiles) == true) {
+			if (SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCDefaults.TerrainTileGroupID.RestaurantTiles) == true) {
 				for (int lp = 0; lp < mDefaultObjects.Count; lp++)
 				{
 					SCLockedObject objInfo = mDefaultObjects[lp];

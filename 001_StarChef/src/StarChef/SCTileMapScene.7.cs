@@ -319,11 +319,11 @@ namespace StarChef
 					SCGameStateManager.Instance.SetGardenRestaurantContructedLevel((int)SCUserDetailsManager.Instance.GetCurrentLevelNumber());
 					
 					// Show increased garden land goods dialog
-                    SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowIncreasedMaxGoodiesDialog((uint)SCDefaults.SCMaxGoodsIncreaseDialog.DialogCUH);
+                    SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowIncreasedMaxGoodiesDialog((int)SCDefaults.SCMaxGoodsIncreaseDialog.DialogCUH);
 				}
 				else if (groupID == 33)
 				{
-                    SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowIncreasedMaxGoodiesDialog((uint)SCDefaults.SCMaxGoodsIncreaseDialog.DialogStarAcademy);
+                    SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowIncreasedMaxGoodiesDialog((int)SCDefaults.SCMaxGoodsIncreaseDialog.DialogStarAcademy);
 				}
 				else if (groupID == 34)
 				{

@@ -28,7 +28,7 @@ namespace StarChef
 				if (detailsJson != null)
 				{
 					// take the info, if this is the first time this screen is being loaded
-					if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCDefaults.eScenes.Game)
+					if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 					{
 						// Once mIsLoaded is true, later calls in the Game scene do nothing, so a
 						// reload of the same profile needs this flag reset first.
@@ -807,7 +807,7 @@ namespace StarChef
 							{	
 								// Enum.Parse needs the exact member name or a number as text. An
 								// unknown name throws ArgumentException and ends the load.
-								SetClaimVideoRewardType((SCDefaults.eSCVideo)Enum.Parse(typeof(SCDefaults.eSCVideo), 
+								SetClaimVideoRewardType((eSCVideo)Enum.Parse(typeof(eSCVideo), 
 												Convert.ToString(detailsJson["vid_rwd_typ"])));
 							}
 							if (detailsJson.ContainsKey("upgrde_ed_tm"))
@@ -1068,7 +1068,7 @@ namespace StarChef
 
 							// This repeats the outer scene test, so inside this branch it is
 							// always true.
-							if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCDefaults.eScenes.Game)
+							if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
 							{
 								if (detailsJson.ContainsKey("collectibles_counters"))
 								{
