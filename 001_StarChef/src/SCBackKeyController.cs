@@ -55,7 +55,7 @@ public class SCBackKeyController : MonoBehaviour {
                     string btnOKTxt = CLocalizationManager.Instance().GetLocalizedStringForKey("OK", "Ok");
                     string btnCancelTxt = CLocalizationManager.Instance().GetLocalizedStringForKey("CANCEL", "Cancel");
 
-                    SCUtilities.ShowAlertDialogForStringOKCancel(myStrMsgTitle, myStrMsgContent, (int) SC_ALERT_TYPE.EXIT_GAME_WINDOW, btnOKTxt, btnCancelTxt);   
+                    SCUtilities.ShowAlertDialogForStringOKCancel(myStrMsgTitle, myStrMsgContent, (int) SC_CALLBACK_TYPE.EXIT_GAME_WINDOW, btnOKTxt, btnCancelTxt);   
                 }
 
             }
@@ -66,7 +66,7 @@ public class SCBackKeyController : MonoBehaviour {
                 
                 if(userInteface != null)
                 {
-                    orderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>((int) DialogSceneConstants.SC_ORDERING_DIALOG);
+                    orderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(SceneHandler.SceneType.OrderViewScene);
                 }
 
                 if(orderViewScene!=null && orderViewScene.gameObject.IsVisible())
@@ -80,7 +80,7 @@ public class SCBackKeyController : MonoBehaviour {
                     string btnOKTxt = CLocalizationManager.Instance().GetLocalizedStringForKey("OK", "Ok");
                     string btnCancelTxt = CLocalizationManager.Instance().GetLocalizedStringForKey("CANCEL", "Cancel");
 
-                    SCUtilities.ShowAlertDialogForStringOKCancel(myStrMsgTitle, myStrMsgContent, (int) SC_ALERT_TYPE.EXIT_GAME_WINDOW, btnOKTxt, btnCancelTxt);   
+                    SCUtilities.ShowAlertDialogForStringOKCancel(myStrMsgTitle, myStrMsgContent, (int) SC_CALLBACK_TYPE.EXIT_GAME_WINDOW, btnOKTxt, btnCancelTxt);   
                 }
             }
         }

@@ -5,7 +5,7 @@ namespace StarChef
 {
     /// <summary>
     /// One item inside a reward package; the id locates it within the package, the item id names
-    /// the game entity for item rewards, and the type selects among the SCRewardType values.
+    /// the game entity for item rewards, and the type selects among the SCFBRewardType values.
     /// </summary>
     public class SCRewardItemInfo
     {
@@ -156,23 +156,23 @@ namespace StarChef
             System.Collections.Generic.List<string> graphics = new System.Collections.Generic.List<string>();
             switch (GetRewardType())
             {
-                case (int)SCRewardType.ST_Reward_Cash:
+                case (int)SCFBRewardType.eSCRewardTypeCash:
                     {
                         graphics.Add("assets/images/ui_graphics/gameplay_scene/cash_icon.png");
                     } break;
-                case (int)SCRewardType.ST_Reward_Coin:
+                case (int)SCFBRewardType.eSCRewardTypeCoins:
                     {
                         graphics.Add("assets/images/ui_graphics/gameplay_scene/coin_icon.png");
                     } break;
-                case (int)SCRewardType.ST_Reward_Experience:
+                case (int)SCFBRewardType.eSCRewardTypeXP:
                     {
                         graphics.Add("assets/images/ui_graphics/gameplay_scene/xp_icon.png");
                     } break;
-                case (int)SCRewardType.ST_Reward_Goodies:
+                case (int)SCFBRewardType.eSCRewardTypeGoodies:
                     {
                         graphics.Add("assets/images/ui_graphics/gameplay_scene/goodies_icon.png");
                     } break;
-                case (int)SCRewardType.ST_Reward_Item:
+                case (int)SCFBRewardType.eSCRewardTypeGameEntity:
                     {
 
                     } break;
@@ -195,12 +195,12 @@ namespace StarChef
             {
                 switch (GetRewardType())
                 {
-                    case (int)SCRewardType.ST_Reward_Cash:
+                    case (int)SCFBRewardType.eSCRewardTypeCash:
                         {
-                            SCGameEntity ge = SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityID.ST_CASH_ENTITY_ID);
+                            SCGameEntity ge = SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdCollectibleCash);
                             if (ge != null)
                             {
-                                SCGameObjectManager.Instance.FillItemForElement(inElement, ge.GetEntityType(), (int)SCEntityID.ST_CASH_ENTITY_ID, true, true);
+                                SCGameObjectManager.Instance.FillItemForElement(inElement, ge.GetEntityType(), (int)SCGameEntityId.eSCGameEntityIdCollectibleCash, true, true);
                             }
                             else
                             {
@@ -211,12 +211,12 @@ namespace StarChef
                         }
                         break;
 
-                    case (int)SCRewardType.ST_Reward_Coin:
+                    case (int)SCFBRewardType.eSCRewardTypeCoins:
                         {
-                            SCGameEntity ge = SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityID.ST_COIN_ENTITY_ID);
+                            SCGameEntity ge = SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdCollectibleCoins);
                             if (ge != null)
                             {
-                                SCGameObjectManager.Instance.FillItemForElement(inElement, ge.GetEntityType(), (int)SCEntityID.ST_COIN_ENTITY_ID, true, true);
+                                SCGameObjectManager.Instance.FillItemForElement(inElement, ge.GetEntityType(), (int)SCGameEntityId.eSCGameEntityIdCollectibleCoins, true, true);
                             }
                             else
                             {
@@ -227,12 +227,12 @@ namespace StarChef
                         }
                         break;
 
-                    case (int)SCRewardType.ST_Reward_Experience:
+                    case (int)SCFBRewardType.eSCRewardTypeXP:
                         {
-                            SCGameEntity ge = SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityID.ST_XP_ENTITY_ID);
+                            SCGameEntity ge = SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdCollectibleXP);
                             if (ge != null)
                             {
-                                SCGameObjectManager.Instance.FillItemForElement(inElement, ge.GetEntityType(), (int)SCEntityID.ST_XP_ENTITY_ID, true, true);
+                                SCGameObjectManager.Instance.FillItemForElement(inElement, ge.GetEntityType(), (int)SCGameEntityId.eSCGameEntityIdCollectibleXP, true, true);
                             }
                             else
                             {
@@ -243,12 +243,12 @@ namespace StarChef
                         }
                         break;
 
-                    case (int)SCRewardType.ST_Reward_Goodies:
+                    case (int)SCFBRewardType.eSCRewardTypeGoodies:
                         {
-                            SCGameEntity ge = SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityID.ST_GOODIES_ENTITY_ID);
+                            SCGameEntity ge = SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdCollectibleGoodies);
                             if (ge != null)
                             {
-                                SCGameObjectManager.Instance.FillItemForElement(inElement, ge.GetEntityType(), (int)SCEntityID.ST_GOODIES_ENTITY_ID, true, true);
+                                SCGameObjectManager.Instance.FillItemForElement(inElement, ge.GetEntityType(), (int)SCGameEntityId.eSCGameEntityIdCollectibleGoodies, true, true);
                             }
                             else
                             {
@@ -259,7 +259,7 @@ namespace StarChef
                         }
                         break;
 
-                    case (int)SCRewardType.ST_Reward_Item:
+                    case (int)SCFBRewardType.eSCRewardTypeGameEntity:
                         {
                             // Item rewards have no fixed icon, so an unknown item id leaves the
                             // element untouched.

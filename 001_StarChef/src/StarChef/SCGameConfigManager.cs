@@ -80,7 +80,7 @@ namespace StarChef
 			kTextDetailsMap = new string[1,2];
 			kTextDetailsMap[0,1] = "text_details";
 			kTextDetailsMap[0,0] = "/assets/config/text_data_ipad.gz";
-			if (SCUtilities.GetDeviceType() != (int)DEVICE_TYPES.DEVICE_IPAD)
+			if (SCUtilities.GetDeviceType() != (int)SCDeviceType.iPad)
 			{
 				kTextDetailsMap[0,0] = "/assets/config/text_data_iphone.gz";
 			}
@@ -575,7 +575,7 @@ namespace StarChef
 			// Must pick the same device file as kTextDetailsMap in the constructor, or a freshly
 			// downloaded text file would never be read.
 			string detailsPath = "assets/config/text_data_ipad.gz";
-			if (SCUtilities.GetDeviceType() != (int)DEVICE_TYPES.DEVICE_IPAD)
+			if (SCUtilities.GetDeviceType() != (int)SCDeviceType.iPad)
 			{
 				detailsPath = "assets/config/text_data_iphone.gz";
 			}
@@ -1527,7 +1527,7 @@ namespace StarChef
 		public void LoadTextDetails()
 		{
 			string destString = string.Empty;
-			if (SCUtilities.GetDeviceType() != (int)DEVICE_TYPES.DEVICE_IPAD)
+			if (SCUtilities.GetDeviceType() != (int)SCDeviceType.iPad)
 			{
 				destString = GET_CONTENT("assets/config/text_data_iphone.gz");
 			}

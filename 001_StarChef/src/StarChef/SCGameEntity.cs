@@ -1032,12 +1032,12 @@ namespace StarChef
 		}
 		
 		/// <summary>
-		/// Holds for recipes whose harvest state equals the CheckMenu state.
+		/// Holds for recipes whose harvest state is the garden restaurant tier (2).
 		/// </summary>
 		public bool IsGardenRestaurantRecipe()
 		{
 			return GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeRecipe &&
-				GetHarvestState() == (int)SCEntityStateTypes.eSCEntityStateTypeCheckMenu;
+				GetHarvestState() == (int)SCHarvestState.eSCHarvestStateSapling;
 		}
 	}
 }

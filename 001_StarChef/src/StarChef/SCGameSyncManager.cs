@@ -315,7 +315,7 @@ namespace StarChef
                         {
                             switch ((SC_MESSAGE_TYPE)messageType)
                             {
-                                case SC_MESSAGE_TYPE.SCR_RESTAURANT_EXISTS_FOR_GMAECENTER_ID:
+                                case SC_MESSAGE_TYPE.SCR_GC_HAS_GAME:
                                 {
                                     if (info.ContainsKey("u_details"))
                                     {
@@ -347,7 +347,7 @@ namespace StarChef
                                         }
                                     }
                                 } break;
-                                case SC_MESSAGE_TYPE.SCR_RESTAURANT_EXISTS_FOR_FB_FRIEND_ID:
+                                case SC_MESSAGE_TYPE.SCR_CHECK_FOR_SYNC_GAMES:
                                 {
                                     int otherLevel = 0;
                                     int otherXp = 0;
@@ -416,13 +416,13 @@ namespace StarChef
                         {
                             switch ((SC_MESSAGE_TYPE)messageType)
                             {
-                                case SC_MESSAGE_TYPE.SCR_RESTAURANT_EXISTS_FOR_GMAECENTER_ID:
+                                case SC_MESSAGE_TYPE.SCR_GC_HAS_GAME:
                                 {
                                     GameDoesNotExist();
                                 }
                                 break;
 
-                                case SC_MESSAGE_TYPE.SCR_RESTAURANT_EXISTS_FOR_FB_FRIEND_ID:
+                                case SC_MESSAGE_TYPE.SCR_CHECK_FOR_SYNC_GAMES:
                                 {
                                     GameDoesNotExist();
                                 }

@@ -503,7 +503,7 @@ namespace StarChef
 				
 				if (requestStatus == 301){
 					
-					if (messageType == (int)SC_MESSAGE_TYPE.STC_SERVER_TIME_NEW){
+					if (messageType == (int)SC_MESSAGE_TYPE.SCM_GET_SERVER_TIME_NEW){
 						
 						if (serverData.ContainsKey("server_time")){
 							InitFromJSON(serverData);
@@ -645,7 +645,7 @@ namespace StarChef
 							mServerGameID = serverData["svr_m_id"] as string;
 						}
 					}
-					else if (messageType ==  (int)SC_MESSAGE_TYPE.STC_REQ_UNDER_MAINTENANCE){
+					else if (messageType ==  (int)SC_MESSAGE_TYPE.SCM_CHECK_FOR_MAINTENANCE){
 						int underMaintenance = 0;
 						if (serverData.ContainsKey("under_maintenance")){
 							underMaintenance = Convert.ToInt32(serverData["under_maintenance"]);

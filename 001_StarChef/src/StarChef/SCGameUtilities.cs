@@ -194,7 +194,7 @@ namespace StarChef
 				// the second does not compound on the first.
 				int tempCookTime = resultantCookTime;
 				
-				if (boosterPackInfo.IsOfType ((int) SC_ACTIVE_BOOSTERPACK_TYPE.COOK_TIME_REDUCED))
+				if (boosterPackInfo.IsOfType ((int) SCBoosterPackType.eSCBoosterPackTypeCookTime))
 				{
 					resultantCookTime = boosterPackInfo.GetReducedValue(tempCookTime);
 				}
@@ -219,14 +219,14 @@ namespace StarChef
 			int resultantGrowTime = inEntity.GetBuildTime();
 			int normalGrowTime = inEntity.GetBuildTime();
 			
-			int gardenBonus = SCWorkshopManager.Instance().GetBonusPerForEntityWithId((int)SC_WORKSTAION_IDS.GARDEN_PLOT);
+			int gardenBonus = SCWorkshopManager.Instance().GetBonusPerForEntityWithId((int)SCGameEntityId.eSCGameEntityIdSoilPlot);
 			
-			if (inEntity.GetEntitySubType() == (uint)SC_INGREDIENT_CATEGORIES.GROWABLE || inEntity.GetEntitySubType() == (uint)SC_INGREDIENT_CATEGORIES.WATER_GROWABLE)
+			if (inEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree || inEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig)
 			{
 				resultantGrowTime = inEntity.GetHarvestTime();
 				normalGrowTime = inEntity.GetHarvestTime();
 				
-				gardenBonus = SCWorkshopManager.Instance().GetBonusPerForEntityWithId((int)SC_WORKSTAION_IDS.BREEDING_TANKS);
+				gardenBonus = SCWorkshopManager.Instance().GetBonusPerForEntityWithId((int)SCGameEntityId.eSCGameEntityIdSoilLayer);
 			}
 			
 			if (gardenBonus > 0)

@@ -606,7 +606,7 @@ namespace StarChef
 				inElement.m_Container = containerElement;
 				containerElement.SortingLayer = inElement.SortingLayer;
 				containerElement.m_ParentElement = inElement;
-				containerElement.UpdateChildList();
+				containerElement.UpdateChildList(null, null);
 				
 				ClearUnknownGraphics(containerElement);
 
@@ -876,7 +876,7 @@ namespace StarChef
 				// had before loading, for example 100/50 gives 2. A scale within 1% of 1 on x sets
 				// no pivot. Otherwise the pivot goes to the centre of the loaded frame, and the
 				// original frame is restored in every case.
-				if ((inLoadParam & (int)SCUISchemaLoadParam.kSCUICustomScale) == (int)SCUISchemaLoadParam.kSCUICustomScale) {
+				if ((inLoadParam & (int)SCAnimLoadParam.eSCAnimLoadParamScale) == (int)SCAnimLoadParam.eSCAnimLoadParamScale) {
 					CRect currFrame = inElement.GetFrame();
 					CPoint scaleValue = CGeometry.CPointMake(originalFrame.size.width / currFrame.size.width,
 					                                         originalFrame.size.height / currFrame.size.height);
@@ -893,12 +893,12 @@ namespace StarChef
 					inElement.SetFrame(originalFrame, false);
 				}
 				
-				// These checks are inverted bitmask tests: unless the None or NoAlpha bit is set
+				// These checks are inverted bitmask tests: unless the Frame or Alpha bit is set
 				// in inLoadParam, the frame and alpha from before loading are restored.
-				if ((inLoadParam & (int)SCUISchemaLoadParam.kSCUILoadParamNone) != (int)SCUISchemaLoadParam.kSCUILoadParamNone) {
+				if ((inLoadParam & (int)SCAnimLoadParam.eSCAnimLoadParamFrame) != (int)SCAnimLoadParam.eSCAnimLoadParamFrame) {
 					inElement.SetFrame(originalFrame, false);
 				}
-				if ((inLoadParam & (int)SCUISchemaLoadParam.kSCUILoadParamNoAlpha) != (int)SCUISchemaLoadParam.kSCUILoadParamNoAlpha) {
+				if ((inLoadParam & (int)SCAnimLoadParam.eSCAnimLoadParamAlpha) != (int)SCAnimLoadParam.eSCAnimLoadParamAlpha) {
 					inElement.SetAlpha(alpha);
 				}
 			}
@@ -947,7 +947,7 @@ namespace StarChef
 		}
 
 
-        public void LoadSpineAnimationForElement(CRenderElement inElement, CRenderScene inScene, string inSchemaName, string inSkinName,bool shouldLoop, int inLoadParam = (int)SCUISchemaLoadParam.kSCUICustomScale, AniamtionSelector inSelector = null)
+        public void LoadSpineAnimationForElement(CRenderElement inElement, CRenderScene inScene, string inSchemaName, string inSkinName,bool shouldLoop, int inLoadParam = (int)SCAnimLoadParam.eSCAnimLoadParamScale, AniamtionSelector inSelector = null)
         {
 			string schemaName = inSchemaName;
 			CRect originalFrame = inElement.GetFrame();
@@ -1054,7 +1054,7 @@ namespace StarChef
                 }
 				
 				Vector3 spinePosScale = Vector3.one;
-				if ((inLoadParam & (int)SCUISchemaLoadParam.kSCUICustomScale) == (int)SCUISchemaLoadParam.kSCUICustomScale)
+				if ((inLoadParam & (int)SCAnimLoadParam.eSCAnimLoadParamScale) == (int)SCAnimLoadParam.eSCAnimLoadParamScale)
 				{
                     // Fits the skeleton's rendered bounds to the element's original frame. A zero
                     // bounds width leaves the scale at 1, but a zero bounds height with a non-zero
@@ -1110,7 +1110,7 @@ namespace StarChef
 			}
 		}
 
-		public CAnimatorHelper LoadAnimationForElement(CRenderElement inElement,CRenderScene inScene,string inSchemaName,string inImagePath,string inAssetPath,bool shouldLoop, int inLoadParam = (int)SCUISchemaLoadParam.kSCUICustomScale, AniamtionSelector inSelector = null)
+		public CAnimatorHelper LoadAnimationForElement(CRenderElement inElement,CRenderScene inScene,string inSchemaName,string inImagePath,string inAssetPath,bool shouldLoop, int inLoadParam = (int)SCAnimLoadParam.eSCAnimLoadParamScale, AniamtionSelector inSelector = null)
 		{
 
 			inElement.ClearGraphics();
@@ -1217,7 +1217,7 @@ namespace StarChef
 					// example a 200x100 frame over a 100x100 animation gives a scale of (2, 1). A
 					// zero-sized animation frame gives an infinite scale. The pivot is reset to
 					// the origin here, unlike the centred pivot used for segmented schemas.
-					if ((inLoadParam & (int)SCUISchemaLoadParam.kSCUICustomScale) == (int)SCUISchemaLoadParam.kSCUICustomScale) {
+					if ((inLoadParam & (int)SCAnimLoadParam.eSCAnimLoadParamScale) == (int)SCAnimLoadParam.eSCAnimLoadParamScale) {
 						aScaleValue = CGeometry.CPointMake(origionalFrame.size.width / frame.size.width,
 						                                   origionalFrame.size.height / frame.size.height);
 						
@@ -1251,10 +1251,10 @@ namespace StarChef
 					}
 					aGameObj.transform.localPosition = new Vector3(0,0,0);
 
-					if ((inLoadParam & (int)SCUISchemaLoadParam.kSCUILoadParamNone) != (int)SCUISchemaLoadParam.kSCUILoadParamNone) {
+					if ((inLoadParam & (int)SCAnimLoadParam.eSCAnimLoadParamFrame) != (int)SCAnimLoadParam.eSCAnimLoadParamFrame) {
 						inElement.SetFrame(origionalFrame, false);
 					}
-					if ((inLoadParam & (int)SCUISchemaLoadParam.kSCUILoadParamNoAlpha) != (int)SCUISchemaLoadParam.kSCUILoadParamNoAlpha) {
+					if ((inLoadParam & (int)SCAnimLoadParam.eSCAnimLoadParamAlpha) != (int)SCAnimLoadParam.eSCAnimLoadParamAlpha) {
 						inElement.SetAlpha(origionalAlpha);
 					}
 					

@@ -759,7 +759,7 @@ namespace StarChef
 				if (SCGameVariablesConfigManager.Instance().CanCheckAndDisableGrowOffers())
 				{
 					string lLanguageKey = CLocalizationManager.Instance().GetSelectedLanguage();
-					Dictionary<string, object> offerInfo = SCInAppOfferConfigManager.Instance.GetOfferStoresWithLanguageKey(lLanguageKey);
+					List<SCOfferStore> offerInfo = SCInAppOfferConfigManager.Instance.GetOfferStoresWithLanguageKey(lLanguageKey);
 					if (offerInfo != null)
 					{
 						canLoadOfferPack = false;
@@ -784,13 +784,13 @@ namespace StarChef
 								{
 									Dictionary<string, object> dictValue = message["text"] as Dictionary<string, object>;
 									//USED for SegTar to Adv in case u need to overwrite
-									SCInAppOfferConfigManager.Instance.LoadOfferPacksFromJson(dictValue, SegTarAvenue.APPSFLYER, msgId);
+									SCInAppOfferConfigManager.Instance.LoadOfferPacksFromJson(dictValue, (int)SCOfferStoreSource.eFTUE, msgId);
 								}
 								if (lMsgCode == 1)
 								{
 									Dictionary<string, object> dictValue = message["text"] as Dictionary<string, object>;
 									//USED for SegTar to Adv in case u need to overwrite
-									SCInAppOfferConfigManager.Instance.LoadBoosterPacksFromJson(dictValue, SegTarAvenue.APPSFLYER, msgId);
+									SCInAppOfferConfigManager.Instance.LoadBoosterPacksFromJson(dictValue, (int)SCOfferStoreSource.eFTUE, msgId);
 								}
 								if (lMsgCode == 2)
 								{
@@ -944,7 +944,7 @@ namespace StarChef
 
 													SCAcademyManager.Instance().InitSlotsAvailableThroughOffer();
 
-													if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(KitchenTerrain.eSCMenuPosAcademy)){
+													if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)ESCTerrainPlotID.eSCTerrainPlotIDAcademyBuilding)){
 														SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowSpecialOfferDialog(true);
 													}
 												}
@@ -961,7 +961,7 @@ namespace StarChef
 													SCWorkshopOfferManager.Instance.SetIsOfferViewed(false);
 
 													SCWorkshopManager.Instance().InitSlotsAvailableThroughOffer();
-													if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(KitchenTerrain.eSCMenuPosWorkshop)){
+													if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)ESCTerrainPlotID.eSCTerrainPlotIDWorkshopBuilding)){
 														SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowSpecialOfferDialog(false);
 													}
 												}

@@ -407,8 +407,8 @@ namespace StarChef
                     string lSaveDataStr = SCUtilities.Serialize(lTempDict);
 					
 					// Cross check for objects list ... if there are any issues with save data then we will delete the file
-					List<SCGameObject> appliances = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)ApplianceTypeTag.eSCApplianceTypeGrillBase, true);
-					List<SCGameObject> decoObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)DecorativeTypeTag.eSCDecorativeTypeGrillBase , true);
+					List<SCGameObject> appliances = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true);
+					List<SCGameObject> decoObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable , true);
 					int lPlacedTileObjectsCnt = 0;
 					int lIDListCnt = 0;
 					int lApplCnt = 0;
@@ -506,7 +506,7 @@ namespace StarChef
 							lRequestData.Add ("aux_data", lRequestAuxData);
 							lRequestData.Add ("token", lCurTime);
 
-							// Stays false until UserStateRequestDidComplete sees SCA_SUCCESS or
+							// Stays false until UserStateRequestDidComplete sees SC_STATUS_SUCCESS or
 							// UserStateSaveDidFail gives up.
 							mIsUserStateSaved = false;
 							//Send data to Server
@@ -1010,37 +1010,37 @@ namespace StarChef
 											lCanLoadObject = false;
 											
 											if (type == SCGameEntityTypes.eSCGameEntityTypeDecorative
-											    && ((rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeFloor)
-											    	|| (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSmallInteriorEnd)
-											    	|| (rootSubtype==(uint)DecorativeTypeTag.eSCDecorativeTypeCarpet)
-											    	|| (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeRoof))) {
+											    && ((rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloor)
+											    	|| (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor)
+											    	|| (rootSubtype==(uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor)
+											    	|| (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor))) {
 												lCanLoadObject = true;
 											}
 											
 											if (type == SCGameEntityTypes.eSCGameEntityTypeDecorative 
-											    && ((rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeWall)
-											    	|| (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSmallCornerWall)
-											    	|| (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeMediumCornerWall))) {
+											    && ((rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWall)
+											    	|| (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall)
+											    	|| (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall))) {
 												lCanLoadObject = true;
 											}
 											
 											if (type == SCGameEntityTypes.eSCGameEntityTypeDecorative 
-											    && (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSmallInteriorWall)) {
+											    && (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSmallWall)) {
 												lCanLoadObject = true;
 											}
 											
 											if ((type == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-											     && ((rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeGrillBase)
-											         || (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeOutdoorPlantA)
-											         || (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSignOutdoorB)
-											         || (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeOutdoorPlantB)
-											         || (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeGrillCornerBase))) {
+											     && ((rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable)
+											         || (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypePoolChair)
+											         || (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypePoolTable)
+											         || (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypePoolFence)
+											         || (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypePoolPillar))) {
 												lCanLoadObject = true;
 											}
 											
 											if ((type == SCGameEntityTypes.eSCGameEntityTypeAppliance) 
-											    && ((subType == (uint)ApplianceTypeTag.eSCApplianceTypeStove)
-											    	|| (subType == (uint)ApplianceTypeTag.eSCApplianceTypeOven))) {
+											    && ((subType == (uint)SCApplianceSubTypes.eSCApplianceOrderWheel)
+											    	|| (subType == (uint)SCApplianceSubTypes.eSCApplianceGardenOrderWheel))) {
 												lCanLoadObject = true;
 											}
 											
@@ -1049,9 +1049,9 @@ namespace StarChef
 											// game. For an existing profile they must come from
 											// the saved objects, or they would be placed twice.
 											if ((mIsFreshGamePlay == true) && (type == SCGameEntityTypes.eSCGameEntityTypeAppliance) &&
-											    ((subType == (uint)ApplianceTypeTag.eSCApplianceTypePrepTable)
-											 || (subType == (uint)ApplianceTypeTag.eSCApplianceTypeServingStation)
-											 || (subType == (uint)ApplianceTypeTag.eSCApplianceTypeDisposal))) {
+											    ((subType == (uint)SCApplianceSubTypes.eSCApplianceChoppingTable)
+											 || (subType == (uint)SCApplianceSubTypes.eSCApplianceCookingStation)
+											 || (subType == (uint)SCApplianceSubTypes.eSCApplianceDishWasher))) {
 												lCanLoadObject = true;
 											}
 											
@@ -1060,26 +1060,26 @@ namespace StarChef
 											}
 											
 											if((mIsFreshGamePlay == true) && (type == SCGameEntityTypes.eSCGameEntityTypeStorage) &&
-											    ((subType == (uint)StorageTypeTag.eSCStorageTypeFridge)
-											 || (subType == (uint)StorageTypeTag.eSCStorageTypeStorageRack)
-											 || (subType == (uint)StorageTypeTag.eSCStorageTypeColdStorage)
-											 || (subType == (uint)StorageTypeTag.eSCStorageTypeColdRoom)
-											 || (subType == (uint)StorageTypeTag.eSCStorageTypeDryStorage)))
+											    ((subType == (uint)SCStorageSubTypes.eSCStorageTypeRefrigerator)
+											 || (subType == (uint)SCStorageSubTypes.eSCStorageTypeSpiceRack)
+											 || (subType == (uint)SCStorageSubTypes.eSCStorageTypeFreezer)
+											 || (subType == (uint)SCStorageSubTypes.eSCStorageTypeWoodenCabinet)
+											 || (subType == (uint)SCStorageSubTypes.eSCStorageTypePantry)))
 										   	{
 												lCanLoadObject = true;
 											}	
 
 											if (mIsFreshGamePlay == true && type == SCGameEntityTypes.eSCGameEntityTypeDecorative) {
-												if (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeOutdoorPlantC
-												    || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeFelicia 
-												    || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSpiderPlant
-												    || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeTripod
+												if (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeDoor
+												    || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeChair 
+												    || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloorDecor
+												    || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar
 												    || rootSubtype == (uint)11
-												    || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeHangingPlant
-												    || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSmallPurpleFountain
-												    || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSmallBlueFountain
-												    || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeOutdoorPlantOrange
-												    || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeVertical_Flower_Bed_Red
+												    || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle
+												    || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloorDecor
+												    || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar
+												    || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFarmFloor
+												    || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloorDecor
 												    || rootSubtype == (uint)32)
 												    lCanLoadObject = true;
 											}
@@ -1092,7 +1092,7 @@ namespace StarChef
 											// 34 are remembered in the default list, so they can
 											// be restored later. Other rejected tiles are only
 											// logged.
-											if (((type == SCGameEntityTypes.eSCGameEntityTypeAppliance) && (subType == (uint)ApplianceTypeTag.eSCApplianceTypeDisposal))
+											if (((type == SCGameEntityTypes.eSCGameEntityTypeAppliance) && (subType == (uint)SCApplianceSubTypes.eSCApplianceDishWasher))
 											    || ((type == SCGameEntityTypes.eSCGameEntityTypeDecorative) && (rootSubtype == (uint)34))) {
 												SCGameObjectManager.Instance.AddRejectedObjectToDefaultList ((uint)id, objectPos, lIsFlippedObject);
 											}
@@ -1113,17 +1113,17 @@ namespace StarChef
 											if (lSpecTileSet != null){
 												int lSpecIndexInTileSet = lSpecTileSet.GetTileIndexForGID(lGID);
 												
-												if(rootSubtype==(uint)DecorativeTypeTag.eSCDecorativeTypeFloor || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeCarpet || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeRoof)	{
+												if(rootSubtype==(uint)SCDecorativeSubTypes.eSCDecorativeTypeFloor || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor)	{
 													if (floorProperties.ContainsKey (lSpecIndexInTileSet)) {
 														id = floorProperties [lSpecIndexInTileSet];
 													}
 												}
-												else if(rootSubtype==(uint)DecorativeTypeTag.eSCDecorativeTypeWall || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSmallCornerWall || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeMediumCornerWall) {
+												else if(rootSubtype==(uint)SCDecorativeSubTypes.eSCDecorativeTypeWall || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall) {
 													if (wallProperties.ContainsKey (lSpecIndexInTileSet)) {
 														id = wallProperties [lSpecIndexInTileSet];
 													}
 												}
-												else if (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSmallInteriorWall) {
+												else if (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSmallWall) {
 													// Spec indices 34 and 10 always keep the map's small
 													// interior wall and ignore the saved override.
 													if ((lSpecIndexInTileSet != 34) && (lSpecIndexInTileSet != 10)) {
@@ -1138,13 +1138,13 @@ namespace StarChef
 										SCGameObject lObj = null;
 										
 										if (type == SCGameEntityTypes.eSCGameEntityTypeAppliance && 
-										    (subType == (uint)ApplianceTypeTag.eSCApplianceTypeStove
-										    || ent.GetEntitySubType ()== (uint)ApplianceTypeTag.eSCApplianceTypeOven)) {
+										    (subType == (uint)SCApplianceSubTypes.eSCApplianceOrderWheel
+										    || ent.GetEntitySubType ()== (uint)SCApplianceSubTypes.eSCApplianceGardenOrderWheel)) {
 											// An oven on locked outdoor terrain is not created. It
 											// goes into the rejected default list, so it can
 											// appear once that group unlocks.
-											if (ent.GetEntitySubType () == (uint)ApplianceTypeTag.eSCApplianceTypeOven
-											    && SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked ((int)TerrainUnlockGroupTags.eSCTerrainUnlockGroupTypeOutdoor) == false) {
+											if (ent.GetEntitySubType () == (uint)SCApplianceSubTypes.eSCApplianceGardenOrderWheel
+											    && SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked ((int)ESCTerrainPlotID.eSCTerrainPlotIDGardenRestaurant1) == false) {
 												SCGameObjectManager.Instance.AddRejectedObjectToDefaultList ((uint)id, lObjectPos, lIsFlippedObject);
 											} else {
 												try{
@@ -1162,24 +1162,24 @@ namespace StarChef
 											}
 										} 
 										else if ((type == SCGameEntityTypes.eSCGameEntityTypeTerrain && 
-										         (subType == (uint)TerrainTypeTag.eSCTerrainTypePerimeter 
-										 || subType == (uint)TerrainTypeTag.eSCTerrainTypeLaboratory 
-										 || subType == (uint)TerrainTypeTag.eSCTerrainTypeRuralBase))
+										         (subType == (uint)SCTerrainSubTypes.eSCTerrainTypePlotGrass 
+										 || subType == (uint)SCTerrainSubTypes.eSCTerrainTypePlotEdge 
+										 || subType == (uint)SCTerrainSubTypes.eSCTerrainTypePlotRibbonHead))
 										         || (type == SCGameEntityTypes.eSCGameEntityTypeTerrain && 
-												    (subType == (uint)TerrainTypeTag.eSCTerrainTypeRoad
-												     || subType == (uint)TerrainTypeTag.eSCTerrainTypeLounge
-												     || subType == (uint)TerrainTypeTag.eSCTerrainTypeBackYard)
-										 			&& (lBasePatternIDAsterrainGroupId == (uint)TerrainUnlockGroupTags.eSCTerrainUnlockGroupTypePatio
+												    (subType == (uint)SCTerrainSubTypes.eSCTerrainTypeRoad
+												     || subType == (uint)SCTerrainSubTypes.eSCTerrainTypeActiveBuilding
+												     || subType == (uint)SCTerrainSubTypes.eSCTerrainTypeRawGrass)
+										 			&& (lBasePatternIDAsterrainGroupId == (uint)ESCTerrainPlotID.eSCTerrainPlotIDCateringArea1
 										 			    || lBasePatternIDAsterrainGroupId == (uint)34
 										 			    || lBasePatternIDAsterrainGroupId == (uint)35
-										 			    || lBasePatternIDAsterrainGroupId == (uint)TerrainUnlockGroupTags.eSCTerrainUnlockGroupTypeRoad))
+										 			    || lBasePatternIDAsterrainGroupId == (uint)SCTerrainGroups.eSCTerrainGroupSnackStreet))
 										    	|| (type == SCGameEntityTypes.eSCGameEntityTypeTerrain && 
-										    subType == (uint)TerrainTypeTag.eSCTerrainTypeBackYard 
-										    && lBasePatternIDAsterrainGroupId == (uint)TerrainUnlockGroupTags.eSCTerrainUnlockGroupTypeWasteland)
+										    subType == (uint)SCTerrainSubTypes.eSCTerrainTypeRawGrass 
+										    && lBasePatternIDAsterrainGroupId == (uint)ESCTerrainPlotID.eSCTerrainPlotIDParkingLot)
 										 		|| (type == SCGameEntityTypes.eSCGameEntityTypeTerrain && 
-										    	(subType == (uint)TerrainTypeTag.eSCTerrainTypeBase
-										    	 || subType == (uint)TerrainTypeTag.eSCTerrainTypeLounge)
-										    	&& (lBasePatternIDAsterrainGroupId == (uint)TerrainUnlockGroupTags.eSCTerrainUnlockGroupTypeOutdoor
+										    	(subType == (uint)SCTerrainSubTypes.eSCTerrainTypeBasicBuilding
+										    	 || subType == (uint)SCTerrainSubTypes.eSCTerrainTypeActiveBuilding)
+										    	&& (lBasePatternIDAsterrainGroupId == (uint)ESCTerrainPlotID.eSCTerrainPlotIDGardenRestaurant1
 										    	    || lBasePatternIDAsterrainGroupId == (uint)24
 										    	    || lBasePatternIDAsterrainGroupId == (uint)25))
 										    	|| (type == SCGameEntityTypes.eSCGameEntityTypeParkingLotPart && subType == (uint)3)) 
@@ -1217,16 +1217,16 @@ namespace StarChef
 
 										else if (type == SCGameEntityTypes.eSCGameEntityTypeSpecial ||
 										         (type == SCGameEntityTypes.eSCGameEntityTypeDecorative && 
-										         (rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeOutdoorPlantC 
-										     || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeFelicia 
-										     || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSpiderPlant 
-										     || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeTripod 
+										         (rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeDoor 
+										     || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeChair 
+										     || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloorDecor 
+										     || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar 
 										     || rootSubtype == (uint)11 
-										     || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeHangingPlant 
-										     || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSmallPurpleFountain
-										     || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeSmallBlueFountain
-										     || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeOutdoorPlantOrange 
-										     || rootSubtype == (uint)DecorativeTypeTag.eSCDecorativeTypeVertical_Flower_Bed_Red
+										     || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle 
+										     || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloorDecor
+										     || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar
+										     || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFarmFloor 
+										     || rootSubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloorDecor
 										     || rootSubtype == (uint)32))) {
 											
 											// Specials and these decorations are created only on
@@ -2099,7 +2099,7 @@ namespace StarChef
 					if (responseData.ContainsKey ("message_data")) {
 						
 						Dictionary <string, object> lLoadData = responseData ["message_data"] as Dictionary <string, object>;
-						int lStatus = (int)SC_APPLICATION_STATUS.SCA_ERROR;
+						int lStatus = (int)SC_MESSAGE_STATUS.SC_STATUS_FAILED;
 						
 						mFriendGameId = string.Empty;
 
@@ -2114,7 +2114,7 @@ namespace StarChef
 						
 						// Either profile_data or game_data fills the friend state. Each one
 						// signals completion on its own, so a response with both signals twice.
-						if (lStatus == (int)SC_APPLICATION_STATUS.SCA_SUCCESS) {
+						if (lStatus == (int)SC_MESSAGE_STATUS.SC_STATUS_SUCCESS) {
 							
 							if (lLoadData.ContainsKey ("profile_data")) {
 								Dictionary <string, object> lLoadUserData = lLoadData ["profile_data"] as Dictionary <string, object>;
@@ -2153,7 +2153,7 @@ namespace StarChef
 							}
 														
 						}
-						else if(lStatus == (int) SC_APPLICATION_STATUS.SCA_ERROR) {
+						else if(lStatus == (int) SC_MESSAGE_STATUS.SC_STATUS_FAILED) {
 							string lErrMsg = CLocalizationManager.Instance().GetLocalizedStringForKey("SC_VISIT_FAIL_MSG");
 							SCUtilities.ShowAlertDialogForString ("SC_VISIT_FAIL", lErrMsg, 201, "OK");
 							
@@ -2177,13 +2177,13 @@ namespace StarChef
 							mLastUpdateTime = lCurTime;
 						}
 						
-						int lStatus = (int)SC_APPLICATION_STATUS.SCA_ERROR;
+						int lStatus = (int)SC_MESSAGE_STATUS.SC_STATUS_FAILED;
 
 						if(lLoadData.ContainsKey ("status")){
 							lStatus = Convert.ToInt32 (lLoadData["status"]);
 						}
 						else{
-							lStatus = (int)SC_APPLICATION_STATUS.SCA_ERROR;
+							lStatus = (int)SC_MESSAGE_STATUS.SC_STATUS_FAILED;
 						}
 
 						double lToken = 0;
@@ -2198,7 +2198,7 @@ namespace StarChef
 						// On success, the token echoed by the server is passed to each manager so
 						// it can mark what was saved. This happens only for the player's own
 						// scene.
-						if (lStatus == (int)SC_APPLICATION_STATUS.SCA_SUCCESS) {
+						if (lStatus == (int)SC_MESSAGE_STATUS.SC_STATUS_SUCCESS) {
 							mIsUserStateSaved = true;
 							if (SCUserSceneManager.Instance().GetCurrentUserScene () == SCUserSceneTag.eSCUserSceneSelf)  {
 
@@ -2886,7 +2886,7 @@ namespace StarChef
 						status = Convert.ToInt32 (lResult ["status"]);
 					}
 					
-					if((SC_APPLICATION_STATUS)status == SC_APPLICATION_STATUS.SCA_SUCCESS) {
+					if((SC_MESSAGE_STATUS)status == SC_MESSAGE_STATUS.SC_STATUS_SUCCESS) {
 						if(lMessageType == (int)SC_MESSAGE_TYPE.SCM_REMOVE_FOLLOWEES) {
 							ResetRandomChefId ();
 							SCFriendInfoManager.Instance.GetFriendInfoFromServer ();
