@@ -53,16 +53,16 @@ namespace StarChef
 					}
 
 					// Only the six collectible types go into mCollectibleMap, and their counts add
-					// to any existing count. Coins, goodies and keys go through their own add
-					// methods. Every other type, including IPAD_CLONE, is ignored.
+					// to any existing count. Cash, coins and goodies go through their own add
+					// methods. Every other type, including Xp, is ignored.
 					switch (keys[itemIndex]) 
 					{
-						case (uint)SCItemTypeConstant.COLLECTIBLES_TYPE_1:
-						case (uint)SCItemTypeConstant.COLLECTIBLES_TYPE_2:
-						case (uint)SCItemTypeConstant.COLLECTIBLES_TYPE_3:
-						case (uint)SCItemTypeConstant.COLLECTIBLES_TYPE_4:
-						case (uint)SCItemTypeConstant.COLLECTIBLES_TYPE_5:
-						case (uint)SCItemTypeConstant.COLLECTIBLES_TYPE_6:
+						case (uint)SCCollectibleSubTypes.eSCCollectibleType1:
+						case (uint)SCCollectibleSubTypes.eSCCollectibleType2:
+						case (uint)SCCollectibleSubTypes.eSCCollectibleType3:
+						case (uint)SCCollectibleSubTypes.eSCCollectibleType4:
+						case (uint)SCCollectibleSubTypes.eSCCollectibleType5:
+						case (uint)SCCollectibleSubTypes.eSCCollectibleType6:
 						{
 							if( mCollectibleMap.ContainsKey( keys[itemIndex] ) )
 							{
@@ -75,22 +75,22 @@ namespace StarChef
 							mIsDataUpdated = true;
 							break;
 						}
-						case (uint)SCItemTypeConstant.COINS_TYPE:
+						case (uint)SCCollectibleSubTypes.eSCCollectibleTypeCash:
 						{
 							AddToCashCount( count, true, false );
 							break;
 						}
-						case (uint)SCItemTypeConstant.GOODIES_TYPE:
+						case (uint)SCCollectibleSubTypes.eSCCollectibleTypeCoin:
 						{
 							AddToCoinsCount( count, true, false );
 							break;
 						}
-						case (uint)SCItemTypeConstant.NUMERIC_KEYS_TYPE:
+						case (uint)SCCollectibleSubTypes.eSCCollectibleTypeGoodies:
 						{
 							AddToPurchasedGoodies( count, true );
 							break;
 						}
-                            case (uint)SCItemTypeConstant.IPAD_CLONE:
+                            case (uint)SCCollectibleSubTypes.eSCCollectibleTypeXp:
                             {
                                 break;
                             }

@@ -328,8 +328,8 @@ namespace StarChef
             mGhostAppearedTimeInSelf = 0;
             mGhostAppearedTimeInFriend = 0;
 
-            // The tutorial schema falls back to the easy scheme for every new profile.
-            mTutorialSchemaType = eSCTutorialSchema.eSCTutorialSchemaEasy;
+            // The tutorial schema falls back to the default schema for every new profile.
+            mTutorialSchemaType = (int)eSCTutorialSchemaType.kSC_Tutorial_Player_Type;
 
             //Challenge Mode
             mChefChallengeDifficultyLevel = 0;
@@ -370,7 +370,7 @@ namespace StarChef
             mLastEntityUpgradeEndTime = 0;
 
             // Player Vaue Pack
-            mPlayerTypeOnToatalIAP = ePlayerTypeBasedOnTotalIAP.eNone;
+            mPlayerTypeOnToatalIAP = (int)SCInAppPlayerType.eNone;
 
             mShouldShowTelraRaIntroDlg = true;
 
