@@ -15,7 +15,7 @@ public class TestCase : MonoBehaviour {
 
         SegTarEventsManager.Instance.EnableServer(eSTEServerType.development_server);
         SegTarEventsManager.Instance.EnableDebugLogs(true);
-        SegTarEventsManager.Instance.Init(developerProvidedBundleID: "com.ZaldaLia.starchef", developerProvidedSecretKey: "YOUR_SEGTAR_SECRET_KEY");
+        SegTarEventsManager.Instance.Init(inApiKey: "com.ZaldaLia.starchef", inSecretKey: "YOUR_SEGTAR_SECRET_KEY");
     }
 
     void OnSDKInitalizationComplete(bool success)

@@ -22,7 +22,7 @@ namespace UnityEngine
 
 		public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
 
-		public void Play(int stateNameHash, int layer, float normalizedTime) { m_State = stateNameHash; m_StartTime = Time.time - normalizedTime; }
+		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { m_State = stateNameHash; m_StartTime = Time.time - (float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime); }
 
 		public void SetInteger(string name, int value) { }
 

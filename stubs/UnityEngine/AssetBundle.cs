@@ -8,6 +8,12 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
+		// The engine's bundle format is not read here: a bundle loaded from a file is named after it and holds nothing.
+		public static AssetBundle LoadFromFile(string path)
+		{
+			return System.IO.File.Exists(path) ? new AssetBundle { name = System.IO.Path.GetFileName(path) } : null;
+		}
+
 		public bool Contains(string name) { return m_Assets.ContainsKey(name); }
 
 		public Object LoadAsset(string name) { return m_Assets.TryGetValue(name, out var o) ? o : null; }

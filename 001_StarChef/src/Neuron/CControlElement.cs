@@ -8,6 +8,16 @@ namespace Neuron
 	[RequireComponent(typeof(CRenderElement))]
 	public class CControlElement : MonoBehaviour
 	{	
+		/// <summary>
+		/// The index of the graphic for each state, as ChangeGraphicsIndex picks it.
+		/// </summary>
+		public enum eControlType
+		{
+			normal = 0,
+			pressed = 1,
+			disable = 2
+		}
+
 		public delegate void TouchHandler(CControlElement inElement);
 		
 		public CRenderElement renderElement;

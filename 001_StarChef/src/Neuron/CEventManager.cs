@@ -70,7 +70,7 @@ namespace Neuron
 					
 					CTouch cTouch;
 					cTouch = new CTouch();
-					cTouch.touchPhase = touch.phase;
+					cTouch.touchPhase = (CTouchPhase)touch.phase;
 					cTouch.tapCount = (uint)touch.tapCount;
 					cTouch.timeInterval = touch.deltaTime;
 					Vector3 curTouchPosition = ScreenToWorldPoint(touch.position);

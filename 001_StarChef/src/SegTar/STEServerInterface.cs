@@ -48,7 +48,7 @@ namespace SegTar
         private double  mTimeStamp          = 0;
 
 
-		private eSTEServerType mServerType	= eSTEServerType.production_server;
+		private eSTEServerType mServerType	= eSTEServerType.live_server;
 
         /// <summary>
         /// value used for campaign ab testing
@@ -397,7 +397,7 @@ namespace SegTar
 		/// </summary>
 		public void SetServerType(eSTEServerType serverType)
 		{
-			if(serverType == eSTEServerType.production_server)
+			if(serverType == eSTEServerType.live_server)
 			{
 				mServerBaseURL 	= STEServerConstants.kSTEServerLiveServer;
 			}

@@ -536,9 +536,9 @@ namespace StarChef
 			}
 			
 			// Special condition for show unlock more chairs/waiter..
-			if (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor && entity.GetEntitySubType() == (uint)ActorTypes.eActorTypeWaiter)
+			if (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor && entity.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeWaiter)
 			{
-				List<SCGameObject>  seatSGOList 		= SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)DecorativeTypes.eDecorativeTypeChair, false);
+				List<SCGameObject>  seatSGOList 		= SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeChair, false);
 				if (entity.GetEntityID() == 6025 && seatSGOList.Count < SCGameVariablesConfigManager.Instance().GetTableCntToUnlktirdWaiter())
 				{
 					isUnlocked 						= false;
@@ -609,7 +609,7 @@ namespace StarChef
 			}
 			else if (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor)
 			{
-				string imagePath				= entity.GetImageName((int)EntityImageTypes.eEntityImageTypeResource);
+				string imagePath				= entity.GetImageName((int)SCGameEntityImageTypes.eSCGameEntityImageResource);
 				imagePath						= SCDefaults.kSCImagePath + "/chefs/" + imagePath;
 				
 				UIUtilities.FillImage(objImage, imagePath,

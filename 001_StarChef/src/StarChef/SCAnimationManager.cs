@@ -917,7 +917,7 @@ namespace StarChef
 					float duration = Vector3.Distance(targetpos, sourcePos) * SCDefaults.SC_COLLECT_ANIMATION_DURATION_MULTIPLIER;
                     // The completion callback destroys the temporary object; it is the only place
                     // the flying element is removed.
-                    LeanTween.move(animElement, sourcePos.GetBezierPath(targetpos), duration).setEase(LeanTweenType.easeInQuad).setOnComplete(() => {
+                    LeanTween.move(animElement, UIUtilities.GetBezierPath(sourcePos, targetpos), duration).setEase(LeanTweenType.easeInQuad).setOnComplete(() => {
 						EntityCollectionAnimationDidEnd(animElement);
 					});
 				}

@@ -335,6 +335,24 @@ namespace StarChef
 		}
 
 
+		/// <summary>
+		/// The sheet's sprite name and its rectangle in texture coordinates (0 to 1 of the sheet) for a texture
+		/// file name; false when no sheet holds it.
+		/// </summary>
+		public bool GetSpriteNameAndUVForTextureName(string inFileName, out string outName, out Rect outUVRect)
+		{
+			outName = string.Empty;
+			outUVRect = new Rect(0, 0, 0, 0);
+			Sprite sprite = string.IsNullOrEmpty(inFileName) ? null : GetSpriteForFileName(inFileName);
+			if (sprite == null || sprite.texture == null || sprite.texture.width == 0 || sprite.texture.height == 0)
+			{
+				return false;
+			}
+			outName = sprite.name;
+			outUVRect = new Rect(sprite.rect.x / sprite.texture.width, sprite.rect.y / sprite.texture.height, sprite.rect.width / sprite.texture.width, sprite.rect.height / sprite.texture.height);
+			return true;
+		}
+
 		public Vector2 GetSpriteSizeForFileName( string inSpriteName )
 		{
 			Vector2 outVec = Vector2.zero;

@@ -1,0 +1,10 @@
+// Stand-in for SimpleJSON's JSONBinaryTag (see JSONNode.cs): the tag that starts each node in the binary form.
+namespace JaldaLor
+{
+	public enum JSONBinaryTag
+	{
+		Array = 1,
+		Class = 2,
+		Value = 3
+	}
+}
