@@ -761,6 +761,29 @@ namespace StarChef{
         eSCGameEntityIdNameBoard            = 10086,
         eSCGameEntityRestaurantBoard2       = 10184,
         eSCGameEntityRestaurantBoard3       = 10185,
+
+        /// <summary>
+        /// Animated decorations that stop looping on low-end devices. Their catalogue numbers are
+        /// not known here, so they sit at 17000 and above, where no entity type lies (the type is
+        /// the id / 1000): no loaded entity matches them until they get their real numbers.
+        /// </summary>
+        eSCGameEntityIdCookbookReward1Star = 17001,
+        eSCGameEntityIdCookbookReward2Star = 17002,
+        eSCGameEntityIdCookbookReward3Star = 17003,
+        eSCGameEntityIdCookbookReward4Star = 17004,
+        eSCGameEntityIdCookbookReward5Star = 17005,
+        eSCGameEntityIdCookbookReward6Star = 17006,
+        eSCGameEntityIdAcademyCoachCTaro = 17007,
+        eSCGameEntityIdAcademyWineAcad = 17008,
+        eSCGameEntityIdAcademyWineCert = 17009,
+        eSCGameEntityIdAcademyWineEduc = 17010,
+        eSCGameEntityIdAcademyMendCou = 17011,
+        eSCGameEntityIdAcademyService = 17012,
+        eSCGameEntityIdAcademyTiki = 17013,
+        eSCGameEntityIdTaskBoardBkgd = 17014,
+        eSCGameEntityIdWorkshopProcedural = 17015,
+        eSCGameEntityIdArcadePartyGame = 17016,
+        eSCGameEntityIdArcadeDeflateGame = 17017,
     }
 
 	/// <summary>

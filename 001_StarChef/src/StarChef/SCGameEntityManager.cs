@@ -121,11 +121,11 @@ namespace StarChef
                         case SCGameEntityTypes.eSCGameEntityTypeParkingLotPart:
                             gameEntity = new SCUtilityItem();
                             break;
-                        // Outside traffic is split by sub type. Customer and food-service traffic
+                        // Outside traffic is split by sub type. People and people-with-pets traffic
                         // load as characters, and every other sub type loads as a utility item.
                         case SCGameEntityTypes.eSCGameEntityTypeOutsideTraffic:
-                            if ( subType == ( uint )SCOutsideTrafficSubTypes.eSCOutsideTrafficTypeCustomer
-                                || subType == ( uint )SCOutsideTrafficSubTypes.eSCOutsideTrafficTypeFoodService )
+                            if ( subType == ( uint )SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficPeople
+                                || subType == ( uint )SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficPeopleWithPets )
                                 {
                                     gameEntity = new SCCharacterEntity();
                                 }
@@ -162,11 +162,11 @@ namespace StarChef
             foreach ( KeyValuePair<uint, SCGameEntity> apliancePair in appliancesMap )
             {
                 SCGameEntity gameEntity = apliancePair.Value;
-                // Only carving and oven appliances register themselves as production stations. Any
+                // Only cooking stations and garden barbecues register themselves as production stations. Any
                 // other appliance subtype is not added to the station list of its associated
                 // items.
-                if ( gameEntity.GetEntitySubType() == ( uint )SCApplianceSubTypes.eSCApplianceTypeCarving
-                        || gameEntity.GetEntitySubType() == ( uint )SCApplianceSubTypes.eSCApplianceTypeOven )
+                if ( gameEntity.GetEntitySubType() == ( uint )SCApplianceSubTypes.eSCApplianceCookingStation
+                        || gameEntity.GetEntitySubType() == ( uint )SCApplianceSubTypes.eSCApplianceGardenBBq )
                 {
                     List<SCAssociatedItemInfo> gameEntityAssociateItemList = gameEntity.GetAssociatedItems();
                     foreach ( SCAssociatedItemInfo associatedItemInfo in gameEntityAssociateItemList )
@@ -391,8 +391,8 @@ namespace StarChef
                     break;
                 case SCGameEntityTypes.eSCGameEntityTypeOutsideTraffic:
                     {
-                        if ( inSubType == ( int )SCOutsideTrafficSubTypes.eSCOutsideTrafficTypeCustomer
-                            || inSubType == ( int )SCOutsideTrafficSubTypes.eSCOutsideTrafficTypeFoodService )
+                        if ( inSubType == ( int )SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficPeople
+                            || inSubType == ( int )SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficPeopleWithPets )
                         {
                             assetPath = "outside";
                         }
@@ -425,12 +425,12 @@ namespace StarChef
                     break;
                 case SCGameEntityTypes.eSCGameEntityTypeCollectible:
                     {
-                        if ( inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleTypeSauce
-                            || inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleTypeHotSauce
-                            || inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleTypeBBQSauce
-                            || inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleTypeVinegar
-                            || inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleTypeOliveOil
-                            || inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleTypeSauceBase
+                        if ( inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleType1
+                            || inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleType2
+                            || inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleType3
+                            || inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleType4
+                            || inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleType5
+                            || inSubType == ( int )SCCollectibleSubTypes.eSCCollectibleType6
                         )
                         {
                             assetPath = "ui_graphics/recipe_scene";
@@ -445,7 +445,7 @@ namespace StarChef
                     {
                         // Both branches give the same folder, so every currency sub type resolves
                         // to "ui_graphics/gameplay_scene".
-                        if ( inSubType == ( int )SCCurrencySubTypes.eSCCurrencyTypePremium )
+                        if ( inSubType == ( int )SCCurrencyType.eSCCurrencyCash )
                         {
                             assetPath = "ui_graphics/gameplay_scene";
                         }
@@ -475,7 +475,7 @@ namespace StarChef
         /// </param>
         public uint GetEntityRegion( SCGameEntityTypes inEntityType, int inSubType )
         {
-            uint reginType = ( uint )SCGameObjectRegions.eGameObjectRegionAll;
+            uint reginType = ( uint )SCGameObjectRegion.eGameObjectRegionAll;
 
             switch ( inEntityType )
             {
@@ -488,7 +488,7 @@ namespace StarChef
                 case SCGameEntityTypes.eSCGameEntityTypeCustomer:
                 case SCGameEntityTypes.eSCGameEntityTypeStore:
                 case SCGameEntityTypes.eSCGameEntityTypePoolPartyGuest:
-                        reginType = ( uint )SCGameObjectRegions.eGameObjectRegionAll;
+                        reginType = ( uint )SCGameObjectRegion.eGameObjectRegionAll;
                         break;
 
                 case SCGameEntityTypes.eSCGameEntityTypeDecorative:
@@ -516,32 +516,32 @@ namespace StarChef
                         case SCDecorativeSubTypes.eSCDecorativeTypeGardenFloorDecor:
                         case SCDecorativeSubTypes.eSCDecorativeTypeGardenTable:
                         case SCDecorativeSubTypes.eSCDecorativeTypeGardenChair:
-                            reginType = ( uint )SCGameObjectRegions.eGameObjectRegionAll;
+                            reginType = ( uint )SCGameObjectRegion.eGameObjectRegionAll;
                             break;
 
                         case SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop:
                         case SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop:
                         case SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop:
-                            reginType = ( uint )SCGameObjectRegions.eGameObjectRegionTopHalf;
+                            reginType = ( uint )SCGameObjectRegion.eGameObjectTopRegion;
                             break;
                         case SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle:
                         case SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle:
                         case SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle:
-                            reginType = ( uint )SCGameObjectRegions.eGameObjectRegionMiddle;
+                            reginType = ( uint )SCGameObjectRegion.eGameObjectMiddleRegion;
                             break;
 
                         case SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull:
                         case SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull:
                         case SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull:
-                            reginType = ( uint )SCGameObjectRegions.eGameObjectRegionFull;
+                            reginType = ( uint )SCGameObjectRegion.eGameObjectWholeRegion;
                             break;
                         case SCDecorativeSubTypes.eSCDecorativeTypePillar:
                         case SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar:
                         case SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar:
-                            reginType = ( uint )SCGameObjectRegions.eGameObjectRegionPillar;
+                            reginType = ( uint )SCGameObjectRegion.eGameObjectBottomRegion;
                             break;
                         default:
-                            reginType = ( uint )SCGameObjectRegions.eGameObjectRegionAll;
+                            reginType = ( uint )SCGameObjectRegion.eGameObjectRegionAll;
                             break;
                     }
                     break;
@@ -549,15 +549,15 @@ namespace StarChef
                 case SCGameEntityTypes.eSCGameEntityTypeTerrain:
                 case SCGameEntityTypes.eSCGameEntityTypeSpecial:
                     {
-                        // Both branches give All, so the danger-sign test does not change the
+                        // Both branches give All, so the traffic-cone test does not change the
                         // result.
-                        if ( inSubType == ( int )SCTerrainSubTypes.eSCTerrainTypeDangerSign )
+                        if ( inSubType == ( int )SCTerrainSubTypes.eSCTerrainTypeTrafficCone )
                         {
-                            reginType = ( uint )SCGameObjectRegions.eGameObjectRegionAll;
+                            reginType = ( uint )SCGameObjectRegion.eGameObjectRegionAll;
                         }
                         else
                         {
-                            reginType = ( uint )SCGameObjectRegions.eGameObjectRegionAll;
+                            reginType = ( uint )SCGameObjectRegion.eGameObjectRegionAll;
                         }
                     } break;
                 default: break;
@@ -1195,7 +1195,7 @@ namespace StarChef
         {
             SCGameEntity relatedApliance = null;
             List<SCGameEntity> applianceEntityList
-                = GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeAppliance, ( int )SCApplianceSubTypes.eSCApplianceTypeCarving );
+                = GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeAppliance, ( int )SCApplianceSubTypes.eSCApplianceCookingStation );
 
             foreach ( SCGameEntity apliance in applianceEntityList )
             {
@@ -1373,111 +1373,111 @@ namespace StarChef
 
             switch ( entityID )
             {
-                case ( uint )SCGameEntityId.eSCGameEntityIdFemaleCoach:
+                case ( uint )SCGameEntityId.eSCGameEntityIdVegetableChef:
                     nameInfo = "nicole";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdMaleCoach:
+                case ( uint )SCGameEntityId.eSCGameEntityIdDefaultWaiter:
                     nameInfo = "matteo";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdBakerChef:
                     nameInfo = "luca";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCH:
+                case ( uint )SCGameEntityId.eSCGameEntityIdGardener:
                     nameInfo = "hector";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCTL:
+                case ( uint )SCGameEntityId.eSCGameEntityIdTedCleaner:
                     nameInfo = "ted";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCTS:
+                case ( uint )SCGameEntityId.eSCGameEntityIdSamJrChef:
                     nameInfo = "sam";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdFemAC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdLindaJrChef:
                     nameInfo = "lynda";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdFemBC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdSaladChef:
                     nameInfo = "ming";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdMaleAC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdBBQChef:
                     nameInfo = "derrick";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdMaleBC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdSinger:
                     nameInfo = "rosy";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdFemaleDC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdBartender:
                     nameInfo = "roy";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdMaleDC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdFatWaiter:
                     nameInfo = "george";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCA:
+                case ( uint )SCGameEntityId.eSCGameEntityIdPastryChef:
                     nameInfo = "emelia";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCQ:
+                case ( uint )SCGameEntityId.eSCGameEntityIdFryChef:
                     nameInfo = "susan";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCWC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdBruce:
                     nameInfo = "bruce";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCWH:
+                case ( uint )SCGameEntityId.eSCGameEntityIdGardener2:
                     nameInfo = "pablo";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCM:
+                case ( uint )SCGameEntityId.eSCGameEntityIdGardenWaiter:
                     nameInfo = "nina";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCCO:
+                case ( uint )SCGameEntityId.eSCGameEntityIdGardenChef:
                     nameInfo = "gregory";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdFemaleIntern:
+                case ( uint )SCGameEntityId.eSCGameEntityIdDeliveryGuy:
                     nameInfo = "joe";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdFemAIC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdCateringAsst:
                     nameInfo = "kathy";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCBLK:
+                case ( uint )SCGameEntityId.eSCGameEntityIdDimSumChef:
                     nameInfo = "yuki";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGoatCBLT:
+                case ( uint )SCGameEntityId.eSCGameEntityIdThirdWaiter:
                     nameInfo = "bruno";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdFemBTC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdPoolPartyWaiter:
                     nameInfo = "alice";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdFemBIC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdSushiChef:
                     nameInfo = "taro";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdMaleIntern:
+                case ( uint )SCGameEntityId.eSCGameEntityIdIndianChef:
                     nameInfo = "tarla";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdFemCIC:
+                case ( uint )SCGameEntityId.eSCGameEntityIdHawaiiChef:
                     nameInfo = "kekoa";
                 break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdMaleGardener:
+                case ( uint )SCGameEntityId.eSCGameEntityIdFortuneHutGuy:
                     nameInfo = "ralph";
                 break;
             }
@@ -1494,27 +1494,27 @@ namespace StarChef
                 
             switch ( entityID )
             {
-                case ( uint )SCGameEntityId.eSCGameEntityIdProceduralStand:
+                case ( uint )SCGameEntityId.eSCGameEntityIdOfferWall:
                     entityPrefabName = "offerbooth";
                     break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdProceduralFood:
+                case ( uint )SCGameEntityId.eSCGameEntityIdFoodTruck:
                     entityPrefabName = "foodtruck";
                     break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdProceduralCatering:
+                case ( uint )SCGameEntityId.eSCGameEntityIdCateringTruck:
                     entityPrefabName = "cateringtruck";
                     break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGardenSoilLayer:
+                case ( uint )SCGameEntityId.eSCGameEntityIdSoilLayer:
                     entityPrefabName = "soillayer";
                     break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdGardenSoilPlot:
+                case ( uint )SCGameEntityId.eSCGameEntityIdSoilPlot:
                     entityPrefabName = "soilplot";
                     break;
 
-                case ( uint )SCGameEntityId.eSCGameEntityIdBackyardBarbeque:
+                case ( uint )SCGameEntityId.eSCGameEntityIdGardenBBq:
                     entityPrefabName = "factory_garden_bbq";
                     break;
 
@@ -1550,7 +1550,7 @@ namespace StarChef
                 case ( uint )SCGameEntityId.eSCGameEntityIdAcademyTiki:
                 case ( uint )SCGameEntityId.eSCGameEntityIdTaskBoardBkgd:
                 case ( uint )SCGameEntityId.eSCGameEntityIdWorkshopProcedural:
-                case ( uint )SCGameEntityId.eSCGameEntityIdProceduralStand:
+                case ( uint )SCGameEntityId.eSCGameEntityIdOfferWall:
                 case ( uint )SCGameEntityId.eSCGameEntityIdArcadePartyGame:
                 case ( uint )SCGameEntityId.eSCGameEntityIdArcadeDeflateGame:
                     {

@@ -69,7 +69,7 @@ namespace StarChef
 						this.mStarUpCompletedGoalCount = 0;
 
 						// Table Types
-						List<SCGameObject> installedTables = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryTable)), false);
+						List<SCGameObject> installedTables = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeTable)), false);
 						// This counts every table in the decorative table category, bought or not,
 						// because RemoveNonPurchasedItems is not applied on this path.
 						int installedTableCount = installedTables.Count;
@@ -178,7 +178,7 @@ namespace StarChef
 
 						if (placement.mLimitCount > 0 && placement.mObjectList.Count == 0)
 						{
-					    	List<SCGameObject> installedTables = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryTable)), false);
+					    	List<SCGameObject> installedTables = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeTable)), false);
 					    	// Tables that are placed but not yet bought are removed before
 					    	// counting.
 					    	SCGameObjectManager.Instance.RemoveNonPurchasedItems(ref installedTables);
@@ -228,14 +228,14 @@ namespace StarChef
 						{
 						    totalRequiredCount = (int)placement.mLimitCount;
 
-						    List<SCGameObject> installedList1 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, ((uint)(SCApplianceGameEntityTypes.eSCApplianceGameEntityTypeGrill)), false);
-						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, ((uint)(SCApplianceGameEntityTypes.eSCApplianceGameEntityTypeOven)), false);
+						    List<SCGameObject> installedList1 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, ((uint)(SCApplianceSubTypes.eSCApplianceCookingStation)), false);
+						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, ((uint)(SCApplianceSubTypes.eSCApplianceGardenBBq)), false);
 						    installedList1.AddRange(installedList2);
 						    foreach (SCGameObject obj in installedList1)
 						    {
 								// This state test depends on the object states being ordered, with
-								// every later state comparing above eSCGameObjectStateConstructed.
-								if (obj.GetObjectState() >= SCGameObjectState.eSCGameObjectStateConstructed)
+								// every later state comparing above eSCGameObjectStateTwo.
+								if (obj.GetObjectState() >= SCGameObjectStates.eSCGameObjectStateTwo)
 								{
 									totalInstalledCount++;
 								}
@@ -249,7 +249,7 @@ namespace StarChef
 							List<SCGameObject> installedList1 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)appPlacement.Key);
 							foreach (SCGameObject obj in installedList1)
 							{
-						    	if (obj.GetObjectState() >= SCGameObjectState.eSCGameObjectStateConstructed)
+						    	if (obj.GetObjectState() >= SCGameObjectStates.eSCGameObjectStateTwo)
 						    	{
 								totalInstalledCount++;
 						    	}
@@ -279,31 +279,31 @@ namespace StarChef
 						// mLimitPoint is ignored.
 						if ((placement.mLimitCount > 0 || placement.mLimitPoint > 0) && placement.mObjectList.Count == 0)
 						{
-						    List<SCGameObject> installedList1 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryBoardsBoards)), false );
-						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryFoliage)), false );
+						    List<SCGameObject> installedList1 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull)), false );
+						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeFloorDecor)), false );
 						    // Each InsertRange at Count appends to the end, so the result is the
 						    // same as AddRange.
 						    installedList1.InsertRange( installedList1.Count, installedList2 );
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryPlaters)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeChair)), false);
 						    installedList1.InsertRange(installedList1.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryMenusMenus)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle)), false);
 						    installedList1.InsertRange(installedList1.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryLightsLights)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop)), false);
 						    installedList1.InsertRange(installedList1.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryTable)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeTable)), false);
 						    installedList1.InsertRange(installedList1.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryDecorDecor)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor)), false);
 						    // Only the decor and painting categories go through
 						    // RemoveTemporaryObjectsFromList before being appended.
 						    installedList2 = SCGameObjectManager.Instance.RemoveTemporaryObjectsFromList(installedList2);
 						    installedList1.InsertRange(installedList1.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryDecorPaintings)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall)), false);
 						    installedList2 = SCGameObjectManager.Instance.RemoveTemporaryObjectsFromList(installedList2);
 						    installedList1.InsertRange(installedList1.Count, installedList2);
 
@@ -315,32 +315,32 @@ namespace StarChef
 						    // level, including floor and wall categories that have no placed list
 						    // above. It is used to add items the player holds in stock but has not
 						    // placed.
-						    List<SCGameEntity> totalEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryBoardsBoards)), userLevel);
-						    List<SCGameEntity> unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryFoliage)), userLevel);
+						    List<SCGameEntity> totalEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull)), userLevel);
+						    List<SCGameEntity> unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeFloorDecor)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, unlockedEntities);
 
-						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryPlaters)), userLevel);
+						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeChair)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, unlockedEntities);
 
-						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryMenusMenus)), userLevel);
+						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, unlockedEntities);
 
-						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryLightsLights)), userLevel);
+						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, unlockedEntities);
 
-						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryDecorDecor)), userLevel);
+						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, unlockedEntities);
 
-						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryDecorPaintings)), userLevel);
+						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, unlockedEntities);
 
-						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryFloor)), userLevel);
+						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeFloor)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, unlockedEntities);
 
-						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryWall)), userLevel);
+						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeWall)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, unlockedEntities);
 
-						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryTable)), userLevel);
+						    unlockedEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeTable)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, unlockedEntities);
 
 						    if (placement.mLimitCount > 0)
@@ -512,45 +512,45 @@ namespace StarChef
 						// have no extra step.
 						if ((placement.mLimitCount > 0 || placement.mLimitPoint > 0) && placement.mObjectList.Count == 0)
 						{
-						    List<SCGameObject> installedList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenConveyor)), false);
-						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenDivider)), false);
+						    List<SCGameObject> installedList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloorDecor)), false);
+						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenFridge)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenFreezer)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenSensors)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenHeatLamps)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 
 						    SCGameObjectManager.Instance.RemoveNonPurchasedItems(ref installedList);
 						    // Kitchen floor and wall entities are counted only from stock, since
 						    // they have no placed list above.
-						    List<SCGameEntity> totalEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenConveyor)), userLevel);
-						    List<SCGameEntity> totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenDivider)), userLevel);
+						    List<SCGameEntity> totalEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloorDecor)), userLevel);
+						    List<SCGameEntity> totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenFridge)), userLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenFreezer)), userLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenSensors)), userLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenHeatLamps)), userLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenFloor)), userLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryKitchenWall)), userLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
 						    if (placement.mLimitCount > 0)
@@ -675,12 +675,12 @@ namespace StarChef
 						// stock count toward it.
 						if ((placement.mLimitCount > 0 || placement.mLimitPoint > 0) && placement.mObjectList.Count == 0)
 						{
-						    List<SCGameObject> installedList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryFarm)), false);
-						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryFarmFarm)), false);
+						    List<SCGameObject> installedList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeFarm)), false);
+						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeFarmFloor)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 						    SCGameObjectManager.Instance.RemoveNonPurchasedItems(ref installedList);
-						    List<SCGameEntity> totalEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryFarm)), userLevel);
-						    List<SCGameEntity> totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryFarmFarm)), userLevel);
+						    List<SCGameEntity> totalEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeFarm)), userLevel);
+						    List<SCGameEntity> totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeFarmFloor)), userLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
 						    if (placement.mLimitCount > 0)
@@ -782,56 +782,56 @@ namespace StarChef
 
 						if ((placement.mLimitCount > 0 || placement.mLimitPoint > 0) && placement.mObjectList.Count == 0)
 						{
-						    List<SCGameObject> installedList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGarden)), false);
-						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenGarden)), false);
+						    List<SCGameObject> installedList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeGardenFloorDecor)), false);
+						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenPathsPaths)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenShed)), false);
-						    installedList.InsertRange(installedList.Count, installedList2);
-
-
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenTrees)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 
 
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenGardenDecorAndSheds)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar)), false);
+						    installedList.InsertRange(installedList.Count, installedList2);
+
+
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 						    
-						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenPonds)), false);
+						    installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((uint)(SCDecorativeSubTypes.eSCDecorativeTypeGardenChair)), false);
 						    installedList.InsertRange(installedList.Count, installedList2);
 
 						    SCGameObjectManager.Instance.RemoveNonPurchasedItems(ref installedList);
 
-						    List<SCGameEntity> totalEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGarden)), gardenBuildUserLevel);
-						    List<SCGameEntity> totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenGarden)), gardenBuildUserLevel);
+						    List<SCGameEntity> totalEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeGardenFloorDecor)), gardenBuildUserLevel);
+						    List<SCGameEntity> totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)), gardenBuildUserLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenPathsPaths)), gardenBuildUserLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor)), gardenBuildUserLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenShed)), gardenBuildUserLevel);
-						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
-
-
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenTrees)), gardenBuildUserLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull)), gardenBuildUserLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenGardenDecorAndSheds)), gardenBuildUserLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar)), gardenBuildUserLevel);
+						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
+
+
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop)), gardenBuildUserLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
 						    // The GardenGardenDecor category is counted from stock only. It is not
 						    // one of the placed categories gathered above.
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenGardenDecor)), gardenBuildUserLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle)), gardenBuildUserLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenFloor)), gardenBuildUserLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor)), gardenBuildUserLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
-						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeGameEntityCategoryTypes.eSCDecorativeGameEntityCategoryGardenPonds)), gardenBuildUserLevel);
+						    totalEntities2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, ((int)(SCDecorativeSubTypes.eSCDecorativeTypeGardenChair)), gardenBuildUserLevel);
 						    totalEntities.InsertRange(totalEntities.Count, totalEntities2);
 
 
@@ -959,8 +959,8 @@ namespace StarChef
 						// mHiredCheffCount baseline. No purchase filter is applied here.
 						if (placement.mLimitCount > 0 && placement.mObjectList.Count == 0)
 						{
-						    List<SCGameObject> installedList1 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, ((uint)(SCActorGameEntityTypes.eSCActorGameEntityTypeStaff)), false);
-						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, ((uint)(SCActorGameEntityTypes.eSCActorGameEntityTypeCheff)), false);
+						    List<SCGameObject> installedList1 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, ((uint)(SCActorSubTypes.eSCActorTypeFemaleChef)), false);
+						    List<SCGameObject> installedList2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, ((uint)(SCActorSubTypes.eSCActorTypeMaleChef)), false);
 						    installedList1.InsertRange(installedList1.Count, installedList2);
 						    totalRequiredCount = (int)placement.mLimitCount;
 						    totalInstalledCount = installedList1.Count - this.mStarUpState.mHiredCheffCount;

@@ -639,7 +639,7 @@ namespace StarChef
         /// </summary>
         public void CheckForLevelUp()
         {
-            if (SceneHandler.Instance().DoesDialogSceneExists((long)SCUserInterfaceScene.eSCDialogType.eSCSceneStandardLevelUp))
+            if (SceneHandler.Instance().DoesDialogSceneExists(SceneHandler.SceneType.LevelUpScene))
             {
                 return;
             }

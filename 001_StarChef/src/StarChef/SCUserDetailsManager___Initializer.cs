@@ -394,7 +394,7 @@ namespace StarChef
 		protected Dictionary<int, int> mChefHatsInfos;
 		
 		//Video Ad Placement
-		protected int mVideoAdPlacement = (int)eSCVideoAdPlacement.eSCVideoFromHut;
+		protected int mVideoAdPlacement = (int)eVideoAdPlacement.eVideoAdPlacementTerrain;
 		
 		//With project 31, zero star goal intro is not reflecting in users, so this data will be saved in server
 		//so that can be retrived even if user installs game next day again
@@ -818,7 +818,7 @@ namespace StarChef
 			mNewIntroRecipeUnlockLevel = 0;
 			
 			//IAP Pack type
-			mCurrIAPPackType = (int)eSCIAPPackType.kSC_NotBought;
+			mCurrIAPPackType = (int)SCIAPPackType.eSCIAPPackTypeNone;
 			
 			//Chef store related 
 			//Used to track ,how many chef store slots user has purchased with fb credits
@@ -884,8 +884,8 @@ namespace StarChef
 
 			mSpeedyServingsCount = 0;
 			
-			// Video ads default to the hut placement. This matches the field initializer.
-			mVideoAdPlacement = (int)eSCVideoAdPlacement.eSCVideoFromHut;
+			// Video ads default to the terrain TV placement. This matches the field initializer.
+			mVideoAdPlacement = (int)eVideoAdPlacement.eVideoAdPlacementTerrain;
 			
 			mShouldShowMattHelpReq = false;
 			mHasCompletedMattHelpReq = false;

@@ -23,6 +23,7 @@ namespace StarChef {
       public const int RestaurantBoardPlacementScene = 28012, LanguageSelectionDialog = 28013, LocalNotificationSelectionDialog = 28014;
       public const int ChangeRestaurantNameDialog = 28015, FacebookLevelUpDialog = 28016, CuisineIntroDialog = 28017, CateringOrderCompletionDialog = 28018;
       public const int RedesignVIPMemberDialog = 28019, RemyCrossPromotionDialog = 28020, InAppCollectDialog = 28021;
+      public const int LevelUpScene = 28022;
     }
 
     static SceneHandler _instance;
