@@ -337,7 +337,7 @@ namespace StarChef
 					{
 						SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 						if((tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients) &&
-							(tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeDairy) &&
+							(tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMilkProducts) &&
 							reqInfo.mIsPurchased == false)
 						{
 							tempIsAllDairyIngredientsPurchased = false;
@@ -361,7 +361,7 @@ namespace StarChef
 					{
 						SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 						if((tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients) &&
-							(tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeMeat) &&
+							(tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMeats) &&
 							reqInfo.mIsPurchased == false)
 						{
 							tempIsAllMeatIngredientsPurchased = false;
@@ -386,8 +386,8 @@ namespace StarChef
 						SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 						if(tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients)
 						{
-							if(tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeProduce ||
-								tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeSeafood)
+							if(tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeGrocery ||
+								tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeOthers)
 							{
 								if(reqInfo.mIsPurchased == false)
 								{
@@ -411,7 +411,7 @@ namespace StarChef
 				{
 					SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 					if((tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients) &&
-						(tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeDairy) &&
+						(tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMilkProducts) &&
 						reqInfo.mIsPurchased == false)
 					{
 						// Only unfinished requests count, so a request marked purchased adds
@@ -432,7 +432,7 @@ namespace StarChef
 				{
 					SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 					if((tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients) &&
-						(tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeMeat) &&
+						(tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMeats) &&
 						reqInfo.mIsPurchased == false)
 					{
 						tempCount += (reqInfo.mIngredientRequestCount - reqInfo.mIngredientPurchaseCount);
@@ -452,8 +452,8 @@ namespace StarChef
 					SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 					if(tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients)
 					{
-						if(tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeProduce ||
-							tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeSeafood)
+						if(tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeGrocery ||
+							tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeOthers)
 						{
 							if(reqInfo.mIsPurchased == false)
 							{
@@ -817,7 +817,7 @@ namespace StarChef
 				if(tempEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
 				{
 					SCDecorativeSubTypes tempDecorSubType = (SCDecorativeSubTypes)tempEntity.GetEntitySubType();
-					if(tempDecorSubType == SCDecorativeSubTypes.eSCGardenWallDecoBottom)
+					if(tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle)
 					{
 						// The garden level is stored one above the offset applied to unlock
 						// levels. For example, a stored level of 4 shifts an unlock level of 10 to
@@ -872,7 +872,7 @@ namespace StarChef
 
 					//Recipe related items
 					if(tempEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeRecipe &&
-					   tempEntity.GetEntitySubType() != (uint)SCRecipeSubTypes.eSCRecipeTypePreparation)
+					   tempEntity.GetEntitySubType() != (uint)SCRecipeSubTypes.eSCRecipeTypePartialProduct)
 					{
 						if(itemEntity != null)
 						{
@@ -912,17 +912,17 @@ namespace StarChef
 							SCDecorativeSubTypes tempDecorSubType = (SCDecorativeSubTypes)tempEntity.GetEntitySubType();
 							// Garden decorations are left out here; UpdateGardenItemsForLevel adds
 							// them using the garden-shifted unlock level.
-							if(tempDecorSubType == SCDecorativeSubTypes.eSCGardenWallDecoFull ||
-							   tempDecorSubType == SCDecorativeSubTypes.eSCGardenWallBanners ||
-							   tempDecorSubType == SCDecorativeSubTypes.eSCGardenWallDecoBottom ||
-							   tempDecorSubType == SCDecorativeSubTypes.eSCGardenSpeciality ||
-							   tempDecorSubType == SCDecorativeSubTypes.eSCGardenSpaceSaverSpecialty ||
-							   tempDecorSubType == SCDecorativeSubTypes.eSCGardenSpaceSaverDecor ||
-							   tempDecorSubType == SCDecorativeSubTypes.eSCGardenSpaceSaverSpeciality ||
-							   tempDecorSubType == SCDecorativeSubTypes.eGardenSpcltyCounter ||
-							   tempDecorSubType == SCDecorativeSubTypes.eSCGardenBigFountain ||
-							   tempDecorSubType == SCDecorativeSubTypes.eSCGardenSmallFountain ||
-							   tempDecorSubType == SCDecorativeSubTypes.eSCFrontEntrance)
+							if(tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull ||
+							   tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop ||
+							   tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle ||
+							   tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall ||
+							   tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor ||
+							   tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenFloorDecor ||
+							   tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor ||
+							   tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenTable ||
+							   tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar ||
+							   tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenChair ||
+							   tempDecorSubType == SCDecorativeSubTypes.eSCDecorativeTypeGardenWall)
 							{
 								addedItem = false;
 							}
@@ -992,17 +992,17 @@ namespace StarChef
 
 		public int GetCountOfUnlockedTableSetEntities()
 		{
-			return GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorSubTypeTableSet);
+			return GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable);
 		}
 
 		public int GetCountOfUnlockedStaffEntities()
 		{
 			int count = Instance.GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeActor,(uint)SCActorSubTypes.eSCActorTypeWaiter);
-			count += Instance.GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeActor,(uint)SCActorSubTypes.eSCActorTypeSouschef);
-			count += Instance.GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeActor,(uint)SCActorSubTypes.eSCActorTypeGardenWaiter);
-			count += Instance.GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeActor,(uint)SCActorSubTypes.eSCActorTypeBrazilianWaiter);
+			count += Instance.GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeActor,(uint)SCActorSubTypes.eSCActorTypeMaleLineCook);
+			count += Instance.GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeActor,(uint)SCActorSubTypes.eSCActorTypeGardener);
+			count += Instance.GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeActor,(uint)SCActorSubTypes.eSCActorTypeBarTender);
 			// Currency entities are counted along with staff here.
-			count += Instance.GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeCurrency,(uint)SCCurrencySubTypes.eSCCurrTypeHCoins);	
+			count += Instance.GetCountOfUnlockedEntities(SCGameEntityTypes.eSCGameEntityTypeCurrency,(uint)SCCurrencyType.eSCCurrencyService);	
 
 			return count;
 		}
@@ -1096,14 +1096,14 @@ namespace StarChef
 			// Compares the farm table quantity limit at the previous level with the one at the
 			// current level; a rise means a new table counts as unlocked. For example, a previous
 			// limit of 2 and a current limit of 3 adds one table entry.
-			int prevMaxQty = SCGameEntityManager.Instance.GetMaxQuantityOfEntity(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeTable, levelNumber - 1);
-			int currMaxQty = SCGameEntityManager.Instance.GetMaxQuantityOfEntity(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeTable, levelNumber);
+			int prevMaxQty = SCGameEntityManager.Instance.GetMaxQuantityOfEntity(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil, levelNumber - 1);
+			int currMaxQty = SCGameEntityManager.Instance.GetMaxQuantityOfEntity(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil, levelNumber);
 			// All table items are the same, so only the first one is used for the unlock notification
 			if(currMaxQty > prevMaxQty)
 			{
 				// Only the first table entity is listed, even when the table limit rises for
 				// several table entities.
-				List<SCGameEntity> gameEntity = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeTable);
+				List<SCGameEntity> gameEntity = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil);
 				if(gameEntity.Count > 0)
 				{
 					SCGameEntity entity = gameEntity[0];
@@ -1113,8 +1113,8 @@ namespace StarChef
 					}
 				}
 			}
-			List<SCGameEntity> gameEntityList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCabbage);
-			List<SCGameEntity> gameEntityList1 = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeChicken);
+			List<SCGameEntity> gameEntityList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemTypes.eSCFarmItemTypeCattle);
+			List<SCGameEntity> gameEntityList1 = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemTypes.eSCFarmItemTypePoultry);
 			// Cabbage and chicken farm items are checked one entity at a time, unlike tables.
 			gameEntityList.InsertRange(gameEntityList.Count, gameEntityList1);
 			foreach (SCGameEntity sc1 in gameEntityList)
@@ -1617,7 +1617,7 @@ namespace StarChef
 			{
 				
 				if(item.Value != null && item.Value.GetUnlockLevel() <= levelNumber &&
-					item.Value.GetEntitySubType() != (uint)SCRecipeSubTypes.eSCRecipeTypePreparation &&
+					item.Value.GetEntitySubType() != (uint)SCRecipeSubTypes.eSCRecipeTypePartialProduct &&
 						!mCookedRecipes.ContainsKey(item.Key))
 				{
 					bool addedItem = true;
@@ -1684,7 +1684,7 @@ namespace StarChef
 			for(int index = 0;index < mAlreadyCookedRecipes.Count;index++)
 			{
 				SCGameEntity item = SCGameEntityManager.Instance.GetGameEntity(SCGameEntityTypes.eSCGameEntityTypeRecipe,(uint)mAlreadyCookedRecipes[index]);
-				if(item != null && item.GetEntitySubType() == (uint)SCRecipeSubTypes.eSCRecipeTypeDessert)
+				if(item != null && item.GetEntitySubType() == (uint)SCRecipeSubTypes.eSCRecipeTypeDesserts)
 				{
 					tempList.Add(mAlreadyCookedRecipes[index]);
 				}
@@ -1698,7 +1698,7 @@ namespace StarChef
 			for(int index = 0;index < mAlreadyCookedRecipes.Count;index++)
 			{
 				SCGameEntity item = SCGameEntityManager.Instance.GetGameEntity(SCGameEntityTypes.eSCGameEntityTypeRecipe,(uint)mAlreadyCookedRecipes[index]);
-				if(item != null && item.GetEntitySubType() == (uint)SCRecipeSubTypes.eSCRecipeTypeCocktail)
+				if(item != null && item.GetEntitySubType() == (uint)SCRecipeSubTypes.eSCRecipeTypeBeverages)
 				{
 					tempList.Add(mAlreadyCookedRecipes[index]);
 				}
@@ -1740,10 +1740,10 @@ namespace StarChef
 				if(itemEntity != null && itemEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients)
 				{
 					// **** Scripting Fix Dairy and Meat item are inside refrigerator****
-					if(itemEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeDairy 
-						|| itemEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypePrepare 
-						|| itemEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeMeat 
-						|| itemEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeSpice)
+					if(itemEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMilkProducts 
+						|| itemEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeVegies 
+						|| itemEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMeats 
+						|| itemEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeSpices)
 					{
 						tempAvailableIngredients.Add(entityId,mAvailableIngredients[entityId]);
 					}
@@ -1829,7 +1829,7 @@ namespace StarChef
 				SCGameEntity itemEntity = SCGameEntityManager.Instance.GetGameEntity(entityId);
 				if(itemEntity != null && itemEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients)
 				{
-					if(itemEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeSpice)
+					if(itemEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeSpices)
 					{
 						tempAvailableIngredients.Add(entityId,mAvailableIngredients[entityId]);
 					}
@@ -1846,7 +1846,7 @@ namespace StarChef
 				SCGameEntity itemEntity = SCGameEntityManager.Instance.GetGameEntity(entityId);
 				if(itemEntity != null && itemEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients)
 				{
-					if(itemEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeMeat)
+					if(itemEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMeats)
 					{
 						tempAvailableIngredients.Add(entityId,mAvailableIngredients[entityId]);
 					}
@@ -1864,7 +1864,7 @@ namespace StarChef
 				{
 					SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 					if(tempGameEntity != null && (tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients) &&
-					   (tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeDairy) && 
+					   (tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMilkProducts) && 
 					   tempRecipeIDList.Contains((int)item.mRecipeID) == false)
 					{
 						tempRecipeIDList.Add((int)item.mRecipeID);
@@ -1883,7 +1883,7 @@ namespace StarChef
 				{
 					SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 					if(tempGameEntity != null && (tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients) &&
-					   (tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeMeat) && 
+					   (tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMeats) && 
 					   tempRecipeIDList.Contains((int)item.mRecipeID) == false)
 					{
 						tempRecipeIDList.Add((int)item.mRecipeID);
@@ -1902,7 +1902,7 @@ namespace StarChef
 				{
 					SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 					if(tempGameEntity != null && (tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients) &&
-					   (tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeSpice) && 
+					   (tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeSpices) && 
 					   tempRecipeIDList.IndexOf((int)item.mRecipeID) == -1)
 					{
 						tempRecipeIDList.Add((int)item.mRecipeID);
@@ -1922,8 +1922,8 @@ namespace StarChef
 					SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 					if(tempGameEntity != null && (tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients))
 					{
-						if(tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeProduce  || 
-							tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeSeafood)
+						if(tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeGrocery  || 
+							tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeOthers)
 						{
 							if(tempRecipeIDList.Contains((int)item.mRecipeID) == false)
 							{
@@ -1949,7 +1949,7 @@ namespace StarChef
 				{
 					SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 					if(tempGameEntity != null && (tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients) &&
-					   (tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeDairy))
+					   (tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMilkProducts))
 					{
 						tempRecipeList.Add(item);
 						break;
@@ -1968,7 +1968,7 @@ namespace StarChef
 				{
 					SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 					if(tempGameEntity != null && (tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients) &&
-					   (tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeMeat))
+					   (tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeMeats))
 					{
 						tempRecipeList.Add(item);
 						break;
@@ -1988,8 +1988,8 @@ namespace StarChef
 					SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(reqInfo.mIngredientID);
 					if(tempGameEntity != null && (tempGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeIngredients))
 					{
-						if(tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeProduce  || 
-							tempGameEntity.GetEntitySubType() == (uint)SCIngrerdientSubTypes.eSCIngredientTypeSeafood)
+						if(tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeGrocery  || 
+							tempGameEntity.GetEntitySubType() == (uint)SCIngredientSubTypes.eSCIngredientTypeOthers)
 						{
 							tempRecipeList.Add(item);
 							break;	
@@ -2068,7 +2068,7 @@ namespace StarChef
 		public void AddNewUnlockedEntityOnPlacingTable()
 		{
 			//add ingame interactive waiter entity
-			List<SCGameObject> townList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorSubTypeTableSet, false);
+			List<SCGameObject> townList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable, false);
 			if(townList.Count == SCGameVariablesConfigManager.Instance().GetTableCntToUnlktirdWaiter())
 			{
 				mNewUnlockedEntities.Add(6025);
@@ -2098,35 +2098,35 @@ namespace StarChef
 			int gardenLevel = GetGardenRestaurantContructedLevel() - 1;
 			if(gardenLevel > 0)
 			{
-				List<SCGameEntity> gardenItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCGardenWallDecoFull);
-				List<SCGameEntity> tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCGardenWallBanners);
+				List<SCGameEntity> gardenItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull);
+				List<SCGameEntity> tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop);
 				gardenItems.InsertRange(gardenItems.Count,tempArr);
 				
-				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCGardenWallDecoBottom);
+				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle);
 				gardenItems.InsertRange(gardenItems.Count,tempArr);
 				
-				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCGardenSpeciality);
+				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall);
 				gardenItems.InsertRange(gardenItems.Count,tempArr);
 				
-				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCGardenSpaceSaverSpecialty);
+				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor);
 				gardenItems.InsertRange(gardenItems.Count,tempArr);
 				
-				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCGardenSpaceSaverDecor);
+				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloorDecor);
 				gardenItems.InsertRange(gardenItems.Count,tempArr);
 				
-				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCGardenSpaceSaverSpeciality);
+				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor);
 				gardenItems.InsertRange(gardenItems.Count,tempArr);
 				
-				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eGardenSpcltyCounter);
+				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable);
 				gardenItems.InsertRange(gardenItems.Count,tempArr);
 				
-				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCGardenBigFountain);
+				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar);
 				gardenItems.InsertRange(gardenItems.Count,tempArr);
 				
-				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCGardenSmallFountain);
+				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenChair);
 				gardenItems.InsertRange(gardenItems.Count,tempArr);
 				
-				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCFrontEntrance);
+				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative,(int)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall);
 				gardenItems.InsertRange(gardenItems.Count,tempArr);
 				
 				// Iterates backwards so RemoveAt does not shift items that have not been visited
@@ -2187,7 +2187,7 @@ namespace StarChef
 				// twice for the same level adds duplicates.
 				mNewUnlockedEntities.InsertRange(0,filteredItems);
 				
-				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor,(int)SCActorSubTypes.eSCActorTypeGardenWaiter);
+				tempArr = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor,(int)SCActorSubTypes.eSCActorTypeGardener);
 				filteredItems.Clear();
 				filteredItems.TrimExcess();
 				foreach(SCGameEntity item in tempArr)
@@ -2237,17 +2237,17 @@ namespace StarChef
 			uint unlockLevel = (uint)inGameEntity.GetUnlockLevel();
 			if(inGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
 			{
-				if(inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCGardenWallDecoFull ||
-				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCGardenWallBanners ||
-				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCGardenWallDecoBottom ||
-				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCGardenSpeciality ||
-				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCGardenSpaceSaverSpecialty ||
-				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCGardenSpaceSaverDecor ||
-				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCGardenSpaceSaverSpeciality ||
-				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eGardenSpcltyCounter ||
-				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCGardenBigFountain ||
-				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCGardenSmallFountain ||
-				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCFrontEntrance)
+				if(inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull ||
+				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop ||
+				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle ||
+				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall ||
+				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor ||
+				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloorDecor ||
+				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor ||
+				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable ||
+				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar ||
+				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenChair ||
+				   inGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall)
 				{
 					unlockLevel = unlockLevel + (uint)gardenLevel;
 				}
@@ -2264,7 +2264,7 @@ namespace StarChef
 							List<SCAssociatedItemInfo> itemList = gardenEntity.GetAssociatedItems();
 							// A preparation recipe is matched through its parent recipes'
 							// associated items, one level deeper than other recipes.
-							if(inGameEntity.GetEntitySubType() == (uint)SCRecipeSubTypes.eSCRecipeTypePreparation)
+							if(inGameEntity.GetEntitySubType() == (uint)SCRecipeSubTypes.eSCRecipeTypePartialProduct)
 							{
 								bool isFound = false;
 								foreach(SCAssociatedItemInfo item in itemList)
