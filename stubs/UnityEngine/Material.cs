@@ -10,5 +10,9 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 
 		public Texture mainTexture { get; set; }
+
+		private readonly System.Collections.Generic.Dictionary<string, Color> mNamedColors = new System.Collections.Generic.Dictionary<string, Color>();
+
+		public void SetColor(string name, Color value) { mNamedColors[name] = value; }
 	}
 }

@@ -787,7 +787,19 @@ namespace StarChef{
         eSCGameEntityTypeParkingLotPart,
 		eSCGameEntityTypeCurrency,
 		eSCGameEntityTypePoolPartyGuest,
-		eSCGameEntityTypeCount
+		eSCGameEntityTypeCount,
+		// Kinds of scene objects that the object store (SCGameObjectManager) and the profile
+		// loader test for. No entity id gives them (id / 1000 stays below 100), so they sit after
+		// the Count sentinel and leave it unchanged.
+		eSCActionKitchenObject = 100,
+		eSCUIShaderObject,
+		eSCGameTransformObject,
+		eSCReplaceableObject,
+		eSCSceneryObject,
+		eSCObject,
+		eSCActionSpotObject,
+		eSCUtilityObject,
+		eSCGameEntityTypeColorable
 	}
 	
 }

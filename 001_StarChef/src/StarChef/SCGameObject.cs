@@ -103,7 +103,7 @@ namespace StarChef
         {
             mObjectState = SCGameObjectStates.eSCGameObjectStateZero;
             mObjectStateStartTime = 0.0f;
-            mObjectDesignState = (int)(SCGameObjectDesignStates.eSCGameObjectDesignStateZero);
+            mObjectDesignState = (int)(SCGameObjectDesignStates.eSCGameObjectStateIdle);
             mProductCount = 0;
             mIsReserved = false;
             mIsMovedToStore = false;
@@ -576,11 +576,11 @@ namespace StarChef
         /// </summary>
         public virtual void Update(float inVal)
         {
-            if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectDesignStateZero)
+            if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectStateIdle)
             {
                 return;
             }
-            else if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectDesignStateMove)
+            else if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectStateRedesigning)
             {
                 CRect lFrame = GetRenderElementRef().GetFrame();
                 CPoint lOrigin = lFrame.origin;
@@ -590,13 +590,13 @@ namespace StarChef
                 CPoint lUIPosition = lGameSceneRef.GetScreenPoint(lOrigin);
                 SCUserInterfaceManager.Instance().SetRedesignControlPosition(lUIPosition, SCRedesignControlPosition.eRedesignControlPositionUp);
             }
-            else if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectDesignStateSelected)
+            else if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectStateSelectedForPlacement)
             {
                 
             }
-            else if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectDesignStateUpgrade)
+            else if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectStateSelectedForUpgrade)
             {
-                // This seems to be consolidated with SCGameObjectDesignStates.eSCGameObjectDesignStateMove
+                // This seems to be consolidated with SCGameObjectDesignStates.eSCGameObjectStateRedesigning
                 CRect lFrame = GetRenderElementRef().GetFrame();
                 CPoint lOrigin = lFrame.origin;
                 lOrigin.x += lFrame.size.width / 2;
@@ -965,7 +965,7 @@ namespace StarChef
             {
                 // Fallback when there is no serving collectible: if the note icon is shown and a
                 // recipe is known, the first external-chef collectible is offered instead.
-                Dictionary<uint, SCGameEntity> lCollectibles = SCGameEntityManager.Instance.GetGameEntities(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibles.eSCCollectibleExternalChefs);
+                Dictionary<uint, SCGameEntity> lCollectibles = SCGameEntityManager.Instance.GetGameEntities(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCoin);
                 if (mShowNoteIcon && lCollectibleTargetRecipe > 0 && lCollectibles.Count > 0)
                 {
                     int lMaxQuantity = SCGameVariablesConfigManager.Instance().GetRecipeNoteCoinCreditMaxCount();
@@ -2671,12 +2671,12 @@ namespace StarChef
         /// </summary>
         public void SelectObjectForUpgradeWith(uint inEntityId)
         {
-            if (mObjectDesignState != (int)SCGameObjectDesignStates.eSCGameObjectDesignStateUpgrade)
+            if (mObjectDesignState != (int)SCGameObjectDesignStates.eSCGameObjectStateSelectedForUpgrade)
             {
                 if (inEntityId > 0)
                 {
                     mUpgradeEntityID = inEntityId;
-                    mObjectDesignState = (int)SCGameObjectDesignStates.eSCGameObjectDesignStateUpgrade;
+                    mObjectDesignState = (int)SCGameObjectDesignStates.eSCGameObjectStateSelectedForUpgrade;
 
                     SCUserInterfaceManager.Instance().SetupUpgradeControlUIForGameObjectId(GetObjectID());
                 }
@@ -2685,9 +2685,9 @@ namespace StarChef
 
         public void RemoveFromUpgrade()
         {
-            if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectDesignStateUpgrade)
+            if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectStateSelectedForUpgrade)
             {
-                mObjectDesignState = (int)SCGameObjectDesignStates.eSCGameObjectDesignStateZero;
+                mObjectDesignState = (int)SCGameObjectDesignStates.eSCGameObjectStateIdle;
                 SCUserInterfaceManager.Instance().HideUpgradeControlUIOfGameObjectId(GetObjectID());
                 mUpgradeEntityID = 0;
             }
@@ -2695,7 +2695,7 @@ namespace StarChef
 
         public void UpgradeObject()
         {
-            if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectDesignStateUpgrade)
+            if (mObjectDesignState == (int)SCGameObjectDesignStates.eSCGameObjectStateSelectedForUpgrade)
             {
                 if (mUpgradeEntityID != 0)
                 {
@@ -2707,11 +2707,11 @@ namespace StarChef
         {
             // Restores the facing saved by SetRedesignInitialState. A zero state leaves the facing
             // unchanged.
-            if (mRedesignInitialState == (int)SCGameObjectDesignStates.eSCGameObjectDesignStateInitialFacingLeft)
+            if (mRedesignInitialState == (int)SCGameObjectRedesignInitialState.eSCGameObjectRedesignInitialStateNormal)
             {
                 SetIsObjectFlipped(false);
             }
-            else if (mRedesignInitialState == (int)SCGameObjectDesignStates.eSCGameObjectDesignStateInitialFacingRight)
+            else if (mRedesignInitialState == (int)SCGameObjectRedesignInitialState.eSCGameObjectRedesignInitialStateFlipped)
             {
                 SetIsObjectFlipped(true);
             }
@@ -2722,15 +2722,15 @@ namespace StarChef
         /// </summary>
         public void SetRedesignInitialState()
         {
-            mRedesignInitialState = (int)SCGameObjectDesignStates.eSCGameObjectDesignStateZero;
+            mRedesignInitialState = (int)SCGameObjectRedesignInitialState.eSCGameObjectRedesignInitialStateNone;
 
             if (mIsObjectFlipped)
             {
-                mRedesignInitialState = (int)SCGameObjectDesignStates.eSCGameObjectDesignStateInitialFacingRight;
+                mRedesignInitialState = (int)SCGameObjectRedesignInitialState.eSCGameObjectRedesignInitialStateFlipped;
             }
             else
             {
-                mRedesignInitialState = (int)SCGameObjectDesignStates.eSCGameObjectDesignStateInitialFacingLeft;
+                mRedesignInitialState = (int)SCGameObjectRedesignInitialState.eSCGameObjectRedesignInitialStateNormal;
             }
         }
 
@@ -2741,8 +2741,8 @@ namespace StarChef
         {
             bool lRetVal = false;
 
-            if (inRegionId == ((int)SCTileRegions.eSCTileWallDecorativeLeft) || 
-                inRegionId == ((int)SCTileRegions.eSCTileWallDecorativeRight))
+            if (inRegionId == ((int)SCTileRegions.eSCTileRestaurantWallDeco) || 
+                inRegionId == ((int)SCTileRegions.eSCTileKitchenWallDecor))
             {
                 lRetVal = true;
             }

@@ -333,9 +333,9 @@ namespace StarChef
 
                             if (item.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
                             {
-                                if (item.GetEntitySubType() == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeTable1 ||
-                                    item.GetEntitySubType() == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeTable4 ||
-                                    item.GetEntitySubType() == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeTable21
+                                if (item.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeTable ||
+                                    item.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable ||
+                                    item.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypePoolTable
                                    )
                                 {
                                     // A sub-item index outside the entity's sub-item list is
@@ -401,8 +401,8 @@ namespace StarChef
                         if (sourceEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
                         {
                             if (
-                                (sourceEntity.GetEntitySubType() == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeTable1) ||
-                                (sourceEntity.GetEntitySubType() == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeTable4)
+                                (sourceEntity.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeTable) ||
+                                (sourceEntity.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
                                 )
                             {
                                 mUpgradingObject.ShowCustomersOnTable();
@@ -448,8 +448,8 @@ namespace StarChef
                                 CPoint subObjPos = tilePos;
                                 if (item.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
                                 {
-                                    if (item.GetEntitySubType() == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeTable1 ||
-                                        item.GetEntitySubType() == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeTable4
+                                    if (item.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeTable ||
+                                        item.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable
                                        )
                                     {
                                         SCSubItemInfo subItemInfo = item.GetSubItems()[subObject.GetIndexOfSubItem()];
@@ -567,12 +567,12 @@ namespace StarChef
                 // Walls and floors stay visible and attached to their layer when stored. Every
                 // other item is hidden, detached and marked as moved to the store.
                 if ((gameEntity.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeDecorative) ||
-                    (entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall1 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor1 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall2 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor2 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall3 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor3))
+                    (entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor))
                 {
                     ele.SetIsVisible(false);
                     SCObjectLayerManager.Instance.DetachObjectFomLayer(inGameObject.GetObjectID());
@@ -584,7 +584,7 @@ namespace StarChef
 
                 if (gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
                 {
-                    if (entitySubType == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeRestaurantBoard)
+                    if (entitySubType == 24u)
                     {
                         // Storing a restaurant board enables every object again.
                         EnableAllObjects();
@@ -609,19 +609,19 @@ namespace StarChef
                 // Wall, floor and decorative corner pieces are never ended here. Only other items
                 // are ended.
                 if ((gameEntity.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeDecorative) ||
-                    (entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall1 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor1 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall2 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor2 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall3 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor3 &&
+                    (entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor &&
 
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeDecorativeCornerWall1 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeDecorativeCornerFloor1 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeDecorativeCornerWall2 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeDecorativeCornerFloor2 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeDecorativeCornerWall3 &&
-                     entitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeDecorativeCornerFloor3)
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeWall &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeFloor &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall &&
+                     entitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor)
                    )
                 {
                     TerminateGameObject(inGameObject);
@@ -821,55 +821,55 @@ namespace StarChef
                         UInt32 mCurrentObjectEntityRefEntitySubType = mCurrentObjectEntityRef.GetEntitySubType();
 
 
-                        if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall1)
+                        if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall)
                         {
                             if (mCurrentObjectEntityRef.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeDecorative ||
-                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall1)
+                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall)
                             {
                                 // Will do the cancel operation for clear from walllayer.
                                 SCWallManager.Instance.RearrangeModeCancelSpecialWallWithObject(mPreviousObject);
                             }
                         }
-                        else if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall2)
+                        else if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall)
                         {
                             if (mCurrentObjectEntityRef.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeDecorative ||
-                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall2)
+                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall)
                             {
                                 // Will do the cancel operation for clear from walllayer.
                                 SCWallManager.Instance.RearrangeModeCancelSpecialWallWithObject(mPreviousObject);
                             }
                         }
-                        else if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall3)
+                        else if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall)
                         {
                             if (mCurrentObjectEntityRef.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeDecorative ||
-                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeWall3)
+                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall)
                             {
                                 // Will do the cancel operation for clear from walllayer.
                                 SCWallManager.Instance.RearrangeModeCancelSpecialWallWithObject(mPreviousObject);
                             }
                         }
-                        else if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor1)
+                        else if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor)
                         {
                             if (mCurrentObjectEntityRef.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeDecorative ||
-                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor1)
+                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor)
                             {
                                 // Will do the cancel operation for clear from floorlayer.
                                 SCFloorManager.Instance.RearrangeModeCancelSpecialFloorWithObject(mPreviousObject);
                             }
                         }
-                        else if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor2)
+                        else if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor)
                         {
                             if (mCurrentObjectEntityRef.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeDecorative ||
-                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor2)
+                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor)
                             {
                                 // Will do the cancel operation for clear from floorlayer.
                                 SCFloorManager.Instance.RearrangeModeCancelSpecialFloorWithObject(mPreviousObject);
                             }
                         }
-                        else if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor3)
+                        else if (mPreviousObjectEntityRef.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && mPreviousObjectEntityRefEntitySubType == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor)
                         {
                             if (mCurrentObjectEntityRef.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeDecorative ||
-                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCGameEntityDecorativeTypes.eSCGameEntityDTypeFloor3)
+                                mCurrentObjectEntityRefEntitySubType != (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor)
                             {
                                 // Will do the cancel operation for clear from floorlayer.
                                 SCFloorManager.Instance.RearrangeModeCancelSpecialFloorWithObject(mPreviousObject);
@@ -894,7 +894,7 @@ namespace StarChef
                                 // The object is taken off its layer while it moves.
                                 // RemoveGameObject attaches it again.
                                 SCObjectLayerManager.Instance.DetachObjectFomLayer(mCurrentObject.GetObjectID());
-                                CheckAndDisableRequiredObjects(t_ge: mCurrentObjectEntityRef);
+                                CheckAndDisableRequiredObjects(mCurrentObjectEntityRef);
                                 mIsSelectedToRearrange = true;
                             }
 

@@ -135,7 +135,7 @@ namespace StarChef
             {
                 aIsHandled = this.HandleTouchMovedForReplaceableObject(inTouchPoint);
             }
-            else if (mGameObjectManagerState == SCGameObjectManagerStates.None)
+            else if (mGameObjectManagerState == SCGameObjectManagerStates.Idle)
             {
                 if (mCurrentObject != null && mCurrentObject.GetGameEntityRef() != null && 
                     mCurrentObject.GetGameEntityRef().GetEntityType() ==

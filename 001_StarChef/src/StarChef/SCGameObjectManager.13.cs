@@ -63,14 +63,14 @@ namespace StarChef
 				SCAudioManager.SC_PLAY_SFX ("tap");
 				mCurrentObject.TableTappedToCollectPoints();
 				ResetCurrentObject();
-			} else if (mGameObjectManagerState == SCGameObjectManagerStates.Idle && mCurrentObject != null && gameEntity != null && gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeTerrain && (gameEntity.GetEntitySubType() == (uint)SCCollectibleTasks.IceChaef || gameEntity.GetEntitySubType() == (uint)SCCollectibleTasks.MysteryGift || gameEntity.GetEntitySubType() == (uint)SCCollectibleTasks.MysteryGift2 || gameEntity.GetEntitySubType() == (uint)SCCollectibleTasks.MysteryGift_advent)) {
+			} else if (mGameObjectManagerState == SCGameObjectManagerStates.Idle && mCurrentObject != null && gameEntity != null && gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeTerrain && (gameEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleBottle || gameEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox || gameEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox || gameEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle)) {
 				// The collect time is recorded for every collectible kind before the kind-specific
 				// handling.
 				SCCollectiblesConfigManager.Instance().UpdateCollectibleTime((SCCollectibleTasks)mCurrentObject.GetCollectibleTask(), SCGameTimeManager.Instance().GetCurrentTime());
 				
 				// Mystery gifts only open their own dialog here; the count and reward dialog are
 				// left to that flow.
-				if (gameEntity.GetEntitySubType() == (uint)SCCollectibleTasks.MysteryGift || gameEntity.GetEntitySubType() == (uint)SCCollectibleTasks.MysteryGift_advent)
+				if (gameEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox || gameEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle)
 				{
 					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowMysteryGiftCollectDialog(mCurrentObject.GetObjectID());
 				} else {
@@ -123,7 +123,7 @@ namespace StarChef
 						HandleSpecialDecorativeTapped();
 					}
 					else if (entityType == SCGameEntityTypes.eSCGameEntityTypeAppliance) {
-						if (entitySubType == (uint)SCApplianceSubTypes.eSCApplianceTypeCooking || entitySubType == (uint)SCApplianceSubTypes.eSCApplianceTypePrepping) {
+						if (entitySubType == (uint)SCApplianceSubTypes.eSCApplianceCookingStation || entitySubType == (uint)SCApplianceSubTypes.eSCApplianceChoppingTable) {
 							// The cast assumes cooking and prepping appliances are always
 							// SCCookingStationObject instances.
 							if (((SCCookingStationObject)mCurrentObject).IsAvailableForCooking() == false) {
@@ -197,7 +197,7 @@ namespace StarChef
 									}
 								}
 							}
-						} else if (entitySubType == (uint)SCApplianceSubTypes.eSCApplianceTypeDelivery || entitySubType == (uint)SCApplianceSubTypes.eSCApplianceTypeExpDelivery) {
+						} else if (entitySubType == (uint)SCApplianceSubTypes.eSCApplianceOrderWheel || entitySubType == (uint)SCApplianceSubTypes.eSCApplianceGardenOrderWheel) {
 							// This check can't fail here, because the enclosing branch only runs
 							// in Idle.
 							if (mGameObjectManagerState != SCGameObjectManagerStates.ReArrange) {
@@ -229,21 +229,21 @@ namespace StarChef
 							SCAudioManager.SC_PLAY_SFX("starchef_sfx_supermarket");
 						SCUserInterfaceManager.Instance().ShowIngredientStoreUIWithID(mCurrentObject.GetObjectID());
 					} else if (entityType == SCGameEntityTypes.eSCGameEntityTypeSpecial) {
-						if (entitySubType == (uint)SCSpecialObjectTypes.eSCSpecialTypeIceCreamParlourStore) {
+						if (entitySubType == (uint)SCSpecialSubTypes.eSCSpecialTypeParkingLot) {
 							// The parlour opens only when terrain group 18 is unlocked and its
 							// first special object is past state zero.
 							if (SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(18)) {
 								List<SCGameObject> objects = GetGameObjectsOfEntityTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeSpecial, 18);
 								if (objects.Count > 0 && objects[0].GetObjectState() > SCGameObjectStates.eSCGameObjectStateZero) {
                                     SCAudioManager.SC_PLAY_SFX("tap");
-									SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialObjectTypes.eSCSpecialTypeIceCreamParlourStore, objects[0].GetObjectID());
+									SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialSubTypes.eSCSpecialTypeParkingLot, objects[0].GetObjectID());
 								}
 							}
 						} else {
                             SCAudioManager.SC_PLAY_SFX("tap");
 							SCUserInterfaceManager.Instance().ShowSpecialObjectOfType(entitySubType, mCurrentObject.GetObjectID());
 						}
-					} else if (entityType == SCGameEntityTypes.eSCGameEntityTypeTerrain && entitySubType == (uint)SCTerrainSubType.LockedArea) {
+					} else if (entityType == SCGameEntityTypes.eSCGameEntityTypeTerrain && entitySubType == (uint)SCTerrainSubTypes.eSCTerrainTypeSaleBoard) {
 						// Locked-area state steps from zero (construct now) to one (under
 						// construction) to two (ready to inaugurate). Any other state ignores the
 						// tap.
@@ -278,18 +278,18 @@ namespace StarChef
 								SCUserInterfaceManager.Instance().ShowSpecialObjectOfType(entitySubType, mCurrentObject.GetObjectID());
 							}
 						}
-					} else if (entityType == SCGameEntityTypes.eSCGameEntityTypeTerrain && entitySubType == (uint)SCTerrainSubType.SkyCrane) {
+					} else if (entityType == SCGameEntityTypes.eSCGameEntityTypeTerrain && entitySubType == (uint)SCTerrainSubTypes.eSCTerrainTypeActiveBuilding) {
                         SCAudioManager.SC_PLAY_SFX("tap");
-						if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.AchievementBoard ) {
+						if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdChefStatue ) {
 							SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowAchievementDialog((int)mCurrentObject.GetObjectID());
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.RestaurantLike) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdRestaurantLikeTrophy) {
 							// The like dialog shows only inside the restaurant scene and only when
 							// the feature is enabled.
 							if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SCGameVariablesConfigManager.Instance().IsRestaurantLikeEnabled())
 							{
 								SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowRestaurantLikeDialog();
 							}
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.Truck1 || gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.Truck2) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckOne || gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckTwo) {
 							SCVehicle vehicle = (SCVehicle)mCurrentObject;
 							if (vehicle.IsParkOn()) {
 								// The screen point is taken at the vehicle's tile origin, minus
@@ -315,15 +315,15 @@ namespace StarChef
 							}
 						} 
 						
-						else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.CateringTruck1 || gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.CateringTruck2 || gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.CateringTruck3) 
+						else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckOne || gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckTwo || gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckThree) 
 						{
 							// Catering trucks 1, 2 and 3 map to truck IDs 0, 1 and 2.
 							int cateringTruckID = 0;
-							if(gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.CateringTruck2)
+							if(gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckTwo)
 							{
 								cateringTruckID=1;
 							}
-							else if(gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.CateringTruck3)
+							else if(gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckThree)
 							{
 								cateringTruckID=2;
 							}
@@ -343,7 +343,7 @@ namespace StarChef
 							}
 						} 
 						
-						else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.CommunityTruck) {
+						else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdCommunityTruck) {
 							SCVehicle vehicle = (SCVehicle)mCurrentObject;
 							if (vehicle.IsParkOn()) {
 								SCTutorialManager.Instance().GetTutorialHandler().CommunityTruckTappedCallback();
@@ -353,7 +353,7 @@ namespace StarChef
 								// state shows the buffer-period dialog.
 								if (communityEventInfo.CanContribute()  || communityEventInfo.CanClaimSuccessfulReward() ) {
 									SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowCommunityEventDialog();
-								} else if (communityEventInfo.CanClaimReward() || communityEventInfo.GetState() == (int)CommunityEventState.RANKING) {
+								} else if (communityEventInfo.CanClaimReward() || communityEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleting) {
 									SCCommunityEventManager.Instance().CheckAndRewardPlayer();
 								} else {
 									SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowCommunityEventBufferDurationDialog();
@@ -361,7 +361,7 @@ namespace StarChef
 							}
 						} 
 						
-						else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.OrderNowMotorBike) {
+						else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdChefCallBooth) {
 							SCUserOrderDeliveryOfferInfo offerInfo = SCUserDetailsManager.Instance.GetOrderDeliveryOfferInfo();
 							if( offerInfo.IsOfferActive() == false )
 							{
@@ -381,20 +381,20 @@ namespace StarChef
 							}
 						} 
 						
-						else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.DailyLoginBonus) {
+						else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdDailyLogin) {
 							SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowDailyLoginBonusScene();
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.VideoAdTV) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdVideoAd) {
 							SCTutorialManager.Instance().GetTutorialHandler().VideoAdTVTappedCallback();
 							SCVideoAdManager.Instance.ShowVideoAdBeginDialog();
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.News) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdNewsBox) {
 							SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowNewsDisplayScene();
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.OfferWall) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdOfferWall) {
 							SCTutorialManager.Instance().GetTutorialHandler().OfferWallTappedCallback();
 							CTapjoyManager.Instance().ShowOffers();
 							SCEventManager.Instance.SendTapjoyOfferWallTapEvent();
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.FortuneHut) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdFortuneHut) {
 							SCAudioManager.SC_PLAY_SFX("sfx_store_tap");
-							if (SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)(SCCharacterSpawnTypes.eSCCharacterSpawnTypeFortuneGuy))) {
+							if (SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)(SCGameEntityId.eSCGameEntityIdFortuneHutGuy))) {
 								string errTitle = CLocalizationManager.Instance().GetLocalizedStringForKey("FRTN_GUY_TRAIN_HDR");
 								string errDesc = CLocalizationManager.Instance().GetLocalizedStringForKey("FRTN_GUY_TRAIN_DESC");
 								// Fixed dialog position used for the training notice.
@@ -418,7 +418,7 @@ namespace StarChef
 									SCUserInterfaceManager.Instance().ShowSpecialObjectOfType(entitySubType, mCurrentObject.GetObjectID());
 								}
 							}
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.VIPBuilding) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIDVIPLounge) {
 							SCAudioManager.SC_PLAY_SFX("sfx_store_tap");
 							int unclockLevel=5;
 							SCGameEntity entity = SCGameEntityManager.Instance.GetGameEntity(10186);
@@ -436,10 +436,10 @@ namespace StarChef
 							} else {
 								SCUserInterfaceManager.Instance().ShowSpecialObjectOfType(entitySubType, mCurrentObject.GetObjectID());
 							}
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.Academy) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIDAcademyBuilding) {
 							SCAudioManager.SC_PLAY_SFX("sfx_store_tap");
 							int unlockLevel = 30;
-							SCGameEntity entity = SCGameEntityManager.Instance.GetGameEntity((uint)SCTerrainEntityTypes.Academy);
+							SCGameEntity entity = SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIDAcademyBuilding);
 							if(entity != null){
 								unlockLevel = entity.GetUnlockLevel();
 							}
@@ -452,10 +452,10 @@ namespace StarChef
 							// The tutorial callback runs after the level check, so it fires even
 							// when the UI stays closed.
 							SCTutorialManager.Instance().GetTutorialHandler().AcademyBuildingTapCallback();
-						} else if (gameEntity.GetEntityID() ==  (uint)SCTerrainEntityTypes.Workshop) {
+						} else if (gameEntity.GetEntityID() ==  (uint)SCGameEntityId.eSCGameEntityIDWorkshopBuilding) {
 							SCAudioManager.SC_PLAY_SFX("sfx_store_tap");
 							int unlockLevel = 35;
-							SCGameEntity entity = SCGameEntityManager.Instance.GetGameEntity((uint)SCTerrainEntityTypes.Workshop);
+							SCGameEntity entity = SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIDWorkshopBuilding);
 							if(entity != null){
 								unlockLevel = entity.GetUnlockLevel();
 							}
@@ -466,20 +466,20 @@ namespace StarChef
 								}
 							}
 							SCTutorialManager.Instance().GetTutorialHandler().WorkshopBuildingTapCallback();
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.AdOne || gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.AdTwo || gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.AdThree) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdFBNAdBillboard || gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdFBNAdBuilding || gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdFBNAdSmallBoard) {
 							SCNativeAdInfo adInfo = SCAdConfigManager.Instance.GetNativeAdInfoWithTilePosition(mCurrentObject.GetTilePosition());
 							if (SCAdManager.Instance.CanShowNativeAd(adInfo)) {
 								SCAdManager.Instance.ShowNativeAdView(adInfo);
 							}
-						} else if (gameEntity.GetEntityID() == (uint)SCSpecialObjectTypes.eSCGuestHappinessSpecialType) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdPoolPartyGuestHappinessBubble) {
 							SCPoolPartyManager.Instance.HandleGuestHappinessBubbleTouchEndEvent(mCurrentObject);
-						} else if (gameEntity != null && gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.PoolPartyPalmTree) {
+						} else if (gameEntity != null && gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdPoolPartyStatusBoard) {
 							SCUserPoolPartyInfo poolPartyInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo();
-							if (poolPartyInfo.GetState() == (int)PoolPartyState.WAITING_FOR_RESULTS) {
+							if (poolPartyInfo.GetState() == (int)SCPoolPartyState.eSCPoolPartyStateActive) {
 								SCTutorialManager.Instance().GetTutorialHandler().RemovePoolPartyTutorial();
 								SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyStatusDialog();
 							}
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.PoolPartyDirtyDishes) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdPoolPartyDirtyBoard) {
 							// When unclean dishes are present, the parking-lot dialog is used
 							// instead of the pool-party one.
 							if (mCurrentObject.ContainsUncleanDishes()) {
@@ -488,37 +488,37 @@ namespace StarChef
 								SCPoolPartyManager.Instance.ShowPoolPartyDirtyDialog();
 							}
 							retVal = true;
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.PoolPartyMaintenance) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdPoolPartyMaintenanceBoard) {
 							if (mCurrentObject.ContainsUncleanDishes()) {
 								SCParkingLotManager.Instance.ShowParkingLotMaintenanceDialog();
 							} else {
 								SCPoolPartyManager.Instance.ShowPoolPartyMaintenanceDialog();
 							}
 							retVal = true;
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.PoolPartyCalendar) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdPoolPartyStage) {
 							// Intentionally left empty
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.PoolPartySign) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdPoolPartyMenuCallout) {
 							SCUserPoolPartyInfo poolPartyInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo();
-							if (poolPartyInfo.GetState() == (int)PoolPartyState.CLOSED) {
+							if (poolPartyInfo.GetState() == (int)SCPoolPartyState.eSCPoolPartyStateIdle) {
 								// Generating a party can change the state. That is why the state
 								// is read again just after.
 								SCPoolPartyManager.Instance.CheckAndGenerateParty();
-								if (poolPartyInfo.GetState() == (int)PoolPartyState.OPEN && SCTutorialManager.Instance().GetTutorialHandler().HasShownPoolPartyTutorial()) {
+								if (poolPartyInfo.GetState() == (int)SCPoolPartyState.eSCPoolPartyStatePickRecipe && SCTutorialManager.Instance().GetTutorialHandler().HasShownPoolPartyTutorial()) {
 									SCTutorialManager.Instance().GetTutorialHandler().RemovePoolPartyTutorial();
 								}
 							}
 							
 							if (SCTutorialManager.Instance().GetTutorialHandler().HasShownPoolPartyTutorial()) {
-								if (poolPartyInfo.GetState() == (int)PoolPartyState.OPEN || poolPartyInfo.GetState() == (int)PoolPartyState.INVITE) {
+								if (poolPartyInfo.GetState() == (int)SCPoolPartyState.eSCPoolPartyStatePickRecipe || poolPartyInfo.GetState() == (int)SCPoolPartyState.eSCPoolPartyStateFillRecipe) {
 									SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyRecipePickDialog();
 								}
 							} else {
 								SCTutorialManager.Instance().GetTutorialHandler().ShowPoolPartyTutorial();
 							}
-						} else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.PoolPartyRewardBin) {
+						} else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdPoolPartyRewardCallout) {
 							SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyRewardDialog();
 						}
-						else if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.ChefChallengePopup) {
+						else if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIDChefChallengeBuilding) {
 							int unlockLevel = gameEntity.GetUnlockLevel();
 							if (SCUserDetailsManager.Instance.GetCurrentLevelNumber() >= unlockLevel) {
 								SCTutorialManager.Instance().GetTutorialHandler().ChefChallengeBuildingTapCallback();
@@ -539,17 +539,17 @@ namespace StarChef
 							// Parking-lot states not listed here do nothing, but the tap is still
 							// marked as consumed.
 							switch (parkingLotInfo.GetState()) {
-							case (int)ParkingLotState.CLOSED:
+							case (int)SCParkingLotState.eSCParkingLotStateActive:
 								if (objects.Count > 0 && objects[0].GetObjectState() > SCGameObjectStates.eSCGameObjectStateZero) {
 									SCAudioManager.SC_PLAY_SFX("tap");
-									SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialObjectTypes.eSCSpecialTypeIceCreamParlourStore, objects[0].GetObjectID());
+									SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialSubTypes.eSCSpecialTypeParkingLot, objects[0].GetObjectID());
 								}
 								break;
-							case (int)ParkingLotState.WAITING_FOR_CLEANING:
+							case (int)SCParkingLotState.eSCParkingLotStateDirty:
 								SCParkingLotManager.Instance.ShowParkingLotDirtyDialog();
 								retVal = true;
 								break;
-							case (int)ParkingLotState.WAITING_FOR_MAINTENANCE:
+							case (int)SCParkingLotState.eSCParkingLotStateMaintenance:
 								SCParkingLotManager.Instance.ShowParkingLotMaintenanceDialog();
 								retVal = true;
 								break;
@@ -557,22 +557,22 @@ namespace StarChef
 						} else {
 							if (objects.Count > 0 && objects[0].GetObjectState() > SCGameObjectStates.eSCGameObjectStateZero) {
 								SCAudioManager.SC_PLAY_SFX("tap");
-								SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialObjectTypes.eSCSpecialTypeIceCreamParlourStore, objects[0].GetObjectID());
+								SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialSubTypes.eSCSpecialTypeParkingLot, objects[0].GetObjectID());
 							}
 						}
 						retVal = true;
 					} else if (mCurrentObject.GetTerrainGroupID() == 21 && SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(21) &&
-					           (SCTerrainUnlockManager.Instance.GetTerrainGroupIDForTouchPoint(inTouchPoint) == 21 || (gameEntity != null && (gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && gameEntity.GetEntitySubType() == (uint)SCTerrainSubType.IsleAreaMatTerrainSubType || gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypePoolPartyGuest || gameEntity.GetEntityID() == 10156)))) {
+					           (SCTerrainUnlockManager.Instance.GetTerrainGroupIDForTouchPoint(inTouchPoint) == 21 || (gameEntity != null && (gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && gameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypePoolTable || gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypePoolPartyGuest || gameEntity.GetEntityID() == 10156)))) {
 						SCUserPoolPartyInfo poolPartyInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo();
 						switch (poolPartyInfo.GetState()) {
-						case (int)PoolPartyState.WAITING_FOR_RESULTS:
+						case (int)SCPoolPartyState.eSCPoolPartyStateActive:
 							if (gameEntity != null) {
-								if (gameEntity.GetEntityID() == (uint)SCTerrainEntityTypes.PoolPartyPalmTree) {
+								if (gameEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdPoolPartyStatusBoard) {
 									SCTutorialManager.Instance().GetTutorialHandler().RemovePoolPartyTutorial();
 									SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyStatusDialog();
 								} else if (gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypePoolPartyGuest) {
 									SCPoolPartyManager.Instance.HandleGuestTouchEndEvent(mCurrentObject);
-								} else if (gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && gameEntity.GetEntitySubType() == (uint)SCTerrainSubType.IsleAreaMatTerrainSubType) {
+								} else if (gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && gameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypePoolTable) {
 									List<CRenderElement> recipeCalloutList = mCurrentObject.GetOutputSubElements("popup_r");
 									List<CRenderElement> recipeShadowList = mCurrentObject.GetOutputSubElements("popup");
 									
@@ -590,24 +590,24 @@ namespace StarChef
 								}
 							}
 							break;
-						case (int)PoolPartyState.CLOSED:
-							if (SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCCharacterSpawnTypes.eSCCharacterSpawnTypeWaiteress)) {
+						case (int)SCPoolPartyState.eSCPoolPartyStateIdle:
+							if (SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter)) {
 								SCPoolPartyManager.Instance.ShowPoolPartyWaiteressUnderTrainingDialog();
 								retVal = true;
 							} else {
 								// The state is read again after generation, and the recipe pick
 								// opens only if a party actually opened.
 								SCPoolPartyManager.Instance.CheckAndGenerateParty();
-								if (poolPartyInfo.GetState() == (int)PoolPartyState.OPEN && SCTutorialManager.Instance().GetTutorialHandler().HasShownPoolPartyTutorial()) {
+								if (poolPartyInfo.GetState() == (int)SCPoolPartyState.eSCPoolPartyStatePickRecipe && SCTutorialManager.Instance().GetTutorialHandler().HasShownPoolPartyTutorial()) {
 									SCTutorialManager.Instance().GetTutorialHandler().RemovePoolPartyTutorial();
 									SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyRecipePickDialog();
 									retVal = true;
 								}
 							}
 							break;
-						case (int)PoolPartyState.OPEN:
-						case (int)PoolPartyState.INVITE:
-							if (SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCCharacterSpawnTypes.eSCCharacterSpawnTypeWaiteress)) {
+						case (int)SCPoolPartyState.eSCPoolPartyStatePickRecipe:
+						case (int)SCPoolPartyState.eSCPoolPartyStateFillRecipe:
+							if (SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter)) {
 								SCPoolPartyManager.Instance.ShowPoolPartyWaiteressUnderTrainingDialog();
 								retVal = true;
 							} else if (SCTutorialManager.Instance().GetTutorialHandler().HasShownPoolPartyTutorial()) {
@@ -619,8 +619,8 @@ namespace StarChef
 								retVal = true;
 							}
 							break;
-						case (int)PoolPartyState.WAITING_FOR_REWARDS:
-							List<SCGameObject> rewardBins = Instance.GetGameObjectsOfEntityId((uint)SCTerrainEntityTypes.PoolPartyRewardBin);
+						case (int)SCPoolPartyState.eSCPoolPartyStateRewardCollection:
+							List<SCGameObject> rewardBins = Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdPoolPartyRewardCallout);
 							if (rewardBins.Count > 0) {
 								// The camera moves to the first reward bin before the reward
 								// dialog opens. Without any bin, nothing happens and the tap is
@@ -630,16 +630,16 @@ namespace StarChef
 								retVal = true;
 							}
 							break;
-						case (int)PoolPartyState.WAITING_FOR_CLEANING:
-							if (SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCCharacterSpawnTypes.eSCCharacterSpawnTypeWaiteress)) {
+						case (int)SCPoolPartyState.eSCPoolPartyStateDirty:
+							if (SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter)) {
 								SCPoolPartyManager.Instance.ShowPoolPartyWaiteressUnderTrainingDialog();
 							} else {
 								SCPoolPartyManager.Instance.ShowPoolPartyDirtyDialog();
 							}
 							retVal = true;
 							break;
-						case (int)PoolPartyState.WAITING_FOR_MAINTENANCE:
-							if (SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCCharacterSpawnTypes.eSCCharacterSpawnTypeWaiteress)) {
+						case (int)SCPoolPartyState.eSCPoolPartyStateMaintenance:
+							if (SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter)) {
 								SCPoolPartyManager.Instance.ShowPoolPartyWaiteressUnderTrainingDialog();
 							} else {
 								SCPoolPartyManager.Instance.ShowPoolPartyMaintenanceDialog();

@@ -35,28 +35,28 @@ namespace StarChef
 
 				// Collectibles can be picked up only in the normal manager state. The store, help
 				// and truck branches below run in any state.
-				if (mGameObjectManagerState == SCGameObjectManagerStates.eGameObjectManagerStateNormal)
+				if (mGameObjectManagerState == SCGameObjectManagerStates.Idle)
 				{
 					if (entityType == SCGameEntityTypes.eSCGameEntityTypeTerrain)
 					{
-						if (entitySubType == (uint)SCTerrainSubTypes.Collectible
-							|| entitySubType == (uint)SCTerrainSubTypes.UniqueCollectible
-							|| entitySubType == (uint)SCTerrainSubTypes.PromotionCollectible
-							|| entitySubType == (uint)SCTerrainSubTypes.DisneyPixarCollectible)
+						if (entitySubType == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleBottle
+							|| entitySubType == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox
+							|| entitySubType == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox
+							|| entitySubType == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle)
 						{
 							//Update collectible time to current time for re-appearing.
 							SCCollectiblesConfigManager.Instance().UpdateCollectibleTime((SCCollectibleTasks)mCurrentObject.GetCollectibleTask(), SCGameTimeManager.Instance().GetCurrentTime());
 							SCAudioManager.SC_PLAY_SFX("harp_flourish_01");
 							// Unique and themed collectibles show the gift dialog and do not add
 							// to the collectible count. Every other collectible adds exactly one.
-							if (entitySubType == (uint)SCTerrainSubTypes.UniqueCollectible || entitySubType == (uint)SCTerrainSubTypes.DisneyPixarCollectible)
+							if (entitySubType == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox || entitySubType == (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle)
 							{
 								SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowMysteryGiftCollectDialog(mCurrentObject.GetObjectID());
 							}
 							else 
 							{
 								SCCollectiblesConfigManager.Instance().UpdateCollectibleCount((SCCollectibleTasks)mCurrentObject.GetCollectibleTask(), 1);
-								SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowCollectibleCollectedDialog((uint)mCurrentObject.GetCollectibleId(), FarmItemsPopup.FarmItemsPopupType.Style1, true, false, 3);
+								SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowCollectibleCollectedDialog((uint)mCurrentObject.GetCollectibleId(), 0, true, false, 3);
 
 								if (SCGameVariablesConfigManager.Instance().GetIsHalloweenThemeActive())
 								{
@@ -79,7 +79,7 @@ namespace StarChef
 				// entity values taken before that reset. No object method is called on this path
 				// after a pickup.
 				if (entityType == SCGameEntityTypes.eSCGameEntityTypeStore
-					&& entitySubType == (uint)SCStoreSubTypes.IngredientStore)
+					&& entitySubType == (uint)SCStoreSubTypes.eSCStoreTypeSuperMarket)
 				{
 					SCAudioManager.SC_PLAY_SFX("sfx_store_tap");
 					SCUserInterfaceManager.Instance().ShowIngredientStoreUIWithID(mCurrentObject.GetObjectID());
@@ -90,7 +90,7 @@ namespace StarChef
 				}
 				else if (entityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems
 						 || (entityType == SCGameEntityTypes.eSCGameEntityTypeAppliance
-						     && (entitySubType == (uint)SCApplianceSubTypes.ApplianceSoup || entitySubType == (uint)SCApplianceSubTypes.ApplianceFryer)))
+						     && (entitySubType == (uint)SCApplianceSubTypes.eSCApplianceCookingStation || entitySubType == (uint)SCApplianceSubTypes.eSCApplianceGardenBBq)))
 				{
 					SCAudioManager.SC_PLAY_SFX("sfx_store_tap");
 
@@ -148,7 +148,7 @@ namespace StarChef
 					}
 					//Check if its in tutorial and user is trying to help for matt's request.
 					if (SCTutorialManager.Instance().GetIsTutorialActive() == true &&
-					    SCTutorialManager.Instance().GetCurrentTutorialNumber() == SCTutorialNumbers.TUTORIAL_92)
+					    SCTutorialManager.Instance().GetCurrentTutorialNumber() == 92)
 					{
 						//Hide help icon.
 						RemoveHelpIcon(mCurrentObject.GetObjectID());
@@ -163,7 +163,7 @@ namespace StarChef
 						SCUserDetailsManager.Instance.SetHasCompletedMattHelpReq(true);
 						// The tutorial helper is credited under a fixed game ID, not under the
 						// scene's owner.
-						SCFriendInfoManager.Instance.AddHelpedCount("bot1",(int)SCRequestTypes.SCRequestTypeHelp);
+						SCFriendInfoManager.Instance.AddHelpedCount("bot1",(int)SCHelpRequestType.eSCHelpRequestTypeCooking);
 						
 						//Post receipt stamping tutorial.
 						SCTutorialManager.Instance().GetTutorialHandler().ApplianceTapInFriendSceneCallback();
@@ -174,12 +174,12 @@ namespace StarChef
 					returnValue = true;
 				}
 				else if (entityType == SCGameEntityTypes.eSCGameEntityTypeTerrain
-				         && entitySubType == (uint)SCTerrainSubTypes.Vehicle)
+				         && entitySubType == (uint)SCTerrainSubTypes.eSCTerrainTypeActiveBuilding)
 				{
 					// Only small and medium trucks open a catering order here. Small trucks keep
 					// caterer type 0 and medium trucks map to 1; the caterer type, not the object
 					// ID, is what the help request lookup and the catering scene receive.
-					if (entityId == (int)SCVehicleTypes.eSCVehicleTypeSmallTruck || entityId == (int)SCVehicleTypes.eSCVehicleTypeMediumTruck)
+					if (entityId == (int)SCGameEntityId.eSCGameEntityIdCaterTruckOne || entityId == (int)SCGameEntityId.eSCGameEntityIdCaterTruckTwo)
 					{
 						SCVehicle vehicleObject = (SCVehicle)mCurrentObject;
 						if (vehicleObject.IsParkOn())
@@ -205,10 +205,10 @@ namespace StarChef
 							int catererType = 0;
 							switch(entityId)
 							{
-							case (int)SCVehicleTypes.eSCVehicleTypeMediumTruck:
+							case (int)SCGameEntityId.eSCGameEntityIdCaterTruckTwo:
 								catererType = 1;
 								break;
-							case (int)SCVehicleTypes.eSCVehicleTypeBigTruck:
+							case (int)SCGameEntityId.eSCGameEntityIdCaterTruckThree:
 								catererType = 2;
 								break;
 							default:

@@ -20,7 +20,7 @@ namespace StarChef
             // group IDs are ignored.
             switch (inTerrainGroupID)
             {
-                case (int)EnumTerrainGroups.TERRAIN_GROUP_PARKINGLOT:
+                case 18:
                 {
                     // Parking lot parts are shown before unlock but are not interactive. Enabling
                     // their control elements makes them respond to touch.
@@ -45,7 +45,7 @@ namespace StarChef
                     break;
                 // This group holds the pool area. Its decorative objects are placed and shown
                 // here, then its water tiles are made interactive.
-                case (int)EnumTerrainGroups.TERRAIN_GROUP_GOLFCOURSE:
+                case 21:
                 {
                     List<uint> restaurantObjectIds = GetObjectIdListForTerrainGroupID(inTerrainGroupID);
                     foreach (uint objId in restaurantObjectIds)
@@ -62,7 +62,7 @@ namespace StarChef
                     }
                     // Only terrain objects with the water subtype in this group are collected,
                     // despite the variable name.
-                    List<SCGameObject> parkingLotParts = GetGameObjectsOfEntitySubTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)EnumWaterTerrainType.WATER, (uint)inTerrainGroupID);
+                    List<SCGameObject> parkingLotParts = GetGameObjectsOfEntitySubTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypePoolWater, (uint)inTerrainGroupID);
                     for (int i = 0; i < parkingLotParts.Count; i++)
                     {
                         Neuron.CControlElement controlElement = parkingLotParts[i].GetRenderElementRef().gameObject.GetComponent<Neuron.CControlElement>();
@@ -77,7 +77,7 @@ namespace StarChef
                     if(SCUserInterfaceManager.Instance().GetGameScene() != null && SCUserInterfaceManager.Instance().GetGameScene().IsGameLoadingCompleted())
                     {
                         SCUserPoolPartyInfo poolPartyInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo();
-                        if (poolPartyInfo.GetState() == (int)EnumPoolPartyState.PARTY_STATE_COMPLETE)
+                        if (poolPartyInfo.GetState() == (int)SCPoolPartyState.eSCPoolPartyStateIdle)
                         {
                             SCPoolPartyManager.Instance.LoadParty();
                         }
@@ -95,7 +95,7 @@ namespace StarChef
         {
             // Every horizontal restaurant separator is fetched, and only those whose terrain group
             // matches the given plot ID are terminated.
-            List<SCGameObject> currObjects = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCBaseTerrainTypes.eSCBaseTerrainTypeRestaurantSeperatorHorz, false);
+            List<SCGameObject> currObjects = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypeRestaurantSeperator, false);
             for (int i = 0; i < currObjects.Count; i++)
             {
                 if (currObjects[i].GetTerrainGroupID() == inPlotID)
@@ -119,18 +119,18 @@ namespace StarChef
             uint entityType = inGameEntity.GetEntitySubType();
             if (inGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
             {
-                if (entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackableWallDecorLeft
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackableWallDecorRight
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorLeft
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorRight
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorStackableEdgeLeft
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorStackableEdgeRight
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorCornerLeft
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorCornerRight
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorOnWallLeft 
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypePillar
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackablePillar
-                    || entityType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenPillar)
+                if (entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull 
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar
+                    || entityType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar)
                 {
                     retVal = true;
                 }
@@ -170,8 +170,8 @@ namespace StarChef
 
             if (entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative)
             {
-                if (entitySubtype == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeTable
-                    || entitySubtype == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeTableCircle)
+                if (entitySubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable
+                    || entitySubtype == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
                 {
                     retVal = true;
                 }
@@ -298,7 +298,7 @@ namespace StarChef
                 {
                     CPoint tempCoordinate = CGeometry.CPointMake(inCoordinate.x - indexX, inCoordinate.y - indexY);
                     
-                    int objID = SCObjectLayerManager.Instance.GetObjectIdForCoordinate(tempCoordinate, SCGameObjectLayer.eGameObjectLayerObject, (uint)SCObjectIndex.OBJ_INDEX_FRONT_WALL);
+                    int objID = SCObjectLayerManager.Instance.GetObjectIdForCoordinate(tempCoordinate, SCGameObjectLayer.eGameObjectLayerObject, 3u);
                     // The cast to SCWallObject yields null for any non-wall object, so a non-wall
                     // object on the front wall index counts as no wall.
                     SCWallObject wallObject = (Instance.GetGameObjectFromId((uint)objID)) as SCWallObject;
@@ -414,36 +414,36 @@ namespace StarChef
                     }
                     else
                     {
-                        if(prevSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypePillar
-                            || prevSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackablePillar
-                            || prevSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenPillar)
+                        if(prevSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar
+                            || prevSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar
+                            || prevSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar)
                         {
-                            if(currSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackableWallDecorLeft
-                                || currSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackableWallDecorRight
-                                || currSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorLeft
-                                || currSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorRight
-                                || currSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorStackableEdgeLeft
-                                || currSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorStackableEdgeRight
-                                || currSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorCornerLeft
-                                || currSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorCornerRight
-                                || currSubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorOnWallLeft)
+                            if(currSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop
+                                || currSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle
+                                || currSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull
+                                || currSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop
+                                || currSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle
+                                || currSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull
+                                || currSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop
+                                || currSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle
+                                || currSubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull)
                             {
                                 retVal = true;
                             }
                         }
 
-                        if(currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypePillar
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackablePillar
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenPillar
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackableWallDecorLeft
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackableWallDecorRight
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorLeft
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorRight
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorStackableEdgeLeft
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorStackableEdgeRight
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorCornerLeft
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorCornerRight
-                            && currSubType != (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorOnWallLeft)
+                        if(currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle
+                            && currSubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull)
                         {
                             retVal = true;
                         }
@@ -541,13 +541,13 @@ namespace StarChef
                 // entity's own per-state offset. Because of that, they never take the offset of
                 // the object being edited.
                 bool isObjectsNeededInTheirState = (entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && 
-                                                     (entitySubType == (int)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallCube || 
-                                                      entitySubType == (int)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallCubeStackable || 
-                                                      entitySubType == (int)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallCubeWithCorner ||
-                                                      entitySubType == (int)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWall ||
-                                                      entitySubType == (int)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallCorner ||
-                                                      entitySubType == (int)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWall ||
-                                                      (entitySubType == (int)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeChair && inEntity.GetImageInfos().Count > 1))) ;
+                                                     (entitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeWall || 
+                                                      entitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall || 
+                                                      entitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall ||
+                                                      entitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall ||
+                                                      entitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall ||
+                                                      entitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall ||
+                                                      (entitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeChair && inEntity.GetImageInfos().Count > 1))) ;
 
                 // While an object of the same type and ID is being moved, its own drawing offset
                 // is used, so the preview matches the live sprite.
@@ -675,49 +675,49 @@ namespace StarChef
             uint entitySubType = inEntity.GetEntitySubType();
             // Walls, pillars, wall decor, floors and farm patches each have their own builder,
             // because a single image does not represent them.
-            if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWall || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallCorner))
+            if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall))
             {
                 
                 GenerateSpecialWallForElement(ref itemElement, inEntity);
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWall)
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall)
             {
                 GenerateSpecialGardenWallForElement(ref itemElement, inEntity);
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallCube || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallCubeStackable || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallCubeWithCorner))
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWall || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall))
             {
                 
                 GenerateWallForElement(ref itemElement, inEntity);
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypePillar || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackablePillar || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenPillar))
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar))
             {
                 
                 GeneratePillarForElement(ref itemElement, inEntity, inShouldAddBg);
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackableWallDecorLeft || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStackableWallDecorRight || 
-                entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorLeft || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorRight || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorStackableEdgeLeft || 
-                entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeWallDecorStackableEdgeRight))
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle || 
+                entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle || 
+                entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull))
             {
                 
                 GenerateWallDecorForElement(ref itemElement, inEntity, inShouldAddBg);
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorCornerLeft || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorCornerRight || 
-                entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeGardenWallDecorOnWallLeft))
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle || 
+                entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull))
             {
                 
                 GenerateGardenWallDecorForElement(ref itemElement, inEntity, inShouldAddBg);
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWood || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWoodDiagonal || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWoodCornerRound))
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor))
             {
                 
                 GenerateFloorForElement(ref itemElement, inEntity);
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWoodParquet || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWoodParquetCornerRound || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWoodParquetInvert))
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor))
             {
                 
                 GenerateSpecialFloorForElement(ref itemElement, inEntity);
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && (entitySubType == (uint)SCGameEntityTypes.farmTerrainSubTypeGreenPatch || entitySubType == (uint)SCGameEntityTypes.farmTerrainSubTypeYellowPatch || entitySubType == (uint)SCGameEntityTypes.farmTerrainSubTypeOrangePatch || entitySubType == (uint)SCGameEntityTypes.farmTerrainSubTypePurplePatch))
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && (entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf || entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium || entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree || entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig))
             {
                 GenerateSeedForElement(ref itemElement, inEntity);
             }
@@ -731,7 +731,7 @@ namespace StarChef
                 itemElement.SetFrame(inElement.GetFrame(), false);
                 FillRecipeForElement(itemElement, (int)inEntity.GetEntityID(), SCCookStates.eSCCookStateComplete, true);
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeActor && (entitySubType == (uint)SC_CHEFS.SCActorGameEntityTypeChef1 || entitySubType == (uint)SC_CHEFS.SCActorGameEntityTypeChef2 || entitySubType == (uint)SC_CHEFS.SCActorGameEntityTypeChef3))
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeActor && (entitySubType == (uint)SCActorSubTypes.eSCActorTypeFemaleChef || entitySubType == (uint)SCActorSubTypes.eSCActorTypeMaleChef || entitySubType == (uint)SCActorSubTypes.eSCActorTypeMaleLineCook))
             {
                 // Chef previews always use image index 1 from the chefs folder.
                 string imagePath = inEntity.GetImageName(1);
@@ -759,7 +759,7 @@ namespace StarChef
                 itemElement.SetTag(SC_OBJECT_ITEM_ELE_TAG);
 
                 LoadInitialStateForElement(inEntity, itemElement);
-                if(entityType == SCGameEntityTypes.eSCGameEntityTypeStore && entitySubType== (uint)SCStoreGameEntityTypes.eSCStoreGameEntityTypeChildStore)
+                if(entityType == SCGameEntityTypes.eSCGameEntityTypeStore && entitySubType== (uint)SCStoreSubTypes.eSCStoreTypeChef)
                 {
                     // For child stores, any graphic that has a "_d" suffix before its extension
                     // loses the suffix. For example "stand_d.png" becomes "stand.png". The part is
@@ -828,18 +828,18 @@ namespace StarChef
             // Per-type adjustments override the fitted scale. Floors are halved and moved down 32.
             // Non-chef actors are enlarged to 1.2 and moved up 20. Stoves are moved up 20. The
             // hedge maze is nudged right 20 and up 10.
-            if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWood || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWoodDiagonal || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWoodCornerRound
-                || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWoodParquet || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWoodParquetCornerRound || entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeFloorWoodParquetInvert))
+            if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor
+                || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor))
             {
                 scaleVal.x = scaleVal.y = 0.5f;
                 itemRect.origin.y += 32;
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeActor && (entitySubType != (uint)SC_CHEFS.SCActorGameEntityTypeChef1 && entitySubType != (uint)SC_CHEFS.SCActorGameEntityTypeChef2 && entitySubType != (uint)SC_CHEFS.SCActorGameEntityTypeChef3))
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeActor && (entitySubType != (uint)SCActorSubTypes.eSCActorTypeFemaleChef && entitySubType != (uint)SCActorSubTypes.eSCActorTypeMaleChef && entitySubType != (uint)SCActorSubTypes.eSCActorTypeMaleLineCook))
             {
                 scaleVal.x = scaleVal.y = 1.2f;
                 itemRect.origin.y -= 20;
             }
-            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && entitySubType == (uint)SCDecorativeGameEntityTypes.eSCDecorativeGameEntityTypeStove)
+            else if(entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloorDecor)
             {
                 itemRect.origin.y -= 20;
             }

@@ -27,7 +27,7 @@ namespace StarChef
       var leftarrow = Neuron.SCUnityAnimationController.Instance().GetClonedRenderElement ();
       leftarrow.SetFrame ( CGeometry.CRectMake ( -150, 64, cellframe.size.width, 30 ) );
       SetTextureForElementWithImage ( leftarrow, "assets/images/ui_graphics/common/arrow_l_0001.png", inEntity.GetImageSize () );
-      leftarrow.SetTextureSizeToTex ();
+      leftarrow.SetTextureSizeToTex (true);
       leftarrow.ZOrder = 0;
       inElement.AddChild ( leftarrow );
       leftarrow.Release ();
@@ -60,7 +60,7 @@ namespace StarChef
       var rightarrow = Neuron.SCUnityAnimationController.Instance().GetClonedRenderElement ();
       rightarrow.SetFrame ( CGeometry.CRectMake ( 130, 220, cellframe.size.width, 30 ) );
       SetTextureForElementWithImage ( rightarrow, "assets/images/ui_graphics/common/arrow_r_0001.png", inEntity.GetImageSize () );
-      rightarrow.SetTextureSizeToTex ();
+      rightarrow.SetTextureSizeToTex (true);
       rightarrow.ZOrder = 0;
       inElement.AddChild ( rightarrow );
       rightarrow.Release ();
@@ -74,7 +74,7 @@ namespace StarChef
       // The first wall entity of this subtype is used as a template for the faded dummy
       // neighbours. An empty list leaves wallitem null, and it is then passed to GetCellFrame and
       // to GetImageSize.
-      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeSubTypeDecWalls );
+      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeWall );
       SCGameEntity wallitem = null;
 
       if ( itemList.Count > 0 )
@@ -125,7 +125,7 @@ namespace StarChef
     {
       var tilemapinfo = mTilemapScene.GetTileMapInfo ();
 
-      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeSubTypeGardenWall );
+      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall );
       SCGameEntity wallitem = null;
 
       if ( itemList.Count > 0 )
@@ -201,7 +201,7 @@ namespace StarChef
 
       // Pillars are previewed against ordinary decorative walls, so the template comes from the
       // DecWalls list whatever the pillar's own subtype.
-      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeSubTypeDecWalls );
+      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeWall );
 
       SCGameEntity wallitem = null;
 
@@ -309,7 +309,7 @@ namespace StarChef
     {
       var tilemapinfo = mTilemapScene.GetTileMapInfo ();
 
-      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeSubTypeDecWalls );
+      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeWall );
 
       SCGameEntity wallitem = null;
 
@@ -442,7 +442,7 @@ namespace StarChef
     {
       var tilemapinfo = mTilemapScene.GetTileMapInfo ();
 
-      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeSubTypeGardenWall );
+      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall );
       SCGameEntity wallitem = null;
 
       if ( itemList.Count > 0 )
@@ -622,7 +622,7 @@ namespace StarChef
       tileRenderer.SetFrame ( CGeometry.CRectMake ( ConvertValue ( 102 ), ConvertValue ( 102 - tempOffset ), ConvertValue ( cellframe.size.width ), ConvertValue ( cellframe.size.height ) ) );
 
       SetTextureForElementWithImage ( tileRenderer, "assets/images/ui_graphics/common/arrow_r_0001.png", inEntity.GetImageSize ( 1 ), false );
-      tileRenderer.SetTextureSizeToTex ();
+      tileRenderer.SetTextureSizeToTex (true);
 
       tileRenderer.ZOrder = 0;
       inElement.AddChild ( tileRenderer );
@@ -633,7 +633,7 @@ namespace StarChef
 
       tileRenderer.SetFrame ( CGeometry.CRectMake ( ConvertValue ( -102 ), ConvertValue ( 102 - tempOffset ), ConvertValue ( cellframe.size.width ), ConvertValue ( cellframe.size.height ) ) );
       SetTextureForElementWithImage ( tileRenderer, "assets/images/ui_graphics/common/arrow_r_0001.png", inEntity.GetImageSize ( 1 ), true );
-      tileRenderer.SetTextureSizeToTex ();
+      tileRenderer.SetTextureSizeToTex (true);
 
       tileRenderer.ZOrder = 0;
       inElement.AddChild ( tileRenderer );
@@ -644,7 +644,7 @@ namespace StarChef
 
       tileRenderer.SetFrame ( CGeometry.CRectMake ( ConvertValue ( 100 ), ConvertValue ( -20 - tempOffset ), ConvertValue ( cellframe.size.width ), ConvertValue ( cellframe.size.height ) ) );
       SetTextureForElementWithImage ( tileRenderer, "assets/images/ui_graphics/common/arrow_l_0001.png", inEntity.GetImageSize ( 1 ), true );
-      tileRenderer.SetTextureSizeToTex ();
+      tileRenderer.SetTextureSizeToTex (true);
 
       tileRenderer.ZOrder = 0;
       inElement.AddChild ( tileRenderer );
@@ -654,7 +654,7 @@ namespace StarChef
       tileRenderer = SCUnityAnimationController.Instance().GetClonedRenderElement ();
       tileRenderer.SetFrame ( CGeometry.CRectMake ( ConvertValue ( -100 ), ConvertValue ( -20 - tempOffset ), ConvertValue ( cellframe.size.width ), ConvertValue ( cellframe.size.height ) ) );
       SetTextureForElementWithImage ( tileRenderer, "assets/images/ui_graphics/common/arrow_l_0001.png", inEntity.GetImageSize ( 1 ) );
-      tileRenderer.SetTextureSizeToTex ();
+      tileRenderer.SetTextureSizeToTex (true);
 
       tileRenderer.ZOrder = 0;
       inElement.AddChild ( tileRenderer );
@@ -668,7 +668,7 @@ namespace StarChef
       var tilemapinfo = mTilemapScene.GetTileMapInfo ();
 
       // floorTileItem is looked up but not used afterwards.
-      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeSubTypeFloorTileSpecial );
+      var itemList = SCGameEntityManager.Instance.GetGameEntityList ( SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor );
       SCGameEntity floorTileItem = null;
 
       if ( itemList.Count > 0 )

@@ -692,7 +692,7 @@ namespace StarChef
                 SCEventManager.Instance.SetBypassGlobalVariables(theSelectedEntity.GetEntityName(), 4);
                 SCUserInterfaceScene theUIScene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();
                 theUIScene.ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyCoins, (uint)theSelectedEntity.GetPriceCoins(),
-                    new CSelectorWithParam(theUIScene.StoreSelectedObject));
+                    new CSelectorWithParam(theUIScene.StoreSelectedObject), null);
 
             }
             return retVal;
@@ -814,7 +814,7 @@ namespace StarChef
             int theEntityId = (int)theEntity.GetEntityID();
             // Only TileMap entities flagged as special decoratives accumulate currency. For those
             // the object must be an SCSpecialDecorativeObject, or the direct cast throws.
-            if (theEntityType == (int)SCGameEntityTypes.eSCGameEntityTypeTileMap && SCGameEntityManager.Instance.IsSpecialDecorativeEntity((uint)theEntityId))
+            if (theEntityType == (int)SCGameEntityTypes.eSCGameEntityTypeDecorative && SCGameEntityManager.Instance.IsSpecialDecorativeEntity((uint)theEntityId))
             {
                 SCSpecialDecorativeObject theSpecailTileMapObject = (SCSpecialDecorativeObject)theObject;
                 if (theSpecailTileMapObject != null)

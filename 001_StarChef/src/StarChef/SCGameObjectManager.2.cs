@@ -196,7 +196,7 @@ namespace StarChef
 									}
 								}
 							}
-							else if(gameType == (uint) SCGameEntityTypes.eSCCookingStation)
+							else if(gameType == (uint) SCGameEntityTypes.eSCGameEntityTypeAppliance)
 							{
 								CRenderElement parRender = inObject.GetRenderElementRef();
 								SCCookingStationObject cookingStation = inObject as SCCookingStationObject;
@@ -206,7 +206,7 @@ namespace StarChef
 									// Idle stations, and stations whose appliance delivery has
 									// started or finished, are released rather than stored, though
 									// the chef detach below still runs for them.
-									if( cookingStation.GetObjectState() == SCObjectStates.eSCObject_Idle ||
+									if( cookingStation.GetObjectState() == SCGameObjectStates.eSCGameObjectStateZero ||
 										cookingStation.ApplianceDeliverState == SCApplianceDeliveryStates.eSCApplianceDeliveryDelivered ||
 										cookingStation.ApplianceDeliverState == SCApplianceDeliveryStates.eSCApplianceDeliveryStarted)
 									{

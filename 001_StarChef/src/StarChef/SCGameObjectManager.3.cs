@@ -38,7 +38,7 @@ namespace StarChef
                     {
                         Dictionary<string, object> tmpDataDict = tmpTerrainIDList[idx] as Dictionary<string, object>;
                         SCAppliancePurchaseInfo tmpAppliancePurchInfo = new SCAppliancePurchaseInfo();
-                        tmpAppliancePurchInfo.mSlotData = new int[SCDefines.SC_APPLIANCE_COOK_SLOTS_COUNT];
+                        tmpAppliancePurchInfo.mSlotData = new int[SCUtilityItem.kCookingStationMaxSlot];
                         tmpAppliancePurchInfo.mLastPos = new int[2];
 
                         tmpAppliancePurchInfo.mEntityId = Convert.ToUInt32(tmpDataDict["e_id"]);
@@ -47,7 +47,7 @@ namespace StarChef
                             List<object> loc_list = tmpDataDict["slt_inf"] as List<object>;
                             // Extra saved slots beyond SC_APPLIANCE_COOK_SLOTS_COUNT are ignored.
                             // Missing ones stay 0.
-                            for (int slotIdx = 0; (slotIdx < loc_list.Count && slotIdx < SCDefines.SC_APPLIANCE_COOK_SLOTS_COUNT); slotIdx++)
+                            for (int slotIdx = 0; (slotIdx < loc_list.Count && slotIdx < SCUtilityItem.kCookingStationMaxSlot); slotIdx++)
                             {
                                 tmpAppliancePurchInfo.mSlotData[slotIdx] = Convert.ToInt32(loc_list[slotIdx]);
                             }
@@ -102,8 +102,8 @@ namespace StarChef
                             UInt32 entitySubTypeId = tmpEntityRef.GetEntitySubType();
                             // A saved oven or type-1 decoration sitting on locked terrain unlocks
                             // that terrain group, so the object can be placed where it was saved.
-                            if ((entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeAppliance && entitySubTypeId == (UInt32)SCJsonKeys.APPLIANCE_OVEN) ||
-                               (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecoration && entitySubTypeId == 1u))
+                            if ((entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeAppliance && entitySubTypeId == (UInt32)SCApplianceSubTypes.eSCApplianceCookingStation) ||
+                               (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative && entitySubTypeId == 1u))
                             {
                                 if (!SCTerrainUnlockManager.Instance.IsTileCoordUnlocked(objCoordinate))
                                 {
@@ -114,10 +114,10 @@ namespace StarChef
                             // Ground-type decorations are not created as new objects. Their saved
                             // group and pattern ids are copied onto the floor tile already on the
                             // base layer at that coordinate.
-                            if (entityId > 0 && entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecoration && (entitySubTypeId == (UInt32)SCJsonKeys.DECORATION_SUBTYPE_GROUND || entitySubTypeId == (UInt32)SCJsonKeys.DECORATION_SUBTYPE_SPECIAL || entitySubTypeId == (UInt32)SCJsonKeys.DECORATION_SUBTYPE_EXPANSION_GROUND))
+                            if (entityId > 0 && entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeFloor || entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor || entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor))
                             {
                                 UInt32 tmpFloorTileID = 0;                                
-                                tmpFloorTileID = (UInt32)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(objCoordinate, SCGameObjectLayer.eGameObjectLayerBase, (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecoration);
+                                tmpFloorTileID = (UInt32)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(objCoordinate, SCGameObjectLayer.eGameObjectLayerBase, (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative);
                                 SCGameObject tmpFloorTile = Instance.GetGameObjectFromId(tmpFloorTileID);
                                 if (tmpFloorTile is SCReplaceableObject)
                                 {
@@ -149,10 +149,10 @@ namespace StarChef
                                 }
                                 continue;
                             }
-                            else if (entityId > 0 && entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecoration && (entitySubTypeId == (UInt32)SCJsonKeys.DECORATION_SUBTYPE_WALL || entitySubTypeId == (UInt32)SCJsonKeys.DECORATION_SUBTYPE_WINDOW || entitySubTypeId == (UInt32)SCJsonKeys.DECORATION_SUBTYPE_EXPANSION_WALL))
+                            else if (entityId > 0 && entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeWall || entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall || entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall))
                             {
                                 UInt32 tmpWallTileID = 0;                                
-                                tmpWallTileID = (UInt32)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(objCoordinate, SCGameObjectLayer.eGameObjectLayerObject, (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecoration);
+                                tmpWallTileID = (UInt32)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(objCoordinate, SCGameObjectLayer.eGameObjectLayerObject, (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative);
                                 SCGameObject tmpWallTile = Instance.GetGameObjectFromId(tmpWallTileID);
                                 if (tmpWallTile is SCReplaceableObject)
                                 {
@@ -183,9 +183,9 @@ namespace StarChef
 
                             if (entityId > 0 && entityTypeId != (UInt32)SCGameEntityTypes.eSCGameEntityTypeNone && (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeStorage ||
                             entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeAppliance || entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeCustomer ||
-                            entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecoration || entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeCollectable ||
-                            entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeBoard || entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeSpecial ||
-                            entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeChef))
+                            entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative || entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeCollectible ||
+                            entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeTerrain || entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeSpecial ||
+                            entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeActor))
                             {
                                 SCGameObjectStates tmpObjectState = SCGameObjectStates.eSCGameObjectStateZero;
                                 tmpObjectState = SCGameObjectStates.eSCGameObjectStateZero;
@@ -196,13 +196,13 @@ namespace StarChef
 
                                 // Boards that are neither the animated type nor a restaurant board
                                 // are skipped and never recreated from the save.
-                                if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeBoard && entitySubTypeId != (UInt32)SCJsonKeys.BOARD_ANIMATED_TYPE && !SCGameEntityManager.Instance.IsEntityIdRestaurantBoard(entityId))
+                                if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeTerrain && entitySubTypeId != (UInt32)SCTerrainSubTypes.eSCTerrainTypeSaleBoard && !SCGameEntityManager.Instance.IsEntityIdRestaurantBoard(entityId))
                                 {
                                     //No need to reset coordinates for Homeboard icons
                                     continue;
                                 }
 
-                                if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeBoard && entitySubTypeId == (UInt32)SCJsonKeys.BOARD_ANIMATED_TYPE)
+                                if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeTerrain && entitySubTypeId == (UInt32)SCTerrainSubTypes.eSCTerrainTypeSaleBoard)
                                 {
                                     // An animated board saved in state zero is not recreated.
                                     if (tmpObjectState == SCGameObjectStates.eSCGameObjectStateZero)
@@ -267,7 +267,7 @@ namespace StarChef
                                 // capacities, chef and tile. Other types are dropped.
                                 if (tmpGameObj == null)
                                 { //For ovens, remember the purchase so it can be restored later
-                                    if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeAppliance && entitySubTypeId == (UInt32)SCJsonKeys.APPLIANCE_OVEN)
+                                    if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeAppliance && entitySubTypeId == (UInt32)SCApplianceSubTypes.eSCApplianceCookingStation)
                                     {
                                         SCEventManager.Instance.SendApplianceMiss_ApsalarEvent(entityId, true);
                                         // An entry already loaded from "appl_inst_lst" takes
@@ -276,7 +276,7 @@ namespace StarChef
                                         if (!mAppliancePurchaseMap.ContainsKey(entityId))
                                         {
                                             SCAppliancePurchaseInfo tmpAppliancePurchInfo = new SCAppliancePurchaseInfo();
-                                            tmpAppliancePurchInfo.mSlotData = new int[SCDefines.SC_APPLIANCE_COOK_SLOTS_COUNT];
+                                            tmpAppliancePurchInfo.mSlotData = new int[SCUtilityItem.kCookingStationMaxSlot];
                                             tmpAppliancePurchInfo.mLastPos = new int[2];
                                             tmpAppliancePurchInfo.mEntityId = entityId;
                                             // These four writes assume
@@ -291,7 +291,7 @@ namespace StarChef
                                             if (tmpDataDict.ContainsKey("appl_cook_info"))
                                             {
                                                 List<object> tmpCookInfoList = tmpDataDict["appl_cook_info"] as List<object>;
-                                                for (int cookInfoIdx = 0; (cookInfoIdx < tmpCookInfoList.Count && cookInfoIdx < SCDefines.SC_APPLIANCE_COOK_SLOTS_COUNT); cookInfoIdx++)
+                                                for (int cookInfoIdx = 0; (cookInfoIdx < tmpCookInfoList.Count && cookInfoIdx < SCUtilityItem.kCookingStationMaxSlot); cookInfoIdx++)
                                                 {
                                                     Dictionary<string, object> tmpSlotInfoList = tmpCookInfoList[cookInfoIdx] as Dictionary<string, object>;
                                                     if (tmpSlotInfoList.ContainsKey("slot_capacity"))
@@ -385,7 +385,7 @@ namespace StarChef
                                 // Other appliances take the saved state before placement.
                                 if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeAppliance)
                                 {
-                                    if (entitySubTypeId == (UInt32)SCJsonKeys.APPLIANCE_DISH_WASHER || entitySubTypeId == (UInt32)SCJsonKeys.APPLIANCE_CHOPPING_TABLE)
+                                    if (entitySubTypeId == (UInt32)SCApplianceSubTypes.eSCApplianceDishWasher || entitySubTypeId == (UInt32)SCApplianceSubTypes.eSCApplianceChoppingTable)
                                     {
                                         PlaceGameObject(tmpGameObj, false);
                                     }
@@ -394,11 +394,11 @@ namespace StarChef
                                         tmpGameObj.SetObjectState(tmpObjectState);
                                         PlaceGameObject(tmpGameObj, false);
                                     }
-                                    if (entitySubTypeId == (UInt32)SCJsonKeys.APPLIANCE_STOVE || entitySubTypeId == (UInt32)SCJsonKeys.APPLIANCE_OVEN)
+                                    if (entitySubTypeId == (UInt32)SCApplianceSubTypes.eSCApplianceGardenBBq || entitySubTypeId == (UInt32)SCApplianceSubTypes.eSCApplianceCookingStation)
                                     {
                                         SCRestaurentManager.Instance.RegisterAppliance(tmpGameObj.GetObjectID());
                                     }
-                                    if (entitySubTypeId == (UInt32)SCJsonKeys.APPLIANCE_STOVE || entitySubTypeId == (UInt32)SCJsonKeys.APPLIANCE_DISH_WASHER || entitySubTypeId == (UInt32)SCJsonKeys.APPLIANCE_OVEN)
+                                    if (entitySubTypeId == (UInt32)SCApplianceSubTypes.eSCApplianceGardenBBq || entitySubTypeId == (UInt32)SCApplianceSubTypes.eSCApplianceDishWasher || entitySubTypeId == (UInt32)SCApplianceSubTypes.eSCApplianceCookingStation)
                                     {
                                         // Stoves, dish washers and ovens are cast directly to the
                                         // cooking station type, which throws if that ever fails.
@@ -486,7 +486,7 @@ namespace StarChef
                                         }
                                     }
                                 }
-                                else if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeBoard)
+                                else if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeTerrain)
                                 {
                                     tmpGameObj.SetObjectState(tmpObjectState);
                                     PlaceGameObject(tmpGameObj, false);
@@ -505,7 +505,7 @@ namespace StarChef
                                     PlaceGameObject(tmpGameObj, false);
                                     tmpGameObj.UpdateToCurrentState();
                                 }
-                                else if(entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecoration && SCGameEntityManager.Instance.IsSpecialDecorativeEntity(entityId))
+                                else if(entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative && SCGameEntityManager.Instance.IsSpecialDecorativeEntity(entityId))
                                 {
                                     SCSpecialDecorativeObject tmpSpecialDecorativeObj = tmpGameObj as SCSpecialDecorativeObject;
                                     if (tmpSpecialDecorativeObj != null)
@@ -525,12 +525,12 @@ namespace StarChef
                                     }
                                 }
                                 // Special objects other than the menu stand are not placed here.
-                                if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeSpecial && entitySubTypeId != (UInt32)SCJsonKeys.SPECIAL_MENU_STAND)
+                                if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeSpecial && entitySubTypeId != (UInt32)SCSpecialSubTypes.eSCSpecialTypeMenuStand)
                                 {
                                     SCSpecialObject tmpSplObj = tmpGameObj as SCSpecialObject;
                                     if (tmpSplObj != null)
                                     {
-                                        if (entitySubTypeId == (UInt32)SCJsonKeys.SPECIAL_WINE_COUNTER)
+                                        if (entitySubTypeId == (UInt32)SCSpecialSubTypes.eSCSpecialTypeWineCounter)
                                         {                                            
                                             if (tmpDataDict.ContainsKey("cur_slot_level"))
                                             {
@@ -655,7 +655,7 @@ namespace StarChef
                                 // created object in the file is released the same way.
                                 tmpGameObj.Release();
                             }
-                            else if (entityId > 0 && entityTypeId != (UInt32)SCGameEntityTypes.eSCGameEntityTypeNone && (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeIngredient ||
+                            else if (entityId > 0 && entityTypeId != (UInt32)SCGameEntityTypes.eSCGameEntityTypeNone && (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeIngredients ||
                                 entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeColorable))
                             {
                                 // Ingredient and colorable entries are only created and released,
@@ -719,13 +719,13 @@ namespace StarChef
             // Each mandatory item is created at its default spot only when no object of that
             // subtype exists, so a saved one is never duplicated. On an empty or null profile,
             // this and the steps below set up a default kitchen.
-            List<SCGameObject> tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCJsonKeys.STORAGE_SUBTYPE_BIN, false);
+            List<SCGameObject> tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCStorageSubTypes.eSCStorageTypeRefrigerator, false);
             if (tmpStorageList.Count == 0)
             {
                 SCGameObject tmpStorageObj = null;
                 try
                 {
-                    tmpStorageObj = GetNewTiledGameObject(SCDefaults.SC_STORAGE_REFRIG_POS, SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCJsonKeys.MATERIAL_JSON_ENTITY_TYPE_ID_OF_REFRIGERATOR, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
+                    tmpStorageObj = GetNewTiledGameObject(SCDefaults.SC_STORAGE_REFRIG_POS, SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCGameEntityId.eSCGameEntityIdRefrigerator, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
                 }
                 catch (Exception)
                 {
@@ -744,13 +744,13 @@ namespace StarChef
             #endregion
             #region Recipe Box
             tmpStorageList.Clear();
-            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCJsonKeys.STORAGE_SUBTYPE_RECIPE_BOX, false);
+            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCStorageSubTypes.eSCStorageTypePantry, false);
             if (tmpStorageList.Count == 0)
             {
                 SCGameObject tmpStorageObj = null;
                 try
                 {
-                    tmpStorageObj = GetNewTiledGameObject(SCDefaults.SC_STORAGE_RECIPE_POS, SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCJsonKeys.MATERIAL_JSON_ENTITY_TYPE_ID_OF_RECIPE_BOX, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
+                    tmpStorageObj = GetNewTiledGameObject(SCDefaults.SC_STORAGE_RECIPE_POS, SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCGameEntityId.eSCGameEntityIdSteamTable, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
                 }
                 catch (Exception)
                 {
@@ -768,13 +768,13 @@ namespace StarChef
             #endregion
             #region Wooden Storage
             tmpStorageList.Clear();
-            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCJsonKeys.STORAGE_SUBTYPE_WOODEN_BIN, false);
+            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCStorageSubTypes.eSCStorageTypeWoodenCabinet, false);
             if (tmpStorageList.Count == 0)
             {
                 SCGameObject tmpStorageObj = null;
                 try
                 {
-                    tmpStorageObj = GetNewTiledGameObject(SCDefaults.SC_STORAGE_WODRAK_POS, SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCJsonKeys.MATERIAL_JSON_ENTITY_TYPE_ID_OF_WOODEN_BIN, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
+                    tmpStorageObj = GetNewTiledGameObject(SCDefaults.SC_STORAGE_WODRAK_POS, SCGameEntityTypes.eSCGameEntityTypeStorage, (UInt32)SCGameEntityId.eSCGameEntityIdVegRack, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
                 }
                 catch (Exception)
                 {
@@ -791,13 +791,13 @@ namespace StarChef
             #endregion
             #region Dish Washer
             tmpStorageList.Clear();
-            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (UInt32)SCJsonKeys.APPLIANCE_DISH_WASHER, false);
+            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (UInt32)SCApplianceSubTypes.eSCApplianceDishWasher, false);
             if (tmpStorageList.Count == 0)
             {
                 SCGameObject tmpApplianceObj = null;
                 try
                 {
-                    tmpApplianceObj = GetNewTiledGameObject(SCDefaults.SC_DISH_WASHER_POS, SCGameEntityTypes.eSCGameEntityTypeAppliance, (UInt32)SCJsonKeys.MATERIAL_JSON_ENTITY_CODE_ID_OF_DISH_WASHER, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
+                    tmpApplianceObj = GetNewTiledGameObject(SCDefaults.SC_DISH_WASHER_POS, SCGameEntityTypes.eSCGameEntityTypeAppliance, (UInt32)SCGameEntityId.eSCGameEntityIdDishWasher, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
                 }
                 catch (Exception)
                 {
@@ -814,13 +814,13 @@ namespace StarChef
             #endregion
             #region Chopping Table
             tmpStorageList.Clear();
-            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (UInt32)SCJsonKeys.APPLIANCE_CHOPPING_TABLE, false);
+            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (UInt32)SCApplianceSubTypes.eSCApplianceChoppingTable, false);
             if (tmpStorageList.Count == 0)
             {
                 SCGameObject tmpApplianceObj = null;
                 try
                 {
-                    tmpApplianceObj = GetNewTiledGameObject(SCDefaults.SC_CHOPING_TABLE_POS, SCGameEntityTypes.eSCGameEntityTypeAppliance, (UInt32)SCJsonKeys.MATERIAL_JSON_ENTITY_CODE_ID_OF_CHOPPING_TABLE, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
+                    tmpApplianceObj = GetNewTiledGameObject(SCDefaults.SC_CHOPING_TABLE_POS, SCGameEntityTypes.eSCGameEntityTypeAppliance, (UInt32)SCGameEntityId.eSCGameEntityIdChoppingTable, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
                 }
                 catch (Exception)
                 {
@@ -837,13 +837,13 @@ namespace StarChef
             #endregion
             #region Music Stage
             tmpStorageList.Clear();
-            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCJsonKeys.SPECIAL_SINGER_STAGE, false);
+            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCSpecialSubTypes.eSCSpecialTypeStage, false);
             if (tmpStorageList.Count == 0)
             {
                 SCGameObject tmpSpecialObj = null;
                 try
                 {
-                    tmpSpecialObj = GetNewTiledGameObject(SCDefaults.SC_SINGER_STAGE_POS, SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCJsonKeys.MATERIAL_JSON_ENTITY_CODE_ID_OF_SINGER_STAGE, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
+                    tmpSpecialObj = GetNewTiledGameObject(SCDefaults.SC_SINGER_STAGE_POS, SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCGameEntityId.eSCGameEntityIdSingerStage, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
                 }
                 catch (Exception)
                 {
@@ -861,7 +861,7 @@ namespace StarChef
 
             #region Wine Counter
             tmpStorageList.Clear();
-            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCJsonKeys.SPECIAL_WINE_COUNTER, false);
+            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCSpecialSubTypes.eSCSpecialTypeWineCounter, false);
             if (tmpStorageList.Count == 0)
             {
                 // The wine counter is created only on unlocked terrain. Otherwise it is added once
@@ -871,7 +871,7 @@ namespace StarChef
                     SCGameObject tmpSpecialObj = null;
                     try
                     {
-                        tmpSpecialObj = GetNewTiledGameObject(SCDefaults.SC_WINE_COUNTER_POS, SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCJsonKeys.MATERIAL_JSON_ENTITY_CODE_ID_OF_WINE_COUNTER, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
+                        tmpSpecialObj = GetNewTiledGameObject(SCDefaults.SC_WINE_COUNTER_POS, SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCGameEntityId.eSCGameEntityIdWineCounter, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
                     }
                     catch (Exception)
                     {
@@ -883,22 +883,22 @@ namespace StarChef
                         tmpSpecialObj.Release();
                     }
                 }
-                else if (!IsObjectAddedToDefaultList((UInt32)SCJsonKeys.MATERIAL_JSON_ENTITY_CODE_ID_OF_WINE_COUNTER))
+                else if (!IsObjectAddedToDefaultList((UInt32)SCGameEntityId.eSCGameEntityIdWineCounter))
                 {
-                    AddObjectToDefaultList((UInt32)SCJsonKeys.MATERIAL_JSON_ENTITY_CODE_ID_OF_WINE_COUNTER, SCDefaults.SC_WINE_COUNTER_POS, false);
+                    AddObjectToDefaultList((UInt32)SCGameEntityId.eSCGameEntityIdWineCounter, SCDefaults.SC_WINE_COUNTER_POS, false);
                 }
 
             }
             #endregion
             #region Menu Stand
             tmpStorageList.Clear();
-            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCJsonKeys.SPECIAL_MENU_STAND, false);
+            tmpStorageList = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCSpecialSubTypes.eSCSpecialTypeMenuStand, false);
             if (tmpStorageList.Count == 0)
             {
                 SCGameObject tmpSpecialObj = null;
                 try
                 {
-                    tmpSpecialObj = GetNewTiledGameObject(SCDefaults.SC_MENU_STAND_POS, SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCJsonKeys.MATERIAL_JSON_ENTITY_CODE_ID_OF_MENU_STAND, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
+                    tmpSpecialObj = GetNewTiledGameObject(SCDefaults.SC_MENU_STAND_POS, SCGameEntityTypes.eSCGameEntityTypeSpecial, (UInt32)SCGameEntityId.eSCGameEntityIdMenuStand, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
                 }
                 catch (Exception)
                 {
@@ -952,7 +952,7 @@ namespace StarChef
                             // Walks every cook slot index, so the slot list must hold at least
                             // SC_APPLIANCE_COOK_SLOTS_COUNT entries. A slot saved with capacity 0
                             // comes back locked.
-                            for (int slotidx = 0; slotidx < SCDefines.SC_APPLIANCE_COOK_SLOTS_COUNT; slotidx++)
+                            for (int slotidx = 0; slotidx < SCUtilityItem.kCookingStationMaxSlot; slotidx++)
                             {
                                 SCSlotCookInfo tmpSlotInfo = tmpSlotCookInfoList[slotidx];
                                 tmpSlotInfo.mCurrentCapacity = (uint)tmpAppliancePurch.mSlotData[slotidx];

@@ -91,7 +91,7 @@ namespace StarChef
 					{
 						continue;
 					}
-					if (sceneObject.GetObjectState() == SCObjectStates.eObjectStateEmpty || sceneObject.GetObjectState() >= SCObjectStates.eObjectStateListening)
+					if (sceneObject.GetObjectState() == SCGameObjectStates.eSCGameObjectStateZero || sceneObject.GetObjectState() >= SCGameObjectStates.eSCGameObjectStateThree)
 					{
 						continue;
 					}
@@ -102,7 +102,7 @@ namespace StarChef
 				// stored.
 				if (!sceneObject.IsPurchased() || sceneObject.IsMovedToStore())
 				{
-					if (entityType == SCGameEntityTypes.eSCGameEntityTypeAppliance && entitySubType == 1 && sceneObject.GetObjectState() > SCObjectStates.eObjectStateEmpty && sceneObject.GetObjectStateStartTime() > 0.0)
+					if (entityType == SCGameEntityTypes.eSCGameEntityTypeAppliance && entitySubType == 1 && sceneObject.GetObjectState() > SCGameObjectStates.eSCGameObjectStateZero && sceneObject.GetObjectStateStartTime() > 0.0)
 					{
 						uint entityID = gameEntityRef.GetEntityID();
 						SCEventManager.Instance.SendApplianceMiss_ApsalarEvent(entityID, sceneObject.IsPurchased());

@@ -60,7 +60,7 @@ namespace StarChef
 					// rhombus hit shape.
 					if (entitySubType != 2 && entitySubType != 16 && entitySubType != 27 && entitySubType != 4 && entitySubType != 17 && entitySubType != 28 && entitySubType != 13)
 					{
-						elementForEntity.SetIsRhombus(inIsRhombus: true);
+						elementForEntity.SetIsRhombus(true);
 					}
 					elementForEntity.SetTag(SC_OBJECT_ITEM_ELE_TAG);
 					cControlElement.AddTarget(mTilemapScene.HandleTouchBeginEvent, CTouchEventType.CTouchBegin);
@@ -75,7 +75,7 @@ namespace StarChef
 					// the land unlocks.
 					if (!SCTerrainUnlockManager.Instance.IsTileCoordUnlocked(inTileCoord))
 					{
-						elementForEntity.SetIsVisible(inIsVisible: false);
+						elementForEntity.SetIsVisible(false);
 					}
 					sCGameObject = SCGameObjectCreator.CreateGameObject(inEntityType, inEntityID, elementForEntity);
 					RegisterGameObject(sCGameObject, inObjectID);
@@ -117,7 +117,7 @@ namespace StarChef
 					renderElementRef.SetZOrder((int)coord.x + (int)coord.y);
 					if (!SCTerrainUnlockManager.Instance.IsTileCoordUnlocked(inTileCoord))
 					{
-						renderElementRef.SetIsVisible(inIsVisible: false);
+						renderElementRef.SetIsVisible(false);
 					}
 					sCGameObject.ReInitialize();
 					RegisterGameObject(sCGameObject, inObjectID);
@@ -149,7 +149,7 @@ namespace StarChef
 				cRenderElement = tileMapInfo.GetTileMapLayerRenderElement(inLayerName);
 				if (sCGameObject == null || (sCGameObject != null && sCGameObject.GetRenderElementRef() == null))
 				{
-					CRenderElement elementForEntity2 = GetElementForEntity(gameEntity as SCTiledGameEntity, inLayerName, inUseClonedItem: false);
+					CRenderElement elementForEntity2 = GetElementForEntity(gameEntity as SCTiledGameEntity, inLayerName, false);
 					if (entityType != SCGameEntityTypes.eSCGameEntityTypeOutsideTraffic)
 					{
 						// These terrain sub types always receive a new touch component here,
@@ -184,7 +184,7 @@ namespace StarChef
 							}
 							if (entitySubType == 1 || entitySubType == 4 || entitySubType == 3 || entitySubType == 2)
 							{
-								elementForEntity2.SetIsRhombus(inIsRhombus: true);
+								elementForEntity2.SetIsRhombus(true);
 							}
 						}
 					}
@@ -245,7 +245,7 @@ namespace StarChef
 					{
 						if (!SCTerrainUnlockManager.Instance.IsTileCoordUnlocked(inTileCoord))
 						{
-							elementForEntity2.SetIsVisible(inIsVisible: false);
+							elementForEntity2.SetIsVisible(false);
 						}
 						sCGameObject.SetTerrainGroupID(SCTerrainUnlockManager.Instance.GetTerrainGroupID(inTileCoord));
 					}
@@ -253,7 +253,7 @@ namespace StarChef
 					{
 						if (entitySubType == 23 && !SCTerrainUnlockManager.Instance.IsTileCoordUnlocked(inTileCoord))
 						{
-							elementForEntity2.SetIsVisible(inIsVisible: false);
+							elementForEntity2.SetIsVisible(false);
 						}
 						sCGameObject.SetTerrainGroupID(SCTerrainUnlockManager.Instance.GetTerrainGroupID(inTileCoord));
 					}
@@ -262,7 +262,7 @@ namespace StarChef
 						sCGameObject.SetTerrainGroupID(SCTerrainUnlockManager.Instance.GetTerrainGroupID(inTileCoord));
 						if (SCTerrainUnlockManager.Instance.IsTileCoordUnlocked(inTileCoord))
 						{
-							elementForEntity2.SetIsVisible(inIsVisible: false);
+							elementForEntity2.SetIsVisible(false);
 						}
 					}
 					if (SCGameEntityManager.Instance.IsEntityIdRestaurantBoard(inEntityID))
@@ -276,7 +276,7 @@ namespace StarChef
 						sCGameObject.SetTerrainGroupID(terrainGroupID);
 						if (!SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(terrainGroupID) && (entitySubType == 25 || entitySubType == 24 || entitySubType == 26 || inEntityID == 10155 || inEntityID == 10156 || inEntityID == 10174 || inEntityID == 10162))
 						{
-							elementForEntity2.SetIsVisible(inIsVisible: false);
+							elementForEntity2.SetIsVisible(false);
 						}
 						if (entitySubType == 26)
 						{
@@ -288,7 +288,7 @@ namespace StarChef
 					// assumes the parent object exists, because ground layers have none.
 					if ((gameEntity.GetEntityID() == 10187 && !SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(24)) || (gameEntity.GetEntityID() == 10190 && !SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(25)))
 					{
-						elementForEntity2.SetIsVisible(inIsVisible: false);
+						elementForEntity2.SetIsVisible(false);
 						if (elementForEntity2.mParGameObject.transform.GetChild(0) != null && elementForEntity2.mParGameObject.transform.GetChild(0).GetChild(0) != null)
 						{
 							GameObject gameObject2 = elementForEntity2.mParGameObject.transform.GetChild(0).GetChild(0).gameObject;
@@ -339,7 +339,7 @@ namespace StarChef
 						if (sCGameObject.GetRenderElementRef() != null)
 						{
 							sCGameObject.HideObject();
-							renderElementRef2.SetIsVisible(inIsVisible: false);
+							renderElementRef2.SetIsVisible(false);
 							if (renderElementRef2.mParGameObject.transform.GetChild(0) != null && renderElementRef2.mParGameObject.transform.GetChild(0).GetChild(0) != null)
 							{
 								GameObject gameObject3 = renderElementRef2.mParGameObject.transform.GetChild(0).GetChild(0).gameObject;
@@ -352,7 +352,7 @@ namespace StarChef
 					}
 					else if ((gameEntity.GetEntityID() == 10187 && SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(24)) || (gameEntity.GetEntityID() == 10190 && SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(25)))
 					{
-						renderElementRef2.SetIsVisible(inIsVisible: true);
+						renderElementRef2.SetIsVisible(true);
 						if (renderElementRef2.mParGameObject.transform.GetChild(0) != null && renderElementRef2.mParGameObject.transform.GetChild(0).GetChild(0) != null)
 						{
 							GameObject gameObject4 = renderElementRef2.mParGameObject.transform.GetChild(0).GetChild(0).gameObject;
@@ -366,7 +366,7 @@ namespace StarChef
 					{
 						if (!SCTerrainUnlockManager.Instance.IsTileCoordUnlocked(inTileCoord))
 						{
-							renderElementRef2.SetIsVisible(inIsVisible: false);
+							renderElementRef2.SetIsVisible(false);
 						}
 						sCGameObject.SetTerrainGroupID(SCTerrainUnlockManager.Instance.GetTerrainGroupID(inTileCoord));
 					}
@@ -374,7 +374,7 @@ namespace StarChef
 					{
 						if (entitySubType == 23 && !SCTerrainUnlockManager.Instance.IsTileCoordUnlocked(inTileCoord))
 						{
-							renderElementRef2.SetIsVisible(inIsVisible: false);
+							renderElementRef2.SetIsVisible(false);
 						}
 						sCGameObject.SetTerrainGroupID(SCTerrainUnlockManager.Instance.GetTerrainGroupID(inTileCoord));
 					}
@@ -425,7 +425,7 @@ namespace StarChef
 					// stores; reused stores always get it.
 					if (entityType != SCGameEntityTypes.eSCGameEntityTypeStore)
 					{
-						cControlElement6.SetCheckForAlpha(inCheckForPixelAlpha: true);
+						cControlElement6.SetCheckForAlpha(true);
 					}
 					PlaceRenderElementInTerrain(elementForEntity3, tileMapInfo, text2, (uint)inTileCoord.x, (uint)inTileCoord.y, gameEntity as SCTiledGameEntity, (int)inObjectState, isFlipped);
 					UpdateElementDetailsForEntity(elementForEntity3, gameEntity);
@@ -477,7 +477,7 @@ namespace StarChef
 					cControlElement7.AddTarget(mTilemapScene.HandleTouchBeginEvent, CTouchEventType.CTouchBegin);
 					cControlElement7.AddTarget(mTilemapScene.HandleTouchEndEvent, CTouchEventType.CTouchEnd);
 					cControlElement7.SetIsActive(inIsActive: true);
-					cControlElement7.SetCheckForAlpha(inCheckForPixelAlpha: true);
+					cControlElement7.SetCheckForAlpha(true);
 					PlaceRenderElementInTerrain(renderElementRef3, tileMapInfo, text2, (uint)inTileCoord.x, (uint)inTileCoord.y, gameEntity as SCTiledGameEntity, (int)inObjectState, isFlipped);
 					UpdateElementDetailsForEntity(renderElementRef3, gameEntity);
 					renderElementRef3.SetTag(SC_OBJECT_ITEM_ELE_TAG);
@@ -523,7 +523,7 @@ namespace StarChef
 					cControlElement8.SetIsActive(inIsActive: true);
 					if (entitySubType == 1)
 					{
-						elementForEntity4.SetIsRhombus(inIsRhombus: true);
+						elementForEntity4.SetIsRhombus(true);
 					}
 					PlaceRenderElementInTerrain(elementForEntity4, tileMapInfo, inLayerName2, (uint)inTileCoord.x, (uint)inTileCoord.y, gameEntity as SCTiledGameEntity, (int)inObjectState);
 					UpdateElementDetailsForEntity(elementForEntity4, gameEntity);
@@ -560,7 +560,7 @@ namespace StarChef
 					cControlElement9.SetIsActive(inIsActive: true);
 					if (entitySubType == 1)
 					{
-						renderElementRef4.SetIsRhombus(inIsRhombus: true);
+						renderElementRef4.SetIsRhombus(true);
 					}
 					PlaceRenderElementInTerrain(renderElementRef4, tileMapInfo, inLayerName2, (uint)inTileCoord.x, (uint)inTileCoord.y, gameEntity as SCTiledGameEntity, (int)inObjectState);
 					UpdateElementDetailsForEntity(renderElementRef4, gameEntity);
@@ -595,7 +595,7 @@ namespace StarChef
 				cRenderElement = tileMapInfo.GetTileMapLayerRenderElement(text3);
 				if (sCGameObject == null || (sCGameObject != null && sCGameObject.GetRenderElementRef() == null))
 				{
-					CRenderElement elementForEntity5 = GetElementForEntity(gameEntity as SCTiledGameEntity, text3, inUseClonedItem: false);
+					CRenderElement elementForEntity5 = GetElementForEntity(gameEntity as SCTiledGameEntity, text3, false);
 					if (entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == 7 || entitySubType == 35 || entitySubType == 6))
 					{
 						renderElement = SCUnityAnimationController.Instance().GetClonedRenderElement();
@@ -605,7 +605,7 @@ namespace StarChef
 						renderElement = SCUnityAnimationController.Instance().GetClonedRenderElement();
 						// Farm item sub types 2 and 3 use a plain container with no touch
 						// component, and their item element starts hidden.
-						elementForEntity5.SetIsVisible(inIsVisible: false);
+						elementForEntity5.SetIsVisible(false);
 					}
 					else
 					{
@@ -627,7 +627,7 @@ namespace StarChef
 						CControlElement component = renderElement.GetComponent<CControlElement>();
 						if (!object.ReferenceEquals(component, null))
 						{
-							component.SetCheckForAlpha(inCheckForPixelAlpha: true);
+							component.SetCheckForAlpha(true);
 							if (entityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && (entitySubType == 5 || entitySubType == 4))
 							{
 								component.SetAlphaCheckScale(10);
@@ -640,7 +640,7 @@ namespace StarChef
 							}
 							if (entityType == SCGameEntityTypes.eSCGameEntityTypeAppliance && (entitySubType == 2 || entitySubType == 6))
 							{
-								component.SetCheckForAlpha(inCheckForPixelAlpha: false);
+								component.SetCheckForAlpha(false);
 							}
 						}
 					}
@@ -691,7 +691,7 @@ namespace StarChef
 						clonedRenderElement.SetFrame(CGeometry.CRectMake(drawOffset.x, drawOffset.y, sizeForTileSize.width, sizeForTileSize.height));
 						clonedRenderElement.SetTag(SC_OBJECT_ITEM_SUB_TAG);
 						clonedRenderElement.SetColor(SCDefaults.SC_CLEAR_COLOR);
-						clonedRenderElement.SetIsVisible(inIsVisible: false);
+						clonedRenderElement.SetIsVisible(false);
 						renderElement.AddChild(clonedRenderElement);
 						clonedRenderElement.Release();
 					}
@@ -702,7 +702,7 @@ namespace StarChef
 					UpdateElementDetailsForEntity(cRenderElement2, gameEntity);
 					if (!SCTerrainUnlockManager.Instance.IsTileCoordUnlocked(inTileCoord))
 					{
-						renderElement.SetIsVisible(inIsVisible: false);
+						renderElement.SetIsVisible(false);
 					}
 					sCGameObject = SCGameObjectCreator.CreateGameObject(inEntityType, inEntityID, renderElement);
 					RegisterGameObject(sCGameObject, inObjectID);
@@ -727,11 +727,11 @@ namespace StarChef
 							// resulting flip.
 							if (ShouldCurrentObjectBeFlipped(sCGameObject, inTileCoord, sCGameObject.GetIsObjectFlipped()))
 							{
-								sCGameObject.SetIsObjectFlipped();
+								sCGameObject.SetIsObjectFlipped(true);
 							}
 							else
 							{
-								sCGameObject.SetIsObjectFlipped(isFlipped: false);
+								sCGameObject.SetIsObjectFlipped(false);
 							}
 							CRenderElement renderElementRef5 = sCGameObject.GetRenderElementRef();
 							CRect cellFrame = GetCellFrame(tileMapInfo, "Objects", (uint)inTileCoord.x, (uint)inTileCoord.y, gameEntityRef as SCTiledGameEntity, (int)sCGameObject.GetObjectState(), sCGameObject.GetIsObjectFlipped());
@@ -754,7 +754,7 @@ namespace StarChef
 					renderElement.AddChild(cRenderElement3);
 					// The base element is sent behind the item so the tint shows under it.
 					cRenderElement3.SendToBack();
-					cRenderElement3.SetIsObjectBaseElement(isBaseElement: true);
+					cRenderElement3.SetIsObjectBaseElement(true);
 					PrepareBaseRectElement(sCGameObject);
 					if (gameEntityRef.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeFarmItems || (num != 2 && num != 3))
 					{
@@ -809,17 +809,17 @@ namespace StarChef
 					}
 					// Helper, help and watering indicators left from the item's earlier use are
 					// removed before it is placed again.
-					CRenderElement cRenderElement5 = renderElement.ChildWithTag(SC_HELPER_INDICATOR_TAG, recursive: false);
+					CRenderElement cRenderElement5 = renderElement.ChildWithTag(SC_HELPER_INDICATOR_TAG, false);
 					if (cRenderElement5 != null)
 					{
 						cRenderElement5.RemoveFromParent();
 					}
-					cRenderElement5 = renderElement.ChildWithTag(SC_HELP_INDICATOR_TAG, recursive: false);
+					cRenderElement5 = renderElement.ChildWithTag(SC_HELP_INDICATOR_TAG, false);
 					if (cRenderElement5 != null)
 					{
 						cRenderElement5.RemoveFromParent();
 					}
-					cRenderElement5 = renderElement.ChildWithTag(SC_WATERING_INDICATOR_TAG, recursive: false);
+					cRenderElement5 = renderElement.ChildWithTag(SC_WATERING_INDICATOR_TAG, false);
 					if (cRenderElement5 != null)
 					{
 						cRenderElement5.RemoveFromParent();
@@ -839,11 +839,11 @@ namespace StarChef
 						drawOffset2.y -= sizeForTileSize2.height + sCTiledGameEntity.GetBaseHeight();
 						cRenderElement6.SetFrame(CGeometry.CRectMake(drawOffset2.x, drawOffset2.y, sizeForTileSize2.width, sizeForTileSize2.height));
 						cRenderElement6.SetColor(SCDefaults.SC_CLEAR_COLOR);
-						cRenderElement6.SetIsVisible(inIsVisible: false);
+						cRenderElement6.SetIsVisible(false);
 					}
 					if (!SCTerrainUnlockManager.Instance.IsTileCoordUnlocked(inTileCoord))
 					{
-						renderElement.SetIsVisible(inIsVisible: false);
+						renderElement.SetIsVisible(false);
 					}
 					sCGameObject.ReInitialize();
 					RegisterGameObject(sCGameObject, inObjectID);
@@ -863,11 +863,11 @@ namespace StarChef
 						{
 							if (ShouldCurrentObjectBeFlipped(sCGameObject, inTileCoord, sCGameObject.GetIsObjectFlipped()))
 							{
-								sCGameObject.SetIsObjectFlipped();
+								sCGameObject.SetIsObjectFlipped(true);
 							}
 							else
 							{
-								sCGameObject.SetIsObjectFlipped(isFlipped: false);
+								sCGameObject.SetIsObjectFlipped(false);
 							}
 							CRenderElement renderElementRef7 = sCGameObject.GetRenderElementRef();
 							CRect cellFrame2 = GetCellFrame(tileMapInfo, "Objects", (uint)inTileCoord.x, (uint)inTileCoord.y, gameEntityRef2 as SCTiledGameEntity, (int)sCGameObject.GetObjectState(), sCGameObject.GetIsObjectFlipped());
@@ -887,7 +887,7 @@ namespace StarChef
 					CRenderElement cRenderElement7 = renderElement.ChildWithTag(SC_OBJECT_BASE_ELE_TAG);
 					PrepareBaseRectElement(sCGameObject);
 					// On reuse, the base element is shown again before the tint is applied.
-					cRenderElement7.SetIsVisible(inIsVisible: true);
+					cRenderElement7.SetIsVisible(true);
 					if (gameEntityRef2.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeFarmItems || (num2 != 2 && num2 != 3))
 					{
 						if (sCGameObject.CanItemBePlacedAtCurrentPosition())

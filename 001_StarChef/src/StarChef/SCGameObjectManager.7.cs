@@ -530,11 +530,11 @@ namespace StarChef
                                                     // localized text stays current after reloads. The
                                                     // tags are children inside the callout schema loaded
                                                     // above.
-                                                    CTextImageElement textElement = placeHolderElement.ChildWithTag<CTextImageElement>((uint)13511);
+                                                    CTextImageElement textElement = placeHolderElement.ChildWithTag<CTextImageElement>((int)13511);
                                                     SCTextConfigManager.Instance().ApplyConfigToTextElement(textElement, "pp_rcp_rq_ned");
-                                                    textElement = placeHolderElement.ChildWithTag<CTextImageElement>((uint)13512);
+                                                    textElement = placeHolderElement.ChildWithTag<CTextImageElement>((int)13512);
                                                     SCTextConfigManager.Instance().ApplyConfigToTextElement(textElement, "pp_rcp_rq_btn");
-                                                    textElement = placeHolderElement.ChildWithTag<CTextImageElement>((uint)13351);
+                                                    textElement = placeHolderElement.ChildWithTag<CTextImageElement>((int)13351);
                                                     SCTextConfigManager.Instance().ApplyConfigToTextElement(textElement, "pp_rcp_rq_hve");
 
                                                     CRenderElement progress = placeHolderElement.ChildWithTag((uint)11513);
@@ -1068,7 +1068,7 @@ namespace StarChef
 
                         // Only these three character types get a chef image path. Other actors are
                         // left unchanged.
-                        if (ch.GetEntitySubType() == (uint)SCCharacterEntity.SCCharacterType.Gayle || ch.GetEntitySubType() == (uint)SCCharacterEntity.SCCharacterType.Chef || ch.GetEntitySubType() == (uint)SCCharacterEntity.SCCharacterType.Alton)
+                        if (ch.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeFemaleChef || ch.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeMaleChef || ch.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeMaleLineCook)
                         {
                             // Add asset data path to only spinner images
                             string imgName = ch.GetImageName(0);
@@ -1286,7 +1286,7 @@ namespace StarChef
                                                 if (placeHolderElement.m_Container == null)
                                                 {
                                                     // bugfix#35259 [Scrimp] Error message when attempting to level up store
-                                                    SCSchemaManager.Instance.LoadAnimationForElement(placeHolderElement, mTilemapScene.renderScene, name, string.Empty, aImagePath);
+                                                    SCSchemaManager.Instance.LoadAnimationForElement(placeHolderElement, mTilemapScene.renderScene, name, string.Empty, aImagePath, true);
                                                 }
                                                 List<CAnimation> animations = placeHolderElement.Animations();
                                                 for (int j = 0; j < animations.Count; j++)
@@ -1563,8 +1563,8 @@ namespace StarChef
                                                 // loaded here. They are queued and loaded one per
                                                 // frame by the delayed loader, and stay hidden until
                                                 // then.
-                                                if (subType == (uint)SCTerrainEntity.SCTerrainEntityType.ComingSoon
-                                                    || subType == (uint)SCTerrainEntity.SCTerrainEntityType.Indicator)
+                                                if (subType == (uint)SCTerrainSubTypes.eSCTerrainTypeSaleBoard
+                                                    || subType == (uint)SCTerrainSubTypes.eSCTerrainTypePlotRibbonHead)
                                                 {
                                                     placeHolderElement.SetIsVisible(false);
 
@@ -1596,7 +1596,7 @@ namespace StarChef
                                                     if (placeHolderElement.m_Container == null)
                                                     {
                                                         // bugfix#35259 [Scrimp] Error message when attempting to level up store
-                                                        SCSchemaManager.Instance.LoadAnimationForElement(placeHolderElement, mTilemapScene.renderScene, name, string.Empty, aImagePath);
+                                                        SCSchemaManager.Instance.LoadAnimationForElement(placeHolderElement, mTilemapScene.renderScene, name, string.Empty, aImagePath, true);
                                                     }
                                                     List<CAnimation> animations = placeHolderElement.Animations();
                                                     for (int j = 0; j < animations.Count; j++)
@@ -1608,7 +1608,7 @@ namespace StarChef
                                                             sAnimation.PlayAnimation("stop", "begin", true);
                                                             sAnimation.StartNamedAniamtion();
                                                             sAnimation.SetIsPaused(false);
-                                                            if (subType == (uint)SCTerrainEntity.SCTerrainEntityType.Indicator)
+                                                            if (subType == (uint)SCTerrainSubTypes.eSCTerrainTypePlotRibbonHead)
                                                             {
                                                                 /// change the speed of land idol
                                                                 uint originalFrameRate = sAnimation.GetFrameRate();
@@ -2188,7 +2188,7 @@ namespace StarChef
                     SCGameEntityTypes entityTye = inEntity.GetEntityType();
                     if (entityTye == SCGameEntityTypes.eSCGameEntityTypeActor)
                     {
-                        if (subEle.GetEntitySubType() == (uint)SCCharacterEntity.SCCharacterType.Gayle || subEle.GetEntitySubType() == (uint)SCCharacterEntity.SCCharacterType.Chef || subEle.GetEntitySubType() == (uint)SCCharacterEntity.SCCharacterType.Alton)
+                        if (subEle.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeFemaleChef || subEle.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeMaleChef || subEle.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeMaleLineCook)
                         {
                             // Add asset data path to only spinner images
                             string imgName = subEle.GetImageName(0);

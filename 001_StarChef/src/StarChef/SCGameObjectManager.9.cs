@@ -12,7 +12,7 @@ namespace StarChef
         // Entity - Object Mapping
         public void CheckAndSpownLinecooks()
         {
-            List<SCGameObject> appliances = Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceTypeStove);
+            List<SCGameObject> appliances = Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation);
             int maleLineCooksCount                                              = Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCActorSubTypes.eSCActorTypeMaleLineCook).Count;
             int femaleLineCooksCount                                            = Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCActorSubTypes.eSCActorTypeFemaleLineCook).Count;
 
@@ -82,13 +82,13 @@ namespace StarChef
 
         public void ApplyZodersForObjects()
         {
-            List<SCGameObject> wallCounters          = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeCounter);
-            List<SCGameObject> wallSupports          = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeCounterSupport);
+            List<SCGameObject> wallCounters          = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeSmallWall);
+            List<SCGameObject> wallSupports          = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar);
             // Counters, counter supports and farm bases are combined so they all get a Z order
             // from their current position in one pass.
             wallCounters.AddRange(wallSupports);
 
-            List<SCGameObject> farmItems             = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCFarmSubTypes.eSCFarmTypeBase);
+            List<SCGameObject> farmItems             = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil);
             wallCounters.AddRange(farmItems);
 
             for (int iter = 0; iter < wallCounters.Count; iter++)
@@ -219,14 +219,14 @@ namespace StarChef
 
         public void ShowRestaurentChefStore(bool withAnimation = false)
         {
-            List<SCGameObject> chefStores    = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeChefBag);
+            List<SCGameObject> chefStores    = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeChef);
             if (chefStores.Count > 0)
             {
                 SCGameObject chefStore      = chefStores[0];
                 int currentLevel            = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
                 // Only a store still in state None is set up. Setting state One at the end makes
                 // later calls skip the rebuild.
-                if (chefStore.GetObjectState() == SCGameObjectStates.eSCGameObjectStateNone)
+                if (chefStore.GetObjectState() == SCGameObjectStates.eSCGameObjectStateZero)
                 {
                     // The store appears once the tutorial allows it or from level 9 on.
                     if (SCTutorialManager.Instance().GetTutorialHandler().CanEnableChefStore() == true || currentLevel >= 9)
@@ -237,7 +237,7 @@ namespace StarChef
                         Dictionary< string, List<int> > placeDict   = currItem.GetOutputPlaces();
                         List<SCAnimationPlaceInfo> animationInfos   = currItem.GetAnimationPlaceInfos();
 
-                        string imgPath                          = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeStore, (int)SCStoreSubTypes.eSCStateTypeChefBoardBase);
+                        string imgPath                          = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeStore, (int)SCStoreSubTypes.eSCStoreTypeChef);
 
                         List<CRenderElement> storeSubElements   = chefStoreEle.GetSubElements();
                         for (int iter = 0; iter < storeSubElements.Count; iter++)
@@ -261,7 +261,7 @@ namespace StarChef
                                         // instead of the store board path.
                                         if (animPath == "appliances/smoke_anim")
                                         {
-                                            imgPath     = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceSubTypes.eSCApplianceTypeStove);
+                                            imgPath     = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceSubTypes.eSCApplianceCookingStation);
                                         }
                                         SCSchemaManager.Instance.LoadAnimationForElement(storeInnerEle, mTilemapScene.renderScene, animPath, string.Empty, imgPath, true);
                                         List<CAnimation> animations     = storeInnerEle.Animations();
@@ -351,7 +351,7 @@ namespace StarChef
                                         CTextImageElement textElement = storeTextEle.gameObject.GetComponent<CTextImageElement>();
                                         // The header text config and skewed guide animation apply
                                         // only to the chef-bag store subtype.
-                                        if (currItem.GetEntitySubType() == (uint)SCStoreSubTypes.eSCStoreTypeChefBag)
+                                        if (currItem.GetEntitySubType() == (uint)SCStoreSubTypes.eSCStoreTypeChef)
                                         {
                                             SCTextConfigManager.Instance().ApplyConfigToTextElement(textElement, "chef_store_hdr"); 
                                             SCSchemaManager.Instance.LoadGuideAnimationForElement(storeTextEle, "guide/skewed_text", false);
@@ -541,7 +541,7 @@ namespace StarChef
         {
             // Each storage subtype takes its capacity from its first object only. A missing
             // subtype leaves the matching game-state limit untouched.
-            List<SCGameObject> woodenCrates  = Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageSubTypes.eSCStorageTypeCrate);
+            List<SCGameObject> woodenCrates  = Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageSubTypes.eSCStorageTypePantry);
             if (woodenCrates.Count > 0)
             {
                 SCStorageObject woodenCrateObject    = (SCStorageObject)(woodenCrates[0]);
@@ -555,7 +555,7 @@ namespace StarChef
                 SCGameStateManager.Instance.SetMaxRefrigeratorIngredientsCount((int)refrigeratorObject.GetStorageCapacity());
             }
 
-            List<SCGameObject> woodenCabinets = Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageSubTypes.eSCStorageTypeBaseCabinet);
+            List<SCGameObject> woodenCabinets = Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageSubTypes.eSCStorageTypeWoodenCabinet);
             if (woodenCabinets.Count > 0)
             {
                 SCStorageObject woodenCabinetObject = (SCStorageObject)(woodenCabinets[0]);
@@ -637,7 +637,7 @@ namespace StarChef
         
         public void ShowChefStoreCallout(bool shouldShow)
         {
-            List<SCGameObject> chefStores    = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeChefBag);
+            List<SCGameObject> chefStores    = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeChef);
             if (chefStores.Count > 0)
             {
                 SCGameObject chefStore              = chefStores[0];
@@ -687,11 +687,11 @@ namespace StarChef
                                 // notification animation, matching the popup choice below.
                                 if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                                 {
-                                    SCSchemaManager.Instance.LoadSpineAnimationForElement(calloutAnimEle, GetTileMapScene().renderScene, "store/coin_rotation", string.Empty);
+                                    SCSchemaManager.Instance.LoadSpineAnimationForElement(calloutAnimEle, GetTileMapScene().renderScene, "store/coin_rotation", string.Empty, true);
                                 }
                                 else
                                 {
-                                    SCSchemaManager.Instance.LoadSpineAnimationForElement(calloutAnimEle, GetTileMapScene().renderScene, "store/notification_anim", string.Empty);
+                                    SCSchemaManager.Instance.LoadSpineAnimationForElement(calloutAnimEle, GetTileMapScene().renderScene, "store/notification_anim", string.Empty, true);
                                 }
                             }
                         }
@@ -720,7 +720,7 @@ namespace StarChef
                                     // repeated calls do not add more sub-elements.
                                     if (calloutEle.IsVisible() && calloutEle.GetSubElements().Count == 0)
                                     {
-                                        string imgPath                      = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeStore, (int)SCStoreSubTypes.eSCStateTypeChefBase);
+                                        string imgPath                      = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeStore, (int)SCStoreSubTypes.eSCStoreTypeChef);
                                         if (SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf)
                                         {
                                             SCSchemaManager.Instance.LoadAnimationForElement(calloutEle, GetTileMapScene().renderScene, "store/chef_outlet_coin_anim", string.Empty, imgPath, true);
@@ -745,7 +745,7 @@ namespace StarChef
         // Object Refresh
         public void RefreshGameObjects()
         {
-            List<SCGameObject> hangingBaskets    = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeHangingBasket);
+            List<SCGameObject> hangingBaskets    = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeChair);
             List<SCGameObject> tables            = GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable);
             List<UInt32> allSubObjects          = new List<UInt32>();
             for(int iter = 0; iter < tables.Count; iter++)

@@ -576,7 +576,7 @@ namespace StarChef
 			// Doors, barn doors and windows with more than one image are repositioned on the
 			// terrain and retextured with the flip passed through; other pieces express a flip by
 			// choosing texture index 1.
-			if( entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeDoor || subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeDoorSlidingOpen || subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeDoorSlidingClose || subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeGardensBarnDoor || subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeGardensBarnDoorClose || subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeGardensBarnDoorOpen || ( subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeWindow && gameEntity.GetImageInfos().Count > 1 ) ) )
+			if( entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeDoor || subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeDoor || subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeDoor || subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeDoor || subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeDoor || subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeDoor || ( subType == (int)SCDecorativeSubTypes.eSCDecorativeTypeSmallWall && gameEntity.GetImageInfos().Count > 1 ) ) )
 			{
 				SCTileMapScene gameScene = SCGameObjectManager.Instance.GetTileMapScene();
 				CTileMap tileMapInfo		= gameScene.GetTileMapInfo();
