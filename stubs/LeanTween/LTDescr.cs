@@ -57,6 +57,9 @@ public class LTDescr
 
 	public LTDescr setOnComplete(Action onComplete) { m_OnComplete = onComplete; return this; }
 
+	// The callback gets the onComplete parameter, which nothing here sets, so it gets null.
+	public LTDescr setOnComplete(Action<object> onComplete) { m_OnComplete = () => onComplete(null); return this; }
+
 
 	public LTDescr setDestroyOnComplete(bool doesDestroy) { m_DestroyOnComplete = doesDestroy; return this; }
 

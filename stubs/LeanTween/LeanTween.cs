@@ -280,4 +280,15 @@ public class LeanTween : MonoBehaviour
 	}
 
 	public static void cancel(int uniqueId) { s_Tweens.RemoveAll(t => t.m_Id == uniqueId); }
+
+	// Stops the one tween of that id if it belongs to the object.
+	public static void cancel(GameObject gameObject, int uniqueId, bool callOnComplete = false)
+	{
+		var target = gameObject.transform.gameObject;
+		foreach (var tween in s_Tweens.ToArray())
+		{
+			if (tween.m_Id != uniqueId || !tween.m_HasTarget || tween.m_Target != target || !s_Tweens.Remove(tween)) continue;
+			if (callOnComplete) tween.CallOnComplete();
+		}
+	}
 }

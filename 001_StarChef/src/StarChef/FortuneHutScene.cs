@@ -45,7 +45,7 @@ namespace StarChef
         public ButtonPanelDetails[] m_ButtonPanel;
 
         // Internal Variables
-        private int                                     mState;
+        private FortuneHutState                                     mState;
         private int                                     mShuffleAnimRepeatCount;
         private SCFortuneHutRewardInfo                  mFortuneHutRewardInfo = new SCFortuneHutRewardInfo();
         private SCCurrencyInfo                          mCurrencyInfo1 = new SCCurrencyInfo();
@@ -122,7 +122,7 @@ namespace StarChef
             mFortuneHutRewardInfo = null;
             mCurrencyInfo1 = null;
             mCurrencyInfo2 = null;
-            mState = FortuneHut.eFortuneHutStateNone;
+            mState = FortuneHutState.eFortuneHutStateNone;
             mShuffleAnimRepeatCount = 0;
             mTopMenuShown = false;
             mHightlightCurrencyButtons = false;
@@ -324,20 +324,20 @@ namespace StarChef
                 // Universal currency takes priority over coins for the first price slot. The chef
                 // hats price is looked up on its own for the second slot. Either slot can stay
                 // null if the reward info has no matching currency.
-                SCCurrencyInfo currencyInfo = mFortuneHutRewardInfo.GetCurrencyInfoWithEntitySubType(SCCurrencyTypes.eSCCurrencyTypeUniversal);
+                SCCurrencyInfo currencyInfo = mFortuneHutRewardInfo.GetCurrencyInfoWithEntitySubType((int)SCCurrencyType.eSCCurrencyCash);
                 if (currencyInfo != null)
                 {
                     mCurrencyInfo1 = currencyInfo;
                 }
                 else
                 {
-                    currencyInfo = mFortuneHutRewardInfo.GetCurrencyInfoWithEntitySubType(SCCurrencyTypes.eSCCurrencyTypeCoins);
+                    currencyInfo = mFortuneHutRewardInfo.GetCurrencyInfoWithEntitySubType((int)SCCurrencyType.eSCCurrencyCoins);
                     if (currencyInfo != null)
                     {
                         mCurrencyInfo1 = currencyInfo;
                     }
                 }
-                currencyInfo = mFortuneHutRewardInfo.GetCurrencyInfoWithEntitySubType(SCCurrencyTypes.eSCCurrencyTypeChefHats);
+                currencyInfo = mFortuneHutRewardInfo.GetCurrencyInfoWithEntitySubType((int)SCCurrencyType.eSCCurrencyChefHats);
                 if (currencyInfo != null)
                 {
                     mCurrencyInfo2 = currencyInfo;
@@ -414,14 +414,14 @@ namespace StarChef
                     {
                         index = 2; // Cash Alt
                     }
-                    if (mCurrencyInfo1.IsOfCurrencyType(SCCurrencyTypes.eSCCurrencyTypeUniversal))
+                    if (mCurrencyInfo1.IsOfCurrencyType((int)SCCurrencyType.eSCCurrencyCash))
                     {
                         m_ButtonPanel[index].m_CurrencyPanelCashIcon.SetActive(true);
                         m_ButtonPanel[index].m_CurrencyPanelCoinIcon.SetActive(false);
                         m_ButtonPanel[index].m_CurrencyPanelChefHatsIcon.SetActive(false);
                         m_ButtonPanel[index].m_CurrencyPanelAmountText.SetText(SCFortuneHutManager.Instance.GetCurrencyAmount(mCurrencyInfo1.GetId()).ToString());
                     }
-                    else if (mCurrencyInfo1.IsOfCurrencyType(SCCurrencyTypes.eSCCurrencyTypeCoins))
+                    else if (mCurrencyInfo1.IsOfCurrencyType((int)SCCurrencyType.eSCCurrencyCoins))
                     {
                         m_ButtonPanel[index].m_CurrencyPanelCashIcon.SetActive(false);
                         m_ButtonPanel[index].m_CurrencyPanelCoinIcon.SetActive(true);
@@ -475,7 +475,7 @@ namespace StarChef
             if (!SCUserDetailsManager.Instance.HasShownFortuneHutIntroDialog() && SCUserDetailsManager.Instance.GetFortuneHutRewardItemInfos().Count > 0)
             {
                 // Intro panel 
-                SetState(FortuneHut.eFortuneHutStateIntro);
+                SetState(FortuneHutState.eFortuneHutStateIntro);
             }
             else if (SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos().Count > 0)
             {
@@ -494,7 +494,7 @@ namespace StarChef
                     PlayCharacterAnim(kSCFortuneGuyIdleAnim1, CharacterIdleAnimationDidEnd);
 
                     // Show selected currency and the expected rewards
-                    SetState(FortuneHut.eFortuneHutStateCreditPanel);
+                    SetState(FortuneHutState.eFortuneHutStateCredit);
                 }
                 else
                 {
@@ -517,12 +517,12 @@ namespace StarChef
 					if (SCUserDetailsManager.Instance.GetFortuneHutTrialCount() >= fortuneHutRewardInfo.GetTrialCount() || SCUserDetailsManager.Instance.GetFortuneHutRewardItemInfos().Count == 0)
                     {
                         // Wait panel
-                        SetState(FortuneHut.eFortuneHutStateNoMoreTrials);
+                        SetState(FortuneHutState.eFortuneHutStateWait);
                     }
                     else if (SCUserDetailsManager.Instance.GetFortuneHutRewardItemInfos().Count > 0)
                     {
                         // Show up the selection screen!
-                        SetState(FortuneHut.eFortuneHutStateSelection);
+                        SetState(FortuneHutState.eFortuneHutStateSelection);
                     }
                 }
             }
@@ -808,7 +808,7 @@ namespace StarChef
             {
                 if (mCurrencyInfo1 != null)
                 {
-                    if (mCurrencyInfo1.IsOfCurrencyType(SCCurrencyTypes.eSCCurrencyTypeUniversal))
+                    if (mCurrencyInfo1.IsOfCurrencyType((int)SCCurrencyType.eSCCurrencyCash))
                     {
                         int amount = SCUserDetailsManager.Instance.GetCashCount();
 						int prizeAmount = SCFortuneHutManager.Instance.GetCurrencyAmount(mCurrencyInfo1.GetId());
@@ -818,7 +818,7 @@ namespace StarChef
                             _elem = AnimationManager.Instance().LoadGuideAnimationForElement(cashPanel, "guide/attribute_pack_bounce", false);
                         }
                     }
-                    else if (mCurrencyInfo1.IsOfCurrencyType(SCCurrencyTypes.eSCCurrencyTypeCoins))
+                    else if (mCurrencyInfo1.IsOfCurrencyType((int)SCCurrencyType.eSCCurrencyCoins))
                     {
                         int amount = SCUserDetailsManager.Instance.GetCoinsCount();
 						int prizeAmount = SCFortuneHutManager.Instance.GetCurrencyAmount(mCurrencyInfo1.GetId());
@@ -941,11 +941,11 @@ namespace StarChef
         /////////////////////////////////
         // Animation/Class State Logic //
         /////////////////////////////////
-        public void OnEnter(int inState)
+        public void OnEnter(FortuneHutState inState)
         {
             switch (inState)
             {
-                case FortuneHut.eFortuneHutStateIntro:
+                case FortuneHutState.eFortuneHutStateIntro:
                 {
                     // Show intro panel
                     ShowIntroPanel(true);
@@ -957,7 +957,7 @@ namespace StarChef
 
                     break;
                 }
-                case FortuneHut.eFortuneHutStateSelection:
+                case FortuneHutState.eFortuneHutStateSelection:
                 {
                     // Slide in the Selection Panel
                     ShowSelectionPanel(true, true);
@@ -1001,7 +1001,7 @@ namespace StarChef
                     EnableSelectionPanelButtons(true);
                     break;
                 }
-                case FortuneHut.eFortuneHutStateCurrencyCollect:
+                case FortuneHutState.eFortuneHutStateCurrencyCollection:
                 {
                     m_Hut.m_CharacterHat.SetActive(true);
                     LeanTween.cancel(m_Hut.m_CharacterHat);
@@ -1020,12 +1020,12 @@ namespace StarChef
                     LoadFortuneGuyHatCurrencyCollectionAnimation(m_Hut.m_CharacterHat, "fortuneguy/m_fortuneguy_hat", attirePath, mCurrencyIconPath, mCurrencyAmount, CurrencyCollectionAnimationDidEnd);
                     break;
                 }
-                case FortuneHut.eFortuneHutStateWearHat:
+                case FortuneHutState.eFortuneHutStateWearHat:
                 {
                     PlayCharacterAnim(FortuneHutScene.kSCFortuneGuyWearHatAnim, CharacterWearHatAnimationDidEnd);
                     break;
                 }
-                case FortuneHut.eFortuneHutStateMoveToCenter:
+                case FortuneHutState.eFortuneHutStateMoveCharacterToCenter:
                 {
                     SCAudioManager.SC_PLAY_SFX("starchef_sfx_hut_cupboard");
                     PlayCharacterAnim(FortuneHutScene.kSCFortuneGuyDragAnim, CharacterMoveToCenterAnimationDidEnd);
@@ -1037,14 +1037,14 @@ namespace StarChef
                     ShowSelectionPanel(false, true);
                     break;
                 }
-                case FortuneHut.eFortuneHutStateShuffle:
+                case FortuneHutState.eFortuneHutStateShuffleCups:
                 {
                     // Play shuffle
                     mShuffleAnimRepeatCount = 0;
                     PlayCharacterAnim(FortuneHutScene.kSCFortuneGuyShuffleAnim, CharacterShuffleAnimationDidEnd);
                     break;
                 }
-                case FortuneHut.eFortuneHutStateReveal:
+                case FortuneHutState.eFortuneHutStateRevealGifts:
                 {
                     // Play reveal
                     if(SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos().Count == 1) 
@@ -1095,12 +1095,12 @@ namespace StarChef
                     }
                     break;
                 }
-                case FortuneHut.eFortuneHutStateCreditPanel:
+                case FortuneHutState.eFortuneHutStateCredit:
                 {
                     ShowCreditPanel();
                     break;
                 }
-                case FortuneHut.eFortuneHutStateNoMoreTrials:
+                case FortuneHutState.eFortuneHutStateWait:
                 {
                     // The snap-back tween to the origin is short, so the wait panel opens almost
                     // at once.
@@ -1120,16 +1120,16 @@ namespace StarChef
             }
         }
 
-        public void OnExit(int inState)
+        public void OnExit(FortuneHutState inState)
         {
             switch (inState)
             {
-                case FortuneHut.eFortuneHutStateClosed:
+                case FortuneHutState.eFortuneHutStateNone:
                 {
-                    PlayOrigamiAnim(FortuneHut.eFortuneHutOrigamiAnimTypeOpen);
+                    PlayOrigamiAnim(FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeIdle);
                     break;
                 }
-                case FortuneHut.eFortuneHutStateIntro:
+                case FortuneHutState.eFortuneHutStateIntro:
                 {
                     // Highlighting is armed only on leaving the intro, so players who skip the
                     // intro never see the currency bounce.
@@ -1137,26 +1137,26 @@ namespace StarChef
                     ShowIntroPanel(false);
                     break;
                 }
-                case FortuneHut.eFortuneHutStateSelection:
+                case FortuneHutState.eFortuneHutStateSelection:
                 {
                     EnableSelectionPanelButtons(false);
                     break;
                 }
-                case FortuneHut.eFortuneHutStateCurrencyCollect:
+                case FortuneHutState.eFortuneHutStateCurrencyCollection:
                 {
                     m_Hut.m_CharacterHat.SetActive(false);
                     break;
                 }
-                case FortuneHut.eFortuneHutStateWearHat:
+                case FortuneHutState.eFortuneHutStateWearHat:
                 {
                     break;
                 }
-                case FortuneHut.eFortuneHutStateMoveToCenter:
+                case FortuneHutState.eFortuneHutStateMoveCharacterToCenter:
                 {
-                    PlayOrigamiAnim(FortuneHut.eFortuneHutOrigamiAnimTypeHide);
+                    PlayOrigamiAnim(FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeSwing);
                     break;
                 }
-                case FortuneHut.eFortuneHutStateNoMoreTrials:
+                case FortuneHutState.eFortuneHutStateWait:
                 {
                     ShowWaitPanel(false);
                     break;
@@ -1166,7 +1166,7 @@ namespace StarChef
             }
         }
 
-        private void SetState(int inState)
+        private void SetState(FortuneHutState inState)
         {
             // OnExit always runs for the outgoing state before mState changes, and OnEnter runs
             // after it. Handlers that call SetState again from inside OnEnter therefore nest, and
@@ -1220,13 +1220,13 @@ namespace StarChef
             }
         }
 
-        private void PlayOrigamiAnim(GameObject inObj, int inType)
+        private void PlayOrigamiAnim(GameObject inObj, FortuneHutOrigamiAnimType inType)
         {
             if (inObj != null)
             {
                 switch (inType)
                 {
-                    case FortuneHut.eFortuneHutOrigamiAnimTypeOpen:
+                    case FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeIdle:
                     {
                         // An object can match only one pair, so each origami slot loads either the
                         // 01 or the 02 animation set and never both.
@@ -1238,7 +1238,7 @@ namespace StarChef
                         }
                         break;
                     }
-                    case FortuneHut.eFortuneHutOrigamiAnimTypeHide:
+                    case FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeSwing:
                     {
                         if (inObj == m_Hut.m_OrigamiAnim11 || inObj == m_Hut.m_OrigamiAnim12) {
                             AnimationManager.Instance().LoadAnimationForElement(inObj, "ui/origami_01_swing_anim", string.Empty, "assets/images/ui_graphics/fortune_hut", false, 1, OrigamiSwingAnimationDidEnd);
@@ -1254,26 +1254,26 @@ namespace StarChef
             }
         }
 
-        public void PlayOrigamiAnim(int inType)
+        public void PlayOrigamiAnim(FortuneHutOrigamiAnimType inType)
         {
             switch (inType)
             {
-                case FortuneHut.eFortuneHutOrigamiAnimTypeOpen:
+                case FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeIdle:
                 {
-                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim11, FortuneHut.eFortuneHutOrigamiAnimTypeOpen);
-                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim21, FortuneHut.eFortuneHutOrigamiAnimTypeOpen);
+                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim11, FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeIdle);
+                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim21, FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeIdle);
 
-                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim12, FortuneHut.eFortuneHutOrigamiAnimTypeOpen);
-                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim22, FortuneHut.eFortuneHutOrigamiAnimTypeOpen);
+                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim12, FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeIdle);
+                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim22, FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeIdle);
                     break;
                 }
-                case FortuneHut.eFortuneHutOrigamiAnimTypeHide:
+                case FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeSwing:
                 {
-                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim11, FortuneHut.eFortuneHutOrigamiAnimTypeHide);
-                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim21, FortuneHut.eFortuneHutOrigamiAnimTypeHide);
+                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim11, FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeSwing);
+                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim21, FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeSwing);
 
-                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim12, FortuneHut.eFortuneHutOrigamiAnimTypeHide);
-                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim22, FortuneHut.eFortuneHutOrigamiAnimTypeHide);
+                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim12, FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeSwing);
+                    PlayOrigamiAnim(m_Hut.m_OrigamiAnim22, FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeSwing);
                     break;
                 }
                 default:
@@ -1295,7 +1295,7 @@ namespace StarChef
                 {
                     if (mCurrencyInfo1 != null)
                     {
-                        if (mCurrencyInfo1.IsOfCurrencyType(SCCurrencyTypes.eSCCurrencyTypeUniversal))
+                        if (mCurrencyInfo1.IsOfCurrencyType((int)SCCurrencyType.eSCCurrencyCash))
                         {
                             int curCash = SCUserDetailsManager.Instance.GetCashCount();
 							int prizeAmount = SCFortuneHutManager.Instance.GetCurrencyAmount(mCurrencyInfo1.GetId());
@@ -1320,7 +1320,7 @@ namespace StarChef
 
                                     mCurrencyIconPath = "assets/images/ui_graphics/gameplay_scene/cash_icon.png";
                                     mCurrencyAmount = prizeAmount;
-                                    SetState(FortuneHut.eFortuneHutStateCurrencyCollect);
+                                    SetState(FortuneHutState.eFortuneHutStateCurrencyCollection);
                                     SCUserStateManager.Instance.SaveUserStateForPlayer(false, false);
                                 }
                             }
@@ -1329,7 +1329,7 @@ namespace StarChef
                                 SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowInAppScene(SCCurrencyType.eSCCurrencyCash);
                             }
                         }
-                        else if (mCurrencyInfo1.IsOfCurrencyType(SCCurrencyTypes.eSCCurrencyTypeCoins))
+                        else if (mCurrencyInfo1.IsOfCurrencyType((int)SCCurrencyType.eSCCurrencyCoins))
                         {
                             int curCoins = SCUserDetailsManager.Instance.GetCoinsCount();
                             int prizeAmount = SCFortuneHutManager.Instance.GetCurrencyAmount(mCurrencyInfo1.GetId());
@@ -1346,7 +1346,7 @@ namespace StarChef
 
                                     mCurrencyIconPath = "assets/images/ui_graphics/gameplay_scene/coin_icon.png";
                                     mCurrencyAmount = prizeAmount;
-                                    SetState(FortuneHut.eFortuneHutStateCurrencyCollect);
+                                    SetState(FortuneHutState.eFortuneHutStateCurrencyCollection);
                                     SCUserStateManager.Instance.SaveUserStateForPlayer(false, false);
                                 }
                             }
@@ -1381,7 +1381,7 @@ namespace StarChef
 
                                     mCurrencyIconPath = "assets/images/ui_graphics/gameplay_scene/chef_hat_standard_icon.png";
                                     mCurrencyAmount = prizeAmount;
-                                    SetState(FortuneHut.eFortuneHutStateCurrencyCollect);
+                                    SetState(FortuneHutState.eFortuneHutStateCurrencyCollection);
                                     SCUserStateManager.Instance.SaveUserStateForPlayer(false, false);
                                 }
                             }
@@ -1464,12 +1464,12 @@ namespace StarChef
             // Increase entity and set state as collected
             foreach (SCRewardItemInfo rewardItemInfo in rewardItemInfos) {
                 SCRewardItemInfo itemInfo = rewardItemInfo as SCRewardItemInfo;
-                if (itemInfo.GetState() == SCRewardItemState.eSCRewardStateCollecting) {
-                    itemInfo.SetState(SCRewardItemState.eSCRewardStateCollected);
+                if (itemInfo.GetState() == (int)SCFortuneHutRewardItemState.eSCFortuneHutRewardItemStateSelected) {
+                    itemInfo.SetState((int)SCFortuneHutRewardItemState.eSCFortuneHutRewardItemStateCredited);
 
-                    if (itemInfo.GetRewardType() == SCRewardTypes.eSCUserLoyaltyBonusTypeGamePlayReward ||
-                        itemInfo.GetRewardType() == SCRewardTypes.eSCUserLoyaltyBonusTypeCoins       ||
-                        itemInfo.GetRewardType() == SCRewardTypes.eSCUserLoyaltyBonusTypeCash) {
+                    if (itemInfo.GetRewardType() == (int)SCFortuneHutRewardType.eSCFortuneHutRewardTypeGoodies ||
+                        itemInfo.GetRewardType() == (int)SCFortuneHutRewardType.eSCFortuneHutRewardTypeCoins       ||
+                        itemInfo.GetRewardType() == (int)SCFortuneHutRewardType.eSCFortuneHutRewardTypeCash) {
                         shouldTopMenuAppear = true;
                     }
 
@@ -1480,11 +1480,11 @@ namespace StarChef
 
                     switch ( itemInfo.GetRewardType() )
                     {
-                        case SCRewardTypes.eSCUserLoyaltyBonusTypeCash:
+                        case (int)SCFortuneHutRewardType.eSCFortuneHutRewardTypeCash:
                             SCEventManager.Instance.SendCashSourcesByLevel( 13, itemInfo.GetAmount() );
                             break;
                         
-                        case SCRewardTypes.eSCUserLoyaltyBonusTypeCoins:
+                        case (int)SCFortuneHutRewardType.eSCFortuneHutRewardTypeCoins:
                             SCEventManager.Instance.SendCoinSourcesByLevelEvent( 11, itemInfo.GetAmount() );
                             break;
 
@@ -1544,7 +1544,7 @@ namespace StarChef
         public void SelectionPanelShowAnimationDidEnd()
         {
             EnableSelectionPanelButtons(true);
-            PlayOrigamiAnim(FortuneHut.eFortuneHutOrigamiAnimTypeHide);
+            PlayOrigamiAnim(FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeSwing);
             HighlightSelectionPanelButtons();
         }
 
@@ -1581,12 +1581,12 @@ namespace StarChef
 
         public void CurrencyCollectionAnimationDidEnd(object inObject)
         {
-            SetState(FortuneHut.eFortuneHutStateWearHat);
+            SetState(FortuneHutState.eFortuneHutStateWearHat);
         }
 
         public void CharacterWearHatAnimationDidEnd(object inObject)
         {
-            SetState(FortuneHut.eFortuneHutStateMoveToCenter);
+            SetState(FortuneHutState.eFortuneHutStateMoveCharacterToCenter);
         }
 
         public void CharacterMoveToOriginalPositionAnimationDidEnd(object inObject)
@@ -1600,7 +1600,7 @@ namespace StarChef
         }
 
         public void CharacterMoveToCenterAnimationDidEnd(object inObject) {
-            SetState(FortuneHut.eFortuneHutStateShuffle);
+            SetState(FortuneHutState.eFortuneHutStateShuffleCups);
         }
 
 		public void CharacterShuffleAnimationDidEnd(object inObject)
@@ -1660,7 +1660,7 @@ namespace StarChef
 
         public void RevealReward()
         {
-            SetState(FortuneHut.eFortuneHutStateReveal);
+            SetState(FortuneHutState.eFortuneHutStateRevealGifts);
         }
 
         public void CharacterRevealAnimationDidEnd(object inObject)
@@ -1668,7 +1668,7 @@ namespace StarChef
             // The selection is cleared a second time here, because this handler can also be
             // reached on paths that did not go through ShowRevealRewardAnimation.
             OnExitUserBowlSelection();
-            SetState(FortuneHut.eFortuneHutStateCreditPanel);
+            SetState(FortuneHutState.eFortuneHutStateCredit);
             // The waiting flag is set after the credit panel opens. If the scene is reopened
             // before the rewards are collected, SetUpUI goes straight back to the credit panel
             // instead of to bowl selection.
@@ -1682,7 +1682,7 @@ namespace StarChef
                 // slot that gets the open idle again. This makes swing followed by idle a one-shot
                 // cycle.
                 GameObject origami = (inObject as GameObject).transform.parent.gameObject;
-                PlayOrigamiAnim(origami, FortuneHut.eFortuneHutOrigamiAnimTypeOpen);
+                PlayOrigamiAnim(origami, FortuneHutOrigamiAnimType.eFortuneHutOrigamiAnimTypeIdle);
             }
         }
         

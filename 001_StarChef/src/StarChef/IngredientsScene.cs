@@ -621,18 +621,18 @@ namespace StarChef
                         // For the fruits tab the vegetable list is extended in place, so
                         // GetGameEntityList must return a new list each call or the manager's list
                         // would grow.
-                        mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCIngredientType.eSCIngredientTypeVegetable);
-                        List<SCGameEntity> entities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCIngredientType.eSCIngredientTypeFruit);
+                        mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientSubTypes.eSCIngredientTypeVegies);
+                        List<SCGameEntity> entities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientSubTypes.eSCIngredientTypeFruits);
                         mCoverFlowItems.AddRange(entities);
                     }
                     break;
 
                 case IngredientTabNames.eSCIngredientTabPrepared:
                     {
-                        mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCIngredientType.eSCIngredientTypePrepared);
-                        List<SCGameEntity> entities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCIngredientType.eSCIngredientTypeSpice);
+                        mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientSubTypes.eSCIngredientTypeOthers);
+                        List<SCGameEntity> entities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientSubTypes.eSCIngredientTypeSpices);
                         mCoverFlowItems.AddRange(entities);
-                        entities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCIngredientType.eSCIngredientTypeSuperMarket);
+                        entities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientSubTypes.eSCIngredientTypeGrocery);
                         mCoverFlowItems.AddRange(entities);
                     }
                     break;
@@ -642,7 +642,7 @@ namespace StarChef
                     {
                         mStoreHeaderText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("STORE_INGR_MEAT_HDR"));
                     }
-                    mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCIngredientType.eSCIngredientTypeMeat);
+                    mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientSubTypes.eSCIngredientTypeMeats);
                     break;
 
                 case IngredientTabNames.eSCIngredientTabDairy:
@@ -650,11 +650,11 @@ namespace StarChef
                     {
                         mStoreHeaderText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("STORE_INGR_DAIRY_HDR"));
                     }
-                    mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCIngredientType.eSCIngredientTypeDairy);
+                    mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientSubTypes.eSCIngredientTypeMilkProducts);
                     break;
 
                 case IngredientTabNames.eSCIngredientTabSpice:
-                    mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCIngredientType.eSCIngredientTypeSpice);
+                    mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientSubTypes.eSCIngredientTypeSpices);
                     break;
 
                 case IngredientTabNames.eSCIngredientTabSuperMarket:
@@ -663,8 +663,8 @@ namespace StarChef
                         {
                             mStoreHeaderText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("STORE_INGR_SUPERMARKET_HDR"));
                         }
-                        mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCIngredientType.eSCIngredientTypeSuperMarket);
-                        var entities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCIngredientType.eSCIngredientTypeSpice);
+                        mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientSubTypes.eSCIngredientTypeGrocery);
+                        var entities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientSubTypes.eSCIngredientTypeSpices);
                         mCoverFlowItems.AddRange(entities);
                     }
                     break;
@@ -691,8 +691,8 @@ namespace StarChef
                 CoverFlowItem item = itemObject.GetComponent<CoverFlowItem>();
                 item.SetColor(SCDefaults.SC_CLEAR_COLOR);
 
-                string path = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCGameEntityImageTypes.eSCGameEntityImageOuter);
-                path = path + "/" + ingredient.GetImageName((uint)SCGameEntityImageTypes.eSCGameEntityImageOuter);
+                string path = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCGameEntityImageTypes.eSCGameEntityImageOuter);
+                path = path + "/" + ingredient.GetImageName((int)SCGameEntityImageTypes.eSCGameEntityImageOuter);
                 UIUtilities.FillImage(item.mItemImage, path, (Texture2D texObj) =>
                 {
                     if(mLoadedTextureNames != null && texObj != null)
@@ -769,14 +769,14 @@ namespace StarChef
                 // Update cost text
                 int lIngrdientCost = lIngredient.GetGoodiesRequired() * mIngredientPurchaseQuantityCount;
                 SCUserBoosterPackInfo lCurBoosterInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
-                if (lCurBoosterInfo.IsOfType((uint)SCBoosterType.eSCBoosterGoodies))
+                if (lCurBoosterInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
                 {
                     lIngrdientCost = lCurBoosterInfo.GetReducedValue(lIngrdientCost);
                 }
                 mBuyBtnText.SetText(string.Format("{0:n0}",lIngrdientCost));
                 // Booster holder visibility follows an active goodies booster, and its animation
                 // is resumed or paused to match, so it does not run while hidden.
-                mBoosterHolder.gameObject.SetActive(lCurBoosterInfo.IsActive() && lCurBoosterInfo.IsOfType((uint)SCBoosterType.eSCBoosterGoodies));
+                mBoosterHolder.gameObject.SetActive(lCurBoosterInfo.IsActive() && lCurBoosterInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies));
                 if (mBoosterHolder.activeSelf)
                 {
                     mBoosterAnim.ResumeAnimations();
@@ -785,7 +785,7 @@ namespace StarChef
                 {
                     mBoosterAnim.PauseAnimations();
                 }
-                mBoosterHolder.SetActive(lCurBoosterInfo.IsActive() && lCurBoosterInfo.IsOfType((uint)SCBoosterType.eSCBoosterGoodies));
+                mBoosterHolder.SetActive(lCurBoosterInfo.IsActive() && lCurBoosterInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies));
             }
         }
 
@@ -827,7 +827,7 @@ namespace StarChef
 
                 int lIngrdientCost = lIngredient.GetGoodiesRequired() * mIngredientPurchaseQuantityCount;
                 SCUserBoosterPackInfo lCurBoosterInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
-                if (lCurBoosterInfo.IsOfType((uint)SCBoosterType.eSCBoosterGoodies))
+                if (lCurBoosterInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
                 {
                     lIngrdientCost = lCurBoosterInfo.GetReducedValue(lIngrdientCost);
                 }
@@ -856,7 +856,7 @@ namespace StarChef
 
                 // Update pricing component according to booster
                 SCUserBoosterPackInfo lCurBoosterInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
-                if (lCurBoosterInfo.IsOfType((uint)SCBoosterType.eSCBoosterGoodies))
+                if (lCurBoosterInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
                 {
                     lIngrdientCost = lCurBoosterInfo.GetReducedValue(lIngrdientCost);
                 }
@@ -995,18 +995,18 @@ namespace StarChef
 
             if (inTab == IngredientTabNames.eSCIngredientTabDairy)
             {
-                lIsAdditionalIngredient = lEntitySubType == (uint)SCIngredientType.eSCIngredientTypeDairy;
+                lIsAdditionalIngredient = lEntitySubType == (uint)SCIngredientSubTypes.eSCIngredientTypeMilkProducts;
             }
             else if (inTab == IngredientTabNames.eSCIngredientTabMeats)
             {
-                lIsAdditionalIngredient = lEntitySubType == (uint)SCIngredientType.eSCIngredientTypeMeat;
+                lIsAdditionalIngredient = lEntitySubType == (uint)SCIngredientSubTypes.eSCIngredientTypeMeats;
             }
             else if (inTab == IngredientTabNames.eSCIngredientTabSuperMarket)
             {
                 // The supermarket tab takes spice items as well as supermarket items, the same as
                 // SelectTab and FillRequestedIngredientList.
-                lIsAdditionalIngredient = lEntitySubType == (uint)SCIngredientType.eSCIngredientTypeSpice
-                    || lEntitySubType == (uint)SCIngredientType.eSCIngredientTypeSuperMarket;
+                lIsAdditionalIngredient = lEntitySubType == (uint)SCIngredientSubTypes.eSCIngredientTypeSpices
+                    || lEntitySubType == (uint)SCIngredientSubTypes.eSCIngredientTypeGrocery;
             }
 
             return lIsAdditionalIngredient;
@@ -1060,7 +1060,7 @@ namespace StarChef
                     int lCostForIngredient = lIngredient.GetGoodiesRequired() * mIngredientPurchaseQuantityCount;
                     int lCurGoodiesCount = SCUserDetailsManager.Instance.GetGoodiesCount();
                     SCUserBoosterPackInfo lCurBoosterInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
-                    if (lCurBoosterInfo.IsOfType((uint)SCBoosterType.eSCBoosterGoodies))
+                    if (lCurBoosterInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
                     {
                         lCostForIngredient = lCurBoosterInfo.GetReducedValue(lCostForIngredient);
                     }
@@ -1073,7 +1073,7 @@ namespace StarChef
                     }
                     else
                     {
-                        SCEventManager.Instance.SetBypassGlobalVariables(lIngredient.GetEntityName(), (uint)SCPurchaseType.eSCPurchaseGoodie);
+                        SCEventManager.Instance.SetBypassGlobalVariables(lIngredient.GetEntityName(), (int)SCDefaults.SCMyPantryBypassUsage.BypassForBuyIngredients);
                         SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyGoodies, (uint)lCostForIngredient, InstantBuyTapped, null);
                     }
 
@@ -1185,7 +1185,7 @@ namespace StarChef
                         }
                         break;
                     case 7:
-                        SCUserDetailsManager.Instance.SetVideoAdPlacement((uint)SCVideoAdPlacementTypes.eVideoAdPlacementTypeStore);
+                        SCUserDetailsManager.Instance.SetVideoAdPlacement((int)eVideoAdPlacement.eVideoAdPlacementStore);
                         if (SCVideoAdManager.Instance.CanShowFBRewardedVideoAd(SCDefaults.kFBRewardedVideoAdStore))
                         {
                             SCVideoAdManager.Instance.ShowFBRewardedVideo(SCDefaults.kFBRewardedVideoAdStore);
@@ -1423,7 +1423,7 @@ namespace StarChef
                 if (mPreviousTab == IngredientTabNames.eSCIngredientTabDairy)
                 {
                     if (lIngredientType == SCGameEntityTypes.eSCGameEntityTypeIngredients &&
-                        lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeDairy)
+                        lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeMilkProducts)
                     {
                         mRequestedIngredientList.Add(lIngredientId);
                     }
@@ -1432,7 +1432,7 @@ namespace StarChef
                 else if (mPreviousTab == IngredientTabNames.eSCIngredientTabMeats)
                 {
                     if (lIngredientType == SCGameEntityTypes.eSCGameEntityTypeIngredients &&
-                        lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeMeat)
+                        lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeMeats)
                     {
                         mRequestedIngredientList.Add(lIngredientId);
                     }
@@ -1441,7 +1441,7 @@ namespace StarChef
                 else if (mPreviousTab == IngredientTabNames.eSCIngredientTabSuperMarket)
                 {
                     if (lIngredientType == SCGameEntityTypes.eSCGameEntityTypeIngredients &&
-                        (lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeSuperMarket || lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeSpice))
+                        (lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeGrocery || lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeSpices))
                     {
                         mRequestedIngredientList.Add(lIngredientId);
                     }
@@ -1450,7 +1450,7 @@ namespace StarChef
                 else if (mPreviousTab == IngredientTabNames.eSCIngredientTabSpice)
                 {
                     if (lIngredientType == SCGameEntityTypes.eSCGameEntityTypeIngredients &&
-                        lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeSpice)
+                        lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeSpices)
                     {
                         mRequestedIngredientList.Add(lIngredientId);
                     }
@@ -1458,7 +1458,7 @@ namespace StarChef
                 else if (mPreviousTab == IngredientTabNames.eSCIngredientTabPrepared)
                 {
                     if (lIngredientType == SCGameEntityTypes.eSCGameEntityTypeIngredients &&
-                        (lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeSuperMarket || lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeSpice))
+                        (lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeGrocery || lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeSpices))
                     {
                         mRequestedIngredientList.Add(lIngredientId);
                     }
@@ -1693,8 +1693,8 @@ namespace StarChef
 
             // Set ingredient image
             SCGameEntity ingredientEntity = SCGameEntityManager.Instance.GetGameEntity((uint)mRequestedIngredientList[inItemIndex]);
-            string path = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCGameEntityImageTypes.eSCGameEntityImageOuter);
-            path = path + "/" + ingredientEntity.GetImageName((uint)SCGameEntityImageTypes.eSCGameEntityImageOuter);
+            string path = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCGameEntityImageTypes.eSCGameEntityImageOuter);
+            path = path + "/" + ingredientEntity.GetImageName((int)SCGameEntityImageTypes.eSCGameEntityImageOuter);
             UIUtilities.FillImage(lControl.m_ingredientItemImage, path, (Texture2D texObj) =>
             {
                 if(mLoadedTextureNames != null && texObj != null && !mLoadedTextureNames.Contains(texObj.name))
@@ -1861,7 +1861,7 @@ namespace StarChef
                 if (mPreviousTab == IngredientTabNames.eSCIngredientTabDairy)
                 {
                     if (lIngredientType == SCGameEntityTypes.eSCGameEntityTypeIngredients &&
-                        lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeDairy)
+                        lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeMilkProducts)
                     {
                         retList.Add(ingredientList[i]);
                     }
@@ -1869,7 +1869,7 @@ namespace StarChef
                 else if (mPreviousTab == IngredientTabNames.eSCIngredientTabMeats)
                 {
                     if (lIngredientType == SCGameEntityTypes.eSCGameEntityTypeIngredients &&
-                        lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeMeat)
+                        lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeMeats)
                     {
                         retList.Add(ingredientList[i]);
                     }
@@ -1877,7 +1877,7 @@ namespace StarChef
                 else if (mPreviousTab == IngredientTabNames.eSCIngredientTabSuperMarket)
                 {
                     if (lIngredientType == SCGameEntityTypes.eSCGameEntityTypeIngredients &&
-                        (lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeSuperMarket || lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeSpice)) 
+                        (lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeGrocery || lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeSpices)) 
                     {
                         retList.Add(ingredientList[i]);
                     }
@@ -1885,7 +1885,7 @@ namespace StarChef
                 else if (mPreviousTab == IngredientTabNames.eSCIngredientTabSpice)
                 {
                     if (lIngredientType == SCGameEntityTypes.eSCGameEntityTypeIngredients &&
-                        lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeSpice)
+                        lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeSpices)
                     {
                         retList.Add(ingredientList[i]);
                     }
@@ -1893,7 +1893,7 @@ namespace StarChef
                 else if (mPreviousTab == IngredientTabNames.eSCIngredientTabPrepared)
                 {
                     if (lIngredientType == SCGameEntityTypes.eSCGameEntityTypeIngredients &&
-                        (lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeSuperMarket || lIngredientSubtype == (uint)SCIngredientType.eSCIngredientTypeSpice)) 
+                        (lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeGrocery || lIngredientSubtype == (uint)SCIngredientSubTypes.eSCIngredientTypeSpices)) 
                     {
                         retList.Add(ingredientList[i]);
                     }
@@ -2334,7 +2334,7 @@ namespace StarChef
 
             // Update pricing component according to booster
             SCUserBoosterPackInfo lCurBoosterInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
-            if (lCurBoosterInfo.IsOfType((uint)SCBoosterType.eSCBoosterGoodies))
+            if (lCurBoosterInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
             {
                 lCostForIngredient = lCurBoosterInfo.GetReducedValue(lCostForIngredient);
             }
@@ -2344,13 +2344,13 @@ namespace StarChef
 
             string tempName = lIngredient.GetEntityName();
             SCEventManager.Instance.SendVirtualItemPurchaseEvent(tempName, SCEventNames.VIRTUAL_CURRENCY_GOODIES, lCostForIngredient, mIngredientPurchaseQuantityCount);
-            SCEventManager.Instance.SendGoodieSinksByLevel((uint)SCEventCategory.eSCventCategoryStoreBar, lCostForIngredient);
+            SCEventManager.Instance.SendGoodieSinksByLevel((int)SCEventGoodieSinksByLevel.eSCEventGoodieSinksByLevelAttributeSinkIngredients, lCostForIngredient);
             SCEventManager.Instance.SendSimplePurchaseEvent(13, tempName, -1);
 
             // Goodies are deducted at the booster-reduced price, the same figure checked in
             // BuyButtonTapped.
             SCUserDetailsManager.Instance.UseGoodies(lCostForIngredient, true);
-            SCEventManager.Instance.SendGoodieSinksByLevel((uint)SCEventCategory.eSCventCategoryStoreBar, lCostForIngredient);
+            SCEventManager.Instance.SendGoodieSinksByLevel((int)SCEventGoodieSinksByLevel.eSCEventGoodieSinksByLevelAttributeSinkIngredients, lCostForIngredient);
 
             if (mRecipeListCurrentIndex >= 0)
             {
@@ -2384,7 +2384,7 @@ namespace StarChef
             int lCostForIngredient = lIngredient.GetGoodiesRequired() * mIngredientPurchaseQuantityCount;
             int lCurGoodiesCount = SCUserDetailsManager.Instance.GetGoodiesCount();
             SCUserBoosterPackInfo lCurBoosterInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
-            if (lCurBoosterInfo.IsOfType((uint)SCBoosterType.eSCBoosterGoodies))
+            if (lCurBoosterInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
             {
                 lCostForIngredient = lCurBoosterInfo.GetReducedValue(lCostForIngredient);
             }
@@ -2596,7 +2596,7 @@ namespace StarChef
         }
         public void OnClickInfoTab()
         {
-            bool lShallProceed = SCTutorialManager.Instance().GetTutorialHandler().IngredientSceneButtonTappedCallback((uint)IngredientsSceneButtonTypes.eSCIngredientSceneButtonTypesInfoButton);
+            bool lShallProceed = SCTutorialManager.Instance().GetTutorialHandler().IngredientSceneButtonTappedCallback((uint)IngredientsSceneTags.eSCIngredientsSceneInfoTab);
             if (!lShallProceed)
             {
                 SCAudioManager.SC_PLAY_SFX("tap");
@@ -2648,8 +2648,8 @@ namespace StarChef
 
                 if (mLastSelectedEntityId != lIngredient.GetEntityID())
                 {
-                    string lImagePath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients, (uint)SCGameEntityImageTypes.eSCGameEntityImageOuter);
-                    lImagePath = lImagePath + "/" + lIngredient.GetImageName((uint)SCGameEntityImageTypes.eSCGameEntityImageOuter);
+                    string lImagePath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCGameEntityImageTypes.eSCGameEntityImageOuter);
+                    lImagePath = lImagePath + "/" + lIngredient.GetImageName((int)SCGameEntityImageTypes.eSCGameEntityImageOuter);
 
                     if (mBottomButtons.m_ElementImage.color != Color.white)
                     {

@@ -72,6 +72,13 @@ namespace StarChef
         /// <summary>
         /// Others comes last, after the pool range, at 41.
         /// </summary>
-        eSCDecorativeTypeOthers                     = 41
+        eSCDecorativeTypeOthers                     = 41,
+        /// <summary>
+        /// Garden decor that unlocks relative to the garden restaurant's level.
+        /// </summary>
+        eSCDecorativeSubTypesAnimalBushBlue         = 42,
+        eSCDecorativeSubTypesAnimalBushBlack        = 43,
+        eSCDecorativeSubTypesAnimalBushRed          = 44,
+        eSCDecorativeSubTypesBase                   = 45
     }
 }

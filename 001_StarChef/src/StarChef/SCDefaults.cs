@@ -121,6 +121,7 @@ namespace StarChef
 		/// </summary>
 		public enum SCMyPantryBypassUsage
 		{
+			BypassForBuyIngredients = 2,
 			BypassForBuyExpensiveAmenity = 4
 		}
 

@@ -98,7 +98,7 @@ namespace StarChef
 						aSCRewardItemInfo.SetAmount(0);
 						aSCRewardItemInfo.SetId(anEntityId);
 						aSCRewardItemInfo.SetType(aSCFortuneHutRewardItemInfo.GetRewardType());
-						aSCRewardItemInfo.SetState((int)SCRewardItemStates.eSCRewardItemStatePurchasable);
+						aSCRewardItemInfo.SetState((int)SCFortuneHutRewardItemState.eSCFortuneHutRewardItemStateGenerated);
 						anEntityIds.RemoveAt(anIndex);
 					}
 				}
@@ -169,10 +169,10 @@ namespace StarChef
 												// Falls back to already purchased entities when no
 												// purchasable ones exist, so a type still has
 												// something to offer.
-												aRewardTypeDictionary[anItemIds[j]] = aSCFortuneHutRewardItemInfo.GetEntityIds(inLevel,(int)SCRewardItemStates.eSCRewardItemStatePurchasable);
+												aRewardTypeDictionary[anItemIds[j]] = aSCFortuneHutRewardItemInfo.GetEntityIds(inLevel,(int)SCFortuneHutRewardItemState.eSCFortuneHutRewardItemStateGenerated);
 												if(aRewardTypeDictionary[anItemIds[j]].Count == 0)
 												{
-													aRewardTypeDictionary[anItemIds[j]] = aSCFortuneHutRewardItemInfo.GetEntityIds(inLevel,(int)SCRewardItemStates.eSCRewardItemStatePurchased);
+													aRewardTypeDictionary[anItemIds[j]] = aSCFortuneHutRewardItemInfo.GetEntityIds(inLevel,(int)SCFortuneHutRewardItemState.eSCFortuneHutRewardItemStateNone);
 												}
 												// Both dictionaries share the same list objects, so
 												// ids drawn in the per group passes are also gone
@@ -328,7 +328,7 @@ namespace StarChef
 					{
 						SCRewardItemInfo aRewardItemInfo = anEligibleRewardItemInfos[UnityEngine.Random.Range(0,anEligibleRewardItemInfos.Count)];
 						SetRandomBundleSize(aSCFortuneHutRewardInfo.GetRewardItemInfoWithType(aRewardItemInfo.GetRewardType()),aRewardItemInfo,inCurrencyInfo.GetId());
-						aRewardItemInfo.SetState((int)SCRewardItemStates.eSCRewardItemStateSelected);
+						aRewardItemInfo.SetState((int)SCFortuneHutRewardItemState.eSCFortuneHutRewardItemStateSelected);
 					}
 				}
 				// Counted once per spend, not once per prize, which raises the next cost from

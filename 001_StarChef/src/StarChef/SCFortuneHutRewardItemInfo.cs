@@ -192,7 +192,7 @@ namespace StarChef
 					int entityLevel = entity.GetUnlockLevel();
 					
 					// garden entities unlock relative to the garden restaurant's constructed level
-					if ((entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeRecipe && entity.GetHarvestState() == (int)SCGardenHarvestState.eSCGardenHarvestStateWaitingForHarvesting) ||
+					if ((entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeRecipe && entity.GetHarvestState() == (int)SCHarvestState.eSCHarvestStateSapling) ||
 					    (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && (entity.GetEntitySubType() == (int)SCDecorativeSubTypes.eSCDecorativeSubTypesAnimalBushBlue || entity.GetEntitySubType() == (int)SCDecorativeSubTypes.eSCDecorativeSubTypesAnimalBushBlack || entity.GetEntitySubType() == (int)SCDecorativeSubTypes.eSCDecorativeSubTypesAnimalBushRed || entity.GetEntitySubType() == (int)SCDecorativeSubTypes.eSCDecorativeSubTypesBase)))
 					{
 						int gardenLevel = SCGameStateManager.Instance.GetGardenRestaurantContructedLevel();
