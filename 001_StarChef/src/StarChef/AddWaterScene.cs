@@ -214,7 +214,7 @@ namespace StarChef
         /// </summary>
         public void SetupHelpRequest()
         {
-            SCHelpRequest lHelpRequest = SCHelpRequestManager.Instance.GetHelpRequestFor(mObjectId);
+            SCHelpRequest lHelpRequest = SCHelpRequestManager.Instance.GetHelpRequestFor(mObjectId, 0);
             
             //Check if any help is served
             if(lHelpRequest != null && lHelpRequest.mRequestState == SCHelpRequestState.eSCHelpRequestStateServed)
@@ -234,7 +234,7 @@ namespace StarChef
                     // Moves the target tile so the gardener stands beside the plant. For example,
                     // a tree 4 wide and 2 high moves by x+1, y-1 when flipped, and by x-2, y-2
                     // when not flipped. Any other entity only moves up by its height.
-                    if(lGameEntity.GetEntitySubType() == (uint)SCTiledGameEntitySubType.eSCTiledGameEntitySubTypeTree)
+                    if(lGameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree)
                     {
                         if(lGameObject.GetIsObjectFlipped())
                         {
@@ -529,7 +529,7 @@ namespace StarChef
 	                    // gardener to the same spot.
 	                    SCTiledGameEntity lGameEntity2 = (SCTiledGameEntity)lGameObject.GetGameEntityRef();
 	                    
-	                    if(lGameEntity2.GetEntitySubType() == (uint)SCTiledGameEntitySubType.eSCTiledGameEntitySubTypeTree)
+	                    if(lGameEntity2.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree)
 	                    {
 							if(lGameObject.GetIsObjectFlipped())
 							{
@@ -579,7 +579,7 @@ namespace StarChef
         /// </summary>
         public void DoHelpRequest(bool isDeactive = false)
         {            
-            SCHelpRequest lHelpRequest = SCHelpRequestManager.Instance.GetHelpRequestFor(mObjectId);
+            SCHelpRequest lHelpRequest = SCHelpRequestManager.Instance.GetHelpRequestFor(mObjectId, 0);
             
             if(m_WaterScene.m_HelpRequest != null)
             {
@@ -887,7 +887,7 @@ namespace StarChef
 					
                     SCGameObjectManager.Instance.RemoveWateringIcon(lGameObject.GetObjectID());
                     
-                    SCHelpRequestManager.Instance.ClearAnyHelpRequestFor(mObjectId);
+                    SCHelpRequestManager.Instance.ClearAnyHelpRequestFor(mObjectId, 0);
                     
 					CloseDialog();
 				}

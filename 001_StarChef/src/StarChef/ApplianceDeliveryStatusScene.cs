@@ -18,7 +18,7 @@ namespace StarChef
         //###############################################################################################################
         //###############################################################################################################
 
-        [Header("Scene Tags Data")]
+        [UnityEngine.Header("Scene Tags Data")]
         public ApplianceDeliveryStatusSceneTags m_SceneTag = new ApplianceDeliveryStatusSceneTags();
 
         //###############################################################################################################
@@ -72,7 +72,7 @@ namespace StarChef
 
             m_SceneTag.m_NameText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey( gameEntity.GetEntityName() ) );
 
-            m_SceneTag.m_Image1.GetComponent<UnityEngine.UI.Image>().FillApplianceImage( gameEntity );
+            UIUtilities.FillApplianceImage( m_SceneTag.m_Image1.GetComponent<UnityEngine.UI.Image>(), gameEntity );
 
             SCTelraRaManager.Instance().ApplyPILBenefitTextMaterialTo( m_SceneTag.m_TimeRemainingText, TelraRaBenifitType.eFasterApplianceDelivery, SCDefaults.SC_UI_DESC_01_FONT_MATERIAL);
 
@@ -135,7 +135,7 @@ namespace StarChef
                 if ( SCVIPManager.Instance.IsBenefitAvailable (SCVIPBenefit.mSpeedUpTimeMoneyBack) && mCashRequired > 0) {
                     int moneyBack = SCVIPManager.Instance.GetMoneyBackValue (SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.mSpeedUpTimeMoneyBack), mCashRequired);
                     SCUserInterfaceScene mUserInterface = SCUserInterfaceManager.Instance ().GetUserInterfaceScene ();
-                    List<SCGameEntity> collectibleItems = SCGameEntityManager.Instance.GetGameEntityList (SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleEntityType.eSCCollectibleVIPReward);
+                    List<SCGameEntity> collectibleItems = SCGameEntityManager.Instance.GetGameEntityList (SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
                     // The reward is tied to the first VIP collectible entity. If none is
                     // configured, the cash is still spent but nothing is returned.
                     if (collectibleItems.Count > 0) {

@@ -177,11 +177,11 @@ namespace StarChef
 					// Tab Toggle
 					mTabCropsButton.SetState(true);
 					
-					List<SCGameEntity> spicesList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)EFarmItemSubTypes.SPICE);
+					List<SCGameEntity> spicesList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf);
 					mCoverFlowItems.AddRange(spicesList);
-					spicesList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)EFarmItemSubTypes.HERB);
+					spicesList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium);
 					mCoverFlowItems.AddRange(spicesList);
-					spicesList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)EFarmItemSubTypes.VEGETABLE);
+					spicesList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil);
 					
 					SortCoverFlowItems();
 					// Vegetables are inserted after sorting, so they always lead the crops tab in
@@ -205,9 +205,9 @@ namespace StarChef
 					// This replaces the list rather than filling the one cleared above, so
 					// mCoverFlowItems becomes the list the manager returned and the AddRange below
 					// appends to it.
-					mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)EFarmItemSubTypes.PRODUCE);
+					mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropBig);
 					
-					List<SCGameEntity> beveragesList = SCGameEntityManager.Instance.GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)EFarmItemSubTypes.FRUIT);
+					List<SCGameEntity> beveragesList = SCGameEntityManager.Instance.GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropTree);
 					mCoverFlowItems.AddRange(beveragesList);
 					SortCoverFlowItems();
 					break;
@@ -217,9 +217,9 @@ namespace StarChef
 
 			// How many COINS or SILVERS items are ready to unlock?
 			mTabCropsNewIcon.SetActive(false);
-			int count = SCGameStateManager.Instance.GetCountOfUnlockedEntities( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)EFarmItemSubTypes.VEGETABLE);
-			count += SCGameStateManager.Instance.GetCountOfUnlockedEntities( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)EFarmItemSubTypes.SPICE);
-			count += SCGameStateManager.Instance.GetCountOfUnlockedEntities( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)EFarmItemSubTypes.HERB);
+			int count = SCGameStateManager.Instance.GetCountOfUnlockedEntities( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil);
+			count += SCGameStateManager.Instance.GetCountOfUnlockedEntities( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf);
+			count += SCGameStateManager.Instance.GetCountOfUnlockedEntities( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium);
 			if(count > 0)
 			{
 				mTabCropsNewIcon.SetActive(true );
@@ -227,8 +227,8 @@ namespace StarChef
 			}
 			
 			mTabTreeNewIcon.SetActive(false);
-			count = SCGameStateManager.Instance.GetCountOfUnlockedEntities( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)EFarmItemSubTypes.PRODUCE);
-			count += SCGameStateManager.Instance.GetCountOfUnlockedEntities( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)EFarmItemSubTypes.FRUIT);
+			count = SCGameStateManager.Instance.GetCountOfUnlockedEntities( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig);
+			count += SCGameStateManager.Instance.GetCountOfUnlockedEntities( SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree);
 			if(count > 0)
 			{
 				mTabTreeNewIcon.SetActive(true );
@@ -317,7 +317,7 @@ namespace StarChef
 								var goodiesCount = item.GetGoodiesRequired();
 
 								var boosterPackInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
-								if (boosterPackInfo.IsOfType(SCUserBoosterPackInfo.SCBoosterPackType.eSCBoosterPackTypeInstantDiscount))
+								if (boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
 								{
 									goodiesCount = boosterPackInfo.GetReducedValue(goodiesCount);
 								}
@@ -375,7 +375,7 @@ namespace StarChef
 			// resets it to 0) would point at a different item.
 			SCGameEntity selectedGameEntity = mCoverFlowItems[mSelectedItemIndex];
 			
-			if(selectedGameEntity.GetEntitySubType() == (uint)SCGameEntitySubType.eSCGameEntitySubTypeFarmItemSilver)
+			if(selectedGameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil)
 			{
 				int requiredAmount = selectedGameEntity.GetPriceCoins();
 				int currentAmount = SCUserDetailsManager.Instance.GetCoinsCount();
@@ -390,7 +390,7 @@ namespace StarChef
 					var itemName = selectedGameEntity.GetEntityName();
 
 					SCEventManager.Instance.SendVirtualItemPurchaseEvent(itemName, SCEventNames.VIRTUAL_CURRENCY_COINS, requiredAmount, 1);
-					SCEventManager.Instance.SendSimplePurchaseEvent(SCEventNames.FARM_ITEM_SILVERS, itemName);
+					SCEventManager.Instance.SendSimplePurchaseEvent(11, itemName);
 
 					SCUserDetailsManager.Instance.SpendCoins(requiredAmount);
 				}
@@ -403,7 +403,7 @@ namespace StarChef
 				var boosterPackInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
 				// The instant-discount booster lowers the goodies price here the same way it does
 				// for the price shown in the cell, so the displayed and charged amounts match.
-				if (boosterPackInfo.IsOfType(SCUserBoosterPackInfo.SCBoosterPackType.eSCBoosterPackTypeInstantDiscount))
+				if (boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
 				{
 					requiredAmount = boosterPackInfo.GetReducedValue(requiredAmount);
 				}
@@ -579,7 +579,7 @@ namespace StarChef
 						inItemCell.mItemBgSpecialButton.GetComponent<Image>().enabled = false;						
 					}
 					
-					if(subType == (uint)SCGameEntitySubType.eSCGameEntitySubTypeFarmItemSilver)
+					if(subType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil)
 					{
 						inItemCell.mItemBgButton.GetComponent<Image>().enabled = false;
 						if(inItemCell.mItemBgSpecialButton != null)
@@ -626,8 +626,8 @@ namespace StarChef
 							AnimationManager.Instance().LoadGuideAnimationForElement( inItemCell.mItemImage.gameObject, "guide/button_resize_anim", true, null );
 						}
 					}
-					else if( subType == (uint)EFarmItemSubTypes.PRODUCE ||
-						     subType == (uint)EFarmItemSubTypes.FRUIT )
+					else if( subType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig ||
+						     subType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree )
 					{
 						int maxQty = SCGameEntityManager.Instance.GetMaxQuantityOfEntityId((int)entity.GetEntityID(), (int)currentLevel);
 						List<SCGameObject> availableEntities = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( entity.GetEntityID() );
@@ -649,7 +649,7 @@ namespace StarChef
 						// Displaying Goodies
 						int goodiesReq = entity.GetGoodiesRequired();
 						var boosterPackInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
-						if (boosterPackInfo.IsOfType(SCUserBoosterPackInfo.SCBoosterPackType.eSCBoosterPackTypeInstantDiscount))
+						if (boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
 						{
 							goodiesReq = boosterPackInfo.GetReducedValue(goodiesReq);
 						}
@@ -746,7 +746,7 @@ namespace StarChef
 							// Displaying Goodies instead of complex table.
 							int goodiesReq = entity.GetGoodiesRequired();
 							var boosterPackInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
-							if (boosterPackInfo.IsOfType(SCUserBoosterPackInfo.SCBoosterPackType.eSCBoosterPackTypeInstantDiscount))
+							if (boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
 							{
 								goodiesReq = boosterPackInfo.GetReducedValue(goodiesReq);
 							}
@@ -867,7 +867,7 @@ namespace StarChef
 				// The integer casts let the silver subtype and farm subtypes be compared against
 				// the same uint. The cap here is looked up by entity id, while the cell display
 				// for silver items uses the subtype-based cap.
-				if(itemType == (int)SCGameEntitySubType.eSCGameEntitySubTypeFarmItemSilver || itemType == (int)EFarmItemSubTypes.PRODUCE || itemType == (int)EFarmItemSubTypes.FRUIT)
+				if(itemType == (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil || itemType == (int)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || itemType == (int)SCFarmItemSubTypes.eSCFarmItemTypeCropTree)
 				{
 					int maxQty = SCGameEntityManager.Instance.GetMaxQuantityOfEntityId((int)ingridient.GetEntityID(), (int)playerCurrentLevel);
 					List<SCGameObject> availableEntities = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ingridient.GetEntityID() );

@@ -80,7 +80,7 @@ namespace StarChef
             // Crop dialogs other than cow animals are moved down, by 80 and right by 20 on iPad,
             // or down by 40 elsewhere. This probably keeps the plot visible, but it is unclear
             // from the code.
-            if( gameEntity.GetEntitySubType() != (uint)SCIngredientSubtypes.eSCIngredientSubTypeCowAnimal)
+            if( gameEntity.GetEntitySubType() != (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig)
             {
                 Vector3 position = transform.localPosition;
 
@@ -97,7 +97,7 @@ namespace StarChef
             }
             string imagePartialPathWithoutExtensionName = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients,0);
             imagePartialPathWithoutExtensionName        = imagePartialPathWithoutExtensionName + "/" + gameEntity.GetIngredientImageName();
-            m_IngredientImage1.GetComponent<UnityEngine.UI.Image>().FillImage(imagePartialPathWithoutExtensionName
+            UIUtilities.FillImage(m_IngredientImage1.GetComponent<UnityEngine.UI.Image>(), imagePartialPathWithoutExtensionName
                 , (System.Action<UnityEngine.Texture2D>)((Texture2D texObj)=>{
                     // Records loaded texture names so they can be tracked with the scene.
                     // Duplicates and null textures are skipped.
@@ -156,7 +156,7 @@ namespace StarChef
             // Trees and animals with products pending are priced at the tree-harvest rate.
             // Everything else uses the crop rate.
             int defaultGrowthTime = SCBackYardManager.Instance.GetTime (gameObject);
-            if(gameEntity.GetEntitySubType() == (uint)SCIngredientSubtypes.eSCIngredientSubTypeCowAnimal || gameEntity.GetEntitySubType() == (uint)SCIngredientSubtypes.eSCIngredientSubTypeFruiTreeGrown)
+            if(gameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || gameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree)
             {
                 if (gameObject.GetProductCount () > 0) {
                     timePurpose = SCTimeLinearType.eSCPurposeTreeHarvest;
@@ -206,7 +206,7 @@ namespace StarChef
 
             int defaultGrowthTime = SCBackYardManager.Instance.GetTime (gameObject);
             SCTimeLinearType timePurpose = SCTimeLinearType.eSCPurposeCropHarvest;
-            if(gameEntity.GetEntitySubType() == (uint)SCIngredientSubtypes.eSCIngredientSubTypeCowAnimal || gameEntity.GetEntitySubType() == (uint)SCIngredientSubtypes.eSCIngredientSubTypeFruiTreeGrown)
+            if(gameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || gameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree)
             {
                 if (gameObject.GetProductCount () > 0) {
                     timePurpose = SCTimeLinearType.eSCPurposeTreeHarvest;
@@ -236,7 +236,7 @@ namespace StarChef
 					int moneyBack = SCVIPManager.Instance.GetMoneyBackValue (SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.mSpeedUpTimeMoneyBack), cashRequired);
 					SCUserInterfaceScene mUserInterface = SCUserInterfaceManager.Instance ().GetUserInterfaceScene ();
 
-					List<SCGameEntity> collectibleItems = SCGameEntityManager.Instance.GetGameEntityList (SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleEntityType.eSCCollectibleVIPReward);
+					List<SCGameEntity> collectibleItems = SCGameEntityManager.Instance.GetGameEntityList (SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
 					if (collectibleItems.Count > 0) {
 						SCGameEntity vipItem = collectibleItems[0];
 						if (vipItem != null) {
@@ -274,7 +274,7 @@ namespace StarChef
         public void UpdateBoosterDetails()
         {
             SCUserBoosterPackInfo boosterPack = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
-            if (boosterPack != null && boosterPack.IsActive() && boosterPack.IsOfType (SCBoosterPackTypes.PLANT_YIELD_BOOST))
+            if (boosterPack != null && boosterPack.IsActive() && boosterPack.IsOfType ((int)SCBoosterPackType.eSCBoosterPackTypePlantYield))
             {
                 m_MultiplierBG.SetActive (true);
                 m_MultiplierText.gameObject.SetActive (true);
@@ -288,7 +288,7 @@ namespace StarChef
                 m_PlantYieldBoosterAnim.SetActive (false);
             }
 
-            if (boosterPack != null && boosterPack.IsActive() && boosterPack.IsOfType (SCBoosterPackTypes.PLANT_GROWTH_BOOST))
+            if (boosterPack != null && boosterPack.IsActive() && boosterPack.IsOfType ((int)SCBoosterPackType.eSCBoosterPackTypePlantGrowth))
             {
                 m_GrowthBoosterIcon.SetActive (true);
                 m_PlantGrowthBoosterAnim.SetActive (true);
@@ -327,13 +327,13 @@ namespace StarChef
                     int defaultGrowthTime = SCBackYardManager.Instance.GetTime (gameObject);
                     // A nonzero workshop bonus only changes the time text to a green material. The
                     // growth time used here is not divided by it.
-                    int divisorGrowthTime = SCWorkshopManager.Instance ().GetBonusPerForEntityWithId ((int)SCWorkshopBoosters.Speedybake);
+                    int divisorGrowthTime = SCWorkshopManager.Instance ().GetBonusPerForEntityWithId ((int)SCGameEntityId.eSCGameEntityIdSoilPlot);
                     SCTimeLinearType timePurpose = SCTimeLinearType.eSCPurposeCropHarvest;
-                    if(gameEntity.GetEntitySubType() == (uint)SCIngredientSubtypes.eSCIngredientSubTypeCowAnimal || gameEntity.GetEntitySubType() == (uint)SCIngredientSubtypes.eSCIngredientSubTypeFruiTreeGrown)
+                    if(gameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || gameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree)
                     {
                         if (gameObject.GetProductCount () > 0) {
                             timePurpose = SCTimeLinearType.eSCPurposeTreeHarvest;
-                            divisorGrowthTime = SCWorkshopManager.Instance ().GetBonusPerForEntityWithId ((int)SCWorkshopBoosters.FruitBasket);
+                            divisorGrowthTime = SCWorkshopManager.Instance ().GetBonusPerForEntityWithId ((int)SCGameEntityId.eSCGameEntityIdSoilLayer);
                         }
                     }
                     int remainingTime = defaultGrowthTime - (int)(currentTime - gameObject.GetObjectStateStartTime());

@@ -294,7 +294,7 @@ namespace StarChef
 					{
 						// Kept so BuyItem(object) can retry the same row after coins are bought.
 						mTappedIndex = inIndex;
-						SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyCoins, (uint)salePrice, new CSelectorWithParam(BuyItem));
+						SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyCoins, (uint)salePrice, new CSelectorWithParam(BuyItem), null);
 					}
 				}
 				else

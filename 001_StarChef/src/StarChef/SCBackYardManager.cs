@@ -442,7 +442,7 @@ namespace StarChef
 							this.UpdateYield(obj);
 							obj.UpdateToCurrentState();
 							SCGameObjectManager.Instance.RemoveWateringIcon(obj.GetObjectID());
-							SCHelpRequestManager.Instance.ClearAnyHelpRequestFor(obj.GetObjectID(), SCCurrencyType.eSCCurrencyNone, 0);
+							SCHelpRequestManager.Instance.ClearAnyHelpRequestFor(obj.GetObjectID(), 0, 0);
 						}
 					}	
 				}
@@ -1140,7 +1140,7 @@ namespace StarChef
 							// Buying currency from the dialog calls this handler again for the
 							// last tapped object.
 							SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyGoodies,
-								(uint)cost, OutOfCurrencyInstantBuyButtonTapped);
+								(uint)cost, OutOfCurrencyInstantBuyButtonTapped, null);
 						}
 					}
 					else if (selectedGameObject.GetSubObjects().Count > 0)
@@ -1443,7 +1443,7 @@ namespace StarChef
 							// applied. The fourth watering triggers the revival in UpdateBackYard.
 							if(wateringCount < 4)
 							{
-								 SCHelpRequest hlpReq = SCHelpRequestManager.Instance.GetHelpRequestFor(obj.GetObjectID(), SCCurrencyType.eSCCurrencyNone, 0);
+								 SCHelpRequest hlpReq = SCHelpRequestManager.Instance.GetHelpRequestFor(obj.GetObjectID(), 0, 0);
 								 if(hlpReq != null && hlpReq.mRequestState == SCHelpRequestState.eSCHelpRequestStateServed)
 								 {
 									SCGameObjectManager.Instance.GetTileMapScene().ShowSpecialAnimForElement(obj.GetRenderElementRef() , "particles/ribbon_fly", string.Empty);
