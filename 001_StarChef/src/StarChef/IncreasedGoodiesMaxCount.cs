@@ -49,14 +49,14 @@ namespace StarChef
 				lMaxCount += SCGameVariablesConfigManager.Instance().GetGardenRestaurantGoodiesIncreamentLimit();
 				lDesc = CLocalizationManager.Instance().GetLocalizedStringForKey("GOODY_GARD_MAX_CNT_DESC", string.Empty);
 
-				m_GoodiesMax.m_Description.SetText(lDesc.CStringWithFormat(new System.Object[] { lMaxCount }));
+				m_GoodiesMax.m_Description.SetText(CUtilities.CStringWithFormat(lDesc, new System.Object[] { lMaxCount }));
 			}
 	        else if(mUnlkAreaId == 1)
 			{
 				lMaxCount += SCGameVariablesConfigManager.Instance().GetCateringUnlockGoodiesIncreamentLimit();
 				lDesc = CLocalizationManager.Instance().GetLocalizedStringForKey("GOODY_CATER_MAX_CNT_DESC", string.Empty);
 				
-				m_GoodiesMax.m_Description.SetText(lDesc.CStringWithFormat(new System.Object[] { lMaxCount }));
+				m_GoodiesMax.m_Description.SetText(CUtilities.CStringWithFormat(lDesc, new System.Object[] { lMaxCount }));
 			}
 	        else if(mUnlkAreaId == 2)
 			{
@@ -68,11 +68,11 @@ namespace StarChef
 				string desc_key = lFriendCount == 1 ? "GOODY_FB_FRD_MAX_CNT_DESC_1_SNGL" : "GOODY_FB_FRD_MAX_CNT_DESC_1";
 				lDesc = CLocalizationManager.Instance().GetLocalizedStringForKey(desc_key, string.Empty);
 
-				m_GoodiesMax.m_Description.SetText(lDesc.CStringWithFormat(new System.Object[] { lMaxCount, lFriendCount }));
+				m_GoodiesMax.m_Description.SetText(CUtilities.CStringWithFormat(lDesc, new System.Object[] { lMaxCount, lFriendCount }));
 			}
 			else
 			{
-				m_GoodiesMax.m_Description.SetText(lDesc.CStringWithFormat(new System.Object[] { lMaxCount }));
+				m_GoodiesMax.m_Description.SetText(CUtilities.CStringWithFormat(lDesc, new System.Object[] { lMaxCount }));
 			}
 				
 			if(m_GoodiesMax.m_Ok != null && m_GoodiesMax.m_Ok.GetComponent<Button>() != null)

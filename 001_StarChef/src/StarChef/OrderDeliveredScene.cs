@@ -268,7 +268,7 @@ namespace StarChef
 						SCOrderNowManager.Instance.RemoveOrderItemInfo();
 						///////////////////////////////////////////////
 						// Event
-						SCEventManager.Instance.SendCoinSinksByLevelEvent((int)COIN_LEVEL_SINKS.JOE_ORDER_NOW, salePrice);
+						SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkJoeDelivery, salePrice);
 						SCEventManager.Instance.SendOrderNowPurchaseEvent(gameEntity.GetEntityName(), count);
 						
 						// FlyText/FlyItem
@@ -281,7 +281,7 @@ namespace StarChef
 						SCTileMapScene tileMapScene = SCGameObjectManager.Instance.GetTileMapScene();
 						// Delivery guy leaves after one second, before the dialog closes at two
 						// seconds.
-						CTimeManager.Instance().PerformSelectorOnObjectAfterDelayWithObject(new CSelector(tileMapScene.MoveDeliveryGuyToTakeRest), SCUserInterfaceManager.Instance().GetGameScene(), 1.0f);
+						CTimeManager.Instance().PerformSelectorOnObjectAfterDelayWithObject(new CSelector(tileMapScene.MoveDeliveryGuyToTakeRest), SCUserInterfaceManager.Instance().GetGameScene(), 1.0f, null);
 					
 						// Exit
 						Invoke("CloseDialog", 2f);

@@ -211,7 +211,7 @@ namespace StarChef
 					{
 						int value = SCVIPManager.Instance.GetMoneyBackValue(SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.mSpeedUpTimeMoneyBack), (int)cash);
 		 				SCUserInterfaceScene scUIscene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();
-						List<SCGameEntity> collectibles = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibles.eSCCollectibleCash);
+						List<SCGameEntity> collectibles = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
 						if (collectibles.Count > 0)
 						{
 							SCGameEntity entity = collectibles[0];
@@ -231,7 +231,7 @@ namespace StarChef
 						SCRevChefChallengeEventManager.Instance().AddToFreeSkipOrSpeedupCount();
 					}
 
-					SCEventManager.Instance.SendCashSinksByLevelEvent((int)CASH_LEVEL_SINKS.JOE_ORDER_NOW_BREAK, (int)cash);
+					SCEventManager.Instance.SendCashSinksByLevelEvent((int)SCEventCashSinksByLevel.eSCEventCashSinksByLevelAttributeSinkCallJoeSpeedUp, (int)cash);
 					SCEventManager.Instance.SendInstantOptionUsedEvent((int)(SCOptionButtonActions.eSCActionOrderNow), "OrderNow_Instant",(int) cash);
 				
 					CloseDialog();

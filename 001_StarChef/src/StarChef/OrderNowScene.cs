@@ -549,7 +549,7 @@ namespace StarChef
 			bool blockDialogClose = false;
 
 			// The tutorial callback returns true when the tutorial wants the close blocked.
-			blockDialogClose = SCTutorialManager.Instance().GetTutorialHandler().OrderNowSceneButtonTappedCallback((uint)SCTutorialManager.TutorialState.TUTORIAL_STATE_STAGE_3_UNLOCK_JOE_SELECT_KITCHEN);
+			blockDialogClose = SCTutorialManager.Instance().GetTutorialHandler().OrderNowSceneButtonTappedCallback((uint)OrderNowSceneTags.eSCOrderNowSceneFreeService);
 
 			return !blockDialogClose;
 		}
@@ -559,7 +559,7 @@ namespace StarChef
 			// The initial true is overwritten at once by the tutorial callback.
 			bool blockDialogClose = true;
 
-			blockDialogClose = SCTutorialManager.Instance().GetTutorialHandler().OrderNowSceneButtonTappedCallback((uint)SCTutorialManager.TutorialState.TUTORIAL_STATE_STAGE_3_UNLOCK_JOE_SELECT_KITCHEN);
+			blockDialogClose = SCTutorialManager.Instance().GetTutorialHandler().OrderNowSceneButtonTappedCallback((uint)OrderNowSceneTags.eSCOrderNowSceneFreeService);
 
 			if(!blockDialogClose)
 			{
@@ -670,7 +670,7 @@ namespace StarChef
 				// Order Free Item
 				SCAudioManager.SC_PLAY_SFX("sfx_instant_complete");
 
-				SCTutorialManager.Instance().GetTutorialHandler().OrderNowSceneButtonTappedCallback((uint)SCTutorialManager.TutorialState.TUTORIAL_STATE_GAME_FREE_ORDER);
+				SCTutorialManager.Instance().GetTutorialHandler().OrderNowSceneButtonTappedCallback((uint)OrderNowSceneTags.eSCOrderNowSceneFindControl);
 				SCUserStateManager.Instance.SaveUserStateForPlayer();
 
 
@@ -687,7 +687,7 @@ namespace StarChef
 
 				SCUserInterfaceManager.Instance().GetGameScene().MoveDeliveryGuyToCollectItem();
 
-				SCEventManager.Instance.SendOrderNowCallEvent(canFreeOrder: true, gameEntities[selectedIndex].GetEntityName());
+				SCEventManager.Instance.SendOrderNowCallEvent(isFree: true, gameEntities[selectedIndex].GetEntityName());
 
 				if(orderFromServer)
 				{
@@ -742,7 +742,7 @@ namespace StarChef
 
 				SCUserInterfaceManager.Instance().GetGameScene().MoveDeliveryGuyToCollectItem();
 
-				SCEventManager.Instance.SendOrderNowCallEvent(canFreeOrder: false, gameEntities[selectedIndex].GetEntityName());
+				SCEventManager.Instance.SendOrderNowCallEvent(isFree: false, gameEntities[selectedIndex].GetEntityName());
 				if(orderFromServer)
 				{
 					SCOrderNowManager.Instance.OrderItemWithId(selectedItemId);
@@ -879,7 +879,7 @@ namespace StarChef
 			int userLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 
 			mAppetizerListItems.Clear();
-			mAppetizerListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeRecipe, (int)SCGameMetaManager.eRecipeTypes.Appetiser, userLevelNumber);
+			mAppetizerListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeRecipe, (int)SCRecipeSubTypes.eSCRecipeTypeAppetizer, userLevelNumber);
 			mAppetizerListItems.Sort(this.SCOrderNowSceneSort);
 
 			if(mAppetizerListItems.Count > 0)
@@ -889,7 +889,7 @@ namespace StarChef
 			}
 
 			mDessertListItems.Clear();
-			mDessertListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeRecipe, (int)SCGameMetaManager.eRecipeTypes.Dessert, userLevelNumber);
+			mDessertListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeRecipe, (int)SCRecipeSubTypes.eSCRecipeTypeDesserts, userLevelNumber);
 			mDessertListItems.Sort(this.SCOrderNowSceneSort);
 
 			if(mDessertListItems.Count > 0)
@@ -899,7 +899,7 @@ namespace StarChef
 			}
 
 			mMainCourseListItems.Clear();
-			mMainCourseListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeRecipe, (int)SCGameMetaManager.eRecipeTypes.MainCourse, userLevelNumber);
+			mMainCourseListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeRecipe, (int)SCRecipeSubTypes.eSCRecipeTypeMainCourse, userLevelNumber);
 			CheckAndUpdateGardenRestaurantItemsInMainCource ();
 
 			mMainCourseListItems.Sort(this.SCOrderNowSceneSort);
@@ -911,7 +911,7 @@ namespace StarChef
 			}
 
 			mBeveragesListItems.Clear();
-			mBeveragesListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeRecipe, (int)SCGameMetaManager.eRecipeTypes.Beverage, userLevelNumber);
+			mBeveragesListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeRecipe, (int)SCRecipeSubTypes.eSCRecipeTypeBeverages, userLevelNumber);
 			mBeveragesListItems.Sort(this.SCOrderNowSceneSort);
 			
 			if(mBeveragesListItems.Count > 0)
@@ -921,7 +921,7 @@ namespace StarChef
 			}
 
 			mSubStationsListItems.Clear();
-			mSubStationsListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeRecipe, (int)SCGameMetaManager.eRecipeTypes.Partial_Product, userLevelNumber);
+			mSubStationsListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeRecipe, (int)SCRecipeSubTypes.eSCRecipeTypePartialProduct, userLevelNumber);
 			CheckAndUpdateGardenRestaurantItemsInPartialProduct ();
 			mSubStationsListItems.Sort(this.SCOrderNowSceneSort);
 			
@@ -932,8 +932,8 @@ namespace StarChef
 			}
 
 			mCropsListItems.Clear();
-			mCropsListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCSuppliersTypeManager.eSupplierTypes.MicroGreen, userLevelNumber);
-			List<SCGameEntity> cropsList = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCSuppliersTypeManager.eSupplierTypes.RootCrops, userLevelNumber);
+			mCropsListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf, userLevelNumber);
+			List<SCGameEntity> cropsList = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium, userLevelNumber);
 			mCropsListItems.AddRange(cropsList);
 			mCropsListItems.Sort(this.SCOrderNowSceneSort);
 			
@@ -944,8 +944,8 @@ namespace StarChef
 			}
 
 			mTreeBushListItems.Clear();
-			mTreeBushListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCSuppliersTypeManager.eSupplierTypes.Bushes, userLevelNumber);
-			cropsList = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCSuppliersTypeManager.eSupplierTypes.Trees, userLevelNumber);
+			mTreeBushListItems = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropBig, userLevelNumber);
+			cropsList = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropTree, userLevelNumber);
 			mTreeBushListItems.AddRange(cropsList);
 			mTreeBushListItems.Sort(this.SCOrderNowSceneSort);
 			
@@ -1147,7 +1147,7 @@ namespace StarChef
 			// unlock level 3 and a constructed level of 5 sorts as level 7.
 			int gardenRestaurantConstructedLevel = (int)SCGameStateManager.Instance.GetGardenRestaurantContructedLevel() -1;
 
-			bool isItemFromGarden = (entity.GetHarvestState() == SCGameEntityHarvestType.eSCGameEntityHarvestTypeUnlocked);
+			bool isItemFromGarden = (entity.GetHarvestState() == (int)SCHarvestState.eSCHarvestStateSapling);
 
 			if(isItemFromGarden)
 			{
@@ -1181,7 +1181,7 @@ namespace StarChef
 
 			foreach(SCGameEntity item in mMainCourseListItems)
 			{
-				bool isItemFromGarden = (item.GetHarvestState() == SCGameEntityHarvestType.eSCGameEntityHarvestTypeUnlocked);
+				bool isItemFromGarden = (item.GetHarvestState() == (int)SCHarvestState.eSCHarvestStateSapling);
 			
 				if(isItemFromGarden)
 				{
@@ -1216,7 +1216,7 @@ namespace StarChef
 			
 			foreach(SCGameEntity item in mSubStationsListItems)
 			{
-				bool isItemFromGarden = (item.GetHarvestState() == SCGameEntityHarvestType.eSCGameEntityHarvestTypeUnlocked);
+				bool isItemFromGarden = (item.GetHarvestState() == (int)SCHarvestState.eSCHarvestStateSapling);
 				
 				if(isItemFromGarden)
 				{
@@ -1618,25 +1618,25 @@ namespace StarChef
 		{
 			int type = Convert.ToInt32(selectedObj);
 			
-			if(type == (int)ItemInfoToolTipAction.eITTADown)
+			if(type == (int)ItemPointerType.eItemPointerTypeDown)
 			{
 				GameObject objectPress = sendingObj as GameObject;
 				StoreListItem listItem = objectPress.GetComponent<StoreListItem>();
 				OnListItemPointerDown(listItem);
 			}
-			else if(type == (int)ItemInfoToolTipAction.eITTAUp)
+			else if(type == (int)ItemPointerType.eItemPointerTypeUp)
 			{
 				GameObject objectPress = sendingObj as GameObject;
 				StoreListItem listItem = objectPress.GetComponent<StoreListItem>();
 				OnListItemPointerUp(listItem);
 			}
-			else if(type == (int)ItemInfoToolTipAction.eITTAClick)
+			else if(type == (int)ItemPointerType.eItemPointerTypeClick)
 			{
 				GameObject objectPress = sendingObj as GameObject;
 				StoreListItem listItem = objectPress.GetComponent<StoreListItem>();
 				OnListItemPointerClick(listItem);
 			}
-			else if(type == (int)ItemInfoToolTipAction.eITTAExit)
+			else if(type == (int)ItemPointerType.eItemPointerTypeExit)
 			{
 				GameObject objectPress = sendingObj as GameObject;
 				StoreListItem listItem = objectPress.GetComponent<StoreListItem>();
