@@ -389,8 +389,8 @@ namespace StarChef
 				} else {
 					System.Object lState = SCUserInterfaceManager.Instance ().GetSaveState (typeof(StaffsScene).ToString ());		
 					if (lState != null) {
-						mCurrentSelectedTab = (SCStaffsTabNames)((Dictionary<String, Object>)lState) [CUtilities.GetMemberName (() => mCurrentSelectedTab)];
-						mSelectedItemIndex = Convert.ToInt32 (((Dictionary<String, Object>)lState) [CUtilities.GetMemberName (() => mSelectedItemIndex)]);
+						mCurrentSelectedTab = (SCStaffsTabNames)((Dictionary<String, System.Object>)lState) [CUtilities.GetMemberName (() => mCurrentSelectedTab)];
+						mSelectedItemIndex = Convert.ToInt32 (((Dictionary<String, System.Object>)lState) [CUtilities.GetMemberName (() => mSelectedItemIndex)]);
 						SelectTab (mCurrentSelectedTab);				
 					} else {
 						mSelectedItemIndex = 0;
@@ -444,8 +444,8 @@ namespace StarChef
 					mStoreHeaderText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("STORE_STAFF_CHEFS_HDR", string.Empty));
 				}
 				mTabCheffsButton.SetState(true);
-				mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, 3u);
-				List<SCGameEntity> dessertCheffs = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, 4u);
+				mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, 3);
+				List<SCGameEntity> dessertCheffs = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, 4);
 				mCoverFlowItems.AddRange(dessertCheffs);
 				break;
 				

@@ -404,17 +404,17 @@ namespace StarChef
             {
                 if(StorageGameEntity.GetEntityID() == 2001)
                 {
-                    SCEventManager.Instance.SendStorageUpgradeEvents(3, (int)GetNewStorageCapacity());
+                    SCEventManager.Instance.SendStorageUpgradeEvents(3, (int)GetNewStorageCapacity(), false);
                     SCEventManager.Instance.SetBypassGlobalVariables("Refigerator Upgrade", 8);
                 }
                 else if(StorageGameEntity.GetEntityID() == 2003)
                 {
-                    SCEventManager.Instance.SendStorageUpgradeEvents(2, (int)GetNewStorageCapacity());
+                    SCEventManager.Instance.SendStorageUpgradeEvents(2, (int)GetNewStorageCapacity(), false);
                     SCEventManager.Instance.SetBypassGlobalVariables("Vegitable Rack Upgrade", 8);
                 }
                 else if(StorageGameEntity.GetEntityID() == 2002)
                 {
-                    SCEventManager.Instance.SendStorageUpgradeEvents(1, (int)GetNewStorageCapacity());
+                    SCEventManager.Instance.SendStorageUpgradeEvents(1, (int)GetNewStorageCapacity(), false);
                     SCEventManager.Instance.SetBypassGlobalVariables("Steam Table", 8);
                 }
 
@@ -498,17 +498,17 @@ namespace StarChef
             {
                 if(StorageGameEntity.GetEntityID() == 2001)
                 {
-                    SCEventManager.Instance.SendStorageUpgradeEvents(3, (int)GetNewStorageCapacity());
+                    SCEventManager.Instance.SendStorageUpgradeEvents(3, (int)GetNewStorageCapacity(), false);
                     SCEventManager.Instance.SetBypassGlobalVariables("Refigerator Upgrade", 8);
                 }
                 else if(StorageGameEntity.GetEntityID() == 2003)
                 {
-                    SCEventManager.Instance.SendStorageUpgradeEvents(2, (int)GetNewStorageCapacity());
+                    SCEventManager.Instance.SendStorageUpgradeEvents(2, (int)GetNewStorageCapacity(), false);
                     SCEventManager.Instance.SetBypassGlobalVariables("Vegitable Rack Upgrade", 8);
                 }
                 else if(StorageGameEntity.GetEntityID() == 2002)
                 {
-                    SCEventManager.Instance.SendStorageUpgradeEvents(1, (int)GetNewStorageCapacity());
+                    SCEventManager.Instance.SendStorageUpgradeEvents(1, (int)GetNewStorageCapacity(), false);
                     SCEventManager.Instance.SetBypassGlobalVariables("Steam Table", 8);
                 }
 

@@ -83,15 +83,15 @@ namespace StarChef
                 // Only dairy, meat-store and both supermarket subtypes are listed. An ingredient
                 // with any other subtype is kept in the dictionary but appears on no tab.
                 int subType = (int) entity.GetEntitySubType();
-                if (subType == (int) IngredientSubType.Dairy)
+                if (subType == (int) SCIngredientSubTypes.eSCIngredientTypeMilkProducts)
                 {
                     mRefrigeratorDairyIDList.Add((int) kvp.Key);
                 }
-                else if (subType == (int) IngredientSubType.MeatStore)
+                else if (subType == (int) SCIngredientSubTypes.eSCIngredientTypeMeats)
                 {
                     mRefrigeratorMeatStoreIDList.Add((int) kvp.Key);
                 }
-                else if (subType == (int)IngredientSubType.Supermarket || subType == (int)IngredientSubType.SupermarketPackaged)
+                else if (subType == (int)SCIngredientSubTypes.eSCIngredientTypeGrocery || subType == (int)SCIngredientSubTypes.eSCIngredientTypeSpices)
                 {
                     mRefrigeratorSuperMarketIDList.Add((int) kvp.Key);
                 }
@@ -634,7 +634,7 @@ namespace StarChef
             SCGameEntity entity = SCGameEntityManager.Instance.GetGameEntity((uint)m_ItemRemovePanel.ItemId);
             if (entity != null)
             {
-                SCEventManager.Instance.SendStorageItemRemoveEvents((int)eStorageAreaTypes.AREA_REFRIGERATOR, entity.GetEntityName(), m_ItemRemovePanel.m_CounterElement.GetCount());
+                SCEventManager.Instance.SendStorageItemRemoveEvents(3, entity.GetEntityName(), m_ItemRemovePanel.m_CounterElement.GetCount());
             }
         }
         /// <summary>
