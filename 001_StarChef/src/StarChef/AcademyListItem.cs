@@ -470,19 +470,19 @@ namespace StarChef {
 				else if(mListItemTabName == AcademyUITabNames.eAcademyUITabWaiter)
 				{
 					string kUpgradeBenifitTxtKey = "ACDMY_WAITERS_BENIFIT_TXT";
-					if(mItemGameEnityID == SCAcademyManager.kiNinaEntityID)
+					if(mItemGameEnityID == (int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter)
 					{
 						kUpgradeBenifitTxtKey = "ACDMY_WAITERS_NINA_BENIFIT_TXT";
 					}
-					if(mItemGameEnityID == SCAcademyManager.kiElliteWaitressEntityID)
+					if(mItemGameEnityID == (int)SCGameEntityId.eSCGameEntityIdGardenWaiter)
 					{
 						kUpgradeBenifitTxtKey = "ACDMY_WAITERS_ALICE_BENIFIT_TXT";
 					}
 					mTraineeLevelUpgradeInfo.mUpgradeBenifitTxt.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey(kUpgradeBenifitTxtKey));
 				}
-				else if(mItemGameEnityID == SCAcademyManager.kiTommyEntityID ||
-				        mItemGameEnityID == SCAcademyManager.kiJennyEntityID ||
-				        mItemGameEnityID == SCAcademyManager.kiKimEntityID)
+				else if(mItemGameEnityID == (int)SCGameEntityId.eSCGameEntityIdLindaJrChef ||
+				        mItemGameEnityID == (int)SCGameEntityId.eSCGameEntityIdSamJrChef ||
+				        mItemGameEnityID == (int)SCGameEntityId.eSCGameEntityIdTedCleaner)
 				{
 					string chefTrainingBenifitTxtFormat = CLocalizationManager.Instance().GetLocalizedStringForKey("ACDMY_CHEFS_BENIFIT_TXT");
 					
@@ -624,7 +624,7 @@ namespace StarChef {
 							if(mListItemTabName == AcademyUITabNames.eAcademyUITabWaiter && SCWaiterManager.Instance.IsWaiterFree((uint)mItemGameEnityID) == false)
 							{
 								mTraineeLevelUpgradeInfo.mIsBusyTxt.gameObject.SetActive(true);
-								if(mItemGameEnityID == SCAcademyManager.kiElliteWaitressEntityID || mItemGameEnityID == SCAcademyManager.kiNinaEntityID)
+								if(mItemGameEnityID == (int)SCGameEntityId.eSCGameEntityIdGardenWaiter || mItemGameEnityID == (int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter)
 								{
 									mTraineeLevelUpgradeInfo.mIsBusyTxt.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("WAITRESS_BUSY"));
 								}
@@ -636,23 +636,23 @@ namespace StarChef {
 								mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt.gameObject.SetActive(false);
 								mTraineeLevelUpgradeInfo.mUpgradeBtn.gameObject.SetActive(false);
 							}
-							else if(mListItemTabName == AcademyUITabNames.eAcademyUITabWaiter && (mItemGameEnityID == SCAcademyManager.kiNinaEntityID) &&
-							        (SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((uint)5) == false || SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((uint)13) == false))
+							else if(mListItemTabName == AcademyUITabNames.eAcademyUITabWaiter && (mItemGameEnityID == (int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter) &&
+							        (SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(5) == false || SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(13) == false))
 							{
 								mTraineeLevelUpgradeInfo.mIsBusyTxt.gameObject.SetActive(true);
 								mTraineeLevelUpgradeInfo.mIsBusyTxt.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("EXP_NEB_PLT_TO_TRN"));
 								mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt.gameObject.SetActive(false);
 								mTraineeLevelUpgradeInfo.mUpgradeBtn.gameObject.SetActive(false);
 							}
-							else if(mListItemTabName == AcademyUITabNames.eAcademyUITabOther && listItemGameEnity.GetEntitySubType() == (uint)SCCharacterEntity.SCCharacterType.eJoe &&
-							        (SCUserDetailsManager.Instance.GetOrderNowState() == (int)SCOrderNowState.Eligible || SCUserDetailsManager.Instance.GetOrderNowState() == (int)SCOrderNowState.Purchased))
+							else if(mListItemTabName == AcademyUITabNames.eAcademyUITabOther && listItemGameEnity.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeDeliveryGuy &&
+							        (SCUserDetailsManager.Instance.GetOrderNowState() == (int)OrderNowState.eOrderNowStateOrderDelivered || SCUserDetailsManager.Instance.GetOrderNowState() == (int)OrderNowState.eOrderNowStateOrderPlaced))
 							{
 								mTraineeLevelUpgradeInfo.mIsBusyTxt.gameObject.SetActive(true);
 								mTraineeLevelUpgradeInfo.mIsBusyTxt.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("JOE_BUSY"));
 								mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt.gameObject.SetActive(false);
 								mTraineeLevelUpgradeInfo.mUpgradeBtn.gameObject.SetActive(false);
 							}
-							else if(mListItemTabName == AcademyUITabNames.eAcademyUITabOther && listItemGameEnity.GetEntitySubType() == (uint)SCCharacterEntity.SCCharacterType.eGardner &&
+							else if(mListItemTabName == AcademyUITabNames.eAcademyUITabOther && listItemGameEnity.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeGardener &&
 							        SCAcademyManager.Instance().CanTrainGardener() == false)
 							{
 								mTraineeLevelUpgradeInfo.mIsBusyTxt.gameObject.SetActive(true);
@@ -928,7 +928,7 @@ namespace StarChef {
 							canProceedTraining = false;
 							// After a purchase the dialog calls back into
 							// OutOfCurrencyDialogBuyDelegate, which retries this method.
-							SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyCoins, (uint)reqAmt, new Neuron.CSelectorWithParam(OutOfCurrencyDialogBuyDelegate));
+							SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyCoins, (uint)reqAmt, new Neuron.CSelectorWithParam(OutOfCurrencyDialogBuyDelegate), null);
 						}
 					}
 					
@@ -976,17 +976,17 @@ namespace StarChef {
 							if(mListItemTabName == AcademyUITabNames.eAcademyUITabWaiter &&
 							   SCAcademyManager.Instance().CanTrainWaiter(mItemGameEnityID) == false)
 							{
-								if(mItemGameEnityID != SCAcademyManager.kiPaulEntityID)
+								if(mItemGameEnityID != (int)SCGameEntityId.eSCGameEntityIdDefaultWaiter)
 								{
-									((AcademyUIScene)mDelegate).UpdateListItemWithEnityID(SCAcademyManager.kiPaulEntityID);
+									((AcademyUIScene)mDelegate).UpdateListItemWithEnityID((int)SCGameEntityId.eSCGameEntityIdDefaultWaiter);
 								}
-								if(mItemGameEnityID != SCAcademyManager.kiBrookeEntityID)
+								if(mItemGameEnityID != (int)SCGameEntityId.eSCGameEntityIdFatWaiter)
 								{
-									((AcademyUIScene)mDelegate).UpdateListItemWithEnityID(SCAcademyManager.kiBrookeEntityID);
+									((AcademyUIScene)mDelegate).UpdateListItemWithEnityID((int)SCGameEntityId.eSCGameEntityIdFatWaiter);
 								}
-								if(mItemGameEnityID != SCAcademyManager.kiSallyEntityID)
+								if(mItemGameEnityID != (int)SCGameEntityId.eSCGameEntityIdThirdWaiter)
 								{
-									((AcademyUIScene)mDelegate).UpdateListItemWithEnityID(SCAcademyManager.kiSallyEntityID);
+									((AcademyUIScene)mDelegate).UpdateListItemWithEnityID((int)SCGameEntityId.eSCGameEntityIdThirdWaiter);
 								}
 
 							}
@@ -1187,26 +1187,26 @@ namespace StarChef {
 			// Subtypes not listed here send no coin sink event.
 			switch(gameEntity.GetEntitySubType())
 			{
-			case (uint)SCCharacterEntity.SCCharacterType.eKim:
-			case (uint)SCCharacterEntity.SCCharacterType.eChina:
+			case (uint)SCActorSubTypes.eSCActorTypeFemaleChef:
+			case (uint)SCActorSubTypes.eSCActorTypeMaleChef:
 				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyChefLevelUp, coinsSpent);
 				break;
-			case (uint)SCCharacterEntity.SCCharacterType.eTommy:
-			case (uint)SCCharacterEntity.SCCharacterType.eJenny:
-			case (uint)SCCharacterEntity.SCCharacterType.eThai:
+			case (uint)SCActorSubTypes.eSCActorTypeFemaleLineCook:
+			case (uint)SCActorSubTypes.eSCActorTypeMaleLineCook:
+			case (uint)SCActorSubTypes.eSCActorTypeCleaner:
 				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyJnrChefLevelUp, coinsSpent);
 				break;
-			case (uint)SCCharacterEntity.SCCharacterType.eSally:
+			case (uint)SCActorSubTypes.eSCActorTypeWaiter:
 				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyWaiterLevelUp, coinsSpent);
 				break;
-			case (uint)SCCharacterEntity.SCCharacterType.eGardner:
+			case (uint)SCActorSubTypes.eSCActorTypeGardener:
 				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyGardenerLevelUp, coinsSpent);
 				break;
-			case (uint)SCCharacterEntity.SCCharacterType.eJoe:
+			case (uint)SCActorSubTypes.eSCActorTypeDeliveryGuy:
 				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyOtherCharLevelUp, coinsSpent);
 				break;
-			case (uint)SCCharacterEntity.SCCharacterType.ePaul:
-			case (uint)SCCharacterEntity.SCCharacterType.eElliteWaitress:
+			case (uint)SCActorSubTypes.eSCActorTypeBarTender:
+			case (uint)SCActorSubTypes.eSCActorTypeSinger:
 				SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyWaiterLevelUp, coinsSpent);
 				break;
 			}
@@ -1219,13 +1219,13 @@ namespace StarChef {
 			switch(entityId) {
 			case 6019:
 				
-				SCEventManager.Instance.SendChefHatSinksByLevelEvent((int)SCChefHatSinks.AcademyGardenerUpgrade, chefHatCount);
+				SCEventManager.Instance.SendChefHatSinksByLevelEvent((int)SCChefhatSinksByLevel.eSCEventChefHatSinkByLevelAttributeSourceSinkAcademyGarderner2LevelUp, chefHatCount);
 				break;
-			case SCAcademyManager.kiElliteWaitressEntityID:
-				SCEventManager.Instance.SendChefHatSinksByLevelEvent((int)SCChefHatSinks.AcademyWaitressUpgrade, chefHatCount);
+			case (int)SCGameEntityId.eSCGameEntityIdGardenWaiter:
+				SCEventManager.Instance.SendChefHatSinksByLevelEvent((int)SCChefhatSinksByLevel.eSCEventChefHatSinkByLevelAttributeSourceSinkAcademyGardenWaiterLevelUp, chefHatCount);
 				break;
-			case SCAcademyManager.kiNinaEntityID:
-				SCEventManager.Instance.SendChefHatSinksByLevelEvent((int)SCChefHatSinks.AcademyWaiterUpgrade, chefHatCount);
+			case (int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter:
+				SCEventManager.Instance.SendChefHatSinksByLevelEvent((int)SCChefhatSinksByLevel.eSCEventChefHatSinkByLevelAttributeSourceSinkAcademyPoolPartyWaiterLevelUp, chefHatCount);
 				break;
 			}
 			

@@ -10,12 +10,14 @@ namespace StarChef
 {
 	public class AcademyUIScene : DialogScene, ListDelegate, SelectableViewDelegate
 	{
+		// The dialog tag this scene is loaded and found under.
+		public const int AcademyUI_ASSET_BUNDLE_ID = 50003;
 		public Text						mSceneHeaderTxt;
 		public Text						mTapOnToTrainTxt;
 		public TabOnOffControl	        mAcademyTabChef;
 		public TabOnOffControl	        mAcademyTabWaiter;
 		public TabOnOffControl	        mAcademyTabOther;
-		public WorkshopUISlot[]			mAcademySlots;
+		public AcademyUISlot[]			mAcademySlots;
 		public ListHandler		        mChefsListHandler;
 		public ListHandler		        mWaitersListHandler;
 		public ListHandler		        mOthersListHandler;
@@ -68,7 +70,7 @@ namespace StarChef
 			
 			for(int i = 0; i < mAcademySlots.Length; i++)
 			{
-				WorkshopUISlot slot = mAcademySlots[i];
+				AcademyUISlot slot = mAcademySlots[i];
 				// Slots past the available training count are hidden.
 				slot.mSlotGO.SetActive((i < SCAcademyManager.Instance().GetMaxAvailableTrainingSlots()));
 			
@@ -119,7 +121,7 @@ namespace StarChef
 
 			for(int i = 0; i < mAcademySlots.Length; i++)
 			{
-				WorkshopUISlot slot = mAcademySlots[i];
+				AcademyUISlot slot = mAcademySlots[i];
 				string slotTxt = CLocalizationManager.Instance().GetLocalizedStringForKey("SLOT");
 				slotTxt = Neuron.CUtilities.CStringWithFormat(slotTxt, (i + 1));
 				slot.mSlotTxt.SetText(slotTxt);
@@ -213,10 +215,10 @@ namespace StarChef
 					
 					mChefsList.Clear();
 					
-					List<SCGameEntity> commisChefList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, SCGameEntitySubTypes.eSCGameEntitySubTypeActorCommisChef);
+					List<SCGameEntity> commisChefList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeFemaleChef);
 					mChefsList.AddRange(commisChefList);
 					
-					List<SCGameEntity> headChefList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, SCGameEntitySubTypes.eSCGameEntitySubTypeActorHeadChef);
+					List<SCGameEntity> headChefList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeMaleChef);
 					mChefsList.AddRange(headChefList);
 					// List.Sort is not stable, so chefs with the same unlock level may come out in
 					// either order.
@@ -290,10 +292,10 @@ namespace StarChef
 					
 					mOthersList.Clear();
 					
-					List<SCGameEntity> sommelierList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, SCGameEntitySubTypes.eSCGameEntitySubTypeActorSommelier);
+					List<SCGameEntity> sommelierList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeFemaleLineCook);
 					mOthersList.AddRange(sommelierList);
 
-					List<SCGameEntity> nutritionistList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, SCGameEntitySubTypes.eSCGameEntitySubTypeActorNutritionist);
+					List<SCGameEntity> nutritionistList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeMaleLineCook);
 					mOthersList.AddRange(nutritionistList);
 
 					SCGameEntity femmeEntity = SCGameEntityManager.Instance.GetGameEntity(6008);
@@ -308,18 +310,18 @@ namespace StarChef
 						mOthersList.Add(emmaEntity);
 					}
 
-					List<SCGameEntity> cmoList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, SCGameEntitySubTypes.eSCGameEntitySubTypeActorCMO);
+					List<SCGameEntity> cmoList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeSinger);
 					mOthersList.AddRange(cmoList);
 
 					if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(1))
 					{
-						List<SCGameEntity> avaList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, SCGameEntitySubTypes.eSCGameEntitySubTypeActorAVA);
+						List<SCGameEntity> avaList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeBarTender);
 						mOthersList.AddRange(avaList);
 					}
 
 					if(SCGameVariablesConfigManager.Instance().GetOrderNowUnlockLevel() <= SCUserDetailsManager.Instance.GetCurrentLevelNumber())
 					{
-						List<SCGameEntity> orderNowList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, SCGameEntitySubTypes.eSCGameEntitySubTypeActorOrderNow);
+						List<SCGameEntity> orderNowList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeDeliveryGuy);
 						mOthersList.AddRange(orderNowList);
 					}
 
@@ -328,13 +330,13 @@ namespace StarChef
 					// entity 10118.
 					if((long)SCUserDetailsManager.Instance.GetCurrentLevelNumber() >= mrDaleEntity.GetUnlockLevel())
 					{
-						List<SCGameEntity> citizenList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, SCGameEntitySubTypes.eSCGameEntitySubTypeActorCitizen);
+						List<SCGameEntity> citizenList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeFortuneHutGuy);
 						mOthersList.AddRange(citizenList);
 					}
 
 					if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(33))
 					{
-						List<SCGameEntity> transporterList = SCGameEntityManager.Instance.GetGameEntityList (SCGameEntityTypes.eSCGameEntityTypeActor, SCGameEntitySubTypes.eSCGameEntitySubTypeActorTransporter);
+						List<SCGameEntity> transporterList = SCGameEntityManager.Instance.GetGameEntityList (SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeCaterer);
 						mOthersList.AddRange(transporterList);
 					}
 
@@ -402,7 +404,7 @@ namespace StarChef
 
 			for(int i = 0; i < mAcademySlots.Length; i++)
 			{
-				WorkshopUISlot slot = mAcademySlots[i];
+				AcademyUISlot slot = mAcademySlots[i];
 				slot.mSlotGO.SetActive((i < SCAcademyManager.Instance().GetMaxAvailableTrainingSlots()));
 				UIUtilities.FillImage(slot.mSlotBgBtn.gameObject.GetComponent<Image>(), "assets/images/ui_graphics/academy_scene/academy_slot.png");
 
@@ -745,7 +747,7 @@ namespace StarChef
 			// expects that count to be no larger than mAcademySlots.Length.
 			for(int i = 0; i < SCAcademyManager.Instance().GetMaxAvailableTrainingSlots(); i++)
 			{
-				WorkshopUISlot slot = mAcademySlots[i];
+				AcademyUISlot slot = mAcademySlots[i];
 
 				SCAcademySlotInfo slotInfo = SCAcademyManager.Instance().GetSlotInfoForIndex (i);
 				
@@ -1108,7 +1110,7 @@ namespace StarChef
 			return tabName;
 		}
 
-		void PanToListItemWithSlot(WorkshopUISlot inSlot)
+		void PanToListItemWithSlot(AcademyUISlot inSlot)
 		{
 			// Goes from the slot's entity id to its character group, then to the tab that lists
 			// it.

@@ -160,7 +160,7 @@ namespace StarChef
             mAnimIndex++;
             SCAudioManager.SC_PLAY_SFX("sfx_coins_gain");
             SCUserDetailsManager.Instance.AddToCoinsCount(mBonusCoinVal, false, false);
-            SCEventManager.Instance.SendCoinSourcesByLevelEvent(SCEventManager.CoinSourcePlayerLevel.eCoinsFromCateringEvent, mBonusCoinVal);
+            SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventCoinSourcesByLevel.eSCEventCoinSourcesByLevelAttributeSourceCateringBonus, mBonusCoinVal);
             if (mAnimIndex == 2)
             {
                 SCUserInterfaceManager.Instance().GetUserInterfaceScene().CloseCateringUISceneForEventCompletion();

@@ -64,7 +64,7 @@ namespace StarChef
 			SCChefHatsInfo _chefHatsInfo = SCChefHatsConfigManager.Instance.GetChefHatsInfoWithId(mChefHatsId);
 			if(_chefHatsInfo != null)
 			{
-				mChefHatIcon.GetComponent<Image>().FillImage( _chefHatsInfo.GetIconPath() );
+				UIUtilities.FillImage(mChefHatIcon.GetComponent<Image>(), _chefHatsInfo.GetIconPath() );
 			}
 			
 			SCTextConfigManager.Instance().ApplyTextToTextComponent(mCoinValueText, "cat_collec_coin", true, false, false);

@@ -344,7 +344,7 @@ namespace StarChef
             CanCloseDialogForOutsideTap = true;
             // The truck is set to take its next order before the door closes, so the truck state
             // is already updated when the dialog goes.
-            SCCateringOrderManager.Instance.SetStateOfTruckWithId(mTruckId, (int)SCCateringOrderManagerState.SCCateringOrderStateOnNextOrder);
+            SCCateringOrderManager.Instance.SetStateOfTruckWithId(mTruckId, (int)SCCateringTruckState.eCateringTruckStateMoving);
             CloseDoor();
         }
 
@@ -442,7 +442,7 @@ namespace StarChef
         {
             SCCateringOrderManager.Instance.SendTruckToGetOrderForId(mTruckId);
             SCCateringOrderManager.Instance.RemoveTruckInfoForId(mTruckId);
-            SCCateringOrderManager.Instance.SetStateOfTruckWithId(mTruckId, (int)SCCateringOrderManagerState.SCCateringOrderStateOnNextOrder);
+            SCCateringOrderManager.Instance.SetStateOfTruckWithId(mTruckId, (int)SCCateringTruckState.eCateringTruckStateMoving);
 
             // CloseDoor already schedules its own CloseDialog after 0.5 seconds, so the dialog is
             // closed here only when the door is still open. This avoids a second close request.
@@ -893,13 +893,13 @@ namespace StarChef
                         SCGameEntity recipeEntity = SCGameEntityManager.Instance.GetGameEntity((uint)recipeId);
                         if (recipeEntity != null)
                         {
-                            SCEventManager.Instance.SetBypassGlobalVariables(recipeEntity.GetEntityName(), (int)SCAnalyticsEventConfig.kCreditGroupIdCatering);
+                            SCEventManager.Instance.SetBypassGlobalVariables(recipeEntity.GetEntityName(), 11);
                             SCEventManager.Instance.SendBypassWithCashEvents(0);
                             SCEventManager.Instance.SendCateringDishCompleteEvent(recipeEntity.GetEntityName(), recipeCount);
                         }
                         else
                         {
-                            SCEventManager.Instance.SetBypassGlobalVariables("Catering_OrderBypass", (int)SCAnalyticsEventConfig.kCreditGroupIdCatering);
+                            SCEventManager.Instance.SetBypassGlobalVariables("Catering_OrderBypass", 11);
                             SCEventManager.Instance.SendBypassWithCashEvents(0);
                             SCEventManager.Instance.SendCateringDishCompleteEvent("recipe", recipeCount);
                         }
@@ -1316,8 +1316,8 @@ namespace StarChef
 
                 // Both the order scene and the info scene are closed by id before the base close,
                 // so the info scene never outlives this dialog.
-                SceneHandler.Instance().CloseDialogScene((uint)SCScenes.SC_ID_DIALOG_CATERING_ORDER_SCENE);
-                SceneHandler.Instance().CloseDialogScene((uint)SCScenes.SC_ID_DIALOG_CATERING_INFO_SCENE);
+                SceneHandler.Instance().CloseDialogScene(SceneHandler.SceneType.CateringOrderScene);
+                SceneHandler.Instance().CloseDialogScene(15061);
 
                 base.CloseDialog();
             }
@@ -1410,7 +1410,7 @@ namespace StarChef
         {
             ListHandler listHandler = mListHandler.GetComponent<ListHandler>();
 
-            GameObject gameObject = listHandler.GetObjectAtIndex(mSelectedRecipeListIndex);
+            GameObject gameObject = listHandler.GetObjectAtIndex(mSelectedRecipeListIndex, 0);
 
             // Only the selected item is refreshed after a serve. The other items keep their last
             // state until UpdateListInfo runs.
@@ -1426,7 +1426,7 @@ namespace StarChef
 
             for (int i = 0; i < eventCount; i++)
             {
-                GameObject gameObject = listHandler.GetObjectAtIndex(i);
+                GameObject gameObject = listHandler.GetObjectAtIndex(i, 0);
 
                 CateringOrderListItem listItem = gameObject.GetComponent<CateringOrderListItem>();
 
@@ -1738,14 +1738,14 @@ namespace StarChef
 
             UpdateHelpScene();
 
-            SCEventManager.Instance.SendFacebookOpenGraphShareEvent((int)SCSocialMediaConfig.kCreditGroupHelpRequestFriends);
+            SCEventManager.Instance.SendFacebookOpenGraphShareEvent(5);
 
             SCFacebookHandler.Instance.PostShareAchievements();
         }
 
         public void ShareHelpRequestFailed(System.Object inObject)
         {
-            SCEventManager.Instance.SendFacebookOpenGraphShareFAILEvent((int)SCSocialMediaConfig.kCreditGroupHelpRequestFriends, SCFacebookHandler.Instance.GetErrorCode(inObject));
+            SCEventManager.Instance.SendFacebookOpenGraphShareFAILEvent(5, SCFacebookHandler.Instance.GetErrorCode(inObject));
         }
         #endregion
 

@@ -22,7 +22,7 @@ namespace StarChef
 			SCTextConfigManager.Instance().ApplyTextToTextComponent(m_HeaderText, "pp_info_dlg_hdr", false, false, false);
 			SCTextConfigManager.Instance().ApplyTextToTextComponent(m_DescriptionText, "pp_info_dlg_desc", false, false, false);
 			SCTextConfigManager.Instance().ApplyTextToTextComponent(m_ButtonText, "pp_info_dlg_ctrl", false, false, false);
-			SCGameEntityType gameEntityType = SCGameEntity.GetGameEntityType(7001u);
+			SCGameEntityTypes gameEntityType = SCGameEntity.GetGameEntityType(7001u);
 			SCGameObjectManager.Instance.FillItemForElement(m_RecipeCalloutIcon, gameEntityType, 7001, true, null, "gen_texture/", true);
 		}
 

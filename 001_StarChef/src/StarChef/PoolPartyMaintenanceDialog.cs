@@ -174,7 +174,7 @@ namespace StarChef
 			if (poolPartyInfo.IsMaintenanceActive())
 			{
 				// Fraction elapsed, e.g. duration 600 with 150 left gives 450/600 = 0.75.
-				m_ProgressBar.fillAmount = (poolPartyInfo.GetMaintenanceDuration() - poolPartyInfo.GetRemainingMaintenanceTime()) / (float)poolPartyInfo.GetMaintenanceDuration();
+				m_ProgressBar.fillAmount = (float)((poolPartyInfo.GetMaintenanceDuration() - poolPartyInfo.GetRemainingMaintenanceTime()) / (float)poolPartyInfo.GetMaintenanceDuration());
 				if (SCRevChefChallengeEventManager.Instance().IsEnabledRewardFreeSkipOrSpeedup())
 				{
 					GameObject_Ext.SetText(m_InstantText, CLocalizationManager.Instance().GetLocalizedStringForKey("FREE", string.Empty));

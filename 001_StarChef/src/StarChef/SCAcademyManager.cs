@@ -517,7 +517,7 @@ namespace StarChef
 
         public void UpdateCharacterSpecificInfo(int inEntityId)
         {
-            if(inEntityId == (int)SCEntityIdsHeader.kEntityIdGrandMaa)
+            if(inEntityId == (int)SCGameEntityId.eSCGameEntityIdFortuneHutGuy)
             {
                 SCUserDetailsManager.Instance.SetShouldResetFortuneHutDistribution(false);
 
@@ -564,7 +564,7 @@ namespace StarChef
                     UpdateOfferSlotInfoList();
                 }
 
-                AcademyUIScene scene = SceneHandler.Instance().GetDialogScene<AcademyUIScene>((int)DialogBoxTypes.eSCDialogAcademyScene);
+                AcademyUIScene scene = SceneHandler.Instance().GetDialogScene<AcademyUIScene>(AcademyUIScene.AcademyUI_ASSET_BUNDLE_ID);
                 if(scene != null)
                 {
 					// The tutorial step is completed only while the academy dialog is still open,
@@ -636,7 +636,7 @@ namespace StarChef
 
                 // Any trained level of this entity adds a flat 1 percentage point to every recipe.
                 // This applies only when the chef upgrade is considered.
-                if(GetBonusPerForEntityWithId((int)SCEntityIdsHeader.kEntityIdJimKrust) > 0)
+                if(GetBonusPerForEntityWithId((int)SCGameEntityId.eSCGameEntityIdBruce) > 0)
                 {
                     bonusPer += 1;
                 }
@@ -644,9 +644,9 @@ namespace StarChef
 
 			if(isJrChefConsidered == true)
 			{
-				bonusPer += GetBonusPerForEntityWithId((int)SCEntityIdsHeader.kEntityIdPeeps);
-				bonusPer += GetBonusPerForEntityWithId((int)SCEntityIdsHeader.kEntityIdParty);
-				bonusPer += GetBonusPerForEntityWithId((int)SCEntityIdsHeader.kEntityIdKimki);
+				bonusPer += GetBonusPerForEntityWithId((int)SCGameEntityId.eSCGameEntityIdLindaJrChef);
+				bonusPer += GetBonusPerForEntityWithId((int)SCGameEntityId.eSCGameEntityIdSamJrChef);
+				bonusPer += GetBonusPerForEntityWithId((int)SCGameEntityId.eSCGameEntityIdTedCleaner);
 			}
             return bonusPer;
         }
@@ -801,8 +801,8 @@ namespace StarChef
 			// Both gardener ids count as one group: while either is in training, neither can
 			// start.
 			if( (SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(11) == true) &&
-			   (IsTraningCharacterWithEntityId((int)SCEntityIdsHeader.kEntityIdGardener) == false) &&
-			   (IsTraningCharacterWithEntityId((int)SCEntityIdsHeader.kEntityIdGardenerII) == false))
+			   (IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdGardener) == false) &&
+			   (IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdGardener2) == false))
 			{
 				status = true;
 			}
@@ -811,12 +811,12 @@ namespace StarChef
             {
                 SCAcademySlotInfo info = mSlotInfoList[i];
                 
-                if( info.GetUpgradingEntityId() == (int)SCEntityIdsHeader.kEntityIdGardener)
+                if( info.GetUpgradingEntityId() == (int)SCGameEntityId.eSCGameEntityIdGardener)
                 {
                     status = false;
                     break;
                 }
-                else if( info.GetUpgradingEntityId() == (int)SCEntityIdsHeader.kEntityIdGardenerII)
+                else if( info.GetUpgradingEntityId() == (int)SCGameEntityId.eSCGameEntityIdGardener2)
                 {
                     status = false;
                     break;
@@ -832,32 +832,32 @@ namespace StarChef
 			int waiterCount = 0;
 			int upgradingWaiterCount = 0;
 
-			if(SCWaiterManager.Instance.IsWaiterRegistered((int)SCEntityIdsHeader.kEntityIdWaiter) == true)
+			if(SCWaiterManager.Instance.IsWaiterRegistered((int)SCGameEntityId.eSCGameEntityIdDefaultWaiter) == true)
 			{
 				waiterCount++;
 			}
 			
-			if(SCWaiterManager.Instance.IsWaiterRegistered((int)SCEntityIdsHeader.kEntityIdWaiterII) == true)
+			if(SCWaiterManager.Instance.IsWaiterRegistered((int)SCGameEntityId.eSCGameEntityIdFatWaiter) == true)
 			{
 				waiterCount++;
 			}
 
-			if(SCWaiterManager.Instance.IsWaiterRegistered((int)SCEntityIdsHeader.kEntityIdJessie) == true)
+			if(SCWaiterManager.Instance.IsWaiterRegistered((int)SCGameEntityId.eSCGameEntityIdThirdWaiter) == true)
 			{
 				waiterCount++;
 			}
 
-			if(IsTraningCharacterWithEntityId((int)SCEntityIdsHeader.kEntityIdWaiter) == true)
+			if(IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdDefaultWaiter) == true)
 			{
 				upgradingWaiterCount++;
 			}
 			
-			if(IsTraningCharacterWithEntityId((int)SCEntityIdsHeader.kEntityIdWaiterII) == true)
+			if(IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdFatWaiter) == true)
 			{
 				upgradingWaiterCount++;
 			}
 
-			if(IsTraningCharacterWithEntityId((int)SCEntityIdsHeader.kEntityIdJessie) == true)
+			if(IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdThirdWaiter) == true)
 			{
 				upgradingWaiterCount++;
 			}
@@ -878,7 +878,7 @@ namespace StarChef
 			// threshold is reached and it has been hired. The second is counted from 4 tables.
 			int waiterCount = 1;
 
-			List<SCGameObject> tableList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeObjectTypes.eSCTableObject);
+			List<SCGameObject> tableList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable);
 			
 			if(tableList.Count >= SCGameVariablesConfigManager.Instance().GetTableCntToUnlktirdWaiter())
 			{
@@ -903,28 +903,28 @@ namespace StarChef
             switch(upgardeChar)
             {
             case (int)AcademyUpgradeChars.eChefs:
-                entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityHead1));
-                entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityHead2));
+                entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeFemaleChef));
+                entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeMaleChef));
                     break;
             case (int)AcademyUpgradeChars.eWaiters:
-                entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityWaiter));
+                entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeWaiter));
                     break;
             case (int)AcademyUpgradeChars.eOthers:
                 if(isGardenerRelatedAchvmt == true)
                 {
-                    entities.Add(SCGameEntityManager.Instance.GetGameEntity( (uint)SCEntityIdsHeader.kEntityIdGardener));
-                    entities.Add(SCGameEntityManager.Instance.GetGameEntity( (uint)SCEntityIdsHeader.kEntityIdGardenerII));
+                    entities.Add(SCGameEntityManager.Instance.GetGameEntity( (uint)SCGameEntityId.eSCGameEntityIdGardener));
+                    entities.Add(SCGameEntityManager.Instance.GetGameEntity( (uint)SCGameEntityId.eSCGameEntityIdGardener2));
                 }
                 else
                 {
-                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityPeeps));
-                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityRufus));
-                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityCustomer));
-                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityCaterer));
-                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityJimK));
-                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityParty));
-                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityBenee));
-                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityBenee2));
+                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeSinger));
+                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeBarTender));
+                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeDeliveryGuy));
+                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeFortuneHutGuy));
+                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeCaterer));
+                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeCleaner));
+                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeFemaleLineCook));
+                    entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeMaleLineCook));
                 }
                 break;
             }
@@ -949,14 +949,14 @@ namespace StarChef
 			// During the academy UI tutorial, the second head chef trains for free. Outside it, he
 			// is free only while still at level 0.
 			if( (SCTutorialManager.Instance().GetTutorialHandler().IsAcademyUITutorialActive() == true) &&
-				(inEntityId == (int)SCEntityIdsHeader.kEntityIdHead2))
+				(inEntityId == (int)SCGameEntityId.eSCGameEntityIdVegetableChef))
             {
                 canUpgrade = true;
             }
 
             SCEntityLevelInfo levelInfo = SCGameStateManager.Instance.GetEntityLevelInfoForId(inEntityId);
 
-            if( (inEntityId == (int)SCEntityIdsHeader.kEntityIdHead2) &&
+            if( (inEntityId == (int)SCGameEntityId.eSCGameEntityIdVegetableChef) &&
                 (levelInfo != null) &&
                 (levelInfo.GetEntityLevel() == 0))
             {
@@ -969,7 +969,7 @@ namespace StarChef
 		public bool HasShownAcademyTutorial()
 		{
 			bool status = false;
-			SCEntityLevelInfo levelInfo = SCGameStateManager.Instance.GetEntityLevelInfoForId((int)SCEntityIdsHeader.kEntityIdHead2);
+			SCEntityLevelInfo levelInfo = SCGameStateManager.Instance.GetEntityLevelInfoForId((int)SCGameEntityId.eSCGameEntityIdVegetableChef);
 			
 			if( (levelInfo != null) &&
 				(levelInfo.GetEntityLevel() > 0))
@@ -1000,23 +1000,23 @@ namespace StarChef
         {
             AcademyUpgradeBenifitType benifitType = AcademyUpgradeBenifitType.eCoins;
 
-            if( (inEntityID == (int)SCEntityIdsHeader.kEntityIdWaiter) ||
-                (inEntityID == (int)SCEntityIdsHeader.kEntityIdWaiterII) ||
-                (inEntityID == (int)SCEntityIdsHeader.kEntityIdJessie) ||
-                (inEntityID == (int)SCEntityIdsHeader.kEntityIdSinger) ||
-                (inEntityID == (int)SCEntityIdsHeader.kEntityIdBenee2) ||
-				(inEntityID == (int)SCEntityIdsHeader.kEntityIdBenee) ||
-				(inEntityID == (int)SCEntityIdsHeader.kEntityIdRosalie) ||
-				(inEntityID == (int)SCEntityIdsHeader.kEntityIdGardener) || 
-				(inEntityID == (int)SCEntityIdsHeader.kEntityIdGardenerII))
+            if( (inEntityID == (int)SCGameEntityId.eSCGameEntityIdDefaultWaiter) ||
+                (inEntityID == (int)SCGameEntityId.eSCGameEntityIdFatWaiter) ||
+                (inEntityID == (int)SCGameEntityId.eSCGameEntityIdThirdWaiter) ||
+                (inEntityID == (int)SCGameEntityId.eSCGameEntityIdSinger) ||
+                (inEntityID == (int)SCGameEntityId.eSCGameEntityIdCateringAsst) ||
+				(inEntityID == (int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter) ||
+				(inEntityID == (int)SCGameEntityId.eSCGameEntityIdGardenWaiter) ||
+				(inEntityID == (int)SCGameEntityId.eSCGameEntityIdGardener) || 
+				(inEntityID == (int)SCGameEntityId.eSCGameEntityIdGardener2))
             {
                 benifitType = AcademyUpgradeBenifitType.eXPs;
             }
-            else if(inEntityID == (int)SCEntityIdsHeader.kEntityIdPoolPartyLady)
+            else if(inEntityID == (int)SCGameEntityId.eSCGameEntityIdDeliveryGuy)
             {
                 benifitType = AcademyUpgradeBenifitType.eTimeReduction;
             }
-            else if(inEntityID == (int)SCEntityIdsHeader.kEntityIdGrandMaa)
+            else if(inEntityID == (int)SCGameEntityId.eSCGameEntityIdFortuneHutGuy)
             {
                 benifitType = AcademyUpgradeBenifitType.eFortuneHutChanceIncrease;
             }
@@ -1033,20 +1033,20 @@ namespace StarChef
             string name = string.Empty;
 
             switch (inEntityID) {
-			case (uint)SCEntityIdsHeader.kEntityIdHead2:
-				case (uint)SCEntityIdsHeader.kEntityIdWaiter:
-				case (uint)SCEntityIdsHeader.kEntityIdGardener:
-				case (uint)SCEntityIdsHeader.kEntityIdGardenerII:
-				case (uint)SCEntityIdsHeader.kEntityIdSinger:
-				case (uint)SCEntityIdsHeader.kEntityIdPeeps:
-                case (uint)SCEntityIdsHeader.kEntityIdParty:
-                case (uint)SCEntityIdsHeader.kEntityIdKimki:
-				case (uint)SCEntityIdsHeader.kEntityIdPoolPartyLady:
-                case (uint)SCEntityIdsHeader.kEntityIdRufus:
-                case (uint)SCEntityIdsHeader.kEntityIdBenee:
-                case (uint)SCEntityIdsHeader.kEntityIdBenee2:
-                case (uint)SCEntityIdsHeader.kEntityIdGrandMaa:
-                case (uint)SCEntityIdsHeader.kEntityIdRosalie:
+			case (uint)SCGameEntityId.eSCGameEntityIdVegetableChef:
+				case (uint)SCGameEntityId.eSCGameEntityIdDefaultWaiter:
+				case (uint)SCGameEntityId.eSCGameEntityIdGardener:
+				case (uint)SCGameEntityId.eSCGameEntityIdGardener2:
+				case (uint)SCGameEntityId.eSCGameEntityIdSinger:
+				case (uint)SCGameEntityId.eSCGameEntityIdLindaJrChef:
+                case (uint)SCGameEntityId.eSCGameEntityIdSamJrChef:
+                case (uint)SCGameEntityId.eSCGameEntityIdTedCleaner:
+				case (uint)SCGameEntityId.eSCGameEntityIdDeliveryGuy:
+                case (uint)SCGameEntityId.eSCGameEntityIdBartender:
+                case (uint)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter:
+                case (uint)SCGameEntityId.eSCGameEntityIdCateringAsst:
+                case (uint)SCGameEntityId.eSCGameEntityIdFortuneHutGuy:
+                case (uint)SCGameEntityId.eSCGameEntityIdGardenWaiter:
                     {
                         string tempName = SCGameEntityManager.Instance.GetAcademyActorNameInfo(inEntityID);
                         name = "assets/images/character/academy/"+tempName+".png";
@@ -1072,43 +1072,43 @@ namespace StarChef
             {
                 uint subType = gameEntity.GetEntitySubType();
 
-                if( (subType == (uint)SCActorTypes.eSCActorWaiter) &&
-                    (inEntityId == (uint)SCEntityIdsHeader.kEntityIdBenee))
+                if( (subType == (uint)SCActorSubTypes.eSCActorTypeWaiter) &&
+                    (inEntityId == (uint)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter))
                 {
                     ShouldShowCalloutsInPoolParty(true);
                 }
-                else if( (subType == (uint)SCActorTypes.eSCActorChef) ||
-                        (subType == (uint)SCActorTypes.eSCActorSpecialChef))
+                else if( (subType == (uint)SCActorSubTypes.eSCActorTypeFemaleChef) ||
+                        (subType == (uint)SCActorSubTypes.eSCActorTypeMaleChef))
                 {
                     ShowChefWithId(inEntityId);
                 }
-                else if((subType == (uint)SCActorTypes.eSCActorHead) ||
-                        (subType == (uint)SCActorTypes.eSCActorPrep) ||
-						(subType == (uint)SCActorTypes.eSCActorPoolPartLady))
+                else if((subType == (uint)SCActorSubTypes.eSCActorTypeFemaleLineCook) ||
+                        (subType == (uint)SCActorSubTypes.eSCActorTypeMaleLineCook) ||
+						(subType == (uint)SCActorSubTypes.eSCActorTypeCleaner))
                 {
                     ShowJuniorChefWithId(inEntityId);
                 }
-                else if(subType == (uint)SCActorTypes.eSCActorWaiter)
+                else if(subType == (uint)SCActorSubTypes.eSCActorTypeWaiter)
                 {
                     ShowWaiterInRestaurant(inEntityId);
                 }
-                else if(subType == (uint)SCActorTypes.eSCActorBartender)
+                else if(subType == (uint)SCActorSubTypes.eSCActorTypeBarTender)
                 {
                     ShowBartenderInRestaurant(inEntityId);
                 }
-                else if(subType == (uint)SCActorTypes.eSCActorSinger)
+                else if(subType == (uint)SCActorSubTypes.eSCActorTypeSinger)
                 {
                     ShowSingerInRestaurant(inEntityId);
                 }
-				else if(subType == (uint)SCActorTypes.eSCActorClass)
+				else if(subType == (uint)SCActorSubTypes.eSCActorTypeDeliveryGuy)
                 {
                     ShouldShowDeliveryGuyInTerrain(true);
                 }
-				else if(subType == (uint)SCActorTypes.eSCActorSpecialMayor)
+				else if(subType == (uint)SCActorSubTypes.eSCActorTypeCaterer)
                 {
                     ShouldShowCatererInTerrain(true);
                 }
-				else if(subType == (uint)SCActorTypes.eSCActorGardener)
+				else if(subType == (uint)SCActorSubTypes.eSCActorTypeGardener)
                 {
                     ShowGardenerInRestaurant(inEntityId);
                 }
@@ -1123,43 +1123,43 @@ namespace StarChef
             {
                 uint subType = gameEntity.GetEntitySubType();
 
-                if( (subType == (uint)SCActorTypes.eSCActorWaiter) &&
-                    (inEntityId == (uint)SCEntityIdsHeader.kEntityIdBenee))
+                if( (subType == (uint)SCActorSubTypes.eSCActorTypeWaiter) &&
+                    (inEntityId == (uint)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter))
                 {
                     ShouldShowCalloutsInPoolParty(false);
                 }
-                else if( (subType == (uint)SCActorTypes.eSCActorChef) ||
-                        (subType == (uint)SCActorTypes.eSCActorSpecialChef))
+                else if( (subType == (uint)SCActorSubTypes.eSCActorTypeFemaleChef) ||
+                        (subType == (uint)SCActorSubTypes.eSCActorTypeMaleChef))
                 {
                     HideChefWithId(inEntityId);
                 }
-                else if((subType == (uint)SCActorTypes.eSCActorHead) ||
-                        (subType == (uint)SCActorTypes.eSCActorPrep) ||
-						(subType == (uint)SCActorTypes.eSCActorPoolPartLady))
+                else if((subType == (uint)SCActorSubTypes.eSCActorTypeFemaleLineCook) ||
+                        (subType == (uint)SCActorSubTypes.eSCActorTypeMaleLineCook) ||
+						(subType == (uint)SCActorSubTypes.eSCActorTypeCleaner))
                 {
                     HideJuniorChefWithId(inEntityId);
                 }
-                else if(subType == (uint)SCActorTypes.eSCActorWaiter)
+                else if(subType == (uint)SCActorSubTypes.eSCActorTypeWaiter)
                 {
                     HideWaiterInRestaurant(inEntityId);
                 }
-                else if(subType == (uint)SCActorTypes.eSCActorBartender)
+                else if(subType == (uint)SCActorSubTypes.eSCActorTypeBarTender)
                 {
                     HideBartenderInRestaurant(inEntityId);
                 }
-                else if(subType == (uint)SCActorTypes.eSCActorSinger)
+                else if(subType == (uint)SCActorSubTypes.eSCActorTypeSinger)
                 {
                     HideSingerInRestaurant(inEntityId);
                 }
-				else if(subType == (uint)SCActorTypes.eSCActorClass)
+				else if(subType == (uint)SCActorSubTypes.eSCActorTypeDeliveryGuy)
                 {
                     ShouldShowDeliveryGuyInTerrain(false);
                 }
-				else if(subType == (uint)SCActorTypes.eSCActorSpecialMayor)
+				else if(subType == (uint)SCActorSubTypes.eSCActorTypeCaterer)
                 {
                     ShouldShowCatererInTerrain(false);
                 }
-				else if(subType == (uint)SCActorTypes.eSCActorGardener)
+				else if(subType == (uint)SCActorSubTypes.eSCActorTypeGardener)
                 {
                     HideGardenerInRestaurant(inEntityId);
                 }
@@ -1172,12 +1172,12 @@ namespace StarChef
             SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity(inEntityId);
             uint subType = gameEntity.GetEntitySubType();
 
-            if( (subType == (uint)SCActorTypes.eSCActorChef) ||
-                (subType == (uint)SCActorTypes.eSCActorSpecialChef))
+            if( (subType == (uint)SCActorSubTypes.eSCActorTypeFemaleChef) ||
+                (subType == (uint)SCActorSubTypes.eSCActorTypeMaleChef))
             {
                 type = AcademyUpgradeChars.eChefs;
             }
-            else if(subType == (uint)SCActorTypes.eSCActorWaiter)
+            else if(subType == (uint)SCActorSubTypes.eSCActorTypeWaiter)
             {
                 type = AcademyUpgradeChars.eWaiters;
             }
@@ -1201,15 +1201,15 @@ namespace StarChef
 
         private void ShowJuniorChefWithId(uint inEntityId)
         {
-			if( inEntityId == (uint)SCEntityIdsHeader.kEntityIdPeeps )
+			if( inEntityId == (uint)SCGameEntityId.eSCGameEntityIdLindaJrChef )
 			{
 				SCLineCookManager.Instance.ShowLineCookWithEntityId(inEntityId);
 			}
-			else if( inEntityId == (uint)SCEntityIdsHeader.kEntityIdParty )
+			else if( inEntityId == (uint)SCGameEntityId.eSCGameEntityIdSamJrChef )
 			{
 				SCLineCookManager.Instance.ShowLineCookWithEntityId(inEntityId);
 			}
-			else if( inEntityId == (uint)SCEntityIdsHeader.kEntityIdKimki )
+			else if( inEntityId == (uint)SCGameEntityId.eSCGameEntityIdTedCleaner )
 			{
                 SCCleanerManager.Instance.ShowCleaners();
 			}
@@ -1217,15 +1217,15 @@ namespace StarChef
         
         private void HideJuniorChefWithId(uint inEntityId)
         {
-			if( inEntityId == (uint)SCEntityIdsHeader.kEntityIdPeeps )
+			if( inEntityId == (uint)SCGameEntityId.eSCGameEntityIdLindaJrChef )
 			{
 				SCLineCookManager.Instance.HideLineCookWithEntityId(inEntityId);
 			}
-			else if( inEntityId == (uint)SCEntityIdsHeader.kEntityIdParty )
+			else if( inEntityId == (uint)SCGameEntityId.eSCGameEntityIdSamJrChef )
 			{
 				SCLineCookManager.Instance.HideLineCookWithEntityId(inEntityId);
 			}
-			else if( inEntityId == (uint)SCEntityIdsHeader.kEntityIdKimki )
+			else if( inEntityId == (uint)SCGameEntityId.eSCGameEntityIdTedCleaner )
 			{
                 SCCleanerManager.Instance.HideCleaners();
 			}
@@ -1253,7 +1253,7 @@ namespace StarChef
 
         private void ShowSingerInRestaurant(uint inEntityId)
         {
-            List<SCGameObject> singerObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCUserObjectEntityIds.eSCUserObjectEntitySinger);
+            List<SCGameObject> singerObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdSingerStage);
 
             if(singerObjectList.Count > 0)
             {
@@ -1268,7 +1268,7 @@ namespace StarChef
         
         private void HideSingerInRestaurant(uint inEntityId)
         {
-            List<SCGameObject> singerObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCUserObjectEntityIds.eSCUserObjectEntitySinger);
+            List<SCGameObject> singerObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdSingerStage);
 
             if(singerObjectList.Count > 0)
             {
@@ -1283,7 +1283,7 @@ namespace StarChef
 
         private void ShowBartenderInRestaurant(uint inEntityId)
         {
-            List<SCGameObject> bartenderObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCUserObjectEntityIds.eSCUserObjectEntityBartender);
+            List<SCGameObject> bartenderObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdWineCounter);
 
             if(bartenderObjectList.Count > 0)
             {
@@ -1298,7 +1298,7 @@ namespace StarChef
         
         private void HideBartenderInRestaurant(uint inEntityId)
         {
-            List<SCGameObject> bartenderObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCUserObjectEntityIds.eSCUserObjectEntityBartender);
+            List<SCGameObject> bartenderObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdWineCounter);
             
             if(bartenderObjectList.Count > 0)
             {
@@ -1313,7 +1313,7 @@ namespace StarChef
 
         public void ShouldShowDeliveryGuyInTerrain(bool state)
         {
-            List<SCGameObject> deliveryGuyObj = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCUserObjectEntityIds.eSCUserObjectEntityParastel);
+            List<SCGameObject> deliveryGuyObj = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdDeliveryGuy);
 
             if(deliveryGuyObj.Count > 0)
             {
@@ -1331,7 +1331,7 @@ namespace StarChef
 
         public void ShouldShowCatererInTerrain(bool shouldShow)
         {
-            List<SCGameObject> gameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCUserObjectEntityIds.eSCUserObjectEntityCaterer);
+            List<SCGameObject> gameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdCateringAsst);
             
             if(gameObjList.Count > 0)
             {
@@ -1353,14 +1353,14 @@ namespace StarChef
             {
                 switch(currentState)
                 {
-                case (int)PoolParty.Status.Inactive:
-                case (int)PoolParty.Status.MenuUnlocked:
+                case (int)SCPoolPartyState.eSCPoolPartyStateIdle:
+                case (int)SCPoolPartyState.eSCPoolPartyStatePickRecipe:
                     SCPoolPartyManager.Instance.SpawnMenuCallout();
                     break;
-                case (int)PoolParty.Status.Repaired:
+                case (int)SCPoolPartyState.eSCPoolPartyStateMaintenance:
                     SCPoolPartyManager.Instance.SpawnMaintenanceBoard();
                     break;
-                case (int)PoolParty.Status.GotStarted:
+                case (int)SCPoolPartyState.eSCPoolPartyStateDirty:
                     SCPoolPartyManager.Instance.SpawnDirtyBoard();
                     break;
                 }
@@ -1369,14 +1369,14 @@ namespace StarChef
             {
                 switch(currentState)
                 {
-                case (int)PoolParty.Status.Inactive:
-                case (int)PoolParty.Status.MenuUnlocked:
+                case (int)SCPoolPartyState.eSCPoolPartyStateIdle:
+                case (int)SCPoolPartyState.eSCPoolPartyStatePickRecipe:
                     SCPoolPartyManager.Instance.RemoveAllMenuCallouts();
                     break;
-                case (int)PoolParty.Status.Repaired:
+                case (int)SCPoolPartyState.eSCPoolPartyStateMaintenance:
                     SCPoolPartyManager.Instance.RemoveAllMaintenanceBoards();
                     break;
-                case (int)PoolParty.Status.GotStarted:
+                case (int)SCPoolPartyState.eSCPoolPartyStateDirty:
                     SCPoolPartyManager.Instance.RemoveAllDirtyBoards();
                     break;
                 }
@@ -1388,8 +1388,8 @@ namespace StarChef
         {
             switch (subType)
             {
-            case (uint)SCActorTypes.eSCActorChef:
-            case (uint)SCActorTypes.eSCActorSpecialChef:
+            case (uint)SCActorSubTypes.eSCActorTypeFemaleChef:
+            case (uint)SCActorSubTypes.eSCActorTypeMaleChef:
                 {
                     switch(badgeLevel)
                     {
@@ -1405,7 +1405,7 @@ namespace StarChef
                     }
                 }
                 break;
-            case (uint)SCActorTypes.eSCActorWaiter:
+            case (uint)SCActorSubTypes.eSCActorTypeWaiter:
                 {
                     if(badgeLevel == kAcademyMaxUpgradeLevel)
                     {
@@ -1413,7 +1413,7 @@ namespace StarChef
                     }
                 }
                 break;
-            case (uint)SCActorTypes.eSCActorGardener:
+            case (uint)SCActorSubTypes.eSCActorTypeGardener:
                 {
                     if(badgeLevel == kAcademyMaxUpgradeLevel)
                     {
@@ -1421,14 +1421,14 @@ namespace StarChef
                     }
                 }
                 break;
-            case (uint)SCActorTypes.eSCActorHead:
-            case (uint)SCActorTypes.eSCActorSinger:
-            case (uint)SCActorTypes.eSCActorPrep:
-            case (uint)SCActorTypes.eSCActorPoolPartLady:
-            case (uint)SCActorTypes.eSCActorSpecialMayor:
-            case (uint)SCActorTypes.eSCActorBartender:
-            case (uint)SCActorTypes.eSCActorSpecialCustomer:
-            case (uint)SCActorTypes.eSCActorClass:
+            case (uint)SCActorSubTypes.eSCActorTypeFemaleLineCook:
+            case (uint)SCActorSubTypes.eSCActorTypeSinger:
+            case (uint)SCActorSubTypes.eSCActorTypeMaleLineCook:
+            case (uint)SCActorSubTypes.eSCActorTypeCleaner:
+            case (uint)SCActorSubTypes.eSCActorTypeCaterer:
+            case (uint)SCActorSubTypes.eSCActorTypeBarTender:
+            case (uint)SCActorSubTypes.eSCActorTypeFortuneHutGuy:
+            case (uint)SCActorSubTypes.eSCActorTypeDeliveryGuy:
                 {
                     switch(badgeLevel)
                     {
@@ -1492,19 +1492,19 @@ namespace StarChef
             
             switch (subType)
             {
-            case (uint)SCActorTypes.eSCActorChef:
-            case (uint)SCActorTypes.eSCActorSpecialChef:
+            case (uint)SCActorSubTypes.eSCActorTypeFemaleChef:
+            case (uint)SCActorSubTypes.eSCActorTypeMaleChef:
                     SingularSDK.Event( SCEventNames.ACADEMYLEVELUPGRADE, "Chef_"+ name +"_Upgrade", "Level_"+level);
                     break;
-            case (uint)SCActorTypes.eSCActorHead:
-            case (uint)SCActorTypes.eSCActorPrep:
-            case (uint)SCActorTypes.eSCActorPoolPartLady:
+            case (uint)SCActorSubTypes.eSCActorTypeFemaleLineCook:
+            case (uint)SCActorSubTypes.eSCActorTypeMaleLineCook:
+            case (uint)SCActorSubTypes.eSCActorTypeCleaner:
                     SingularSDK.Event( SCEventNames.ACADEMYLEVELUPGRADE, "Junior_Chef_"+ name +"_Upgrade", "Level_"+level);
                     break;
-            case (uint)SCActorTypes.eSCActorWaiter:
+            case (uint)SCActorSubTypes.eSCActorTypeWaiter:
                     {
-                        if( (inEntityId == (int)SCEntityIdsHeader.kEntityIdBenee) ||
-							(inEntityId == (int)SCEntityIdsHeader.kEntityIdRosalie) )
+                        if( (inEntityId == (int)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter) ||
+							(inEntityId == (int)SCGameEntityId.eSCGameEntityIdGardenWaiter) )
                         {
                             SingularSDK.Event( SCEventNames.ACADEMYLEVELUPGRADE, "Waitress_"+ name +"_Upgrade", "Level_"+level);
                         }
@@ -1514,14 +1514,14 @@ namespace StarChef
                         }
                     }
                     break;
-            case (uint)SCActorTypes.eSCActorGardener:
+            case (uint)SCActorSubTypes.eSCActorTypeGardener:
                     SingularSDK.Event( SCEventNames.ACADEMYLEVELUPGRADE, "Gardener_"+ name +"_Upgrade", "Level_"+level);
                     break;
-            case (uint)SCActorTypes.eSCActorSinger:
-            case (uint)SCActorTypes.eSCActorBartender:
-            case (uint)SCActorTypes.eSCActorSpecialMayor:
-            case (uint)SCActorTypes.eSCActorClass:
-            case (uint)SCActorTypes.eSCActorSpecialCustomer:
+            case (uint)SCActorSubTypes.eSCActorTypeSinger:
+            case (uint)SCActorSubTypes.eSCActorTypeBarTender:
+            case (uint)SCActorSubTypes.eSCActorTypeCaterer:
+            case (uint)SCActorSubTypes.eSCActorTypeDeliveryGuy:
+            case (uint)SCActorSubTypes.eSCActorTypeFortuneHutGuy:
                     // The "Others" event name has no underscore before the character name, unlike
                     // the other categories.
                     SingularSDK.Event( SCEventNames.ACADEMYLEVELUPGRADE, "Others"+ name +"_Upgrade", "Level_"+level);
@@ -1533,7 +1533,7 @@ namespace StarChef
         {
             uint objId = 0;
             
-            List<SCGameObject> gameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCUserObjectEntityIds.eSCUserObjectEntityAcademy);
+            List<SCGameObject> gameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIDAcademyBuilding);
             
             if(gameObjList.Count > 0)
             {
@@ -1564,9 +1564,9 @@ namespace StarChef
 
         private void CheckAndShowSinger()
         {
-            if(IsTraningCharacterWithEntityId((int)SCEntityIdsHeader.kEntityIdSinger) == false)
+            if(IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdSinger) == false)
             {
-                List<SCGameObject> singerObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCUserObjectEntityIds.eSCUserObjectEntitySinger);
+                List<SCGameObject> singerObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdSingerStage);
                 
                 if(singerObjectList.Count > 0)
                 {
@@ -1590,53 +1590,53 @@ namespace StarChef
             List<SCGameEntity> entityList = new List<SCGameEntity>();
 
             //chefs
-            entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityHead1));
-            entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityHead2));
+            entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeFemaleChef));
+            entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeMaleChef));
 
             //Waiter
-            entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdWaiter));
-            entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdWaiterII));
-            entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdJessie));
+            entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdDefaultWaiter));
+            entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdFatWaiter));
+            entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdThirdWaiter));
             
-            if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCGameTerrainGroupHeader.kSCUnlocakbleTerrainGroupPoolPartyLady) == true)
+            if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCTerrainGroups.eSCTerrainGroupPoolParty) == true)
             {
-                entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdBenee));
+                entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdPoolPartyWaiter));
             }
 
-			if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCGameTerrainGroupHeader.kSCUnlocakbleTerrainGroupRosalie) == true)
+			if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCTerrainGroups.eSCTerrainGroupGarden) == true)
 			{
-				entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdRosalie));
+				entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdGardenWaiter));
 			}
             
             //line cooks
-			entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityBenee));
-			entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityBenee2));	
-            entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdKimki));
+			entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeFemaleLineCook));
+			entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList( SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeMaleLineCook));	
+            entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdTedCleaner));
 
             //Gardeners
-            entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdGardener));
+            entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdGardener));
 
-            if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCGameTerrainGroupHeader.kSCUnlockableTerrainGroupGardenerII) == true)
+            if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCTerrainGroups.eSCTerrainGroupGardenerTwo) == true)
             {
-                entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdGardenerII));
+                entityList.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdGardener2));
             }
             
             //Bartender
-            if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCGameTerrainGroupHeader.kSCUnlocakbleTerrainGroupBartenders) == true)
+            if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCTerrainGroups.eSCTerrainGroupBartenders) == true)
             {
-                entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityRufus));
+                entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeBarTender));
             }
             
-            if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCGameTerrainGroupHeader.kSCUnlocakbleTerrainGroupKimki) == true)
+            if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCTerrainGroups.eSCTerrainGroupCatering) == true)
             {
-                entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityJimK));
+                entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeCaterer));
             }
             
-            entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityPeeps));
+            entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeSinger));
             
-            entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityCustomer));
+            entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeDeliveryGuy));
             
-            entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntityIds.eSCCharacterEntityEntityCaterer));
+            entityList.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeFortuneHutGuy));
 
             foreach(SCGameEntity gameEntity in entityList)
             {
@@ -1680,7 +1680,7 @@ namespace StarChef
                         flag = true;
                     }
                     else if( (upgradeInfo.GetRequiredChefHats() > 0) &&
-                            (SCUserDetailsManager.Instance.GetChefHats((int)ChefHatTypes.RegularChefHat) >= upgradeInfo.GetRequiredChefHats()))
+                            (SCUserDetailsManager.Instance.GetChefHats((int)SCChefHatsType.eSCChefHatsStandardId) >= upgradeInfo.GetRequiredChefHats()))
                     {
                         flag = true;
                     }
@@ -1715,8 +1715,8 @@ namespace StarChef
 
             if(entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor)
             {
-                if( (entity.GetEntitySubType() == (uint)SCActorTypes.eSCActorChef)||
-                   (entity.GetEntitySubType() == (uint)SCActorTypes.eSCActorSpecialChef))
+                if( (entity.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeFemaleChef)||
+                   (entity.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeMaleChef))
                 {
                     if( (isEntityUnlocked == true) &&
                         (IsChefHired(entity) == false))
@@ -1729,26 +1729,26 @@ namespace StarChef
 			// For waiters, the table and hire checks below override the level and star result. A
 			// waiter that passes them is unlocked at any user level.
 			if( (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor) &&
-			   (entity.GetEntitySubType() == (uint)SCActorTypes.eSCActorWaiter))
+			   (entity.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeWaiter))
 			{
-				List<SCGameObject> tableGameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeObjectTypes.eSCTableObject);
+				List<SCGameObject> tableGameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable);
                 
-                if( (entity.GetEntityID() == (uint)SCEntityIdsHeader.kEntityIdJessie)&&
+                if( (entity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdThirdWaiter)&&
                    (tableGameObjList.Count < SCGameVariablesConfigManager.Instance().GetTableCntToUnlktirdWaiter()))
                 {
 					isEntityUnlocked = false;
                 }
-                else if( (entity.GetEntityID() == (uint)SCEntityIdsHeader.kEntityIdJessie)&&
+                else if( (entity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdThirdWaiter)&&
                         (SCUserDetailsManager.Instance.GetHasHiredThirdWaiter() == false))
                 {
 					isEntityUnlocked = false;
                 }
-				else if( (entity.GetEntityID() == (uint)SCEntityIdsHeader.kEntityIdWaiterII)&&
+				else if( (entity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdFatWaiter)&&
 				        (tableGameObjList.Count < 4))
 				{
 					isEntityUnlocked = false;
 				}
-                else if( (entity.GetEntityID() == (uint)SCEntityIdsHeader.kEntityIdRosalie) &&
+                else if( (entity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdGardenWaiter) &&
 					    (SCGameStateManager.Instance.GetGardenRestaurantContructedLevel () <= 0) )
                 {
                     isEntityUnlocked = false;
@@ -1763,7 +1763,7 @@ namespace StarChef
 			int gardenRestaurantLevel = SCGameStateManager.Instance.GetGardenRestaurantContructedLevel() - 1; 
 			if (gardenRestaurantLevel <= 0)
 			{
-				if (entity.GetAssociatedItems().Count > 0 && entity.GetAssociatedItems()[0].mItemID == (uint)SCItemEntityIds.SCItemEntityOrderChit || entity.GetEntityID() == (uint)SCItemEntityIds.SCItemEntityOrderChit)
+				if (entity.GetAssociatedItems().Count > 0 && entity.GetAssociatedItems()[0].mItemID == (uint)SCGameEntityId.eSCGameEntityIdGardenBBq || entity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdGardenBBq)
 				{
 					isEntityUnlocked = false;
 				}
@@ -1858,21 +1858,21 @@ namespace StarChef
 		{
 			bool status = true;
 			int waiterCount = 0;
-			if((inEntityId == (int)SCEntityIdsHeader.kEntityIdWaiter) || 
-			   (inEntityId == (int)SCEntityIdsHeader.kEntityIdWaiterII) ||
-			   (inEntityId == (int)SCEntityIdsHeader.kEntityIdJessie))
+			if((inEntityId == (int)SCGameEntityId.eSCGameEntityIdDefaultWaiter) || 
+			   (inEntityId == (int)SCGameEntityId.eSCGameEntityIdFatWaiter) ||
+			   (inEntityId == (int)SCGameEntityId.eSCGameEntityIdThirdWaiter))
 			{
-				if(IsEntityUnlocked(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdWaiter)) == true)
+				if(IsEntityUnlocked(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdDefaultWaiter)) == true)
 				{
 					waiterCount++;
 				}
 				
-				if(IsEntityUnlocked(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdWaiterII)) == true)
+				if(IsEntityUnlocked(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdFatWaiter)) == true)
 				{
 					waiterCount++;
 				}
 				
-				if(IsEntityUnlocked(SCGameEntityManager.Instance.GetGameEntity((uint)SCEntityIdsHeader.kEntityIdJessie)) == true)
+				if(IsEntityUnlocked(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdThirdWaiter)) == true)
 				{
 					waiterCount++;
 				}
@@ -1882,15 +1882,15 @@ namespace StarChef
 				{
 					SCAcademySlotInfo info = mSlotInfoList[i];
 					
-					if(info.GetUpgradingEntityId() == (int)SCEntityIdsHeader.kEntityIdWaiter)
+					if(info.GetUpgradingEntityId() == (int)SCGameEntityId.eSCGameEntityIdDefaultWaiter)
 					{
 						upgradingWaiterCount++;
 					}
-					else if(info.GetUpgradingEntityId() == (int)SCEntityIdsHeader.kEntityIdWaiterII)
+					else if(info.GetUpgradingEntityId() == (int)SCGameEntityId.eSCGameEntityIdFatWaiter)
 					{
 						upgradingWaiterCount++;
 					}
-					else if(info.GetUpgradingEntityId() == (int)SCEntityIdsHeader.kEntityIdJessie)
+					else if(info.GetUpgradingEntityId() == (int)SCGameEntityId.eSCGameEntityIdThirdWaiter)
 					{
 						upgradingWaiterCount++;
 					}

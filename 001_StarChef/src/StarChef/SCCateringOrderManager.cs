@@ -15,6 +15,8 @@ namespace StarChef
 		public int mArrivedCaterTruckID = 0;
 		public int mCatererId = 0;
 		public const int NUMBER_OF_CONTAINERS = 3;
+		// The timed catering truck of the community event.
+		public const int SC_COMMUNITY_EVENT_TIMED_CATER_ID = (int)SCGameEntityId.eSCGameEntityIdCommunityTruck;
 		public List<string> mPreviousEventNames = null;
 		/// <summary>
 		/// Active event per truck id (0 to 2), removed on expiry or delivery.

@@ -1662,7 +1662,7 @@ namespace StarChef
 					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowInstantDialog(SCInstantType.eSCInstantCounterItem, (uint)instantPrice, 
 						needsList,
 						new CSelectorWithParam(DoInstantFill),
-						new CSelectorWithParam(DoInstantFail) ) ;
+						new CSelectorWithParam(DoInstantFail), null ) ;
 
 					// The dialog tag is remembered so EndParty can close this dialog, and the
 					// callbacks reset it to 0.
@@ -1976,7 +1976,7 @@ namespace StarChef
         
         public void HandleRecipeCalloutTouchEndEvent(object target)
         {
-            if (SCGameObjectManager.Instance.GetGameObjectManagerStates() == SCGameObjectManagerStates.SC_GAMEOBJECT_MANAGER_STATE_ACTIVE)
+            if (SCGameObjectManager.Instance.GetGameObjectManagerStates() == SCGameObjectManagerStates.Idle)
             {
                 if (target != null)
                 {
@@ -2029,7 +2029,7 @@ namespace StarChef
 
         public void HandleRecipeRequestTouchEndEvent(object target)
         {
-            if (SCGameObjectManager.Instance.GetGameObjectManagerStates() == SCGameObjectManagerStates.SC_GAMEOBJECT_MANAGER_STATE_ACTIVE)
+            if (SCGameObjectManager.Instance.GetGameObjectManagerStates() == SCGameObjectManagerStates.Idle)
             {
                 CControlElement recipeRequestButtonControlElement = (CControlElement)target;
                 int tag = recipeRequestButtonControlElement.renderElement.GetTag();
@@ -2043,7 +2043,7 @@ namespace StarChef
         
         public void HandleTableTouchEndEvent(SCGameObject inTable)
         {
-            if (SCGameObjectManager.Instance.GetGameObjectManagerStates() == SCGameObjectManagerStates.SC_GAMEOBJECT_MANAGER_STATE_ACTIVE)
+            if (SCGameObjectManager.Instance.GetGameObjectManagerStates() == SCGameObjectManagerStates.Idle)
             {
                 if (inTable != null)
                 {
@@ -2063,7 +2063,7 @@ namespace StarChef
         
         public void HandleGuestHappinessBubbleTouchEndEvent(SCGameObject inBubble)
         {
-            if (SCGameObjectManager.Instance.GetGameObjectManagerStates() == SCGameObjectManagerStates.SC_GAMEOBJECT_MANAGER_STATE_ACTIVE)
+            if (SCGameObjectManager.Instance.GetGameObjectManagerStates() == SCGameObjectManagerStates.Idle)
             {
                 CRenderElement bubbleRenderElement = inBubble.GetRenderElementRef();
                 if (bubbleRenderElement.IsVisible())

@@ -255,7 +255,7 @@ namespace StarChef
             // Candidates are every path tile in the waiters' queuing region except the waiter's
             // own tile, so a move always picks a different tile. Duplicate tiles in the paths
             // raise their chance of being picked.
-            SCTrafficRegion lRegionDetails = SCTrafficDetailsConfigManager.Instance.GetTrafficRegionDetails((uint)SCTrafficDetailsConfigManager.eTrafficRegion.QUEUING_WAITERS);
+            SCTrafficRegion lRegionDetails = SCTrafficDetailsConfigManager.Instance.GetTrafficRegionDetails((uint)ECTrafficRegionNumber.eSCRegionNumberPoolPartyWaiterPos);
             if (lRegionDetails != null)
             {
                 for (int lCol = 0; lCol < lRegionDetails.mRegionPaths.Count; lCol++)

@@ -6,8 +6,13 @@ namespace StarChef
     /// </summary>
     public enum SCTerrainGroups
     {
+        eSCTerrainGroupBartenders = 1,
+        eSCTerrainGroupGardenerTwo = 11,
         eParkingLot = 18,
         eSCTerrainGroupGarden = 20,
+        eSCTerrainGroupPoolParty = 21,
+        eSCTerrainGroupAcademy = 24,
+        eSCTerrainGroupCatering = 33,
         eSCTerrainGroupParkingLotExtension = 35,
         eSCTerrainGroupSnackStreet = 36,
         eSCTerrainGroupBarParty = 37,

@@ -132,7 +132,7 @@ namespace StarChef
 		{
 			WorkshopUpgradeTypes type = WorkshopUpgradeTypes.eUnknown;
 			SCGameEntity entity = SCGameEntityManager.Instance.GetGameEntity(inEntityId);
-			if (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeAppliance && entity.GetEntitySubType() == (int)SCApplianceTypes.eTypeCooking)
+			if (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeAppliance && entity.GetEntitySubType() == (int)SCApplianceSubTypes.eSCApplianceCookingStation)
 			{
 				type = WorkshopUpgradeTypes.eAppliance;
 			}
@@ -155,20 +155,20 @@ namespace StarChef
 		{
 			WorkshopUpgradeBenifitType benifitType = WorkshopUpgradeBenifitType.eFastCookTime;
 			SCGameEntity entity = SCGameEntityManager.Instance.GetGameEntity((uint)inEntityID);
-			if (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeAppliance && entity.GetEntitySubType() == (int)SCApplianceTypes.eTypeCooking)
+			if (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeAppliance && entity.GetEntitySubType() == (int)SCApplianceSubTypes.eSCApplianceCookingStation)
 			{
 				benifitType = WorkshopUpgradeBenifitType.eFastCookTime;
 			}
 			else if ( (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems && entity.GetEntitySubType() == (int)SCFarmItemTypes.eProduceFarm ) ||
-			          (inEntityID == (int)SCUpgradeEntityTypes.eEntityIngredientBulkGrow ))
+			          (inEntityID == (int)SCGameEntityId.eSCGameEntityIdSoilLayer ))
 			{
 				benifitType = WorkshopUpgradeBenifitType.eYieldFast;
 			}
-			else if( inEntityID == (int)SCUpgradeEntityTypes.eEntityWaypoint ) 
+			else if( inEntityID == (int)SCGameEntityId.eSCGameEntityIdFoodTruck ) 
 			{
 				benifitType = WorkshopUpgradeBenifitType.eSlots;
 			}
-			else if( inEntityID == (int)SCUpgradeEntityTypes.eEntityCateringTruck )
+			else if( inEntityID == (int)SCGameEntityId.eSCGameEntityIdCateringTruck )
 			{
 				benifitType = WorkshopUpgradeBenifitType.eTime;
 			}
@@ -498,7 +498,7 @@ namespace StarChef
 							{
 								SCGameEntity entity = SCGameEntityManager.Instance.GetGameEntity((uint)slotInfo.GetUpgradingEntityId());
 								string entityNameKeys = entity.GetEntityName();
-								if(entity.GetEntityID() == (uint)SCUpgradeEntityTypes.eEntityIngredientBulkGrow)
+								if(entity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdSoilLayer)
 								{
 									// The bulk grow entity uses a separate name key for its
 									// display text.
@@ -607,7 +607,7 @@ namespace StarChef
                     UpdateOfferSlotInfoList();
 				}
 				
-				WorkshopUIScene workshopUiRef = SceneHandler.Instance().GetDialogScene<WorkshopUIScene> ((int)DialogBoxRenderQueueOrder.eWorkshopUIScene);
+				WorkshopUIScene workshopUiRef = SceneHandler.Instance().GetDialogScene<WorkshopUIScene> (WorkshopUIScene.WorkshopUI_ASSET_BUNDLE_ID);
 				if (workshopUiRef) 
 				{
 					// Tutorial 365 is counted as done only when the workshop dialog is open at
@@ -653,13 +653,13 @@ namespace StarChef
 		public bool CanUpgradeMachineForFreeWithEntityId(int inEntityId)
 		{
 			bool isFree = false;
-			if(SCTutorialManager.Instance().GetTutorialHandler().IsWorkshopUITutorialActive() && inEntityId == (int)SCUpgradeEntityTypes.eEntityCatProduceFarm)
+			if(SCTutorialManager.Instance().GetTutorialHandler().IsWorkshopUITutorialActive() && inEntityId == (int)SCGameEntityId.eSCGameEntityIdSoilPlot)
 			{
 				isFree = true;
 			}
 			
 			SCEntityLevelInfo entityLevel = SCGameStateManager.Instance.GetEntityLevelInfoForId(inEntityId);
-			if(inEntityId == (int)SCUpgradeEntityTypes.eEntityCatProduceFarm && entityLevel != null &&	 entityLevel.GetEntityLevel() == 0)
+			if(inEntityId == (int)SCGameEntityId.eSCGameEntityIdSoilPlot && entityLevel != null &&	 entityLevel.GetEntityLevel() == 0)
 			{
 				isFree = true;
 			}
@@ -674,7 +674,7 @@ namespace StarChef
 		public bool HasShownWorkshopTutorial()
 		{
 			bool isShown = false;				
-			SCEntityLevelInfo entityLevel = SCGameStateManager.Instance.GetEntityLevelInfoForId((int)SCUpgradeEntityTypes.eEntityCatProduceFarm);
+			SCEntityLevelInfo entityLevel = SCGameStateManager.Instance.GetEntityLevelInfoForId((int)SCGameEntityId.eSCGameEntityIdSoilPlot);
 			if(entityLevel != null && entityLevel.GetEntityLevel() > 0)
 			{
 				isShown = true;
@@ -736,140 +736,140 @@ namespace StarChef
 			string eventName = string.Empty;
 			
 			switch (entityId) {
-				case (int)SCApplianceTypes.eTypeCooking_SoupStation:
+				case (int)SCGameEntityId.eSCGameEntityIdSoupStation:
 					{
 						eventName = "Soup_Station_Upgrade";
 						break;
 					}		
-				case (int)SCApplianceTypes.eTypeCooking_BbqGrill:
+				case (int)SCGameEntityId.eSCGameEntityIdBBQGrill:
 					{
 						eventName = "Bbq_Grill_Upgrade";
 						break;
 					}
-				case (int)SCApplianceTypes.eTypeCooking_SaladBar:
+				case (int)SCGameEntityId.eSCGameEntityIdSaladBar:
 					{
 						eventName = "Salad_Bar_Upgrade";
 						break;
 					}
-				case (int)SCApplianceTypes.eTypeCooking_FoodCutter:
+				case (int)SCGameEntityId.eSCGameEntityIdFoodCutter:
 					{
 						eventName = "Food_Cutter_Upgrade";
 						break;
 					}
-				case (int)SCApplianceTypes.eTypeCooking_SauceStation:
+				case (int)SCGameEntityId.eSCGameEntityIdSaucer:
 					{
 						eventName = "Sauce_Station_Upgrade";
 						break;
 					}			
-				case (int)SCApplianceTypes.eTypeCooking_Blender:
+				case (int)SCGameEntityId.eSCGameEntityIdBlender:
 					{
 						eventName = "Blender_Upgrade";
 						break;
 					}					
-				case (int)SCApplianceTypes.eTypeCooking_PizzaStation:
+				case (int)SCGameEntityId.eSCGameEntityIdWoodFireOven:
 					{
 						eventName = "Wood_Fired_Oven_Upgrade";
 						break;
 					}			
-				case (int)SCApplianceTypes.eTypeCooking_SpiceGrinder:
+				case (int)SCGameEntityId.eSCGameEntityIdSpiceGrinder:
 					{
 						eventName = "Spice_Grinder_Upgrade";
 						break;
 					}
-				case (int)SCApplianceTypes.eTypeCooking_JuicerNShaker:
+				case (int)SCGameEntityId.eSCGameEntityIdJuicerAndShaker:
 					{
 						eventName = "Juicer_N_Shaker_Upgrade";
 						break;
 					}				
-				case (int)SCApplianceTypes.eTypeCooking_PastaMaker:
+				case (int)SCGameEntityId.eSCGameEntityIdPastaAndNoodleMaker:
 					{
 						eventName = "Pasta_And_Noodle_Maker_Upgrade";
 						break;
 					}				
-				case (int)SCApplianceTypes.eTypeCooking_Oven:
+				case (int)SCGameEntityId.eSCGameEntityIdOven:
 					{
 						eventName = "Oven_Upgrade";
 						break;
 					}		
-				case (int)SCApplianceTypes.eTypeCooking_SushiBar:
+				case (int)SCGameEntityId.eSCGameEntityIdSushiBar:
 					{
 						eventName = "Sushi_Bar_Upgrade";
 						break;
 					}
-				case (int)SCApplianceTypes.eTypeCooking_Fryer:
+				case (int)SCGameEntityId.eSCGameEntityIdFryer:
 					{
 						eventName = "Fryer_Upgrade";
 						break;
 					}				
-				case (int)SCApplianceTypes.eTypeCooking_SauteStation:
+				case (int)SCGameEntityId.eSCGameEntityIdSauteStation:
 					{
 						eventName = "Saute_Station_Upgrade";
 						break;
 					}				
-				case (int)SCApplianceTypes.eTypeCooking_IndianStation:
+				case (int)SCGameEntityId.eSCGameEntityIdIndianStation:
 					{
 						eventName = "Indian_Station_Upgrade";
 						break;
 					}	
-				case (int)SCApplianceTypes.eTypeCooking_MexicanStation:
+				case (int)SCGameEntityId.eSCGameEntityIdMexicanStation:
 					{
 						eventName = "Mexican_Station_Upgrade";
 						break;
 					}		
-				case (int)SCApplianceTypes.eTypeCooking_TortillaPress:
+				case (int)SCGameEntityId.eSCGameEntityIdTortillaPress:
 					{
 						eventName = "Tortilla_Press_Upgrade";
 						break;
 					}	
-				case (int)SCApplianceTypes.eTypeCooking_BeverageMaker:
+				case (int)SCGameEntityId.eSCGameEntityIdBeverageStation:
 					{
 						eventName = "Beverage_Station_Upgrade";
 						break;
 					}	
-				case (int)SCApplianceTypes.eTypeCooking_CandyPress:
+				case (int)SCGameEntityId.eSCGameEntityIdCandyPress:
 					{
 						eventName = "Candy_Press_Upgrade";
 						break;
 					}				
-				case (int)SCApplianceTypes.eTypeCooking_HawaiiStation:
+				case (int)SCGameEntityId.eSCGameEntityIdHawaiiStation:
 					{
 						eventName = "Hawaii_Station_Upgrade";
 						break;
 					}		
 				
-				case (int)SCApplianceTypes.eTypeCooking_DimSumStationIndex:
+				case (int)SCGameEntityId.eSCGameEntityIdDimSumStation:
 					{
 						eventName = "Dimsum_Station_Upgrade";
 						break;
 					}		
 
-				case (int)SCUpgradeEntityTypes.eEntityIngredientProduceFarm:
+				case (int)SCGameEntityId.eSCGameEntityIdSoilPlot:
 					{
 						eventName = "Soil_Plots_Upgrade";
 						break;
 					}							
-				case (int)SCUpgradeEntityTypes.eEntityIngredientBulkGrow:
+				case (int)SCGameEntityId.eSCGameEntityIdSoilLayer:
 					{
 						eventName = "Soil_Layers_Upgrade";
 						break;
 					}						
-				case (int)SCUpgradeEntityTypes.eEntityWaypoint:			//food truck 
+				case (int)SCGameEntityId.eSCGameEntityIdFoodTruck:			//food truck 
 					{
 						eventName = "Food_Truck_Upgrade";
 						break;
 					}						
 			
-				case (int)SCUpgradeEntityTypes.eEntityCateringTruck:		//catering truck 
+				case (int)SCGameEntityId.eSCGameEntityIdCateringTruck:		//catering truck 
 					{
 						eventName = "Catering_Truck_Upgrade";
 						break;
 					}						
-				case (int)SCUpgradeEntityTypes.eEntityChopper:		//offer booth 
+				case (int)SCGameEntityId.eSCGameEntityIdOfferWall:		//offer booth 
 					{
 						eventName = "Offer_Booth_Upgrade";
 						break;
 					}	
-				case (int)SCUpgradeEntityTypes.eEntityGardenBBQGrill:		//garden bbq grill
+				case (int)SCGameEntityId.eSCGameEntityIdGardenBBq:		//garden bbq grill
 					{
 						eventName = "Outdoor_BBQ_Grill_Upgrade";
 						break;
@@ -890,12 +890,12 @@ namespace StarChef
 			string imagePath = string.Empty;
 			switch (inEntityID) 
 			{
-			case (uint)SCUpgradeEntityTypes.eEntityIngredientBulkGrow:
-			case (uint)SCUpgradeEntityTypes.eEntityIngredientProduceFarm:
-			case (uint)SCUpgradeEntityTypes.eEntityWaypoint:
-			case (uint)SCUpgradeEntityTypes.eEntityChopper:
-			case (uint)SCUpgradeEntityTypes.eEntityCateringTruck:
-			case (uint)SCUpgradeEntityTypes.eEntityGardenBBQGrill:
+			case (uint)SCGameEntityId.eSCGameEntityIdSoilLayer:
+			case (uint)SCGameEntityId.eSCGameEntityIdSoilPlot:
+			case (uint)SCGameEntityId.eSCGameEntityIdFoodTruck:
+			case (uint)SCGameEntityId.eSCGameEntityIdOfferWall:
+			case (uint)SCGameEntityId.eSCGameEntityIdCateringTruck:
+			case (uint)SCGameEntityId.eSCGameEntityIdGardenBBq:
 			{
 				    string entityName = SCGameEntityManager.Instance.GetWorkshopEnityNameForID(inEntityID);
 				    
@@ -915,7 +915,7 @@ namespace StarChef
         /// </summary>
         public void CheckForWorkshopAchievements(int inEntityId, int badgeLevel)
 		{
-			if (SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCGamePlayTerrainUnlockState.eTerrainUnlockStateColleganDebtsCleared))
+			if (SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCTerrainGroups.eSCTerrainGroupAcademy))
 			{										
 				SCGameCenterAcheivementTracker.Instance.PostAchievementWithIdentifier( SCGameCenterHeader.kAcademyContructionCompleted, 1, true );
 			}
@@ -924,27 +924,27 @@ namespace StarChef
 			int totalCount = 0;
 			
 			//Entities Upgraded to their level 1
-			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel1, (int)SCWorkshopUpgradeCategory.eUpgradeMachines);
+			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel1, (int)WorkshopUpgradeTypes.eAppliance);
 			SCGameCenterAcheivementTracker.Instance.PostAchievementWithIdentifier( SCGameCenterHeader.kNoviceMechanic, totalCount, false );
 			
 			// Entities Upgraded to their level 5
-			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel2, (int)SCWorkshopUpgradeCategory.eUpgradeMachines);
+			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel2, (int)WorkshopUpgradeTypes.eAppliance);
 			SCGameCenterAcheivementTracker.Instance.PostAchievementWithIdentifier( SCGameCenterHeader.kProficientUpgrader, totalCount, false );
 			
 			//Entities Upgraded to their level 10
-			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel3, (int)SCWorkshopUpgradeCategory.eUpgradeMachines);
+			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel3, (int)WorkshopUpgradeTypes.eAppliance);
 			SCGameCenterAcheivementTracker.Instance.PostAchievementWithIdentifier( SCGameCenterHeader.kExpertEngineer, totalCount, false );
 			
 			//Workshop Infra Upgraded to their level 1
-			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel1, (int)SCWorkshopUpgradeCategory.eUpgradeInfrastructure);
+			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel1, (int)WorkshopUpgradeTypes.eOthers);
 			SCGameCenterAcheivementTracker.Instance.PostAchievementWithIdentifier( SCGameCenterHeader.kIncomingSupportI, totalCount, false );
 			
 			//Workshop Infra Upgraded to their level 5
-			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel2, (int)SCWorkshopUpgradeCategory.eUpgradeInfrastructure);
+			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel2, (int)WorkshopUpgradeTypes.eOthers);
 			SCGameCenterAcheivementTracker.Instance.PostAchievementWithIdentifier( SCGameCenterHeader.kIncomingSupportII, totalCount, false );
 			
 			//Workshop Infra Upgraded to their level 10
-			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel3, (int)SCWorkshopUpgradeCategory.eUpgradeInfrastructure);
+			totalCount = GetCountOfEntitiesUpgradedToLevel(kEntityUpgradeAchivementLevel3, (int)WorkshopUpgradeTypes.eOthers);
 			SCGameCenterAcheivementTracker.Instance.PostAchievementWithIdentifier( SCGameCenterHeader.kIncomingSupportIII, totalCount, false );
 		}
 		
@@ -958,17 +958,17 @@ namespace StarChef
 			bool isAllUpgraded = true;
             List<SCGameEntity> entities = new List<SCGameEntity>();
 				
-			if(category == (int)SCWorkshopUpgradeCategory.eUpgradeMachines)
+			if(category == (int)WorkshopUpgradeTypes.eAppliance)
 			{
-				entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceTypes.eTypeCooking));
-				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityGardenBBQGrill));		//BBQ Grill
+				entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceSubTypes.eSCApplianceCookingStation));
+				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdGardenBBq));		//BBQ Grill
 			}
-			else if(category == (int)SCWorkshopUpgradeCategory.eUpgradeInfrastructure)
+			else if(category == (int)WorkshopUpgradeTypes.eOthers)
 			{
-				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityIngredientProduceFarm));			// Produce Farm
-				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityIngredientBulkGrow));			// Bulk Grow
-				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityWaypoint));		// Food Truck
-				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityCateringTruck));		// Catering Truck
+				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdSoilPlot));			// Produce Farm
+				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdSoilLayer));			// Bulk Grow
+				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdFoodTruck));		// Food Truck
+				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdCateringTruck));		// Catering Truck
 			}
 
 			foreach(SCGameEntity entity in entities)
@@ -1007,21 +1007,21 @@ namespace StarChef
 		{
 			bool canUpgrade = false;	 
 			List<SCGameEntity> entities = new List<SCGameEntity>();
-			entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceTypes.eTypeCooking));	
-			if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCGamePlayTerrainUnlockState.eTerrainUnlockStateGardenRestaurantStarted) &&
+			entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceSubTypes.eSCApplianceCookingStation));	
+			if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked((int)SCTerrainGroups.eSCTerrainGroupGarden) &&
 			   SCGameStateManager.Instance.GetGardenRestaurantContructedLevel() > 0)
 			{
-				SCGameEntity gardenBBQEntity = SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityGardenBBQGrill);
+				SCGameEntity gardenBBQEntity = SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdGardenBBq);
 				if(gardenBBQEntity != null)
 				{
 					entities.Add(gardenBBQEntity);
 				}
 			}
 			
-			entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityIngredientProduceFarm));			// Produce Farm
-			entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityIngredientBulkGrow));			// Bulk Grow
-			entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityWaypoint));		// Food Truck
-			entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityCateringTruck));		// Catering Truck
+			entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdSoilPlot));			// Produce Farm
+			entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdSoilLayer));			// Bulk Grow
+			entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdFoodTruck));		// Food Truck
+			entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdCateringTruck));		// Catering Truck
 
 			foreach(SCGameEntity entity in entities)
 			{
@@ -1049,7 +1049,7 @@ namespace StarChef
 		/// </summary>
 		private void UpdateEntitiesOnUpgrade(int entityId)
 		{	
-			if(entityId == (int)SCUpgradeEntityTypes.eEntityWaypoint)
+			if(entityId == (int)SCGameEntityId.eSCGameEntityIdFoodTruck)
 			{
                 // refresh the food truck on station upgrade
                 SCFoodTruckManager.Instance.RefreshFoodTruckOnUpgrade();
@@ -1063,7 +1063,7 @@ namespace StarChef
 					if(commoncookingStationObject != null )
 					{
 						SCGameEntity gameEntityRef = commoncookingStationObject.GetGameEntityRef();
-						if(gameEntityRef.GetEntitySubType() == (int)SCApplianceTypes.eTypeCooking || 
+						if(gameEntityRef.GetEntitySubType() == (int)SCApplianceSubTypes.eSCApplianceCookingStation || 
 						   gameEntityRef.GetEntitySubType() == kSlotUpgradeApplianceSubType)
 						{
 							for (int i = 0; i < commoncookingStationObject.GetSlotCookInfos().Count; i++)
@@ -1117,7 +1117,7 @@ namespace StarChef
 					{
 						isSufficient = true;
 					}
-					else if(eluInfo.GetRequiredChefHats() > 0 && SCUserDetailsManager.Instance.GetChefHats((int)SCUserChefHatRatings.eGoldenChefHat) >= eluInfo.GetRequiredChefHats())
+					else if(eluInfo.GetRequiredChefHats() > 0 && SCUserDetailsManager.Instance.GetChefHats((int)SCChefHatsType.eSCChefHatsStandardId) >= eluInfo.GetRequiredChefHats())
 					{
 						isSufficient = true;
 					}
@@ -1202,18 +1202,18 @@ namespace StarChef
 			
 			switch(entityType)
 			{
-			case (int)SCWorkshopUpgradeCategory.eUpgradeMachines:
+			case (int)WorkshopUpgradeTypes.eAppliance:
 			{
-				entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceTypes.eTypeCooking));
-				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityGardenBBQGrill));		//BBQ Grill
+				entities.AddRange(SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceSubTypes.eSCApplianceCookingStation));
+				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdGardenBBq));		//BBQ Grill
 				break;
 			}
-			case (int)SCWorkshopUpgradeCategory.eUpgradeInfrastructure:
+			case (int)WorkshopUpgradeTypes.eOthers:
 			{
-				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityIngredientProduceFarm));			// Produce Farm
-				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityIngredientBulkGrow));			// Bulk Grow
-				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityWaypoint));		// Food Truck
-				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCUpgradeEntityTypes.eEntityCateringTruck));		// Catering Truck
+				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdSoilPlot));			// Produce Farm
+				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdSoilLayer));			// Bulk Grow
+				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdFoodTruck));		// Food Truck
+				entities.Add(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdCateringTruck));		// Catering Truck
 				break;
 			}
 			}

@@ -177,14 +177,14 @@ namespace StarChef
               SCDiscountInfo groupTypeDiscount = (SCDiscountInfo) null;
               if (this.mNeedsUpgradeThroughChefHat)
               {
-                UIUtilities.FillImageFromResources(this.mTraineeLevelInfo.mCurrencyImg, "assets/images/ui_graphics/gameplay_scene/chef_hat_standard_icon.png", (string) null);
+                UIUtilities.FillImageFromResources(this.mTraineeLevelInfo.mCurrencyImg, "assets/images/ui_graphics/gameplay_scene/chef_hat_standard_icon.png", null);
                 ((Component) this.mTraineeLevelInfo.mCurrencyImg).GetComponent<RectTransform>().sizeDelta = new Vector2(this.mCurrencyImageSize.x * 0.8f, this.mCurrencyImageSize.y * 0.8f);
               }
               if (SCWorkshopOfferManager.Instance.DoesOfferExistsForType(this.mOfferGroupType))
                 groupTypeDiscount = SCWorkshopOfferManager.Instance.GetDiscountInfoForGroupType(this.mOfferGroupType);
               if (this.mNeedsUpgradeThroughChefHat)
               {
-                UIUtilities.FillImageFromResources(this.mTraineeLevelInfo.mOfferCurrencyImg, "assets/images/ui_graphics/gameplay_scene/chef_hat_standard_icon.png", (string) null);
+                UIUtilities.FillImageFromResources(this.mTraineeLevelInfo.mOfferCurrencyImg, "assets/images/ui_graphics/gameplay_scene/chef_hat_standard_icon.png", null);
                 ((Component) this.mTraineeLevelInfo.mOfferCurrencyImg).GetComponent<RectTransform>().sizeDelta = new Vector2(this.mOfferCurrencyImageSize.x * 0.8f, this.mOfferCurrencyImageSize.y * 0.8f);
               }
               bool flag = false;
@@ -267,9 +267,9 @@ namespace StarChef
             if ((UnityEngine.Object) this.mTraineeLevelInfo.mProfilePicAnimGO != (UnityEngine.Object) null)
               this.mTraineeLevelInfo.mProfilePicAnimGO.SetActive(true);
             if (SCUtilities.IsDeviceIPad())
-              UIUtilities.FillImage(this.mTraineeLevelInfoHolder.GetComponent<Image>(), "assets/images/ui_graphics/common/chef_white_panel.png", (string) null, "gen_texture/", true);
+              UIUtilities.FillImage(this.mTraineeLevelInfoHolder.GetComponent<Image>(), "assets/images/ui_graphics/common/chef_white_panel.png", null, "gen_texture/", true);
             else
-              UIUtilities.FillImage(this.mTraineeLevelInfoHolder.GetComponent<Image>(), "assets/images/ui_graphics/common/chef_white_panel_iphone.png", (string) null, "gen_texture/", true);
+              UIUtilities.FillImage(this.mTraineeLevelInfoHolder.GetComponent<Image>(), "assets/images/ui_graphics/common/chef_white_panel_iphone.png", null, "gen_texture/", true);
           }
         }
       }
@@ -345,7 +345,7 @@ namespace StarChef
             else
               this.mTraineeLevelUpgradeInfo.m1stLevelBenifitInfo.mTrainingBenifitTxt.SetText("+" + (object) levelUpgradeInfo.GetBenifitPercent() + "%");
             if (!string.IsNullOrEmpty(imgPath))
-              UIUtilities.FillImage(this.mTraineeLevelUpgradeInfo.m1stLevelBenifitInfo.mBenifitTypeImg, imgPath, (string) null, "gen_texture/", true);
+              UIUtilities.FillImage(this.mTraineeLevelUpgradeInfo.m1stLevelBenifitInfo.mBenifitTypeImg, imgPath, null, "gen_texture/", true);
           }
           else
           {
@@ -376,7 +376,7 @@ namespace StarChef
               this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mTrainingBenifitTxt.SetText(string.Empty);
             }
             if (!string.IsNullOrEmpty(imgPath))
-              UIUtilities.FillImage(this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mBenifitTypeImg, imgPath, (string) null, "gen_texture/", true);
+              UIUtilities.FillImage(this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mBenifitTypeImg, imgPath, null, "gen_texture/", true);
           }
           if (this.mHasCompletedAllUpgrades)
           {
@@ -488,7 +488,7 @@ namespace StarChef
     public void FlipWorkshopListItem(Action onComplete = null)
     {
       // During a tutorial only the tap it expects is allowed through.
-      if (!SCTutorialManager.Instance().GetTutorialHandler().WorkshopUICanHandleTap(TutorialStates.eTutorialTriggerType.eFlipWorkShopListItem, this.mIndex))
+      if (!SCTutorialManager.Instance().GetTutorialHandler().WorkshopUICanHandleTap(3, this.mIndex))
         return;
       // Taps during an animation are ignored so the two faces never flip halfway.
       if (!this.mIsAnimating)
@@ -498,7 +498,7 @@ namespace StarChef
           this.FlipFaces(this.mTraineeLevelUpgradeInfoHolder, this.mTraineeLevelInfoHolder, onComplete);
           this.mIsShowingUpgradeInfo = false;
           ((WorkshopUIScene) this.mDelegate).HideArrow();
-          SCTutorialManager.Instance().GetTutorialHandler().WorkshopUITapCallback(TutorialStates.eTutorialTriggerType.eFlipBackWorkShopListItem);
+          SCTutorialManager.Instance().GetTutorialHandler().WorkshopUITapCallback(4);
         }
         else if (!this.mNeedToShoweRemTime && !this.mIsUnderConstruction)
         {
@@ -506,7 +506,7 @@ namespace StarChef
           this.FlipFaces(this.mTraineeLevelInfoHolder, this.mTraineeLevelUpgradeInfoHolder, onComplete);
           this.mIsShowingUpgradeInfo = true;
           ((WorkshopUIScene) this.mDelegate).HideArrow();
-          SCTutorialManager.Instance().GetTutorialHandler().WorkshopUITapCallback(TutorialStates.eTutorialTriggerType.eFlipBackWorkShopListItem);
+          SCTutorialManager.Instance().GetTutorialHandler().WorkshopUITapCallback(4);
         }
         else
           this.FlipNotAllowedAnim(this.mTraineeLevelInfoHolder);
@@ -519,7 +519,7 @@ namespace StarChef
         return;
       this.TrainToUpgrade();
       ((WorkshopUIScene) this.mDelegate).HideArrow();
-      SCTutorialManager.Instance().GetTutorialHandler().WorkshopUITapCallback(TutorialStates.eTutorialTriggerType.eTrainToUpgradeInWorkshopUIScene);
+      SCTutorialManager.Instance().GetTutorialHandler().WorkshopUITapCallback(5);
     }
 
     public void OnClickSpeedUpBtn()
@@ -538,7 +538,7 @@ namespace StarChef
         {
           this.mHasTappedOnceOnSpeedUp = true;
           SCUtilities.ShowFlyingTextForObject(((Component) this.mTraineeLevelInfo.mSpeedUpBtn).gameObject, "TAP_TO_CONFIRM", false);
-          AnimationManager.Instance().LoadGuideAnimationForElement(((Component) this.mTraineeLevelInfo.mSpeedUpBtn).gameObject, "guide/button_resize_anim", true, (Action) null);
+          AnimationManager.Instance().LoadGuideAnimationForElement(((Component) this.mTraineeLevelInfo.mSpeedUpBtn).gameObject, "guide/button_resize_anim", true, null);
         }
       }
       else
@@ -602,7 +602,7 @@ namespace StarChef
         else if (SCUserDetailsManager.Instance.GetCoinsCount() < num1)
         {
           flag = false;
-          SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyCoins, (uint) num1, new CSelectorWithParam(this.OutOfCurrencyDialogBuyDelegate), (object) null);
+          SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyCoins, (uint) num1, new CSelectorWithParam(this.OutOfCurrencyDialogBuyDelegate), null);
         }
         if (!flag)
           return;
@@ -714,7 +714,7 @@ namespace StarChef
         if (!SCWorkshopManager.Instance().CanUpgradeMachineForFreeWithEntityId(this.mItemGameEnityID) && SCRevChefChallengeEventManager.Instance().IsEnabledRewardFreeSkipOrSpeedup())
           SCRevChefChallengeEventManager.Instance().AddToFreeSkipOrSpeedupCount();
         ((WorkshopUIScene) this.mDelegate).HideArrow();
-        SCTutorialManager.Instance().GetTutorialHandler().WorkshopUITapCallback(TutorialStates.eTutorialTriggerType.eSpeedUpLevelUpgradeInWorkshopUIScene);
+        SCTutorialManager.Instance().GetTutorialHandler().WorkshopUITapCallback(6);
         // This is set before the upgrade call so repeated taps return at the top. Nothing in this
         // class sets it back to false after Awake.
         this.mIsShowingCompletionDialog = true;
@@ -810,7 +810,7 @@ namespace StarChef
       else
       {
         string entityImagePathForId = SCWorkshopManager.Instance().GetWorkshopEntityImagePathForID((uint) this.mItemGameEnityID);
-        UIUtilities.FillImageFromResources(inImage, entityImagePathForId, (string) null);
+        UIUtilities.FillImageFromResources(inImage, entityImagePathForId, null);
         inImage.color = Color.white;
       }
       // Locked entities are drawn with the grey stencil material, and unlocked ones have it

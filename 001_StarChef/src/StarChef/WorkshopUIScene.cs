@@ -8,6 +8,8 @@ namespace StarChef
 {
 	public class WorkshopUIScene : DialogScene , ListDelegate, SelectableViewDelegate
 	{
+		// The dialog tag this scene is loaded and found under.
+		public const int WorkshopUI_ASSET_BUNDLE_ID = 50005;
 		public Text mSceneHeaderTxt;
 		public Text mTapOnToTrainTxt;
 		public TabOnOffControl mWorkshopTabAppliance;
@@ -49,7 +51,7 @@ namespace StarChef
 				SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUIButtonsVisibility(false, true, false);
 				if (!SCUtilities.IsDeviceIPad())
 				{
-					SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUITopMenuVisibility(false);
+					SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUITopMenuVisibility(false, true);
 				}
 			}
 
@@ -79,7 +81,7 @@ namespace StarChef
 				SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUIButtonsVisibility(true, true, false);
 				if (!SCUtilities.IsDeviceIPad())
 				{
-					SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUITopMenuVisibility(true);
+					SCUserInterfaceManager.Instance().GetUserInterfaceScene().SetUITopMenuVisibility(true, true);
 				}
 			}
 
@@ -115,7 +117,7 @@ namespace StarChef
 				WorkshopUISlot slot = mWorkshopSlots[i];
 				string slotTxt = CLocalizationManager.Instance().GetLocalizedStringForKey("SLOT", string.Empty);
 				// Slot labels are 1-based. The slot at index 0 is shown as slot 1.
-				slotTxt = slotTxt.CStringWithFormat( new object[] {(i+1)} );
+				slotTxt = Neuron.CUtilities.CStringWithFormat(slotTxt, new object[] {(i+1)} );
 				slot.mSlotTxt.SetText(slotTxt);
 				slot.ResetSlot();
 			}
