@@ -7,7 +7,8 @@ namespace StarChef
     {
         eCloseControlTag = 0,
         eDayControlTag = 1,
-        eInfoControlTag = 2
+        eInfoControlTag = 2,
+        eChallengeDetailsTag = 3
     }
     /// <summary>
     /// Three levels, ordered from easy to hard.
@@ -105,7 +106,8 @@ namespace StarChef
     public enum SCChefChallengeGoalControlTag
     {
         eCloseControlTag = 0,
-        eContainerControlTag = 1
+        eContainerControlTag = 1,
+        eGoalDetailDialogTag = 2
     }
     /// <summary>
     /// The percent field has no range enforced here.

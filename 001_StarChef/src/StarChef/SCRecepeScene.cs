@@ -21,6 +21,7 @@ namespace StarChef
 		eSCRecipeCookButton = 5151,
 		eSCRecipeCookText = 6151,
 		eSCRecipeCookButtonImage = 9450,
+		eSCRecipeCookDetailsServingsBg = 4456,
 	}
 	
 	// SCRecipeCookSceneTags

@@ -362,7 +362,7 @@ namespace StarChef
                     {
                         // Only the first soup station is used; with none placed no recipe UI
                         // opens.
-                        List<SCGameObject> soupPots = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceSoupStation);
+                        List<SCGameObject> soupPots = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation);
                         if (soupPots.Count > 0)
                         {
                             SCUserInterfaceManager.Instance().ShowRecipePreparationUIWithID(soupPots[0].GetObjectID());
@@ -371,7 +371,7 @@ namespace StarChef
                     break;
                 case 19:
                     {
-                        List<SCGameObject> inventoryStores = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreInventoryStoreFront);
+                        List<SCGameObject> inventoryStores = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeDairy);
                         if (inventoryStores.Count > 0)
                         {
                             SCUserInterfaceManager.Instance().ShowIngredientStoreUIWithID(inventoryStores[0].GetObjectID());
@@ -414,7 +414,7 @@ namespace StarChef
                             ingredientsScene.UpdateIngredientSceneForTutorialStart(inTutorialNum);
                         }
 
-                        List<SCGameObject> inventoryStores = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreInventoryStoreFront);
+                        List<SCGameObject> inventoryStores = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeDairy);
                         if (inventoryStores.Count > 0)
                         {
                             SCUserInterfaceManager.Instance().ShowIngredientStoreUIWithID(inventoryStores[0].GetObjectID());
@@ -432,7 +432,7 @@ namespace StarChef
                     }
                 case 22:
                     {
-                        List<SCGameObject> inventoryStores = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreInventoryStoreFront);
+                        List<SCGameObject> inventoryStores = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeDairy);
                         if (inventoryStores.Count > 0)
                         {
                             SCUserInterfaceManager.Instance().ShowIngredientStoreUIWithID(inventoryStores[0].GetObjectID());
@@ -446,7 +446,7 @@ namespace StarChef
                         // under other schemas they do nothing.
                         if (SCUtilities.IsTutorialSchemaType2())
                         {
-                            List<SCGameObject> soupPots = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceSoupStation);
+                            List<SCGameObject> soupPots = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation);
                             if (soupPots.Count > 0)
                             {
                                 SCUserInterfaceManager.Instance().ShowRecipePreparationUIWithID(soupPots[0].GetObjectID());
@@ -457,7 +457,7 @@ namespace StarChef
                 case 24:
                 case 25:
                     {
-                        List<SCGameObject> soupPots = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceSoupStation);
+                        List<SCGameObject> soupPots = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation);
                         if (soupPots.Count > 0)
                         {
                             SCUserInterfaceManager.Instance().ShowRecipePreparationUIWithID(soupPots[0].GetObjectID());
@@ -574,7 +574,7 @@ namespace StarChef
                                 // Assumes every id in the on-screen list resolves to an object; a
                                 // null here would throw.
                                 SCGameEntity kGameEntity = kTemp.GetGameEntityRef();
-                                if (kGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor && kGameEntity.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorGardner)
+                                if (kGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor && kGameEntity.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeGardener)
                                 {
                                     mGardnerID = kPurchasedObjectsOnScreen[i];
                                     break;
@@ -594,7 +594,7 @@ namespace StarChef
                 case 49:
                     {
                         RestoreActiveState(false);
-                        List<SCGameObject> kFarms = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCFarmSubTypes.eSCFarmPlot);
+                        List<SCGameObject> kFarms = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil);
                         if (kFarms.Count > 0)
                         {
                             foreach (SCGameObject kFarm in kFarms)
@@ -602,7 +602,7 @@ namespace StarChef
                                 // Only the first empty plot with no sub objects is focused and
                                 // highlighted. Every plot is then activated, whether or not an
                                 // empty one was found.
-                                if (kFarm.GetSubObjects().Count == 0 && kFarm.GetObjectDesignState() == SCGameObject.SCObjectDesignStates.eSCObjectDesignStatesEmpty)
+                                if (kFarm.GetSubObjects().Count == 0 && kFarm.GetObjectDesignState() == SCGameObjectDesignStates.eSCGameObjectStateIdle)
                                 {
                                     FocusCameraOnObject(kFarm.GetObjectID());
                                     HighlightObject(kFarm.GetObjectID(), true);
@@ -782,10 +782,10 @@ namespace StarChef
                     break;
                 case 113:
                     {
-                        List<SCGameObject> kSingerStages = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeSpecial, (uint)SCSpecialSubTypes.eSCSpecialSingerStage);
+                        List<SCGameObject> kSingerStages = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeSpecial, (uint)SCSpecialSubTypes.eSCSpecialTypeStage);
                         if (kSingerStages.Count > 0)
                         {
-                            SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialSubTypes.eSCSpecialSingerStage, kSingerStages[0].GetObjectID());
+                            SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialSubTypes.eSCSpecialTypeStage, kSingerStages[0].GetObjectID());
                         }
                         SpecialObjectUIScene kSpecialUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>(17003);
                         if (kSpecialUIScene != null)
@@ -799,10 +799,10 @@ namespace StarChef
                     }
                 case 114:
                     {
-                        List<SCGameObject> kSingerStages = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeSpecial, (uint)SCSpecialSubTypes.eSCSpecialSingerStage);
+                        List<SCGameObject> kSingerStages = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeSpecial, (uint)SCSpecialSubTypes.eSCSpecialTypeStage);
                         if (kSingerStages.Count > 0)
                         {
-                            SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialSubTypes.eSCSpecialSingerStage, kSingerStages[0].GetObjectID());
+                            SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialSubTypes.eSCSpecialTypeStage, kSingerStages[0].GetObjectID());
                         }
                         SpecialObjectUIScene kSpecialUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>(17003);
                         if (kSpecialUIScene != null)
@@ -864,7 +864,7 @@ namespace StarChef
                 case 129:
                 case 130:
                     {
-                        List<SCGameObject> kFoodTrucks = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreFoodTruckyard);
+                        List<SCGameObject> kFoodTrucks = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeSpice);
                         if (kFoodTrucks.Count > 0)
                         {
                             SCGameObject kParkFoodTruck = kFoodTrucks[0];
@@ -876,7 +876,7 @@ namespace StarChef
 
                 case 131:
                     {
-                        List<SCGameObject> kFoodTrucks = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreFoodTruckyard);
+                        List<SCGameObject> kFoodTrucks = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeSpice);
                         if (kFoodTrucks.Count > 0)
                         {
                             SCGameObject kParkFoodTruck = kFoodTrucks[0];
@@ -983,7 +983,7 @@ namespace StarChef
                     {
                         SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowBottomRightButtonsForTutorials(false);
 
-                        List<SCGameObject> kCatererCustomers = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCActorSubTypes.eSCActorCatererCustomer);
+                        List<SCGameObject> kCatererCustomers = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCActorSubTypes.eSCActorTypeCaterer);
                         if (kCatererCustomers.Count > 0)
                         {
                             SCGameObject kActor = kCatererCustomers[0];

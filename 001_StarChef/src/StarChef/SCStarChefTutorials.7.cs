@@ -206,17 +206,17 @@ namespace StarChef
                 case 287:
 					// Under schema type 2, the order details panel gets an arrow in addition to
 					// the serve button animation. The same pattern is used in cases 6 and 70.
-					OrderViewScene lOrderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>( ( uint ) DialogViewNames.ORDER_DIALOG );
+					OrderViewScene lOrderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>( SceneHandler.SceneType.OrderViewScene );
                     if ( lOrderViewScene != null )
                     {
 						if ( SCUtilities.IsTutorialSchemaType2() )
 						{
 							HighlightUIElement( lOrderViewScene.mOrderDetailsPanelHolder, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-												( uint ) DialogViewNameIDs.ORDER_DIALOG_ID , ( uint )ActorUIBaseIDS.ORDER_DETAILS_PANEL_HOLDER, 0, 0 );
+												( uint ) SceneHandler.SceneType.OrderViewScene , ( uint )OrderViewSceneTags.eOrderServeButtonTag, 0, 0 );
 						}
 						
 						HighlightUIElement( lOrderViewScene.mOrderServeButtonTag.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-					  						( uint ) DialogViewNameIDs.ORDER_DIALOG_ID , ( uint )ActorUIBaseIDS.ORDER_SERVE_BUTTON, 0, 0 );
+					  						( uint ) SceneHandler.SceneType.OrderViewScene , ( uint )OrderViewSceneTags.eOrderServeButtonTag, 0, 0 );
                     }
                     break;
 
@@ -229,7 +229,7 @@ namespace StarChef
                     }
                     // When step 5 completes, the order view is updated before the first order
                     // paper gets its glow, paper animation and arrow highlights.
-                    OrderViewScene lOrderView = SceneHandler.Instance().GetDialogScene<OrderViewScene>( ( uint )DialogViewNames.ORDER_DIALOG );
+                    OrderViewScene lOrderView = SceneHandler.Instance().GetDialogScene<OrderViewScene>( SceneHandler.SceneType.OrderViewScene );
                     if ( lOrderView != null )
                     {
                         lOrderView.UpdateOrderViewForTutorialEnd( ( int ) inTutorialNum );
@@ -237,13 +237,13 @@ namespace StarChef
                         // This assumes mOrderWheelPapers has at least one entry. An empty array
                         // throws here.
                         HighlightUIElement(	lOrderView.mOrderWheelPapers[0].gameObject, SCTutHighlightTypes.eSCTutUIElementGlowHighlight, false,
-											( uint )DialogViewNameIDs.ORDER_DIALOG_ID, ( uint )ActorUIBaseIDS.ORDER_WHEEL_PAPERS, 0, 0 );
+											( uint )SceneHandler.SceneType.OrderViewScene, ( uint )OrderViewSceneTags.eFirstOrderPaperTag, 0, 0 );
 
                         HighlightUIElement(	lOrderView.mOrderWheelPapers[0].gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationPaper, false,
-											( uint )DialogViewNameIDs.ORDER_DIALOG_ID, ( uint )ActorUIBaseIDS.ORDER_WHEEL_PAPERS, 0, 0 );
+											( uint )SceneHandler.SceneType.OrderViewScene, ( uint )OrderViewSceneTags.eFirstOrderPaperTag, 0, 0 );
                         
 						HighlightUIElement(	lOrderView.mOrderWheelPapers[0].gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-											( uint )DialogViewNameIDs.ORDER_DIALOG_ID, ( uint )ActorUIBaseIDS.ORDER_WHEEL_PAPERS, 0, 0 );
+											( uint )SceneHandler.SceneType.OrderViewScene, ( uint )OrderViewSceneTags.eFirstOrderPaperTag, 0, 0 );
                     }
 
                     break;	
@@ -261,17 +261,17 @@ namespace StarChef
                         SCEventManager.Instance.SendTutorialEvent( SCEventNames.T1_CUSTOMER_FINISHES_MEAL_APSALAR, string.Empty );
                     }
 
-                    OrderViewScene lOrderView1 = SceneHandler.Instance().GetDialogScene<OrderViewScene>( ( uint )DialogViewNames.ORDER_DIALOG );
+                    OrderViewScene lOrderView1 = SceneHandler.Instance().GetDialogScene<OrderViewScene>( SceneHandler.SceneType.OrderViewScene );
                     if ( lOrderView1 != null )
                     {
 						if ( SCUtilities.IsTutorialSchemaType2() )
 						{
 							HighlightUIElement( lOrderView1.mOrderDetailsPanelHolder, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-												( uint ) DialogViewNameIDs.ORDER_DIALOG_ID , ( uint )ActorUIBaseIDS.ORDER_DETAILS_PANEL_HOLDER, 0, 0 );
+												( uint ) SceneHandler.SceneType.OrderViewScene , ( uint )OrderViewSceneTags.eOrderServeButtonTag, 0, 0 );
 						}
 						
 						HighlightUIElement(lOrderView1.mOrderServeButtonTag.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-                                           ( uint ) DialogViewNameIDs.ORDER_DIALOG_ID, ( uint )ActorUIBaseIDS.ORDER_SERVE_BUTTON, 0, 0 );
+                                           ( uint ) SceneHandler.SceneType.OrderViewScene, ( uint )OrderViewSceneTags.eOrderServeButtonTag, 0, 0 );
                     }
                     break;	
 
@@ -298,18 +298,18 @@ namespace StarChef
                         }
                         // The close button gets both animation and glow, and the first order
                         // holder's quantity text is also animated.
-                        OrderViewScene lOrderView2 = SceneHandler.Instance().GetDialogScene<OrderViewScene>( ( uint )DialogViewNames.ORDER_DIALOG );
+                        OrderViewScene lOrderView2 = SceneHandler.Instance().GetDialogScene<OrderViewScene>( SceneHandler.SceneType.OrderViewScene );
                         if ( lOrderView2 != null )
                         {
                             HighlightUIElement(	lOrderView2.mOrderViewCloseButtonTag.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.ORDER_DIALOG_ID, ( uint )ActorUIBaseIDS.ORDER_CLOSE_BUTTON, 0, 0 );
+												( uint )SceneHandler.SceneType.OrderViewScene, ( uint )OrderViewSceneTags.eOrderViewCloseButtonTag, 0, 0 );
 
                             HighlightUIElement(	lOrderView2.mOrderViewCloseButtonTag.gameObject, SCTutHighlightTypes.eSCTutUIElementGlowHighlight, false,
-												( uint )DialogViewNameIDs.ORDER_DIALOG_ID, ( uint )ActorUIBaseIDS.ORDER_CLOSE_BUTTON, 0, 0 );	
+												( uint )SceneHandler.SceneType.OrderViewScene, ( uint )OrderViewSceneTags.eOrderViewCloseButtonTag, 0, 0 );	
 
                             HighlightUIElement(	lOrderView2.mOrderWheelHolders[0].mItemQuantityText.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.ORDER_DIALOG_ID, ( uint )ActorUIBaseIDS.ORDER_ITEM_QUANTITY_TEXT,
-                                               ( uint )ActorUIBaseIDS.RECIPE_ITEM_GROUP, 0 );
+												( uint )SceneHandler.SceneType.OrderViewScene, ( uint )OrderViewSceneTags.eFirstOrderSlotTag,
+                                               ( uint )OrderViewSceneTags.eItemQuantityText, 0 );
                         }
                     }   
                     break;
@@ -324,25 +324,25 @@ namespace StarChef
                     }
                     // The first ingredient tag's add button, cart image and have-value text are
                     // animated, and an arrow points to the first ingredient in the details panel.
-                    RecipeCookScene lRecipeView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+                    RecipeCookScene lRecipeView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
                     if ( lRecipeView != null )
                     {
                         // Index 0 assumes at least one ingredient tag exists. An empty list
                         // throws.
                         HighlightUIElement(	lRecipeView.m_RecipeIngrediantTags[0].m_IngrediantAddButton.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-											( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint )ActorUIBaseIDS.SAUCE_ICON_ITEM_0, ( uint )ActorUIBaseIDS.CONTAINER_3,
-											( uint )ActorUIBaseIDS.INGREDIENT_ADD_BUTTON );	
+											( uint )SceneHandler.SceneType.RecipeCookScene, ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneBottomMenu, ( uint )SCRecipeCookDetailsTags.eSCRecipeCookDetailsIngrediant1,
+											( uint )SCRecipeIngrediantTags.eSCRecipeIngrediantAddButton );	
 
                         HighlightUIElement( lRecipeView.m_RecipeIngrediantTags[0].m_IngrediantKartImage.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-											( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint )ActorUIBaseIDS.SAUCE_ICON_ITEM_0, ( uint )ActorUIBaseIDS.CONTAINER_3,
-											( uint ) ActorUIBaseIDS.CONTAINER_3 );
+											( uint )SceneHandler.SceneType.RecipeCookScene, ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneBottomMenu, ( uint )SCRecipeCookDetailsTags.eSCRecipeCookDetailsIngrediant1,
+											( uint ) SCRecipeIngrediantTags.eSCRecipeIngrediantKartImage );
 						
                         HighlightUIElement( lRecipeView.m_RecipeIngrediantTags[0].m_IngrediantHaveValueText.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-											( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint )ActorUIBaseIDS.SAUCE_ICON_ITEM_0, ( uint )ActorUIBaseIDS.CONTAINER_3,
-											( uint ) ActorUIBaseIDS.INGREDIENT_HAVE_VALUE_TEXT );
+											( uint )SceneHandler.SceneType.RecipeCookScene, ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneBottomMenu, ( uint )SCRecipeCookDetailsTags.eSCRecipeCookDetailsIngrediant1,
+											( uint ) SCRecipeIngrediantTags.eSCRecipeIngrediantHaveValueText );
 
                         HighlightUIElement( lRecipeView.m_RecipeCookDetailsTags.m_Ingrediant[0].gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-											( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint ) ActorUIBaseIDS.SAUCE_ICON_ITEM_0, ( uint )ActorUIBaseIDS.CONTAINER_3, 0 );
+											( uint )SceneHandler.SceneType.RecipeCookScene, ( uint ) SCRecipeCookSceneTags.eSCRecipeCookSceneBottomMenu, ( uint )SCRecipeCookDetailsTags.eSCRecipeCookDetailsIngrediant1, 0 );
                     }
                     break;	
                     }
@@ -364,7 +364,7 @@ namespace StarChef
                 case 18:
                     {
                     //The player has taped on the cream cart button
-                    List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeStore, ( uint )SCEntitySubType.eSCGameEntitySubTypeCream, false );
+                    List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeStore, ( uint )SCStoreSubTypes.eSCStoreTypeDairy, false );
                     if ( mGameObjectList.Count > 0 )
                     {
                         SCGameObject scGameObject = mGameObjectList[ 0 ];
@@ -406,15 +406,15 @@ namespace StarChef
                         SCEventManager.Instance.SendEvent( SCEventNames.T4_TAPPED_CLOSE_BUTTON_IN_RECIPE_SCREEN, string.Empty );
                         SCEventManager.Instance.SendTutorialEvent( SCEventNames.T4_TAPPED_CLOSE_BUTTON_IN_RECIPE_SCREEN_APSALAR, string.Empty );
                     }
-                    RecipeCookScene lRecipeView3 = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+                    RecipeCookScene lRecipeView3 = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
                     if ( lRecipeView3 != null )
                     {
                         // Here the third argument is true, unlike most calls in this method.
                         HighlightUIElement(	lRecipeView3.m_RecipeCookSceneTags.m_CloseButton.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true,
-											( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint )ActorUIBaseIDS.CLOSE_BUTTON, 0, 0 );
+											( uint )SceneHandler.SceneType.RecipeCookScene, ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneCloseButton, 0, 0 );
 
                         HighlightUIElement( lRecipeView3.m_RecipeCookSceneTags.m_CloseButton.gameObject, SCTutHighlightTypes.eSCTutUIElementGlowHighlight, true,
-											( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint ) ActorUIBaseIDS.CLOSE_BUTTON, 0, 0 );
+											( uint )SceneHandler.SceneType.RecipeCookScene, ( uint ) SCRecipeCookSceneTags.eSCRecipeCookSceneCloseButton, 0, 0 );
                     }
                     break;
 
@@ -464,12 +464,12 @@ namespace StarChef
 
 				case 20:
 				{
-					IngredientsScene lIngredientsView = SceneHandler.Instance().GetDialogScene<IngredientsScene>( ( uint )DialogViewNames.INGREDIENT_DIALOG );
+					IngredientsScene lIngredientsView = SceneHandler.Instance().GetDialogScene<IngredientsScene>( SceneHandler.SceneType.IngredientsScene );
 					if ( lIngredientsView != null )
 					{
 						// The number 4314 passed here is an element id, used as it stands.
 						HighlightUIElement(	lIngredientsView.mIngredientScrollView.gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-											( uint )DialogViewNameIDs.INGREDIENT_DIALOG_ID, 4314, 0, 0 );
+											( uint )SceneHandler.SceneType.IngredientsScene, 4314, 0, 0 );
 					}
 					break;
 				}
@@ -479,7 +479,7 @@ namespace StarChef
 					if ( SceneHandler.Instance().mTopMenu != null )
 					{
 						HighlightUIElement(	SceneHandler.Instance().mTopMenu.mGoodiesIconImage.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-											( uint )TopMenuPanelNameIDs.TOP_MENU_HUD_ID, 4580, 0, 0 );
+											1001, 4580, 0, 0 );
 					}
 					break;
 				}
@@ -494,16 +494,16 @@ namespace StarChef
 					}
 					// The ingredient scene is told the step ended before its coin button and buy
 					// text are highlighted.
-					IngredientsScene lIngredientsView = SceneHandler.Instance().GetDialogScene<IngredientsScene>( ( uint )DialogViewNames.INGREDIENT_DIALOG );
+					IngredientsScene lIngredientsView = SceneHandler.Instance().GetDialogScene<IngredientsScene>( SceneHandler.SceneType.IngredientsScene );
 					if ( lIngredientsView != null )
 					{
 						lIngredientsView.UpdateIngredientSceneForTutorialEnd( inTutorialNum );
 
 						HighlightUIElement(	lIngredientsView.mCoinButton.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-											( uint )DialogViewNameIDs.INGREDIENT_DIALOG_ID, 4454, 1, 0 );
+											( uint )SceneHandler.SceneType.IngredientsScene, 4454, 1, 0 );
 
 						HighlightUIElement(	lIngredientsView.mBuyBtnText.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-											( uint )DialogViewNameIDs.INGREDIENT_DIALOG_ID, 4454, 6102, 0 );
+											( uint )SceneHandler.SceneType.IngredientsScene, 4454, 6102, 0 );
 					}
 					break;
 				}
@@ -518,7 +518,7 @@ namespace StarChef
 						SCEventManager.Instance.SendEvent( SCEventNames.T2_COMPLETED_APPLIANCE_INGREDIENT_TUTORIAL, string.Empty );
 						SCEventManager.Instance.SendTutorialEvent( SCEventNames.T2_COMPLETED_APPLIANCE_INGREDIENT_TUTORIAL_APSALR, string.Empty );
 					}
-					IngredientsScene lIngredientsView = SceneHandler.Instance().GetDialogScene<IngredientsScene>( ( uint )DialogViewNames.INGREDIENT_DIALOG );
+					IngredientsScene lIngredientsView = SceneHandler.Instance().GetDialogScene<IngredientsScene>( SceneHandler.SceneType.IngredientsScene );
 					// The dialog is closed through button action 0 with animation. Its scale and
 					// durations are set first so the close animates with those values.
 					if ( lIngredientsView != null && lIngredientsView.gameObject.activeSelf )
@@ -542,14 +542,14 @@ namespace StarChef
 						{
 							SCEventManager.Instance.SendTutorialEvent( SCEventNames.T3_COOK_BUTTON_PRESSED_IN_RECIPE_SCENE_APSALAR, string.Empty );
 						}
-						RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+						RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
 						if ( lRecipeCookView != null )
 						{
 							HighlightUIElement(	lRecipeCookView.m_RecipeCookDetailsTags.m_CookButton.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint )ActorUIBaseIDS.RECIPE_COOK_TAGS, 5151, 0 );
+												( uint )SceneHandler.SceneType.RecipeCookScene, ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneBottomMenu, 5151, 0 );
 
 							HighlightUIElement(	lRecipeCookView.m_RecipeCookDetailsTags.m_CookText.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint )ActorUIBaseIDS.RECIPE_COOK_TAGS, 6151, 0 );
+												( uint )SceneHandler.SceneType.RecipeCookScene, ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneBottomMenu, 6151, 0 );
 						}
 					}
 					break;
@@ -563,14 +563,14 @@ namespace StarChef
 						SCEventManager.Instance.SendEvent( SCEventNames.T2_COOK_BUTTON_PRESSED_IN_RECIPE_SCENE, string.Empty );
 						SCEventManager.Instance.SendTutorialEvent( SCEventNames.T2_COOK_BUTTON_PRESSED_IN_RECIPE_SCENE_APSALAR, string.Empty );
 					}
-					RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+					RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
 					if ( lRecipeCookView != null )
 					{
 						HighlightUIElement(	lRecipeCookView.m_RecipeCookDetailsTags.m_CookButton.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-											( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint )ActorUIBaseIDS.RECIPE_COOK_TAGS, 5151, 0 );
+											( uint )SceneHandler.SceneType.RecipeCookScene, ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneBottomMenu, 5151, 0 );
 
 						HighlightUIElement(	lRecipeCookView.m_RecipeCookDetailsTags.m_CookText.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-											( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint )ActorUIBaseIDS.RECIPE_COOK_TAGS, 6151, 0 );
+											( uint )SceneHandler.SceneType.RecipeCookScene, ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneBottomMenu, 6151, 0 );
 					}
 					break;
 				}
@@ -584,11 +584,11 @@ namespace StarChef
 						{
 							SCEventManager.Instance.SendTutorialEvent( SCEventNames.T3_INSTANT_BUTTON_PRESSED_IN_RECIPE_SCENE_APSALAR, string.Empty );
 						}
-						RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+						RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
 						if ( lRecipeCookView != null )
 						{
 							HighlightUIElement(	lRecipeCookView.m_RecipeCookTags.m_SpeedupButtonHolder, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, 4140, 4144, 6030 );
+												( uint )SceneHandler.SceneType.RecipeCookScene, 4140, 4144, 6030 );
 						}
 					}
 					break;
@@ -602,11 +602,11 @@ namespace StarChef
 						SCEventManager.Instance.SendEvent( SCEventNames.T2_INSTANT_BUTTON_PRESSED_IN_RECIPE_SCENE, string.Empty );
 						SCEventManager.Instance.SendTutorialEvent( SCEventNames.T2_INSTANT_BUTTON_PRESSED_IN_RECIPE_SCENE_APSALAR, string.Empty );
 					}
-					RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+					RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
 					if ( lRecipeCookView != null )
 					{
 						HighlightUIElement(	lRecipeCookView.m_RecipeCookTags.m_SpeedupButtonHolder, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-											( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, 4140, 4144, 6030 );
+											( uint )SceneHandler.SceneType.RecipeCookScene, 4140, 4144, 6030 );
 					}
 					break;
 				}
@@ -688,7 +688,7 @@ namespace StarChef
 
 				case 40:
 				{
-					StarUpGoalDialog lStarUpGoalView = SceneHandler.Instance().GetDialogScene<StarUpGoalDialog>( ( uint )DialogViewNames.STAR_UP_GOAL_DIALOG );
+					StarUpGoalDialog lStarUpGoalView = SceneHandler.Instance().GetDialogScene<StarUpGoalDialog>( SceneHandler.SceneType.StarUpGoalDialog );
 					if ( lStarUpGoalView != null && lStarUpGoalView.gameObject.activeSelf )
 					{
 						lStarUpGoalView.CloseGoalDialogForTutorial();
@@ -711,14 +711,14 @@ namespace StarChef
 							SCEventManager.Instance.SendEvent( SCEventNames.T4_TAPPED_ON_CLOSE_BUTTON_IN_ORDER_SCREEN, string.Empty );
 							SCEventManager.Instance.SendTutorialEvent( SCEventNames.T4_TAPPED_ON_CLOSE_BUTTON_IN_ORDER_SCREEN_APSALAR, string.Empty );
 						}
-						OrderViewScene lOrderView5 = SceneHandler.Instance().GetDialogScene<OrderViewScene>( ( uint )DialogViewNames.ORDER_DIALOG );
+						OrderViewScene lOrderView5 = SceneHandler.Instance().GetDialogScene<OrderViewScene>( SceneHandler.SceneType.OrderViewScene );
 						if(lOrderView5 != null)
 						{
 							HighlightUIElement(	lOrderView5.mOrderViewCloseButtonTag.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.ORDER_DIALOG_ID, ( uint )ActorUIBaseIDS.ORDER_CLOSE_BUTTON, 0, 0 );
+												( uint )SceneHandler.SceneType.OrderViewScene, ( uint )OrderViewSceneTags.eOrderViewCloseButtonTag, 0, 0 );
 
 							HighlightUIElement(	lOrderView5.mOrderViewCloseButtonTag.gameObject, SCTutHighlightTypes.eSCTutUIElementGlowHighlight, false,
-												( uint )DialogViewNameIDs.ORDER_DIALOG_ID, ( uint )ActorUIBaseIDS.ORDER_CLOSE_BUTTON, 0, 0 );
+												( uint )SceneHandler.SceneType.OrderViewScene, ( uint )OrderViewSceneTags.eOrderViewCloseButtonTag, 0, 0 );
 						}
 						break;
                     }
@@ -748,7 +748,7 @@ namespace StarChef
 
                         // Every soil plot is highlighted, not just the first one. An empty list
                         // highlights nothing.
-                        List<SCGameObject> mGameObjectList1 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCEntitySubType.eSCGameEntitySubTypeSoilPlot, false);
+                        List<SCGameObject> mGameObjectList1 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil, false);
                         foreach (SCGameObject lSCGameObject in mGameObjectList1)
                         {
                             HighlightObject(lSCGameObject.GetObjectID(), false);
@@ -765,7 +765,7 @@ namespace StarChef
 							SCEventManager.Instance.SendTutorialEvent( SCEventNames.T4_TAPPED_ON_BUY_BUTTON_TO_PURCHASE_SEEDS_APSALAR, string.Empty );
 						}
 						
-						BackyardItemsScene lBackyardItemsView = SceneHandler.Instance().GetDialogScene<BackyardItemsScene>( ( uint )DialogViewNames.BACKYARD_ITEMS_DIALOG );
+						BackyardItemsScene lBackyardItemsView = SceneHandler.Instance().GetDialogScene<BackyardItemsScene>( SceneHandler.SceneType.BackyardItemsScene );
 						if ( lBackyardItemsView != null )
 						{
 							GameObject lBuyBtnImageGameObject = null;
@@ -790,14 +790,14 @@ namespace StarChef
 							// This call goes through the tutorial manager's handler, while the
 							// arrow below uses this class's own HighlightUIElement.
 							SCTutorialManager.Instance().GetTutorialHandler().HighlightUIElement( lBuyBtnImageGameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-															( uint ) DialogViewNameIDs.BACKYARD_ITEM_DIALOG_ID, ( uint ) ActorUIBaseIDS.BACKYARD_ITEM_CELL_START_ANIM_CONTROL,
-															( uint ) ActorUIBaseIDS.ITEM_HOLDER_3, ( uint ) ActorUIBaseIDS.BACKYARD_ITEM_BUY_BUTTON );
+															( uint ) SceneHandler.SceneType.BackyardItemsScene, ( uint ) BackYardSceneTags.eSCBackYardSceneContainer,
+															4, ( uint ) BackYardSceneTags.eSCBackYardSceneItemImage );
 
 							if ( SCUtilities.IsTutorialSchemaType2() )
 							{
 								HighlightUIElement(	lBuyBtnImageGameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-									  				( uint ) DialogViewNameIDs.BACKYARD_ITEM_DIALOG_ID, ( uint ) ActorUIBaseIDS.BACKYARD_ITEM_CELL_START_ANIM_CONTROL,
-	                                               	( uint ) ActorUIBaseIDS.ITEM_HOLDER_3, ( uint ) ActorUIBaseIDS.BACKYARD_ITEM_BUY_BUTTON );
+									  				( uint ) SceneHandler.SceneType.BackyardItemsScene, ( uint ) BackYardSceneTags.eSCBackYardSceneContainer,
+	                                               	4, ( uint ) BackYardSceneTags.eSCBackYardSceneItemImage );
 							}
 						}
 						
@@ -843,7 +843,7 @@ namespace StarChef
 					{
                         // The menu view is closed with the same animation set-up as the
                         // ingredients dialog in step 22.
-                        MenuViewScene lMenuView = SceneHandler.Instance().GetDialogScene<MenuViewScene>((uint)DialogViewNames.MENU_VIEW_DIALOG);
+                        MenuViewScene lMenuView = SceneHandler.Instance().GetDialogScene<MenuViewScene>(SceneHandler.SceneType.MenuViewScene);
                         if ( lMenuView != null && lMenuView.gameObject.activeSelf )
                         {
                             lMenuView.SetAnimateShowHide( true );
@@ -896,17 +896,17 @@ namespace StarChef
 							SCEventManager.Instance.SendTutorialEvent( SCEventNames.T4_SERVE_BUTTON_TAPPED_FOR_TOMATO_SOUP_APSALAR, string.Empty );
 						}
 
-						OrderViewScene lOrderView6 = SceneHandler.Instance().GetDialogScene<OrderViewScene>( ( uint )DialogViewNames.ORDER_DIALOG );
+						OrderViewScene lOrderView6 = SceneHandler.Instance().GetDialogScene<OrderViewScene>( SceneHandler.SceneType.OrderViewScene );
 						if ( lOrderView6 != null && lOrderView6.gameObject.activeSelf )
 						{
 							if ( SCUtilities.IsTutorialSchemaType2() )
 							{
 								HighlightUIElement( lOrderView6.mOrderDetailsPanelHolder, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-													( uint ) DialogViewNameIDs.ORDER_DIALOG_ID , ( uint )ActorUIBaseIDS.ORDER_DETAILS_PANEL_HOLDER, 0, 0 );
+													( uint ) SceneHandler.SceneType.OrderViewScene , ( uint )OrderViewSceneTags.eOrderServeButtonTag, 0, 0 );
 							}
 							
 							HighlightUIElement( lOrderView6.mOrderServeButtonTag.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.ORDER_DIALOG_ID, ( uint ) ActorUIBaseIDS.ORDER_SERVE_BUTTON, 0, 0 );
+												( uint )SceneHandler.SceneType.OrderViewScene, ( uint ) OrderViewSceneTags.eOrderServeButtonTag, 0, 0 );
 						}
 
 						break;
@@ -946,7 +946,7 @@ namespace StarChef
 							SCEventManager.Instance.SendEvent( SCEventNames.T5_BOT_RESTAURENT_ICON_TAPPED, string.Empty );
 							SCEventManager.Instance.SendTutorialEvent( SCEventNames.T5_BOT_RESTAURENT_ICON_TAPPED_APSALAR, string.Empty );
 						}
-						ChefCircleScene lChefCircleScene = SceneHandler.Instance().GetDialogScene<ChefCircleScene>( ( uint )DialogViewNames.CHEF_CIRCLE_DIALOG );
+						ChefCircleScene lChefCircleScene = SceneHandler.Instance().GetDialogScene<ChefCircleScene>( SceneHandler.SceneType.ChefCircleScene );
 						if ( lChefCircleScene != null && lChefCircleScene.gameObject.activeSelf )
 						{
 							lChefCircleScene.HideListElementArrowHighlight();
@@ -959,12 +959,12 @@ namespace StarChef
 						if ( SceneHandler.Instance().mNeighbourMenuHud != null )
 						{
 							HighlightUIElement(	SceneHandler.Instance().mNeighbourMenuHud.mMenuHudHomeControl.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight,
-												false,( uint )MenuViewNameIDs.NEIGHBOUR_MENU_HUD_ID, ( uint )NeighbourMenuHudIDS.MENU_HUD_HOME_CONTROL, 0, 0 );
+												false,1003, ( uint )NeighbourMenuHudTags.eSCNeighbourMenuHudHomeControl, 0, 0 );
 
 							// This is the only one of the pair called with true. Step 87 repeats
 							// the arrow call with false.
 							HighlightUIElement(	SceneHandler.Instance().mNeighbourMenuHud.mMenuHudHomeControl.gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight,
-												true,( uint )MenuViewNameIDs.NEIGHBOUR_MENU_HUD_ID, ( uint )NeighbourMenuHudIDS.MENU_HUD_HOME_CONTROL, 0, 0 );
+												true,1003, ( uint )NeighbourMenuHudTags.eSCNeighbourMenuHudHomeControl, 0, 0 );
 						}
 						break;
 					}
@@ -974,7 +974,7 @@ namespace StarChef
 						if ( SceneHandler.Instance().mNeighbourMenuHud != null)
 						{
 							HighlightUIElement(	SceneHandler.Instance().mNeighbourMenuHud.mMenuHudHomeControl.gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight,
-												false,( uint )MenuViewNameIDs.NEIGHBOUR_MENU_HUD_ID, ( uint )NeighbourMenuHudIDS.MENU_HUD_HOME_CONTROL, 0, 0 );
+												false,1003, ( uint )NeighbourMenuHudTags.eSCNeighbourMenuHudHomeControl, 0, 0 );
 						} 
 						break;
 					}
@@ -1052,7 +1052,7 @@ namespace StarChef
 							SCEventManager.Instance.SendTutorialEvent( SCEventNames.T5_TAPPED_ON_ADDFRIEND_TAB_IN_SOCIAL_UI_APSALAR, string.Empty );
 						}
 								
-						ChefCircleScene lChefCircleScene = SceneHandler.Instance().GetDialogScene<ChefCircleScene>( ( uint )DialogViewNames.CHEF_CIRCLE_DIALOG );
+						ChefCircleScene lChefCircleScene = SceneHandler.Instance().GetDialogScene<ChefCircleScene>( SceneHandler.SceneType.ChefCircleScene );
 						if ( lChefCircleScene != null && lChefCircleScene.gameObject.activeSelf )
 						{
 						}
@@ -1082,7 +1082,7 @@ namespace StarChef
 						{
 						}
                         // This overload takes numeric ids instead of a GameObject.
-                        HighlightUIElement(15029, 9037, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false, (uint)ActorUIBaseIDS.SOCIAL_MESSAGE_TUTORIAL, 0);
+                        HighlightUIElement(15029, 9037, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false, (uint)ChefCircleSceneTags.eSCChefCircleBottomSceneVisitRandomCtl, 0);
 						break;
 					}		
 					
@@ -1119,11 +1119,11 @@ namespace StarChef
 					case 113:
 					{
 						//Collect Animation tutorial
-						SpecialObjectUIScene lSpecialObjectUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>( ( uint )DialogViewNames.SPECIAL_OBJECTS_DIALOG );
+						SpecialObjectUIScene lSpecialObjectUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>( SceneHandler.SceneType.SpecialObjectUIScene );
 						if ( lSpecialObjectUIScene != null )
 						{
 							HighlightUIElement(	lSpecialObjectUIScene.m_CollectBtn.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.SPECIAL_OBJECTS_DIALOG_ID, ( uint )ActorUIBaseIDS.COLLECT_BTN, 0, 0 );
+												( uint )SceneHandler.SceneType.SpecialObjectUIScene, ( uint )SCDecoXPEarnSceneTags.eSCDecoXPEarnSceneCollectBtn, 0, 0 );
 						}	
 						break;
 					}
@@ -1131,16 +1131,16 @@ namespace StarChef
 					case 114:
 					{
 						//Tap on coin Animation tutorial
-						SpecialObjectUIScene lSpecialObjectUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>( ( uint )DialogViewNames.SPECIAL_OBJECTS_DIALOG );
+						SpecialObjectUIScene lSpecialObjectUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>( SceneHandler.SceneType.SpecialObjectUIScene );
 						if ( lSpecialObjectUIScene != null )
 						{
 							HighlightUIElement(	lSpecialObjectUIScene.m_CoinIcon1, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.SPECIAL_OBJECTS_DIALOG_ID, ( uint )ActorUIBaseIDS.COIN_ICON, ( uint )ActorUIBaseIDS.ANIM_COIN_ICON, 0 );
+												( uint )SceneHandler.SceneType.SpecialObjectUIScene, ( uint )SCDecoXPEarnSceneTags.eSCDecoXPEarnSceneSupplyPointer, ( uint )SCAddSupplySceneTags.eSCAddSupplySceneCoinIcon1, 0 );
 						}	
 
 						// The dialog is looked up a second time before it is closed. Its hide
 						// duration of 0.1 is shorter than the 1.0 used elsewhere.
-						lSpecialObjectUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>( ( uint )DialogViewNames.SPECIAL_OBJECTS_DIALOG );
+						lSpecialObjectUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>( SceneHandler.SceneType.SpecialObjectUIScene );
 						if( lSpecialObjectUIScene != null && lSpecialObjectUIScene.gameObject.activeSelf )
 						{
 							lSpecialObjectUIScene.SetAnimateShowHide( true );
@@ -1159,7 +1159,7 @@ namespace StarChef
 						if ( SceneHandler.Instance().mTopMenu != null )
 						{
 							HighlightUIElement(	SceneHandler.Instance().mTopMenu.mStarUpGoalBtn.gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-												( uint )TopMenuPanelNameIDs.TOP_MENU_HUD_ID , ( uint )TopMenuPanelIDS.TM_STARUPGOALBUTTON, 0, 0 );
+												1001 , ( uint )TopMenuPanelIDS.TM_STARUPGOALBUTTON, 0, 0 );
 						}
 						break;
 					}
@@ -1169,7 +1169,7 @@ namespace StarChef
 						//Remove arrow in Play Button
 						RestoreActiveState( true );
 						
-						StarUpGoalDialog lStarUpGoalView = SceneHandler.Instance().GetDialogScene<StarUpGoalDialog>( ( uint )DialogViewNames.STAR_UP_GOAL_DIALOG );
+						StarUpGoalDialog lStarUpGoalView = SceneHandler.Instance().GetDialogScene<StarUpGoalDialog>( SceneHandler.SceneType.StarUpGoalDialog );
 						if ( lStarUpGoalView != null && lStarUpGoalView.gameObject.activeSelf )
 						{
 							// The background displacement is reset and the sub-background
@@ -1193,11 +1193,11 @@ namespace StarChef
 							SCEventManager.Instance.SendTutorialStartEvent( SCEventNames.T7_REDISIGN_TUTORIAL_STARTED_APSALAR );
 						}
 						
-						SpecialObjectUIScene lSpecialObjectUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>( ( uint )DialogViewNames.SPECIAL_OBJECTS_DIALOG );
+						SpecialObjectUIScene lSpecialObjectUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>( SceneHandler.SceneType.SpecialObjectUIScene );
 						if ( lSpecialObjectUIScene != null )
 						{
 							HighlightUIElement(	lSpecialObjectUIScene.m_CloseBtn.gameObject, SCTutHighlightTypes.eSCTutUIElementGlowHighlight, false,
-												( uint )DialogViewNameIDs.SPECIAL_OBJECTS_DIALOG_ID, ( uint )ActorUIBaseIDS.CLOSE_BTN, 0, 0 );
+												( uint )SceneHandler.SceneType.SpecialObjectUIScene, ( uint )SCDecoXPEarnSceneTags.eSCDecoXPEarnSceneCloseBtn, 0, 0 );
 						}
 						break;
 					}
@@ -1226,12 +1226,12 @@ namespace StarChef
 							SCEventManager.Instance.SendTutorialEvent( SCEventNames.T_CART_TUTORIAL_SHOWN_APSALAR, string.Empty );
 						}
 						
-						RecipeCookScene lRecipeView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+						RecipeCookScene lRecipeView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
 						if( lRecipeView != null && lRecipeView.gameObject.activeSelf )
 						{
 							// Add an animation around cart control button
 							HighlightUIElement(	lRecipeView.m_RecipeCookSceneTags.m_CartControl, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint )ActorUIBaseIDS.CART_CONTROL, ( uint )ActorUIBaseIDS.CART_BUTTON,
+												( uint )SceneHandler.SceneType.RecipeCookScene, ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneTopItem, ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneCartControl,
                                                 0 );
 
 
@@ -1239,8 +1239,8 @@ namespace StarChef
 							// targets the cart background control, with the element id chosen to
 							// match.
 							HighlightUIElement(	SCUtilities.IsDeviceIPad() ? lRecipeView.m_RecipeCookSceneTags.m_CartBg : lRecipeView.m_RecipeCookSceneTags.m_CartBgControl,
-												SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false, ( uint )DialogViewNameIDs.RECIPE_DIALOG_ID,
-												( uint )ActorUIBaseIDS.CART_CONTROL, SCUtilities.IsDeviceIPad() ? ( uint )ActorUIBaseIDS.CART_BG : ( uint )ActorUIBaseIDS.CART_BG_CONTROL, 0 );
+												SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false, ( uint )SceneHandler.SceneType.RecipeCookScene,
+												( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneTopItem, SCUtilities.IsDeviceIPad() ? ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneCartBg : ( uint )SCRecipeCookSceneTags.eSCRecipeCookSceneCartBgControl, 0 );
 											
                             lRecipeView.SetCoverFlowStateForTutorial( true );
                             // The recipe view's state is saved after cover flow is set for the
@@ -1258,11 +1258,11 @@ namespace StarChef
 							//Show the servings tutorial
 						}
 						
-						RecipeCookScene lRecipeView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+						RecipeCookScene lRecipeView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
 						if( lRecipeView != null && lRecipeView.gameObject.activeSelf )
 						{
 							HighlightUIElement(	lRecipeView.m_RecipeCookDetailsTags.m_ServingsBg, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-												( uint )DialogViewNameIDs.RECIPE_DIALOG_ID, ( uint ) ActorUIBaseIDS.RECIPE_COOK_TAGS, ( uint )ActorUIBaseIDS.SERVINGS_BG, 0 );
+												( uint )SceneHandler.SceneType.RecipeCookScene, ( uint ) SCRecipeCookSceneTags.eSCRecipeCookSceneBottomMenu, ( uint )SCRecipeCookDetailsTags.eSCRecipeCookDetailsServingsBg, 0 );
                             lRecipeView.SetCoverFlowStateForTutorial( true );
 						}
 						
@@ -1271,7 +1271,7 @@ namespace StarChef
 					
 					case 123:
 					{	//One of the notification has completed.
-						RecipeCookScene lRecipeView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+						RecipeCookScene lRecipeView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
 						if( lRecipeView != null && lRecipeView.gameObject.activeSelf )
 						{
                             lRecipeView.SetCoverFlowStateForTutorial( true );
@@ -1282,14 +1282,14 @@ namespace StarChef
 					
 					case 125:
 					{
-						IngredientsScene lIngredientsView = SceneHandler.Instance().GetDialogScene<IngredientsScene>( ( uint )DialogViewNames.INGREDIENT_DIALOG );
+						IngredientsScene lIngredientsView = SceneHandler.Instance().GetDialogScene<IngredientsScene>( SceneHandler.SceneType.IngredientsScene );
 						
 						if( lIngredientsView != null && lIngredientsView.gameObject.activeSelf )
 						{	
 							lIngredientsView.ShowSubBgAnimation( false );
 							HighlightUIElement(	lIngredientsView.mCartIngredientPanel, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-												( uint )DialogViewNameIDs.INGREDIENT_DIALOG_ID, ( uint )ActorUIBaseIDS.INGREDIENT_DIALOG_TAGS,
-												( uint )ActorUIBaseIDS.INGREDIENT_CART_SCROLLVIEW, ( uint )ActorUIBaseIDS.INGREDIENT_CART_PANEL );
+												( uint )SceneHandler.SceneType.IngredientsScene, ( uint )IngredientsSceneTags.eSCIngredientsSceneTop,
+												( uint )IngredientsSceneTags.eSCIngredientsSceneListViewBg, ( uint )IngredientsSceneTags.eSCIngredientsSceneCartIngredientPanel );
 						}	
 						break;
 					}
@@ -1300,7 +1300,7 @@ namespace StarChef
 						RestoreActiveState( true );
 
 						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeStore, 
-																														( uint )SCEntitySubType.eSCGameEntitySubTypePlate, false );
+																														( uint )SCStoreSubTypes.eSCStoreTypeSpice, false );
 						if ( mGameObjectList.Count > 0 )
 						{
 							SCGameObject scGameObject = mGameObjectList[ 0 ];
@@ -1331,7 +1331,7 @@ namespace StarChef
 						SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowBottomRightButtonsForTutorials( true );
 						
 						//Restaurant Car
-						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )MapEntityIds.OBJECT_ID_RESTAURANT_CAR );
+						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdChefCallBooth );
 						if ( mGameObjectList.Count > 0 )
 						{
 							SCGameObject scGameObject = mGameObjectList[ 0 ];
@@ -1342,14 +1342,14 @@ namespace StarChef
 					
 					case 144:
 					{
-						OrderNowScene lOrderNowScene = SceneHandler.Instance().GetDialogScene<OrderNowScene>( ( uint )DialogViewNames.ORDER_NOW_DIALOG );
+						OrderNowScene lOrderNowScene = SceneHandler.Instance().GetDialogScene<OrderNowScene>( SceneHandler.SceneType.OrderNowScene );
 						if ( lOrderNowScene != null )
 						{
 							HighlightUIElement(	lOrderNowScene.mFindControl.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint ) DialogViewNameIDs.ORDER_NOW_DIALOG_ID, ( uint ) ActorUIBaseIDS.LIVE_SEARCH_BUTTON, 0, 0 );
+												( uint ) SceneHandler.SceneType.OrderNowScene, ( uint ) OrderNowSceneTags.eSCOrderNowSceneFreeService, 0, 0 );
 
 							HighlightUIElement(	lOrderNowScene.mFreeServiceText.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint ) DialogViewNameIDs.ORDER_NOW_DIALOG_ID, ( uint ) ActorUIBaseIDS.LIVE_SEARCH_FREE_SERVICE_TEXT, 0, 0 );
+												( uint ) SceneHandler.SceneType.OrderNowScene, ( uint ) OrderNowSceneTags.eSCOrderNowSceneFreeServiceText, 0, 0 );
 						}
 						break;
 					}
@@ -1369,7 +1369,7 @@ namespace StarChef
 						SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowBottomRightButtonsForTutorials( true );
 						
 						//Gardner
-						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeActor, ( uint )SCActorSubType.eSCActorSubTypeGardener, false );
+						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeActor, ( uint )SCActorSubTypes.eSCActorTypeGardener, false );
 						if ( mGameObjectList.Count > 0 )
 						{
 							SCGameObject scGameObject = mGameObjectList[ 0 ];
@@ -1397,7 +1397,7 @@ namespace StarChef
 						
 						SCUserInterfaceManager.Instance().GetGameScene().SetFollowObjectWithID( 0 );
 				
-						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )MapEntityIds.OBJECT_ID_TABLE_PACK_STAGE_3 );
+						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdCateringTruck );
 						if ( mGameObjectList.Count > 0 )
 						{
 							SCGameObject scGameObject = mGameObjectList[ 0 ];
@@ -1415,7 +1415,7 @@ namespace StarChef
 					case 31:
 					{
 						//Star up goal screen open
-						StarUpGoalDialog lStarUpGoalView = SceneHandler.Instance().GetDialogScene<StarUpGoalDialog>( ( uint )DialogViewNames.STAR_UP_GOAL_DIALOG );
+						StarUpGoalDialog lStarUpGoalView = SceneHandler.Instance().GetDialogScene<StarUpGoalDialog>( SceneHandler.SceneType.StarUpGoalDialog );
 						if ( lStarUpGoalView != null && lStarUpGoalView.gameObject.activeSelf )
 						{
 							// The top menu star animation starts before the goal dialog closes,
@@ -1433,7 +1433,7 @@ namespace StarChef
 					case 301:
 					{
 						//Star up goal screen open
-						StarUpGoalDialog lStarUpGoalView = SceneHandler.Instance().GetDialogScene<StarUpGoalDialog>( ( uint )DialogViewNames.STAR_UP_GOAL_DIALOG );
+						StarUpGoalDialog lStarUpGoalView = SceneHandler.Instance().GetDialogScene<StarUpGoalDialog>( SceneHandler.SceneType.StarUpGoalDialog );
 						if ( lStarUpGoalView != null && lStarUpGoalView.gameObject.activeSelf )
 						{
 							lStarUpGoalView.CloseGoalDialogForTutorial();
@@ -1455,7 +1455,7 @@ namespace StarChef
 					case 184:
 					{
 						//Mail Box open
-						MailBoxDialog lMailBoxScene = SceneHandler.Instance().GetDialogScene<MailBoxDialog>( ( uint )DialogViewNames.MAIL_BOX_DIALOG );
+						MailBoxDialog lMailBoxScene = SceneHandler.Instance().GetDialogScene<MailBoxDialog>( 30022 );
 						if( lMailBoxScene != null && lMailBoxScene.gameObject.activeSelf )
 						{
 							lMailBoxScene.UpdateMailBoxForTutorialEnd( inTutorialNum );
@@ -1487,7 +1487,7 @@ namespace StarChef
 					case 232:
 					{
 						//Sous Chef tutorial to teach the player to tap taxi
-						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )MapEntityIds.OBJECT_ID_STAFF_TAXI );
+						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdVideoAd );
 						if ( mGameObjectList.Count > 0 )
 						{
 							SCGameObject scGameObject = mGameObjectList[ 0 ];
@@ -1503,7 +1503,7 @@ namespace StarChef
 					case 233:
 					{
 						//Sous Chef tutorial to teach the player to tap taxi after he skip the tutorial
-						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )MapEntityIds.OBJECT_ID_STAFF_TAXI );
+						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdVideoAd );
 						if ( mGameObjectList.Count > 0 )
 						{
 							SCGameObject scGameObject = mGameObjectList[ 0 ];
@@ -1516,7 +1516,7 @@ namespace StarChef
 					case 242:
 					{
 						//Application Center tutorial
-						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )MapEntityIds.OBJECT_ID_APPLICATION_CENTER );
+						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdOfferWall );
 						if ( mGameObjectList.Count > 0 )
 						{
 							SCGameObject scGameObject = mGameObjectList[ 0 ];
@@ -1559,7 +1559,7 @@ namespace StarChef
 
 					case 257:
 					{	//The gift button to be highlighted after the Guest Avatar is presented
-						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )MapEntityIds.OBJECT_ID_GIFT_BUTTON );
+						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdSoupStation );
 						if ( mGameObjectList.Count > 0 )
 						{
 							SCGameObject scGameObject = mGameObjectList[ 0 ];
@@ -1578,7 +1578,7 @@ namespace StarChef
 						{
 							//Guiding animation around Home Control cancelled before tapping on it.
 							HighlightUIElement(	SceneHandler.Instance().mNeighbourMenuHud.mMenuHudHomeControl.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight,
-												true, ( uint )MenuViewNameIDs.NEIGHBOUR_MENU_HUD_ID, ( uint )NeighbourMenuHudIDS.MENU_HUD_HOME_CONTROL, 0, 0 );
+												true, 1003, ( uint )NeighbourMenuHudTags.eSCNeighbourMenuHudHomeControl, 0, 0 );
 						}
 						break;
 					}	
@@ -1586,7 +1586,7 @@ namespace StarChef
 					case 261:
 					{
 						//The player should tap on close button to go back to neighbour kitchen
-						RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+						RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
 						if ( lRecipeCookView != null && lRecipeCookView.gameObject.activeSelf )
 						{
 								lRecipeCookView.ShowCloseButton( true );
@@ -1596,7 +1596,7 @@ namespace StarChef
 					
 					case 262:
 					{
-						RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( ( uint )DialogViewNames.RECIPE_DIALOG );
+						RecipeCookScene lRecipeCookView = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
 						if ( lRecipeCookView != null && lRecipeCookView.gameObject.activeSelf )
 						{
 								lRecipeCookView.ShowCloseButton( true );
@@ -1613,7 +1613,7 @@ namespace StarChef
 					}	
 					case 273:
 					{
-						PoolPartyRecipePickDialog lPoolPartyRecipePickDialog = SceneHandler.Instance().GetDialogScene<PoolPartyRecipePickDialog>( ( uint )DialogViewNames.POOL_PARTY_RECIPE_PICK_DIALOG );
+						PoolPartyRecipePickDialog lPoolPartyRecipePickDialog = SceneHandler.Instance().GetDialogScene<PoolPartyRecipePickDialog>( 15075 );
 						if ( lPoolPartyRecipePickDialog != null && lPoolPartyRecipePickDialog.gameObject.activeSelf )
 						{
 							//The player tapped on cart buttons once
@@ -1627,7 +1627,7 @@ namespace StarChef
 					
 					case 274:
 					{
-						PoolPartyRecipePickDialog lPoolPartyRecipePickDialog = SceneHandler.Instance().GetDialogScene<PoolPartyRecipePickDialog>( ( uint )DialogViewNames.POOL_PARTY_RECIPE_PICK_DIALOG );
+						PoolPartyRecipePickDialog lPoolPartyRecipePickDialog = SceneHandler.Instance().GetDialogScene<PoolPartyRecipePickDialog>( 15075 );
 						if ( lPoolPartyRecipePickDialog != null && lPoolPartyRecipePickDialog.gameObject.activeSelf )
 						{
 							//The player has selected recipes
@@ -1635,14 +1635,14 @@ namespace StarChef
 							lPoolPartyRecipePickDialog.EnableCloseControl( true );
 							
 							HighlightUIElement(	lPoolPartyRecipePickDialog.m_BottomPanel.m_StartButton.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, false,
-												( uint )DialogViewNameIDs.POOL_PARTY_RECIPE_PICK_DIALOG, ( uint )ActorUIBaseIDS.START_BTN, ( uint )ActorUIBaseIDS.START_BTN_ANIM_TEXT, 0 );
+												15075, ( uint )PoolPartyRecipePickDialogTags.eSCPoolPartyRecipeBottomPanel, ( uint )PoolPartyRecipePickDialogTags.eSCPoolPartyRecipePickBottomStartButton, 0 );
 						}
 						break;
 					}
 
 					case 276:
 					{
-						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )MapEntityIds.OBJECT_ID_FEATURED_EVENTS );
+						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdPoolPartyStatusBoard );
 						// The camera is released only when the featured events object exists.
 						// Input is restored either way.
 						if ( mGameObjectList.Count > 0 )
@@ -1670,7 +1670,7 @@ namespace StarChef
 					
 					case 278:
 					{
-						PoolPartyRecipePickDialog lPoolPartyRecipePickDialog = SceneHandler.Instance().GetDialogScene<PoolPartyRecipePickDialog>( ( uint )DialogViewNames.POOL_PARTY_RECIPE_PICK_DIALOG );
+						PoolPartyRecipePickDialog lPoolPartyRecipePickDialog = SceneHandler.Instance().GetDialogScene<PoolPartyRecipePickDialog>( 15075 );
 						if ( lPoolPartyRecipePickDialog != null && lPoolPartyRecipePickDialog.gameObject.activeSelf )
 						{
 							lPoolPartyRecipePickDialog.ShowAddSupplies( 0 );
@@ -1683,7 +1683,7 @@ namespace StarChef
 					
 					case 314:
 					{	//Sequence - done
-						ChefChallengeGoalScene lChefChallengeGoalScene = SceneHandler.Instance().GetDialogScene<ChefChallengeGoalScene>( ( uint )DialogViewNames.CHEF_CHALLENGES_GOAL_DIALOG );
+						ChefChallengeGoalScene lChefChallengeGoalScene = SceneHandler.Instance().GetDialogScene<ChefChallengeGoalScene>( 15096 );
 						if ( lChefChallengeGoalScene != null && lChefChallengeGoalScene.gameObject.activeSelf )
 						{
 							lChefChallengeGoalScene.CheckForNextTutorialAfterDelay();
@@ -1693,7 +1693,7 @@ namespace StarChef
 					
 					case 317:
 					{	//Chef Challenge tutorial show
-						ChefsChallengeScene lChefChallengeScene = SceneHandler.Instance().GetDialogScene<ChefsChallengeScene>( ( uint )DialogViewNames.CHEF_CHALLENGES_DIALOG );
+						ChefsChallengeScene lChefChallengeScene = SceneHandler.Instance().GetDialogScene<ChefsChallengeScene>( 15089 );
 						if ( lChefChallengeScene != null && lChefChallengeScene.gameObject.activeSelf )
 						{
 							lChefChallengeScene.DisableKeyHighlight();
@@ -1706,7 +1706,7 @@ namespace StarChef
 						//restore the active state of Game Scene
 						RestoreActiveState( true );
 
-						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )MapEntityIds.OBJECT_ID_COMMUNITY_EVENT_ICON );
+						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdCommunityTruck );
 						if ( mGameObjectList.Count > 0 )
 						{
 							SCGameObject scGameObject = mGameObjectList[ 0 ];
@@ -1755,7 +1755,7 @@ namespace StarChef
 					{
                         // This uses a direct cast, not the generic lookup. A scene of another type
                         // throws InvalidCastException instead of giving null.
-                        SettingsScene lSettingScene = (SettingsScene)SceneHandler.Instance().GetDialogScene( ( uint )DialogViewNames.PERMISSIONS_SCREEN );
+                        SettingsScene lSettingScene = (SettingsScene)SceneHandler.Instance().GetDialogScene( SceneHandler.SceneType.SettingsScene );
                         if ( lSettingScene != null )
                         {
                             // The arrow reuses the settings button element id for the music
@@ -1900,9 +1900,9 @@ namespace StarChef
 						{
 							// Neither the VIP scene nor the interface scene is checked for null
 							// here, unlike the other cases.
-							VIPSystemScene lVIPSystemScene = SceneHandler.Instance().GetDialogScene<VIPSystemScene>( ( uint )DialogViewNames.VIP_SYSTEM_DIALOG );
+							VIPSystemScene lVIPSystemScene = SceneHandler.Instance().GetDialogScene<VIPSystemScene>( 50001 );
 							HighlightUIElement(	lVIPSystemScene.mTabVIPTime.gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, false,
-												( uint )DialogViewNameIDs.VIP_SYSTEM_DIALOG_ID, 0, 0, 0 );
+												50001, 0, 0, 0 );
 							
 							UserInterfaceScene lUserInterfaceScene = SceneHandler.Instance().mUserInterfaceScene;
 							lUserInterfaceScene.CheckAndShowVIPPanel();

@@ -430,7 +430,7 @@ namespace StarChef
                 switch ((int)tutNum)
                 {
                     case 131:
-                        List<SCGameObject> objs = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCApplianceSubTypes.eSCApplianceRecipe, false);
+                        List<SCGameObject> objs = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeSpice, false);
                         if (objs.Count > 0)
                         {
                             SCGameObject artWorkCookStation = objs[0];
@@ -692,7 +692,7 @@ namespace StarChef
 					SCCookingStationObject aStation = aGameObject as SCCookingStationObject;
 					if(aStation != null)
 					{
-						SCChef aChef =  aStation.GetAssociatedChef();
+						SCCharacterObject aChef =  aStation.GetAssociatedChef();
 						if(aChef!=null)
                         {
                             // The first slot of the soup station is sped up only when a chef is
