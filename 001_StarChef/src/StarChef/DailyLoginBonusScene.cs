@@ -119,7 +119,7 @@ namespace StarChef
 				// becomes 0.
 				mSparkleIndex = (++mSparkleIndex) % m_SparkleAnims.Length;
 			
-				bool isMysteryAvaiable = (SCUserDetailsManager.Instance.GetMysteryRewardType() != (int)SCDailyLoginRewardType.eSCDailyLoginRewardNone);
+				bool isMysteryAvaiable = (SCUserDetailsManager.Instance.GetMysteryRewardType() != (int)SCMysteryRewardType.eSCMysteryRewardTypeNone);
 				// After the modulo above, mSparkleIndex can never equal Length, so this reset
 				// never runs and the last sparkle, the one over the mystery panel, is still
 				// included in the cycle.
@@ -237,7 +237,7 @@ namespace StarChef
 			
 			// Any mystery type other than None enables panel 4. If no mystery is available, the
 			// panel is made non-interactable and shows when the next one comes instead.
-			bool isMysteryAvaiable = (SCUserDetailsManager.Instance.GetMysteryRewardType() != (int)SCDailyLoginRewardType.eSCDailyLoginRewardNone);
+			bool isMysteryAvaiable = (SCUserDetailsManager.Instance.GetMysteryRewardType() != (int)SCMysteryRewardType.eSCMysteryRewardTypeNone);
 			if (isMysteryAvaiable)
 			{
 				bonusPanel4.m_MagicParticleAnim.SetActive(true);
@@ -483,7 +483,7 @@ namespace StarChef
 			
 			switch(mysteryRewardType)
 			{
-				case (int)SCDailyLoginRewardType.eSCDailyLoginRewardBooster:
+				case (int)SCMysteryRewardType.eSCMysteryRewardTypeBoosterPack:
 				{
 					SCUserDetailsManager.Instance.SetIsDailyBonusRandomGiftTapped(true);
 					
@@ -495,7 +495,7 @@ namespace StarChef
 				}
 				break;
 			
-				case (int)SCDailyLoginRewardType.eSCDailyLoginRewardItem:
+				case (int)SCMysteryRewardType.eSCMysteryRewardTypeCash:
 				{
 					SCRewardItemInfo info = SCUserDetailsManager.Instance.GetMysteryRewardItemInfo();
 					
@@ -510,9 +510,9 @@ namespace StarChef
 						SCUserDetailsManager.Instance.SetIsDailyBonusRandomGiftTapped(true);
 					
 						SCEventManager.Instance.SendDailyLoginBonusReceivedEvent_NEW("Cash", giftValue);
-						SCEventManager.Instance.SendCashSourcesByLevel((int)SCCashSourceByLevelId.eSCCashSourceByLevelId_DailyLoginBonus, giftValue);
+						SCEventManager.Instance.SendCashSourcesByLevel((int)SCEventCashSourcesByLevel.eSCEventCashSourcesByLevelAttributeSourceDailyLogin, giftValue);
 						
-						List<SCGameEntity> gameEntityList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (uint)SCGameEntityCategory.eSCGameEntityCategoryMysteryReward);
+						List<SCGameEntity> gameEntityList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
 						// The collect dialog appears only if a mystery-reward collectible entity
 						// exists. The gift is still credited without it.
 						if(gameEntityList.Count > 0)
@@ -531,7 +531,7 @@ namespace StarChef
 				}
 				break;
 			
-				case (int)SCDailyLoginRewardType.eSCDailyLoginRewardChefHat:
+				case (int)SCMysteryRewardType.eSCMysteryRewardTypeChefHats:
 				{
 					SCRewardItemInfo info = SCUserDetailsManager.Instance.GetMysteryRewardItemInfo();
 					int giftValue = info.GetAmount();
@@ -546,7 +546,7 @@ namespace StarChef
 					
 						SCEventManager.Instance.SendDailyLoginBonusReceivedEvent_NEW("ChefHats", giftValue);
 						SCEventManager.Instance.SendChefHatSourceEvent((int)SCChefHatSourceId.eSCChefHatSourceId_DailyLoginBonus, giftValue, 1);
-						SCEventManager.Instance.SendChefHatSourcesByLevelEvent((int)SCChefHatSourceByLevelId.eSCChefHatSourceByLevelId_DailyLoginBonus, giftValue);
+						SCEventManager.Instance.SendChefHatSourcesByLevelEvent((int)SCChefHatsSourcesByLevel.eSCChefHatsSourcesByLevelAttributeSourceDailyLogin, giftValue);
 					
 						// The hat's collectible entity comes from the hat config by the reward id.
 						// A missing entity skips only the dialog.
@@ -602,7 +602,7 @@ namespace StarChef
 			
 			SCAudioManager.SC_PLAY_SFX("sfx_coins_gain");
 			SCUserDetailsManager.Instance.AddToCoinsCount(valueToAdd, false, false);
-			SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCCoinSourceByLevelId.eSCCoinSourceByLevelId_DailyLoginBonus, valueToAdd);
+			SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventCoinSourcesByLevel.eSCEventCoinSourcesByLevelAttributeSourceDailyLogin, valueToAdd);
 			SCEventManager.Instance.SendDailyLoginBonusReceivedEvent_NEW("Coins", valueToAdd);
 			
 			SCUserInterfaceScene userInterface = SCUserInterfaceManager.Instance ().GetUserInterfaceScene ();

@@ -92,6 +92,14 @@ namespace StarChef
 				return aTran;
 		}
 
+		/// <summary>
+		/// The item at a position in fill order, whichever way the list scrolls.
+		/// </summary>
+		public GameObject GetObjectAtIndex(int inIndex)
+		{
+			return m_ScrollRect.horizontal ? GetObjectAtIndex(inIndex, 0) : GetObjectAtIndex(0, inIndex);
+		}
+
 		public GameObject GetObjectAtIndex(int inX, int inY)
 		{
 			GameObject returnGO = null;

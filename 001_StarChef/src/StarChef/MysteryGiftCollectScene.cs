@@ -94,13 +94,13 @@ namespace StarChef
 
 				switch(mGameObject.GetGameEntityRef().GetEntitySubType())
 				{
-				case SCEntitySubtypes.eMysteryGiftBox:
+				case (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox:
 					header = CLocalizationManager.Instance().GetLocalizedStringForKey("MSTRY_GFT_BX");
 					description = CLocalizationManager.Instance().GetLocalizedStringForKey("MSTRY_GFT_BX_FND");
 					EnableMysteryGiftBoxIdleAnimation();
 					mCharacter.gameObject.SetActive(true);
 					break;
-				case SCEntitySubtypes.eMysteryGiftBottle:
+				case (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle:
 					header = CLocalizationManager.Instance().GetLocalizedStringForKey("MSTRY_GFT_BTTL");
 					description = CLocalizationManager.Instance().GetLocalizedStringForKey("MSTRY_GFT_BTTL_FND");
 					EnableMysteryGiftBottleIdleAnimation();
@@ -161,10 +161,10 @@ namespace StarChef
 					ShowRibbonAnimation();
 					switch(mGameObject.GetGameEntityRef().GetEntitySubType())
 					{
-					case SCEntitySubtypes.eMysteryGiftBox:
+					case (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox:
 						EnableMysteryGiftBoxUnlockAnimation();
 						break;
-					case SCEntitySubtypes.eMysteryGiftBottle:
+					case (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle:
 						EnableMysteryGiftBottleUnlockAnimation();
 						break;
 					default:
@@ -208,7 +208,7 @@ namespace StarChef
 				{
 					switch(mGameObject.GetGameEntityRef().GetEntitySubType())
 					{
-					case SCEntitySubtypes.eMysteryGiftBox:
+					case (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox:
 						if(SCUtilities.IsDeviceIPad())
 						{
 							rectTransform.anchoredPosition = new Vector2(20.0f, -118.0f);
@@ -220,7 +220,7 @@ namespace StarChef
 							rectTransform.localScale = new Vector3(0.1f, 0.1f, 1.0f);
 						}
 						break;
-					case SCEntitySubtypes.eMysteryGiftBottle:
+					case (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle:
 						if(SCUtilities.IsDeviceIPad())
 						{
 							rectTransform.anchoredPosition = new Vector2(17.0f, -137.0f);

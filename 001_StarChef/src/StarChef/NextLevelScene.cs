@@ -337,7 +337,7 @@ namespace StarChef
           {
             List<SCAssociatedItemInfo> boardAssociatedItems = boardEntity.GetAssociatedItems();
             
-            if ( unlockedItem.GetEntitySubType() == (uint)SCRecipeSubTypes.caterering )
+            if ( unlockedItem.GetEntitySubType() == (uint)SCRecipeSubTypes.eSCRecipeTypePartialProduct )
             {
               bool isAdded = false;
 
@@ -388,17 +388,17 @@ namespace StarChef
           if ( unlockedItem.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative )
           {
             // These decorative subtypes are always filtered out, as are all ingredients below.
-            if ( unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWall || 
-                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeRoof || 
-                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWindow ||
-                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeHedge ||
-                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSidewalk ||
-                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeTerrace ||
-                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFence ||
-                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeRoad ||
-                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeShelf ||
-                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypePole ||
-                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeDoor )
+            if ( unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable || 
+                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor || 
+                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloorDecor ||
+                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar ||
+                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor ||
+                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall ||
+                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall ||
+                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull ||
+                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle ||
+                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop ||
+                 unlockedItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenChair )
             {
               filterOutItems.Add( mUnlockedItems[ index ] );
             } 
@@ -789,14 +789,14 @@ namespace StarChef
         SCGameEntityTypes entityType = Entity.GetEntityType();
         uint subType                 = Entity.GetEntitySubType();
 
-        bool bSingleDecoration = entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeDecor ||
-                                                               subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypePainting ||
-                                                               subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeStudio ||
-                                                               subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeTemp);
+        bool bSingleDecoration = entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar ||
+                                                               subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypePoolPillar ||
+                                                               subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar ||
+                                                               subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar);
 
-        bool bHalfSizedSingleDecoration = entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeLandMark ||
-                                                                         subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSingleSidewalk ||
-                                                                         subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeTreeMaple);
+        bool bHalfSizedSingleDecoration = entityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop ||
+                                                                         subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop ||
+                                                                         subType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop);
 
         // Half-size decorations are scaled to 50% only on non-iPad devices; e.g. a 200 by 200
         // image becomes 100 by 100.

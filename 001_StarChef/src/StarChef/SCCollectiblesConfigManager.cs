@@ -7,6 +7,18 @@ namespace StarChef
     public partial class SCCollectiblesConfigManager
     {
         /// <summary>
+        /// The reward rolled for a login gift; a mystery gift rolls from 1 up, so it never gives
+        /// the cook reward. 1 to 3 are read as cash, coins and goodies by the reward-type credit.
+        /// </summary>
+        public enum SCMysteryGiftReward
+        {
+            eSCMysteryGiftReward_CookBonus = 0,
+            eSCMysteryGiftReward_EmeraldBonus = 1,
+            eSCMysteryGiftReward_CoinsBonus = 2,
+            eSCMysteryGiftReward_ChefHatBonus = 3,
+        }
+
+        /// <summary>
         /// The coin credit is 10% of decor points, never less than this.
         /// </summary>
         public static readonly int INITIAL_COINS_CREDITED = 20;
@@ -1151,7 +1163,7 @@ namespace StarChef
             if (CanCreditGoodies())
             {
                 {
-                    itemToReturn = (uint)GetCollectibleEntity((int)SCEntityConfig.eSCHudelAttributeTypeGoodies);
+                    itemToReturn = (uint)GetCollectibleEntity((int)SCCollectibleSubTypes.eSCCollectibleTypeGoodies);
                 }
             }
             #endregion
@@ -1167,7 +1179,7 @@ namespace StarChef
                 if (CanCreditCash())
                 {
                     {
-                        itemToReturn = (uint)GetCollectibleEntity((int)SCEntityConfig.eSCHudelAttributeTypeCash);
+                        itemToReturn = (uint)GetCollectibleEntity((int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
                     }
                 }
             }
@@ -1176,7 +1188,7 @@ namespace StarChef
             if (itemToReturn == 0)
             {
                 {
-                    itemToReturn = (uint)GetCollectibleEntity((int)SCEntityConfig.eSCHudelAttributeTypeCoins);
+                    itemToReturn = (uint)GetCollectibleEntity((int)SCCollectibleSubTypes.eSCCollectibleTypeCoin);
                 }
             }
             #endregion
@@ -1189,9 +1201,9 @@ namespace StarChef
             uint itemToReturn = 0;
             switch (inCollectibleSubTypes)
             {
-                case (int)SCEntityConfig.eSCHudelAttributeTypeCash:
+                case (int)SCCollectibleSubTypes.eSCCollectibleTypeCash:
                     {
-                        List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCEntityConfig.eSCHudelAttributeTypeCash);
+                        List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
                         if (listOfGameEntities.Count > 0)
                         {
                             SCGameEntity gameEntity = listOfGameEntities[0];
@@ -1203,9 +1215,9 @@ namespace StarChef
                     }
                     break;
 
-                case (int)SCEntityConfig.eSCHudelAttributeTypeGoodies:
+                case (int)SCCollectibleSubTypes.eSCCollectibleTypeGoodies:
                     {
-                        List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCEntityConfig.eSCHudelAttributeTypeGoodies);
+                        List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeGoodies);
                         if (listOfGameEntities.Count > 0)
                         {
                             SCGameEntity gameEntity = listOfGameEntities[0];
@@ -1217,9 +1229,9 @@ namespace StarChef
                     }
                     break;
 
-                case (int)SCEntityConfig.eSCHudelAttributeChefHats:
+                case (int)SCCollectibleSubTypes.eSCCollectibleTypeChefHats:
                     {
-                        List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCEntityConfig.eSCHudelAttributeChefHats);
+                        List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeChefHats);
                         if (listOfGameEntities.Count > 0)
                         {
                             SCGameEntity gameEntity = listOfGameEntities[0];
@@ -1233,9 +1245,9 @@ namespace StarChef
                     }
                     break;
 
-                case (int)SCEntityConfig.eSCHudelAttributeTypeCoins:
+                case (int)SCCollectibleSubTypes.eSCCollectibleTypeCoin:
                     {
-                        List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCEntityConfig.eSCHudelAttributeTypeCoins);
+                        List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCoin);
                         if (listOfGameEntities.Count > 0)
                         {
                             SCGameEntity gameEntity = listOfGameEntities[0];
@@ -1263,7 +1275,7 @@ namespace StarChef
             {
                 if (CanCreditCash())
                 {
-                    List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCEntityConfig.eSCHudelAttributeTypeCash);
+                    List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
                     if (listOfGameEntities.Count > 0)
                     {
                         SCGameEntity gameEntity = listOfGameEntities[0];
@@ -1281,7 +1293,7 @@ namespace StarChef
             {
                 if (CanCreditGoodies())
                 {
-                    List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCEntityConfig.eSCHudelAttributeTypeGoodies);
+                    List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeGoodies);
                     if (listOfGameEntities.Count > 0)
                     {
                         SCGameEntity gameEntity = listOfGameEntities[0];
@@ -1347,7 +1359,7 @@ namespace StarChef
             if (itemToReturn == 0)
             {
                 {
-                    List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCEntityConfig.eSCHudelAttributeTypeCoins);
+                    List<SCGameEntity> listOfGameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCoin);
                     if (listOfGameEntities.Count > 0)
                     {
                         SCGameEntity gameEntity = listOfGameEntities[0];
@@ -1374,8 +1386,8 @@ namespace StarChef
                 case (uint)SCCollectibleTasks.eSCCollectibleServing:
                     {
                         List<uint> itemList = new List<uint>();
-                        itemList = GetCollectibleToConsiderForStorage((uint)SCStorageObject.eSCStorageFridge);
-                        List<uint> igList = GetCollectibleToConsiderForStorage((uint)SCStorageObject.eSCStorageTypeIngredientBin);
+                        itemList = GetCollectibleToConsiderForStorage((uint)SCStorageSubTypes.eSCStorageTypeRefrigerator);
+                        List<uint> igList = GetCollectibleToConsiderForStorage((uint)SCStorageSubTypes.eSCStorageTypePantry);
                         itemList.AddRange(igList);
                         if (itemList.Count > 0)
                         {
@@ -1386,8 +1398,8 @@ namespace StarChef
                 case (uint)SCCollectibleTasks.eSCCollectibleHarvesting:
                     {
                         List<uint> itemList = new List<uint>();
-                        itemList = GetCollectibleToConsiderForStorage((uint)SCStorageObject.eSCStorageTypeProductCabinet);
-                        List<uint> igList = GetCollectibleToConsiderForStorage((uint)SCStorageObject.eSCStorageTypeIngredientBin);
+                        itemList = GetCollectibleToConsiderForStorage((uint)SCStorageSubTypes.eSCStorageTypeWoodenCabinet);
+                        List<uint> igList = GetCollectibleToConsiderForStorage((uint)SCStorageSubTypes.eSCStorageTypePantry);
                         itemList.AddRange(igList);
                         if (itemList.Count > 0)
                         {
@@ -1400,10 +1412,10 @@ namespace StarChef
                 case (uint)SCCollectibleTasks.eSCCollectibleFriendVisiting:
                     {
                         List<uint> itemList = new List<uint>();
-                        itemList = GetCollectibleToConsiderForStorage((uint)SCStorageObject.eSCStorageFridge);
-                        List<uint> itemList2 = GetCollectibleToConsiderForStorage((uint)SCStorageObject.eSCStorageTypeProductCabinet);
+                        itemList = GetCollectibleToConsiderForStorage((uint)SCStorageSubTypes.eSCStorageTypeRefrigerator);
+                        List<uint> itemList2 = GetCollectibleToConsiderForStorage((uint)SCStorageSubTypes.eSCStorageTypeWoodenCabinet);
                         itemList.AddRange(itemList2);
-                        List<uint> igList = GetCollectibleToConsiderForStorage((uint)SCStorageObject.eSCStorageTypeIngredientBin);
+                        List<uint> igList = GetCollectibleToConsiderForStorage((uint)SCStorageSubTypes.eSCStorageTypePantry);
                         itemList.AddRange(igList);
                         if (itemList.Count > 0)
                         {
@@ -1733,7 +1745,7 @@ namespace StarChef
             }
 
             // The loop retries random reward categories until one yields an entity. A mystery
-            // reward starts the range at 1, so the value 0 (the coins default) is never rolled for
+            // reward starts the range at 1, so the value 0 (the cook reward) is never rolled for
             // it. The loop stops after 10 tries, and coins are then used as the final fallback.
             while (itemToReturn == 0)
             {
@@ -1792,7 +1804,7 @@ namespace StarChef
 
             if (CanCreditCash())
             {
-                itemToReturn = (uint)GetCollectibleEntity((int)SCEntityConfig.eSCHudelAttributeTypeCash);
+                itemToReturn = (uint)GetCollectibleEntity((int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
             }
             return itemToReturn;
         }
@@ -1801,7 +1813,7 @@ namespace StarChef
         {
             uint itemToReturn = 0;
 
-            itemToReturn = (uint)GetCollectibleEntity((int)SCEntityConfig.eSCHudelAttributeTypeGoodies);
+            itemToReturn = (uint)GetCollectibleEntity((int)SCCollectibleSubTypes.eSCCollectibleTypeGoodies);
             return itemToReturn;
         }
 
@@ -1857,7 +1869,7 @@ namespace StarChef
         {
             uint itemToReturn = 0;
             {
-                itemToReturn = (uint)GetCollectibleEntity((int)SCEntityConfig.eSCHudelAttributeTypeCoins);
+                itemToReturn = (uint)GetCollectibleEntity((int)SCCollectibleSubTypes.eSCCollectibleTypeCoin);
             }
             return itemToReturn;
         }

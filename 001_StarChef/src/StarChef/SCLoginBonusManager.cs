@@ -313,37 +313,37 @@ namespace StarChef
                             rewardType = SCUserDetailsManager.Instance.GetRewardItemId(probabilityDistributionInfo);
                             if (rewardType == kSCInvalidId)
                             {
-                                rewardType = (int)eSCMysteryRewardTypes.eSCMysteryRewardTypeDefault;
+                                rewardType = (int)SCMysteryRewardType.eSCMysteryRewardTypeNone;
                             }
                         }
                         else if (packInfo != null)
                         {
-                            rewardType = (int)eSCMysteryRewardTypes.eSCMysteryRewardTypeBooster;
+                            rewardType = (int)SCMysteryRewardType.eSCMysteryRewardTypeBoosterPack;
                             if (probabilityDistributionInfo != null)
                             {
                                 SCDistributionInfo distribution = SCUserDetailsManager.Instance.GetDistributionInfoWithGroupId(probabilityDistributionInfo.GetGroupId());
                                 // The forced choice is still counted in the player's distribution
                                 // group, so later rolls stay balanced.
-                                distribution.IncrementItemCount((int)eSCMysteryRewardTypes.eSCMysteryRewardTypeBooster);
+                                distribution.IncrementItemCount((int)SCMysteryRewardType.eSCMysteryRewardTypeBoosterPack);
                             }
                         }
                         else if (probabilityInfo != null)
                         {
-                            rewardType = (int)eSCMysteryRewardTypes.eSCMysteryRewardTypeChefHat;
+                            rewardType = (int)SCMysteryRewardType.eSCMysteryRewardTypeChefHats;
                             if (probabilityDistributionInfo != null)
                             {
                                 SCDistributionInfo distribution = SCUserDetailsManager.Instance.GetDistributionInfoWithGroupId(probabilityDistributionInfo.GetGroupId());
-                                distribution.IncrementItemCount((int)eSCMysteryRewardTypes.eSCMysteryRewardTypeChefHat);
+                                distribution.IncrementItemCount((int)SCMysteryRewardType.eSCMysteryRewardTypeChefHats);
                             }
                         }
 
                         switch (rewardType)
                         {
-                            case (int)eSCMysteryRewardTypes.eSCMysteryRewardTypeBooster:
+                            case (int)SCMysteryRewardType.eSCMysteryRewardTypeBoosterPack:
                                 SCUserBoosterPackInfo mysteryBoosterPackInfo = SCUserDetailsManager.Instance.GetMysteryBoosterPackInfo();
                                 mysteryBoosterPackInfo.LoadFromInfo(packInfo);
                                 break;
-                            case (int)eSCMysteryRewardTypes.eSCMysteryRewardTypeChefHat:
+                            case (int)SCMysteryRewardType.eSCMysteryRewardTypeChefHats:
                                 SCRewardItemInfo chefHatsRewarditemInfo = SCUserDetailsManager.Instance.GetChefHatsRewardItemInfo(probabilityInfo);
                                 if (chefHatsRewarditemInfo != null)
                                 {
@@ -354,7 +354,7 @@ namespace StarChef
                                 {
                                     // No chef-hat item resolved, so the level's default reward
                                     // below is used.
-                                    rewardType = (int) eSCMysteryRewardTypes.eSCMysteryRewardTypeDefault;
+                                    rewardType = (int) SCMysteryRewardType.eSCMysteryRewardTypeNone;
                                 }
                                 break;
                             default:
@@ -365,7 +365,7 @@ namespace StarChef
         
                 // Default reward, whether reached directly or by fallback; the stored type becomes
                 // that item's own reward type.
-                if (rewardType == (int)eSCMysteryRewardTypes.eSCMysteryRewardTypeDefault)
+                if (rewardType == (int)SCMysteryRewardType.eSCMysteryRewardTypeNone)
                 {
                     SCRewardItemInfo rewardInfo = mysteryRewardInfo.GetMysteryRewardItemInfoForLevel(level);
                     if (rewardInfo != null)

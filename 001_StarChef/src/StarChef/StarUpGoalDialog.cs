@@ -436,7 +436,7 @@ namespace StarChef
 						{
 							// Only appliances whose object state is 2 or higher count, so
 							// appliances still being placed or built are left out.
-							if (gameObject.GetObjectState() >= 2)
+							if ((int)gameObject.GetObjectState() >= 2)
 							{
 								goalAchieved++;
 							}
@@ -455,7 +455,7 @@ namespace StarChef
 							List<SCGameObject> usedGameObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)val.Key);
 							foreach (SCGameObject gameObject in usedGameObjects)
 							{
-								if (gameObject.GetObjectState() >= 2)
+								if ((int)gameObject.GetObjectState() >= 2)
 								{
 									retrievedCount++;
 								}
@@ -2210,12 +2210,12 @@ namespace StarChef
 					int index = glistItemInst.m_Bg.GetCurrentGraphicsIndex();
 					if (index == 0)
 					{
-						glistItemInst.m_DescText.color = SCDefaults.SC_LIGHT_CREAM_COLOR.ConvertToUnityColor();
+						glistItemInst.m_DescText.color = UIUtilities.ConvertToUnityColor(SCDefaults.SC_LIGHT_CREAM_COLOR);
 						glistItemInst.m_Bg.SetCurrentGraphicsIndex(1);
 					}
 					else
 					{
-						glistItemInst.m_DescText.color = SCDefaults.SC_WHITE_COLOR.ConvertToUnityColor();
+						glistItemInst.m_DescText.color = UIUtilities.ConvertToUnityColor(SCDefaults.SC_WHITE_COLOR);
 						glistItemInst.m_Bg.SetCurrentGraphicsIndex(0);
 					}
 				}
@@ -2240,7 +2240,7 @@ namespace StarChef
 				{
 					if (glistItemInst.m_DescText != null)
 					{
-						glistItemInst.m_DescText.color = SCDefaults.SC_WHITE_COLOR.ConvertToUnityColor();
+						glistItemInst.m_DescText.color = UIUtilities.ConvertToUnityColor(SCDefaults.SC_WHITE_COLOR);
 					}
 					glistItemInst.m_Bg.SetCurrentGraphicsIndex(0);
 
