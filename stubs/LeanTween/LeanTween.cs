@@ -254,6 +254,8 @@ public class LeanTween : MonoBehaviour
 
 	public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback) { return Push(gameObject, delayTime, null, null, Vector3.zero).setOnComplete(callback); }
 
+	public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action<object> callback) { return delayedCall(gameObject, delayTime, () => callback(null)); }
+
 	public static LTSeq sequence() { Runner(); return new LTSeq(); }
 
 	// ---- finding and cancelling ----

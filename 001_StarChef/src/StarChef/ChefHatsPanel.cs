@@ -13,7 +13,7 @@ namespace StarChef
 
         public const float SC_CH_PANEL_SHOW_DURATION = 0.4f;
 
-        public ChefHatsPanelTags m_HatsPanel = null;
+        public ChefHatsPanelTags m_HatsPanel;
         public bool GetVisibilityState()
         {
             return mVisibilityState;

@@ -604,7 +604,7 @@ namespace StarChef {
 			bool isPlotAvailable = false;
 
 			List<SCGameObject> gameObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeFarmItems,
-                                                                                                        (uint)SCFarmItemSubType.eSCFarmItemSubTypeSoilPlot, false);
+                                                                                                        (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil, false);
 
             for (int objectIndex = 0; objectIndex < gameObjects.Count; objectIndex++)
 			{
@@ -692,7 +692,7 @@ namespace StarChef {
 								{
                                     // Only these two farm-item subtypes count as growable crops.
                                     // Other ingredient types never produce a grow-crop hint.
-                                    if (associatedItem.GetEntitySubType() == (uint)SCFarmItemSubType.eSCFarmItemSubTypeIcons || associatedItem.GetEntitySubType() == (uint)SCFarmItemSubType.eSCFarmItemSubTypeHerbsSpices)
+                                    if (associatedItem.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable || associatedItem.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree)
 									{
 										if (SCGameStateManager.Instance.GetAvailableIngredients().ContainsKey((uint)associatedItemsCopy[associatedItemIndex].mItemID))
 											currentCountOfIngredient = (int)SCGameStateManager.Instance.GetAvailableIngredients()[(uint)associatedItemsCopy[associatedItemIndex].mItemID];
@@ -1211,7 +1211,7 @@ namespace StarChef {
                         SCGameObject obj = gameObjects[tpObjectIndex];
                         // A plot must also have a placed object in the normal state. Plots that
                         // are under construction or in another state are skipped.
-                        if (obj.GetTerrainGroupID() == validTpId && obj.GetObjectState() == SCGameObjectState.eSCNormal)
+                        if (obj.GetTerrainGroupID() == validTpId && obj.GetObjectState() == SCGameObjectStates.eSCGameObjectStateZero)
                         {
                             int priceCoins = SCTerrainPlotConfigManager.Instance().GetUnlockConstructionCostForTerrainPlot(validTpId);
                             // Strictly greater, as with appliances: an exact balance does not

@@ -129,7 +129,7 @@ namespace StarChef
 
 			if (showImage)
 			{
-				mMascotImage.FillImage(mascotImagePath, null, "gen_texture/", true);
+				UIUtilities.FillImage(mMascotImage, mascotImagePath, null, "gen_texture/", true);
 			}
 
 			mDoneButton.gameObject.SetActive(tutorial.mShowOkButton);

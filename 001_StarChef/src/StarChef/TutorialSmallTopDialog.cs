@@ -170,7 +170,7 @@ namespace StarChef
 				mascotImagePath = "assets/images/ui_graphics/common/white_glow.png";
 			}
 
-			mMascotImage.FillImage(mascotImagePath, null, "gen_texture/", true);
+			UIUtilities.FillImage(mMascotImage, mascotImagePath, null, "gen_texture/", true);
 		}
 		
 		public void TutorialAnimationEnd(object inObject)
@@ -259,7 +259,7 @@ namespace StarChef
 			mMascotImage.gameObject.SetActive(showImage);
 			if (showImage)
 			{
-				mMascotImage.FillImage(mascotImagePath, null, "gen_texture/", true);
+				UIUtilities.FillImage(mMascotImage, mascotImagePath, null, "gen_texture/", true);
 			}
 			
 			mDoneButton.gameObject.SetActive(tutorial.mShowOkButton);
