@@ -26,7 +26,7 @@ namespace StarChef {
       string versionText = CLocalizationManager.Instance().GetLocalizedStringForKey("ABOUT_SCENE_VERSION", string.Empty);
       // The version comes from the Android package helper on every platform.
       string appVersion = SCUtilities.GetAndroidAPKAppVersion();
-      GameObject_Ext.SetText(m_VersionText, StarChef.Neuron.CUtilities.CStringWithFormat(versionText,
+      GameObject_Ext.SetText(m_VersionText, Neuron.CUtilities.CStringWithFormat(versionText,
                                                                                          appVersion));
 
       SCTextConfigManager.Instance().ApplyTextToTextComponent(m_CopyrightsText, "about_scene_copyright");

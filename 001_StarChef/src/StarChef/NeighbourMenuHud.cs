@@ -248,12 +248,12 @@ namespace StarChef
 				{
 					// Friend-type bits are checked in this order: FB before GC. If both bits are
 					// set, only the FB icon shows.
-					if( (SCUserStateManager.Instance.GetFriendType() & (int)SCFriendType.SC_FRIEND_BIT_FB ) != 0 )
+					if( (SCUserStateManager.Instance.GetFriendType() & (int)SCFriendType.eSCFriendTypeFB ) != 0 )
 					{
 						mMenuHudFBIcon.SetActive(true);
 						mMenuHudFriendAddMsgText.gameObject.SetActive(true);
 					}
-					else if( (SCUserStateManager.Instance.GetFriendType() & (int)SCFriendType.SC_FRIEND_BIT_GC ) != 0 )
+					else if( (SCUserStateManager.Instance.GetFriendType() & (int)SCFriendType.eSCFriendTypeGC ) != 0 )
 					{
 						mMenuHudGCIcon.SetActive(true);
 						mMenuHudFriendAddMsgText.gameObject.SetActive(true);
@@ -479,7 +479,7 @@ namespace StarChef
 		/// </summary>
 		public void OnClickMailBoxControl()
 		{
-			bool showDialog = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback(ControlNameIds.NEIGHBOUR_MENU_HUD_MAIL_BOX_CONTROL);
+			bool showDialog = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((uint)NeighbourMenuHudTags.eSCNeighbourMenuHudMailBoxControl);
 			if( showDialog == false )
 			{
 				SCUserInterfaceManager.Instance().GetUserInterfaceScene().mInterfaceScene.ShowMailBoxDialog();
@@ -488,7 +488,7 @@ namespace StarChef
 
 		public void OnClickChefCircleControl()
 		{
-			bool showDialog = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback(ControlNameIds.NEIGHBOUR_MENU_HUD_CHEF_CIRCLE_CONTROL);
+			bool showDialog = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((uint)NeighbourMenuHudTags.eSCNeighbourMenuHudChefCircleControl);
 			if( showDialog == false )
 			{
 				SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowChefCircleScene(1,0);
@@ -497,7 +497,7 @@ namespace StarChef
 		
 		public void OnClickHomeButton()
 		{
-			bool showDialog = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback(ControlNameIds.HUD_MENU_HOME_BUTTON);
+			bool showDialog = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((uint)NeighbourMenuHudTags.eSCNeighbourMenuHudHomeControl);
 			if( showDialog == false )
 			{
 				((Component)Neuron.CSceneManager.Instance().CurrentScene()).gameObject.GetComponent<SCMainScene>().LoadTempIntroScene();
@@ -566,17 +566,17 @@ namespace StarChef
 			mCateringHelpIcon.SetActive(false);
 
             //cooking help
-            if (inhelpCountDict.ContainsKey((int)CookingRestaurant.C_RESTAURANT_TYPE_CUPCAKE)) 
+            if (inhelpCountDict.ContainsKey((int)SCHelpRequestType.eSCHelpRequestTypeCooking)) 
             {
                 mCookingHelpIcon.SetActive(true);
             }
             //watering help
-            else if (inhelpCountDict.ContainsKey((int)WateringRestaurant.W_RESTAURANT_TYPE_ICECREAM)) 
+            else if (inhelpCountDict.ContainsKey((int)SCHelpRequestType.eSCHelpRequestTypeWatering)) 
             {
                 mWateringHelpIcon.SetActive(true);
             }
             //catering help
-            else if (inhelpCountDict.ContainsKey((int)CateringRestaurant.R_RESTAURANT_TYPE_SUPREME)) 
+            else if (inhelpCountDict.ContainsKey((int)SCHelpRequestType.eSCHelpRequestTypeCatering)) 
             {
                 mCateringHelpIcon.SetActive(true);
             }

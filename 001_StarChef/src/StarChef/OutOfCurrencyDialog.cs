@@ -125,7 +125,7 @@ namespace StarChef
 					SCAudioManager.SC_PLAY_SFX("tap");
 					SCEventManager.Instance.SetBypassGlobalVariables("",0);
 					//any scene would have been visible and we can direct user to InApp scene from there
-					SpecialObjectUIScene showingScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>((int)SCUserInterfaceSceneType.eSCUserInterfaceSceneTypeSpecialObject);
+					SpecialObjectUIScene showingScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>((int)SceneHandler.SceneType.SpecialObjectUIScene);
 					if(showingScene != null)
 					{
 						// mCloseSelector is cleared before the special-object scene closes.

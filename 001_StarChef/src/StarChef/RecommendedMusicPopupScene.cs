@@ -147,7 +147,7 @@ namespace StarChef
                 {
                     yield return www;
 
-                    RecommendedMusicPopupScene recommendedMusicPopup = (RecommendedMusicPopupScene)SceneHandler.Instance().GetDialogScene((int)DialogSceneType.RECOMMENDED_MUSIC_POPUP);
+                    RecommendedMusicPopupScene recommendedMusicPopup = (RecommendedMusicPopupScene)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.RecommendedMusicPopupScene);
 
 
                     if (recommendedMusicPopup != null && string.IsNullOrEmpty(www.error))

@@ -185,7 +185,7 @@ public class	SCLocalNotificationManager	{
 		
 
 		var	lApplianceObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType (SCGameEntityTypes.eSCGameEntityTypeAppliance,
-		                                                                                             (uint)CookingRecipeType.Cooking) ;
+		                                                                                             (uint)SCApplianceSubTypes.eSCApplianceCookingStation) ;
 
 		if (GetLocalNotificationStateWithId(kSCLocalNotificationCookingStation)) {
 			foreach (SCCookingStationObject lIter in lApplianceObjectList)	{
@@ -214,7 +214,7 @@ public class	SCLocalNotificationManager	{
 		
 		if (GetLocalNotificationStateWithId(kSCLocalNotificationSingerStage)) {
 			var	lSpecialObjectStageList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType (SCGameEntityTypes.eSCGameEntityTypeSpecial,
-			                                                                                        (uint)SpecialObjectType.Stage) ;
+			                                                                                        (uint)SCSpecialSubTypes.eSCSpecialTypeStage) ;
 			foreach (SCSpecialObject lIter in lSpecialObjectStageList)	{
 				if (lIter != null) {
 					lIter.AddAnySpecialObjectLocalNotification();
@@ -225,7 +225,7 @@ public class	SCLocalNotificationManager	{
 		
 		if (GetLocalNotificationStateWithId(kSCLocalNotificationWineCounter)) {
 			var	lSpecialObjectWineList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType (SCGameEntityTypes.eSCGameEntityTypeSpecial,
-			                                                                                          (uint)SpecialObjectType.Vines) ;
+			                                                                                          (uint)SCSpecialSubTypes.eSCSpecialTypeWineCounter) ;
 			foreach (SCSpecialObject lIter in lSpecialObjectWineList)	{
 				if (lIter != null) {
 					lIter.AddAnySpecialObjectLocalNotification();

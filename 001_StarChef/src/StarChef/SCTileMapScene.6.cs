@@ -237,6 +237,11 @@ namespace StarChef
 			}
 		}
 		
+		public void MoveToPoint(CPoint inPointInMap)
+		{
+			MoveToPoint(inPointInMap, null);
+		}
+		
 		public void MoveToPoint(CPoint inPointInMap, CSelectorWithParam inSelector)
 		{
 			MoveToPoint(inPointInMap, inSelector, false);

@@ -23,6 +23,22 @@ namespace StarChef {
       public const int RestaurantBoardPlacementScene = 28012, LanguageSelectionDialog = 28013, LocalNotificationSelectionDialog = 28014;
       public const int ChangeRestaurantNameDialog = 28015, FacebookLevelUpDialog = 28016, CuisineIntroDialog = 28017, CateringOrderCompletionDialog = 28018;
       public const int RedesignVIPMemberDialog = 28019, RemyCrossPromotionDialog = 28020, InAppCollectDialog = 28021;
+      public const int BackyardItemsScene = 15013, FoodTruckScene = 15041, OrderNowScene = 15048, SpecialObjectUIScene = 17003, StarUpGoalDialog = 17308;
+      public const int CollectibleCollectedScene = 28005, AcademyTrainingCompletedDialog = 15194, WorkshopUpgradeCompleteDialog = 15199;
+      public const int RecommendedMusicDialog = 40101, RecommendedMusicPopupScene = 40103, StandardAndPremiumChefHatCollection = 41101;
+      public const int LevelUpScene = 28022, FBStarUpShareDialog = 28023, AchievementDialog = 28024, GCAcheivementPopupScene = 28025;
+      public const int RemoteNotificationPopupScene = 28026, HelperInfoPopupScene = 28027, FeedbackNoteDialog = 28028, GameRemainderDialog = 28029;
+      public const int StarUpScene = 28030, StarFiveStatusDialog = 28031, NewRecipeCookedScene = 28032, ChefStoreItemRemoveDialog = 28033;
+      public const int OrderDeliveredScene = 28034, AboutScene = 28035, AddWaterScene = 28036, AdvancedSettingScene = 28037;
+      public const int GCPlayCurrentAlertDialog = 28038, GCSyncAlertDialog = 28039, GameCenterLoginAlertDialog = 28040, InAppGeneralOfferScene = 28041;
+      public const int InAppOfferScene = 28042, IncreasedGoodiesMaxCount = 28043, InviteFriendScene = 28044, MenuViewScene = 28045;
+      public const int ServerSelectionDialog = 28046, StorageFullDialog = 28047, StorageUIScene = 28048, StoreItemPickScene = 28049;
+      public const int DailyLoginRewardCollectedScene = 28050, VIPMoneyBackDialog = 28051, MysteryGiftCollectScene = 28052, ServingsUpgradeDialog = 28053;
+      public const int SpeedyServiceActive = 28054, StorageCollectionScene = 28055, TerrainConstructingScene = 28056, NotificationDropDownScene = 28057;
+      public const int FBLikeDialog = 28058, GDPRDialog = 28059, AcademyIntroDialog = 15192, AcademyTrainingProgressDialog = 15193;
+      public const int WorkShopIntroDialog = 15197, WorkshopUpgradeProgressDialog = 15198, AppleMusicIntroDialog = 40100, AppleMusicAccessDialog = 40102;
+      public const int SpecialOfferDialog = 28060, TelraRaIntroDialog = 28061, TelraRaInAppScene = 28062, TelraRaConfirmationDialog = 28063;
+      public const int TelraRaPurchaseSuccessDialog = 28064, TelraRaTermsAndConditionsDialog = 28065, TelraRaActiveDialog = 28066;
     }
 
     static SceneHandler _instance;

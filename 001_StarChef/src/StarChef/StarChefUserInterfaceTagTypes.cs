@@ -65,6 +65,24 @@ namespace StarChef
 	};
 
 	/// <summary>
+	/// Tags of the buttons that slide in at the right side of the game screen (MoveAnimBtn).
+	/// </summary>
+	public enum SC_UI_BUTTON_TAGS
+	{
+		FB_SHARE_BUTTON_TAG					=	10404,
+		CHEFS_TABLE_BUTTON_TAG				=	13100,
+		COMMUNITY_EVENT_BUTTON_TAG			=	13101
+	};
+
+	/// <summary>
+	/// Tags of the items inside the old top menu element (tag 1001).
+	/// </summary>
+	public enum TopMenuItemTag
+	{
+		CashItem							=	1101
+	};
+
+	/// <summary>
 	/// These are index values named "Index", not tag IDs. They are kept small for that reason.
 	/// </summary>
 	public enum SCUserInterfaceSceneMaxTags

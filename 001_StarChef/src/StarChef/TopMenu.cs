@@ -941,7 +941,7 @@ namespace StarChef
                 userInterfaceScene.HideActiveUIDialogs();
                 userInterfaceScene.ShowInAppScene(SCCurrencyType.eSCCurrencyCash);
 				//Combo offer pack`s dialog initialization
-				InAppPurchaseScene comboOfferPackScene = (InAppPurchaseScene)SceneHandler.Instance ().GetDialogScene ((uint)EDialogScene.IN_APP_PURCHASE_DIALOG_HANDLER);
+				InAppPurchaseScene comboOfferPackScene = (InAppPurchaseScene)SceneHandler.Instance ().GetDialogScene (SceneHandler.SceneType.InAppPurchaseScene);
 				// When a combo offer is available, the shop that just opened switches to the combo
 				// tab.
 				if(comboOfferPackScene!=null && SCOfferManager.Instance.IsComboOfferPackAvailable())
@@ -960,7 +960,7 @@ namespace StarChef
 				userInterfaceScene.HideActiveUIDialogs();
 				userInterfaceScene.ShowInAppScene(SCCurrencyType.eSCCurrencyCoins);
 				//Combo offer pack`s dialog initialization
-				InAppPurchaseScene comboOfferPackScene = (InAppPurchaseScene)SceneHandler.Instance ().GetDialogScene ((uint)EDialogScene.IN_APP_PURCHASE_DIALOG_HANDLER);
+				InAppPurchaseScene comboOfferPackScene = (InAppPurchaseScene)SceneHandler.Instance ().GetDialogScene (SceneHandler.SceneType.InAppPurchaseScene);
 				if(comboOfferPackScene!=null && SCOfferManager.Instance.IsComboOfferPackAvailable())
 				{
 					comboOfferPackScene.SelectTab (SCInAppTabNames.eSCInAppTabComboOfferPack, true);
@@ -978,7 +978,7 @@ namespace StarChef
                 userInterfaceScene.ShowInAppScene(SCCurrencyType.eSCCurrencyGoodies);
 
 				//Combo offer pack`s dialog initialization
-				InAppPurchaseScene comboOfferPackScene = (InAppPurchaseScene)SceneHandler.Instance ().GetDialogScene ((uint)EDialogScene.IN_APP_PURCHASE_DIALOG_HANDLER);
+				InAppPurchaseScene comboOfferPackScene = (InAppPurchaseScene)SceneHandler.Instance ().GetDialogScene (SceneHandler.SceneType.InAppPurchaseScene);
 				if(comboOfferPackScene!=null && SCOfferManager.Instance.IsComboOfferPackAvailable())
 				{
 					comboOfferPackScene.SelectTab (SCInAppTabNames.eSCInAppTabComboOfferPack, true);
@@ -1002,7 +1002,7 @@ namespace StarChef
 
 		public void OnClickStarIndicator()
 		{
-			bool shouldExecute = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((uint)ECommonTutorialTapButtons.STAR_INDICATOR);
+			bool shouldExecute = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback(5582);
 
 			// If allowed, go wild.
 			if(shouldExecute == false)
@@ -1072,7 +1072,7 @@ namespace StarChef
 			// is complete.
 			mLevelTextBase.onClick.AddListener (() => 
 				{	
-					if(SCTutorialManager.Instance().IsTutorialStepCompleted((uint)ECommonStepIDs.XP_SCREEN))
+					if(SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutStepLevel1))
 					{
 						OnClickXpBtn();
 					}
@@ -1080,7 +1080,7 @@ namespace StarChef
 			
 			mChefDesigBg.onClick.AddListener (() => 
 				{	
-					if(SCTutorialManager.Instance().IsTutorialStepCompleted((uint)ECommonStepIDs.XP_SCREEN))
+					if(SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutStepLevel1))
 					{
 						OnClickXpBtn();
 					}
@@ -1088,7 +1088,7 @@ namespace StarChef
 			
 			mXPIndicatorBtn.onClick.AddListener (() => 
 				{	
-					if(SCTutorialManager.Instance().IsTutorialStepCompleted((uint)ECommonStepIDs.XP_SCREEN))
+					if(SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutStepLevel1))
 					{
 						OnClickXpBtn();
 					}

@@ -163,16 +163,16 @@ public partial class UserInterfaceScene  : MonoBehaviour
 
             if (standardHatCount > 0)
             {
-                SCUserDetailsManager.Instance.AddChefHats((int)E_ChefHatType._Standard, standardHatCount);
+                SCUserDetailsManager.Instance.AddChefHats((int)SCChefHatsType.eSCChefHatsStandardId, standardHatCount);
                 // The first argument is Standard for both hat kinds; only the second argument
                 // tells the animation which hat type was added.
-                ShowChefHatsUpdateAnimation((int)E_ChefHatType._Standard, (int)E_ChefHatType._Standard, standardHatCount);
+                ShowChefHatsUpdateAnimation((int)SCChefHatsType.eSCChefHatsStandardId, (int)SCChefHatsType.eSCChefHatsStandardId, standardHatCount);
             }
 
             if (premiumHatCount > 0)
             {
-                SCUserDetailsManager.Instance.AddChefHats((int)E_ChefHatType._Premium, premiumHatCount);
-                ShowChefHatsUpdateAnimation((int)E_ChefHatType._Standard, (int)E_ChefHatType._Premium, premiumHatCount);
+                SCUserDetailsManager.Instance.AddChefHats((int)SCChefHatsType.eSCChefHatsPremiumId, premiumHatCount);
+                ShowChefHatsUpdateAnimation((int)SCChefHatsType.eSCChefHatsStandardId, (int)SCChefHatsType.eSCChefHatsPremiumId, premiumHatCount);
             }
 
             //VIP Credit.
@@ -251,16 +251,16 @@ public partial class UserInterfaceScene  : MonoBehaviour
 
             if (standardHatCount > 0)
             {
-                SCUserDetailsManager.Instance.AddChefHats((int)E_ChefHatType._Standard, standardHatCount);
+                SCUserDetailsManager.Instance.AddChefHats((int)SCChefHatsType.eSCChefHatsStandardId, standardHatCount);
                 // The hat animation runs through the scene returned by the interface manager, not
                 // through this instance, unlike the server credit path.
-                interfaceScene.ShowChefHatsUpdateAnimation((int)E_ChefHatType._Standard, (int)E_ChefHatType._Standard, standardHatCount);
+                interfaceScene.ShowChefHatsUpdateAnimation((int)SCChefHatsType.eSCChefHatsStandardId, (int)SCChefHatsType.eSCChefHatsStandardId, standardHatCount);
             }
 
             if (premiumHatCount > 0)
             {
-                SCUserDetailsManager.Instance.AddChefHats((int)E_ChefHatType._Premium, premiumHatCount);
-                interfaceScene.ShowChefHatsUpdateAnimation((int)E_ChefHatType._Standard, (int)E_ChefHatType._Premium, premiumHatCount);
+                SCUserDetailsManager.Instance.AddChefHats((int)SCChefHatsType.eSCChefHatsPremiumId, premiumHatCount);
+                interfaceScene.ShowChefHatsUpdateAnimation((int)SCChefHatsType.eSCChefHatsStandardId, (int)SCChefHatsType.eSCChefHatsPremiumId, premiumHatCount);
             }
 
             SCUserStateManager.Instance.DoImmediateSave();

@@ -139,54 +139,54 @@ namespace StarChef
 				// branch further down. That branch would otherwise catch them and set
 				// eUIAddNewDecorative.
 				if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-				&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedPaintedWall || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedStandardWall || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainWall))
+				&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWall || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall))
 				{
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewBaseWall;
 				}
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-				&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedPaintedFloor || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedStandardFloor || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainFloor))
+				&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor))
 				{
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewBaseFloor;
 				}
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-				&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainSpecialBase || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedSpecialWall || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenSpecialWall))
+				&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall))
 				{
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewSpecialWall;
 				}
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-				&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainSpecialFloor || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedSpecialFloor || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenSpecialFloor))
+				&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor))
 				{
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewSpecialFloor;
 				}
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-				&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedPoster || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainPoster || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenPosterStand))
+				&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop))
 				{
 					// Posters, poster stands, long posters, their stands and the garden community
 					// board all share one wall-decorative placement type.
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewWallDecorative;
 				}
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-				&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedPosterStand || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainPosterStand || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenCommunityBoard))
+				&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle))
 				{
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewWallDecorative;
 				}
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-				&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedLongPoster || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainLongPoster || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenLongPoster))
+				&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull))
 				{
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewWallDecorative;
 				}
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-				&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedLongPosterStand || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainLongPosterStand || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenLongPosterStand))
+				&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull))
 				{
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewWallDecorative;
 				} 	
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-				&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedPillar || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainPillar || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenPillar))
+				&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar))
 				{
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewPillar;
 				} 
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-				&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedDecorative || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenDecorative))
+				&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable))
 				{
 					uint restaurantLevel = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 					// The garden cap is looked up by a level counted from garden construction, not
@@ -194,7 +194,7 @@ namespace StarChef
 					// built at level 12 gives 20 - (12 - 1) = 9.
 					int gardenKitchenLevel = SCGameStateManager.Instance.GetGardenRestaurantContructedLevel() - 1;
 					int levelNum = (int)restaurantLevel;
-					if(entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenDecorative)
+					if(entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
 						levelNum = levelNum - gardenKitchenLevel;
 					SCGameEntityTypes gameEntityType = entity.GetEntityType();
 					// Entity type and sub type are read again from the entity, so the quantity cap
@@ -225,17 +225,17 @@ namespace StarChef
 					}	
 				}
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems) 
-				&& (entitySubType == (uint)SCFarmActorsEntitySubTypeList.eSCActorGardener))
+				&& (entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil))
 				{
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewSoil;
 				}
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems) 
-				&& (entitySubType == (uint)SCDecorativeSpecialEntitySubTypeList.eSCSpecialFlowerFarm || entitySubType == (uint)SCDecorativeSpecialEntitySubTypeList.eSCSpecialTreeFarm))
+				&& (entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree || entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig))
 				{
 					mUIModeAddNewType = SCUIModeAddNewType.eUIAddNewTree;
 				} 
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems) 
-				&& (entitySubType == (uint)SCDecorativeSpecialEntitySubTypeList.eSCSpecialWaterCan || entitySubType == (uint)SCDecorativeSpecialEntitySubTypeList.eSCSpecialToolbox))
+				&& (entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf || entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium))
 				{
 					// Water can and toolbox, and hose and spray below, return to gameplay mode.
 					// They never set an add-new type, so the previous mUIModeAddNewType stays in
@@ -243,7 +243,7 @@ namespace StarChef
 					modeChange = SCUserInterfaceMode.eUIModeGamePlay;
 				} 
 				else if((inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeActor) 
-				&& (entitySubType == (uint)SCDecorativeSpecialEntitySubTypeList.eSCSpecialHose || entitySubType == (uint)SCDecorativeSpecialEntitySubTypeList.eSCSpecialSpray))
+				&& (entitySubType == (uint)SCActorSubTypes.eSCActorTypeGardener || entitySubType == (uint)SCActorSubTypes.eSCActorTypeCleaner))
 				{	
 					modeChange = SCUserInterfaceMode.eUIModeGamePlay;
 				}
@@ -278,70 +278,70 @@ namespace StarChef
 				// The order matches ChangeUIModeForAddNew. Special walls, floors, wall decoratives
 				// and pillars must be tested before the catch-all decorative branch.
 				if ((gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-						&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedSpecialWall || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenSpecialWall || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainSpecialBase))
+						&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall))
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangeSpecialWall;	
 					ShowGameObjectPlacementButton();
 				}
 				else if ((gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-						&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedSpecialFloor || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenSpecialFloor || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainSpecialFloor))
+						&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor))
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangeSpecialFloor;
 					ShowGameObjectPlacementButton();
 				}
 				else if ((gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-						&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedPoster || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainPoster || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenPosterStand))
+						&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop))
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangeWallDecorative;
 					ShowGameObjectPlacementButton();
 				}
 				else if ((gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-						&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedPosterStand || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainPosterStand || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenCommunityBoard))
+						&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle))
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangeWallDecorative;
 					ShowGameObjectPlacementButton();
 				}
 				else if ((gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-						&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedLongPoster || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainLongPoster || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenLongPoster))
+						&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull))
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangeWallDecorative;
 					ShowGameObjectPlacementButton();
 				}
 				else if ((gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-						&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedLongPosterStand || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainLongPosterStand || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenLongPosterStand))
+						&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull))
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangeWallDecorative;
 					ShowGameObjectPlacementButton();
 				}
 				else if ((gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeDecorative) 
-						&& (entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedPillar || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCTerrainPillar || entitySubType == (uint)SCDecorativeEntitySubTypeList.eSCPurchasedGardenPillar))
+						&& (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar))
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangePillar;
 					ShowGameObjectPlacementButton();
 				}
 				else if((gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeFarmItems)
-						&& (entitySubType == (uint)SCFarmActorsEntitySubTypeList.eSCActorGardener))
+						&& (entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil))
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangeSoil;
 					ShowGameObjectPlacementButton();
 				}
 				else if((gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeFarmItems)
-						&& (entitySubType == (uint)SCDecorativeSpecialEntitySubTypeList.eSCSpecialFlowerFarm || entitySubType == (uint)SCDecorativeSpecialEntitySubTypeList.eSCSpecialTreeFarm))
+						&& (entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree || entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig))
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangeTree;
 					ShowGameObjectPlacementButton();
 				}
 				else if((gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeFarmItems)
-						&& (entitySubType == (uint)SCDecorativeSpecialEntitySubTypeList.eSCSpecialWaterCan || entitySubType == (uint)SCDecorativeSpecialEntitySubTypeList.eSCSpecialToolbox))
+						&& (entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf || entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium))
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangeSeed;
@@ -354,12 +354,12 @@ namespace StarChef
 					ShowGameObjectPlacementButton();
 				}
 				else if (gameEntityType == (uint)SCGameEntityTypes.eSCGameEntityTypeDecorative 
-						&& entitySubType != (uint)SCDecorativeEntitySubTypeList.eSCPurchasedPaintedWall 
-						&& entitySubType != (uint)SCDecorativeEntitySubTypeList.eSCPurchasedStandardWall 
-						&& entitySubType != (uint)SCDecorativeEntitySubTypeList.eSCTerrainWall 
-						&& entitySubType != (uint)SCDecorativeEntitySubTypeList.eSCPurchasedPaintedFloor 
-						&& entitySubType != (uint)SCDecorativeEntitySubTypeList.eSCPurchasedStandardFloor 
-						&& entitySubType != (uint)SCDecorativeEntitySubTypeList.eSCTerrainFloor)
+						&& entitySubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeWall 
+						&& entitySubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWall 
+						&& entitySubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall 
+						&& entitySubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloor 
+						&& entitySubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor 
+						&& entitySubType != (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor)
 				{
 					ShowRedesignSceneUI(false);
 					mUIModeRearrangeType = SCUIModeRearrangeType.eUIRearrangeDecorative;
@@ -431,7 +431,7 @@ namespace StarChef
 							SegTar.GameLearningDataManager.Instance.TrackGameActivity(SegTar.eGameActivityType.eCoreLoop);
 						}
 					}
-					else if( ((SCCookingStationObject)gameObject).GetObjectState() == SCGameObjectStates.STATE_UNAVAILABLE)
+					else if( ((SCCookingStationObject)gameObject).GetObjectState() == SCGameObjectStates.eSCGameObjectStateZero)
 					{
 						ApplianceDeliveryStatusScene deliveryStatusScene = (ApplianceDeliveryStatusScene)SceneHandler.Instance().GetDialogScene(15020);
 						if(deliveryStatusScene == null)
@@ -484,7 +484,7 @@ namespace StarChef
 				{
 					// Every store sub type except 5 and eSCStore opens the ingredients scene at
 					// the store's centre.
-					if( entitySubType != 5u && entitySubType != (uint)SCStoresEntitySubTypeList.eSCStore)
+					if( entitySubType != 5u && entitySubType != (uint)SCStoreSubTypes.eSCStoreTypeChef)
 					{
 						objectPosition = gameObject.GetTilePosition();
 						Neuron.CSize entityDimension = ((SCTiledGameEntity)gameEntity).GetDimension();
@@ -496,7 +496,7 @@ namespace StarChef
 						Neuron.CPoint screenPoint = gameSceneObject.GetScreenPoint(p);
 						ShowIngredientsScene(entitySubType, screenPoint);
 					}
-					else if( entitySubType == (uint)SCStoresEntitySubTypeList.eSCStore)
+					else if( entitySubType == (uint)SCStoreSubTypes.eSCStoreTypeChef)
 					{
 						objectPosition = gameObject.GetTilePosition();
 						Neuron.CSize entityDimension = ((SCTiledGameEntity)gameEntity).GetDimension();
@@ -554,7 +554,7 @@ namespace StarChef
 				}
 				else if( gameEntityType == SCGameEntityTypes.eSCGameEntityTypeTerrain )
 				{
-					if( entitySubType == (uint)SCTerrainEntitySubTypeList.eSCBarricade )
+					if( entitySubType == (uint)SCTerrainSubTypes.eSCTerrainTypeSaleBoard )
 					{
 						TerrainConstructScene terrainConstruct = (TerrainConstructScene)SceneHandler.Instance().GetDialogScene(22011);
 						if(terrainConstruct == null)
@@ -587,25 +587,25 @@ namespace StarChef
 					Neuron.CPoint p = gameSceneObject.GetTileMapInfo().PositionForTileCoord(objectPosition);
 					Neuron.CPoint centerPoint = gameSceneObject.GetScreenPoint(p);
 					
-					if(entitySubType == (uint)SCStorageEntitySubTypeList.eSCRecipeBook)
+					if(entitySubType == (uint)SCStorageSubTypes.eSCStorageTypePantry)
 					{
 						ShowRecipeStoreScene(inObjectID, centerPoint, inShouldAutomaticallyShowAllViews);
 					}
-					else if(entitySubType == (uint)SCStorageEntitySubTypeList.eSCRefrigerator)
+					else if(entitySubType == (uint)SCStorageSubTypes.eSCStorageTypeRefrigerator)
 					{
 						ShowStoreRefrigeratorScene(inObjectID, centerPoint, inShouldAutomaticallyShowAllViews);
 					}
-					else if(entitySubType == (uint)SCStorageEntitySubTypeList.eSCCabinet)
+					else if(entitySubType == (uint)SCStorageSubTypes.eSCStorageTypeWoodenCabinet)
 					{
 						ShowStoreWoodenCabinetScene(inObjectID, centerPoint,inShouldAutomaticallyShowAllViews);
 					}
-					else if(entitySubType == (uint)SCStorageEntitySubTypeList.eSCGardenRefrigerator)
+					else if(entitySubType == (uint)SCStorageSubTypes.eSCStorageTypeFreezer)
 					{
 						// Garden refrigerator and garden cabinet both open the refrigerator scene,
 						// and never auto-show all views.
 						ShowStoreRefrigeratorScene(inObjectID, centerPoint, false);
 					}
-					else if(entitySubType == (uint)SCStorageEntitySubTypeList.eSCGardenCabinet)
+					else if(entitySubType == (uint)SCStorageSubTypes.eSCStorageTypeSpiceRack)
 					{
 						ShowStoreRefrigeratorScene(inObjectID, centerPoint, false);
 					}
@@ -638,11 +638,11 @@ namespace StarChef
 				{
 					show = false;
 				}
-				else if(terrainGroupId == (int)SCTerrainSpecialTypeList.eSCTerrainSpecial35 && currentLevelNum >= unlockLevelNumberTerrainGroup35)
+				else if(terrainGroupId == (int)ESCTerrainPlotID.eSCTerrainPlotIDCommunityTruck && currentLevelNum >= unlockLevelNumberTerrainGroup35)
 				{
 					show = false;
 				}
-				else if(terrainGroupId != (int)SCTerrainSpecialTypeList.eSCTerrainSpecial2 && terrainGroupId != (int)SCTerrainSpecialTypeList.eSCTerrainSpecial3 && terrainGroupId != (int)SCTerrainSpecialTypeList.eSCTerrainSpecial8)
+				else if(terrainGroupId != (int)ESCTerrainPlotID.eSCTerrainPlotIDReservedPlot1 && terrainGroupId != (int)ESCTerrainPlotID.eSCTerrainPlotIDReservedPlot2 && terrainGroupId != (int)ESCTerrainPlotID.eSCTerrainPlotIDReservedPlot3)
 				{
 					show = true;
 				}

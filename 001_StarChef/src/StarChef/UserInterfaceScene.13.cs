@@ -60,7 +60,7 @@ namespace StarChef
             var generatedOrderInfo = SCOrderManager.Instance.GenerateOrderForTable(inTableObjectID);
             SCOrderManager.Instance.AddOrderToPendingList(generatedOrderInfo);
             // Update order(if exists)
-            OrderViewScene orderDialog = SceneHandler.Instance().GetDialogScene<OrderViewScene>((ushort)SC_GAME_SCENES.eSCSceneOrderView);
+            OrderViewScene orderDialog = SceneHandler.Instance().GetDialogScene<OrderViewScene>((ushort)SceneHandler.SceneType.OrderViewScene);
             if (orderDialog != null && orderDialog.gameObject.activeSelf)
             {
                 orderDialog.UpdateOrders();
@@ -71,7 +71,7 @@ namespace StarChef
 
         public void ShowOrderView(SCApplianceSubTypes inOrderWheelType)
         {
-            OrderViewScene pDialog = SceneHandler.Instance().GetDialogScene<OrderViewScene>((ushort)SC_GAME_SCENES.eSCSceneOrderView);
+            OrderViewScene pDialog = SceneHandler.Instance().GetDialogScene<OrderViewScene>((ushort)SceneHandler.SceneType.OrderViewScene);
             // The order view must already be loaded and hidden. A missing or already visible
             // dialog makes the tap do nothing, including the tutorial callback and the tracking.
             if (pDialog != null && pDialog.gameObject.activeSelf == false)
@@ -138,10 +138,10 @@ namespace StarChef
         {
             SCGameObject inGameObject = SCGameObjectManager.Instance.GetGameObjectFromId(inObjectID);
             SCGameEntity gameEntity = inGameObject.GetGameEntityRef();
-            TerrainConstructingScene dialog = (TerrainConstructingScene)SceneHandler.Instance().GetDialogScene((ushort)SC_GAME_SCENES.eSCSceneTerrainconstructing);
+            TerrainConstructingScene dialog = (TerrainConstructingScene)SceneHandler.Instance().GetDialogScene((ushort)SceneHandler.SceneType.TerrainConstructingScene);
             if (dialog == null)
             {
-                dialog = SCDialogManager.Instance.LoadDialogFor<TerrainConstructingScene>((ushort)SC_GAME_SCENES.eSCSceneTerrainconstructing, 45);
+                dialog = SCDialogManager.Instance.LoadDialogFor<TerrainConstructingScene>((ushort)SceneHandler.SceneType.TerrainConstructingScene, 45);
                 SCDialogManager.Instance.SetupAndShowDialog(dialog, 45, DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
                 dialog.SetupScene((int)inObjectID);
                 Neuron.CPoint spawnPosition = inGameObject.GetTilePosition();
@@ -364,10 +364,10 @@ namespace StarChef
         public void ShowStorageCollectionUI(SCGameEntity inGameEntity, Vector3 inInitialPosition, int inCollectedCount = 0, bool isLocalPosition = false, CSelector inAnimationEndCallback = null)
         {
             RectTransform canvasRectTransform = SCUtilities.GetCurrentUICanvasObject().GetComponent<RectTransform>();
-            StorageCollectionScene pDialog = (StorageCollectionScene)SceneHandler.Instance().GetDialogScene((ushort)SC_GAME_SCENES.eSCSceneStorageCollection);
+            StorageCollectionScene pDialog = (StorageCollectionScene)SceneHandler.Instance().GetDialogScene((ushort)SceneHandler.SceneType.StorageCollectionScene);
             if (pDialog == null)
             {
-                pDialog = SCDialogManager.Instance.LoadDialogFor<StorageCollectionScene>((ushort)SC_GAME_SCENES.eSCSceneStorageCollection, 60);
+                pDialog = SCDialogManager.Instance.LoadDialogFor<StorageCollectionScene>((ushort)SceneHandler.SceneType.StorageCollectionScene, 60);
                 pDialog.GetComponent<DialogInfo>().SetZOrder(120);
                 SCDialogManager.Instance.SetupAndShowDialog(pDialog, 60, DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
                 Vector3 dialogPosition = Vector3.zero;
@@ -401,7 +401,7 @@ namespace StarChef
 
         public void MoveItemToStorageAnimation(SCGameEntity inEntity, Vector3 inMoveToPosition, Vector3 inInitialPosition, int inCollectedCount, bool isLocalPosition = false, CSelector inAnimationEndCallback = null)
         {
-            StorageCollectionScene pDialog = (StorageCollectionScene)SceneHandler.Instance().GetDialogScene((ushort)SC_GAME_SCENES.eSCSceneStorageCollection);
+            StorageCollectionScene pDialog = (StorageCollectionScene)SceneHandler.Instance().GetDialogScene((ushort)SceneHandler.SceneType.StorageCollectionScene);
             GameObject canvasObj = SCUtilities.GetCurrentUICanvasObject();
             GameObject animationElement = new GameObject("StorageAnimation");
             RectTransform animationElementTransform = animationElement.AddComponent<RectTransform>();
@@ -542,7 +542,7 @@ namespace StarChef
         {
             GameObject element = (GameObject)inElement;
             Destroy(element);
-            StorageCollectionScene pDialog = SceneHandler.Instance().GetDialogScene<StorageCollectionScene>((ushort)SC_GAME_SCENES.eSCSceneStorageCollection);
+            StorageCollectionScene pDialog = SceneHandler.Instance().GetDialogScene<StorageCollectionScene>((ushort)SceneHandler.SceneType.StorageCollectionScene);
             if (pDialog != null)
             {
                 pDialog.ShowParticleBurstAnimation();
@@ -604,10 +604,10 @@ namespace StarChef
         {
             RectTransform canvasRectTransform = SCUtilities.GetCurrentUICanvasObject().GetComponent<RectTransform>();
             CSize screenSize = SCUserInterfaceManager.Instance().GetUIScreenSize();
-            StorageCollectionScene pDialog = SceneHandler.Instance().GetDialogScene<StorageCollectionScene>((ushort)SC_GAME_SCENES.eSCSceneStorageCollection);
+            StorageCollectionScene pDialog = SceneHandler.Instance().GetDialogScene<StorageCollectionScene>((ushort)SceneHandler.SceneType.StorageCollectionScene);
             if (pDialog == null)
             {
-                pDialog = SCDialogManager.Instance.LoadDialogFor<StorageCollectionScene>((ushort)SC_GAME_SCENES.eSCSceneStorageCollection, 45);
+                pDialog = SCDialogManager.Instance.LoadDialogFor<StorageCollectionScene>((ushort)SceneHandler.SceneType.StorageCollectionScene, 45);
                 pDialog.GetComponent<DialogInfo>().SetZOrder(120);
                 SCDialogManager.Instance.SetupAndShowDialog(pDialog, 120, DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
                 Vector3 dialogPosition = Vector3.zero;
@@ -629,12 +629,12 @@ namespace StarChef
 
         public void ShowNotificationPopupUI(string inDesc, uint inPosition = 0, float inDelay = 0)
         {
-            NotificationDropDownScene notificationScene = (NotificationDropDownScene)SceneHandler.Instance().GetDialogScene((ushort)SC_GAME_SCENES.eSCSceneNotificationDropDown);
+            NotificationDropDownScene notificationScene = (NotificationDropDownScene)SceneHandler.Instance().GetDialogScene((ushort)SceneHandler.SceneType.NotificationDropDownScene);
             // Only one drop-down shows at a time; a notification asked for while one is open is
             // dropped. inPosition and inDelay are not used.
             if (notificationScene == null)
             {
-                notificationScene = SCDialogManager.Instance.LoadDialogFor<NotificationDropDownScene>((ushort)SC_GAME_SCENES.eSCSceneNotificationDropDown, 135);
+                notificationScene = SCDialogManager.Instance.LoadDialogFor<NotificationDropDownScene>((ushort)SceneHandler.SceneType.NotificationDropDownScene, 135);
                 SCDialogManager.Instance.SetupAndShowDialog(notificationScene, 135, DialogScene.SC_DIALOG_DEFAULT_PT);
                 notificationScene.SetupScene(inDesc);
 
@@ -675,12 +675,12 @@ namespace StarChef
 
         public void ShowFBLikeDialog()
         {            
-            FBLikeDialog likePopup = (FBLikeDialog)SceneHandler.Instance().GetDialogScene((ushort)SC_GAME_SCENES.eSCSceneFBLike);
+            FBLikeDialog likePopup = (FBLikeDialog)SceneHandler.Instance().GetDialogScene((ushort)SceneHandler.SceneType.FBLikeDialog);
             // The show count and the impression event are recorded only when a new dialog opens,
             // so a second call while it is open does not count twice.
             if (likePopup == null)
             {
-                likePopup = SCDialogManager.Instance.LoadDialogFor<FBLikeDialog>((ushort)SC_GAME_SCENES.eSCSceneFBLike, 45);
+                likePopup = SCDialogManager.Instance.LoadDialogFor<FBLikeDialog>((ushort)SceneHandler.SceneType.FBLikeDialog, 45);
                 SCDialogManager.Instance.SetupAndShowDialog(likePopup, 45, DialogScene.SC_DIALOG_DEFAULT_PT, SCMediaSchemaManager.eFBLikeUsDialogShownCount, SCMediaSchemaManager.eFBLikeUsButtonCLick);
                 
                 SCEventManager.Instance.SendLikeUsImpressions(SCEventNames.SHARE_MEDIA_FACEBOOK);

@@ -26,13 +26,13 @@ namespace StarChef
 
 		public void ShowFBLeveUpShareDialog() 
 		{
-			FBLevelUpShareDialog fBLevelUpShareDialog = (FBLevelUpShareDialog)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_LEVEL_UP_SHARE_GUI); 
+			FBLevelUpShareDialog fBLevelUpShareDialog = (FBLevelUpShareDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.FacebookLevelUpDialog); 
 			// Loads and shows the dialog only if it is not already open, so repeated calls do not
 			// stack copies.
 			if(fBLevelUpShareDialog == null) 
 			{
-				fBLevelUpShareDialog = SCDialogManager.Instance.LoadDialogFor<FBLevelUpShareDialog>( StarChefDialogScene.SC_DIALOG_LEVEL_UP_SHARE_GUI, StarChefScene.SC_SCENE_SIZE_MEDIUM );
-				SCDialogManager.Instance.SetupAndShowDialog(fBLevelUpShareDialog, StarChefScene.SC_SCENE_SIZE_MEDIUM, DialogScene.SC_DIALOG_DEFAULT_PT, StarChefDialogScene.SC_DIALOG_LEVEL_UP_HOWTO_MODAL, StarChefDialogScene.SC_DIALOG_LEVEL_UP_HOWTO_OPAQUE );
+				fBLevelUpShareDialog = SCDialogManager.Instance.LoadDialogFor<FBLevelUpShareDialog>( SceneHandler.SceneType.FacebookLevelUpDialog, SCDialogManager.SC_SCENE_SIZE_MEDIUM );
+				SCDialogManager.Instance.SetupAndShowDialog(fBLevelUpShareDialog, SCDialogManager.SC_SCENE_SIZE_MEDIUM, DialogScene.SC_DIALOG_DEFAULT_PT, SCDialogManager.SC_DIALOG_LEVEL_UP_HOWTO_MODAL, SCDialogManager.SC_DIALOG_LEVEL_UP_HOWTO_OPAQUE );
 			}
 		}
 
@@ -51,11 +51,11 @@ namespace StarChef
 
 		public void ShowFBStarUpShareDialog() 
 		{
-			FBStarUpShareDialog fBStarUpShareDialog = (FBStarUpShareDialog)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_STAR_UP_SHARE_GUI); 
+			FBStarUpShareDialog fBStarUpShareDialog = (FBStarUpShareDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.FBStarUpShareDialog); 
 			if(fBStarUpShareDialog == null) 
 			{
-				fBStarUpShareDialog = SCDialogManager.Instance.LoadDialogFor<FBStarUpShareDialog>( StarChefDialogScene.SC_DIALOG_STAR_UP_SHARE_GUI, StarChefScene.SC_SCENE_SIZE_MEDIUM );
-				SCDialogManager.Instance.SetupAndShowDialog(fBStarUpShareDialog, StarChefScene.SC_SCENE_SIZE_MEDIUM, DialogScene.SC_DIALOG_DEFAULT_PT, StarChefDialogScene.SC_DIALOG_LEVEL_UP_SKILL_MODAL, StarChefDialogScene.SC_DIALOG_STAR_UP_SKILL_OPAQUE );
+				fBStarUpShareDialog = SCDialogManager.Instance.LoadDialogFor<FBStarUpShareDialog>( SceneHandler.SceneType.FBStarUpShareDialog, SCDialogManager.SC_SCENE_SIZE_MEDIUM );
+				SCDialogManager.Instance.SetupAndShowDialog(fBStarUpShareDialog, SCDialogManager.SC_SCENE_SIZE_MEDIUM, DialogScene.SC_DIALOG_DEFAULT_PT, SCDialogManager.SC_DIALOG_LEVEL_UP_SKILL_MODAL, SCDialogManager.SC_DIALOG_STAR_UP_SKILL_OPAQUE );
 			}
 		}
 
@@ -70,21 +70,21 @@ namespace StarChef
 		}
 		public void ShowAchievementDialog ( int inObjectID )
 		{
-			AchievementDialog achievementDialog = (AchievementDialog)SceneHandler.Instance ().GetDialogScene (StarChefDialogScene.SC_DIALOG_ACHIEVEMENT_TASK);
+			AchievementDialog achievementDialog = (AchievementDialog)SceneHandler.Instance ().GetDialogScene (SceneHandler.SceneType.AchievementDialog);
 			if( achievementDialog == null)
 			{
-				achievementDialog = SCDialogManager.Instance.LoadDialogFor<AchievementDialog> ( StarChefDialogScene.SC_DIALOG_ACHIEVEMENT_TASK, StarChefScene.SC_SCENE_SIZE_MEDIUM);
-				SCDialogManager.Instance.SetupAndShowDialog( achievementDialog , StarChefScene.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_GO_MENU_MODAL , StarChefDialogScene.SC_DIALOG_GO_MENU_OPAQUE ) ;
+				achievementDialog = SCDialogManager.Instance.LoadDialogFor<AchievementDialog> ( SceneHandler.SceneType.AchievementDialog, SCDialogManager.SC_SCENE_SIZE_MEDIUM);
+				SCDialogManager.Instance.SetupAndShowDialog( achievementDialog , SCDialogManager.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_GO_MENU_MODAL , SCDialogManager.SC_DIALOG_GO_MENU_OPAQUE ) ;
 			}
 				
 		}
 		public void ShowGameCenterAchievementUI ( string inAchievementId)
 		{
-			GCAcheivementPopupScene gCAcheivementPopupScene = (GCAcheivementPopupScene)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_GAMECENTER_ACHIEVEMENT);
+			GCAcheivementPopupScene gCAcheivementPopupScene = (GCAcheivementPopupScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GCAcheivementPopupScene);
 			if( gCAcheivementPopupScene == null )
 			{
-				gCAcheivementPopupScene = SCDialogManager.Instance.LoadDialogFor<GCAcheivementPopupScene> ( StarChefDialogScene.SC_DIALOG_GAMECENTER_ACHIEVEMENT , 180);
-				SCDialogManager.Instance.SetupAndShowDialog( gCAcheivementPopupScene , 180 , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_ACHIVE_GC_MODAL , StarChefDialogScene.SC_DIALOG_GO_GC_OPAQUE ) ;
+				gCAcheivementPopupScene = SCDialogManager.Instance.LoadDialogFor<GCAcheivementPopupScene> ( SceneHandler.SceneType.GCAcheivementPopupScene , 180);
+				SCDialogManager.Instance.SetupAndShowDialog( gCAcheivementPopupScene , 180 , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_ACHIVE_GC_MODAL , SCDialogManager.SC_DIALOG_GO_GC_OPAQUE ) ;
 				gCAcheivementPopupScene.SetupScene ( inAchievementId);
 				if( gCAcheivementPopupScene != null)
 				{
@@ -115,11 +115,11 @@ namespace StarChef
 
 		public void ShowRemoteNotificationPopupScene ( string inNotificationText, int inNotificationType)
 		{
-			RemoteNotificationPopupScene remoteNotificationPopupScene = (RemoteNotificationPopupScene)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_REMOTE_NOTIFICATION_POPUP);
+			RemoteNotificationPopupScene remoteNotificationPopupScene = (RemoteNotificationPopupScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.RemoteNotificationPopupScene);
 			if( remoteNotificationPopupScene == null )
 			{
-				remoteNotificationPopupScene = SCDialogManager.Instance.LoadDialogFor<RemoteNotificationPopupScene> ( StarChefDialogScene.SC_DIALOG_REMOTE_NOTIFICATION_POPUP , StarChefScene.SC_SCENE_SIZE_MICRO);
-				SCDialogManager.Instance.SetupAndShowDialog( remoteNotificationPopupScene , StarChefScene.SC_SCENE_SIZE_MICRO , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_ACHIVE_GC_MODAL , StarChefDialogScene.SC_DIALOG_GO_GC_OPAQUE ) ;
+				remoteNotificationPopupScene = SCDialogManager.Instance.LoadDialogFor<RemoteNotificationPopupScene> ( SceneHandler.SceneType.RemoteNotificationPopupScene , SCDialogManager.SC_SCENE_SIZE_MICRO);
+				SCDialogManager.Instance.SetupAndShowDialog( remoteNotificationPopupScene , SCDialogManager.SC_SCENE_SIZE_MICRO , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_ACHIVE_GC_MODAL , SCDialogManager.SC_DIALOG_GO_GC_OPAQUE ) ;
 				remoteNotificationPopupScene.SetNotificationInfo ( inNotificationText, inNotificationType);
 				
 				GameObject notificationDropDownGO = remoteNotificationPopupScene.gameObject;
@@ -155,12 +155,12 @@ namespace StarChef
 			// Returns true only when a new popup was created. If one is already showing, the new
 			// text is dropped and false is returned.
 			bool isNewInfo = false;
-			HelperInfoPopupScene helperInfoPopupScene = (HelperInfoPopupScene)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_HELPER_INFO_UI);
+			HelperInfoPopupScene helperInfoPopupScene = (HelperInfoPopupScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.HelperInfoPopupScene);
 			if( helperInfoPopupScene == null )
 			{
 				isNewInfo = true;
-				helperInfoPopupScene = SCDialogManager.Instance.LoadDialogFor<HelperInfoPopupScene> ( StarChefDialogScene.SC_DIALOG_HELPER_INFO_UI , StarChefScene.SC_SCENE_SIZE_MICRO);
-				SCDialogManager.Instance.SetupAndShowDialog( helperInfoPopupScene , StarChefScene.SC_SCENE_SIZE_MICRO , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_ACHIVE_GC_MODAL , StarChefDialogScene.SC_DIALOG_GO_GC_OPAQUE ) ;
+				helperInfoPopupScene = SCDialogManager.Instance.LoadDialogFor<HelperInfoPopupScene> ( SceneHandler.SceneType.HelperInfoPopupScene , SCDialogManager.SC_SCENE_SIZE_MICRO);
+				SCDialogManager.Instance.SetupAndShowDialog( helperInfoPopupScene , SCDialogManager.SC_SCENE_SIZE_MICRO , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_ACHIVE_GC_MODAL , SCDialogManager.SC_DIALOG_GO_GC_OPAQUE ) ;
 				helperInfoPopupScene.SetDescription ( inHelperInfo);
 				
 				GameObject notificationDropDownGO = helperInfoPopupScene.gameObject;
@@ -189,7 +189,7 @@ namespace StarChef
 
 		public void PopOutGameCenterAchievementUI ( object inObject)
 		{
-			GCAcheivementPopupScene popupScene = SceneHandler.Instance().GetDialogScene<GCAcheivementPopupScene>(StarChefDialogScene.SC_DIALOG_GAMECENTER_ACHIEVEMENT);
+			GCAcheivementPopupScene popupScene = SceneHandler.Instance().GetDialogScene<GCAcheivementPopupScene>(SceneHandler.SceneType.GCAcheivementPopupScene);
 			if( popupScene != null)
 			{	
 
@@ -219,7 +219,7 @@ namespace StarChef
 		public void GameCenterAchievementUIPopedOut ( CAnimation inElement)
 		{
 			//Delete popup
-			GCAcheivementPopupScene gcPopupScene = SceneHandler.Instance ().GetDialogScene <GCAcheivementPopupScene> ( StarChefDialogScene.SC_DIALOG_GAMECENTER_ACHIEVEMENT);
+			GCAcheivementPopupScene gcPopupScene = SceneHandler.Instance ().GetDialogScene <GCAcheivementPopupScene> ( SceneHandler.SceneType.GCAcheivementPopupScene);
 			// The lookup is not null-checked. This relies on the popup still being registered when
 			// its pop-out tween completes.
 			gcPopupScene.CloseDialog ();
@@ -601,11 +601,11 @@ namespace StarChef
 
 		public void ShowLevelUp() 
 		{
-			LevelUpScene levelUpScene = (LevelUpScene)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_LEVEL_UP);
+			LevelUpScene levelUpScene = (LevelUpScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.LevelUpScene);
 			if( levelUpScene == null)
 			{
-				levelUpScene = SCDialogManager.Instance.LoadDialogFor<LevelUpScene> ( StarChefDialogScene.SC_DIALOG_LEVEL_UP , StarChefScene.SC_SCENE_SIZE_LARGE);
-				SCDialogManager.Instance.SetupAndShowDialog( levelUpScene , StarChefScene.SC_SCENE_SIZE_LARGE , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_GO_MENU_MODAL , 1 ) ;
+				levelUpScene = SCDialogManager.Instance.LoadDialogFor<LevelUpScene> ( SceneHandler.SceneType.LevelUpScene , SCDialogManager.SC_SCENE_SIZE_LARGE);
+				SCDialogManager.Instance.SetupAndShowDialog( levelUpScene , SCDialogManager.SC_SCENE_SIZE_LARGE , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_GO_MENU_MODAL , 1 ) ;
 			}
 			else
 			{
@@ -615,11 +615,11 @@ namespace StarChef
 
 		public void ShowFeedbackUI ( uint inRecipeId, uint inCollectibleId, int inCount, int inXpCount, bool isQuick) 
 		{
-			FeedbackNoteDialog feedbackNoteDialog = (FeedbackNoteDialog)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_FEED_BACK);
+			FeedbackNoteDialog feedbackNoteDialog = (FeedbackNoteDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.FeedbackNoteDialog);
 			if( feedbackNoteDialog == null)
 			{
-				feedbackNoteDialog = SCDialogManager.Instance.LoadDialogFor<FeedbackNoteDialog> ( StarChefDialogScene.SC_DIALOG_FEED_BACK , 50);
-				SCDialogManager.Instance.SetupAndShowDialog( feedbackNoteDialog , 50 , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_GO_MENU_MODAL , StarChefDialogScene.SC_DIALOG_GO_MENU_OPAQUE ) ;
+				feedbackNoteDialog = SCDialogManager.Instance.LoadDialogFor<FeedbackNoteDialog> ( SceneHandler.SceneType.FeedbackNoteDialog , 50);
+				SCDialogManager.Instance.SetupAndShowDialog( feedbackNoteDialog , 50 , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_GO_MENU_MODAL , SCDialogManager.SC_DIALOG_GO_MENU_OPAQUE ) ;
 				feedbackNoteDialog.SetupScene( inRecipeId, inCollectibleId, inCount, inXpCount, isQuick);
 			}
 			else
@@ -637,7 +637,7 @@ namespace StarChef
 					ShowGameReminderDialogUI();
 				});
 			} else {
-				GameRemainderDialog gameRemainderDialog = (GameRemainderDialog)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_GAME_REMAINDER);
+				GameRemainderDialog gameRemainderDialog = (GameRemainderDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GameRemainderDialog);
 				if( gameRemainderDialog == null)
 				{
 					SCGameReminderTypes reminderToShow = SCGameReminderManager.Instance.GetReminderTypeToShow();
@@ -647,8 +647,8 @@ namespace StarChef
 					   reminderToShow == SCGameReminderTypes.eSCGameReminderInstallMoreSoilPlots ||
 					   reminderToShow == SCGameReminderTypes.eSCGameReminderInstallMoreTables )
 					{
-						gameRemainderDialog = SCDialogManager.Instance.LoadDialogFor<GameRemainderDialog> (StarChefDialogScene.SC_DIALOG_GAME_REMAINDER, StarChefScene.SC_SCENE_SIZE_MEDIUM);
-						SCDialogManager.Instance.SetupAndShowDialog( gameRemainderDialog , StarChefScene.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_FEED_BACK_MODAL , 4 ) ;
+						gameRemainderDialog = SCDialogManager.Instance.LoadDialogFor<GameRemainderDialog> (SceneHandler.SceneType.GameRemainderDialog, SCDialogManager.SC_SCENE_SIZE_MEDIUM);
+						SCDialogManager.Instance.SetupAndShowDialog( gameRemainderDialog , SCDialogManager.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_FEED_BACK_MODAL , 4 ) ;
 						
 						gameRemainderDialog.SetupScene ( reminderToShow);
 						SCEventManager.Instance.SendRemainderDialogEvents((int)reminderToShow);
@@ -659,11 +659,11 @@ namespace StarChef
 		
 		public void ShowStarUpScene() 
 		{
-			StarUpScene starUpScene = (StarUpScene)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_STAR_LEVEL_UP);
+			StarUpScene starUpScene = (StarUpScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.StarUpScene);
 			if( starUpScene == null)
 			{
-				starUpScene = SCDialogManager.Instance.LoadDialogFor<StarUpScene> ( StarChefDialogScene.SC_DIALOG_STAR_LEVEL_UP , StarChefScene.SC_SCENE_SIZE_MEDIUM);
-				SCDialogManager.Instance.SetupAndShowDialog( starUpScene , StarChefScene.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_GO_MENU_MODAL , 1 ) ;
+				starUpScene = SCDialogManager.Instance.LoadDialogFor<StarUpScene> ( SceneHandler.SceneType.StarUpScene , SCDialogManager.SC_SCENE_SIZE_MEDIUM);
+				SCDialogManager.Instance.SetupAndShowDialog( starUpScene , SCDialogManager.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_GO_MENU_MODAL , 1 ) ;
 			}
 		}
 
@@ -673,11 +673,11 @@ namespace StarChef
 			HideActiveUIDialogs();
 			int inStarLevel = (int) SCUserDetailsManager.Instance.GetStarRating();
 			
-			StarUpGoalDialog starUpGoalDialog = (StarUpGoalDialog)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_STAR_UP_GOAL);
+			StarUpGoalDialog starUpGoalDialog = (StarUpGoalDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.StarUpGoalDialog);
 			if( starUpGoalDialog == null)
 			{
-				starUpGoalDialog = SCDialogManager.Instance.LoadDialogFor<StarUpGoalDialog> ( StarChefDialogScene.SC_DIALOG_STAR_UP_GOAL , StarChefScene.SC_SCENE_SIZE_XLARGE);
-				SCDialogManager.Instance.SetupAndShowDialog( starUpGoalDialog , StarChefScene.SC_SCENE_SIZE_XLARGE , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_FEED_BACK_MODAL , 0 ) ;
+				starUpGoalDialog = SCDialogManager.Instance.LoadDialogFor<StarUpGoalDialog> ( SceneHandler.SceneType.StarUpGoalDialog , SCDialogManager.SC_SCENE_SIZE_XLARGE);
+				SCDialogManager.Instance.SetupAndShowDialog( starUpGoalDialog , SCDialogManager.SC_SCENE_SIZE_XLARGE , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_FEED_BACK_MODAL , 0 ) ;
 				starUpGoalDialog.LoadStarLevelDetailsFor( inStarLevel);
 			}
 			else
@@ -689,11 +689,11 @@ namespace StarChef
 		public void ShowStarFiveStatusDialog () 
 		{
 			HideActiveUIDialogs();
-			StarFiveStatusDialog starFiveStatusDialog = (StarFiveStatusDialog)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_STAR_FIVE_STATUS);
+			StarFiveStatusDialog starFiveStatusDialog = (StarFiveStatusDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.StarFiveStatusDialog);
 			if( starFiveStatusDialog == null)
 			{
-				starFiveStatusDialog = SCDialogManager.Instance.LoadDialogFor<StarFiveStatusDialog> ( StarChefDialogScene.SC_DIALOG_STAR_FIVE_STATUS , StarChefScene.SC_SCENE_SIZE_MEDIUM);
-				SCDialogManager.Instance.SetupAndShowDialog( starFiveStatusDialog , StarChefScene.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_MAP_CERTIFICATE_MODAL , StarChefDialogScene.SC_DIALOG_MAP_CERTIFICATE_OPAQUE ) ;
+				starFiveStatusDialog = SCDialogManager.Instance.LoadDialogFor<StarFiveStatusDialog> ( SceneHandler.SceneType.StarFiveStatusDialog , SCDialogManager.SC_SCENE_SIZE_MEDIUM);
+				SCDialogManager.Instance.SetupAndShowDialog( starFiveStatusDialog , SCDialogManager.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_MAP_CERTIFICATE_MODAL , SCDialogManager.SC_DIALOG_MAP_CERTIFICATE_OPAQUE ) ;
 			}
 			else
 			{
@@ -704,14 +704,14 @@ namespace StarChef
 		public CuisineIntroDialog ShowCuisineIntroDialogUI ( uint inRecipeId) 
 		{
 
-			CuisineIntroDialog cuisineIntroDialog = (CuisineIntroDialog)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_CUISINE_INTRO);
+			CuisineIntroDialog cuisineIntroDialog = (CuisineIntroDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.CuisineIntroDialog);
 			if( cuisineIntroDialog == null)
 			{
-				cuisineIntroDialog = SCDialogManager.Instance.LoadDialogFor<CuisineIntroDialog> ( StarChefDialogScene.SC_DIALOG_CUISINE_INTRO , StarChefScene.SC_SCENE_SIZE_LARGE);
+				cuisineIntroDialog = SCDialogManager.Instance.LoadDialogFor<CuisineIntroDialog> ( SceneHandler.SceneType.CuisineIntroDialog , SCDialogManager.SC_SCENE_SIZE_LARGE);
 				// Details are loaded before SetupAndShowDialog, so the dialog has its content when
 				// it is first shown.
 				cuisineIntroDialog.LoadCuisineIntroDetailsFor( (int) inRecipeId);
-				SCDialogManager.Instance.SetupAndShowDialog( cuisineIntroDialog , StarChefScene.SC_SCENE_SIZE_LARGE , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_CUISINE_STAR_BUY_MODAL , StarChefDialogScene.SC_DIALOG_CUISINE_STAR_BUT_OPAQUE , true ) ;
+				SCDialogManager.Instance.SetupAndShowDialog( cuisineIntroDialog , SCDialogManager.SC_SCENE_SIZE_LARGE , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_CUISINE_STAR_BUY_MODAL , SCDialogManager.SC_DIALOG_CUISINE_STAR_BUT_OPAQUE , true ) ;
 			}
 			else
 			{
@@ -723,12 +723,12 @@ namespace StarChef
 
 		public void ShowNewRecipeCookedDialogUI ( uint inRecipeId) 
 		{
-			NewRecipeCookedScene newRecipeCookedScene = (NewRecipeCookedScene)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_NEW_RECIPE_COOKED);
+			NewRecipeCookedScene newRecipeCookedScene = (NewRecipeCookedScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.NewRecipeCookedScene);
 			if( newRecipeCookedScene == null)
 			{
-				newRecipeCookedScene = SCDialogManager.Instance.LoadDialogFor<NewRecipeCookedScene> ( StarChefDialogScene.SC_DIALOG_NEW_RECIPE_COOKED , 44);
+				newRecipeCookedScene = SCDialogManager.Instance.LoadDialogFor<NewRecipeCookedScene> ( SceneHandler.SceneType.NewRecipeCookedScene , 44);
 				newRecipeCookedScene.LoadRecipeCookedDialogFor( (int) inRecipeId);
-				SCDialogManager.Instance.SetupAndShowDialog( newRecipeCookedScene , 44 , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_NEW_RECIPE_MODAL , StarChefDialogScene.SC_DIALOG_NEW_RECIPE_OPAQUE ) ;
+				SCDialogManager.Instance.SetupAndShowDialog( newRecipeCookedScene , 44 , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_NEW_RECIPE_MODAL , SCDialogManager.SC_DIALOG_NEW_RECIPE_OPAQUE ) ;
 			}
 			else
 			{
@@ -737,11 +737,11 @@ namespace StarChef
 		}
 
 		public void ShowChefStoreItemDeleteDialog ( int inSlotId) {
-			ChefStoreItemRemoveDialog chefStoreItemRemoveDialog = (ChefStoreItemRemoveDialog)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_CHEFSTORE_ITEM_REMOVE);
+			ChefStoreItemRemoveDialog chefStoreItemRemoveDialog = (ChefStoreItemRemoveDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.ChefStoreItemRemoveDialog);
 			if( chefStoreItemRemoveDialog == null)
 			{
-				chefStoreItemRemoveDialog = SCDialogManager.Instance.LoadDialogFor<ChefStoreItemRemoveDialog> ( StarChefDialogScene.SC_DIALOG_CHEFSTORE_ITEM_REMOVE , StarChefScene.SC_SCENE_SIZE_LARGE);
-				SCDialogManager.Instance.SetupAndShowDialog( chefStoreItemRemoveDialog , StarChefScene.SC_SCENE_SIZE_LARGE , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_GO_MENU_MODAL , StarChefDialogScene.SC_DIALOG_GO_MENU_OPAQUE ) ;
+				chefStoreItemRemoveDialog = SCDialogManager.Instance.LoadDialogFor<ChefStoreItemRemoveDialog> ( SceneHandler.SceneType.ChefStoreItemRemoveDialog , SCDialogManager.SC_SCENE_SIZE_LARGE);
+				SCDialogManager.Instance.SetupAndShowDialog( chefStoreItemRemoveDialog , SCDialogManager.SC_SCENE_SIZE_LARGE , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_GO_MENU_MODAL , SCDialogManager.SC_DIALOG_GO_MENU_OPAQUE ) ;
 				chefStoreItemRemoveDialog.LoadDetailsForStoreSlot( inSlotId);
 			}
 			else
@@ -753,11 +753,11 @@ namespace StarChef
 		public void ShowOrderNowScene() 
 		{
 			SCAudioManager.SC_PLAY_SFX( "starchef_tap_bike");
-			OrderNowScene orderNowScene = (OrderNowScene)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_ORDER_NOW);
+			OrderNowScene orderNowScene = (OrderNowScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.OrderNowScene);
 			if( orderNowScene == null)
 			{
-				orderNowScene = SCDialogManager.Instance.LoadDialogFor<OrderNowScene> ( StarChefDialogScene.SC_DIALOG_ORDER_NOW , StarChefScene.SC_SCENE_SIZE_MEDIUM);
-				SCDialogManager.Instance.SetupAndShowDialog( orderNowScene , StarChefScene.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_GO_MENU_MODAL , StarChefDialogScene.SC_DIALOG_GO_MENU_OPAQUE ) ;
+				orderNowScene = SCDialogManager.Instance.LoadDialogFor<OrderNowScene> ( SceneHandler.SceneType.OrderNowScene , SCDialogManager.SC_SCENE_SIZE_MEDIUM);
+				SCDialogManager.Instance.SetupAndShowDialog( orderNowScene , SCDialogManager.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_GO_MENU_MODAL , SCDialogManager.SC_DIALOG_GO_MENU_OPAQUE ) ;
 			}
 			else
 			{
@@ -767,11 +767,11 @@ namespace StarChef
 		
 		public void ShowOrderDeliveredScene() 
 		{
-			OrderDeliveredScene orderDeliveredScene = (OrderDeliveredScene)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_ORDER_DELIVERED);
+			OrderDeliveredScene orderDeliveredScene = (OrderDeliveredScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.OrderDeliveredScene);
 			if( orderDeliveredScene == null)
 			{
-				orderDeliveredScene = SCDialogManager.Instance.LoadDialogFor<OrderDeliveredScene> ( StarChefDialogScene.SC_DIALOG_ORDER_DELIVERED , StarChefScene.SC_SCENE_SIZE_MEDIUM);
-				SCDialogManager.Instance.SetupAndShowDialog( orderDeliveredScene , StarChefScene.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_GO_MENU_MODAL , StarChefDialogScene.SC_DIALOG_GO_MENU_OPAQUE ) ;
+				orderDeliveredScene = SCDialogManager.Instance.LoadDialogFor<OrderDeliveredScene> ( SceneHandler.SceneType.OrderDeliveredScene , SCDialogManager.SC_SCENE_SIZE_MEDIUM);
+				SCDialogManager.Instance.SetupAndShowDialog( orderDeliveredScene , SCDialogManager.SC_SCENE_SIZE_MEDIUM , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_GO_MENU_MODAL , SCDialogManager.SC_DIALOG_GO_MENU_OPAQUE ) ;
 			}
 			else
 			{
@@ -786,13 +786,13 @@ namespace StarChef
 				GameObject_Ext.SetIsVisible (mCaterTruckButton.gameObject, false);
 				CheckAndShowPILStatusBtnControl( true);
 			}
-			CateringOrderScene cateringOrderScene = (CateringOrderScene)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_CATERING_ORDER_NOW);
+			CateringOrderScene cateringOrderScene = (CateringOrderScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.CateringOrderScene);
 			if( cateringOrderScene == null)
 			{
-				cateringOrderScene = SCDialogManager.Instance.LoadDialogFor<CateringOrderScene> ( StarChefDialogScene.SC_DIALOG_CATERING_ORDER_NOW , 75);
+				cateringOrderScene = SCDialogManager.Instance.LoadDialogFor<CateringOrderScene> ( SceneHandler.SceneType.CateringOrderScene , 75);
 				// The truck id is set before the dialog is shown, so setup can use it.
 				cateringOrderScene.SetTruckId( inTruckId);
-				SCDialogManager.Instance.SetupAndShowDialog( cateringOrderScene , 75 , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_GO_MENU_MODAL , StarChefDialogScene.SC_DIALOG_GO_MENU_OPAQUE ) ;
+				SCDialogManager.Instance.SetupAndShowDialog( cateringOrderScene , 75 , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_GO_MENU_MODAL , SCDialogManager.SC_DIALOG_GO_MENU_OPAQUE ) ;
 			}
 			else
 			{
@@ -801,11 +801,11 @@ namespace StarChef
 		}
 
 		public void SetCateringOrderCompletionDialog ( string inEventName, int inTruckId) {
-			CateringOrderCompletionDialog cateringOrderCompletionDialog = (CateringOrderCompletionDialog)SceneHandler.Instance().GetDialogScene(StarChefDialogScene.SC_DIALOG_CATERING_ORDER_COMPLETION);
+			CateringOrderCompletionDialog cateringOrderCompletionDialog = (CateringOrderCompletionDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.CateringOrderCompletionDialog);
 			if( cateringOrderCompletionDialog == null)
 			{
-				cateringOrderCompletionDialog = SCDialogManager.Instance.LoadDialogFor<CateringOrderCompletionDialog> ( StarChefDialogScene.SC_DIALOG_CATERING_ORDER_COMPLETION , StarChefScene.SC_SCENE_SIZE_XLARGE);
-				SCDialogManager.Instance.SetupAndShowDialog( cateringOrderCompletionDialog , StarChefScene.SC_SCENE_SIZE_XLARGE , DialogScene.SC_DIALOG_DEFAULT_PT , StarChefDialogScene.SC_DIALOG_GO_MENU_MODAL , StarChefDialogScene.SC_DIALOG_GO_MENU_OPAQUE ) ;
+				cateringOrderCompletionDialog = SCDialogManager.Instance.LoadDialogFor<CateringOrderCompletionDialog> ( SceneHandler.SceneType.CateringOrderCompletionDialog , SCDialogManager.SC_SCENE_SIZE_XLARGE);
+				SCDialogManager.Instance.SetupAndShowDialog( cateringOrderCompletionDialog , SCDialogManager.SC_SCENE_SIZE_XLARGE , DialogScene.SC_DIALOG_DEFAULT_PT , SCDialogManager.SC_DIALOG_GO_MENU_MODAL , SCDialogManager.SC_DIALOG_GO_MENU_OPAQUE ) ;
 				
 				cateringOrderCompletionDialog.SetupScene ( inEventName, inTruckId);//Event Specific//
 			}

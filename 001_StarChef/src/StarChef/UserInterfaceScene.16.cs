@@ -12,7 +12,7 @@ public partial class UserInterfaceScene : MonoBehaviour
 	/// <summary>
 	/// The dialog is shown from the screen centre, anchored at 0.5, 0.5.
 	/// </summary>
-	public EntityCollectionDialog ShowEntityCollectionDialog(List<KeyValuePair<int, int>> inEntityInfos, CRenderElement inParentElement, int inTag = DialogTags.ENTITY_COLLECTION_DIALOG, int inZOrder = SCDefaults.SC_DIALOG_DEFAULT_ZORDER)
+	public EntityCollectionDialog ShowEntityCollectionDialog(List<KeyValuePair<int, int>> inEntityInfos, CRenderElement inParentElement, int inTag = SceneHandler.SceneType.EntityCollectionDialog, int inZOrder = SCDefaults.SC_DIALOG_DEFAULT_ZORDER)
 	{
 		EntityCollectionDialog lCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(inTag);
 		lCollectionDialog.SetEntityInfos(inEntityInfos);
@@ -30,7 +30,7 @@ public partial class UserInterfaceScene : MonoBehaviour
 		EntityCollectionDialog lScene = (EntityCollectionDialog)inObject;
 		if(lScene != null)
 		{
-			if(lScene.gameObject.GetComponent<DialogInfo>().GetTag() == DialogTags.STANDARD_AND_PREMIUM_CHEFHAT_COLLECTION_DIALOG)
+			if(lScene.gameObject.GetComponent<DialogInfo>().GetTag() == SceneHandler.SceneType.StandardAndPremiumChefHatCollection)
 			{
 				SCTutorialManager.Instance().ShowTutorialStep(213);
 			}
@@ -75,11 +75,11 @@ public partial class UserInterfaceScene : MonoBehaviour
 	{
 		// When this dialog already exists it is reused as it is, so the initialisation and font
 		// colour below run only when it is first loaded.
-		CollectibleCollectedScene lScene    = (CollectibleCollectedScene)SceneHandler.Instance().GetDialogScene(DialogTags.DAILY_LOGIN_REWARD_COLLECTED_DIALOG);
+		CollectibleCollectedScene lScene    = (CollectibleCollectedScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.DailyLoginRewardCollectedScene);
 		
 		if(lScene == null)
 		{
-			lScene = SCDialogManager.Instance.LoadDialogFor<CollectibleCollectedScene>(DialogTags.DAILY_LOGIN_REWARD_COLLECTED_DIALOG, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
+			lScene = SCDialogManager.Instance.LoadDialogFor<CollectibleCollectedScene>(SceneHandler.SceneType.DailyLoginRewardCollectedScene, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
 			lScene.InitializeCollectibleCollectedScene(false, false);
 			if(shouldSetMaterial)
 			{
@@ -93,11 +93,11 @@ public partial class UserInterfaceScene : MonoBehaviour
 	
 	public void ShowVideoAdRewardCollectDialog(uint inType, int inColledCount, bool isVip, bool isAd)
 	{
-		CollectibleCollectedScene lScene 	= (CollectibleCollectedScene)SceneHandler.Instance().GetDialogScene(DialogTags.DAILY_LOGIN_REWARD_COLLECTED_DIALOG);
+		CollectibleCollectedScene lScene 	= (CollectibleCollectedScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.DailyLoginRewardCollectedScene);
 		
 		if(lScene == null)
 		{			
-			lScene = SCDialogManager.Instance.LoadDialogFor<CollectibleCollectedScene>(DialogTags.DAILY_LOGIN_REWARD_COLLECTED_DIALOG, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
+			lScene = SCDialogManager.Instance.LoadDialogFor<CollectibleCollectedScene>(SceneHandler.SceneType.DailyLoginRewardCollectedScene, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
 			lScene.InitializeCollectibleCollectedScene(isVip, isAd);
 			SCDialogManager.Instance.SetupAndShowDialog(lScene, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER, DialogScene.SC_DIALOG_DEFAULT_PT, 1);
 		}
@@ -110,11 +110,11 @@ public partial class UserInterfaceScene : MonoBehaviour
 	/// </summary>
 	public void ShowVIPMoneyBackDialog(uint inType, int inColledCount, bool isAd = false)
 	{
-		VIPMoneyBackDialog lScene 	= (VIPMoneyBackDialog)SceneHandler.Instance().GetDialogScene(DialogTags.VIP_MONEYBACK_REWARD_DIALOG);
+		VIPMoneyBackDialog lScene 	= (VIPMoneyBackDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.VIPMoneyBackDialog);
 		
 		if(lScene == null)
 		{			
-			lScene = SCDialogManager.Instance.LoadDialogFor<VIPMoneyBackDialog>(DialogTags.VIP_MONEYBACK_REWARD_DIALOG, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
+			lScene = SCDialogManager.Instance.LoadDialogFor<VIPMoneyBackDialog>(SceneHandler.SceneType.VIPMoneyBackDialog, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
 			lScene.InitializeScene(inType, inColledCount, isAd);
 			SCDialogManager.Instance.SetupAndShowDialog(lScene, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER, DialogScene.SC_DIALOG_DEFAULT_PT, 1);
             lScene.SetUpScene();
@@ -126,11 +126,11 @@ public partial class UserInterfaceScene : MonoBehaviour
 	/// </summary>
 	public void					ShowMysteryGiftCollectDialog(uint inObjectId)
 	{
-		MysteryGiftCollectScene lScene   = (MysteryGiftCollectScene)SceneHandler.Instance().GetDialogScene(DialogTags.MYSTERY_GIFT_COLLECT_DIALOG);
+		MysteryGiftCollectScene lScene   = (MysteryGiftCollectScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.MysteryGiftCollectScene);
 		
 		if(lScene == null)
 		{
-			lScene = SCDialogManager.Instance.LoadDialogFor<MysteryGiftCollectScene>(DialogTags.MYSTERY_GIFT_COLLECT_DIALOG, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
+			lScene = SCDialogManager.Instance.LoadDialogFor<MysteryGiftCollectScene>(SceneHandler.SceneType.MysteryGiftCollectScene, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
 			SCDialogManager.Instance.SetupAndShowDialog(lScene, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER, DialogScene.SC_DIALOG_DEFAULT_PT, 1);
 		}
 		
@@ -143,11 +143,11 @@ public partial class UserInterfaceScene : MonoBehaviour
 	public void ShowCollectibleCollectedDialog(uint inType, int inColledCount, bool isDailyLoginBonus = false, bool shouldHideAuto=false, int inAutoHideDuration = SCDefaults.SC_COLLECT_BONUS_AUTOHIDE_DURATION)
 	{
 		// An existing dialog is only made visible again. It is not initialised a second time.
-		CollectibleCollectedScene lScene 	= (CollectibleCollectedScene)SceneHandler.Instance().GetDialogScene(DialogTags.COLLECTIBLE_COLLECTED_DIALOG);
+		CollectibleCollectedScene lScene 	= (CollectibleCollectedScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.CollectibleCollectedScene);
 		
 		if(lScene == null)
 		{
-			lScene = SCDialogManager.Instance.LoadDialogFor<CollectibleCollectedScene>(DialogTags.COLLECTIBLE_COLLECTED_DIALOG, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
+			lScene = SCDialogManager.Instance.LoadDialogFor<CollectibleCollectedScene>(SceneHandler.SceneType.CollectibleCollectedScene, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
 			lScene.InitializeCollectibleCollectedScene(false, false);
 			SCDialogManager.Instance.SetupAndShowDialog(lScene, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER, DialogScene.SC_DIALOG_DEFAULT_PT, 0);
 		}
@@ -470,14 +470,14 @@ public partial class UserInterfaceScene : MonoBehaviour
 		}
 		UnityEngine.Object.Destroy(lBackImage);
 		
-		ChefChallengeGoalScene inGoalScene = SceneHandler.Instance().GetDialogScene<ChefChallengeGoalScene>(DialogTags.CHEF_CHALLENGE_GOAL_DIALOG);
-		ChefsChallengeGoalCompletedScene inGoalCompletedScene = SceneHandler.Instance().GetDialogScene<ChefsChallengeGoalCompletedScene>(DialogTags.CHEF_CHALLENGE_GOAL_COMPLETED_DIALOG);
+		ChefChallengeGoalScene inGoalScene = SceneHandler.Instance().GetDialogScene<ChefChallengeGoalScene>(ChefChallengeGoalScene.ASSET_BUNDLE_ID);
+		ChefsChallengeGoalCompletedScene inGoalCompletedScene = SceneHandler.Instance().GetDialogScene<ChefsChallengeGoalCompletedScene>(ChefsChallengeGoalCompletedScene.ASSET_BUNDLE_ID);
 		
 		// When a chef challenge goal dialog is open and XP has just landed, the entity collection
 		// dialog is closed after a short wait: 1.5 seconds on iPad and 0.5 seconds elsewhere.
 		if(inGoalScene != null || inGoalCompletedScene != null)
 		{
-			EntityCollectionDialog collectedScene = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(DialogTags.ENTITY_COLLECTION_DIALOG);
+			EntityCollectionDialog collectedScene = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(SceneHandler.SceneType.EntityCollectionDialog);
 			if(collectedScene != null && GameObject_Ext.IsVisible(collectedScene.gameObject) && lEntity != null && lEntity.GetEntitySubType() == (uint)SCGameEntitySubType.COLLECTIBLE_ITEM_XP)
 			{
 				if(SCUtilities.IsDeviceIPad())
@@ -590,10 +590,10 @@ public partial class UserInterfaceScene : MonoBehaviour
 	
 	public void ShowServingsUpgradeDialog(int inSelectedSlot, int inCash, int inServingsCount, int inReductionPercent)
 	{
-        ServingsUpgradeDialog lServingsUpgradeDialog = (ServingsUpgradeDialog)SceneHandler.Instance().GetDialogScene(DialogTags.SERVINGS_UPDATE_DIALOG);
+        ServingsUpgradeDialog lServingsUpgradeDialog = (ServingsUpgradeDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.ServingsUpgradeDialog);
 		if(lServingsUpgradeDialog == null)
 		{
-			lServingsUpgradeDialog = SCDialogManager.Instance.LoadDialogFor<ServingsUpgradeDialog>(DialogTags.SERVINGS_UPDATE_DIALOG, SCDefaults.SC_DIALOG_SERVINGS_UPDATE_ZORDER);
+			lServingsUpgradeDialog = SCDialogManager.Instance.LoadDialogFor<ServingsUpgradeDialog>(SceneHandler.SceneType.ServingsUpgradeDialog, SCDefaults.SC_DIALOG_SERVINGS_UPDATE_ZORDER);
 			lServingsUpgradeDialog.SetUpgradeCashForServingsCount(inSelectedSlot, inCash, inServingsCount, inReductionPercent);
 			SCDialogManager.Instance.SetupAndShowDialog(lServingsUpgradeDialog, SCDefaults.SC_DIALOG_SERVINGS_UPDATE_ZORDER, DialogScene.SC_DIALOG_DEFAULT_PT, 1);
 		}
@@ -605,11 +605,11 @@ public partial class UserInterfaceScene : MonoBehaviour
 	
 	public void ShowSpeedyServiceActiveDialog(int inServiceCount)
 	{
-		SpeedyServiceActive lSpeedyServiceActive = (SpeedyServiceActive)SceneHandler.Instance().GetDialogScene(DialogTags.SPEEDY_SERVICE_ACTIVE);
+		SpeedyServiceActive lSpeedyServiceActive = (SpeedyServiceActive)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.SpeedyServiceActive);
 		
 		if(lSpeedyServiceActive == null)
 		{
-			lSpeedyServiceActive = SCDialogManager.Instance.LoadDialogFor<SpeedyServiceActive>(DialogTags.SPEEDY_SERVICE_ACTIVE, SCDefaults.SC_DIALOG_DEFAULT_ZORDER);
+			lSpeedyServiceActive = SCDialogManager.Instance.LoadDialogFor<SpeedyServiceActive>(SceneHandler.SceneType.SpeedyServiceActive, SCDefaults.SC_DIALOG_DEFAULT_ZORDER);
 			lSpeedyServiceActive.SetServiceCount(inServiceCount); 
 			SCDialogManager.Instance.SetupAndShowDialog(lSpeedyServiceActive, SCDefaults.SC_DIALOG_DEFAULT_ZORDER, DialogScene.SC_DIALOG_DEFAULT_PT, 1); 
 		}

@@ -450,11 +450,11 @@ namespace StarChef
 					// Records that share was showing, so the hide callbacks below can restore it
 					// after the truck leaves.
 					SCUserDetailsManager.Instance.SetWasFBShareBtnActive(true);
-					this.MoveAnimBtn(false,true,FBShareButtonHideAnimDidEnd,localFBShareButton);
+					this.MoveAnimBtn(false,true,(uint)SC_UI_BUTTON_TAGS.FB_SHARE_BUTTON_TAG,localFBShareButton);
 				}
 				else if(localCaterTruckButton.gameObject.IsVisible())
 				{
-					this.MoveAnimBtn(false,true,CaterTruckHideBtnAnimDidEnd,localCaterTruckButton);
+					this.MoveAnimBtn(false,true,(uint)SC_UI_BUTTON_TAGS.CHEFS_TABLE_BUTTON_TAG,localCaterTruckButton);
 				}
 				else
 				{
@@ -464,9 +464,9 @@ namespace StarChef
 						// The first move call runs while the button is still hidden and has no
 						// animation. It places the button at its off-screen start. The second call
 						// then animates it in from there.
-						this.MoveAnimBtn(false,false,CommunityEventTruckHideBtnAnimDidEnd,this.mCommunityEventTruckButton);
+						this.MoveAnimBtn(false,false,(uint)SC_UI_BUTTON_TAGS.COMMUNITY_EVENT_BUTTON_TAG,this.mCommunityEventTruckButton);
 						localCEBtn.SetIsVisible(true);
-						this.MoveAnimBtn(true,true,CommunityEventTruckHideBtnAnimDidEnd,this.mCommunityEventTruckButton);
+						this.MoveAnimBtn(true,true,(uint)SC_UI_BUTTON_TAGS.COMMUNITY_EVENT_BUTTON_TAG,this.mCommunityEventTruckButton);
 					}
 				}
 			}
@@ -489,14 +489,14 @@ namespace StarChef
 				if(SCUserDetailsManager.Instance.GetWasFBShareBtnActive())
 				{
 					this.mFBShareButton.gameObject.SetIsVisible(true);
-					this.MoveAnimBtn(true,true,FBShareButtonHideAnimDidEnd,this.mFBShareButton);
+					this.MoveAnimBtn(true,true,(uint)SC_UI_BUTTON_TAGS.FB_SHARE_BUTTON_TAG,this.mFBShareButton);
 					SCUserDetailsManager.Instance.SetWasFBShareBtnActive(false);
 				}
 				if(SCUserDetailsManager.Instance.GetCanShowCaterTruckBtn())
 				{
-					this.MoveAnimBtn(false,false,CaterTruckHideBtnAnimDidEnd,this.mCaterTruckButton);
+					this.MoveAnimBtn(false,false,(uint)SC_UI_BUTTON_TAGS.CHEFS_TABLE_BUTTON_TAG,this.mCaterTruckButton);
 					this.mCaterTruckButton.gameObject.SetIsVisible(true);
-					this.MoveAnimBtn(true,true,CaterTruckHideBtnAnimDidEnd,this.mCaterTruckButton);
+					this.MoveAnimBtn(true,true,(uint)SC_UI_BUTTON_TAGS.CHEFS_TABLE_BUTTON_TAG,this.mCaterTruckButton);
 				}
 				this.CheckAndShowPILStatusBtnControl(true);
 			}
@@ -531,7 +531,7 @@ namespace StarChef
 				if(SCUserDetailsManager.Instance.GetWasFBShareBtnActive())
 				{
 					this.mFBShareButton.gameObject.SetIsVisible(true);
-					this.MoveAnimBtn(true,true,FBShareButtonHideAnimDidEnd,this.mFBShareButton);
+					this.MoveAnimBtn(true,true,(uint)SC_UI_BUTTON_TAGS.FB_SHARE_BUTTON_TAG,this.mFBShareButton);
 					SCUserDetailsManager.Instance.SetWasFBShareBtnActive(false);
 				}
 			}

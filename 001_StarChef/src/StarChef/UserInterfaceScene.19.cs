@@ -50,7 +50,7 @@ namespace StarChef
 			// The tutorial handler gets the tap first. A true result means it used the tap, so the
 			// normal cancel does not run. The same pattern guards the mail box, settings, XP
 			// status and social handlers.
-			bool tutorialStatus = SCTutorialManager.Instance ().GetTutorialHandler ().UserInterfaceSceneButtonTappedCallback (((uint)SCGameObjectType.eGameObjectTypeActionBuyCancel));
+			bool tutorialStatus = SCTutorialManager.Instance ().GetTutorialHandler ().UserInterfaceSceneButtonTappedCallback ((13012u));
 			if (tutorialStatus == false) {
 				CancelObjectPlacement ();	
 			}
@@ -120,7 +120,7 @@ namespace StarChef
 		}
 		
 		public void OnClickMailBoxButton(){
-			bool isTutorialState = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback(((uint)SCGameObjectType.eGameObjectTypeActionMailBox));
+			bool isTutorialState = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((2005u));
 			if (isTutorialState == false) {
 				HideActiveUIDialogs();
 				ShowMailBoxDialog();
@@ -136,7 +136,7 @@ namespace StarChef
 		}
 		
 		public void OnClickSettingButton(){
-			bool isTutorialState = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback(((uint)SCGameObjectType.eGameObjectTypeActionSetting));
+			bool isTutorialState = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((2004u));
 			if (isTutorialState == false) {
 				HideActiveUIDialogs ();
 				ShowSettingsScene();
@@ -145,7 +145,7 @@ namespace StarChef
 		
 		public void OnClickXpStatus(){
 
-			bool isStatusButtonEnabled = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback(((uint)SCChefManager.SC_CHEF_TOAST_BUTTON_ID));
+			bool isStatusButtonEnabled = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((13012u));
 			if (isStatusButtonEnabled == false) {
 				HideActiveUIDialogs ();
 				ShowNextLevelScene();
@@ -156,7 +156,7 @@ namespace StarChef
 			HideActiveUIDialogs ();
 
 
-			bool tutorialStatus = SCTutorialManager.Instance ().GetTutorialHandler ().UserInterfaceSceneButtonTappedCallback (((uint)SCFacebookFriend.SC_CHEF_CIRCLE_BUTTON_ID));
+			bool tutorialStatus = SCTutorialManager.Instance ().GetTutorialHandler ().UserInterfaceSceneButtonTappedCallback ((5649u));
 			if (tutorialStatus == false) {
 
 				uint currentLevel = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
@@ -242,8 +242,8 @@ namespace StarChef
 		
 		public void OnClickCommunityEventTruckButton()
 		{
-			this.FocusCateringTruck((int)SCCateringOrderManager.SC_COMMUNITY_EVENT_TIMED_CATER_ID);
-			this.MoveAnimBtn(false, true, ((uint)SCGameObjectType.eGameObjectTypeActionCommunityEvent), this.mCommunityEventTruckButton);
+			this.FocusCateringTruck((int)SCGameEntityId.eSCGameEntityIdCommunityTruck);
+			this.MoveAnimBtn(false, true, ((uint)SC_UI_BUTTON_TAGS.COMMUNITY_EVENT_BUTTON_TAG), this.mCommunityEventTruckButton);
 		}
 
 		public void OnClickSCChefHatsButton()
@@ -410,25 +410,25 @@ namespace StarChef
 
 		public void ShowAcademyTrainingCompletedDialog(int inEntityID)
 		{
-			AcademyTrainingCompletedDialog acadTrainingCompleteDia = (AcademyTrainingCompletedDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_ACADEMY_TRAINING_COMPLETE_TYPE);
+			AcademyTrainingCompletedDialog acadTrainingCompleteDia = (AcademyTrainingCompletedDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.AcademyTrainingCompletedDialog);
 			// Every Show...Dialog method here opens its dialog only when none of that type is
 			// already on screen. A second call while it is showing is ignored, and the new entity
 			// id or data is dropped.
 			if(acadTrainingCompleteDia == null)
 			{
-				acadTrainingCompleteDia = SCDialogManager.Instance.LoadDialogFor<AcademyTrainingCompletedDialog>((int)SCDialogType.SC_DIALOG_ACADEMY_TRAINING_COMPLETE_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_ACADEMY_TRAINING_COMPLETE);
+				acadTrainingCompleteDia = SCDialogManager.Instance.LoadDialogFor<AcademyTrainingCompletedDialog>((int)SceneHandler.SceneType.AcademyTrainingCompletedDialog, (int)SCDialogManager.SC_DIALOG_ACADEMY_TRAINING_COMPLETE_PRIORITY);
 				acadTrainingCompleteDia.SetEnityID(inEntityID);
-				SCDialogManager.Instance.SetupAndShowDialog(acadTrainingCompleteDia, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_ACADEMY_TRAINING_COMPLETE, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
+				SCDialogManager.Instance.SetupAndShowDialog(acadTrainingCompleteDia, (int)SCDialogManager.SC_DIALOG_ACADEMY_TRAINING_COMPLETE_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
 			}
 		}
 
 		public void ShowAcademyTrainingProgressDialog()
 		{
-			AcademyTrainingProgressDialog acadTrainingProDia = (AcademyTrainingProgressDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_ACADEMY_TRAINING_UPGRADE_PROGRESS_TYPE);
+			AcademyTrainingProgressDialog acadTrainingProDia = (AcademyTrainingProgressDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.AcademyTrainingProgressDialog);
 			if(acadTrainingProDia == null)
 			{
-				acadTrainingProDia = SCDialogManager.Instance.LoadDialogFor<AcademyTrainingProgressDialog>((int)SCDialogType.SC_DIALOG_ACADEMY_TRAINING_UPGRADE_PROGRESS_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_ACADEMY_TRAINING_UPGRAD_PROGRESS);
-				SCDialogManager.Instance.SetupAndShowDialog(acadTrainingProDia, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_ACADEMY_TRAINING_UPGRAD_PROGRESS, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
+				acadTrainingProDia = SCDialogManager.Instance.LoadDialogFor<AcademyTrainingProgressDialog>((int)SceneHandler.SceneType.AcademyTrainingProgressDialog, (int)SCDialogManager.SC_DIALOG_ACADEMY_TRAINING_UPGRAD_PROGRESS_PRIORITY);
+				SCDialogManager.Instance.SetupAndShowDialog(acadTrainingProDia, (int)SCDialogManager.SC_DIALOG_ACADEMY_TRAINING_UPGRAD_PROGRESS_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
 			}
 		}
 	
@@ -438,11 +438,11 @@ namespace StarChef
 			// same gate, with its own level, applies to the workshop intro.
 			if (SCUserDetailsManager.Instance.CanShowAcademyIntroDialog() && !SCTutorialManager.Instance().GetIsTutorialActive() && (SCUserDetailsManager.Instance.GetCurrentUserLevelNumber() >= SCGameVariablesConfigManager.Instance().GetAcademyIntroLevel())) 
 			{
-				AcademyIntroDialog acadieIntroDialog = (AcademyIntroDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_ACADEMYINTRO_TYPE);
+				AcademyIntroDialog acadieIntroDialog = (AcademyIntroDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.AcademyIntroDialog);
 				if(acadieIntroDialog == null)
 				{
-					acadieIntroDialog = SCDialogManager.Instance.LoadDialogFor<AcademyIntroDialog>((int)SCDialogType.SC_DIALOG_ACADEMYINTRO_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_ACADEMYINTRO);
-					SCDialogManager.Instance.SetupAndShowDialog(acadieIntroDialog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_ACADEMYINTRO, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 2, true);
+					acadieIntroDialog = SCDialogManager.Instance.LoadDialogFor<AcademyIntroDialog>((int)SceneHandler.SceneType.AcademyIntroDialog, (int)SCDialogManager.SC_DIALOG_ACADEMYINTRO_PRIORITY);
+					SCDialogManager.Instance.SetupAndShowDialog(acadieIntroDialog, (int)SCDialogManager.SC_DIALOG_ACADEMYINTRO_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 2, true);
 				}
 			}
 		}
@@ -451,33 +451,33 @@ namespace StarChef
 		{
 			if (SCUserDetailsManager.Instance.CanShowWorkShopIntroDialog() && !SCTutorialManager.Instance().GetIsTutorialActive() && (SCUserDetailsManager.Instance.GetCurrentUserLevelNumber() >= SCGameVariablesConfigManager.Instance().GetWorkShopIntroLevel()))
 			{
-				WorkShopIntroDialog workShopIntroDialog = (WorkShopIntroDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_WORKSSHOP_INSTRO_TYPE);
+				WorkShopIntroDialog workShopIntroDialog = (WorkShopIntroDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.WorkShopIntroDialog);
 				if(workShopIntroDialog == null)
 				{
-					workShopIntroDialog = SCDialogManager.Instance.LoadDialogFor<WorkShopIntroDialog>((int)SCDialogType.SC_DIALOG_WORKSSHOP_INSTRO_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_WORKSSHOP_INSTRO);
-					SCDialogManager.Instance.SetupAndShowDialog(workShopIntroDialog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_WORKSSHOP_INSTRO, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 1, true);
+					workShopIntroDialog = SCDialogManager.Instance.LoadDialogFor<WorkShopIntroDialog>((int)SceneHandler.SceneType.WorkShopIntroDialog, (int)SCDialogManager.SC_DIALOG_WORKSSHOP_INSTRO_PRIORITY);
+					SCDialogManager.Instance.SetupAndShowDialog(workShopIntroDialog, (int)SCDialogManager.SC_DIALOG_WORKSSHOP_INSTRO_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 1, true);
 				}
 			}
 		}
 
 		public void ShowWorkshopUpgardeProgressDialog()
 		{
-			WorkshopUpgradeProgressDialog workShopProgDialog = (WorkshopUpgradeProgressDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_WORKSSHOP_UPGRADE_PROGRESS_TYPE);
+			WorkshopUpgradeProgressDialog workShopProgDialog = (WorkshopUpgradeProgressDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.WorkshopUpgradeProgressDialog);
 			if(workShopProgDialog == null)
 			{
-				workShopProgDialog = SCDialogManager.Instance.LoadDialogFor<WorkshopUpgradeProgressDialog>((int)SCDialogType.SC_DIALOG_WORKSSHOP_UPGRADE_PROGRESS_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_WORKSSHOP_UPGRADE_PROGRESS);
-				SCDialogManager.Instance.SetupAndShowDialog(workShopProgDialog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_WORKSSHOP_UPGRADE_PROGRESS, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
+				workShopProgDialog = SCDialogManager.Instance.LoadDialogFor<WorkshopUpgradeProgressDialog>((int)SceneHandler.SceneType.WorkshopUpgradeProgressDialog, (int)SCDialogManager.SC_DIALOG_WORKSSHOP_UPGRADE_PROGRESS_PRIORITY);
+				SCDialogManager.Instance.SetupAndShowDialog(workShopProgDialog, (int)SCDialogManager.SC_DIALOG_WORKSSHOP_UPGRADE_PROGRESS_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
 			}
 		}
 
 		public void ShowWorkshopUpgradeCompleteDialog(int inEntityID)
 		{
-			WorkshopUpgradeCompleteDialog workShopCompleteDialog = (WorkshopUpgradeCompleteDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_WORKSHOP_UPGRADE_COMPLETE_TYPE);
+			WorkshopUpgradeCompleteDialog workShopCompleteDialog = (WorkshopUpgradeCompleteDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.WorkshopUpgradeCompleteDialog);
 			if(workShopCompleteDialog == null)
 			{
-				workShopCompleteDialog = SCDialogManager.Instance.LoadDialogFor<WorkshopUpgradeCompleteDialog>((int)SCDialogType.SC_DIALOG_WORKSHOP_UPGRADE_COMPLETE_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_WORKSHOP_UPGRADE_COMPLETE);
+				workShopCompleteDialog = SCDialogManager.Instance.LoadDialogFor<WorkshopUpgradeCompleteDialog>((int)SceneHandler.SceneType.WorkshopUpgradeCompleteDialog, (int)SCDialogManager.SC_DIALOG_WORKSHOP_UPGRADE_COMPLETE_PRIORITY);
 				workShopCompleteDialog.SetEnityID(inEntityID);
-				SCDialogManager.Instance.SetupAndShowDialog(workShopCompleteDialog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_WORKSHOP_UPGRADE_COMPLETE, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
+				SCDialogManager.Instance.SetupAndShowDialog(workShopCompleteDialog, (int)SCDialogManager.SC_DIALOG_WORKSHOP_UPGRADE_COMPLETE_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
 			}
 		}
 
@@ -551,47 +551,47 @@ namespace StarChef
 
 		public void ShowAppleMusicIntroDialog()
 		{
-			AppleMusicIntroDialog appleMusicIntroDialog = (AppleMusicIntroDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_APPLEMUSIC_INTRO_TYPE);
+			AppleMusicIntroDialog appleMusicIntroDialog = (AppleMusicIntroDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.AppleMusicIntroDialog);
 			if(appleMusicIntroDialog == null)
 			{
-				appleMusicIntroDialog = SCDialogManager.Instance.LoadDialogFor<AppleMusicIntroDialog>((int)SCDialogType.SC_DIALOG_APPLEMUSIC_INTRO_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_APPLEMUSIC_INTRO);
-				SCDialogManager.Instance.SetupAndShowDialog(appleMusicIntroDialog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_APPLEMUSIC_INTRO, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
+				appleMusicIntroDialog = SCDialogManager.Instance.LoadDialogFor<AppleMusicIntroDialog>((int)SceneHandler.SceneType.AppleMusicIntroDialog, (int)SCDialogManager.SC_DIALOG_APPLEMUSIC_INTRO_PRIORITY);
+				SCDialogManager.Instance.SetupAndShowDialog(appleMusicIntroDialog, (int)SCDialogManager.SC_DIALOG_APPLEMUSIC_INTRO_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
 			}
 		}
 
 		public void ShowAppleMusicAccessDialog()
 		{
-			AppleMusicAccessDialog appleMusicAccessDialog = (AppleMusicAccessDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_APPLEMUSIC_ACCESS_TYPE);
+			AppleMusicAccessDialog appleMusicAccessDialog = (AppleMusicAccessDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.AppleMusicAccessDialog);
 			if(appleMusicAccessDialog == null)
 			{
-				appleMusicAccessDialog = SCDialogManager.Instance.LoadDialogFor<AppleMusicAccessDialog>((int)SCDialogType.SC_DIALOG_APPLEMUSIC_ACCESS_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_APPLEMUSIC_ACCESS);
-				SCDialogManager.Instance.SetupAndShowDialog(appleMusicAccessDialog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_APPLEMUSIC_ACCESS, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
+				appleMusicAccessDialog = SCDialogManager.Instance.LoadDialogFor<AppleMusicAccessDialog>((int)SceneHandler.SceneType.AppleMusicAccessDialog, (int)SCDialogManager.SC_DIALOG_APPLEMUSIC_ACCESS_PRIORITY);
+				SCDialogManager.Instance.SetupAndShowDialog(appleMusicAccessDialog, (int)SCDialogManager.SC_DIALOG_APPLEMUSIC_ACCESS_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
 			}
 		}
 
 		public void ShowRecommendedMusicResourceDialog(string inResourceId, string inResourceName, string inResourceArtworkURL)
 		{
-			RecommendedMusicDialog recommendedMusicDialog = (RecommendedMusicDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_APPLEMUSIC_RECOMMENDED_TYPE);
+			RecommendedMusicDialog recommendedMusicDialog = (RecommendedMusicDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.RecommendedMusicDialog);
 			if(recommendedMusicDialog == null)
 			{
-				recommendedMusicDialog = SCDialogManager.Instance.LoadDialogFor<RecommendedMusicDialog>((int)SCDialogType.SC_DIALOG_APPLEMUSIC_RECOMMENDED_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_APPLEMUSIC_RECOMMENDED);
+				recommendedMusicDialog = SCDialogManager.Instance.LoadDialogFor<RecommendedMusicDialog>((int)SceneHandler.SceneType.RecommendedMusicDialog, (int)SCDialogManager.SC_DIALOG_APPLEMUSIC_RECOMMENDED_PRIORITY);
 				recommendedMusicDialog.musicResourceId = inResourceId;
 				recommendedMusicDialog.musicResourceName = inResourceName;
 				recommendedMusicDialog.musicResourceArtworkURL = inResourceArtworkURL;
-				SCDialogManager.Instance.SetupAndShowDialog(recommendedMusicDialog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_APPLEMUSIC_RECOMMENDED, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
+				SCDialogManager.Instance.SetupAndShowDialog(recommendedMusicDialog, (int)SCDialogManager.SC_DIALOG_APPLEMUSIC_RECOMMENDED_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
 			}
 		}
 
 		public void ShowRecommendedPopupScene(string inReourceId, string inResourceName, string inResourceArtworkURL)
 		{
-			RecommendedMusicPopupScene recommendedMusicPopup = (RecommendedMusicPopupScene)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_APPLEMUSIC_RECOMMENDED_POPUP_TYPE);
+			RecommendedMusicPopupScene recommendedMusicPopup = (RecommendedMusicPopupScene)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.RecommendedMusicPopupScene);
 			if(recommendedMusicPopup == null)
 			{
-				recommendedMusicPopup = SCDialogManager.Instance.LoadDialogFor<RecommendedMusicPopupScene>((int)SCDialogType.SC_DIALOG_APPLEMUSIC_RECOMMENDED_POPUP_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_APPLEMUSIC_RECOMMENDED_POPUP);
+				recommendedMusicPopup = SCDialogManager.Instance.LoadDialogFor<RecommendedMusicPopupScene>((int)SceneHandler.SceneType.RecommendedMusicPopupScene, (int)SCDialogManager.SC_DIALOG_APPLEMUSIC_RECOMMENDED_POPUP_PRIORITY);
 				recommendedMusicPopup.musicResourceId = inReourceId;
 				recommendedMusicPopup.musicResourceName = inResourceName;
 				recommendedMusicPopup.musicResourceArtworkURL = inResourceArtworkURL;
-				SCDialogManager.Instance.SetupAndShowDialog(recommendedMusicPopup, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_APPLEMUSIC_RECOMMENDED_POPUP);
+				SCDialogManager.Instance.SetupAndShowDialog(recommendedMusicPopup, (int)SCDialogManager.SC_DIALOG_APPLEMUSIC_RECOMMENDED_POPUP_PRIORITY);
 				// Clearing the flag stops same-day checks from playing a recommendation again
 				// after the popup has been shown.
 				mCanShowRecommendedMusic = false;
@@ -600,12 +600,12 @@ namespace StarChef
 
 		public void ShowSpecialOfferDialog(Boolean isAcademyOffer)
 		{
-			SpecialOfferDialog specialOfferDilaog = (SpecialOfferDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_SPECIALOFFER_TYPE);
+			SpecialOfferDialog specialOfferDilaog = (SpecialOfferDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.SpecialOfferDialog);
 			if(specialOfferDilaog == null)
 			{
-				specialOfferDilaog = SCDialogManager.Instance.LoadDialogFor<SpecialOfferDialog>((int)SCDialogType.SC_DIALOG_SPECIALOFFER_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_SPECIAL_OFFER);
+				specialOfferDilaog = SCDialogManager.Instance.LoadDialogFor<SpecialOfferDialog>((int)SceneHandler.SceneType.SpecialOfferDialog, (int)SCDialogManager.SC_DIALOG_SPECIAL_OFFER_PRIORITY);
 				specialOfferDilaog.Intialize(isAcademyOffer);
-				SCDialogManager.Instance.SetupAndShowDialog(specialOfferDilaog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_SPECIAL_OFFER, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 1, false);
+				SCDialogManager.Instance.SetupAndShowDialog(specialOfferDilaog, (int)SCDialogManager.SC_DIALOG_SPECIAL_OFFER_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 1, false);
 			}
 		}
 
@@ -614,11 +614,11 @@ namespace StarChef
 		{
 			if((SCUserDetailsManager.Instance.CanShowTelraRaIntroDialog()) && (SCUserDetailsManager.Instance.GetCurrentUserLevelNumber() >= SCGameVariablesConfigManager.Instance().GetTelraRaIntroLevel()))
 			{
-				TelraRaIntroDialog telraRaIntroPopup = (TelraRaIntroDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_PIL_INTRO_TYPE);
+				TelraRaIntroDialog telraRaIntroPopup = (TelraRaIntroDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.TelraRaIntroDialog);
 				if(telraRaIntroPopup == null)
 				{
-					telraRaIntroPopup = SCDialogManager.Instance.LoadDialogFor<TelraRaIntroDialog>((int)SCDialogType.SC_DIALOG_PIL_INTRO_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_INTRO);
-					SCDialogManager.Instance.SetupAndShowDialog(telraRaIntroPopup, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_INTRO, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 3, true);
+					telraRaIntroPopup = SCDialogManager.Instance.LoadDialogFor<TelraRaIntroDialog>((int)SceneHandler.SceneType.TelraRaIntroDialog, (int)SCDialogManager.SC_DIALOG_PIL_INTRO_PRIORITY);
+					SCDialogManager.Instance.SetupAndShowDialog(telraRaIntroPopup, (int)SCDialogManager.SC_DIALOG_PIL_INTRO_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 3, true);
 				}
 			}
 		}
@@ -626,58 +626,58 @@ namespace StarChef
 
 		public void ShowTelraRaInAppScene()
 		{
-			TelraRaInAppScene specialOfferDilaog = (TelraRaInAppScene)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_PIL_INAPP_TYPE);
+			TelraRaInAppScene specialOfferDilaog = (TelraRaInAppScene)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.TelraRaInAppScene);
 			if(specialOfferDilaog == null)
 			{
-				specialOfferDilaog = SCDialogManager.Instance.LoadDialogFor<TelraRaInAppScene>((int)SCDialogType.SC_DIALOG_PIL_INAPP_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_INAPP);
-				SCDialogManager.Instance.SetupAndShowDialog(specialOfferDilaog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_INAPP, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 2, true);
+				specialOfferDilaog = SCDialogManager.Instance.LoadDialogFor<TelraRaInAppScene>((int)SceneHandler.SceneType.TelraRaInAppScene, (int)SCDialogManager.SC_DIALOG_PIL_INAPP_PRIORITY);
+				SCDialogManager.Instance.SetupAndShowDialog(specialOfferDilaog, (int)SCDialogManager.SC_DIALOG_PIL_INAPP_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 2, true);
 			}
 		}
 
 
 		public void ShowTelraRaConfirmationDialog(SCTelraRaInfo inTelraRaInfo)
 		{
-			TelraRaConfirmationDialog specialOfferDilaog = (TelraRaConfirmationDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_PIL_INAPP_CONFORMATION_TYPE);
+			TelraRaConfirmationDialog specialOfferDilaog = (TelraRaConfirmationDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.TelraRaConfirmationDialog);
 			if(specialOfferDilaog == null)
 			{
-				specialOfferDilaog = SCDialogManager.Instance.LoadDialogFor<TelraRaConfirmationDialog>((int)SCDialogType.SC_DIALOG_PIL_INAPP_CONFORMATION_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_INAPP_CONFORMATION);
+				specialOfferDilaog = SCDialogManager.Instance.LoadDialogFor<TelraRaConfirmationDialog>((int)SceneHandler.SceneType.TelraRaConfirmationDialog, (int)SCDialogManager.SC_DIALOG_PIL_INAPP_CONFORMATION_PRIORITY);
 				specialOfferDilaog.Intialize(inTelraRaInfo);
-				SCDialogManager.Instance.SetupAndShowDialog(specialOfferDilaog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_INAPP_CONFORMATION, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 2, true);
+				SCDialogManager.Instance.SetupAndShowDialog(specialOfferDilaog, (int)SCDialogManager.SC_DIALOG_PIL_INAPP_CONFORMATION_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 2, true);
 			}
 		}
 
 
 		public void ShowTelraRaPurchaseSuccessDialog(SCTelraRaInfo inTelraRaInfo)
 		{
-			TelraRaPurchaseSuccessDialog specialOfferDilaog = (TelraRaPurchaseSuccessDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_PIL_SUCCESS_TYPE);
+			TelraRaPurchaseSuccessDialog specialOfferDilaog = (TelraRaPurchaseSuccessDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.TelraRaPurchaseSuccessDialog);
 			if(specialOfferDilaog == null)
 			{
-				specialOfferDilaog = SCDialogManager.Instance.LoadDialogFor<TelraRaPurchaseSuccessDialog>((int)SCDialogType.SC_DIALOG_PIL_SUCCESS_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_SUCCESS);
+				specialOfferDilaog = SCDialogManager.Instance.LoadDialogFor<TelraRaPurchaseSuccessDialog>((int)SceneHandler.SceneType.TelraRaPurchaseSuccessDialog, (int)SCDialogManager.SC_DIALOG_PIL_SUCCESS_PRIORITY);
 				specialOfferDilaog.Intialize(inTelraRaInfo);
-				SCDialogManager.Instance.SetupAndShowDialog(specialOfferDilaog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_SUCCESS, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, true);
+				SCDialogManager.Instance.SetupAndShowDialog(specialOfferDilaog, (int)SCDialogManager.SC_DIALOG_PIL_SUCCESS_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, true);
 			}
 		}
 
 
 		public void ShowTelraRaTermsAndConditionsDialog(SCTelraRaInfo inTelraRaInfo)
 		{
-			TelraRaTermsAndConditionsDialog termsAndConditionsDialog = (TelraRaTermsAndConditionsDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_PIL_TERMS_AND_CONDITIONS_TYPE);
+			TelraRaTermsAndConditionsDialog termsAndConditionsDialog = (TelraRaTermsAndConditionsDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.TelraRaTermsAndConditionsDialog);
 			if(termsAndConditionsDialog == null)
 			{
-				termsAndConditionsDialog = SCDialogManager.Instance.LoadDialogFor<TelraRaTermsAndConditionsDialog>((int)SCDialogType.SC_DIALOG_PIL_TERMS_AND_CONDITIONS_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_TERMS_AND_CONDITIONS);
+				termsAndConditionsDialog = SCDialogManager.Instance.LoadDialogFor<TelraRaTermsAndConditionsDialog>((int)SceneHandler.SceneType.TelraRaTermsAndConditionsDialog, (int)SCDialogManager.SC_DIALOG_PIL_TERMS_AND_CONDITIONS_PRIORITY);
 				termsAndConditionsDialog.Intialize(inTelraRaInfo);
-				SCDialogManager.Instance.SetupAndShowDialog(termsAndConditionsDialog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_TERMS_AND_CONDITIONS, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 2, true);
+				SCDialogManager.Instance.SetupAndShowDialog(termsAndConditionsDialog, (int)SCDialogManager.SC_DIALOG_PIL_TERMS_AND_CONDITIONS_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 2, true);
 			}
 		}
 
 
 		public void ShowTelraRaActiveDialog()
 		{
-			TelraRaActiveDialog specialOfferDilaog = (TelraRaActiveDialog)SceneHandler.Instance().GetDialogScene((int)SCDialogType.SC_DIALOG_PIL_ACTIVE_TYPE);
+			TelraRaActiveDialog specialOfferDilaog = (TelraRaActiveDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.TelraRaActiveDialog);
 			if(specialOfferDilaog == null)
 			{
-				specialOfferDilaog = SCDialogManager.Instance.LoadDialogFor<TelraRaActiveDialog>((int)SCDialogType.SC_DIALOG_PIL_ACTIVE_TYPE, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_ACTIVE);
-				SCDialogManager.Instance.SetupAndShowDialog(specialOfferDilaog, (int)SC_DIALOG_SORT_ORDER.SC_DIALOG_PIL_ACTIVE, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 2, true);
+				specialOfferDilaog = SCDialogManager.Instance.LoadDialogFor<TelraRaActiveDialog>((int)SceneHandler.SceneType.TelraRaActiveDialog, (int)SCDialogManager.SC_DIALOG_PIL_ACTIVE_PRIORITY);
+				SCDialogManager.Instance.SetupAndShowDialog(specialOfferDilaog, (int)SCDialogManager.SC_DIALOG_PIL_ACTIVE_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 2, true);
 			}
 		}
 

@@ -36,11 +36,11 @@ namespace StarChef
 		{
 			if (SCGameVariablesConfigManager.Instance().ShouldShowGDPRDialogToPlayer() && !SCUserDetailsManager.Instance.HasPlayerAcceptedPrivaryPolicy())
 			{
-				GDPRDialog gdprDialogScene = (GDPRDialog)SceneHandler.Instance().GetDialogScene((int)DialogSceneType.GDPR_DIALOG);
+				GDPRDialog gdprDialogScene = (GDPRDialog)SceneHandler.Instance().GetDialogScene((int)SceneHandler.SceneType.GDPRDialog);
 				if (gdprDialogScene == null)
 				{
-					gdprDialogScene = SCDialogManager.Instance.LoadDialogFor<GDPRDialog>((int)DialogSceneType.GDPR_DIALOG, (int)SceneState.SC_STORE_SCENE);
-					SCDialogManager.Instance.SetupAndShowDialog(gdprDialogScene, (int)SceneState.SC_STORE_SCENE);
+					gdprDialogScene = SCDialogManager.Instance.LoadDialogFor<GDPRDialog>((int)SceneHandler.SceneType.GDPRDialog, (int)SCDialogManager.SC_DIALOG_GDPR_PRIORITY);
+					SCDialogManager.Instance.SetupAndShowDialog(gdprDialogScene, (int)SCDialogManager.SC_DIALOG_GDPR_PRIORITY);
 				}
 			}
 		}

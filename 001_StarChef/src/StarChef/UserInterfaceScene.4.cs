@@ -434,7 +434,7 @@ namespace StarChef
 
                         //------------------
                         if( SCGameVariablesConfigManager.Instance().IsSetTarEventsEnabled() 
-                            && boosterPackInfo.GetOfferSource() == (int)SCOfferSource.OfferSourceIds
+                            && boosterPackInfo.GetOfferSource() == (int)SCOfferStoreSource.eFTUE
                         )
                         {
                             int offerId = boosterPackInfo.GetOfferSourceId();
@@ -756,14 +756,14 @@ namespace StarChef
                            !SCTutorialManager.Instance().IsTutorialStepCompleted(213))
                         {
                             //  code added to provide chefhats to users if they didn't get due to non-saving of state
-                            if(SCUserDetailsManager.Instance.GetChefHats((int)SCChefHatType.eChefHatTypeGreen) <= 0 ||
-                               SCUserDetailsManager.Instance.GetChefHats((int)SCChefHatType.eChefHatTypeBlue) <= 0)
+                            if(SCUserDetailsManager.Instance.GetChefHats((int)SCChefHatsType.eSCChefHatsStandardId) <= 0 ||
+                               SCUserDetailsManager.Instance.GetChefHats((int)SCChefHatsType.eSCChefHatsPremiumId) <= 0)
                             {
-                                SCUserDetailsManager.Instance.AddChefHats((int)SCChefHatType.eChefHatTypeGreen, 4);
-                                SCUserDetailsManager.Instance.AddChefHats((int)SCChefHatType.eChefHatTypeBlue, 2);
+                                SCUserDetailsManager.Instance.AddChefHats((int)SCChefHatsType.eSCChefHatsStandardId, 4);
+                                SCUserDetailsManager.Instance.AddChefHats((int)SCChefHatsType.eSCChefHatsPremiumId, 2);
                                 
-                                SCEventManager.Instance.SendChefHatSourcesByLevelEvent((int)SCChefHatType.eChefHatTypeGreen,
-                                                                                       (int)SCEventConstants.ChefHatSourceLevel
+                                SCEventManager.Instance.SendChefHatSourcesByLevelEvent((int)SCChefHatsType.eSCChefHatsStandardId,
+                                                                                       4
                                                                                        );
                                 
                                 // Refreshes the panel so the granted hats show straight away.

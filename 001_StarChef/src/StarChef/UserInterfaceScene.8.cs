@@ -19,11 +19,11 @@ namespace StarChef
             // asset id, and only when none exists it loads, shows and sets one up. A dialog that
             // is already open is just made visible again, and the new arguments are not applied to
             // it.
-            BackyardItemsScene lBackyardItemScene = (BackyardItemsScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_BACKYARD_ITEMS_DIALOG_SCENE);
+            BackyardItemsScene lBackyardItemScene = (BackyardItemsScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.BackyardItemsScene);
 
             if (lBackyardItemScene == null)
             {
-                lBackyardItemScene = SCDialogManager.Instance.LoadDialogFor<BackyardItemsScene>(SCAssetDefines.SC_BACKYARD_ITEMS_DIALOG_SCENE, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY);
+                lBackyardItemScene = SCDialogManager.Instance.LoadDialogFor<BackyardItemsScene>(SceneHandler.SceneType.BackyardItemsScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY);
                 SCDialogManager.Instance.SetupAndShowDialog(lBackyardItemScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY, new Vector2(inScreenPos.x, inScreenPos.y), 1, 0);
             }
             else
@@ -44,11 +44,11 @@ namespace StarChef
         }
         public void ShowRecipeMenu(SCRecipeSubTypes inRecipeType = SCRecipeSubTypes.eSCRecipeTypeAppetizer, uint inNewRecipeId = 0)
         {
-            MenuViewScene lMenuScene = (MenuViewScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_MENUVIEW_DIALOG_SCENE);
+            MenuViewScene lMenuScene = (MenuViewScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.MenuViewScene);
 
             if (lMenuScene == null)
             {
-                lMenuScene = SCDialogManager.Instance.LoadDialogFor<MenuViewScene>(SCAssetDefines.SC_MENUVIEW_DIALOG_SCENE, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY);
+                lMenuScene = SCDialogManager.Instance.LoadDialogFor<MenuViewScene>(SceneHandler.SceneType.MenuViewScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY);
                 SCDialogManager.Instance.SetupAndShowDialog(lMenuScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0);
 
                 // The new recipe id is set before InitializeMenuScene, so that setup can see it.
@@ -67,10 +67,10 @@ namespace StarChef
         public void ShowRecipeStoreScene(uint inGameObjectID, CPoint inScreenPoint
             , bool inShouldAutomaticallyShowAllViews)
         {
-            StorageUIScene lStorageScene = (StorageUIScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_STORAGEUI_DIALOG_SCENE);
+            StorageUIScene lStorageScene = (StorageUIScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.StorageUIScene);
             if (lStorageScene == null)
             {
-                lStorageScene = SCDialogManager.Instance.LoadDialogFor<StorageUIScene>(SCAssetDefines.SC_STORAGEUI_DIALOG_SCENE, SCDialogManager.SC_DIALOG_STORAGE_PRIORITY);
+                lStorageScene = SCDialogManager.Instance.LoadDialogFor<StorageUIScene>(SceneHandler.SceneType.StorageUIScene, SCDialogManager.SC_DIALOG_STORAGE_PRIORITY);
                 // The storage object id is set before the dialog is shown. When an existing
                 // storage dialog is reused, the id and the requested tab are not changed.
                 lStorageScene.StorageGameObjectID = inGameObjectID;
@@ -87,10 +87,10 @@ namespace StarChef
         }
         public void ShowStoreRefrigeratorScene(uint inGameObjectID, CPoint inScreenPoint, bool inShouldAutomaticallyShowAllViews = false)
         {
-            StorageUIScene lStorageScene = (StorageUIScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_STORAGEUI_DIALOG_SCENE);
+            StorageUIScene lStorageScene = (StorageUIScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.StorageUIScene);
             if (lStorageScene == null)
             {
-                lStorageScene = SCDialogManager.Instance.LoadDialogFor<StorageUIScene>(SCAssetDefines.SC_STORAGEUI_DIALOG_SCENE, SCDialogManager.SC_DIALOG_STORAGE_PRIORITY);
+                lStorageScene = SCDialogManager.Instance.LoadDialogFor<StorageUIScene>(SceneHandler.SceneType.StorageUIScene, SCDialogManager.SC_DIALOG_STORAGE_PRIORITY);
                 lStorageScene.StorageGameObjectID = inGameObjectID;
                 SCDialogManager.Instance.SetupAndShowDialog(lStorageScene, SCDialogManager.SC_DIALOG_STORAGE_PRIORITY, new Vector2(inScreenPoint.x, inScreenPoint.y), 1, 0);
                 lStorageScene.SetupScene(StorageUITabNames.eStorageUITabRefrigerator , inShouldAutomaticallyShowAllViews);
@@ -103,10 +103,10 @@ namespace StarChef
         public void ShowStoreWoodenCabinetScene(uint inGameObjectID, CPoint inScreenPoint
             , bool inShouldAutomaticallyShowAllViews)
         {
-            StorageUIScene lStorageScene = (StorageUIScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_STORAGEUI_DIALOG_SCENE);
+            StorageUIScene lStorageScene = (StorageUIScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.StorageUIScene);
             if (lStorageScene == null)
             {
-                lStorageScene = SCDialogManager.Instance.LoadDialogFor<StorageUIScene>(SCAssetDefines.SC_STORAGEUI_DIALOG_SCENE, SCDialogManager.SC_DIALOG_STORAGE_PRIORITY);
+                lStorageScene = SCDialogManager.Instance.LoadDialogFor<StorageUIScene>(SceneHandler.SceneType.StorageUIScene, SCDialogManager.SC_DIALOG_STORAGE_PRIORITY);
                 lStorageScene.StorageGameObjectID = inGameObjectID;
 
                 SCDialogManager.Instance.SetupAndShowDialog(lStorageScene, SCDialogManager.SC_DIALOG_STORAGE_PRIORITY, new Vector2(inScreenPoint.x, inScreenPoint.y), 1, 0);
@@ -119,11 +119,11 @@ namespace StarChef
         }
         public void ShowStoreItemPickScene(uint inSlotId)
         {
-            StoreItemPickScene lStoreItemPickScene = (StoreItemPickScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_STOREITEMPICK_DIALOG_SCENE);
+            StoreItemPickScene lStoreItemPickScene = (StoreItemPickScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.StoreItemPickScene);
 
             if (lStoreItemPickScene == null)
             {
-                lStoreItemPickScene = SCDialogManager.Instance.LoadDialogFor<StoreItemPickScene>(SCAssetDefines.SC_STOREITEMPICK_DIALOG_SCENE, SCDialogManager.SC_DIALOG_STORE_ITEMPICK_PRIORITY);
+                lStoreItemPickScene = SCDialogManager.Instance.LoadDialogFor<StoreItemPickScene>(SceneHandler.SceneType.StoreItemPickScene, SCDialogManager.SC_DIALOG_STORE_ITEMPICK_PRIORITY);
                 SCDialogManager.Instance.SetupAndShowDialog(lStoreItemPickScene, SCDialogManager.SC_DIALOG_STORE_ITEMPICK_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0);
                 lStoreItemPickScene.SetupScene(inSlotId);
             }
@@ -139,11 +139,11 @@ namespace StarChef
         /// </summary>
         public void ShowChefCircleScene(int inTab = 1, int inPriority = 0)
         {
-            ChefCircleScene lChefCircleScene = (ChefCircleScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_CHEFCIRCLE_DIALOG_SCENE);
+            ChefCircleScene lChefCircleScene = (ChefCircleScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.ChefCircleScene);
 
             if (lChefCircleScene == null)
             {
-                lChefCircleScene = SCDialogManager.Instance.LoadDialogFor<ChefCircleScene>(SCAssetDefines.SC_CHEFCIRCLE_DIALOG_SCENE, SCDialogManager.SC_DIALOG_CHEF_CIRCLE_PRIORITY);
+                lChefCircleScene = SCDialogManager.Instance.LoadDialogFor<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene, SCDialogManager.SC_DIALOG_CHEF_CIRCLE_PRIORITY);
                 // inPriority goes into the same argument slot that the other dialogs use for the
                 // highlight index. The dialog's own priority is the chef circle constant.
                 SCDialogManager.Instance.SetupAndShowDialog(lChefCircleScene, SCDialogManager.SC_DIALOG_CHEF_CIRCLE_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, inPriority );
@@ -161,11 +161,11 @@ namespace StarChef
                 lCurrencyBtnToHighlight = 1;
             }
 
-            ChefStoreScene lChefStoreScene = (ChefStoreScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_CHEFSTORE_DIALOG_SCENE);
+            ChefStoreScene lChefStoreScene = (ChefStoreScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.ChefStoreScene);
 
             if (lChefStoreScene == null)
             {
-                lChefStoreScene = SCDialogManager.Instance.LoadDialogFor<ChefStoreScene>(SCAssetDefines.SC_CHEFSTORE_DIALOG_SCENE, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY+1);
+                lChefStoreScene = SCDialogManager.Instance.LoadDialogFor<ChefStoreScene>(SceneHandler.SceneType.ChefStoreScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY+1);
                 SCDialogManager.Instance.SetupAndShowDialog(lChefStoreScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY, new UnityEngine.Vector2(inScreenPoint.x, inScreenPoint.y), 1, lCurrencyBtnToHighlight);
             }
             else
@@ -249,11 +249,11 @@ namespace StarChef
                     lCurrencyBtnToHighlight = 1;
                 }
 
-                FoodTruckScene lFTScene = (FoodTruckScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_CHEFSTORE_TRUCK_SCENE);
+                FoodTruckScene lFTScene = (FoodTruckScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.FoodTruckScene);
 
                 if (lFTScene == null)
                 {
-                    lFTScene = SCDialogManager.Instance.LoadDialogFor<FoodTruckScene>(SCAssetDefines.SC_CHEFSTORE_TRUCK_SCENE, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY);
+                    lFTScene = SCDialogManager.Instance.LoadDialogFor<FoodTruckScene>(SceneHandler.SceneType.FoodTruckScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY);
                     SCDialogManager.Instance.SetupAndShowDialog(lFTScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY, new UnityEngine.Vector2(inScreenPoint.x, inScreenPoint.y), 1, lCurrencyBtnToHighlight);
                 }
                 else
@@ -264,10 +264,10 @@ namespace StarChef
         }
         public void ShowInviteFriendsScene()
         {
-            InviteFriendScene lInviteFriendScene = (InviteFriendScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_INVITE_FRIENDS_SCENE);
+            InviteFriendScene lInviteFriendScene = (InviteFriendScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.InviteFriendScene);
             if (lInviteFriendScene == null)
             {
-                lInviteFriendScene = SCDialogManager.Instance.LoadDialogFor<InviteFriendScene>(SCAssetDefines.SC_INVITE_FRIENDS_SCENE, SCDialogManager.SC_DIALOG_CHANGE_FRIENDS_PRIORITY);
+                lInviteFriendScene = SCDialogManager.Instance.LoadDialogFor<InviteFriendScene>(SceneHandler.SceneType.InviteFriendScene, SCDialogManager.SC_DIALOG_CHANGE_FRIENDS_PRIORITY);
 				SCDialogManager.Instance.SetupAndShowDialog(lInviteFriendScene, SCDialogManager.SC_DIALOG_CHANGE_FRIENDS_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0);
             }
             else
@@ -280,11 +280,11 @@ namespace StarChef
         }
         public void ShowWateringAddingScene(uint inObjectId)
         {
-            AddWaterScene lWaterScene = (AddWaterScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_ADD_WATER_SCENE);
+            AddWaterScene lWaterScene = (AddWaterScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.AddWaterScene);
 
             if (lWaterScene == null)
             {
-                lWaterScene = SCDialogManager.Instance.LoadDialogFor<AddWaterScene>(SCAssetDefines.SC_ADD_WATER_SCENE, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY);
+                lWaterScene = SCDialogManager.Instance.LoadDialogFor<AddWaterScene>(SceneHandler.SceneType.AddWaterScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY);
                 SCDialogManager.Instance.SetupAndShowDialog(lWaterScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0);
                 lWaterScene.SetupScene(inObjectId);
 				// Move tile map so the plant is at top location
@@ -362,10 +362,10 @@ namespace StarChef
                 return;
             }
             mHasShownGameSyncAlertDialog = true;
-            GameCenterLoginAlertDialog lGameSyncScene = (GameCenterLoginAlertDialog)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_GAMESYNC_SCENE);
+            GameCenterLoginAlertDialog lGameSyncScene = (GameCenterLoginAlertDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GameCenterLoginAlertDialog);
             if (lGameSyncScene == null)
             {
-                lGameSyncScene = SCDialogManager.Instance.LoadDialogFor<GameCenterLoginAlertDialog>(SCAssetDefines.SC_GAMESYNC_SCENE, SCDialogManager.SC_DIALOG_GAMESYNC_PRIORITY);
+                lGameSyncScene = SCDialogManager.Instance.LoadDialogFor<GameCenterLoginAlertDialog>(SceneHandler.SceneType.GameCenterLoginAlertDialog, SCDialogManager.SC_DIALOG_GAMESYNC_PRIORITY);
                 // The extra arguments passed here, 4 and true, differ from the other dialogs,
                 // which pass 0. Any change to them changes how the sync alert behaves in the
                 // dialog manager.
@@ -380,7 +380,7 @@ namespace StarChef
 
         public void CloseGameCenterLoginAlert()
         {
-            GameCenterLoginAlertDialog lGameSyncScene = (GameCenterLoginAlertDialog)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_GAMESYNC_SCENE);
+            GameCenterLoginAlertDialog lGameSyncScene = (GameCenterLoginAlertDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GameCenterLoginAlertDialog);
             if (lGameSyncScene != null)
             {
                 lGameSyncScene.CloseDialog();
@@ -389,10 +389,10 @@ namespace StarChef
 
         public void ShowGameSyncConfirmDialog(int inGameSyncType,int inLevelNumber)
         {
-            GCSyncAlertDialog lGCSyncNotifyScene = (GCSyncAlertDialog)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_GCSYNC_NOTIFY_ALERT_SCENE);
+            GCSyncAlertDialog lGCSyncNotifyScene = (GCSyncAlertDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GCSyncAlertDialog);
             if(lGCSyncNotifyScene == null)
             {
-                lGCSyncNotifyScene = SCDialogManager.Instance.LoadDialogFor<GCSyncAlertDialog>(SCAssetDefines.SC_GCSYNC_NOTIFY_ALERT_SCENE, SCDialogManager.SC_DIALOG_GCSYNC_ALERT_PRIORITY);
+                lGCSyncNotifyScene = SCDialogManager.Instance.LoadDialogFor<GCSyncAlertDialog>(SceneHandler.SceneType.GCSyncAlertDialog, SCDialogManager.SC_DIALOG_GCSYNC_ALERT_PRIORITY);
                 // The sync info is set before the dialog is shown, while storage and other dialogs
                 // run their setup after it.
                 lGCSyncNotifyScene.SetGameSyncInfo(inGameSyncType, inLevelNumber);
@@ -406,10 +406,10 @@ namespace StarChef
 
         public void ShowGameCenterPlayCurrentAlert(int inGCLevelNumber)
         {
-            GCPlayCurrentAlertDialog lGCPlayCurrentScene = (GCPlayCurrentAlertDialog)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_GCSYNC_CURRENT_ALERT_SCENE);
+            GCPlayCurrentAlertDialog lGCPlayCurrentScene = (GCPlayCurrentAlertDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GCPlayCurrentAlertDialog);
             if(lGCPlayCurrentScene == null)
             {
-                lGCPlayCurrentScene = SCDialogManager.Instance.LoadDialogFor<GCPlayCurrentAlertDialog>(SCAssetDefines.SC_GCSYNC_CURRENT_ALERT_SCENE, SCDialogManager.SC_DIALOG_GAMESYNC_PRIORITY);
+                lGCPlayCurrentScene = SCDialogManager.Instance.LoadDialogFor<GCPlayCurrentAlertDialog>(SceneHandler.SceneType.GCPlayCurrentAlertDialog, SCDialogManager.SC_DIALOG_GAMESYNC_PRIORITY);
                 // The level number is set before showing, so the dialog has it when it first
                 // displays.
                 lGCPlayCurrentScene.SetGCLevelNumber(inGCLevelNumber);
@@ -423,10 +423,10 @@ namespace StarChef
 
         public void ShowIncreasedMaxGoodiesDialog(int inAreaId)
         {
-            IncreasedGoodiesMaxCount lIncreaseMaxGoodiesScene = (IncreasedGoodiesMaxCount)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_GOODIES_MAX_SCENE);
+            IncreasedGoodiesMaxCount lIncreaseMaxGoodiesScene = (IncreasedGoodiesMaxCount)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.IncreasedGoodiesMaxCount);
             if(lIncreaseMaxGoodiesScene == null)
             {
-                lIncreaseMaxGoodiesScene = SCDialogManager.Instance.LoadDialogFor<IncreasedGoodiesMaxCount>(SCAssetDefines.SC_GOODIES_MAX_SCENE, SCDialogManager.SC_DIALOG_INGREDIENTS_PRIORITY);
+                lIncreaseMaxGoodiesScene = SCDialogManager.Instance.LoadDialogFor<IncreasedGoodiesMaxCount>(SceneHandler.SceneType.IncreasedGoodiesMaxCount, SCDialogManager.SC_DIALOG_INGREDIENTS_PRIORITY);
                 // The area id is set before showing. A dialog that is already open keeps its
                 // earlier area.
                 lIncreaseMaxGoodiesScene.SetUnlockAreaId(inAreaId);
@@ -441,10 +441,10 @@ namespace StarChef
 
         public void ShowStorageFullDialog(int inStorageSubType)
         {
-            StorageFullDialog lStorageFullScene = (StorageFullDialog)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_STORAGE_FULL_SCENE);
+            StorageFullDialog lStorageFullScene = (StorageFullDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.StorageFullDialog);
             if (lStorageFullScene == null)
             {
-                lStorageFullScene = SCDialogManager.Instance.LoadDialogFor<StorageFullDialog>(SCAssetDefines.SC_STORAGE_FULL_SCENE, SCDialogManager.SC_DIALOG_CONSTRUCTOR_PRIORITY);
+                lStorageFullScene = SCDialogManager.Instance.LoadDialogFor<StorageFullDialog>(SceneHandler.SceneType.StorageFullDialog, SCDialogManager.SC_DIALOG_CONSTRUCTOR_PRIORITY);
                 SCDialogManager.Instance.SetupAndShowDialog(lStorageFullScene, SCDialogManager.SC_DIALOG_CONSTRUCTOR_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0);
                 // The storage subtype is applied only when the dialog is first created.
                 lStorageFullScene.SetupStorageFullDialog(inStorageSubType);
@@ -457,11 +457,11 @@ namespace StarChef
 
         public void ShowSpecialObjectUI(uint inSpecialObjectID)
         {
-            SpecialObjectUIScene lSpecialObjectScene = (SpecialObjectUIScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_SPECIALOBJECT_UI_DIALOG_SCENE);
+            SpecialObjectUIScene lSpecialObjectScene = (SpecialObjectUIScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.SpecialObjectUIScene);
 
             if (lSpecialObjectScene == null)
             {
-                lSpecialObjectScene = SCDialogManager.Instance.LoadDialogFor<SpecialObjectUIScene>(SCAssetDefines.SC_SPECIALOBJECT_UI_DIALOG_SCENE, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY);
+                lSpecialObjectScene = SCDialogManager.Instance.LoadDialogFor<SpecialObjectUIScene>(SceneHandler.SceneType.SpecialObjectUIScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY);
                 SCDialogManager.Instance.SetupAndShowDialog(lSpecialObjectScene, SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0);
                 // Object details load only for a new dialog. Tapping another object while the
                 // dialog is open leaves the first object's details showing.
@@ -495,11 +495,11 @@ namespace StarChef
 
             float lPriority = SCDialogManager.SC_DIALOG_RECIPEMENU_PRIORITY;
 
-            WineCounterUIScene lWineCounterUIScene = (WineCounterUIScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_WINECOUNTER_UI_SCENE);
+            WineCounterUIScene lWineCounterUIScene = (WineCounterUIScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.StoreWineCounter);
 
             if (lWineCounterUIScene == null)
             {
-                lWineCounterUIScene = SCDialogManager.Instance.LoadDialogFor<WineCounterUIScene>(SCAssetDefines.SC_WINECOUNTER_UI_SCENE, (int)lPriority);
+                lWineCounterUIScene = SCDialogManager.Instance.LoadDialogFor<WineCounterUIScene>(SceneHandler.SceneType.StoreWineCounter, (int)lPriority);
                 SCDialogManager.Instance.SetupAndShowDialog(lWineCounterUIScene, (int)lPriority, new Vector2(lScreenPoint.x, lScreenPoint.y), 1, 0);
                 // The object id is narrowed from uint to int here.
                 lWineCounterUIScene.LoadObjectDetailsFor((int)inObjectId);
@@ -531,11 +531,11 @@ namespace StarChef
 
         public void ShowAdvancedSettingScene()
         {
-            AdvancedSettingScene lAdvancedSettingScene = (AdvancedSettingScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_ADVANCEDSETTING_DIALOG_SCENE);
+            AdvancedSettingScene lAdvancedSettingScene = (AdvancedSettingScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.AdvancedSettingScene);
 
             if (lAdvancedSettingScene == null)
             {
-                lAdvancedSettingScene = SCDialogManager.Instance.LoadDialogFor<AdvancedSettingScene>(SCAssetDefines.SC_ADVANCEDSETTING_DIALOG_SCENE, SCDialogManager.SC_DIALOG_SETTINGS_PRIORITY);
+                lAdvancedSettingScene = SCDialogManager.Instance.LoadDialogFor<AdvancedSettingScene>(SceneHandler.SceneType.AdvancedSettingScene, SCDialogManager.SC_DIALOG_SETTINGS_PRIORITY);
                 SCDialogManager.Instance.SetupAndShowDialog(lAdvancedSettingScene, SCDialogManager.SC_DIALOG_SETTINGS_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0);
             }
             else
@@ -545,11 +545,11 @@ namespace StarChef
         }
         public void ShowAboutScene()
         {
-            AboutScene lAboutScene = (AboutScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_ABOUT_DIALOG_SCENE);
+            AboutScene lAboutScene = (AboutScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.AboutScene);
 
             if (lAboutScene == null)
             {
-                lAboutScene = SCDialogManager.Instance.LoadDialogFor<AboutScene>(SCAssetDefines.SC_ABOUT_DIALOG_SCENE, SCDialogManager.SC_DIALOG_SETTINGS_PRIORITY);
+                lAboutScene = SCDialogManager.Instance.LoadDialogFor<AboutScene>(SceneHandler.SceneType.AboutScene, SCDialogManager.SC_DIALOG_SETTINGS_PRIORITY);
                 SCDialogManager.Instance.SetupAndShowDialog(lAboutScene, SCDialogManager.SC_DIALOG_SETTINGS_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0);
             }
             else
@@ -559,21 +559,21 @@ namespace StarChef
         }
         public void ShowServerSelectionDialog()
         {
-            ServerSelectionDialog lServerScene = (ServerSelectionDialog)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_SERVER_SELECTIONS_SCENE);
+            ServerSelectionDialog lServerScene = (ServerSelectionDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.ServerSelectionDialog);
 
             if (lServerScene == null)
             {
-                lServerScene = SCDialogManager.Instance.LoadDialogFor<ServerSelectionDialog>(SCAssetDefines.SC_SERVER_SELECTIONS_SCENE, SCDialogManager.SC_DIALOG_SERVER_CHANGE_PRIORITY);
+                lServerScene = SCDialogManager.Instance.LoadDialogFor<ServerSelectionDialog>(SceneHandler.SceneType.ServerSelectionDialog, SCDialogManager.SC_DIALOG_SERVER_CHANGE_PRIORITY);
                 SCDialogManager.Instance.SetupAndShowDialog(lServerScene, SCDialogManager.SC_DIALOG_SETTINGS_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0);
             }
         }
         public void ShowOfferPackScene(string inOfferPackId, int offerSource = (int)SCOfferPackManager.OfferSource.MenuGear, int offerSourceId = -1)
         {
-            InAppOfferScene lInAppCoinsScene = (InAppOfferScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_IN_APP_OFFER_PACKS);
+            InAppOfferScene lInAppCoinsScene = (InAppOfferScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.InAppOfferScene);
 
             if (lInAppCoinsScene == null)
             {
-                lInAppCoinsScene = SCDialogManager.Instance.LoadDialogFor<InAppOfferScene>(SCAssetDefines.SC_IN_APP_OFFER_PACKS, SCDialogManager.SC_DIALOG_INAPP_PRIORITY + 1);
+                lInAppCoinsScene = SCDialogManager.Instance.LoadDialogFor<InAppOfferScene>(SceneHandler.SceneType.InAppOfferScene, SCDialogManager.SC_DIALOG_INAPP_PRIORITY + 1);
                 SCDialogManager.Instance.SetupAndShowDialog(lInAppCoinsScene, SCDialogManager.SC_DIALOG_INAPP_PRIORITY + 1, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0);
                 // The pack id is applied only to a newly created dialog. An open dialog keeps the
                 // pack it already shows.
@@ -600,11 +600,11 @@ namespace StarChef
 
         public void ShowGeneralOfferPackScene(string inOfferPackId, int offerSource = (int)SCOfferPackManager.OfferSource.MenuGear, int offerSourceId = -1, bool inDelayIfTutorialActive = false)
         {
-            InAppGeneralOfferScene lInAppCoinsScene = (InAppGeneralOfferScene)SceneHandler.Instance().GetDialogScene(SCAssetDefines.SC_IN_APP_GENERALOFFER_PACKS);
+            InAppGeneralOfferScene lInAppCoinsScene = (InAppGeneralOfferScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.InAppGeneralOfferScene);
 
             if (lInAppCoinsScene == null)
             {
-                lInAppCoinsScene = SCDialogManager.Instance.LoadDialogFor<InAppGeneralOfferScene>(SCAssetDefines.SC_IN_APP_GENERALOFFER_PACKS, SCDialogManager.SC_DIALOG_INAPP_PRIORITY + 1);
+                lInAppCoinsScene = SCDialogManager.Instance.LoadDialogFor<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene, SCDialogManager.SC_DIALOG_INAPP_PRIORITY + 1);
                 // When the caller asks for a delay during a tutorial, the flag is passed on with
                 // highlight value 3. Otherwise it is passed with 0 and false.
                 if (inDelayIfTutorialActive)

@@ -356,8 +356,8 @@ namespace StarChef
 				// cleared for the new day.
 				if(remainingTime < 0)
 				{
-					EntityCollectionDialog entityCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>((int)ModelIDTypes.E_TYPE_DIALOG_REWARD_OPTIONS);
-					ChefChallengeGoalScene challengeGoalScene = SceneHandler.Instance().GetDialogScene<ChefChallengeGoalScene>((int)ModelIDTypes.E_TYPE_DIALOG_DAILY_CALENDAR_GOAL_SCN);
+					EntityCollectionDialog entityCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>((int)SceneHandler.SceneType.EntityCollectionDialog);
+					ChefChallengeGoalScene challengeGoalScene = SceneHandler.Instance().GetDialogScene<ChefChallengeGoalScene>((int)ChefChallengeGoalScene.ASSET_BUNDLE_ID);
 					if (entityCollectionDialog != null && entityCollectionDialog.gameObject.activeSelf && challengeGoalScene != null && challengeGoalScene.gameObject.activeSelf)
                     {
 						entityCollectionDialog.CloseDialog();
@@ -411,7 +411,7 @@ namespace StarChef
 				// event's data.
 				if (remainingTime < 0)
 				{
-					ChefChallengeCommingSoonDialog commingSoonCtrl = SceneHandler.Instance().GetDialogScene<ChefChallengeCommingSoonDialog>((int)ModelIDTypes.E_TYPE_DIALOG_DAILY_CALENDAR_CMNG_SOON);
+					ChefChallengeCommingSoonDialog commingSoonCtrl = SceneHandler.Instance().GetDialogScene<ChefChallengeCommingSoonDialog>((int)ChefChallengeCommingSoonDialog.ASSET_BUNDLE_ID);
 					if (commingSoonCtrl != null && GameObject_Ext.IsVisible(commingSoonCtrl.gameObject))
 					{
 						commingSoonCtrl.CloseDialog();
@@ -607,7 +607,7 @@ namespace StarChef
 		public void HideChefHatsPanelIfVisible()
 		{
 			ChefHatsPanel chefHatsPanel = mChefHatsPanel;
-			InAppPurchaseScene iapScene = SceneHandler.Instance().GetDialogScene<InAppPurchaseScene>((int)ModelIDTypes.E_TYPE_DIALOG_IAP_SCN);
+			InAppPurchaseScene iapScene = SceneHandler.Instance().GetDialogScene<InAppPurchaseScene>((int)SceneHandler.SceneType.InAppPurchaseScene);
 
 			// The hats panel is left open while the in-app purchase dialog exists.
 			if (chefHatsPanel != null && chefHatsPanel.GetVisibilityState() && iapScene == null)
