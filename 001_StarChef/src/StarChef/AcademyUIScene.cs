@@ -10,6 +10,7 @@ namespace StarChef
 {
 	public class AcademyUIScene : DialogScene, ListDelegate, SelectableViewDelegate
 	{
+		public const int AcademyUI_ASSET_BUNDLE_ID = 50003;
 		public Text						mSceneHeaderTxt;
 		public Text						mTapOnToTrainTxt;
 		public TabOnOffControl	        mAcademyTabChef;

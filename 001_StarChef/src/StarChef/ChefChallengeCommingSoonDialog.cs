@@ -5,6 +5,7 @@ namespace StarChef
 {
     public class ChefChallengeCommingSoonDialog : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15090;
         public Text             mDescription;
 
         public Text             mOkText;

@@ -11,6 +11,7 @@ namespace StarChef
     /// </summary>
     public class ChefChallengeCompletedDialog : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15091;
         public Text     mHeaderText;
         public Text     mDescTextOne;
         public Text     mDescTextTwo;

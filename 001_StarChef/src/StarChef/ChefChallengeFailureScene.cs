@@ -9,6 +9,7 @@ namespace StarChef
     /// </summary>
     public class ChefChallengeFailureScene : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15092;
         public Text             mHeaderText;
 
         public Text             mDescTextOne;

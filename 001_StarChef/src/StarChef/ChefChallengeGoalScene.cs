@@ -13,6 +13,7 @@ namespace StarChef
     /// </summary>
     public class ChefChallengeGoalScene : DialogScene, ListDelegate, ListItemDelegate, ItemInfoToolTipDelegate
     {
+        public const int ASSET_BUNDLE_ID = 15096;
         public Text mHeaderText;
         public Text mChefHatRewardText;
         public Text mDateText;

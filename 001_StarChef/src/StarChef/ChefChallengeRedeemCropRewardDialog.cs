@@ -10,6 +10,7 @@ namespace StarChef
     /// </summary>
     public class ChefChallengeRedeemCropRewardDialog : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15095;
         public Text mHeaderText;
         public Text mDescText;
         public Text mCollectText;

@@ -11,6 +11,7 @@ namespace StarChef
     /// </summary>
     public class ChefChallengeShareYourSuccess : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15104;
         public Text mHeader;
         public Text mDescription;
         public Text mTimeLineShare;

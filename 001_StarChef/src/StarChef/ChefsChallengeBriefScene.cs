@@ -10,6 +10,7 @@ namespace StarChef
     /// </summary>
     public class ChefsChallengeBriefScene : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15093;
         public GameObject mCloseBtn;
 
         public GameObject mMysteryBox;

@@ -11,6 +11,7 @@ namespace StarChef
     /// </summary>
     public class ChefsChallengeGoalCompletedScene : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15094;
         public GameObject mGoalCmpltdStarGlow;
         public GameObject mGoalCmpltdDateBlock;
         public Image mGoalCmpltdChefHat;

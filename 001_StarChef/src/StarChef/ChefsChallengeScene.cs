@@ -9,6 +9,7 @@ namespace StarChef
 {	
 	public class ChefsChallengeScene : DialogScene, SelectableViewDelegate
 	{
+		public const int ASSET_BUNDLE_ID = 15089;
 		//UI ELEMENTS
 		public GameObject mCloseButton;
 		public GameObject mStickerBoard;

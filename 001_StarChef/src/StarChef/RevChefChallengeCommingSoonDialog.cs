@@ -12,6 +12,7 @@ namespace StarChef
 	/// </summary>
     public class RevChefChallengeCommingSoonDialog : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15163;
 		public Text mHeaderText;
 		public Text mDescText1;
 		public Text mDescText2;

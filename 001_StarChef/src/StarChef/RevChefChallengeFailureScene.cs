@@ -10,6 +10,7 @@ namespace StarChef
 	/// </summary>
 	public class RevChefChallengeFailureScene : DialogScene
 	{
+		public const int ASSET_BUNDLE_ID = 15165;
 		public Text mHeaderText;
 		public Text mDesc1Text;
 		public Text mDesc2Text;

@@ -8,6 +8,7 @@ namespace StarChef
 	/// </summary>
 	public class RevChefChallengeGoalCompletedScene : DialogScene
 	{
+		public const int ASSET_BUNDLE_ID = 15162;
 		public Text mHeaderText;
 		public Text mDayValue;
 		public Text mCongratsText;

@@ -11,6 +11,7 @@ namespace StarChef
     /// </summary>
     public class RevChefChallengeGoalScene : DialogScene, ListDelegate, ListItemDelegate, ItemInfoToolTipDelegate
     {
+        public const int ASSET_BUNDLE_ID = 15156;
         public Text mHeaderText;
         public Text mTodaysRewardText;
         public Text mRemainingTimeText;

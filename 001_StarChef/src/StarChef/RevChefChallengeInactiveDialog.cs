@@ -7,6 +7,7 @@ namespace StarChef
     /// </summary>
     public class RevChefChallengeInactiveDialog : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15170;
         public Text mHeaderText;
         public Text mDescText;
         public Text mOkButtonText;

@@ -8,6 +8,7 @@ namespace StarChef
     /// </summary>
     public class RevChefChallengeIntroDialog : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15159;
         public Text mHeaderText;
         public Text mDescText1;
         public Text mDescText2;

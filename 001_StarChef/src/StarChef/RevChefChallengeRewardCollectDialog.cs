@@ -14,6 +14,7 @@ namespace StarChef
 	/// </summary>
 	public class RevChefChallengeRewardCollectDialog : DialogScene
 	{
+		public const int ASSET_BUNDLE_ID = 15158;
 		public Text mHeader;
 		public Text mDescText;
 		public Text mKeysCountText;

@@ -10,6 +10,7 @@ namespace StarChef
 	/// </summary>
 	public class RevChefChallengeRewardInfoScene : DialogScene
 	{
+		public const int ASSET_BUNDLE_ID = 15157;
 		public Text mHeaderText;
 		public Text mRewardDescription1;
 		public Text mRewardDuartionText;

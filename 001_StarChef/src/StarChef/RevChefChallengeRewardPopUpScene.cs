@@ -9,6 +9,7 @@ namespace StarChef
 	/// </summary>
 	public class RevChefChallengeRewardPopUpScene : DialogScene
 	{
+		public const int ASSET_BUNDLE_ID = 15172;
 		public Text mDescText;
 		public Image mBuildingImage;
 

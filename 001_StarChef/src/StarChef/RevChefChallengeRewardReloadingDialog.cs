@@ -9,6 +9,7 @@ namespace StarChef
 	/// </summary>
 	public class RevChefChallengeRewardReloadingDialog : DialogScene
 	{
+		public const int ASSET_BUNDLE_ID = 15169;
 		public Text mHeaderText;
 		public Text mRewardReloadDesc;
 		public Text mRewardReloadingTime;

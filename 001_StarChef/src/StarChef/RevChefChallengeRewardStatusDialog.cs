@@ -9,6 +9,7 @@ namespace StarChef
 	/// count-based ones.
 	/// </summary>
 	public class RevChefChallengeRewardStatusDialog : DialogScene {
+		public const int ASSET_BUNDLE_ID = 15168;
 		public Text mHeaderText;
 		public Text mBoosterTimeDesc;
 		public Text mBoosterRemaingTime;

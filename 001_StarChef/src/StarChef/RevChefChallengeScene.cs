@@ -13,6 +13,7 @@ namespace StarChef
     /// </summary>
     public class RevChefChallengeScene : DialogScene, SelectableViewDelegate
     {
+        public const int ASSET_BUNDLE_ID = 15155;
         public GameObject mStickerBoard;
         public GameObject mStickerBoardSmall;
         public GameObject mDateBlockList;

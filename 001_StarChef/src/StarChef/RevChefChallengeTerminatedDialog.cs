@@ -10,6 +10,7 @@ namespace StarChef
     /// </summary>
     public class RevChefChallengeTerminatedDialog : DialogScene
     {
+        public const int ASSET_BUNDLE_ID = 15167;
         public Text mHeaderText;
         public Text mDesc1Text;
         public Text mDesc2Text;

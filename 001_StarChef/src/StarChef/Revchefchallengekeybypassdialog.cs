@@ -6,6 +6,7 @@ namespace StarChef
 {
 	public class RevChefChallengeKeyBypassDialog : DialogScene 
 	{
+		public const int ASSET_BUNDLE_ID = 15160;
 		public Text mHeaderText;
 		public Text mDesc1;
 		public Text mDesc2;

@@ -6,6 +6,7 @@ namespace StarChef
 {
 	public class RevChefChallengeKeyCollectionDialog : DialogScene
 	{
+		public const int ASSET_BUNDLE_ID = 15166;
 		public GameObject mStarGlow;
 		public GameObject mKeyImage;
 		public Button mTapArea;

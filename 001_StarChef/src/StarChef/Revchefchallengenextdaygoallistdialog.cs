@@ -8,6 +8,7 @@ namespace StarChef
 {
 	public class RevChefChallengeNextDayGoalListDialog : DialogScene 
 	{
+		public const int ASSET_BUNDLE_ID = 15171;
 		public Text mHeaderText;
 		public Text mEventNameText;
 		public Text mDescText;

@@ -7,6 +7,7 @@ namespace StarChef
 {
     public class RevChefChallengeRewardClaimConfirmationDialog : DialogScene
 	{
+		public const int ASSET_BUNDLE_ID = 15164;
 		public Text mHeaderText;
 		public Text mDescription;
 		public Text mClaimBtnText;

@@ -52,6 +52,15 @@ namespace StarChef
 	/// </summary>
 	public class SCTutorialManager
 	{
+		/// <summary>
+		/// Dialog kinds of a tutorial step ("t_dia_id"); 0 shows no dialog.
+		/// </summary>
+		public static class TutorialDialogType
+		{
+			public const uint Normal = 1, Small = 2, SmallTop = 3, SmallCenter = 4, SmallIngStore = 5, Intro = 6;
+			public const uint Goodie = 7, Callout = 8, NewBigDialog = 9, GoalDialog = 10, ChefHat = 11;
+		}
+
 		protected Dictionary<uint, SCTutorialStep> mTutorialMap;
 		protected internal uint mCurrentTutorialStep;
 		protected bool mIsTutorialActive;

@@ -15,6 +15,21 @@ namespace StarChef
 	public class SCUserInterfaceScene : MonoBehaviour
 	{
 		/// <summary>
+		/// The state passed to the top menu and chef hat updates: 1 plays the collection
+		/// animation, 2 the deduction.
+		/// </summary>
+		public enum eSCConstruction
+		{
+			eSC_ACQUIRE_COINS = 1,
+			eSC_ACQUIRE_CASH = 1,
+			eSC_ACQUIRE_GOODIES = 1,
+			eSC_SPEND_COINS = 2,
+			eSC_SPEND_CASH = 2,
+			eSC_SPEND_GOODIES = 2,
+			eSC_SPEND_CHEFHATS = 2
+		}
+
+		/// <summary>
 		/// This is taken from SceneHandler in Awake, so any value set in the inspector is
 		/// overwritten.
 		/// </summary>

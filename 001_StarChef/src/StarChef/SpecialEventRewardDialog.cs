@@ -9,6 +9,7 @@ namespace StarChef
     /// </summary>
     public class SpecialEventRewardDialog : DialogScene
     {
+        public const int SC_DIALOG_ASSET_BUNDLE_ID = 28067;
         public GameObject[] m_Sparkles;
         public Image m_Char;
         public Image m_Icon;

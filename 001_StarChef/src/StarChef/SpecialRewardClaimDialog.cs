@@ -10,6 +10,7 @@ namespace StarChef
     /// </summary>
     public class SpecialRewardClaimDialog : DialogScene
     {
+        public const int SC_DIALOG_ASSET_BUNDLE_ID = 28068;
         public GameObject[] m_Sparkles;
         public Image m_Icon;
         public Image m_CashIcon;

@@ -75,6 +75,14 @@ namespace StarChef
 	};
 
 	/// <summary>
+	/// Tags of child effects inside the old render elements of the game screen.
+	/// </summary>
+	public enum CustomTags
+	{
+		SC_TERRAIN_NEW_PLUS_EFFECT			=	13050
+	};
+
+	/// <summary>
 	/// Tags of the items inside the old top menu element (tag 1001).
 	/// </summary>
 	public enum TopMenuItemTag

@@ -350,7 +350,7 @@ namespace StarChef
             // The InfoHolder is required here; a missing one throws before the element is
             // destroyed.
             int actualGoodies = (int)objectInfo.GetInfo();
-            UpdateTopMenuGoodiesUI(ADD,  actualGoodies, true);
+            UpdateTopMenuGoodiesUI((int)SCUserInterfaceScene.eSCConstruction.eSC_ACQUIRE_GOODIES,  actualGoodies, true);
             Destroy(element);
         }
 
@@ -681,7 +681,7 @@ namespace StarChef
             if (likePopup == null)
             {
                 likePopup = SCDialogManager.Instance.LoadDialogFor<FBLikeDialog>((ushort)SceneHandler.SceneType.FBLikeDialog, 45);
-                SCDialogManager.Instance.SetupAndShowDialog(likePopup, 45, DialogScene.SC_DIALOG_DEFAULT_PT, SCMediaSchemaManager.eFBLikeUsDialogShownCount, SCMediaSchemaManager.eFBLikeUsButtonCLick);
+                SCDialogManager.Instance.SetupAndShowDialog(likePopup, 45, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0);
                 
                 SCEventManager.Instance.SendLikeUsImpressions(SCEventNames.SHARE_MEDIA_FACEBOOK);
                 int currentCount = SCUserDetailsManager.Instance.GetFBLikeDialogShowCount();

@@ -836,10 +836,10 @@ namespace StarChef
         public void ShowStandardAndPremiumChefHatCollectionAnimation(int inStdCnt, int inPremCnt, int inTutorialHatCollTag)
         {
             List<KeyValuePair<int, int>> lStdAndPremChefHats = new List<KeyValuePair<int, int>>();
-            lStdAndPremChefHats.Add(new KeyValuePair<int, int>((int)SCConsts.SCStateInfoChefHat.StandardChefHat, inStdCnt));
-            lStdAndPremChefHats.Add(new KeyValuePair<int, int>((int)SCConsts.SCStateInfoChefHat.PremiumChefHat, inPremCnt));
+            lStdAndPremChefHats.Add(new KeyValuePair<int, int>((int)SCGameEntityId.eSCGameEntityIdChefHatsStandard, inStdCnt));
+            lStdAndPremChefHats.Add(new KeyValuePair<int, int>((int)SCGameEntityId.eSCGameEntityIdChefHatsPremium, inPremCnt));
 
-            EntityCollectionDialog lEntityCollectionDialog = SceneHandler.Instance().ShowEntityCollectionDialog(lStdAndPremChefHats, inTutorialHatCollTag);
+            EntityCollectionDialog lEntityCollectionDialog = SceneHandler.Instance().ShowEntityCollectionDialog(lStdAndPremChefHats, inTutorialHatCollTag, SCDefaults.SC_DIALOG_DEFAULT_ZORDER);
 
             if (lEntityCollectionDialog != null)
             {

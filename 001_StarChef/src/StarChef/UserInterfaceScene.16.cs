@@ -180,18 +180,18 @@ public partial class UserInterfaceScene : MonoBehaviour
 			SCGameEntity lEntity = SCGameEntityManager.Instance.GetGameEntity(inType);
 			switch(lEntity.GetEntitySubType())
 			{
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_1:
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_2:
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_3:
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_4:
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_5:
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_6:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType1:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType2:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType3:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType4:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType5:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType6:
 					// Ingredients always show a count of one, whatever the config holds.
 					lCountToShow = 1;
 					if(isDailyLoginBonus)
 						SCEventManager.Instance.SendDailyLoginBonusReceivedEvent(lEntity.GetEntityName(), lCountToShow);
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_CASH:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeCash:
 					if(isDailyLoginBonus)
 					{
 						// For a daily login bonus, a free gift uses the fixed per-currency amount.
@@ -215,7 +215,7 @@ public partial class UserInterfaceScene : MonoBehaviour
 					SCUserDetailsManager.Instance.SetCashCreditAsGiftTime(SCGameTimeManager.Instance().GetCurrentTime());
 					SCEventManager.Instance.SendCurrencyGivenEvent("cash", lCountToShow);
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_COIN:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeCoin:
 					if(isDailyLoginBonus)
 					{
 						if(SCCollectiblesConfigManager.Instance().IsGiftFree(lTaskType))
@@ -238,7 +238,7 @@ public partial class UserInterfaceScene : MonoBehaviour
 					}
 					SCEventManager.Instance.SendCurrencyGivenEvent("coins", lCountToShow);
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_GOODIES:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeGoodies:
 					if(isDailyLoginBonus)
 					{
 						if(SCCollectiblesConfigManager.Instance().IsGiftFree(lTaskType))
@@ -256,7 +256,7 @@ public partial class UserInterfaceScene : MonoBehaviour
 					
 					SCEventManager.Instance.SendCurrencyGivenEvent("goodies", lCountToShow);
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_CHEF_HAT:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeChefHats:
 					// Chef hats send neither a daily login event nor a currency given event.
 					if(isDailyLoginBonus)
 					{
@@ -342,35 +342,35 @@ public partial class UserInterfaceScene : MonoBehaviour
 		{
 			switch(lCollectedEntity.GetEntitySubType())
 			{
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_1:
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_2:
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_3:
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_4:
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_5:
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_INGREDIENT_6:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType1:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType2:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType3:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType4:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType5:
+				case (int)SCCollectibleSubTypes.eSCCollectibleType6:
 					{
 						SCUserDetailsManager.Instance.AddToCollectibleItemCount(inEntityId, inCollectibleVal);
 					}
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_CASH:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeCash:
 					{	
 						lCollectDuration = (uint)GetCollectAnimDuration();
 						lEndPos = lTopMenu.mCashIconImage.transform.position;
 					
 						SCUserDetailsManager.Instance.AddToCashCount(inCollectibleVal);														
-						SCEventManager.Instance.SendCashSourcesByLevel((int)SCCollectedCashSource.Collectible, inCollectibleVal);
+						SCEventManager.Instance.SendCashSourcesByLevel((int)SCEventCashSourcesByLevel.eSCEventCashSourcesByLevelAttributeSourceGiftbox, inCollectibleVal);
 					}
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_COIN:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeCoin:
 					{	
 						lCollectDuration = (uint)GetCollectAnimDuration();
 						lEndPos = lTopMenu.mCoinIconImage.transform.position;
 						
                         SCUserDetailsManager.Instance.AddToCoinsCount(inCollectibleVal);
-						SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)eSCCurrency.COLLECTIBLE_DAILYLOGIN, inCollectibleVal);
+						SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventCoinSourcesByLevel.eSCEventCoinSourcesByLevelAttributeSourceDailyLogin, inCollectibleVal);
 					}
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_GOODIES:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeGoodies:
 					{
 						lCollectDuration = (uint)GetCollectAnimDuration();
 						lEndPos = lTopMenu.mGoodiesIconImage.transform.position;
@@ -378,7 +378,7 @@ public partial class UserInterfaceScene : MonoBehaviour
 						SCUserDetailsManager.Instance.AddToPurchasedGoodies(inCollectibleVal);
 					}
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_XP:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeXp:
 					{
 						lCollectDuration = SCDefaults.SC_UNITY_COLLECT_ANIMATION_DURATION_STANDARD;
 						lEndPos = lTopMenu.mLevelTextBase.transform.position;
@@ -386,7 +386,7 @@ public partial class UserInterfaceScene : MonoBehaviour
 						SCUserDetailsManager.Instance.AddXP(inCollectibleVal);
 					}
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_CHEF_HAT:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeChefHats:
 					{
 						lCollectDuration = (uint)GetCollectAnimDuration();
 						
@@ -441,23 +441,23 @@ public partial class UserInterfaceScene : MonoBehaviour
 			
 			switch(lEntity.GetEntitySubType())
 			{
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_CASH:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeCash:
 					UpdateTopMenuCash(1, lCash, true);
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_COIN:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeCoin:
 					UpdateTopMenuCoin(1, lCash, true);
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_GOODIES:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeGoodies:
 					UpdateTopMenuGoodiesUI(1, lCash, true);
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_XP:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeXp:
 					UpdateTopMenuXPValue();
 					// Level up is checked only in gameplay mode, after the XP counter has been
 					// refreshed.
 					if(mUIMode == SCUserInterfaceMode.eUIModeGamePlay)
 					SCUserDetailsManager.Instance.CheckForLevelUp();
 					break;
-				case (int)SCGameEntitySubType.COLLECTIBLE_ITEM_CHEF_HAT:
+				case (int)SCCollectibleSubTypes.eSCCollectibleTypeChefHats:
 					SCChefHatsInfo lChefHatInfo = SCChefHatsConfigManager.Instance.GetChefHatsInfoWithCollectibleEntityId((int)lEntity.GetEntityID());
 					if(lChefHatInfo != null)
 					{
@@ -478,7 +478,7 @@ public partial class UserInterfaceScene : MonoBehaviour
 		if(inGoalScene != null || inGoalCompletedScene != null)
 		{
 			EntityCollectionDialog collectedScene = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(SceneHandler.SceneType.EntityCollectionDialog);
-			if(collectedScene != null && GameObject_Ext.IsVisible(collectedScene.gameObject) && lEntity != null && lEntity.GetEntitySubType() == (uint)SCGameEntitySubType.COLLECTIBLE_ITEM_XP)
+			if(collectedScene != null && GameObject_Ext.IsVisible(collectedScene.gameObject) && lEntity != null && lEntity.GetEntitySubType() == (uint)SCCollectibleSubTypes.eSCCollectibleTypeXp)
 			{
 				if(SCUtilities.IsDeviceIPad())
 				{

@@ -23,7 +23,7 @@ namespace StarChef
 			{
 			// If the dialog is freshly loaded it is set up with SetupScene. If it already exists
 			// it gets ShowBigTutorialDialogFor, so both paths end up showing this step.
-			case TutorialManager.TutorialDialogType.Normal:
+			case SCTutorialManager.TutorialDialogType.Normal:
 			{
 				TutorialBigDialog tempInstanceOfTutorialBigDialog = (TutorialBigDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialBigDialog);
 				if(tempInstanceOfTutorialBigDialog == null)
@@ -38,7 +38,7 @@ namespace StarChef
 				}
 				SCAudioManager.SC_PLAY_SFX("notifier_02_48k");
 			}break;
-			case TutorialManager.TutorialDialogType.Small:
+			case SCTutorialManager.TutorialDialogType.Small:
 			{
 				TutorialSmallBottomDialog tempInstanceOfTutorialSmallBottomDialog = (TutorialSmallBottomDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialSmallBottomDialog);
 				// Steps 9600 and 9800 are drawn at sort order 95 instead of 80, so they sit above
@@ -54,7 +54,7 @@ namespace StarChef
 					tempInstanceOfTutorialSmallBottomDialog.SetupScene(inTutorialNumber);
 				}
 			}break;
-			case TutorialManager.TutorialDialogType.SmallTop:
+			case SCTutorialManager.TutorialDialogType.SmallTop:
 			{
 				TutorialSmallTopDialog tempInstanceOfTutorialSmallTopDialog = (TutorialSmallTopDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialSmallTopDialog);
 				if(tempInstanceOfTutorialSmallTopDialog == null)
@@ -64,7 +64,7 @@ namespace StarChef
 					tempInstanceOfTutorialSmallTopDialog.SetupScene(inTutorialNumber);
 				}
 			}break;
-			case TutorialManager.TutorialDialogType.SmallCenter:
+			case SCTutorialManager.TutorialDialogType.SmallCenter:
 			{
 				TutorialSmallMiddleDialog tempInstanceOfTutorialSmallMiddleDialog = (TutorialSmallMiddleDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialSmallMiddleDialog);
 				if(tempInstanceOfTutorialSmallMiddleDialog == null)
@@ -80,7 +80,7 @@ namespace StarChef
 			}break;
 			// Both branches call ShowIngStoreTutorialDialogFor. A fresh load is never given
 			// SetupScene.
-			case TutorialManager.TutorialDialogType.SmallIngStore:
+			case SCTutorialManager.TutorialDialogType.SmallIngStore:
 			{
 				TutorialIngredientStoreDialog tempInstanceOfTutorialIngredientStoreDialog = (TutorialIngredientStoreDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialIngredientStoreDialog);
 				if(tempInstanceOfTutorialIngredientStoreDialog == null)
@@ -96,7 +96,7 @@ namespace StarChef
 			}break;
 			// ShowIntroSceneFor runs on both paths, after the optional load, so a reused scene
 			// also moves to this step.
-			case TutorialManager.TutorialDialogType.Intro:
+			case SCTutorialManager.TutorialDialogType.Intro:
 			{
 				TutorialIntroScene tempInstanceOfTutorialIntroScene = (TutorialIntroScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialIntroScene);
 				if(tempInstanceOfTutorialIntroScene == null)
@@ -109,7 +109,7 @@ namespace StarChef
 			// Goodie dialogs are looked up and loaded under the TutorialBigDialog scene type. They
 			// therefore share that slot with the Normal case, and a Normal dialog that is still
 			// open would be cast to TutorialGoodieDialog here.
-			case TutorialManager.TutorialDialogType.Goodie:
+			case SCTutorialManager.TutorialDialogType.Goodie:
 			{
 				TutorialGoodieDialog tempInstanceOfTutorialGoodiesDialog = (TutorialGoodieDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialBigDialog);
 				if(tempInstanceOfTutorialGoodiesDialog == null)
@@ -120,7 +120,7 @@ namespace StarChef
 				tempInstanceOfTutorialGoodiesDialog.ShowGoodieTutorialDialogFor(inTutorialNumber);
 				SCAudioManager.SC_PLAY_SFX("notifier_02_48k");
 			}break;
-			case TutorialManager.TutorialDialogType.Callout:
+			case SCTutorialManager.TutorialDialogType.Callout:
 			{
 				TutorialCalloutDialog tempInstanceOfTutorialCalloutDialog = (TutorialCalloutDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialCalloutDialog);
 				if(tempInstanceOfTutorialCalloutDialog == null)
@@ -130,7 +130,7 @@ namespace StarChef
 					tempInstanceOfTutorialCalloutDialog.SetupScene(inTutorialNumber);
 				}
 			}break;
-			case TutorialManager.TutorialDialogType.NewBigDialog:
+			case SCTutorialManager.TutorialDialogType.NewBigDialog:
 			{
 				TutorialNewBigDialog tempInstanceOfTutorialNewBigDialog = (TutorialNewBigDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialNewBigDialog);
 				if(tempInstanceOfTutorialNewBigDialog == null)
@@ -142,7 +142,7 @@ namespace StarChef
 				SCAudioManager.SC_PLAY_SFX("notifier_02_48k");
 			}break;
 			// The sound plays even when the goal dialog is already open and is not set up again.
-			case TutorialManager.TutorialDialogType.GoalDialog:
+			case SCTutorialManager.TutorialDialogType.GoalDialog:
 			{
 				TutorialGoalDialog tempInstanceOfTutorialNewBigDialog = (TutorialGoalDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialGoalDialog);
 				if(tempInstanceOfTutorialNewBigDialog == null)
@@ -155,7 +155,7 @@ namespace StarChef
 			}break;
 			// The tutorial number is set before SetupAndShowDialog, unlike the other cases, which
 			// call SetupScene after showing. The dialog may read it during its own show.
-			case TutorialManager.TutorialDialogType.ChefHat:
+			case SCTutorialManager.TutorialDialogType.ChefHat:
 			{
 				TutorialChefHatDialog tempInstanceOfTutorialNewBigDialog = (TutorialChefHatDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.TutorialChefHatDialog);
 				if(tempInstanceOfTutorialNewBigDialog == null)

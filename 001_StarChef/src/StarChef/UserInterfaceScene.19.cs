@@ -173,7 +173,7 @@ namespace StarChef
 						SCUtilities.ShowAlertDialogForString ("NO_CHEF_CIRCLE", CLocalizationManager.Instance().GetLocalizedStringForKey("NO_CHEF_CIRCLE_DESC", string.Empty));
 					}
 					else{
-						ShowChefCircleScene(1 , (int)SCFacebookFriendViewState.eFriendViewTypeNone );
+						ShowChefCircleScene(1 , 0 );
 					}
 
 					if(SCGameStateManager.Instance.IsFacebookEnabled() && CFacebookHandler.SharedManager().IsSessionOpen())
@@ -248,7 +248,7 @@ namespace StarChef
 
 		public void OnClickSCChefHatsButton()
 		{
-			this.mChefHatsPanel.Show(true);
+			this.mChefHatsPanel.Show(true, true);
 			this.SlideOutSpecialEventPanel();
 			this.SlideOutDailyCalendarCmngSoonPanel();
 			this.SlideOutDailyCalendarEventPanel();
@@ -326,7 +326,7 @@ namespace StarChef
 
 			Image cont = mHintAlertControl.GetComponent<Image>();
 			if(cont != null){
-				cont.FillImage(spriteName);
+				UIUtilities.FillImage(cont, spriteName);
 			}
 
 		}
@@ -591,7 +591,7 @@ namespace StarChef
 				recommendedMusicPopup.musicResourceId = inReourceId;
 				recommendedMusicPopup.musicResourceName = inResourceName;
 				recommendedMusicPopup.musicResourceArtworkURL = inResourceArtworkURL;
-				SCDialogManager.Instance.SetupAndShowDialog(recommendedMusicPopup, (int)SCDialogManager.SC_DIALOG_APPLEMUSIC_RECOMMENDED_POPUP_PRIORITY);
+				SCDialogManager.Instance.SetupAndShowDialog(recommendedMusicPopup, (int)SCDialogManager.SC_DIALOG_APPLEMUSIC_RECOMMENDED_POPUP_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT);
 				// Clearing the flag stops same-day checks from playing a recommendation again
 				// after the popup has been shown.
 				mCanShowRecommendedMusic = false;

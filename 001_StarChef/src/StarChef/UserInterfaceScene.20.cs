@@ -40,7 +40,7 @@ namespace StarChef
 				if (gdprDialogScene == null)
 				{
 					gdprDialogScene = SCDialogManager.Instance.LoadDialogFor<GDPRDialog>((int)SceneHandler.SceneType.GDPRDialog, (int)SCDialogManager.SC_DIALOG_GDPR_PRIORITY);
-					SCDialogManager.Instance.SetupAndShowDialog(gdprDialogScene, (int)SCDialogManager.SC_DIALOG_GDPR_PRIORITY);
+					SCDialogManager.Instance.SetupAndShowDialog(gdprDialogScene, (int)SCDialogManager.SC_DIALOG_GDPR_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT);
 				}
 			}
 		}
@@ -53,7 +53,7 @@ namespace StarChef
 			ShowTelraRaIntroDialog();
 			if (SCUserDetailsManager.Instance.GetCurrentLevelNumber() == SCMusicConfigManager.Instance.GetAppleMusicLevel() || SCUserDetailsManager.Instance.GetCurrentLevelNumber() == SCMusicConfigManager.Instance.GetAppleMusicDailyRecommendationsLevel())
 			{
-				CheckAndShowAppleMusic();
+				CheckAndShowAppleMusic(false);
 			}
 
 		}

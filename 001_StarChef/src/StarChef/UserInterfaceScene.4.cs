@@ -434,7 +434,7 @@ namespace StarChef
 
                         //------------------
                         if( SCGameVariablesConfigManager.Instance().IsSetTarEventsEnabled() 
-                            && boosterPackInfo.GetOfferSource() == (int)SCOfferStoreSource.eFTUE
+                            && boosterPackInfo.GetOfferSource() == SEGTAR_OFFER_SOURCE
                         )
                         {
                             int offerId = boosterPackInfo.GetOfferSourceId();

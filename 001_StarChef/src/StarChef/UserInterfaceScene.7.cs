@@ -176,7 +176,7 @@ namespace StarChef
 
 		public void HideStoreMenuBarIfVisible()
 		{
-			TutorialHandler tutorialHandler = SCTutorialManager.Instance().GetTutorialHandler();
+			SCStarChefTutorials tutorialHandler = SCTutorialManager.Instance().GetTutorialHandler();
 			// This asks the tutorial handler about the button first. If it returns true, the menu
 			// bar is left open.
 			bool flag = tutorialHandler.UserInterfaceSceneButtonTappedCallback(5011u);

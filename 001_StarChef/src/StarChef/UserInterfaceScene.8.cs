@@ -210,12 +210,12 @@ namespace StarChef
                         {
                             int lNumHours = lTimeToShow / 60;
                             lTempUnavail = CLocalizationManager.Instance().GetLocalizedStringForKey("TEMP_UNAVAIL_HRS");
-                            lDuration = lTempUnavail.CStringWithFormat(lNumHours);
+                            lDuration = CUtilities.CStringWithFormat(lTempUnavail, lNumHours);
                         }
                         else
                         {
                             lTempUnavail = CLocalizationManager.Instance().GetLocalizedStringForKey("TEMP_UNAVAIL_MINS");
-                            lDuration = lTempUnavail.CStringWithFormat(lTimeToShow);
+                            lDuration = CUtilities.CStringWithFormat(lTempUnavail, lTimeToShow);
                         }
                         ShowUnlockAtDialog(lFoodTruckEntity.GetEntityName(), lDuration, lGridTruckPosition, true);
                     }
@@ -232,7 +232,7 @@ namespace StarChef
 					if(lFoodTruckObject != null)
 					{
 						SCGameEntity lFoodTruckEntity = lFoodTruckObject.GetGameEntityRef();
-				     	SCUtilities.ShowAlertDialogForString(lFoodTruckEntity.GetEntityName(),CLocalizationManager.Instance().GetLocalizedStringForKey("NO_SERVICE_NOW"), SCAlertManager.TYPE_RETRY, "RETRY_LATER");
+				     	SCUtilities.ShowAlertDialogForString(lFoodTruckEntity.GetEntityName(),CLocalizationManager.Instance().GetLocalizedStringForKey("NO_SERVICE_NOW"), 100, "RETRY_LATER");
 						// The cast assumes that the object found for the food truck type is an
 						// SCVehicle.
 						SCVehicle lVehicle = (SCVehicle)lFoodTruckObject;
@@ -567,7 +567,7 @@ namespace StarChef
                 SCDialogManager.Instance.SetupAndShowDialog(lServerScene, SCDialogManager.SC_DIALOG_SETTINGS_PRIORITY, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0);
             }
         }
-        public void ShowOfferPackScene(string inOfferPackId, int offerSource = (int)SCOfferPackManager.OfferSource.MenuGear, int offerSourceId = -1)
+        public void ShowOfferPackScene(string inOfferPackId, int offerSource = 0, int offerSourceId = -1)
         {
             InAppOfferScene lInAppCoinsScene = (InAppOfferScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.InAppOfferScene);
 
@@ -598,7 +598,7 @@ namespace StarChef
 			}
         }
 
-        public void ShowGeneralOfferPackScene(string inOfferPackId, int offerSource = (int)SCOfferPackManager.OfferSource.MenuGear, int offerSourceId = -1, bool inDelayIfTutorialActive = false)
+        public void ShowGeneralOfferPackScene(string inOfferPackId, int offerSource = 0, int offerSourceId = -1, bool inDelayIfTutorialActive = false)
         {
             InAppGeneralOfferScene lInAppCoinsScene = (InAppGeneralOfferScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.InAppGeneralOfferScene);
 

@@ -759,7 +759,7 @@ namespace StarChef
 
 			if (offer != null)
 			{
-				if (offer.GetOfferType() == (uint)SCOffersType.OT_MEHGOODIES)
+				if (offer.GetOfferType() == (uint)SCOfferType.eSCOfferTypeGeneral)
 				{
 					prefix = 2;
 					icon = 3;

@@ -8,6 +8,7 @@ namespace StarChef
 {
 	public class WorkshopUIScene : DialogScene , ListDelegate, SelectableViewDelegate
 	{
+		public const int WorkshopUI_ASSET_BUNDLE_ID = 50005;
 		public Text mSceneHeaderTxt;
 		public Text mTapOnToTrainTxt;
 		public TabOnOffControl mWorkshopTabAppliance;
