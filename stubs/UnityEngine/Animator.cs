@@ -22,6 +22,8 @@ namespace UnityEngine
 
 		public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
 
+		public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
+
 		public void Play(int stateNameHash, int layer, float normalizedTime) { m_State = stateNameHash; m_StartTime = Time.time - normalizedTime; }
 
 		public void SetInteger(string name, int value) { }

@@ -37,8 +37,8 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGame);
-				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor);
+				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor);
 				lFloorObjectList.InsertRange(lFloorObjectList.Count, lSpecialFloorList);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
@@ -60,8 +60,8 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGame);
-				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor);
+				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor);
 				lFloorObjectList.InsertRange(lFloorObjectList.Count, lSpecialFloorList);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
@@ -83,7 +83,7 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetObjectGroupID() == (int)lGridCoordinates) {
@@ -103,7 +103,7 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetRenderElementRef().IsVisible() && lFloorObject.GetObjectGroupID() == (int)lGridCoordinates) {
@@ -123,7 +123,7 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectListS = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGame);
+				List<SCGameObject> lFloorObjectListS = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor);
 				for (int j = 0; j < lFloorObjectListS.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectListS[j] as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetObjectGroupID() == (int)lGridCoordinates) {
@@ -146,8 +146,8 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeKitchenGame);
-				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialKitchenGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor);
+				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor);
 				lFloorObjectList.InsertRange(lFloorObjectList.Count, lSpecialFloorList);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
@@ -169,8 +169,8 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeKitchenGame);
-				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialKitchenGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor);
+				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor);
 				lFloorObjectList.InsertRange(lFloorObjectList.Count, lSpecialFloorList);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
@@ -192,7 +192,7 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeKitchenGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetObjectGroupID() == (int)lGridCoordinates) {
@@ -213,7 +213,7 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeKitchenGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetRenderElementRef().IsVisible() && lFloorObject.GetObjectGroupID() == (int)lGridCoordinates) {
@@ -233,7 +233,7 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectListS = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialKitchenGame);
+				List<SCGameObject> lFloorObjectListS = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor);
 				for (int j = 0; j < lFloorObjectListS.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectListS[j] as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetObjectGroupID() == (int)lGridCoordinates) {
@@ -256,8 +256,8 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGardenGame);
-				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGardenGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor);
+				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor);
 				lFloorObjectList.InsertRange(lFloorObjectList.Count, lSpecialFloorList);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
@@ -279,8 +279,8 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGardenGame);
-				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGardenGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor);
+				List<SCGameObject> lSpecialFloorList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor);
 				lFloorObjectList.InsertRange(lFloorObjectList.Count, lSpecialFloorList);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
@@ -302,7 +302,7 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGardenGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetObjectGroupID() == (int)lGridCoordinates) {
@@ -323,7 +323,7 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGardenGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor);
 				for (int j = 0; j < lFloorObjectList.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectList[j] as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetRenderElementRef().IsVisible() && lFloorObject.GetObjectGroupID() == (int)lGridCoordinates) {
@@ -344,7 +344,7 @@ namespace StarChef {
 			List<SCTileRegions> lGridCoordinatesList = lTiledGameEntity.GetPlacementRegions();
 			for (int i = 0; i < lGridCoordinatesList.Count; i++) {
 				SCTileRegions lGridCoordinates = lGridCoordinatesList[i];
-				List<SCGameObject> lFloorObjectListS = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGardenGame);
+				List<SCGameObject> lFloorObjectListS = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor);
 				for (int j = 0; j < lFloorObjectListS.Count; j++) {
 					SCFloorObject lFloorObject = lFloorObjectListS[j] as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetObjectGroupID() == (int)lGridCoordinates) {
@@ -1041,7 +1041,7 @@ namespace StarChef {
 		/// </summary>
 		private uint CheckCanReplaceAndReturnFloorObjectIdAtCoord(CPoint inTileCoord) {
 			uint lObjectId = 0;
-			lObjectId = (uint)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(inTileCoord, SCGameObjectLayer.eGameObjectLayerBase, (int)SCGameEntitySubtypes.eFloorTypeGame);
+			lObjectId = (uint)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(inTileCoord, SCGameObjectLayer.eGameObjectLayerBase, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor);
 			SCGameObject lSwitchObject = SCGameObjectManager.Instance.GetGameObjectFromId(lObjectId);
 			SCFloorObject lFloorObject = lSwitchObject as SCFloorObject;
 			if (lFloorObject != null && lFloorObject.GetRenderElementRef().IsVisible() && CheckIsFloorOfSameArea(lFloorObject) && !lFloorObject.GetIsSpecialPatternModified() && !GetIsReplacingPatternSameAsPrevious (lFloorObject)) {
@@ -1076,22 +1076,22 @@ namespace StarChef {
 			// This relies on mPreviousFloorObjectId still naming a live object; it is only reached
 			// through GetNextObjectIdToSelect, which checks the id first.
 			SCGameObject lPreviousFloorObject = SCGameObjectManager.Instance.GetGameObjectFromId(mPreviousFloorObjectId);
-			if (lPreviousFloorObject.GetGameEntityRef().GetEntitySubType() == (uint)SCGameEntitySubtypes.eFloorTypeSpecialGame) {
-				if (lTempEntitySubType == (uint)SCGameEntitySubtypes.eFloorTypeSpecialGame || lTempEntitySubType == (uint)SCGameEntitySubtypes.eFloorTypeGame) {
+			if (lPreviousFloorObject.GetGameEntityRef().GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor) {
+				if (lTempEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor || lTempEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloor) {
 					lRetVal = true;
 					goto End;
 				}
 			}
 
-			if (lPreviousFloorObject.GetGameEntityRef().GetEntitySubType() == (uint)SCGameEntitySubtypes.eFloorTypeSpecialKitchenGame) {
-				if (lTempEntitySubType == (uint)SCGameEntitySubtypes.eFloorTypeSpecialKitchenGame || lTempEntitySubType == (uint)SCGameEntitySubtypes.eFloorTypeKitchenGame) {
+			if (lPreviousFloorObject.GetGameEntityRef().GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor) {
+				if (lTempEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor || lTempEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor) {
 					lRetVal = true;
 					goto End;
 				}
 			}
 			
-			if (lPreviousFloorObject.GetGameEntityRef().GetEntitySubType() == (uint)SCGameEntitySubtypes.eFloorTypeSpecialGardenGame) {
-				if (lTempEntitySubType == (uint)SCGameEntitySubtypes.eFloorTypeSpecialGardenGame || lTempEntitySubType == (uint)SCGameEntitySubtypes.eFloorTypeGardenGame) {
+			if (lPreviousFloorObject.GetGameEntityRef().GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor) {
+				if (lTempEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor || lTempEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor) {
 					lRetVal = true;
 				}
 			}
@@ -1107,20 +1107,20 @@ namespace StarChef {
 		/// pass an empty one.
 		/// </summary>
 		private void GetAllFloorTiles (List<SCGameObject> inGameObjectList) {
-			inGameObjectList.InsertRange(0, SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGame));
-			List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeKitchenGame);
+			inGameObjectList.InsertRange(0, SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor));
+			List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor);
 			
 			inGameObjectList.InsertRange(inGameObjectList.Count, lKitchenFloorObjectList);
-			lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGame);
+			lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor);
 			
 			inGameObjectList.InsertRange(inGameObjectList.Count, lKitchenFloorObjectList);
-			lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialKitchenGame);
+			lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor);
 			
 			inGameObjectList.InsertRange(inGameObjectList.Count, lKitchenFloorObjectList);
-			lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGardenGame);
+			lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor);
 			
 			inGameObjectList.InsertRange(inGameObjectList.Count, lKitchenFloorObjectList);
-			lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGardenGame);
+			lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor);
 			
 			inGameObjectList.InsertRange(inGameObjectList.Count, lKitchenFloorObjectList);
 		}
@@ -1129,10 +1129,10 @@ namespace StarChef {
 		/// Reverts the temparily changed floor base patterns. (Used when switching to other floor groups)
 		/// </summary>
 		public void RevertTemparilyChangedFloorBasePatterns(SCGameObject inGameObject) {
-			List<SCGameObject> lFloorGroupObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGame);
-			List<SCGameObject> lKitchenFloorGroupObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeKitchenGame);
+			List<SCGameObject> lFloorGroupObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor);
+			List<SCGameObject> lKitchenFloorGroupObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor);
 			lFloorGroupObjectList.InsertRange(lFloorGroupObjectList.Count, lKitchenFloorGroupObjectList);
-			lKitchenFloorGroupObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGardenGame);
+			lKitchenFloorGroupObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor);
 			lFloorGroupObjectList.InsertRange(lFloorGroupObjectList.Count, lKitchenFloorGroupObjectList);
 			
 			foreach (SCGameObject lGameObject in lFloorGroupObjectList) {
@@ -1170,15 +1170,15 @@ namespace StarChef {
 			List<int> lGameObjectIdList = new List<int>();
 			if (lFloorObject != null) {
 				SCGameEntity lGameEntity = lFloorObject.GetGameEntityRef();
-				if (lGameEntity.GetEntitySubType() == (uint)SCGameEntitySubtypes.eFloorTypeGame) {
+				if (lGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloor) {
 					lGameObjectIdList = GetBaseObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					List<int> lSpecialGameObjectIdList = GetSpecialObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					lGameObjectIdList.InsertRange(lGameObjectIdList.Count, lSpecialGameObjectIdList);
-				} else if (lGameEntity.GetEntitySubType() == (uint)SCGameEntitySubtypes.eFloorTypeKitchenGame) {
+				} else if (lGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor) {
 					lGameObjectIdList = GetKitchenBaseObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					List<int> lSpecialGameObjectIdList = GetKitchenSpecialObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					lGameObjectIdList.InsertRange(lGameObjectIdList.Count, lSpecialGameObjectIdList);
-				} else if (lGameEntity.GetEntitySubType() == (uint)SCGameEntitySubtypes.eFloorTypeGardenGame) {
+				} else if (lGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor) {
 					lGameObjectIdList = GetGardenBaseObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					List<int> lSpecialGameObjectIdList = GetGardenSpecialObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					lGameObjectIdList.InsertRange(lGameObjectIdList.Count, lSpecialGameObjectIdList);
@@ -1202,15 +1202,15 @@ namespace StarChef {
 			List<int> lGameObjectIdList = new List<int>();
 			if (lFloorObject != null) {
 				SCGameEntity lGameEntity = lFloorObject.GetGameEntityRef();
-				if (lGameEntity.GetEntitySubType() == (uint)SCGameEntitySubtypes.eFloorTypeGame) {
+				if (lGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloor) {
 					lGameObjectIdList = GetBaseObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					List<int> lSpecialGameObjectIdList = GetSpecialObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					lGameObjectIdList.InsertRange(lGameObjectIdList.Count, lSpecialGameObjectIdList);
-				} else if (lGameEntity.GetEntitySubType() == (uint)SCGameEntitySubtypes.eFloorTypeKitchenGame) {
+				} else if (lGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor) {
 					lGameObjectIdList = GetKitchenBaseObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					List<int> lSpecialGameObjectIdList = GetKitchenSpecialObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					lGameObjectIdList.InsertRange(lGameObjectIdList.Count, lSpecialGameObjectIdList);
-				} else if (lGameEntity.GetEntitySubType() == (uint)SCGameEntitySubtypes.eFloorTypeGardenGame) {
+				} else if (lGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor) {
 					lGameObjectIdList = GetGardenBaseObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					List<int> lSpecialGameObjectIdList = GetGardenSpecialObjectListForGIDAndLayer(lGameEntity.GetEntityType(), lGameEntity.GetEntityID());
 					lGameObjectIdList.InsertRange(lGameObjectIdList.Count, lSpecialGameObjectIdList);
@@ -1396,11 +1396,11 @@ namespace StarChef {
 			Dictionary<int, int> lFoundBasePatterns = new Dictionary<int, int>();
 			List<SCGameObject> lGameObjectList = new List<SCGameObject>();
 			if (inArea == 0) {
-				lGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGame);
+				lGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor);
 			} else if (inArea == 1) {
-				lGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeKitchenGame);
+				lGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor);
 			} else if (inArea == 2) {
-				lGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGardenGame);
+				lGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor);
 			}
 			
 			foreach (SCGameObject lGameObject in lGameObjectList) {
@@ -1439,7 +1439,7 @@ namespace StarChef {
 			uint lObjectIdToReturn = 0;
 			bool isSelected = false;
 			
-			List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGame);
+			List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor);
 			foreach (SCGameObject lGameObject in lKitchenFloorObjectList) {
 				SCFloorObject lFloorObject = lGameObject as SCFloorObject;
 				if (lFloorObject != null && lFloorObject.GetIsSpecialPatternSelectedForRearrange()) {
@@ -1450,7 +1450,7 @@ namespace StarChef {
 			}
 			
 			if (!isSelected) {
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor);
 				foreach (SCGameObject lGameObject in lFloorObjectList) {
 					SCFloorObject lFloorObject = lGameObject as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetIsSpecialPatternSelectedForRearrange()) {
@@ -1471,7 +1471,7 @@ namespace StarChef {
 			uint lObjectIdToReturn = 0;
 			bool isSelected = false;
 			
-			List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialKitchenGame);
+			List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor);
 			foreach (SCGameObject lGameObject in lKitchenFloorObjectList) {
 				SCFloorObject lFloorObject = lGameObject as SCFloorObject;
 				if (lFloorObject != null && lFloorObject.GetIsSpecialPatternSelectedForRearrange()) {
@@ -1482,7 +1482,7 @@ namespace StarChef {
 			}
 			
 			if (!isSelected) {
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeKitchenGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor);
 				foreach (SCGameObject lGameObject in lFloorObjectList) {
 					SCFloorObject lFloorObject = lGameObject as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetIsSpecialPatternSelectedForRearrange()) {
@@ -1503,7 +1503,7 @@ namespace StarChef {
 			uint lObjectIdToReturn = 0;
 			bool isSelected = false;
 			
-			List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGardenGame);
+			List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor);
 			foreach (SCGameObject lGameObject in lFloorObjectList) {
 				SCFloorObject lFloorObject = lGameObject as SCFloorObject;
 				if (lFloorObject != null && lFloorObject.GetIsSpecialPatternSelectedForRearrange()) {
@@ -1514,7 +1514,7 @@ namespace StarChef {
 			}
 			
 			if (!isSelected) {
-				List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGardenGame);
+				List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor);
 				foreach (SCGameObject lGameObject in lKitchenFloorObjectList) {
 					SCFloorObject lFloorObject = lGameObject as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetIsSpecialPatternSelectedForRearrange()) {
@@ -1535,7 +1535,7 @@ namespace StarChef {
 			uint lObjectIdToReturn = 0;
 			bool isSelected = false;
 			
-			List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGame);
+			List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor);
 			foreach (SCGameObject lGameObject in lKitchenFloorObjectList) {
 				SCFloorObject lFloorObject = lGameObject as SCFloorObject;
 				if (lFloorObject != null && lFloorObject.GetIsSpecialPatternSelectedForRearrange()) {
@@ -1546,8 +1546,8 @@ namespace StarChef {
 			}
 			
 			if (!isSelected) {
-				lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialKitchenGame);
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGardenGame);
+				lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor);
 				lKitchenFloorObjectList.InsertRange(lKitchenFloorObjectList.Count, lFloorObjectList);
 				
 				foreach (SCGameObject lGameObject in lKitchenFloorObjectList) {
@@ -1561,7 +1561,7 @@ namespace StarChef {
 			}
 			
 			if (!isSelected) {
-				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGame);
+				List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor);
 				foreach (SCGameObject lGameObject in lFloorObjectList) {
 					SCFloorObject lFloorObject = lGameObject as SCFloorObject;
 					if (lFloorObject != null && lFloorObject.GetIsSpecialPatternSelectedForRearrange()) {
@@ -1573,8 +1573,8 @@ namespace StarChef {
 				// A found id of 0 is treated the same as nothing found, so the kitchen and garden
 				// base tiles are also searched then.
 				if (lObjectIdToReturn == 0) {
-					lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeKitchenGame);
-					List<SCGameObject> lGardenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeGardenGame);
+					lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor);
+					List<SCGameObject> lGardenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor);
 					lKitchenFloorObjectList.InsertRange(lKitchenFloorObjectList.Count, lGardenFloorObjectList);
 					
 					foreach (SCGameObject lGameObject in lKitchenFloorObjectList) {
@@ -1669,10 +1669,10 @@ namespace StarChef {
 		}
 		
 		public void RearrangeModeRemovePreviousSelection() {
-			List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGame);
-			List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialKitchenGame);
+			List<SCGameObject> lFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor);
+			List<SCGameObject> lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor);
 			lFloorObjectList.InsertRange(lFloorObjectList.Count, lKitchenFloorObjectList);
-			lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCGameEntitySubtypes.eFloorTypeSpecialGardenGame);
+			lKitchenFloorObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor);
 			lFloorObjectList.InsertRange(lFloorObjectList.Count, lKitchenFloorObjectList);
 			
 			foreach (SCGameObject lGameObject in lFloorObjectList) {
@@ -1698,11 +1698,11 @@ namespace StarChef {
 				if (lObjectId == 0) {
 					lObjectId = GetSelectedGardenObjectIDToRearrange();
 				}
-			} else if (inEntitySubType == (int)SCGameEntitySubtypes.eFloorTypeGame || inEntitySubType == (int)SCGameEntitySubtypes.eFloorTypeSpecialGame) {
+			} else if (inEntitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor || inEntitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor) {
 				lObjectId = GetSelectedObjectIDToRearrange();
-			} else if (inEntitySubType == (int)SCGameEntitySubtypes.eFloorTypeKitchenGame || inEntitySubType == (int)SCGameEntitySubtypes.eFloorTypeSpecialKitchenGame) {
+			} else if (inEntitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloor || inEntitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor) {
 				lObjectId = GetSelectedKitchenObjectIDToRearrange();
-			} else if (inEntitySubType == (int)SCGameEntitySubtypes.eFloorTypeGardenGame || inEntitySubType == (int)SCGameEntitySubtypes.eFloorTypeSpecialGardenGame) {
+			} else if (inEntitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor || inEntitySubType == (int)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor) {
 				lObjectId = GetSelectedGardenObjectIDToRearrange();
 			}
 			

@@ -46,12 +46,12 @@ namespace StarChef
 					{
 						switch( parkingLotInfo.GetState() )
 						{
-							case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_DEFAULT:
+							case (int)SCParkingLotState.eSCParkingLotStateActive:
 							{
 								break;
 							}
 							
-							case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_DIRTY:
+							case (int)SCParkingLotState.eSCParkingLotStateDirty:
 							{
 								break;
 							}
@@ -59,14 +59,14 @@ namespace StarChef
 							// Maintenance is checked against its stored start time and duration
 							// instead of being timed live, so a maintenance that ended while the
 							// player was away closes on the next update.
-							case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_MAINTENANCE:
+							case (int)SCParkingLotState.eSCParkingLotStateMaintenance:
 							{
 								// Override this method, as we cant have the maintenace start at point n time 
 								// and go on for x hours/sec, if the player is not logged in anytime during that process
 								// Just end the maintenance, if the maintenance is done
 								if( parkingLotInfo.IsMaintenanceActive() == false ) 
 								{
-									SetParkingLotState ( (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_DEFAULT );
+									SetParkingLotState ( (int)SCParkingLotState.eSCParkingLotStateActive );
 								}
 								break;
 							}
@@ -79,7 +79,7 @@ namespace StarChef
 					// Note : Do this only once.
 					if( mIsMaintenanceDisabled == false )
 					{
-						SetParkingLotState( (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_DEFAULT );
+						SetParkingLotState( (int)SCParkingLotState.eSCParkingLotStateActive );
 						mIsMaintenanceDisabled = true;
 					}
 				}
@@ -139,7 +139,7 @@ namespace StarChef
 			
 			switch( inState )
 			{
-				case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_DEFAULT:
+				case (int)SCParkingLotState.eSCParkingLotStateActive:
 				{
 					SCTrafficManager.Instance.mPopulateParkingLotTraffic = true;
 					SCTrafficManager.Instance.PopulateParkingLotTraffic();
@@ -147,7 +147,7 @@ namespace StarChef
 					break;
 				}
 					
-				case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_DIRTY:
+				case (int)SCParkingLotState.eSCParkingLotStateDirty:
 				{
 					// Set attribute values
 					parkingLotInfo.SetMaintenanceCoins( SCGameVariablesConfigManager.Instance().GetParkingLotMaintenanceCost() );
@@ -162,7 +162,7 @@ namespace StarChef
 					break;
 				}
 					
-				case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_MAINTENANCE:
+				case (int)SCParkingLotState.eSCParkingLotStateMaintenance:
 				{
 					// Set attribute values
 					parkingLotInfo.SetMaintenanceDuration( SCGameVariablesConfigManager.Instance().GetParkingLotMaintenanceDuration() );
@@ -183,20 +183,20 @@ namespace StarChef
 		{
 			switch( inState )
 			{
-				case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_DEFAULT:
+				case (int)SCParkingLotState.eSCParkingLotStateActive:
 				{
 					SCTrafficManager.Instance.mPopulateParkingLotTraffic = false;
 					break;
 				}
 					
-				case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_DIRTY:
+				case (int)SCParkingLotState.eSCParkingLotStateDirty:
 				{
 					// Remove the boards
 					RemoveAllDirtyBoards();
 					break;
 				}
 					
-				case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_MAINTENANCE:
+				case (int)SCParkingLotState.eSCParkingLotStateMaintenance:
 				{
 					// Remove the boards
 					RemoveAllMaintenanceBoards();
@@ -230,7 +230,7 @@ namespace StarChef
 		{
 			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf )
 			{
-				List< SCGameObject > dirtyBoardList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint ) SCUserTerrainIds.DIRTY_POPUP_TERRAIN_ID );
+				List< SCGameObject > dirtyBoardList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyDirtyBoard );
 				SCGameObject dirtyBoard = null;
 				
 				// With no board of this kind, a new one is created at the popup tile. Boards
@@ -238,7 +238,7 @@ namespace StarChef
 				// later removed.
 				if( dirtyBoardList.Count == 0 )
 				{
-					dirtyBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCUserTerrainIds.DIRTY_POPUP_TERRAIN_ID, ( uint ) SCUserTerrainGroupIds.STANDARD_TERRAIN_GROUP_ID, SCGameObjectStates.eSCGameObjectStateZero, false );
+					dirtyBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyDirtyBoard, 0, SCGameObjectStates.eSCGameObjectStateZero, false );
 					SCGameObjectManager.Instance.PlaceGameObject( dirtyBoard, false );
 					dirtyBoard.Release();
 				}
@@ -256,7 +256,7 @@ namespace StarChef
 						}
 						if( dirtyBoardReusabilityStatus == false )
 						{
-							dirtyBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCUserTerrainIds.DIRTY_POPUP_TERRAIN_ID, ( uint ) SCUserTerrainGroupIds.STANDARD_TERRAIN_GROUP_ID, SCGameObjectStates.eSCGameObjectStateZero, false );
+							dirtyBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyDirtyBoard, 0, SCGameObjectStates.eSCGameObjectStateZero, false );
 							SCGameObjectManager.Instance.PlaceGameObject( dirtyBoard, false );
 							dirtyBoard.Release();
 						}
@@ -267,7 +267,7 @@ namespace StarChef
 				if( dirtyBoard != null)
 				{
 					CRenderElement parentEntity = dirtyBoard.GetRenderElementRef();
-					CRenderElement entity = parentEntity.ChildWithTag( (int)SCParkingLotBoardTags.PARKING_LOT_DIRTY_POPUP_CALLOUT_TAG );
+					CRenderElement entity = parentEntity.ChildWithTag( (int)SCParkingLot.eSCParkingLotDirtyCalloutTag );
 					if( entity != null )
 					{
 						// Toggle visibility of the arrow
@@ -306,7 +306,7 @@ namespace StarChef
 		
 		public void ShowParkingLotMaintenanceDialog()
 		{
-			List< SCGameObject > parkingLotMaintenanceBoards = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCUserTerrainIds.MAINTENANCE_POPUP_TERRAIN_ID );
+			List< SCGameObject > parkingLotMaintenanceBoards = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdPoolPartyMaintenanceBoard );
 			
 			// Move the scene, so that the parking lot maintenance callout is visible
 			CPoint pos	= new CPoint( 75, 170 );
@@ -319,13 +319,13 @@ namespace StarChef
 		{
 			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf )
 			{
-				List< SCGameObject > maintenanceBoardList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint ) SCUserTerrainIds.MAINTENANCE_POPUP_TERRAIN_ID );
+				List< SCGameObject > maintenanceBoardList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyMaintenanceBoard );
 				SCGameObject maintenanceBoard = null;
 				
 				//For first time, because we have only one maintenanceBoard
 				if( maintenanceBoardList.Count == 0 )
 				{
-					maintenanceBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCUserTerrainIds.MAINTENANCE_POPUP_TERRAIN_ID, ( uint ) SCUserTerrainGroupIds.STANDARD_TERRAIN_GROUP_ID, SCGameObjectStates.eSCGameObjectStateZero, false );
+					maintenanceBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyMaintenanceBoard, 0, SCGameObjectStates.eSCGameObjectStateZero, false );
 					SCGameObjectManager.Instance.PlaceGameObject( maintenanceBoard, false );
 					maintenanceBoard.Release();
 				}
@@ -343,7 +343,7 @@ namespace StarChef
 						}
 						if( dirtyBoardReusabilityStatus == false )
 						{
-							maintenanceBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCUserTerrainIds.MAINTENANCE_POPUP_TERRAIN_ID, ( uint ) SCUserTerrainGroupIds.STANDARD_TERRAIN_GROUP_ID, SCGameObjectStates.eSCGameObjectStateZero, false );
+							maintenanceBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyMaintenanceBoard, 0, SCGameObjectStates.eSCGameObjectStateZero, false );
 							SCGameObjectManager.Instance.PlaceGameObject( maintenanceBoard, false );
 							maintenanceBoard.Release();
 						}
@@ -354,7 +354,7 @@ namespace StarChef
 				if( maintenanceBoard != null )
 				{
 					CRenderElement parentEntity = maintenanceBoard.GetRenderElementRef();
-					CRenderElement entity = parentEntity.ChildWithTag( (int)SCParkingLotBoardTags.PARKING_LOT_MAINTENANCE_POPUP_CALLOUT_TAG );
+					CRenderElement entity = parentEntity.ChildWithTag( (int)SCParkingLot.eSCPoolPartyMaintenanceBroomAnim );
 				}
 			}
 		}
@@ -365,7 +365,7 @@ namespace StarChef
 		/// </summary>
 		public void ShowTrash( bool isFull )
 		{
-			List< SCGameObject > trashBinGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( SCUserStaticIds.PARKING_LOT_TRASH_STATIC_ID );
+			List< SCGameObject > trashBinGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyTrash );
 			foreach( SCGameObject trashBinGameObject in trashBinGameObjectList )
 			{
 				SCGameObject tempBinGameObject = trashBinGameObject;
@@ -375,14 +375,14 @@ namespace StarChef
 				if( parentEntity != null )
 				{
 					CRenderElement entity = null;
-					entity = parentEntity.ChildWithTag( (int)SCParkingLotTrashTags.PARKING_LOT_TRASH_EMPTY_TAG );
+					entity = parentEntity.ChildWithTag( (int)SCParkingLot.eSCParkingLotTrashEmptyTag );
 					if( entity != null )
 					{
 						entity.SetIsVisible( !isFull );
 					}
 					
 					// Find full trash
-					entity = parentEntity.ChildWithTag( (int)SCParkingLotTrashTags.PARKING_LOT_TRASH_FULL_TAG );
+					entity = parentEntity.ChildWithTag( (int)SCParkingLot.eSCParkingLotTrashFullTag );
 					if( entity != null )
 					{
 						entity.SetIsVisible( isFull );
@@ -397,7 +397,7 @@ namespace StarChef
 		/// </summary>
 		public void RemoveAllDirtyBoards()
 		{
-			List< SCGameObject > parkingLotDirtyBoardList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCUserTerrainIds.DIRTY_POPUP_TERRAIN_ID );
+			List< SCGameObject > parkingLotDirtyBoardList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdPoolPartyDirtyBoard );
 			foreach( SCGameObject parkingLotDirtyBoard in parkingLotDirtyBoardList )
 			{
 				if( parkingLotDirtyBoard.ContainsUncleanDishes() == true )
@@ -409,7 +409,7 @@ namespace StarChef
 		
 		public void RemoveAllMaintenanceBoards()
 		{
-			List< SCGameObject > parkingLotMaintenanceBoardList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCUserTerrainIds.MAINTENANCE_POPUP_TERRAIN_ID );
+			List< SCGameObject > parkingLotMaintenanceBoardList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId( ( uint )SCGameEntityId.eSCGameEntityIdPoolPartyMaintenanceBoard );
 			foreach( SCGameObject parkingLotMaintenanceBoard in parkingLotMaintenanceBoardList )
 			{
 				if( parkingLotMaintenanceBoard.ContainsUncleanDishes() == true )
@@ -435,21 +435,21 @@ namespace StarChef
 				
 				switch( parkingLotInfo.GetState() )
 				{
-					case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_DEFAULT:
+					case (int)SCParkingLotState.eSCParkingLotStateActive:
 					{
 						SCTrafficManager.Instance.mPopulateParkingLotTraffic = true;
 						SCTrafficManager.Instance.PopulateParkingLotTraffic();
 						break;
 					}
 						
-					case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_DIRTY:
+					case (int)SCParkingLotState.eSCParkingLotStateDirty:
 					{
 						SpawnDirtyBoard();
 						ShowTrash( true );
 						break;
 					}
 						
-					case (int)SC_PARKING_LOT_STATES.SC_PARKING_LOT_STATE_MAINTENANCE:
+					case (int)SCParkingLotState.eSCParkingLotStateMaintenance:
 					{
 						SpawnMaintenanceBoard();
 						ShowTrash( true );

@@ -109,7 +109,7 @@ namespace StarChef
       base.UpdateTheTerrainUI(inCanAnimate);
 
       //remove the unnecessary wip
-      List<SCGameObject> lWipObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeParkingLotPart, (uint)SCParkingLotPartSubTypes.eSCEntityParkingLotPartWIP, (uint)GetTerrainGroupID());
+      List<SCGameObject> lWipObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeParkingLotPart, (uint)SCParkingLotPartSubTypes.eSCParkingLotPartWorkInProgressBoard, (uint)GetTerrainGroupID());
       if (lWipObjects.Count > 0)
       {
         List<SCGameObject> lWipObjectsToRemove = new List<SCGameObject>();
@@ -210,7 +210,7 @@ namespace StarChef
         if (mDelayAccum >= 1)
         {
           //lets get the main stage parking lot 
-          List<SCGameObject> lList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeParkingLotPart, (uint)SCParkingLotPartSubTypes.eSCEntityParkingLotPartMain, false);
+          List<SCGameObject> lList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeParkingLotPart, (uint)SCParkingLotPartSubTypes.eSCParkingLotPartBooth, false);
           if (lList.Count > 0)
           {
             CRenderElement lRenEl = lList[0].GetRenderElementRef();
@@ -298,7 +298,7 @@ namespace StarChef
       // none of its marker positions still has a marker object on it.
       if (0 <= inSlotID && inSlotID < mWipPositions.Count)
       {
-        List<SCGameObject> lWipObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeParkingLotPart, (uint)SCParkingLotPartSubTypes.eSCEntityParkingLotPartWIP, (uint)GetTerrainGroupID());
+        List<SCGameObject> lWipObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeParkingLotPart, (uint)SCParkingLotPartSubTypes.eSCParkingLotPartWorkInProgressBoard, (uint)GetTerrainGroupID());
         for (int i = 0; i < mWipPositions[inSlotID].Count && lRetVal; ++i)
         {
           for (int k = 0; k < lWipObjects.Count; ++k)

@@ -14,9 +14,9 @@ namespace StarChef
 		double mDelayAccum;
 
 		/// <summary>
-		/// Holds an eSpecialDecorativeTimeState value stored as an int.
+		/// Holds an SCSpecialDecorativeObjectStates value stored as an int.
 		/// </summary>
-		int mCurrencyGenState = 0;			// eSpecialDecorativeTimeState
+		int mCurrencyGenState = 0;			// SCSpecialDecorativeObjectStates
 		/// <summary>
 		/// Collections made since the last purchase, reset to zero when the object goes back to the
 		/// buy state.
@@ -45,7 +45,7 @@ namespace StarChef
 
 		public bool IsGenerationCompleted()
 		{
-			return (mCurrencyGenState == (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateGenerationCompleted));
+			return (mCurrencyGenState == (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateComplete));
 		}
 		public int GetSpecialDecorativeGenerationState()
 		{
@@ -71,7 +71,7 @@ namespace StarChef
 		{
 			mCurrencyGenStartTime = 0;
 			mDelayAccum = 0;
-			mCurrencyGenState = (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateBuyOrCollect);
+			mCurrencyGenState = (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateIdle);
 			mNoOfTimCurrencyGen = 0;
 		}
 
@@ -87,7 +87,7 @@ namespace StarChef
 
 			CRenderElement lMainRenderElement = GetRenderElementRef();
 
-			CRenderElement lBubbleRenderElement = lMainRenderElement.ChildWithTag((int)(CustomTags.eCustomTag_SpecialDecorativeCollectibles));
+			CRenderElement lBubbleRenderElement = lMainRenderElement.ChildWithTag((int)(SCSpecialDecorativeObjectTags.eSCSpecialDecorativeObjectBubble));
 
 			if(lBubbleRenderElement != null)
 			{
@@ -117,7 +117,7 @@ namespace StarChef
 
 				// While the player is dragging the object the timer state is left alone and only
 				// the bubble is hidden.
-				if(mObjectDesignState != (int)(eDesignState.eDesignStateBeingGrabbed))
+				if(mObjectDesignState != (int)(SCGameObjectDesignStates.eSCGameObjectStateRedesigning))
 				{
 					// State is checked about once a second of accumulated update time rather than
 					// every frame; the accumulator resets only while the object is purchased.
@@ -127,15 +127,15 @@ namespace StarChef
 						{
 							mDelayAccum = 0;
 
-							CRenderElement lBubbleRenderElement = lMainRenderElement.ChildWithTag((int)(CustomTags.eCustomTag_SpecialDecorativeCollectibles), false);
-							if(mCurrencyGenState == (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateGenerationCompleted))
+							CRenderElement lBubbleRenderElement = lMainRenderElement.ChildWithTag((int)(SCSpecialDecorativeObjectTags.eSCSpecialDecorativeObjectBubble), false);
+							if(mCurrencyGenState == (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateComplete))
 							{
 								if(lBubbleRenderElement == null)
 								{
 									lBubbleRenderElement = SCSchemaManager.Instance.LoadScenePrefab(GetBubbleSchemaName(), lMainRenderElement.SortingLayer, null, null);
 									if(lBubbleRenderElement != null)
 									{
-										lBubbleRenderElement.SetTag((int)(CustomTags.eCustomTag_SpecialDecorativeCollectibles));
+										lBubbleRenderElement.SetTag((int)(SCSpecialDecorativeObjectTags.eSCSpecialDecorativeObjectBubble));
 										lBubbleRenderElement.SetIsVisible(false);
 										lBubbleRenderElement.SetColor(SCDefaults.SC_CLEAR_COLOR);
 										lBubbleRenderElement.ClearGraphics();
@@ -208,7 +208,7 @@ namespace StarChef
 								}
 
 							}
-							else if(mCurrencyGenState == (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateCurrencyGenerating))
+							else if(mCurrencyGenState == (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateGenerating))
 							{
 								double lCurrentTime = SCGameTimeManager.Instance().GetCurrentTime();
 								// Zero marks an unset start time, so the first tick in this state
@@ -224,7 +224,7 @@ namespace StarChef
 								// the bubble is built on a later tick.
 								if(lTimeDiff >= lDuraToEarn)
 								{
-									mCurrencyGenState = (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateGenerationCompleted);
+									mCurrencyGenState = (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateComplete);
 								}
 								if(lBubbleRenderElement != null && lBubbleRenderElement.IsVisible() == true)
 								{
@@ -232,7 +232,7 @@ namespace StarChef
 									lBubbleRenderElement.RemoveAllAnimations();
 								}
 							}
-							else if(mCurrencyGenState == (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateBuyCurrency))
+							else if(mCurrencyGenState == (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateBuy))
 							{
 								if(lBubbleRenderElement != null && lBubbleRenderElement.IsVisible() == true)
 								{
@@ -240,11 +240,11 @@ namespace StarChef
 									lBubbleRenderElement.RemoveAllAnimations();
 								}
 							}
-							else if(mCurrencyGenState == (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateBuyOrCollect))
+							else if(mCurrencyGenState == (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateIdle))
 							{
 								// Buy-or-collect is passed through straight away: the object
 								// starts generating on its first purchased tick.
-								mCurrencyGenState = (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateCurrencyGenerating);
+								mCurrencyGenState = (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateGenerating);
 								if(lBubbleRenderElement != null && lBubbleRenderElement.IsVisible() == true)
 								{
 									lBubbleRenderElement.SetIsVisible(false);
@@ -256,7 +256,7 @@ namespace StarChef
 				}
 				else
 				{
-					CRenderElement lBubbleRenderElement = lMainRenderElement.ChildWithTag((int)(CustomTags.eCustomTag_SpecialDecorativeCollectibles), false);
+					CRenderElement lBubbleRenderElement = lMainRenderElement.ChildWithTag((int)(SCSpecialDecorativeObjectTags.eSCSpecialDecorativeObjectBubble), false);
 					if(lBubbleRenderElement != null && lBubbleRenderElement.IsVisible() == true)
 					{
 						lBubbleRenderElement.SetIsVisible(false);
@@ -284,9 +284,9 @@ namespace StarChef
 
 			switch (lUtilityItem.GetTypeOfItemEarned())
 			{
-			case (int)(eSpecialDecorativeCurrencyTypes.eSpecialDecorativeCurrencyTypeCoin): // Earning Coins for the Singer Object
+			case (int)(SCSpecialDecorativeObjectEarnType.eSCSpecialDecorativeObjectEarnTypeXp): // Earning XP for the Singer Object
 			{
-					List<SCGameEntity> lCoinList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (uint)eCollectibles.COIN);
+					List<SCGameEntity> lCoinList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeXp);
 					if (lCoinList.Count > 0)
 					{
 						SCGameEntity lCoinEntity = lCoinList[0];
@@ -296,9 +296,9 @@ namespace StarChef
 					break;
 			}
 			
-			case (int)(eSpecialDecorativeCurrencyTypes.eSpecialDecorativeCurrencyTypeGoldenTokens): // Earning Golden Tokens for the Parking Lot Object
+			case (int)(SCSpecialDecorativeObjectEarnType.eSCSpecialDecorativeObjectEarnTypeCash): // Earning Cash for the Parking Lot Object
 			{
-					List<SCGameEntity> lGoldenTokenList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (uint)eCollectibles.GOLDEN_TOKEN);
+					List<SCGameEntity> lGoldenTokenList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
 					if (lGoldenTokenList.Count > 0)
 					{
 						SCGameEntity lGoldenTokenEntity = (SCGameEntity)lGoldenTokenList[0];
@@ -307,9 +307,9 @@ namespace StarChef
 					}
 					break;
 			}
-			case (int)(eSpecialDecorativeCurrencyTypes.eSpecialDecorativeCurrencyTypeStars): // Earning Stars for the Plaza Object
+			case (int)(SCSpecialDecorativeObjectEarnType.eSCSpecialDecorativeObjectEarnTypeChefHat): // Earning Chef Hats for the Plaza Object
 			{
-					List<SCGameEntity> lStarList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (uint)eCollectibles.COIN);
+					List<SCGameEntity> lStarList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeChefHats);
 					if (lStarList.Count > 0)
 					{
 						SCGameEntity lStarEntity = (SCGameEntity)lStarList[0];
@@ -327,13 +327,13 @@ namespace StarChef
 			// collection falls through to the buy state and resets the counter.
 			if(lFreqToItemEarn > (mNoOfTimCurrencyGen))
 			{
-				mCurrencyGenState = (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateCurrencyGenerating);
+				mCurrencyGenState = (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateGenerating);
 				double lCurrentTime = SCGameTimeManager.Instance().GetCurrentTime();
 				mCurrencyGenStartTime = lCurrentTime;
 			}
 			else
 			{
-				mCurrencyGenState = (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateBuyCurrency);
+				mCurrencyGenState = (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateBuy);
 				mCurrencyGenStartTime = 0;
 				mNoOfTimCurrencyGen = 0;
 			}
@@ -380,9 +380,9 @@ namespace StarChef
 			{
 				switch (lTypeOfItemEarned)
 				{
-				case (int)(eSpecialDecorativeCurrencyTypes.eSpecialDecorativeCurrencyTypeCoin): // Earning Coins for the Singer Object
+				case (int)(SCSpecialDecorativeObjectEarnType.eSCSpecialDecorativeObjectEarnTypeXp): // Earning XP for the Singer Object
 				{
-						List<SCGameEntity> lCoinList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (uint)eCollectibles.COIN);
+						List<SCGameEntity> lCoinList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeXp);
 						if (lCoinList.Count > 0)
 						{
 							SCGameEntity lCoinEntity = lCoinList[0];
@@ -392,9 +392,9 @@ namespace StarChef
 						break;
 				}
 				
-				case (int)(eSpecialDecorativeCurrencyTypes.eSpecialDecorativeCurrencyTypeGoldenTokens): // Earning Golden Tokens for the Parking Lot Object
+				case (int)(SCSpecialDecorativeObjectEarnType.eSCSpecialDecorativeObjectEarnTypeCash): // Earning Cash for the Parking Lot Object
 				{
-						List<SCGameEntity> lGoldenTokenList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (uint)eCollectibles.GOLDEN_TOKEN);
+						List<SCGameEntity> lGoldenTokenList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
 						if (lGoldenTokenList.Count > 0)
 						{
 							SCGameEntity lGoldenTokenEntity = (SCGameEntity)lGoldenTokenList[0];
@@ -403,9 +403,9 @@ namespace StarChef
 						}
 						break;
 				}
-				case (int)(eSpecialDecorativeCurrencyTypes.eSpecialDecorativeCurrencyTypeStars): // Earning Stars for the Plaza Object
+				case (int)(SCSpecialDecorativeObjectEarnType.eSCSpecialDecorativeObjectEarnTypeChefHat): // Earning Chef Hats for the Plaza Object
 				{
-						List<SCGameEntity> lStarList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (uint)eCollectibles.COIN);
+						List<SCGameEntity> lStarList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeChefHats);
 						if (lStarList.Count > 0)
 						{
 							SCGameEntity lStarEntity = (SCGameEntity)lStarList[0];
@@ -425,7 +425,7 @@ namespace StarChef
 		/// </summary>
 		public void SetCurrencyStateToBuy()
 		{
-			mCurrencyGenState = (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateBuyCurrency);
+			mCurrencyGenState = (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateBuy);
 			mCurrencyGenStartTime = 0;
 			mNoOfTimCurrencyGen = 0;
 		}
@@ -435,7 +435,7 @@ namespace StarChef
 		/// </summary>
 		public void SetCurrencyStateToGenerate()
 		{
-			mCurrencyGenState = (int)(eSpecialDecorativeTimeState.eSpecialDecorativeTimeStateCurrencyGenerating);
+			mCurrencyGenState = (int)(SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateGenerating);
 			double lCurrentTime = SCGameTimeManager.Instance().GetCurrentTime(); 
 			mCurrencyGenStartTime = lCurrentTime;
 		}
@@ -451,18 +451,18 @@ namespace StarChef
 
 			switch (lUtilityItem.GetTypeOfItemEarned())
 			{
-			case (int)(eSpecialDecorativeCurrencyTypes.eSpecialDecorativeCurrencyTypeCoin): // Earning Coins for the Singer Object
+			case (int)(SCSpecialDecorativeObjectEarnType.eSCSpecialDecorativeObjectEarnTypeXp): // Earning XP for the Singer Object
 				{
 					lStateName = "special_objects/singer_collection";
 					break;
 				}
 			
-			case (int)(eSpecialDecorativeCurrencyTypes.eSpecialDecorativeCurrencyTypeGoldenTokens): // Earning Golden Tokens for the Parking Lot Object
+			case (int)(SCSpecialDecorativeObjectEarnType.eSCSpecialDecorativeObjectEarnTypeCash): // Earning Cash for the Parking Lot Object
 				{
 					lStateName = "special_objects/parking_collection";
 					break;
 				}
-			case (int)(eSpecialDecorativeCurrencyTypes.eSpecialDecorativeCurrencyTypeStars): // Earning Stars for the Plaza Object
+			case (int)(SCSpecialDecorativeObjectEarnType.eSCSpecialDecorativeObjectEarnTypeChefHat): // Earning Chef Hats for the Plaza Object
 				{
 					lStateName = "special_objects/singer_collection";
 					break;

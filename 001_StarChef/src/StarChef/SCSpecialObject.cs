@@ -184,8 +184,8 @@ namespace StarChef
                         {
                             int lTime = lGameEntity.GetBuildTime();
                             if (lGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems &&
-                                (lGameEntity.GetEntitySubType() == (uint)SCFarmItemSubType.eSCFarmItemSubTypeCrop ||
-                                 lGameEntity.GetEntitySubType() == (uint)SCFarmItemSubType.eSCFarmItemSubTypeBush))
+                                (lGameEntity.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable ||
+                                 lGameEntity.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree))
                             {
                                 // Crops and bushes are measured by harvest time rather than build
                                 // time.
@@ -287,11 +287,11 @@ namespace StarChef
                             Dictionary<uint, SCGameEntity> lCharacterEntities = null;
                             if (lUtilityItemRef.GetEntitySubType() == SCDefaults.SC_UTILITY_STAGE)
                             {
-                                lCharacterEntities = SCGameEntityManager.Instance.GetGameEntities(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubType.SC_ACTOR_LD_TYPE_SINGER);
+                                lCharacterEntities = SCGameEntityManager.Instance.GetGameEntities(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeSinger);
                             }
                             else if (lUtilityItemRef.GetEntitySubType() == SCDefaults.SC_UTILITY_SPECIAL_COUNTER)
                             {
-                                lCharacterEntities = SCGameEntityManager.Instance.GetGameEntities(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubType.SC_ACTOR_LD_TYPE_BARISTA);
+                                lCharacterEntities = SCGameEntityManager.Instance.GetGameEntities(SCGameEntityTypes.eSCGameEntityTypeActor, (int)SCActorSubTypes.eSCActorTypeBarTender);
                             }
 
                             if (null != lCharacterEntities)
@@ -337,7 +337,7 @@ namespace StarChef
                                         lCharacterObj.SetOutfitSetID(lOutfitSetId);
                                     }
                                     lCharacterObj.SetTilePosition(new CPoint(0, 0));
-                                    lCharacterObj.InitializeCharacterWithExpression("idle", null);
+                                    lCharacterObj.InitializeCharacterWithExpression("idle");
                                     SCUnityCharacterLoader.Instance.StartAnimation((int)lCharacterObj.GetObjectID());
                                     mActors.Clear();
                                     mActors.Add(lCharacterObj.GetObjectID());
@@ -509,7 +509,7 @@ namespace StarChef
                 // Bonus value from Academy
                 if (lUtilityItemRef.GetEntitySubType() == SCDefaults.SC_UTILITY_STAGE)
                 {
-                    int lBiasPerXPGainYield = SCAcademyManager.Instance().GetBonusPerForEntityWithId((int)SCIDs.LEVEL_DESIGN_XP_GAIN_TABLE_ID);
+                    int lBiasPerXPGainYield = SCAcademyManager.Instance().GetBonusPerForEntityWithId((int)SCGameEntityId.eSCGameEntityIdSinger);
                     // For stages, the academy bonus percent is added and rounded. Example: a max
                     // of 200 with a 15 percent bonus gives 230.
                     int lBieasedXPGain = (int)UnityEngine.Mathf.RoundToInt(lMaxCollectedValueCount * (lBiasPerXPGainYield / 100.0f));
@@ -573,7 +573,7 @@ namespace StarChef
                 SCGameCenterAcheivementTracker.Instance.PostAchievementWithIdentifier(SCGameCenterHeader.kGCWineAndDine_III, lSlotProcessInfo.mTotalGainCount, true);
                 SCEventManager.Instance.SendCollectSourceEvent((int)CollectionSource.FillWineCounter, (int)lSlotProcessInfo.mTotalGainCount, (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber());
 
-                int lBiasPerPremiumCoinYield = SCAcademyManager.Instance().GetBonusPerForEntityWithId((int)SCIDs.LEVEL_DESIGN_PREMIUM_COIN_GAIN_TABLE_ID);
+                int lBiasPerPremiumCoinYield = SCAcademyManager.Instance().GetBonusPerForEntityWithId(0x178a);
                 float lGainWithoutBias = (float)lSlotProcessInfo.mTotalGainCount;
                 // The bonus share is taken back out of a total that already includes it. Example:
                 // a gain of 120 with a 20 percent bonus gives 120 - 100 = 20, which is reported
@@ -581,7 +581,7 @@ namespace StarChef
                 int lActBiasValue = UnityEngine.Mathf.RoundToInt(lGainWithoutBias - (lGainWithoutBias / (1 + (lBiasPerPremiumCoinYield / 100.0f))));
                 if (lActBiasValue > 0)
                 {
-                    SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)CollectionSource.IAPAction, lActBiasValue);
+                    SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventCoinSourcesByLevel.eSCEventCashSourcesByLevelAttributeSourceAcademyChefOther, lActBiasValue);
                 }
 
                 // Only the running fields are reset. The slot stays unlocked, and the next
@@ -611,7 +611,7 @@ namespace StarChef
                     lUserInterfaceSceneRef.ShowCashCollectingAnimation(inPosition, mCollectedValueCount);
                 }
 
-                SCEventManager.Instance.SendCashSourcesByLevel((int)CashSource.ParkingBillBoards, mCollectedValueCount);
+                SCEventManager.Instance.SendCashSourcesByLevel((int)SCEventCashSourcesByLevel.eSCEventCashSourcesByLevelAttributeSourceParkingLot, mCollectedValueCount);
                 SCEventManager.Instance.SendCollectSourceEvent((int)CollectionSource.Parking, mCollectedValueCount, (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber());
             }
 
@@ -1003,7 +1003,7 @@ namespace StarChef
                         string lNotiText = CLocalizationManager.Instance().GetLocalizedStringForKey(lLocKey, string.Empty);
                         if (lNotiText != lLocKey)
                         {
-                            SCLocalNotificationManager.Instance.GenerateLocalNotification(lNotiText, lRemainingTime);
+                            SCLocalNotificationManager.Instance.GenerateLocalNotification(lNotiText, lRemainingTime, 0);
                         }
                     }
                 }

@@ -130,7 +130,7 @@ namespace StarChef
                     {
                         //Check the status and act accordingly
                         List<SCGameObject> lTerrainObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                            (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnlocking);
+                            (uint)SCTerrainSubTypes.eSCTerrainTypeSaleBoard);
 
                         int lObjectCount = lTerrainObjects.Count;
                         for (int i = 0; i < lObjectCount; i++)
@@ -221,7 +221,7 @@ namespace StarChef
                 this.RemoveAllGardenDecorative(inPlotID);
                 CPoint lPlotCoordinate = this.GetTileCoordForTerrainGroupID(inPlotID);
                 List<SCGameEntity> lTerrainEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                    (int)SCGameEntitySubTypes.eSCGameEntityTerrainUnlocking);
+                    (int)SCTerrainSubTypes.eSCTerrainTypeSaleBoard);
                 // With no unlocking entity configured, the separator is still removed and the plot
                 // still shown, but no banner is made.
                 if (lTerrainEntities.Count > 0)
@@ -506,7 +506,7 @@ namespace StarChef
         {
 
             List<SCGameObject> lTerrainObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnlocking);
+                (uint)SCTerrainSubTypes.eSCTerrainTypeSaleBoard);
           
             //Remove Animations From Newly Added Unlocking Regions And Add Before Construction Animations
             int lObjectCount = lTerrainObjects.Count;
@@ -656,7 +656,7 @@ namespace StarChef
 
         public void AddBeforeConstructionAnimation(SCGameObject inGameObject)
         {
-            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameItemDecoratives.eSCGameItemDecorativeTerrainInfoElementTag);
+            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
             if (lAnimationElement != null)
             {
                 SCTileMapScene lTileMapScene = SCUserInterfaceManager.Instance().GetGameScene();
@@ -772,7 +772,7 @@ namespace StarChef
                                 if (graphicsList.Count > 0)
                                 {
                                     string lImagePath = graphicsList[0];
-                                    string lImagePathPrefix = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeTerrain, (int)SCGameEntitySubTypes.eSCGameEntityTerrainForSaleBoard);
+                                    string lImagePathPrefix = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeTerrain, (int)SCTerrainSubTypes.eSCTerrainTypeSaleBoard);
                                     lImagePath = lImagePathPrefix + "/" + lImagePath;
                                     graphicsList.Clear();
                                     graphicsList.Add(lImagePath);
@@ -788,7 +788,7 @@ namespace StarChef
         public bool CheckAnimationElementExist(SCGameObject inGameObject)
         {
             bool lExists = false;
-            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameItemDecoratives.eSCGameItemDecorativeTerrainInfoElementTag);
+            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
             if (lAnimationElement != null)
             {
                 lExists = true;
@@ -798,7 +798,7 @@ namespace StarChef
 
         public void ResetBeforeConstructionAnimation(SCGameObject inGameObject)
         {
-            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameItemDecoratives.eSCGameItemDecorativeTerrainInfoElementTag);
+            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
             if (lAnimationElement != null)
             {
                 //Remove Animation And Add Again
@@ -811,7 +811,7 @@ namespace StarChef
         {
             bool lIsShowing = false;
             List<SCGameObject> lTerrainObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnlocking);
+                (uint)SCTerrainSubTypes.eSCTerrainTypeSaleBoard);
 
             int lTotalObjectCount = lTerrainObjects.Count;
             for (int i = 0; i < lTotalObjectCount; i++)
@@ -828,7 +828,7 @@ namespace StarChef
 
         public void AddAfterConstructionBeginAnimation(SCGameObject inGameObject)
         {
-            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameItemDecoratives.eSCGameItemDecorativeTerrainInfoElementTag);
+            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
             if (lAnimationElement != null)
             {
                 SCTileMapScene lTileMapScene = SCUserInterfaceManager.Instance().GetGameScene();
@@ -842,7 +842,7 @@ namespace StarChef
         
         public void AddAfterConstructionEndAnimation(SCGameObject inGameObject)
         {
-            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameItemDecoratives.eSCGameItemDecorativeTerrainInfoElementTag);
+            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
             if (lAnimationElement != null)
             {
                 SCTileMapScene lTileMapScene = SCUserInterfaceManager.Instance().GetGameScene();
@@ -983,7 +983,7 @@ namespace StarChef
                 lBlastRenderElement.AddChild(animationElement);
 
                 SCTileMapScene lTileMapScene = SCUserInterfaceManager.Instance().GetGameScene();
-                SCSchemaManager.Instance.LoadSpineAnimationForElement(animationElement, lTileMapScene.renderScene, "terrain/ribbon_blast_anim", string.Empty);
+                SCSchemaManager.Instance.LoadSpineAnimationForElement(animationElement, lTileMapScene.renderScene, "terrain/ribbon_blast_anim", string.Empty, false);
                 animationElement.Release();
 
                 SCGameObjectManager.Instance.SwitchMode(inGameObject);
@@ -1006,14 +1006,14 @@ namespace StarChef
         //Create OverlayElement 
         public void CreateAnimationElement(SCGameObject inGameObject)
         {
-            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((int)SCGameItemDecoratives.eSCGameItemDecorativeTerrainInfoElementTag);
+            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((int)SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
             if (lAnimationElement == null)
             {
                 CRenderElement lNewElement = SCUnityAnimationController.Instance().GetClonedRenderElement();
                 CRect parentFrame = inGameObject.GetRenderElementRef().GetFrame();
                 lNewElement.SetFrame(CGeometry.CRectMake(0, 0, parentFrame.size.width, parentFrame.size.height));
                 lNewElement.SetIsVisible(true);
-                lNewElement.SetTag((int)SCGameItemDecoratives.eSCGameItemDecorativeTerrainInfoElementTag);
+                lNewElement.SetTag((int)SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
                 inGameObject.GetRenderElementRef().AddChild(lNewElement);
                 // Released after AddChild. The parent is expected to keep the child alive.
                 lNewElement.Release();
@@ -1024,7 +1024,7 @@ namespace StarChef
         public void AddConstructionAnimation(SCGameObject inGameObject)
         {
 
-            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameItemDecoratives.eSCGameItemDecorativeTerrainInfoElementTag);
+            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
             if (lAnimationElement != null)
             {
                 SCTileMapScene lTileMapScene = SCUserInterfaceManager.Instance().GetGameScene();
@@ -1035,7 +1035,7 @@ namespace StarChef
 
         public void RemoveAnimationElement(SCGameObject inGameObject)
         {
-            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameItemDecoratives.eSCGameItemDecorativeTerrainInfoElementTag);
+            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
             if (lAnimationElement != null)
             {
                 inGameObject.GetRenderElementRef().RemoveChild(lAnimationElement);
@@ -1044,7 +1044,7 @@ namespace StarChef
 
         public void CheckObjectShowingConstructionAnimation(SCGameObject inGameObject)
         {
-            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameItemDecoratives.eSCGameItemDecorativeTerrainInfoElementTag);
+            CRenderElement lAnimationElement = inGameObject.GetRenderElementRef().ChildWithTag((uint)SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
             // Acts only when the overlay is missing, so this normally runs once per loaded object.
             if (lAnimationElement == null)
             {
@@ -1069,7 +1069,7 @@ namespace StarChef
         {
             bool lIsConstructed = false;
             List<SCGameObject> lTerrainObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                            (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnlocking);
+                            (uint)SCTerrainSubTypes.eSCTerrainTypeSaleBoard);
 
             int lNumObjects = lTerrainObjects.Count;
             for (int i = 0; i < lNumObjects; i++)
@@ -1087,7 +1087,7 @@ namespace StarChef
         public void CollectConstructedTerrainToUnlock()
         {
             List<SCGameObject> lTerrainObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                            (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnlocking);
+                            (uint)SCTerrainSubTypes.eSCTerrainTypeSaleBoard);
 
             //Collect Terrain Groups That Finished Construction
             int lObjectCount = lTerrainObjects.Count;
@@ -1106,7 +1106,7 @@ namespace StarChef
         public void UpdateConstructedTerrainToUnlock()
         {
             List<SCGameObject> lTerrainObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                            (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnlocking);
+                            (uint)SCTerrainSubTypes.eSCTerrainTypeSaleBoard);
 
             //Finish Unlocking For Saved Constructed Terrain Groups
             int lSavedCount = this.mConstructedTerrainGroupsBeforeUnlock.Count;
@@ -1135,10 +1135,10 @@ namespace StarChef
             // them.
             this.RemoveAllPatchesAndTerrainObjects(inGroupID);
             List<SCGameObject> lFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                          (uint)SCGameEntitySubTypes.eSCGameEntityTerrainConstructionFenceFlat);
+                          (uint)SCTerrainSubTypes.eSCTerrainTypeConstructionFenceFlat);
 
             List<SCGameObject> lDecorativFenceObject = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                         (uint)SCGameEntitySubTypes.eSCGameEntityTerrainRibbonEdgeFence);
+                         (uint)SCTerrainSubTypes.eSCTerrainTypePlotEdge);
 
             for (int i = 0; i < lDecorativFenceObject.Count; i++)
             {
@@ -1180,10 +1180,10 @@ namespace StarChef
         {
             List<CPoint> lPointList = new List<CPoint>();
             List<SCGameObject> lFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                          (uint)SCGameEntitySubTypes.eSCGameEntityTerrainConstructionFenceFlat);
+                          (uint)SCTerrainSubTypes.eSCTerrainTypeConstructionFenceFlat);
 
             List<SCGameObject> lDecorativFenceObject = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                         (uint)SCGameEntitySubTypes.eSCGameEntityTerrainRibbonEdgeFence);
+                         (uint)SCTerrainSubTypes.eSCTerrainTypePlotEdge);
 
             for (int i = 0; i < lDecorativFenceObject.Count; i++)
             {
@@ -1208,10 +1208,10 @@ namespace StarChef
         private void UpdateFenceForGroupID(int inGroupID)
         {
             List<SCGameObject> lFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                          (uint)SCGameEntitySubTypes.eSCGameEntityTerrainConstructionFenceFlat);
+                          (uint)SCTerrainSubTypes.eSCTerrainTypeConstructionFenceFlat);
 
             List<SCGameObject> lDecorativFenceObject = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                         (uint)SCGameEntitySubTypes.eSCGameEntityTerrainRibbonEdgeFence);
+                         (uint)SCTerrainSubTypes.eSCTerrainTypePlotEdge);
 
             for (int i = 0; i < lDecorativFenceObject.Count; i++)
             {
@@ -1252,10 +1252,10 @@ namespace StarChef
         private void RemoveFenceForGroupID(int inGroupID)
         {
             List<SCGameObject> lFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                (uint)SCGameEntitySubTypes.eSCGameEntityTerrainConstructionFenceFlat);
+                (uint)SCTerrainSubTypes.eSCTerrainTypeConstructionFenceFlat);
 
             List<SCGameObject> lRibbonFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                   (uint)SCGameEntitySubTypes.eSCGameEntityTerrainRibbonEdgeFence);
+                   (uint)SCTerrainSubTypes.eSCTerrainTypePlotEdge);
 
             for (int i = 0; i < lRibbonFenceObjects.Count; i++)
             {
@@ -1264,7 +1264,7 @@ namespace StarChef
             }
 
             lRibbonFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                   (uint)SCGameEntitySubTypes.eSCGameEntityTerrainConstructionFenceDecorative);
+                   (uint)SCTerrainSubTypes.eSCTerrainTypeConstructionFenceDecorative);
 
             for (int i = 0; i < lRibbonFenceObjects.Count; i++)
             {
@@ -1289,10 +1289,10 @@ namespace StarChef
         private void ShowFenceFadeAnimationForGroupID(int inGroupID)
         {
             List<SCGameObject> lFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                (uint)SCGameEntitySubTypes.eSCGameEntityTerrainConstructionFenceFlat);
+                (uint)SCTerrainSubTypes.eSCTerrainTypeConstructionFenceFlat);
 
             List<SCGameObject> lRibbonFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                   (uint)SCGameEntitySubTypes.eSCGameEntityTerrainRibbonEdgeFence);
+                   (uint)SCTerrainSubTypes.eSCTerrainTypePlotEdge);
 
             foreach (SCGameObject lFenceObject in lRibbonFenceObjects)
             {
@@ -1318,7 +1318,7 @@ namespace StarChef
         private void AddBalloonAnimationToPlotEdges(int inGroupID)
         {
             List<SCGameObject> lRibbonFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                   (uint)SCGameEntitySubTypes.eSCGameEntityTerrainRibbonEdgeFence);
+                   (uint)SCTerrainSubTypes.eSCTerrainTypePlotEdge);
 
             foreach (SCGameObject lFenceObject in lRibbonFenceObjects)
             {
@@ -1351,7 +1351,7 @@ namespace StarChef
         private void AddBalloonFlyAnimationToPlotEdges(int inGroupID)
         {
             List<SCGameObject> lRibbonFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                   (uint)SCGameEntitySubTypes.eSCGameEntityTerrainRibbonEdgeFence);
+                   (uint)SCTerrainSubTypes.eSCTerrainTypePlotEdge);
 
             foreach (SCGameObject lFenceObject in lRibbonFenceObjects)
             {
@@ -1384,7 +1384,7 @@ namespace StarChef
         private void RemoveSubElementOfTerrainEdgeElements(int inGroupID)
         {
             List<SCGameObject> lRibbonFenceObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                  (uint)SCGameEntitySubTypes.eSCGameEntityTerrainRibbonEdgeFence);
+                  (uint)SCTerrainSubTypes.eSCTerrainTypePlotEdge);
 
             foreach (SCGameObject lFenceObject in lRibbonFenceObjects)
             {
@@ -1407,10 +1407,10 @@ namespace StarChef
             this.GetTileCoordMinAndMaxForTerrainGroupID(inGroupID, out lMinCoord, out lMaxCoord);
 
             List<SCGameEntity> lUnlockingPillarEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                    (int)SCGameEntitySubTypes.eSCGameEntityTerrainRibbonPillar);
+                    (int)SCTerrainSubTypes.eSCTerrainTypePlotRibbonHead);
 
             List<SCGameEntity> lUnlockingRibbonEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                   (int)SCGameEntitySubTypes.eSCGameEntityTerrainRibbon);
+                   (int)SCTerrainSubTypes.eSCTerrainTypePlotRibbonTail);
 
             List<CPoint> lRibbonComponentPoints = GetNormalRibbonCoordinateList(lMinCoord, lMaxCoord);
 
@@ -1494,7 +1494,7 @@ namespace StarChef
         private void RemoveRibbonForTerrrainWithGroupID(int inGroupID)
         {
             List<SCGameObject> lRibbonPillarObject = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                   (uint)SCGameEntitySubTypes.eSCGameEntityTerrainRibbon);
+                   (uint)SCTerrainSubTypes.eSCTerrainTypePlotRibbonTail);
 
             foreach (SCGameObject lRibbonObject in lRibbonPillarObject)
             {
@@ -1509,7 +1509,7 @@ namespace StarChef
             // Ribbons are handled first, then pillars. Both are hidden before they are terminated.
             lRibbonPillarObject.Clear();
             lRibbonPillarObject = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                   (uint)SCGameEntitySubTypes.eSCGameEntityTerrainRibbonPillar);
+                   (uint)SCTerrainSubTypes.eSCTerrainTypePlotRibbonHead);
 
             foreach (SCGameObject lRibbonObject in lRibbonPillarObject)
             {
@@ -1543,10 +1543,10 @@ namespace StarChef
                 // Patches and parking lot spots are hidden to reveal the ground below. Every other
                 // object is shown instead.
                 if ((lSCGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeTerrain
-                    && (lSCGameEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityTerrainPlotPatch
-                    || lSCGameEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnveilingPatch))
+                    && (lSCGameEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypePlotGrass
+                    || lSCGameEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypePatch))
                     || (lSCGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeParkingLotPart
-                    && lSCGameEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityParkingLotPartLot
+                    && lSCGameEntity.GetEntitySubType() == (uint)SCParkingLotPartSubTypes.eSCParkingLotPartPatch
                     && lSCGameObjectElem.GetRetainCount() >= 0))
                 {
                     if (lSCGameObjectElem != null && lSCGameObjectElem.GetRenderElementRef() != null)
@@ -1574,7 +1574,7 @@ namespace StarChef
             if (inTerrainGroupID == (int)SCTerrainGroups.eSCTerrainGroupParkingLotExtension && inPercentage == 50)
             {
                 List<SCGameObject> lParkingLotPartObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeParkingLotPart,
-                       (uint)SCGameEntitySubTypes.eSCGameEntityParkingLotPartOutsideLine, (uint)inTerrainGroupID);
+                       (uint)SCParkingLotPartSubTypes.eSCParkingLotPartBrick, (uint)inTerrainGroupID);
                 for (int i = 0; i < lParkingLotPartObjects.Count; i++)
                 {
                     if (lParkingLotPartObjects[i].GetRenderElementRef() != null)
@@ -1668,7 +1668,7 @@ namespace StarChef
                 {
                     SCGameObject lParkingLotPart = lParkingLotPartObjects[i];
                     SCGameEntity lParkingLotEntity = lParkingLotPart.GetGameEntityRef();
-                    if (lParkingLotEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityParkingLotPartLot)
+                    if (lParkingLotEntity.GetEntitySubType() == (uint)SCParkingLotPartSubTypes.eSCParkingLotPartPatch)
                     {
                         SCGameObjectManager.Instance.TerminateGameObject(lParkingLotPart);
                     }
@@ -1681,8 +1681,8 @@ namespace StarChef
                 {
                     SCGameObject lParkingLotPart = lParkingLotPartObjects[i];
                     SCGameEntity lParkingLotEntity = lParkingLotPart.GetGameEntityRef();
-                    if (lParkingLotEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityTerrainLandscapePatch
-                        || lParkingLotEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityTerrainLandscapePatchWithDecorative)
+                    if (lParkingLotEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeRawGrass
+                        || lParkingLotEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeLandscapePatchWithDecorative)
                     {
                         SCGameObjectManager.Instance.TerminateGameObject(lParkingLotPart);
                     }
@@ -1692,16 +1692,16 @@ namespace StarChef
             else if (inGroupID == (int)SCTerrainGroups.eSCTerrainGroupMeadow)
             {
                 List<SCGameObject> lParkingLotPartObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                       (uint)SCGameEntitySubTypes.eSCGameEntityTerrainLandscapePatch);
+                       (uint)SCTerrainSubTypes.eSCTerrainTypeRawGrass);
 
                 List<SCGameObject> lDecorativeMeadow = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                     (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnveilingPatch);
+                     (uint)SCTerrainSubTypes.eSCTerrainTypePatch);
 
                 /// Add Decorative Meadows to the list as well 
                 lParkingLotPartObjects.InsertRange(lParkingLotPartObjects.Count, lDecorativeMeadow);
 
                 lDecorativeMeadow = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                    (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnveilingDecorative);
+                    (uint)SCTerrainSubTypes.eSCTerrainTypeUnveilingDecorative);
 
                 lParkingLotPartObjects.InsertRange(lParkingLotPartObjects.Count, lDecorativeMeadow);
 
@@ -1728,10 +1728,10 @@ namespace StarChef
                 {
                     SCGameObject lParkingLotPart = lParkingLotPartObjects[i];
                     SCGameEntity lParkingLotEntity = lParkingLotPart.GetGameEntityRef();
-                    if (lParkingLotEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityTerrainLandscapePatch
-                        || lParkingLotEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityTerrainLandscapePatchWithDecorative
-                        || lParkingLotEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnveilingDecorative
-                        || lParkingLotEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnveilingFF)
+                    if (lParkingLotEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeRawGrass
+                        || lParkingLotEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeLandscapePatchWithDecorative
+                        || lParkingLotEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeUnveilingDecorative
+                        || lParkingLotEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeUnveilingFF)
                     {
                         SCGameObjectManager.Instance.TerminateGameObject(lParkingLotPart);
                     }
@@ -1746,8 +1746,8 @@ namespace StarChef
                 {
                     SCGameObject lParkingLotPart = lParkingLotPartObjects[i];
                     SCGameEntity lParkingLotEntity = lParkingLotPart.GetGameEntityRef();
-                    if (lParkingLotEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityTerrainLandscapePatch
-                        || lParkingLotEntity.GetEntitySubType() == (uint)SCGameEntitySubTypes.eSCGameEntityTerrainLandscapePatchWithDecorative
+                    if (lParkingLotEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeRawGrass
+                        || lParkingLotEntity.GetEntitySubType() == (uint)SCTerrainSubTypes.eSCTerrainTypeLandscapePatchWithDecorative
                         || lParkingLotEntity.GetEntityID() == 10119u
                         || lParkingLotEntity.GetEntityID() == 10066u)
                     {
@@ -1760,15 +1760,15 @@ namespace StarChef
                 || inGroupID == (int)SCTerrainGroups.eSCTerrainGroupHarvestMaxima)
             {
                 List<SCGameObject> lParkingLotPartObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                       (uint)SCGameEntitySubTypes.eSCGameEntityTerrainLandscapePatch);
+                       (uint)SCTerrainSubTypes.eSCTerrainTypeRawGrass);
 
                 List<SCGameObject> lDecorativePatches = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                     (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnveilingPatch);
+                     (uint)SCTerrainSubTypes.eSCTerrainTypePatch);
 
                 lParkingLotPartObjects.InsertRange(lParkingLotPartObjects.Count, lDecorativePatches);
 
                 lDecorativePatches = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                    (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnveilingDecorative);
+                    (uint)SCTerrainSubTypes.eSCTerrainTypeUnveilingDecorative);
 
                 lParkingLotPartObjects.InsertRange(lParkingLotPartObjects.Count, lDecorativePatches);
 
@@ -1789,7 +1789,7 @@ namespace StarChef
             else
             {
                 List<SCGameObject> lParkingLotPartObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                        (uint)SCGameEntitySubTypes.eSCGameEntityTerrainLandscapePatch);
+                        (uint)SCTerrainSubTypes.eSCTerrainTypeRawGrass);
                 for (int i = 0; i < lParkingLotPartObjects.Count; i++)
                 {
                     SCGameObject lParkingLotPart = lParkingLotPartObjects[i];
@@ -1811,7 +1811,7 @@ namespace StarChef
                 || inGroupID == (int)SCTerrainGroups.eSCTerrainGroupHarvestMaxima)
             {
                 List<SCGameObject> lFlowers = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain,
-                 (uint)SCGameEntitySubTypes.eSCGameEntityTerrainUnveilingPatch);
+                 (uint)SCTerrainSubTypes.eSCTerrainTypePatch);
 
                 for (int i = 0; i < lFlowers.Count; i++)
                 {
@@ -2017,7 +2017,7 @@ namespace StarChef
 
                             if (lNotiText != "LOC_NOTI_PLOT_CONSTRUCT")
                                 SCLocalNotificationManager.Instance.GenerateLocalNotification(lNotiText, lTimeIntervalToCheckTowards,
-                                    (int)SCNotificationManager.SCLocalNotificationTypes.eSCPlotConstruction);
+                                    0);
                         }
                     }
                 }

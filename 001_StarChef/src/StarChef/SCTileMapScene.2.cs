@@ -89,10 +89,10 @@ namespace StarChef{
 					// The four terrain items (17, 14, 27, 28) are every board piece that
 					// ShowCollectible places. If any of them is already on the terrain, no new one
 					// is added, so a reload never shows a second gift board.
-					List<SCGameObject> lBoardObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainDict.eSCTerrainItem17, false);
-					List<SCGameObject> lBoardObjects2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainDict.eSCTerrainItem14, false);
-					List<SCGameObject> lBoardObjects3 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainDict.eSCTerrainItem27, false);
-					List<SCGameObject> lBoardObjects4 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainDict.eSCTerrainItem28, false);
+					List<SCGameObject> lBoardObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox, false);
+					List<SCGameObject> lBoardObjects2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleBottle, false);
+					List<SCGameObject> lBoardObjects3 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox, false);
+					List<SCGameObject> lBoardObjects4 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle, false);
 					// Inserting at Count appends, so after these three calls lBoardObjects holds
 					// all four lists. Only its Count is read afterwards.
 					lBoardObjects.InsertRange (lBoardObjects.Count, lBoardObjects2);
@@ -125,22 +125,22 @@ namespace StarChef{
 									// on a friend visit it is 4.
 									if(SCCollectiblesConfigManager.Instance().IsGiftFree(SCCollectibleTasks.eSCCollectibleDailyLogin))
 									{
-										ShowCollectible((int)SCTerrainDict.eSCTerrainItem17, 3, lDailyLoginCollectibleId);
+										ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox, 3, lDailyLoginCollectibleId);
 									}
 									else
 									{
-										ShowCollectible((int)SCTerrainDict.eSCTerrainItem27, 3, lDailyLoginCollectibleId);
+										ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox, 3, lDailyLoginCollectibleId);
 									}
 								}
 								else
 								{
 									if(SCCollectiblesConfigManager.Instance().IsGiftFree(SCCollectibleTasks.eSCCollectibleDailyLogin))
 									{
-										ShowCollectible((int)SCTerrainDict.eSCTerrainItem14, 3, lDailyLoginCollectibleId);
+										ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleBottle, 3, lDailyLoginCollectibleId);
 									}
 									else
 									{
-										ShowCollectible((int)SCTerrainDict.eSCTerrainItem28, 3, lDailyLoginCollectibleId);
+										ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle, 3, lDailyLoginCollectibleId);
 									}
 								}
 							}
@@ -154,22 +154,22 @@ namespace StarChef{
 								{
 									if(SCCollectiblesConfigManager.Instance().IsGiftFree(SCCollectibleTasks.eSCCollectibleDailyLogin))
 									{
-										ShowCollectible((int)SCTerrainDict.eSCTerrainItem17, 3, lDailyLoginCollectibleId);
+										ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox, 3, lDailyLoginCollectibleId);
 									}
 									else
 									{
-										ShowCollectible((int)SCTerrainDict.eSCTerrainItem27, 3, lDailyLoginCollectibleId);
+										ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox, 3, lDailyLoginCollectibleId);
 									}
 								}
 								else
 								{
 									if(SCCollectiblesConfigManager.Instance().IsGiftFree(SCCollectibleTasks.eSCCollectibleDailyLogin))
 									{
-										ShowCollectible((int)SCTerrainDict.eSCTerrainItem14, 3, lDailyLoginCollectibleId);
+										ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleBottle, 3, lDailyLoginCollectibleId);
 									}
 									else
 									{
-										ShowCollectible((int)SCTerrainDict.eSCTerrainItem28, 3, lDailyLoginCollectibleId);
+										ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle, 3, lDailyLoginCollectibleId);
 									}
 								}
 							}
@@ -284,10 +284,10 @@ namespace StarChef{
 				if (lUserLevel > 6)
 				{
 					bool isChalkBoardPieceInTerrain = false;
-					List<SCGameObject> lBoardObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainDict.eSCTerrainItem17, false);
-					List<SCGameObject> lBoardObjects2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainDict.eSCTerrainItem14, false);
-					List<SCGameObject> lBoardObjects3 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainDict.eSCTerrainItem27, false);
-					List<SCGameObject> lBoardObjects4 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainDict.eSCTerrainItem28, false);
+					List<SCGameObject> lBoardObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox, false);
+					List<SCGameObject> lBoardObjects2 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleBottle, false);
+					List<SCGameObject> lBoardObjects3 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox, false);
+					List<SCGameObject> lBoardObjects4 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle, false);
 					lBoardObjects.InsertRange (lBoardObjects.Count, lBoardObjects2);
 					lBoardObjects.InsertRange(lBoardObjects.Count, lBoardObjects3);
 					lBoardObjects.InsertRange(lBoardObjects.Count, lBoardObjects4);
@@ -311,7 +311,7 @@ namespace StarChef{
 								{
 									if(SCCollectiblesConfigManager.Instance().IsGiftFree(SCCollectibleTasks.eSCCollectibleFriendVisiting))
 									{
-										ShowCollectible((int)SCTerrainDict.eSCTerrainItem17, 4, (uint)collID);
+										ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox, 4, (uint)collID);
 									}
 								}
 								else
@@ -321,22 +321,22 @@ namespace StarChef{
 									{				
 										if(SCCollectiblesConfigManager.Instance().IsGiftFree(SCCollectibleTasks.eSCCollectibleFriendVisiting))
 										{
-											ShowCollectible((int)SCTerrainDict.eSCTerrainItem17, 4, (uint)collID);
+											ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox, 4, (uint)collID);
 										}
 										else
 										{
-											ShowCollectible((int)SCTerrainDict.eSCTerrainItem27, 4, (uint)collID);
+											ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox, 4, (uint)collID);
 										}
 									}
 									else
 									{
 										if(SCCollectiblesConfigManager.Instance().IsGiftFree(SCCollectibleTasks.eSCCollectibleFriendVisiting))
 										{
-											ShowCollectible((int)SCTerrainDict.eSCTerrainItem14, 4, (uint)collID);
+											ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleBottle, 4, (uint)collID);
 										}
 										else
 										{
-											ShowCollectible((int)SCTerrainDict.eSCTerrainItem28, 4, (uint)collID);
+											ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle, 4, (uint)collID);
 										}
 									}
 								}
@@ -345,7 +345,7 @@ namespace StarChef{
 							{
 								if (SCUserStateManager.Instance.CheckIsFirstVisitToBot())
 								{
-									ShowCollectible((int)SCTerrainDict.eSCTerrainItem17, 4, (uint)collID);
+									ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox, 4, (uint)collID);
 								}
 								else
 								{
@@ -354,24 +354,24 @@ namespace StarChef{
 									{
 										if(SCCollectiblesConfigManager.Instance().IsGiftFree(SCCollectibleTasks.eSCCollectibleFriendVisiting))
 										{
-											ShowCollectible((int)SCTerrainDict.eSCTerrainItem17, 4, (uint)collID);
+											ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox, 4, (uint)collID);
 										}
 										else
 										{
 											
-											ShowCollectible((int)SCTerrainDict.eSCTerrainItem27, 4, (uint)collID);
+											ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox, 4, (uint)collID);
 										}
 									}
 									else
 									{
 										if(SCCollectiblesConfigManager.Instance().IsGiftFree(SCCollectibleTasks.eSCCollectibleFriendVisiting))
 										{
-											ShowCollectible((int)SCTerrainDict.eSCTerrainItem14, 4, (uint)collID);
+											ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleBottle, 4, (uint)collID);
 										}
 										else
 										{
 											
-											ShowCollectible((int)SCTerrainDict.eSCTerrainItem28, 4, (uint)collID);
+											ShowCollectible((int)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle, 4, (uint)collID);
 										}
 									}
 								}

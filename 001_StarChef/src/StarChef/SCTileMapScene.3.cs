@@ -60,28 +60,28 @@ namespace StarChef
 					// any kitchen or offer state.
 					if(SCAcademyManager.Instance().IsTraningCharacterWithEntityId(6022))
 					{
-						SCSchemaManager.Instance.LoadSpineAnimationForElement(animEle, scene.renderScene, "terrain/telephone_anim", "off");
+						SCSchemaManager.Instance.LoadSpineAnimationForElement(animEle, scene.renderScene, "terrain/telephone_anim", "off", true);
 					}
 					else if(kitchenState == 0 || kitchenState == 1)
 					{
 						if(orderDeliveryOfferInfo.IsOfferActive())
 						{
-							SCSchemaManager.Instance.LoadSpineAnimationForElement(animEle, scene.renderScene, "terrain/telephone_anim", "offer_on");
+							SCSchemaManager.Instance.LoadSpineAnimationForElement(animEle, scene.renderScene, "terrain/telephone_anim", "offer_on", true);
 						}
 						else
 						{
-							SCSchemaManager.Instance.LoadSpineAnimationForElement(animEle, scene.renderScene, "terrain/telephone_anim", "on");
+							SCSchemaManager.Instance.LoadSpineAnimationForElement(animEle, scene.renderScene, "terrain/telephone_anim", "on", true);
 						}
 					}
 					else
 					{
 						if(orderDeliveryOfferInfo.IsOfferActive())
 						{
-							SCSchemaManager.Instance.LoadSpineAnimationForElement(animEle, scene.renderScene, "terrain/telephone_anim", "offer_off");
+							SCSchemaManager.Instance.LoadSpineAnimationForElement(animEle, scene.renderScene, "terrain/telephone_anim", "offer_off", true);
 						}
 						else
 						{
-							SCSchemaManager.Instance.LoadSpineAnimationForElement(animEle, scene.renderScene, "terrain/telephone_anim", "off");
+							SCSchemaManager.Instance.LoadSpineAnimationForElement(animEle, scene.renderScene, "terrain/telephone_anim", "off", true);
 						}
 					}
 					// The booth's own graphics are cleared and made transparent, so only the

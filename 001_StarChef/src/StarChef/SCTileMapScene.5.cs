@@ -247,7 +247,7 @@ namespace StarChef
 
             // Only a fridge gets a fixed tile. Every other storage type gets (0, 0).
             if (inGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeStorage &&
-                inGameEntity.GetEntitySubType() == (uint)SCStorageTypes.eSCStorageTypeFridge)
+                inGameEntity.GetEntitySubType() == (uint)SCStorageSubTypes.eSCStorageTypeRefrigerator)
             {
                 returnValue = Neuron.CGeometry.CPointMake(107, 90);
             }

@@ -697,7 +697,7 @@ namespace StarChef
 		
 		public void SetupStorages()
 		{
-		    List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, SCGameEntitySubTypeStorage.eSCGameEntitySubTypeStorageSteel, false);
+		    List<SCGameObject> objectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageSubTypes.eSCStorageTypeRefrigerator, false);
 			bool entityAdded = false;
             // A steel storage is created from the first matching entity only when none exists yet,
             // so calling this again does not duplicate it.
@@ -708,7 +708,7 @@ namespace StarChef
             
 			if(entityAdded == false)
             {
-				List<SCGameEntity> gameEntityList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeStorage, SCGameEntitySubTypeStorage.eSCGameEntitySubTypeStorageSteel);
+				List<SCGameEntity> gameEntityList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeStorage, (int)SCStorageSubTypes.eSCStorageTypeRefrigerator);
 				if(gameEntityList.Count > 0)
 				{
 					SCGameEntity gameEntity = gameEntityList[0];
@@ -733,7 +733,7 @@ namespace StarChef
 	        tileCoordMax.y = tileCoordMin.y + tileCoordMax.y;
             List<CPoint> seperatorList = GetRestaurantSeperatorList(tileCoordMin, tileCoordMax);
 
-            List<SCGameEntity> debrisEntity = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeTerrain, SCGameEntitySubTypeTerrain.eSCGameEntitySubTypeTerrainDebris);
+            List<SCGameEntity> debrisEntity = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeTerrain, (int)SCTerrainSubTypes.eSCTerrainTypeRestaurantSeperator);
 			
             if (debrisEntity.Count > 0) 
             {
@@ -754,7 +754,7 @@ namespace StarChef
             SCTerrainUnlockManager.Instance.GetTileCoordMinAndMaxForTerrainGroupID(inTerrainID, out minTileCoord, out maxTileCoord);
 
             List<CPoint> seperatorList = GetRestaurantSeperatorList(minTileCoord, maxTileCoord);
-            List<SCGameEntity> debrisEntity = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeTerrain, SCGameEntitySubTypeTerrain.eSCGameEntitySubTypeTerrainDebris);
+            List<SCGameEntity> debrisEntity = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeTerrain, (int)SCTerrainSubTypes.eSCTerrainTypeRestaurantSeperator);
 
             if (debrisEntity.Count > 0)
 			{
@@ -899,7 +899,7 @@ namespace StarChef
 
             // Collectible-state items use the caller's point. All other items get a random point
             // on the first path of the garden or main-entrance region.
-            if (inCollectibleState == SCGameObjectStates.eSCGameObjectStateCollectible)
+            if (inCollectibleState == (int)SCGameObjectStates.eSCGameObjectStateOne)
             {
                 collectiblePoint = inPointToShow;
             }

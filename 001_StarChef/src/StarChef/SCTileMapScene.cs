@@ -346,7 +346,7 @@ namespace StarChef
 		{
 			// Only the first storage object of each subtype is updated; an empty result does
 			// nothing.
-			List<SCGameObject> lstObj = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (ushort)SCStorageEntitySubtypes.eFridgeStorage,false);
+			List<SCGameObject> lstObj = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (ushort)SCStorageSubTypes.eSCStorageTypeRefrigerator,false);
 			if (lstObj.Count > 0)
 			{
 				SCGameObject sGameObj = lstObj[0] as SCGameObject;
@@ -359,7 +359,7 @@ namespace StarChef
 
         public void UpdateBackYardStorage()
         {
-            List<SCGameObject> lstObj = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (ushort)SCStorageEntitySubtypes.eBackYardStorage, false);
+            List<SCGameObject> lstObj = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (ushort)SCStorageSubTypes.eSCStorageTypeWoodenCabinet, false);
             if (lstObj.Count > 0)
             {
                 SCGameObject sGameObj = lstObj[0] as SCGameObject;
@@ -372,7 +372,7 @@ namespace StarChef
 
         public void UpdateRecipeStorage()
         {
-            List<SCGameObject> lstObj = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (ushort)SCStorageEntitySubtypes.eRecipeStorage, false);
+            List<SCGameObject> lstObj = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (ushort)SCStorageSubTypes.eSCStorageTypePantry, false);
             if (lstObj.Count > 0)
             {
                 SCGameObject sGameObj = lstObj[0] as SCGameObject;

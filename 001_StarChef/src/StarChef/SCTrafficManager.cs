@@ -413,7 +413,7 @@ namespace StarChef
                 SCTrafficRegion currentReg = regions[index];
                 // Regions are considered only if they allow at least one object and have the
                 // CHARACTERS type bit set.
-                if (currentReg.mMaxRegionTraffic > 0 && ((currentReg.mType & (uint)TrafficRegionType.CHARACTERS) > 0))
+                if (currentReg.mMaxRegionTraffic > 0 && ((currentReg.mType & (uint)ECTrafficRegions.eSCTrafficRegionPublic) > 0))
                 {
                     // The region maximum is passed as the batch size, so one call can fill an
                     // empty region up to its limit.
@@ -621,7 +621,7 @@ namespace StarChef
                         foreach (KeyValuePair<uint, SCGameEntity> item in gameEntities)
                         {
                             SCGameEntity ent = SCGameEntityManager.Instance.GetGameEntity(item.Key);
-                            if (ent.GetEntitySubType() != (uint)GameObjectSubType.CHARACTER)
+                            if (ent.GetEntitySubType() != (uint)SCOutsideTrafficSpecialSubtypes.eSCHalloweenGhost)
                             {
                                 gameEntityIds.Add(item.Key);
                             }
@@ -650,7 +650,7 @@ namespace StarChef
                                 // only through PopulateParkingLotTraffic.
                                 if (parkingLotGo != null && parkingLotGo.GetCurrentSlotLevel() > 0)
                                 {
-                                    if (tileEntity.GetEntitySubType() == (uint)GameObjectSubType.CAR || tileEntity.GetEntitySubType() == (uint)GameObjectSubType.COMBINE)
+                                    if (tileEntity.GetEntitySubType() == (uint)SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficCar || tileEntity.GetEntitySubType() == (uint)SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficOthers)
                                     {
                                         canAdd = false;
                                     }

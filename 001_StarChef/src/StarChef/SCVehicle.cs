@@ -371,8 +371,8 @@ namespace StarChef
             // Horn only plays above level 5 and only for ordinary and classic cars.
             if (SCUserDetailsManager.Instance.GetCurrentLevelNumber() > 5)
             {
-                if (entitySubType == (uint)SCTrafficVehicleEntityTypes.eSCTrafficTypeNormalVehicle ||
-                    entitySubType == (uint)SCTrafficVehicleEntityTypes.eSCTrafficTypeClassicCar)
+                if (entitySubType == (uint)SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficCar ||
+                    entitySubType == (uint)SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficOthers)
                 {
                     count++;
                     // Honks on the 25th car path start, then on every 75th (75, 150, ...); the
@@ -417,8 +417,8 @@ namespace StarChef
             uint subType = gameEntity.GetEntitySubType();
             // Only cars and the delivery trucks turn to face their direction; other vehicles keep
             // their sprite as it is.
-            if (subType == (uint)SCTrafficVehicleEntityTypes.eSCTrafficTypeNormalVehicle ||
-                subType == (uint)SCTrafficVehicleEntityTypes.eSCTrafficTypeClassicCar ||
+            if (subType == (uint)SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficCar ||
+                subType == (uint)SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficOthers ||
                 entityID == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckOne ||
                 entityID == (uint)SCGameEntityId.eSCGameEntityIdFoodTruckTwo ||
                 entityID == (uint)SCGameEntityId.eSCGameEntityIdCommunityTruck ||
@@ -516,8 +516,8 @@ namespace StarChef
                 uint subType = gameEntity.GetEntitySubType();
 
                 SCTrafficManager trafficMgr = SCTrafficManager.Instance;
-                if (subType == (uint)SCTrafficVehicleEntityTypes.eSCTrafficTypeNormalVehicle ||
-                    subType == (uint)SCTrafficVehicleEntityTypes.eSCTrafficTypeClassicCar)
+                if (subType == (uint)SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficCar ||
+                    subType == (uint)SCOutsideTrafficSpecialSubtypes.eSCOutsideTrafficOthers)
                 {
                     // Park is over when the time is past start + duration, or when the clock reads
                     // earlier than the start.
@@ -527,7 +527,7 @@ namespace StarChef
                         // tries again on the next frame.
                         if (!trafficMgr.IsAnyVehicleMoving())
                         {
-                            List<SCGameObject> getParkingObjs = SCGameObjectManager.Instance.GetGameObjectsOfEntityTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeSpecial, (uint)SCSpecialEntityTypes.eSCSpecialEntityTypeParkingLot);
+                            List<SCGameObject> getParkingObjs = SCGameObjectManager.Instance.GetGameObjectsOfEntityTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeSpecial, (uint)SCTerrainGroups.eParkingLot);
                             if (getParkingObjs.Count > 0)
                             {
                                 SCParkingLotObject parkingObj = (SCParkingLotObject)getParkingObjs[0];
@@ -581,7 +581,7 @@ namespace StarChef
                     // shop.
                     if (currTime < mParkStartTime || mParkStartTime + mParkDuration < currTime)
                     {
-                        uint regionType = (uint)SCTrafficRegions.eSCTrafficTypeMyPark;
+                        uint regionType = 3; // the food truck region, as SCFoodTruckManager spawns it
                         int pathIndex = 0;
                         SCTrafficRegion trafficRegion = SCTrafficDetailsConfigManager.Instance.GetTrafficRegionDetails(regionType);
                         // ToList copies the config path, so Reverse below does not change the
@@ -640,19 +640,19 @@ namespace StarChef
                     // shop and path 1 for the delivery leg, instead of reversing.
                     if (currTime < mParkStartTime || mParkStartTime + mParkDuration < currTime)
                     {
-                        uint regionType = (uint)SCTrafficRegions.eSCTrafficTypeCatering;
+                        uint regionType = (uint)SCCateringTruckRegion.eCateringTruckOneRegion;
                         int pathIndex = 0;
                         if (entityId == (uint)SCGameEntityId.eSCGameEntityIdCommunityTruck)
                         {
-                            regionType = (uint)SCTrafficRegions.eSCTrafficTypeCommunityTruck;
+                            regionType = (uint)SCCommunityEventRegionTag.eCommunityTruckRegion;
                         }
                         else if (entityId == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckTwo)
                         {
-                            regionType = (uint)SCTrafficRegions.eSCTrafficTypeCatererOriginal;
+                            regionType = (uint)SCCateringTruckRegion.eCateringTruckTwoRegion;
                         }
                         else if (entityId == (uint)SCGameEntityId.eSCGameEntityIdCaterTruckThree)
                         {
-                            regionType = (uint)SCTrafficRegions.eSCTrafficTypeCatererSurprise;
+                            regionType = (uint)SCCateringTruckRegion.eCateringTruckThreeRegion;
                         }
 
                         SCTrafficRegion trafficRegion = SCTrafficDetailsConfigManager.Instance.GetTrafficRegionDetails(regionType);

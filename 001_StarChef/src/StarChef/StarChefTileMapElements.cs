@@ -144,7 +144,16 @@ public enum SCTerrainSubTypes
 	eSCTerrainTypePoolStage					=	25,
 	eSCTerrainTypePoolWaterWave				=	26,
 	eSCTerrainTypeCollectibleMysteryGiftBox	=	27,
-	eSCTerrainTypeCollectibleMysteryBottle	=	28
+	eSCTerrainTypeCollectibleMysteryBottle	=	28,
+	/// <summary>
+	/// The land expansion pieces: the fences put up around a plot while it is built, the
+	/// decorated landscape patch and the unveiling pieces removed when a plot opens.
+	/// </summary>
+	eSCTerrainTypeConstructionFenceFlat		=	29,
+	eSCTerrainTypeConstructionFenceDecorative	=	30,
+	eSCTerrainTypeLandscapePatchWithDecorative	=	31,
+	eSCTerrainTypeUnveilingDecorative		=	32,
+	eSCTerrainTypeUnveilingFF				=	33
 };
 
 //================================================================================
