@@ -127,7 +127,7 @@ namespace StarChef
 
 				public void OkButtonTapped ()
 				{
-						if (SCTutorialManager.Instance ().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback ((uint)INTERFACE_TYPE.CHG_RESTAURANT_NAME_DIALOG_OK)) {
+						if (SCTutorialManager.Instance ().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback ((uint)ChangeRestaurantNameTags.eSCChangeNameOkBtn)) {
 								return;
 						}
 
@@ -271,7 +271,7 @@ namespace StarChef
 				public override void CloseDialog ()
 				{
 						#if UNITY_IPHONE						
-						bool isValid = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((uint)INTERFACE_TYPE.CHG_RESTAURANT_NAME_DIALOG_CLOSE);
+						bool isValid = SCTutorialManager.Instance().GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((uint)ChangeRestaurantNameTags.eSCChangeNameCloseBtn);
 						
 						if (!isValid)
 						#endif

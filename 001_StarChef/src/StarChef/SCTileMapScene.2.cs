@@ -402,7 +402,7 @@ namespace StarChef{
 					SCChefStoreManager.Instance.FetchAllItemsKeptForSale(new CSelectorWithParam(ChefStoreItemsUpdated));
 					if (SCChefStoreManager.Instance.IsDataUpdated() && SCChefStoreManager.Instance.AnyNewSoldItems())
 					{
-						List<SCGameObject> lWorkShopBoard = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreBuildings.cEntity_3_building, false);
+						List<SCGameObject> lWorkShopBoard = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStore, (uint)SCStoreSubTypes.eSCStoreTypeChef, false);
 						if (lWorkShopBoard.Count > 0)
 						{
 							SCGameObject lGameObject = lWorkShopBoard[0];
@@ -614,7 +614,7 @@ namespace StarChef{
 				{
 
 					string skinName = "mystery_box";
-					if (SCUserDetailsManager.Instance.GetMysteryRewardType() != eMysteryRewardType.eMysteryReward_None)
+					if (SCUserDetailsManager.Instance.GetMysteryRewardType() != (int)SCMysteryRewardType.eSCMysteryRewardTypeNone)
 					{
 						skinName = "special_mystery_box";
 					}
@@ -655,7 +655,7 @@ namespace StarChef{
                         // Exactly one of the two effects is visible: the stars effect when there
                         // is no mystery reward, and the marshmallow effect otherwise. The hidden
                         // one is paused.
-                        lGiftFx1.SetIsVisible(SCUserDetailsManager.Instance.GetMysteryRewardType() == eMysteryRewardType.eMysteryReward_None);
+                        lGiftFx1.SetIsVisible(SCUserDetailsManager.Instance.GetMysteryRewardType() == (int)SCMysteryRewardType.eSCMysteryRewardTypeNone);
                         if(lGiftFx1.IsVisible())
                         {
                             lGiftFx1.ResumeAnimations();
@@ -667,7 +667,7 @@ namespace StarChef{
                     }
                     if(lGiftFx2 != null)
                     {
-                        lGiftFx2.SetIsVisible(SCUserDetailsManager.Instance.GetMysteryRewardType() != eMysteryRewardType.eMysteryReward_None);
+                        lGiftFx2.SetIsVisible(SCUserDetailsManager.Instance.GetMysteryRewardType() != (int)SCMysteryRewardType.eSCMysteryRewardTypeNone);
                         if(lGiftFx2.IsVisible())
                         {
                             lGiftFx2.ResumeAnimations();
@@ -695,7 +695,7 @@ namespace StarChef{
 				if( lLevel >= orderUnlockLevel && !SCGameTimeManager.Instance().IsInLocalSave())
 				{
 					// This is done because we don't want to block the user if he has not seen the cut scen in the last happy hour - we need to complete all the cutscene delivery guy tutorial steps silently if the user has either ordered from last happy hour or has free orders left.
-                    if (!SCTutorialManager.Instance().IsTutorialStepCompleted(SCTutorialStepDict.eSCTutorialStep141Optional))
+                    if (!SCTutorialManager.Instance().IsTutorialStepCompleted(141))
                     {
 						// A player who already has free orders or an ordered item has used the
 						// feature, so tutorial steps 141 to 146 are marked completed and the cut
@@ -703,7 +703,7 @@ namespace StarChef{
 						if(SCUserDetailsManager.Instance.GetFreeServiceCount() > 0 || SCUserDetailsManager.Instance.GetOrderedItem() != 0)
 						{
 							// silently complete all the steps related to the delivery order tutorial cut scene.
-                            for(int lLimit = (int)SCTutorialStepDict.eSCTutorialStep141Optional;  lLimit <= (int)SCTutorialStepDict.eSCTutorialStep146; lLimit++)
+                            for(int lLimit = 141;  lLimit <= 146; lLimit++)
 							{
 								SCTutorialManager.Instance().AddToCompletedTutorialsList((uint)lLimit);
 							}
@@ -717,7 +717,7 @@ namespace StarChef{
 								UpdateCallBooth(false);
 							}
 						}
-                        else if (!SCDialogManager.Instance.IsShowingOrQueuedAnyDialog() && SCTutorialManager.Instance().IsTutorialStepCompleted(SCTutorialStepDict.eSCTutorialStep135))
+                        else if (!SCDialogManager.Instance.IsShowingOrQueuedAnyDialog() && SCTutorialManager.Instance().IsTutorialStepCompleted(135))
                         {
 							if(SCDeliveryGuyManager.Instance.GetDeliveryGuy() == 0)
 							{
@@ -725,7 +725,7 @@ namespace StarChef{
 								UpdateDeliveryGuyState();
 								UpdateCallBooth(false);
 							}
-							SCTutorialManager.Instance().ShowTutorialStep(SCTutorialStepDict.eSCTutorialStep141Optional);
+							SCTutorialManager.Instance().ShowTutorialStep(141);
                         }
 						else
 						{
@@ -757,18 +757,18 @@ namespace StarChef{
 		public void CheckAndShowAcademyTutorial()
 		{
 			if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(24) &&
-			        !SCTutorialManager.Instance().IsTutorialStepCompleted(SCTutorialStepDict.eSCTutorialStep354AcademyIntro))
+			        !SCTutorialManager.Instance().IsTutorialStepCompleted(354))
 			{
-                SCTutorialManager.Instance().ShowTutorialStep(SCTutorialStepDict.eSCTutorialStep354AcademyIntro);
+                SCTutorialManager.Instance().ShowTutorialStep(354);
 			}
 		}
 		
 		public void CheckAndShowWorkshopTutorial()
 		{
 			if(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(25) &&
-			   !SCTutorialManager.Instance().IsTutorialStepCompleted(SCTutorialStepDict.eSCTutorialStep364WorkshopIntro))
+			   !SCTutorialManager.Instance().IsTutorialStepCompleted(364))
 			{
-				SCTutorialManager.Instance().ShowTutorialStep(SCTutorialStepDict.eSCTutorialStep364WorkshopIntro);
+				SCTutorialManager.Instance().ShowTutorialStep(364);
 			}
 		}
 		
@@ -875,7 +875,7 @@ namespace StarChef{
                                 // The wait board is hidden while its truck is parked or driving
                                 // away, and shown otherwise. If no truck is found, the board's
                                 // visibility is not changed.
-                                if (lVehicle.IsParkOn() || lVehicle.GetState() == (int)SCVehicleTasks.eSCVehicleDriveAway)
+                                if (lVehicle.IsParkOn() || lVehicle.GetState() == (int)SCVehicleState.eSCVehicleStateFollowPath)
                                 {
                                     lBoard.HideObject();
                                     continue;
@@ -947,17 +947,17 @@ namespace StarChef{
 			int lOrderNowState = SCUserDetailsManager.Instance.GetOrderNowState();
 
 			//if going on break.
-			if(lOrderNowState == (int)SCOrderNowState.EOrderNowGoingOnBreak || lOrderNowState == (int)SCOrderNowState.EOrderNowOnBreak)
+			if(lOrderNowState == (int)OrderNowState.eOrderNowStateShortBreak || lOrderNowState == (int)OrderNowState.eOrderNowStateNormalBreak)
 			{
 				if(!SCDeliveryGuyManager.Instance.IsRiding())
 				{
-					SCUserDetailsManager.Instance.SetOrderNowState ((int)SCOrderNowState.EOrderNowOnBreak);
+					SCUserDetailsManager.Instance.SetOrderNowState ((int)OrderNowState.eOrderNowStateNormalBreak);
 					//move the person to desk.
 					MoveDeliveryGuyToBoothAfterBreak();
 				}
 			}
 			//if user orders an item.
-			if(lOrderNowState == (int)SCOrderNowState.EOrderNowOrdered)
+			if(lOrderNowState == (int)OrderNowState.eOrderNowStateOrderPlaced)
 			{
 				int orderedItemID = SCUserDetailsManager.Instance.GetOrderedItem();
 
@@ -977,7 +977,7 @@ namespace StarChef{
 				}
 			}
 			// Once the delivery guy has picked up items and walking back. User should opt out of this mode by now.
-			if(lOrderNowState == (int)SCOrderNowState.EOrderNowDelivering)
+			if(lOrderNowState == (int)OrderNowState.eOrderNowStateOrderDelivered)
 			{
 				if(!SCDeliveryGuyManager.Instance.IsRiding())
 				{

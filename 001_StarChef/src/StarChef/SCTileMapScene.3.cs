@@ -250,8 +250,8 @@ namespace StarChef
 		public void ChangeTMModeForAddNew(SCGameEntityTypes inGameEntityType, uint inEntityId)
 		{
 			SCGameEntity  gameEntityRef = SCGameEntityManager.Instance.GetGameEntity(inGameEntityType, inEntityId);
-			// Farm items are switched on decorative subtype values here, while AddObjectToTileMap
-			// reads the same field as a farm item subtype. The entity must exist, since it is read
+			// The subtype is held as a decorative subtype; farm items are switched on it as farm
+			// item subtypes, as AddObjectToTileMap reads it. The entity must exist, since it is read
 			// before any type check.
 			SCDecorativeSubTypes decorativeType = (SCDecorativeSubTypes)gameEntityRef.GetEntitySubType();
 			if(inGameEntityType == SCGameEntityTypes.eSCGameEntityTypeAppliance)
@@ -263,19 +263,19 @@ namespace StarChef
 			{
 				switch (decorativeType) 
 				{
-				case SCDecorativeSubTypes.eSCDecorativeTypeFish:
+				case (SCDecorativeSubTypes)SCFarmItemSubTypes.eSCFarmItemTypeSoil:
 					ChangeTMMode(SCTileMapMode.eTMModeAddNew, SCTMModeAddNewType.eTMAddNewSoil);
 					break;
-				case SCDecorativeSubTypes.eSCDecorativeTypeHarvest:
+				case (SCDecorativeSubTypes)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf:
 					ChangeTMMode(SCTileMapMode.eTMModeGamePlay, SCTMModeAddNewType.eTMAddNone);
 					break;
-				case SCDecorativeSubTypes.eSCDecorativeTypePlumeria:
+				case (SCDecorativeSubTypes)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium:
 					ChangeTMMode(SCTileMapMode.eTMModeGamePlay, SCTMModeAddNewType.eTMAddNone);
 					break;
-				case SCDecorativeSubTypes.eSCDecorativeTypeCropTree:
+				case (SCDecorativeSubTypes)SCFarmItemSubTypes.eSCFarmItemTypeCropTree:
 					ChangeTMMode(SCTileMapMode.eTMModeAddNew, SCTMModeAddNewType.eTMAddNewTree);
 					break;
-				case SCDecorativeSubTypes.eSCDecorativeTypeCropBig:
+				case (SCDecorativeSubTypes)SCFarmItemSubTypes.eSCFarmItemTypeCropBig:
 					ChangeTMMode(SCTileMapMode.eTMModeAddNew, SCTMModeAddNewType.eTMAddNewTree);
 					break;
 				default:
@@ -529,7 +529,7 @@ namespace StarChef
 				SCGameEntity terrainEntity = SCGameEntityManager.Instance.GetGameEntity(inGameEntityType, inEntityId);
 				mSelectedGameEntity = terrainEntity;
 				int subType = (int)terrainEntity.GetEntitySubType();
-				if(subType == (int)SCTerrainSubTypes.eSCTerrainTypeNameBoard)
+				if(subType == (int)SCTerrainSubTypes.eSCTerrainTypeActiveBuilding && SCGameEntityManager.Instance.IsEntityIdRestaurantBoard(inEntityId))
 				{
 					MoveToRestaurantNameBoard();
 					SCUserInterfaceManager.Instance().SetRedesignControlPosition(CGeometry.CPointMake(4010, 768), SCRedesignControlPosition.eRedesignControlPositionDown);

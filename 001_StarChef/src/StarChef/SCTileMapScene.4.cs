@@ -22,13 +22,13 @@ namespace StarChef
             SCGameEntity currGameEntity = currentObject.GetGameEntityRef();
             // Planters and utility farm items are paid for in goodies, not coins or cash. They
             // skip the stock, analytics and save steps of the general branch below.
-            if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems && (currGameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemSubTypePlanter || currGameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemSubTypeUtility))
+            if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems && (currGameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree || currGameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig))
             {
                 if (mTMMode == SCTileMapMode.eTMModeAddNew)
                 {
                     SCUserBoosterPackInfo currentBoosterPackInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
                     int buildingCost = currGameEntity.GetGoodiesRequired();
-                    if (currentBoosterPackInfo.IsOfType((int)eSCUserBoosterPackTypes.eSCUserBoosterPackTypeBuildings))
+                    if (currentBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies))
                     {
                         // The buildings booster pack lowers the goodies cost before the balance
                         // check. The same reduced value is then charged and reported.
@@ -165,7 +165,7 @@ namespace StarChef
                     {
                         canProceedPlacing = false;
                     }
-                    else if(hasChefHatsCost && SCUserDetailsManager.Instance.GetChefHats((int)eSCChefHatUsageTypes.eSCChefHatUsageTypeBuy) < expectedPrice && gameEntityStockCount == 0)
+                    else if(hasChefHatsCost && SCUserDetailsManager.Instance.GetChefHats((int)SCChefHatsType.eSCChefHatsStandardId) < expectedPrice && gameEntityStockCount == 0)
                     {
                         canProceedPlacing = false;
                     }
@@ -215,39 +215,39 @@ namespace StarChef
                                     SCHintSystemManager.Instance().ResetPlaceApplianceHintCount();
                                     SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeAppliancePurchased, itemName, -1);
                                 }
-                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && (currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsProp || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeBushesAndTorches ))
+                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && (currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFloorDecor || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFarmFloor ))
                                 {
                                     SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeDecorationPropsPurchased, itemName, (int)currGameEntity.GetEntityID());
                                 }
-                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeWallDecoration)
+                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop)
                                 {
                                     SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeDecorationTieraHoodPurchased, itemName, -1);
                                 }
-                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeWallWallPaper)
+                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWall)
                                 {
                                     SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeDecorationWallPaperPurchased, itemName, (int)currGameEntity.GetEntityID());
                                 }
-                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeTrashCan)
+                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenFloorDecor)
                                 {
                                     SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeDecorationTrashCanPurchased, itemName, -1);
                                 }
-                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeTable)
+                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable)
                                 {
                                     SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeTablePurchased, itemName, -1);
                                 }
-                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsRabbit)
+                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeChair)
                                 {
                                     SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeCollectionsRabbitPurchased, itemName, -1);
                                 }
-                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && (currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeWallFrame || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeWallClock || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeWallShelf || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeWallMirror || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeWallPoster))
+                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && (currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle))
                                 {
                                     SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeDecorationWallPaintingPurchased, itemName, -1);
                                 }
-                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && (currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsPlate || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsVase || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsLamp || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsCup))
+                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && (currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloorDecor || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypePoolFloorDecor || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFarm || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeOthers))
                                 {
                                     SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeCollectableDecorationPurchased, itemName, (int)currGameEntity.GetEntityID());
                                 }
-                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && (currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeChair || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeWallFixture || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeBench || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeStool))
+                                else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && (currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenChair || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypePoolChair || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypePoolTable))
                                 {
                                     SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeFurniturePurchased, itemName, -1);
                                 }
@@ -261,7 +261,7 @@ namespace StarChef
                                     }
                                     else if(currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
                                     {
-                                        if(currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeTable || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsRabbit)
+                                        if(currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeChair)
                                         {
                                             //this is within furniture category
                                             SCEventManager.Instance.SendCoinSinksByLevelEvent(3, expectedPrice);
@@ -300,20 +300,20 @@ namespace StarChef
                                     // currency. Only the spend-type subtype changes, and that
                                     // subtype picks the reward collectible.
                                     vipBenefitSubType = moneyBackValue;
-                                    spendConditionSubType = (int)eSCUserSpendTypes.eSCUserSpendTypeSpendCoin;
+                                    spendConditionSubType = (int)SCCollectibleSubTypes.eSCCollectibleTypeCoin;
                                 }
                                 else if (hasCashCost)
                                 {
                                     SCUserDetailsManager.Instance.SpendCash(expectedPrice, true);
-                                    spendConditionSubType = (int)eSCUserSpendTypes.eSCUserSpendTypeBuyCash; ;
+                                    spendConditionSubType = (int)SCCollectibleSubTypes.eSCCollectibleTypeCash; ;
                                     vipBenefitSubType = moneyBackValue;
                                 }
                                 else if (hasChefHatsCost)
                                 {
-                                    SCUserDetailsManager.Instance.SpendChefHats((int)eSCChefHatUsageTypes.eSCChefHatUsageTypeBuy, expectedPrice);
+                                    SCUserDetailsManager.Instance.SpendChefHats((int)SCChefHatsType.eSCChefHatsStandardId, expectedPrice);
                                     vipBenefitSubType = moneyBackValue;
-                                    spendConditionSubType = (int)eSCUserSpendTypes.eSCUserSpendTypeChefHatBuy;
-                                    SCEventManager.Instance.SendChefHatSinkEvent((int)eSCChefHatSink.BUY, expectedPrice, 1, 0, currGameEntity.GetEntityName());
+                                    spendConditionSubType = (int)SCCollectibleSubTypes.eSCCollectibleTypeChefHats;
+                                    SCEventManager.Instance.SendChefHatSinkEvent(2, expectedPrice, 1, 0, currGameEntity.GetEntityName());
                                 }
                             
                                 //Monet back VIP Benefit Reward
@@ -364,12 +364,12 @@ namespace StarChef
                             
                             }
 
-                            if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (int)eSCDecortativeSubTypes.eSCDecortativeSubTypeBushesAndTorches)
+                            if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (int)SCDecorativeSubTypes.eSCDecorativeTypeFarmFloor)
                             {
                                 // Remembers where the hedge was placed, for the next hedge to use.
                                 mPlacablePrevTileCoord = currentObject.GetTilePosition();
                             }
-                            if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (int)eSCDecortativeSubTypes.eSCDecortativeSubTypeTable)
+                            if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative && currGameEntity.GetEntitySubType() == (int)SCDecorativeSubTypes.eSCDecorativeTypeTable)
                             {
                                 SCGameStateManager.Instance.AddNewUnlockedEntityOnPlacingTable();
                             }
@@ -407,7 +407,7 @@ namespace StarChef
                     }
                     else if (currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems)
                     {
-                        if (currGameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemSubTypeSoilPlot)
+                        if (currGameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil)
                         {
                             SCEventManager.Instance.SetBypassGlobalVariables(currGameEntity.GetEntityName(), (int)eSCBypassPaymentAddSubTypes.eSCBypassPaymentAddSubTypeNewSoilPlot);
                         }
@@ -418,7 +418,7 @@ namespace StarChef
                     }
 					else if(currGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
 					{
-						if(currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeTable || currGameEntity.GetEntitySubType() == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsRabbit)
+						if(currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable || currGameEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeChair)
 						{
 							SCEventManager.Instance.SetBypassGlobalVariables(currGameEntity.GetEntityName(), (int)eSCBypassPaymentAddSubTypes.eSCBypassPaymentAddSubTypeDecorationFurniture);
 						}
@@ -656,7 +656,7 @@ namespace StarChef
                 SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity(mPlacableType, mPlacableTypeID);
                 uint gameEntitySubType = gameEntity.GetEntitySubType();
                     
-                if (mPlacableType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && (gameEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemSubTypeBigPlot || gameEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemSubTypePlantAOE))
+                if (mPlacableType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && (gameEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf || gameEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium))
                 {
                     // Big plots and plant AOE items are placed by the backyard manager, not as
                     // tiled objects here.
@@ -665,10 +665,10 @@ namespace StarChef
                 else if (mPlacableType == SCGameEntityTypes.eSCGameEntityTypeActor)
                 {
                 }
-                else if (mPlacableType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeWallDecorationBanner || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionSeasonalWallBanner || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeWallPainting || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeFlower || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeWallPhotos || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeWallDecoration || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeUtility || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeMat || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsBird || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsWall|| gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsMudFlap || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsRug))
+                else if (mPlacableType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle|| gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull))
                 {
                 } 
-                else if(mPlacableType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeTable || gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsRabbit))
+                else if(mPlacableType == SCGameEntityTypes.eSCGameEntityTypeDecorative && (gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeTable || gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeChair))
                 {
                     uint currentLevel = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 
@@ -677,7 +677,7 @@ namespace StarChef
                     // level 3, the limit is looked up for level 18.
                     int extraFurnitureStates = SCGameStateManager.Instance.GetGardenRestaurantContructedLevel() - 1;
                     int levelToUse = (int)currentLevel;
-                    if (gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeCollectionsRabbit)
+                    if (gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeChair)
                     {
                         levelToUse = levelToUse - extraFurnitureStates;
                     }
@@ -754,7 +754,7 @@ namespace StarChef
 
 					// Below level 10, soil plots go to a fixed plot position instead of the screen
 					// centre.
-					if (mPlacableType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && gameEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemSubTypeSoilPlot && SCUserDetailsManager.Instance.GetCurrentLevelNumber() < 10)
+					if (mPlacableType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && gameEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil && SCUserDetailsManager.Instance.GetCurrentLevelNumber() < 10)
 					{
 						placementPoint = GetSoilPlotPlacementPosition(placementPoint);
 					}
@@ -783,7 +783,7 @@ namespace StarChef
 
                         //Some objects like hedge entity object is not visible until we move it a bit from its position
                         //So call DisableUnusedObjects after such entity is initialized for redesign mode on
-                        if (mPlacableType == SCGameEntityTypes.eSCGameEntityTypeDecorative && gameEntitySubType == (uint)eSCDecortativeSubTypes.eSCDecortativeSubTypeBushesAndTorches)
+                        if (mPlacableType == SCGameEntityTypes.eSCGameEntityTypeDecorative && gameEntitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeFarmFloor)
                         {
                             SCGameObjectManager.Instance.DisableUnusedObjects();
                         }

@@ -23,7 +23,7 @@ namespace StarChef
             Neuron.CPoint tryPos = mPlacablePrevTileCoord;
             SCTiledGameEntity tempFloorGameEntity = null;
 
-            List<SCGameEntity> gameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCTileMapObjectTypes.eSCTileMapFloor);
+            List<SCGameEntity> gameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeDecorative, (int)SCDecorativeSubTypes.eSCDecorativeTypeFarmFloor);
             if (gameEntities.Count > 0)
             {
                 tempFloorGameEntity = (SCTiledGameEntity)gameEntities[0];
@@ -133,7 +133,7 @@ namespace StarChef
             Neuron.CPoint layoutLocation = inPosition;
             Neuron.CPoint tryPos = inPosition;
             SCTiledGameEntity tempSoilGameEntity = null;
-            List<SCGameEntity> gameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCShopItems.eSCShopItemSoilPlot);
+            List<SCGameEntity> gameEntities = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil);
             if (gameEntities.Count > 0)
             {
                 tempSoilGameEntity = (SCTiledGameEntity)gameEntities[0];
@@ -1069,7 +1069,7 @@ namespace StarChef
             }
         }
 
-        public void ZoomInAnimating(bool inChangeSpeed, float inSpeed)
+        public void ZoomInAnimating(bool inChangeSpeed, float inSpeed = 1.02f)
         {
             if (inChangeSpeed)
             {

@@ -578,48 +578,48 @@ namespace StarChef
 				// Order matters here: the specific wall subtypes must be checked before the
 				// generic wall branch further down, which would otherwise catch them as
 				// decorative.
-				if(entityType == (int)SCGameEntityTypes.eSCGameEntityTypeWall && (entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeKitchenWall || entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeGardenWall || 
-					entitySubType == SCGameEntitySubTypeWall.ePCGameEntitySubTypeParkingLotWall))
+				if(entityType == (int)SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialWall || 
+					entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialWall))
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangeSpecialWall;
 				}
-				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeWall && (entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeKitchenFloor || entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeGardenFloor || entitySubType == SCGameEntitySubTypeWall.ePCGameEntitySubTypeParkingLotFloor))
+				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenSpecialFloor || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenSpecialFloor))
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangeSpecialFloor;
 				}
-				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeWall && (entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeKitchenWindow || entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeGardenWindow || entitySubType == SCGameEntitySubTypeWall.ePCGameEntitySubTypeParkingLotWindow))
+				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorTop || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorTop || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorTop))
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangeWallDecorative;
 				}
-				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeWall && (entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeKitchenDoor || entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeGardenDoor || entitySubType == SCGameEntitySubTypeWall.ePCGameEntitySubTypeParkingLotDoor))
+				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorMiddle || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenWallDecorMiddle || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorMiddle))
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangeWallDecorative;
 				}
-				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeWall && (entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeKitchenLights || entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeGardenLights || entitySubType == SCGameEntitySubTypeWall.ePCGameEntitySubTypeParkingLotLight))
+				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeWallKitchenDecorFull || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenWallDecorFull))
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangeWallDecorative;
 				}
-				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeWall && (entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeKitchenPillar || entitySubType == SCGameEntitySubTypeWall.eSCGameEntitySubTypeGardenPillar || entitySubType == SCGameEntitySubTypeWall.ePCGameEntitySubTypeParkingLotPillar))
+				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypePillar || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeKitchenPillar || entitySubType == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenPillar))
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangePillar;
 				}
-				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeTree && entitySubType == SCGameEntitySubTypeTree.eSCGameEntitySubTypeSoil)
+				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeFarmItems && entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil)
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangeSoil;
 				}
-				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeTree && (entitySubType == SCGameEntitySubTypeTree.eSCGameEntitySubTypeSmall || entitySubType == SCGameEntitySubTypeTree.eSCGameEntitySubTypeBig))
+				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeFarmItems && (entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree || entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig))
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangeTree;
 				}
-				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeTree && (entitySubType == SCGameEntitySubTypeTree.eSCGameEntitySubTypeTomato || entitySubType == SCGameEntitySubTypeTree.eSCGameEntitySubTypeChilli))
+				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeFarmItems && (entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf || entitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium))
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangeSeed;
 				}
-				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeStation)
+				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeAppliance)
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangeStation;
 				}
-				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeWall)
+				else if (entityType == (int)SCGameEntityTypes.eSCGameEntityTypeDecorative)
 				{
 					mRearrangeType = SCTMModeRearrangeType.eTMRearrangeDecorative;
 				}
@@ -905,13 +905,13 @@ namespace StarChef
             }
             else
             {
-                if (inCollectibleType == (int)SCGameEntitySubTypeTerrain.eSCGameEntitySubTypeTerrainDebrisGardenGiftBox || inCollectibleType == (int)SCGameEntitySubTypeTerrain.eSCGameEntitySubTypeTerrainDebrisGardenGiftBoxAnimal)
+                if (inCollectibleType == (int)SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox || inCollectibleType == (int)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox)
                 {
-                    regionID = (int)TrafficRegionEntrance.kGarden;
+                    regionID = (int)ECTrafficRegionNumber.eSCRegionNumberGarden;
                 }
                 else
                 {
-                    regionID = (int)TrafficRegionEntrance.kMainEntrance;
+                    regionID = (int)ECTrafficRegionNumber.eSCRegionNumberMainEntrance;
                 }
             
                 SCTrafficRegion region = SCTrafficDetailsConfigManager.Instance.GetTrafficRegionDetails((uint)regionID);

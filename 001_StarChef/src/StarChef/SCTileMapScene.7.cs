@@ -573,15 +573,15 @@ namespace StarChef
 					{
 						string itemID = currentObject.GetGameEntityRef().GetEntityName();
 
-						SCEventManager.Instance.SendVirtualItemPurchaseEvent(itemID, SCEventNames.VIRTUAL_CURRENCY_COINS, priceOfEntity, (int)EventObjectUsed.none);
+						SCEventManager.Instance.SendVirtualItemPurchaseEvent(itemID, SCEventNames.VIRTUAL_CURRENCY_COINS, priceOfEntity, 1);
 												
 						if (inGameEntitySubType == 2u)
 						{
-							SCEventManager.Instance.SendSimplePurchaseEvent(SCSDKWrapper.PurchaseType.Wall, itemID, -1);
+							SCEventManager.Instance.SendSimplePurchaseEvent(5, itemID, -1);
 						}
 						else if (inGameEntitySubType == 16u)
 						{
-							SCEventManager.Instance.SendSimplePurchaseEvent(SCSDKWrapper.PurchaseType.Paint, itemID, -1);
+							SCEventManager.Instance.SendSimplePurchaseEvent(7, itemID, -1);
 						}
 				
 						// Play animation for increament of decor point and decrease of coins
@@ -617,15 +617,15 @@ namespace StarChef
 						{
 							string itemID = currentObject.GetGameEntityRef().GetEntityName();
 							
-							SCEventManager.Instance.SendVirtualItemPurchaseEvent(itemID, SCEventNames.VIRTUAL_CURRENCY_COINS, priceOfEntity, (int)EventObjectUsed.none);
+							SCEventManager.Instance.SendVirtualItemPurchaseEvent(itemID, SCEventNames.VIRTUAL_CURRENCY_COINS, priceOfEntity, 1);
 													
 							if (inGameEntitySubType == 4u)
 							{
-								SCEventManager.Instance.SendSimplePurchaseEvent(SCSDKWrapper.PurchaseType.Wall, itemID, -1);
+								SCEventManager.Instance.SendSimplePurchaseEvent(5, itemID, -1);
 							}
 							else if (inGameEntitySubType == 17u)
 							{
-								SCEventManager.Instance.SendSimplePurchaseEvent(SCSDKWrapper.PurchaseType.Paint, itemID, -1);
+								SCEventManager.Instance.SendSimplePurchaseEvent(7, itemID, -1);
 							}
 					
 							// Play animation for increament of decor point and decrease of coins
@@ -710,15 +710,15 @@ namespace StarChef
 					{
 						string itemID = currentObject.GetGameEntityRef().GetEntityName();
 						
-						SCEventManager.Instance.SendVirtualItemPurchaseEvent(itemID, SCEventNames.VIRTUAL_CURRENCY_COINS, priceOfEntity, (int)EventObjectUsed.none);
+						SCEventManager.Instance.SendVirtualItemPurchaseEvent(itemID, SCEventNames.VIRTUAL_CURRENCY_COINS, priceOfEntity, 1);
 												
 						if (inGameEntitySubType == 3u)
 						{
-							SCEventManager.Instance.SendSimplePurchaseEvent(SCSDKWrapper.PurchaseType.Floor, itemID, -1);
+							SCEventManager.Instance.SendSimplePurchaseEvent(6, itemID, -1);
 						}
 						else if (inGameEntitySubType == 14u)
 						{
-							SCEventManager.Instance.SendSimplePurchaseEvent(SCSDKWrapper.PurchaseType.Tint, itemID, -1);
+							SCEventManager.Instance.SendSimplePurchaseEvent(8, itemID, -1);
 						}
 						// Play animation for increament of decor point and decrease of coins
 
@@ -752,15 +752,15 @@ namespace StarChef
 						{
 							string itemID = currentObject.GetGameEntityRef().GetEntityName();
 							
-							SCEventManager.Instance.SendVirtualItemPurchaseEvent(itemID, SCEventNames.VIRTUAL_CURRENCY_COINS, priceOfEntity, (int)EventObjectUsed.none);
+							SCEventManager.Instance.SendVirtualItemPurchaseEvent(itemID, SCEventNames.VIRTUAL_CURRENCY_COINS, priceOfEntity, 1);
 													
 							if (inGameEntitySubType == 5u)
 							{
-								SCEventManager.Instance.SendSimplePurchaseEvent(SCSDKWrapper.PurchaseType.Floor, itemID, -1);
+								SCEventManager.Instance.SendSimplePurchaseEvent(6, itemID, -1);
 							}
 							else if (inGameEntitySubType == 15u)
 							{
-								SCEventManager.Instance.SendSimplePurchaseEvent(SCSDKWrapper.PurchaseType.Tint, itemID, -1);
+								SCEventManager.Instance.SendSimplePurchaseEvent(8, itemID, -1);
 							}
 							// Play animation for increament of decor point and decrease of coins
 	

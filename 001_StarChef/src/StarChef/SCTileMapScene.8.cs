@@ -31,7 +31,7 @@ namespace StarChef
 			
 			Dictionary<string, object> sendDict = new Dictionary<string, object>();
 			sendDict.Add("star", starRating);
-			SCNetworkInterface.Instance().PostRequest(sendDict, SC_MESSAGE_TYPE.SCM_SEND_STAR_UP, null);
+			SCNetworkInterface.Instance().PostRequest(sendDict, SC_MESSAGE_TYPE.SCM_SEND_STAR_UP, null, null, null, null);
 		}
 
 		public void RemoveAllColoredFloorTiles()
@@ -166,7 +166,7 @@ namespace StarChef
 			for(int index = 0; index < count; index++)
 			{
 				SCGameObject terrainObject = terrainObjectList[index];
-				if(terrainObject.GetObjectState() == GameObjectState.ePurchaseState)
+				if(terrainObject.GetObjectState() == SCGameObjectStates.eSCGameObjectStateZero)
 				{
 					SCTerrainUnlockManager.Instance.ResetBeforeConstructionAnimation(terrainObject);
 				}

@@ -97,7 +97,7 @@ namespace StarChef
                 // default.
                 switch (terrainPlotID)
                 {
-                    case (int)eTerrainPlots.Plot_Rest_01:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDRestaurant1:
                         {
 
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_REST_01");
@@ -108,7 +108,7 @@ namespace StarChef
                         }
                         break;
 
-                    case (int)eTerrainPlots.Plot_Rest_02:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDRestaurant2:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_REST_02");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_REST_02_CNSTRCT");
@@ -118,7 +118,7 @@ namespace StarChef
                         }
                         break;
 
-                    case (int)eTerrainPlots.Plot_Kitch_01:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDKitchenPlot1:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_KITCH_01");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_KITCH_01_CNSTRCT");
@@ -128,7 +128,7 @@ namespace StarChef
                         }
                         break;
 
-                    case (int)eTerrainPlots.Plot_Kitch_02:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDKitchenPlot2:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_KITCH_02");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_KITCH_02_CNSTRCT");
@@ -138,7 +138,7 @@ namespace StarChef
                         }
                         break;
 
-                    case (int)eTerrainPlots.Plot_Kitch_03:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDKitchenPlot3:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_KITCH_03");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_KITCH_03_CNSTRCT");
@@ -148,7 +148,7 @@ namespace StarChef
                         }
                         break;
 
-                    case (int)eTerrainPlots.Plot_Rest_Kitch_01:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDRestKitchen1:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_REST_KITCH_01");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_REST_KITCH_01_CNSTRCT");
@@ -158,7 +158,7 @@ namespace StarChef
                         }
                         break;
 
-                    case (int)eTerrainPlots.Plot_Rest_Kitch_02:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDRestKitchen2:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_REST_KITCH_02");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_REST_KITCH_02_CNSTRCT");
@@ -169,7 +169,7 @@ namespace StarChef
                         break;
 
 
-                    case (int)eTerrainPlots.Plot_Win_Counter:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDWineCounter:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("WINE_COUNTER");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("WINE_COUNTER_CNSTRCT");
@@ -178,7 +178,7 @@ namespace StarChef
                             charTexturePath = @"assets/images/ui_graphics/tutorials/m_mascot.png";
                         }
                         break;
-                    case (int)eTerrainPlots.Plot_New_Cater_Plot:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDCateringArea1:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("NEW_CATER_PLOT");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("NEW_CATER_PLOT_CNSTRCT");
@@ -187,7 +187,7 @@ namespace StarChef
                             charTexturePath = @"assets/images/ui_graphics/tutorials/f_kathy.png";
                         }
                         break;
-                    case (int)eTerrainPlots.Plot_New_Cater_Plot_02:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDCateringArea2:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("NEW_CATER_PLOT_02");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("NEW_CATER_PLOT_02_CNSTRCT");
@@ -196,7 +196,7 @@ namespace StarChef
                             charTexturePath = @"assets/images/ui_graphics/tutorials/f_kathy.png";
                         }
                         break;
-                    case (int)eTerrainPlots.Plot_Backyard_01:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDBackYardPlot1:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_BACKYARD_01");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_BACKYARD_01_CNSTRCT");
@@ -205,7 +205,7 @@ namespace StarChef
                             charTexturePath = @"assets/images/ui_graphics/tutorials/gardener.png";
                         }
                         break;
-                    case (int)eTerrainPlots.Plot_Backyard_02:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDBackYardPlot2:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_BACKYARD_02");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_BACKYARD_02_CNSTRCT");
@@ -214,7 +214,7 @@ namespace StarChef
                             charTexturePath = @"assets/images/ui_graphics/tutorials/gardener.png";
                         }
                         break;
-                    case (int)eTerrainPlots.Plot_Garden_Restaurant_01:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDGardenRestaurant1:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("GARDEN_RESTAURANT");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("GARDEN_RESTAURANT_CNSTRCT");
@@ -223,7 +223,7 @@ namespace StarChef
                             charTexturePath = @"assets/images/ui_graphics/tutorials/m_mascot.png";
                         }
                         break;
-                    case (int)eTerrainPlots.Plot_Parking_Lot:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDParkingLot:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("PARKING_LOT");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("PARKING_LOT_CNSTRCT");
@@ -232,7 +232,7 @@ namespace StarChef
                             charTexturePath = @"assets/images/ui_graphics/tutorials/m_mascot.png";
                         }
                         break;
-                    case (int)eTerrainPlots.Plot_Pool_Party:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDPoolParty:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("POOL_PARTY");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("POOL_PARTY_CNSTRCT");
@@ -241,7 +241,7 @@ namespace StarChef
                             charTexturePath = @"assets/images/ui_graphics/tutorials/f_kathy.png";
                         }
                         break;
-                    case (int)eTerrainPlots.Plot_CHARITY_BOX_CS:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDCommunityTruck:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("CHARITY_BOX_CS");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("CHARITY_BOX_CS_CNSTRCT");
@@ -250,7 +250,7 @@ namespace StarChef
                             charTexturePath = @"assets/images/ui_graphics/tutorials/f_kathy.png";
                         }
                         break;
-                    case (int)eTerrainPlots.Plot_Academy:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDAcademyBuilding:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("ACADEMY_SCENE_HEADER");
                             localizeDescText = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_ADMY_CNSTRCT");
@@ -259,7 +259,7 @@ namespace StarChef
                             charTexturePath = @"assets/images/ui_graphics/tutorials/french_chef.png";
                         }
                         break;
-                    case (int)eTerrainPlots.Plot_Workshop:
+                    case (int)ESCTerrainPlotID.eSCTerrainPlotIDWorkshopBuilding:
                         {
                             localizeHeaderText = CLocalizationManager.Instance().GetLocalizedStringForKey("WRKSHP_SCENE_HEADER");
                             localizeDescText   = CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_WRKSHP_CNSTRCT");
@@ -421,7 +421,7 @@ namespace StarChef
                                                                          SCEventNames.VIRTUAL_CURRENCY_COINS,
                                                                          (int)coinCost, 1);
 
-                    SCEventManager.Instance.SendSimplePurchaseEvent((int)eSkuType.CoinsSpent, virtualItemName);
+                    SCEventManager.Instance.SendSimplePurchaseEvent((int)eSCSimpleAnalyticsEventTypes.eSCSimpleAnalyticsEventTypeTerrainPlotPurchased, virtualItemName);
 
                     if (selectedGameObj != null)
                     {
@@ -436,7 +436,7 @@ namespace StarChef
                         Int32 coinStashValue = SCVIPManager.Instance.GetMoneyBackValue(SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.ePlotExpansionMoneyBack), (int)coinCost);
 
                         SCUserInterfaceScene userInterfaceScene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();
-                        List<SCGameEntity> collectibleCoinStashList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)eCollectibleID.Coin_String);
+                        List<SCGameEntity> collectibleCoinStashList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCoin);
 
                         if (collectibleCoinStashList.Count > 0)
                         {
@@ -456,21 +456,21 @@ namespace StarChef
                     SCHintSystemManager.Instance().ResetUnlockPlotHintCount();
 
                     // Track event
-                    if (terrainID == (int)eTerrainPlots.Plot_Academy)
+                    if (terrainID == (int)ESCTerrainPlotID.eSCTerrainPlotIDAcademyBuilding)
                     {
-                        SCEventManager.Instance.SendCoinSinksByLevelEvent((int)eCoinSinkLevel.Academy, (int)correctCoinValue);
+                        SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkAcademyBuild, (int)correctCoinValue);
 
                         SingularSDK.Event("AcademyBuilt");
                     }
-                    else if (terrainID == (int)eTerrainPlots.Plot_Workshop)
+                    else if (terrainID == (int)ESCTerrainPlotID.eSCTerrainPlotIDWorkshopBuilding)
                     {
-                        SCEventManager.Instance.SendCoinSinksByLevelEvent((int)eCoinSinkLevel.Workshop, (int)correctCoinValue);
+                        SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkWorkshopBuild, (int)correctCoinValue);
 
                         SingularSDK.Event("WorkshopBuilt");
                     }
                     else
                     {
-                        SCEventManager.Instance.SendCoinSinksByLevelEvent((int)eCoinSinkLevel.BuyBuilding, (int)correctCoinValue);
+                        SCEventManager.Instance.SendCoinSinksByLevelEvent((int)SCEventCoinSinksByLevel.eSCEventCoinSinksByLevelAttributeSinkTerrainPlot, (int)correctCoinValue);
                     }
 
                     // Start playing construction sounds
@@ -487,7 +487,7 @@ namespace StarChef
                     virtualItemName = CUtilities.CStringWithFormat("TerrainPlot_%d", terrainID);
                     // Records the plot as the reason for the currency shortfall before the
                     // out-of-currency dialog opens.
-                    SCEventManager.Instance.SetBypassGlobalVariables(virtualItemName, (int)eBypassEventReason.InterstitialCoin);
+                    SCEventManager.Instance.SetBypassGlobalVariables(virtualItemName, (int)eSCBypassPaymentAddSubTypes.eSCBypassPaymentAddSubTypeTerrain);
 
                     SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyCoins,
                                                                                                                      coinCost,
@@ -544,7 +544,7 @@ namespace StarChef
         /// </summary>
         public override void CloseDialog()
         {
-            SceneHandler.Instance().CloseDialogScene((int)eDialogSceneID.TerrainConstructSceneID);
+            SceneHandler.Instance().CloseDialogScene(22011);
 
             base.CloseDialog();
         }

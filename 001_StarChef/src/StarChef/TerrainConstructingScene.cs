@@ -174,7 +174,7 @@ namespace StarChef
                 string virtualItemName = string.Empty;
                 virtualItemName = CUtilities.CStringWithFormat("TerrainPlot_%d",selectedGameObj.GetTerrainGroupID());
 
-                SCEventManager.Instance.SendInstantOptionUsedEvent((int)eInstantOptionReason.TerrainConstruction,
+                SCEventManager.Instance.SendInstantOptionUsedEvent(3,
                                                                   virtualItemName, (int)mCashRequired);
 
                 // Money back is offered only when cash is actually paid, so a free skip gives no
@@ -184,7 +184,7 @@ namespace StarChef
                     Int32 coinStashValue = SCVIPManager.Instance.GetMoneyBackValue(SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.mSpeedUpTimeMoneyBack), (int)mCashRequired);
 
                     SCUserInterfaceScene userInterfaceScene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();
-                    List<SCGameEntity> collectibleCoinStashList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)eCollectibleID.Cash_String);
+                    List<SCGameEntity> collectibleCoinStashList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, (int)SCCollectibleSubTypes.eSCCollectibleTypeCash);
 
                     if (collectibleCoinStashList.Count > 0)
                     {
@@ -211,7 +211,7 @@ namespace StarChef
                 SCTerrainUnlockManager.Instance.ConstructTerrainInstantly(mSelectedTerrainObjectID);
 
                 // Track event
-                SCEventManager.Instance.SendCashSinksByLevelEvent((int)eCashSinkLevel.InstantOptionUsed, (int)mCashRequired);
+                SCEventManager.Instance.SendCashSinksByLevelEvent((int)SCEventCashSinksByLevel.eSCEventCashSinksByLevelAttributeSinkTerrainBypass, (int)mCashRequired);
 
                 //stop playing construction sounds
                 SCAudioManager.SC_STOP_SFX_REPEAT("cinder_block_sledge_hammer_impact_05_48k");

@@ -4,11 +4,14 @@ using StarChef;
 namespace StarChef
 {
     /// <summary>
-    /// Region numbers begin at 24 and run up by one; the values are fixed and must stay in step
-    /// with where they are used.
+    /// Region numbers of the traffic config; the values are fixed and must stay in step with where
+    /// they are used. The two entrances hold the paths where gifts are dropped; the pool party's
+    /// regions begin at 24 and run up by one.
     /// </summary>
     enum ECTrafficRegionNumber
     {
+        eSCRegionNumberMainEntrance = 1,
+        eSCRegionNumberGarden = 2,
         eSCRegionNumberPoolPartyStageDance = 24,
         eSCRegionNumberPoolPartyGroundDance = 25,
         eSCRegionNumberPoolPartyWaterPos = 26,
