@@ -107,7 +107,7 @@ namespace StarChef
             // Until the first tutorial step is done, the close control and reward panel stay
             // hidden so the player cannot leave or be distracted;
             // DailyCalenderGoalSceneTutorialComplete shows them again.
-            if(!SCTutorialManager.Instance().IsTutorialStepCompleted(tutorial_step.dly_cal_chl_scene_1))
+            if(!SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_4))
             {
                 mCloseControl.SetActive(false);
                 mRewardPanel.SetActive(false);
@@ -215,9 +215,9 @@ namespace StarChef
                 SCDailyCalendarEventManager.Instance.SetDailyCalendarGoalItemScrollShownForDay(inDay);
             }
 
-            if (!SCTutorialManager.Instance().IsTutorialStepCompleted(tutorial_step.dly_cal_chl_scene_1))
+            if (!SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_4))
             {
-                SCTutorialManager.Instance().ShowTutorialStep(tutorial_step.dly_cal_chl_scene_1);
+                SCTutorialManager.Instance().ShowTutorialStep((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_4);
                 mCloseControl.SetActive(false);
                 mRewardPanel.SetActive(false);
             }
@@ -328,7 +328,7 @@ namespace StarChef
         {
             // If this contribution is the one the third tutorial step asked for, the hidden
             // controls come back and the tutorial handler is told to move on.
-            if (SCTutorialManager.Instance().GetIsTutorialActive() && SCTutorialManager.Instance().GetCurrentTutorialNumber() == (int)tutorial_step.dly_cal_chl_scene_3)
+            if (SCTutorialManager.Instance().GetIsTutorialActive() && SCTutorialManager.Instance().GetCurrentTutorialNumber() == (int)SCStarChefTutorialsTags.eSCTutDailyCalEvent_6)
             {
                 DailyCalenderGoalSceneTutorialComplete();
                 SCTutorialManager.Instance().GetTutorialHandler().DailyCalendarGoalSceneCallback();
@@ -497,16 +497,16 @@ namespace StarChef
 
             if (_itemInStoreCount < itemRequiredCount)
             {
-                if (!SCTutorialManager.Instance().IsTutorialStepCompleted(tutorial_step.dly_cal_chl_scene_2))
+                if (!SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_5))
                 {
-                    SCTutorialManager.Instance().ShowTutorialStep(tutorial_step.dly_cal_chl_scene_2);
+                    SCTutorialManager.Instance().ShowTutorialStep((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_5);
                 }
             }
             else
             {
-                if (!SCTutorialManager.Instance().IsTutorialStepCompleted(tutorial_step.dly_cal_chl_scene_3))
+                if (!SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_6))
                 {
-                    SCTutorialManager.Instance().ShowTutorialStep(tutorial_step.dly_cal_chl_scene_3);
+                    SCTutorialManager.Instance().ShowTutorialStep((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_6);
                 }
             }
         }
@@ -518,12 +518,12 @@ namespace StarChef
         int GetItemInStoreCount(int inGoalItemId, int inGoalType)
         {
             int itemCount = 0;
-            if (inGoalType == (int)SCDailyCalendarEventGoalItemTypes.eSCDailyCalendarEventGoalItemTypeRecipe)
+            if (inGoalType == (int)SCDailyCalendarGoalType.eDailyCalendarGoalTypeRecipe)
             {
                 Dictionary<uint, uint> recipesRef = SCGameStateManager.Instance.GetCookedRecipes();
                 itemCount = (int)(recipesRef.ContainsKey((uint)inGoalItemId) ? recipesRef[(uint)inGoalItemId] : 0);
             }
-            else if (inGoalType == (int)SCDailyCalendarEventGoalItemTypes.eSCDailyCalendarEventGoalItemTypeIngredient)
+            else if (inGoalType == (int)SCDailyCalendarGoalType.eDailyCalendarGoalTypeFarm)
             {
                 Dictionary<uint, uint> ingredientRef = SCGameStateManager.Instance.GetAvailableIngredients();
                 itemCount = (int)(ingredientRef.ContainsKey((uint)inGoalItemId) ? ingredientRef[(uint)inGoalItemId] : 0);

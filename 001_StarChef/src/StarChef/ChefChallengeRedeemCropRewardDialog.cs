@@ -110,7 +110,7 @@ namespace StarChef
                 {
                     SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowStorageCollectionUI(gameEntity, Vector3.zero, mCropCount, false);
                     SCGameStateManager.Instance.AddAvailableIngredient(gameEntity.GetEntityID(), mCropCount);
-                    SCEventManager.Instance.SendChefHatSinkEvent((int)SCChefHatSinkConfigManager.SinkType.eSCSinkTypeDailyCalendarChefHatReward, mChefHatsToSpend, (int)SCCurrencyType.eSCCurrencyChefHats, 0, string.Empty);
+                    SCEventManager.Instance.SendChefHatSinkEvent(4, mChefHatsToSpend, (int)SCChefHatsType.eSCChefHatsStandardId, 0, string.Empty);
                 }
 
                 CloseDialog();

@@ -133,7 +133,7 @@ namespace StarChef
 			SetUpMysteryBox ();
 			SetUpKeyButtons ();
 
-			if (!SCTutorialManager.Instance ().IsTutorialStepCompleted (TutorialStepID.DIALY_CAL_OPEN_SCENE)) {
+			if (!SCTutorialManager.Instance ().IsTutorialStepCompleted ((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_2)) {
 				// On the first visit the holders are laid out in their centred tutorial positions
 				// before the dialog finishes showing.
 				SetUIElementInitialPosition ();
@@ -163,11 +163,11 @@ namespace StarChef
 			// The tutorial path below moves the holders itself, so the generic show and hide
 			// animation is turned off first.
 			SetAnimateShowHide (false);
-			if (!SCTutorialManager.Instance ().IsTutorialStepCompleted (TutorialStepID.DIALY_CAL_OPEN_SCENE)) {
+			if (!SCTutorialManager.Instance ().IsTutorialStepCompleted ((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_2)) {
 
 
 
-				SCTutorialManager.Instance ().ShowTutorialStep(TutorialStepID.DIALY_CAL_OPEN_SCENE);
+				SCTutorialManager.Instance ().ShowTutorialStep((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_2);
 
 				// During the open-scene tutorial, closing is blocked and the board is forced small
 				// and unscrollable, so only the highlighted tile can be reached.
@@ -191,8 +191,7 @@ namespace StarChef
 				// The mystery box is rebuilt so its lock animations restart for the tutorial
 				// layout.
 				SetUpMysteryBox ();
-				// 3 is passed as the scene type, and shouldShow is false. Unless 3 equals
-				// CALENDAR_SCREEN, this restores the text and background and slides the holders
+				// 3 is the calendar scene and shouldShow is false, so this only slides the holders
 				// back to x = 0.
 				AnimateToShowScene(false, 3);
 				//Text
@@ -454,7 +453,7 @@ namespace StarChef
 
 					switch (state) 
 					{
-						case (int)RewardDayItemState.LOCKED:
+						case (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateLocked:
 						{
 							keyButtonView.mKeyButton.SetActive(true);
 							keyButtonView.mMysteryUnlockKey.SetActive(true);
@@ -480,7 +479,7 @@ namespace StarChef
 
 						
 						} break;
-                        case (int)RewardDayItemState.UNLOCKED: {
+                        case (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateActive: {
 
 								keyButtonView.mKeyButton.SetActive (true);
 								keyButtonView.gameObject.SetAlpha(1);
@@ -501,13 +500,13 @@ namespace StarChef
 
 							// The first time a purchasable key appears, the purchase tutorial step
 							// is shown and the key bounces.
-							if (!SCTutorialManager.Instance().IsTutorialStepCompleted(TutorialStepID.DIALY_CAL_PURCHASE_KEY_WITH_CURRENCY)) {
-								SCTutorialManager.Instance().ShowTutorialStep(TutorialStepID.DIALY_CAL_PURCHASE_KEY_WITH_CURRENCY);
+							if (!SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_7)) {
+								SCTutorialManager.Instance().ShowTutorialStep((uint)SCStarChefTutorialsTags.eSCTutDailyCalEvent_7);
 								AnimationManager.Instance().LoadGuideAnimationForElement(keyButtonView.mMysteryUnlockKey,"guide/charity_buttom_bounce_anim");
 							}
 
 						} break;
-						case (int)RewardDayItemState.USED:
+						case (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateComplete:
 						{
 							keyButtonView.mKeyButton.SetActive(true);
 							keyButtonView.gameObject.SetAlpha(1);
@@ -656,7 +655,7 @@ namespace StarChef
 								// The lock position is converted back to a reward index, so lock 2
 								// with 2 blocks reads reward 1.
 								int state = SCDailyCalendarEventManager.Instance.GetDailyCalendarDecorOrMystryRewardState(GetIndexForLock(i));
-								if (state == (int)RewardDayItemState.USED) {
+								if (state == (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateComplete) {
 									// State 2 on the lock animator is used for rewards already
 									// USED. PlayUnlockAnimation uses 1 for a fresh unlock.
 									anim.SetInteger ("State", 2);
@@ -747,12 +746,12 @@ namespace StarChef
 			// itemData holds the 1-based day number set in FillRowWithItems.
 			int day = System .Convert.ToInt32(target.itemData);
 			int dayStatus=SCDailyCalendarEventManager.Instance.GetDailyCalendarGoalStatusForDay(day);
-			// Tapping a locked or completed day only shows the floating "locked" message.
-			if(dayStatus == (int)DailyCalendarGoalDays.eDC_GoalLocked || dayStatus == (int)DailyCalendarGoalDays.eDC_GoalCompleted)
+			// Tapping a locked day, or one with no status, only shows the floating "locked" message.
+			if(dayStatus == (int)SCDailyCalendarGoal.eSCDailyCalendarGoalLocked || dayStatus == (int)SCDailyCalendarGoal.eSCDailyCalendarGoalNone)
 			{
 				ShowFlyingTextForLockedItem(target,day);
 			}
-			else if(dayStatus == (int)DailyCalendarGoalDays.eDC_GoalUnlocked)
+			else if(dayStatus == (int)SCDailyCalendarGoal.eSCDailyCalendarGoalActive)
 			{
 				// Among unlocked days, only the current day opens the goal scene, and only if the
 				// tutorial handler allows the tap.
@@ -807,7 +806,7 @@ namespace StarChef
 
 			// Restoring the calendar from a sub-scene also undoes the small tutorial board and any
 			// tutorial nudge.
-			if(!shouldShow && inSceneType!=(int)DailyCalendarScreenTypes.CALENDAR_SCREEN)
+			if(!shouldShow && inSceneType!=(int)SCDailyCalendarSceneType.eSCSceneTypeCalendarScene)
 			{
 				//REMOVE STICKER BOARD BIG PROBLEM FIX
 				if (!ShouldShowSmallStickerBoard ()) {
@@ -828,7 +827,7 @@ namespace StarChef
 			{
 				switch(inSceneType)
 				{
-					case (int)DailyCalendarScreenTypes.REWARD_REDIRM_SCREEN:
+					case (int)SCDailyCalendarSceneType.eSCSceneTypeRedeemRewardScene:
 					{
 						// For the reward scene, the box is centred, the keys slide right and the
 						// dates slide left by their widths. The reward scene opens only after the
@@ -840,8 +839,8 @@ namespace StarChef
 							ShowRewardRedeemScene (null);
 						});
 					} break;
-					case (int)DailyCalendarScreenTypes.GOAL_DAY_SCREEN:
-					case (int)DailyCalendarScreenTypes.OPEN_SCENE:
+					case (int)SCDailyCalendarSceneType.eSCSceneTypeGoalScene:
+					case (int)SCDailyCalendarSceneType.eSCSceneTypeGoalSceneTutorial:
 					{
 						// For the goal scenes, the box slides right, and the goal scene opens when
 						// that tween finishes.
@@ -860,10 +859,10 @@ namespace StarChef
 			{
 				switch(inSceneType)
 				{
-					case (int)DailyCalendarScreenTypes.REWARD_REDIRM_SCREEN:
-					case (int)DailyCalendarScreenTypes.GOAL_DAY_SCREEN:
-					case (int)DailyCalendarScreenTypes.OPEN_SCENE:
-					case (int)DailyCalendarScreenTypes.CALENDAR_SCREEN:
+					case (int)SCDailyCalendarSceneType.eSCSceneTypeRedeemRewardScene:
+					case (int)SCDailyCalendarSceneType.eSCSceneTypeGoalScene:
+					case (int)SCDailyCalendarSceneType.eSCSceneTypeGoalSceneTutorial:
+					case (int)SCDailyCalendarSceneType.eSCSceneTypeCalendarScene:
 					{
 						// When returning, every holder slides back to x = 0, whatever the scene
 						// type.
@@ -1019,7 +1018,7 @@ namespace StarChef
 
 				switch(SCDailyCalendarEventManager.Instance.GetDailyCalendarGoalStatusForDay(dayNum))
 				{
-					case (int)DailyCalendarGoalDays.eDC_GoalUnlocked:
+					case (int)SCDailyCalendarGoal.eSCDailyCalendarGoalActive:
 					{
 						dateBlockCellElem.gameObject.GetComponent<Button>().interactable = true;
 						mDateBlockOutline.SetActive(true);
@@ -1052,11 +1051,11 @@ namespace StarChef
 						mDateBlockDateText.color = UIUtilities.ConvertToUnityFontColor(SCDefaults.SC_DAILY_CALENDAR_NORMAL_ACTIVE_TXT);
 
 					} break;
-					case (int)DailyCalendarGoalDays.eDC_GoalLocked:
-					case (int)DailyCalendarGoalDays.eDC_GoalCompleted:
+					case (int)SCDailyCalendarGoal.eSCDailyCalendarGoalLocked:
+					case (int)SCDailyCalendarGoal.eSCDailyCalendarGoalNone:
 					{
-						// On reward days the special key is greyed while the day is locked or
-						// completed.
+						// On reward days the special key is greyed while the day is locked or has
+						// no status.
 						if(shouldShowRedemptionKeyReward)
 						{
 							Material material =  (Material)Resources.Load ("Materials/StencilGrey", typeof(Material));
@@ -1074,7 +1073,7 @@ namespace StarChef
 						mDateBlockDateText.color = UIUtilities.ConvertToUnityFontColor(SCDefaults.SC_DAILY_CALENDAR_NORMAL_LOCKED_TXT);
 
 					} break;
-					case (int)DailyCalendarGoalDays.eDC_GoalDisabled:
+					case (int)SCDailyCalendarGoal.eSCDailyCalendarGoalCompleted:
 					{
 						mDateBlockCompleted.SetActive(true);
 						mDateBlockOutline.GetComponent<Image>().color = UIUtilities.ConvertToUnityColor(SCDefaults.SC_DAILY_CALENDAR_NORMAL_DISABLE);
@@ -1082,8 +1081,8 @@ namespace StarChef
 						mDateBlockDateText.color = UIUtilities.ConvertToUnityFontColor(SCDefaults.SC_DAILY_CALENDAR_NORMAL_DISABLE_TXT);
 
 					} break;
-					case (int)DailyCalendarGoalDays.eDC_GoalUnlocked_Skipped:
-					case (int)DailyCalendarGoalDays.eDC_GoalLocked_Skipped:
+					case (int)SCDailyCalendarGoal.eSCDailyCalendarGoalFailed:
+					case (int)SCDailyCalendarGoal.eSCDailyCalendarGoalNotAttempted:
 					{
 						// Missed days show the failed mark, except on reward days, where the key
 						// icon stays visible.
@@ -1281,7 +1280,7 @@ namespace StarChef
 				string strOk = CLocalizationManager.Instance().GetLocalizedStringForKey("OK","");
 				string strCancel = CLocalizationManager.Instance().GetLocalizedStringForKey("CANCEL","");
 
-				SCUtilities.ShowAlertDialogForStringOKCancel(strHead, str, (int)AlertMessageTags.DLY_CAL_PURCHASE_KEY_WITH_CH, strOk, strCancel);
+				SCUtilities.ShowAlertDialogForStringOKCancel(strHead, str, 168, strOk, strCancel);
 			}else{
 
 			SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowInAppScene(SCCurrencyType.eSCCurrencyChefHats);
@@ -1402,12 +1401,12 @@ namespace StarChef
 			// here, when the purchase is confirmed.
 			int chefHatToSpend = SCDailyCalendarEventManager.Instance.GetDailyCalendarDecorOrMystryRewardChefHatToSpend(mChefHatKeyPurchaseIndex);
 			SCUserDetailsManager.Instance.SpendChefHats(chefHatType,chefHatToSpend);
-			SCEventManager.Instance.SendChefHatSinkEvent((int)ChefHatSinkItem.eCH_DAILY_CALENDAR_KEY, chefHatToSpend, chefHatType,0, "");
+			SCEventManager.Instance.SendChefHatSinkEvent(4, chefHatToSpend, chefHatType,0, "");
 			SCEventManager.Instance.SendDailyCalendarDecorOrKeyCollectedEvent(SCDailyCalendarEventManager.Instance.GetDailyCalendarDayNumber());
 			SCDailyCalendarEventManager.Instance.AddToDailyCalendarBlockCollectedCount(1);
 			// The reward is marked USED before the refresh, so the rebuilt key row and locks
 			// already show it as done.
-			SCDailyCalendarEventManager.Instance.UpdateDailyCalendarDecorOrMystryRewardState(mChefHatKeyPurchaseIndex,(int)RewardDayItemState.USED);
+			SCDailyCalendarEventManager.Instance.UpdateDailyCalendarDecorOrMystryRewardState(mChefHatKeyPurchaseIndex,(int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateComplete);
 			//update scene 
 			RefreshDailyCalendarScene();
 		 
@@ -1453,7 +1452,7 @@ namespace StarChef
 		public override void CloseDialog () 
 		{
 			// The holders slide back home before the base close runs.
-			AnimateToShowScene (false,(int)DailyCalendarScreenTypes.CALENDAR_SCREEN);
+			AnimateToShowScene (false,(int)SCDailyCalendarSceneType.eSCSceneTypeCalendarScene);
 			base.CloseDialog();
 		}
 
@@ -1462,7 +1461,7 @@ namespace StarChef
 		/// </summary>
 		private void OnClickStickerBoard()
 		{
-			AnimateToShowScene (true,(int)DailyCalendarScreenTypes.GOAL_DAY_SCREEN);
+			AnimateToShowScene (true,(int)SCDailyCalendarSceneType.eSCSceneTypeGoalScene);
 		}
 
 		/// <summary>
@@ -1478,11 +1477,11 @@ namespace StarChef
 			
 				int state = SCDailyCalendarEventManager.Instance.GetDailyCalendarDecorOrMystryRewardState (index);
 
-				if (state == (int)RewardDayItemState.UNLOCKED) {
+				if (state == (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateActive) {
 
 					SpendCurrency(index);
 					
-				}else if(state == (int)RewardDayItemState.LOCKED)
+				}else if(state == (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateLocked)
 				{
 					ShowLockedKeyUnlocksAtLevel(index);
 				}

@@ -276,8 +276,8 @@ namespace StarChef
 				}
 				else if (mPlayerInfo.GetSinkCount() < mGoalConfigs[mGoalConfigs.Count - 1].GetCount())
 				{
-					if (mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateBuffered ||
-						mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateFailed)
+					if (mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleting ||
+						mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
 					{
 						eventActiveString = CLocalizationManager.Instance().GetLocalizedStringForKey("CMNTY_EVNT_CONTRIB_DESC_CMPLTD", string.Empty);
 						eventActiveString = CUtilities.CStringWithFormat(eventActiveString, itemName);
@@ -307,8 +307,8 @@ namespace StarChef
 			
 			if (m_InfoDesc2Text != null)
 			{
-				if (mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateBuffered ||
-				    mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateFailed)
+				if (mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleting ||
+				    mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
 				{
 					if (mEventConfig.GetSinkItemCount() <= mEventInfo.GetSinkCount())
 					{
@@ -672,7 +672,7 @@ namespace StarChef
 					GameObject_Ext.SetIsVisible(m_TopPanel.m_GlobalPanel.m_EventCompletionText.gameObject, false);
 				}
 				
-				if (mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateFailed)
+				if (mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
 				{
 					GameObject_Ext.SetText(m_TopPanel.m_GlobalPanel.m_RewardText, CLocalizationManager.Instance().GetLocalizedStringForKey("REWARD", string.Empty));
 					
@@ -714,8 +714,8 @@ namespace StarChef
 		{
 			if (mEventInfo.IsPlayerEligibleForGlobalEvent())
 			{
-				m_BottomPanel.gameObject.SetActive(!SCGameVariablesConfigManager.Instance().CanContributeAfterCommunityEventCompletion() || (mEventInfo.GetState() != SCCommunityEventInfoState.SCCommunityEventInfoStateBuffered &&
-																								!(mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateFailed)));
+				m_BottomPanel.gameObject.SetActive(!SCGameVariablesConfigManager.Instance().CanContributeAfterCommunityEventCompletion() || (mEventInfo.GetState() != (int)SCCommunityEventState.eSCCommunityEventStateCompleting &&
+																								!(mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleted)));
 				
 				SCCommunityEventRewardConfig rewardConfig = mEventConfig.GetLeaderboardRewardConfigForLevel(mEventInfo.GetPlayerInfo().GetLevel(), 1);
 				
@@ -745,8 +745,8 @@ namespace StarChef
 		{
 			if (mEventInfo.IsPlayerEligibleForGlobalEvent())
 			{
-				m_BottomPanel.gameObject.SetActive(!SCGameVariablesConfigManager.Instance().CanContributeAfterCommunityEventCompletion() || (mEventInfo.GetState() != SCCommunityEventInfoState.SCCommunityEventInfoStateBuffered &&
-				                                                                !(mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateFailed)));
+				m_BottomPanel.gameObject.SetActive(!SCGameVariablesConfigManager.Instance().CanContributeAfterCommunityEventCompletion() || (mEventInfo.GetState() != (int)SCCommunityEventState.eSCCommunityEventStateCompleting &&
+				                                                                !(mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleted)));
 				
 				GameObject_Ext.SetIsVisible(m_BottomPanel.m_LocalList, true);
 				GameObject_Ext.SetIsVisible(m_BottomPanel.m_ContributorsText2.gameObject, false);
@@ -976,8 +976,8 @@ namespace StarChef
 			{
 				int maxSinkCount = mEventConfig.GetMaxSinkCountAtATimeForLevel(mPlayerInfo.GetLevel());
 				
-				if (mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateBuffered ||
-				    mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateFailed)
+				if (mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleting ||
+				    mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
 				{
 					if (mEventInfo.IsPlayerEligibleForGlobalEvent() && !mEventInfo.HasPlayerCompletedPersonalGoals())
 					{
@@ -1377,12 +1377,12 @@ namespace StarChef
 		{
 			SCAudioManager.SC_PLAY_SFX("tap");
 			
-			if (mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateFailed)
+			if (mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
 			{
 				SCCommunityEventManager.Instance().CheckAndRewardPlayer(RewardCollectionDidFinish);
 				inButton.interactable = false;
 			}
-			else if (mEventInfo.GetState() == SCCommunityEventInfoState.SCCommunityEventInfoStateBuffered)
+			else if (mEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleting)
 			{
 				SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowCommunityEventBufferDurationDialog();
 			} 
@@ -1625,8 +1625,8 @@ namespace StarChef
 						{
 							// In the buffered and failed states the global total is frozen, and
 							// only personal counts grow.
-							if (mEventInfo.GetState() != SCCommunityEventInfoState.SCCommunityEventInfoStateBuffered &&
-							    mEventInfo.GetState() != SCCommunityEventInfoState.SCCommunityEventInfoStateFailed)
+							if (mEventInfo.GetState() != (int)SCCommunityEventState.eSCCommunityEventStateCompleting &&
+							    mEventInfo.GetState() != (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
 							{
 								mEventInfo.SetSinkCount(mEventInfo.GetSinkCount() + selectedItemCount);
 							}
@@ -1648,8 +1648,8 @@ namespace StarChef
 						SCEventManager.Instance.SendCommunityEventPersonalContribution(mEventInfo.GetId(), selectedItemCount);
 					}
 					
-					if (mEventInfo.GetState() != SCCommunityEventInfoState.SCCommunityEventInfoStateBuffered &&
-					    mEventInfo.GetState() != SCCommunityEventInfoState.SCCommunityEventInfoStateFailed)
+					if (mEventInfo.GetState() != (int)SCCommunityEventState.eSCCommunityEventStateCompleting &&
+					    mEventInfo.GetState() != (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
 					{
 						mEventInfo.SetNeedsToSyncServer(true);
 					}
@@ -1926,8 +1926,8 @@ namespace StarChef
 				UpdatePlayerPanel();
 				CheckAndShowPersonalGoalRewardDialogs();
 				
-				if (mEventInfo.GetState() != SCCommunityEventInfoState.SCCommunityEventInfoStateBuffered &&
-				    mEventInfo.GetState() != SCCommunityEventInfoState.SCCommunityEventInfoStateFailed &&
+				if (mEventInfo.GetState() != (int)SCCommunityEventState.eSCCommunityEventStateCompleting &&
+				    mEventInfo.GetState() != (int)SCCommunityEventState.eSCCommunityEventStateCompleted &&
 				    !SCTutorialManager.Instance().IsTutorialStepCompleted(ContributionOfGlobalEventInfoTutorial))
 				{
 					CTimeManager.Instance().PerformSelectorOnObjectAfterDelay(SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowCommunityEventGlobalTutorial, SCUserInterfaceManager.Instance().GetUserInterfaceScene(), 2.0f);

@@ -76,9 +76,9 @@ namespace StarChef
 			// Each reward type chooses timed or count display; a type not listed leaves header and
 			// details unset and the flag false.
 			switch(mRewardType){
-				case (int)ChefChallengeFinalReward.ePrimCoinBooster:
-				case (int)ChefChallengeFinalReward.ePrimChefPointsBooster:
-				case (int)ChefChallengeFinalReward.ePrimCPAndCoinBooster:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking:
 					mBoosterRemaingTime.gameObject.SetActive(true);
 					isRewardBasedOnTime = true;
 					
@@ -89,7 +89,7 @@ namespace StarChef
 					mBoosterRemaingTime.SetText(SCUtilities.GetShortStringForTime(SCRevChefChallengeEventManager.Instance().GetRewardCreditingRemainingTime(),false));
 				break;
 
-				case (int) ChefChallengeFinalReward.eFresseQueueBooster:
+				case (int) SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterGoodies:
 					mBoosterRemaingTime.gameObject.SetActive(true);
 					isRewardBasedOnTime = true;
 
@@ -98,7 +98,7 @@ namespace StarChef
 					mBoosterRemaingTime.SetText(SCUtilities.GetShortStringForTime(SCRevChefChallengeEventManager.Instance().GetRewardCreditingRemainingTime(),false));
 				break;
 
-				case (int) ChefChallengeFinalReward.eFreeSkip:
+				case (int) SCChefChallengeFinalRewardType.eRewardTypeFreeSkipOrSpeedup:
 					mHeaderText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_RWD_STS_FR_SKP_HDR",string.Empty));
 					mRemainingRewardDesc.gameObject.SetActive(true);
 					mRemainingRewardDesc.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_RWD_STS_FR_SKP_DES",string.Empty));
@@ -106,16 +106,16 @@ namespace StarChef
 					mRemainingRewardCount.SetText(SCRevChefChallengeEventManager.Instance().GetRewardCreditingRemaingAmount().ToString());
 				break;
 
-				case (int) ChefChallengeFinalReward.ePrimFreeUpgrades:
-				case (int) ChefChallengeFinalReward.eQualFreeUpgrades:
+				case (int) SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades:
+				case (int) SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades:
 					mHeaderText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_RWD_STS_FR_UPG_HDR",string.Empty));
 					mRemainingRewardDesc.gameObject.SetActive(true);
 					mRemainingRewardDesc.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_RWD_STS_FR_UPG_DES",string.Empty));
 					mRemainingRewardCount.SetText(SCRevChefChallengeEventManager.Instance().GetRewardCreditingRemaingAmount().ToString());
 				break;
 
-				case (int)ChefChallengeFinalReward.ePrimPantryDiscount:
-				case (int)ChefChallengeFinalReward.ePrimKitchenUpgradeDiscount:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc:
 					mHeaderText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_RWD_STS_DISC_HDR",string.Empty));
 					mBoosterRemaingTime.gameObject.SetActive(true);
 					isRewardBasedOnTime = true;

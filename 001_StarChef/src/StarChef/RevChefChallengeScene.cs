@@ -170,9 +170,9 @@ namespace StarChef
             // This is the first-visit tutorial. The small board is forced on regardless of event
             // length, and scrolling is turned off.
             if(!SCTutorialManager.Instance().GetIsTutorialActive()
-               && !SCTutorialManager.Instance().IsTutorialStepCompleted((uint)eREV_CHEF_CHALLENGE_TUTORIAL_STEPS.DAILY_CALENDAR_EVENT_2_WITH_COMMENTS))
+               && !SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutChefChallengeEvent_2))
             {
-                SCTutorialManager.Instance().ShowTutorialStep((uint)eREV_CHEF_CHALLENGE_TUTORIAL_STEPS.DAILY_CALENDAR_EVENT_2_WITH_COMMENTS);
+                SCTutorialManager.Instance().ShowTutorialStep((uint)SCStarChefTutorialsTags.eSCTutChefChallengeEvent_2);
                 mCloseButton.SetActive(false);
                 
                 mStickerBoard.SetActive(false);
@@ -200,8 +200,8 @@ namespace StarChef
             // The information-screen tutorial runs only after the goal-screen step is completed,
             // and only when yesterday's goal was failed or had no goal.
             if(!SCTutorialManager.Instance().GetIsTutorialActive()
-               && !SCTutorialManager.Instance().IsTutorialStepCompleted((uint)eREV_CHEF_CHALLENGE_TUTORIAL_STEPS.CHEF_CHALLENGE_INFORMATION_SCREEN)
-               && SCTutorialManager.Instance().IsTutorialStepCompleted((uint)eREV_CHEF_CHALLENGE_TUTORIAL_STEPS.CHEF_CHALLENGE_GOAL_SCREEN)) {
+               && !SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutChefChallengeEvent_8)
+               && SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutChefChallengeEvent_4)) {
                 int currentDayNum = SCRevChefChallengeEventManager.Instance().GetChefChallengeCurrentDayNumber();
 
                 // Day 1 has no previous day to check, so this step is skipped.
@@ -210,7 +210,7 @@ namespace StarChef
                     if ((lastDayStatus == (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.GOAL_FAILED_CLAIMED) ||
                         (lastDayStatus == (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.NO_GOAL_UNLOCKED)) {
 
-                        SCTutorialManager.Instance().ShowTutorialStep((uint)eREV_CHEF_CHALLENGE_TUTORIAL_STEPS.CHEF_CHALLENGE_INFORMATION_SCREEN);
+                        SCTutorialManager.Instance().ShowTutorialStep((uint)SCStarChefTutorialsTags.eSCTutChefChallengeEvent_8);
 
                         if (!SCUtilities.IsDeviceIPad()) {
                             LeanTween.delayedCall(gameObject, 1f, () => {

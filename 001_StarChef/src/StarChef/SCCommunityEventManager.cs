@@ -318,7 +318,7 @@ namespace StarChef
 
                     // Poll faster in the states where the player is watching, or where the result
                     // is about to change.
-                    if (mCommunityEventInfo.GetState() == (int)SCCommunityEventInfo.eState.ENDING ||
+                    if (mCommunityEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleting ||
                             config.IsActive() == false ||
                             (communityEventarySceneScript != null && communityEventarySceneScript.gameObject.activeSelf == true))
                     {
@@ -364,7 +364,7 @@ namespace StarChef
                     CommunityEventDialog communityEventarySceneScript = null;
                     communityEventarySceneScript = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
 
-                    if (mCommunityEventInfo.GetState() == (int)SCCommunityEventInfo.eState.ENDING ||
+                    if (mCommunityEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleting ||
                             config.IsActive() == false ||
                             (communityEventarySceneScript != null && communityEventarySceneScript.gameObject.activeSelf == true))
                     {
@@ -453,7 +453,7 @@ namespace StarChef
         //Sync event info to the server
         public void SyncEventInfoToServer()
         {
-            if (mCommunityEventInfo.GetState() != (int)SCCommunityEventInfo.eState.ENDED)
+            if (mCommunityEventInfo.GetState() != (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
             {
                 //PostRequest
                 string fbId = CFacebookHandler.SharedManager().GetUserID();
@@ -535,8 +535,8 @@ namespace StarChef
                                             // kept.
                                             if (mCommunityEventInfo.GetId() != inEventId)
                                             {
-                                                if (inEventState == (int)SCCommunityEventInfo.eState.ENDING ||
-                                                        inEventState == (int)SCCommunityEventInfo.eState.ENDED)
+                                                if (inEventState == (int)SCCommunityEventState.eSCCommunityEventStateCompleting ||
+                                                        inEventState == (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
                                                 {
                                                     return;
                                                 }
@@ -641,7 +641,7 @@ namespace StarChef
                                                     // confirms the same sink count, or when the event is
                                                     // ending or ended and further uploads no longer
                                                     // matter.
-                                                    if (mCommunityEventInfo.GetPlayerInfo().GetSinkCount() == serverSinkCount || mCommunityEventInfo.GetState() == (int)SCCommunityEventInfo.eState.ENDING || mCommunityEventInfo.GetState() == (int)SCCommunityEventInfo.eState.ENDED)
+                                                    if (mCommunityEventInfo.GetPlayerInfo().GetSinkCount() == serverSinkCount || mCommunityEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleting || mCommunityEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
                                                     {
                                                         mCommunityEventInfo.SetNeedsToSyncServer(false);
                                                     }
@@ -883,7 +883,7 @@ namespace StarChef
                         // Rewarding waits until the event has ENDED, loading has finished and none
                         // of the event dialogs is open. The server callbacks can call this
                         // repeatedly until all of these hold.
-                        if (mCommunityEventInfo.GetId() > 0 && mCommunityEventInfo.GetState() == (int)SCCommunityEventInfo.eState.ENDED && SCDialogManager.Instance.DoesDialogExists(SCDialogManager.CommunityEventRewardOutOfShiftDialog) == false && SCDialogManager.Instance.DoesDialogExists(SCDialogManager.CommunityEventRedeemAndMilestoneDialog) == false && SCDialogManager.Instance.DoesDialogExists(SCDialogManager.CommunityEventMilestoneDialog) == false && SCUserInterfaceManager.Instance().GetGameScene().IsGameLoadingCompleted() == true && SCDialogManager.Instance.DoesDialogExists(SCDialogManager.CommunityEventTutorialLeftPanelDialog) == false)
+                        if (mCommunityEventInfo.GetId() > 0 && mCommunityEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleted && SCDialogManager.Instance.DoesDialogExists(SCDialogManager.CommunityEventRewardOutOfShiftDialog) == false && SCDialogManager.Instance.DoesDialogExists(SCDialogManager.CommunityEventRedeemAndMilestoneDialog) == false && SCDialogManager.Instance.DoesDialogExists(SCDialogManager.CommunityEventMilestoneDialog) == false && SCUserInterfaceManager.Instance().GetGameScene().IsGameLoadingCompleted() == true && SCDialogManager.Instance.DoesDialogExists(SCDialogManager.CommunityEventTutorialLeftPanelDialog) == false)
                         {
                             if (mCommunityEventInfo.HasRewarded() == false)
                             {
@@ -1035,7 +1035,7 @@ namespace StarChef
                 {
                     float yieldTime = (float)inVal;
 
-                    if (mCommunityEventInfo.GetState() != (int)SCCommunityEventInfo.eState.ENDED)
+                    if (mCommunityEventInfo.GetState() != (int)SCCommunityEventState.eSCCommunityEventStateCompleted)
                     {
                         double serverRefreshDelta = SCGameTimeManager.Instance().GetCurrentTime() - mEventServerUpdateRefreshTime;
                         //Perform server refreshes based in refresh interval

@@ -723,10 +723,10 @@ namespace  StarChef
 				newDayInfo.mDayStartTime = 0.0;
 				newDayInfo.mHasShownUnlock = false;
 				newDayInfo.mHasShownGoalItemScroll = false;
-				newDayInfo.mGoalStatus = (int)SCDailyCalendarUtilManager.GoalStatus.GOAL_STATUS_LOCKED;
+				newDayInfo.mGoalStatus = (int)SCDailyCalendarGoal.eSCDailyCalendarGoalLocked;
 
 				if(currDay == 1) {
-					newDayInfo.mDifficultyLevel = (int)SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_VERY_EASY;
+					newDayInfo.mDifficultyLevel = (int)SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyVeryEasy;
 				} else {
 					newDayInfo.mDifficultyLevel = SCDailyCalendarUtilManager.Instance.GetNextGoalDifficulty(GetDailyCalendarDifficultyLevelInfo());
 				}
@@ -774,10 +774,10 @@ namespace  StarChef
 					
 					currDayInfo.mHasShownUnlock = false;
 					currDayInfo.mHasShownGoalItemScroll = false;
-					currDayInfo.mGoalStatus = (int)SCDailyCalendarUtilManager.GoalStatus.GOAL_STATUS_IN_PROGRESS;
+					currDayInfo.mGoalStatus = (int)SCDailyCalendarGoal.eSCDailyCalendarGoalActive;
 					// Day 1's generated difficulty is replaced with NONE here, so its chef-hat
 					// reward and goal counts use the NONE level.
-					currDayInfo.mDifficultyLevel = (int)SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_NONE;
+					currDayInfo.mDifficultyLevel = (int)SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyNone;
 
 					int minChefHats = SCDailyCalendarEventConfigManager.Instance.GetMinChefHat(mDailyCalendarEventDetail.mEventId);
 					int maxChefHats = SCDailyCalendarEventConfigManager.Instance.GetMaxChefHat(mDailyCalendarEventDetail.mEventId);
@@ -785,7 +785,7 @@ namespace  StarChef
 					// Chef hats are interpolated linearly from min to max by difficulty over
 					// VERY_HARD. Example: min 10, max 30, difficulty 2 and VERY_HARD at 5 gives 10
 					// + 20 × 0.4 = 18. The result is truncated to an int.
-					currDayInfo.mChefHatRewardCount = (int)(minChefHats + ((maxChefHats - minChefHats) * (currDayInfo.mDifficultyLevel * 1.0f / (int)(SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_VERY_HARD))));
+					currDayInfo.mChefHatRewardCount = (int)(minChefHats + ((maxChefHats - minChefHats) * (currDayInfo.mDifficultyLevel * 1.0f / (int)(SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyVeryHard))));
 					
 					// The event start is the aligned day start of day 1, not the moment of
 					// creation.
@@ -819,14 +819,14 @@ namespace  StarChef
 				int currMystryRewardInfoListLen = mDailyCalendarDecorOrMystryRewardInfoList.Count;
 				SCDailyCalendarRewardDayInfo currDayInfo = dailyCalendarRewardDayInfoList [currDayInfoIdx];
 
-				if (currDayInfo.mRewardType == (int)SCDailyCalendarUtilManager.DayRewardType.REWARD_TYPE_MYSTRY_ITEM ||
-				    currDayInfo.mRewardType == (int)SCDailyCalendarUtilManager.DayRewardType.REWARD_TYPE_SCATTERED_DECOR_ITEM) {
+				if (currDayInfo.mRewardType == (int)SCDailyCalendarRewardType.eDailyCalendarRewardTypeMysteryBox ||
+				    currDayInfo.mRewardType == (int)SCDailyCalendarRewardType.eDailyCalendarRewardTypeDecor) {
 					SCDailyCalendarDecorOrMystryRewardInfo dailyCalendarDecorOrMystryRewardInfo = new SCDailyCalendarDecorOrMystryRewardInfo();
 
 					dailyCalendarDecorOrMystryRewardInfo.mIndex = currMystryRewardInfoListLen;
 					dailyCalendarDecorOrMystryRewardInfo.mDayNumber = currDayInfo.mDay;
 					dailyCalendarDecorOrMystryRewardInfo.mRewardType = currDayInfo.mRewardType;
-					dailyCalendarDecorOrMystryRewardInfo.mRewardState = (int)SCDailyCalendarUtilManager.RewardState.REWARD_STATE_LOCKED;
+					dailyCalendarDecorOrMystryRewardInfo.mRewardState = (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateLocked;
 					dailyCalendarDecorOrMystryRewardInfo.mChefHatToSpend = 0;
 
 					mDailyCalendarDecorOrMystryRewardInfoList.Add(dailyCalendarDecorOrMystryRewardInfo);
@@ -864,7 +864,7 @@ namespace  StarChef
 					}
 
 					currDayInfo.mDayStartTime = currDayInfo.mGoalStartTime - dayStartDiff + 3.0;
-					currDayInfo.mGoalStatus = (int)SCDailyCalendarUtilManager.GoalStatus.GOAL_STATUS_IN_PROGRESS;
+					currDayInfo.mGoalStatus = (int)SCDailyCalendarGoal.eSCDailyCalendarGoalActive;
 
 					// This is only noted here. The unlock runs after the bundle info is refreshed
 					// below.
@@ -875,7 +875,7 @@ namespace  StarChef
 					
 					// Same chef-hat interpolation as on day 1, but using this day's stored
 					// difficulty.
-					currDayInfo.mChefHatRewardCount = (int)(minChefHats + ((maxChefHats - minChefHats) * (currDayInfo.mDifficultyLevel * 1.0f / (int)(SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_VERY_HARD))));
+					currDayInfo.mChefHatRewardCount = (int)(minChefHats + ((maxChefHats - minChefHats) * (currDayInfo.mDifficultyLevel * 1.0f / (int)(SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyVeryHard))));
 					currDayInfo.mChefHatSpendCount = 0;
 
 					// Setup Goal List
@@ -973,9 +973,9 @@ namespace  StarChef
 			// on the difficulty level.
 
 			// Since its a cutoff reference time, we need to consider added count to it
-			int cutOffTimeToGrowFruit = (int)(minGrowTimeForFruit + ((maxGrowTimeForFruit - minGrowTimeForFruit) * (diffLevel * 1.0 / (double)(SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_VERY_HARD))));
+			int cutOffTimeToGrowFruit = (int)(minGrowTimeForFruit + ((maxGrowTimeForFruit - minGrowTimeForFruit) * (diffLevel * 1.0 / (double)(SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyVeryHard))));
 
-			int cutOffTimeToGrowVeg = (int)(minGrowTimeForVeg + ((maxGrowTimeForVeg - minGrowTimeForVeg) * (diffLevel * 1.0 / (double)(SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_VERY_HARD))));
+			int cutOffTimeToGrowVeg = (int)(minGrowTimeForVeg + ((maxGrowTimeForVeg - minGrowTimeForVeg) * (diffLevel * 1.0 / (double)(SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyVeryHard))));
 
 			for(int cropListIdx = 0; cropListIdx < cropList.Count; cropListIdx++) {
 				SCGameEntity currItems = SCGameEntityManager.Instance.GetGameEntity ((uint)cropList [cropListIdx]);
@@ -984,7 +984,7 @@ namespace  StarChef
 
 					SCDailyCalendarEventGoalInfo goalInfo = new SCDailyCalendarEventGoalInfo ();
 
-					goalInfo.mGoalType = (int)SCDailyCalendarUtilManager.GoalType.GOAL_TYPE_ITEM;
+					goalInfo.mGoalType = (int)SCDailyCalendarGoalType.eDailyCalendarGoalTypeFarm;
 					goalInfo.mGoalId = cropList [cropListIdx];
 					int growTime = currItems.GetBuildTime();
 					int maxQty = SCDailyCalendarEventConfigManager.Instance.GetMaxCropQuantity(mDailyCalendarEventDetail.mEventId);
@@ -1125,7 +1125,7 @@ namespace  StarChef
 			int cutOffTimeToCook = 0;
 				
 			// Since its a cutoff reference time, we need to consider added count to it
-			cutOffTimeToCook = (int)(minCookTime + ((maxCookTime - minCookTime) * (diffLevel * 1.0 / (int)(SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_VERY_HARD))));
+			cutOffTimeToCook = (int)(minCookTime + ((maxCookTime - minCookTime) * (diffLevel * 1.0 / (int)(SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyVeryHard))));
 
 			// PERFORMING THIS CODE END: RECIPE
 
@@ -1161,7 +1161,7 @@ namespace  StarChef
 					
 					SCDailyCalendarEventGoalInfo goalInfo = new SCDailyCalendarEventGoalInfo ();
 					
-					goalInfo.mGoalType = (int)SCDailyCalendarUtilManager.GoalType.GOAL_TYPE_RECIPE;
+					goalInfo.mGoalType = (int)SCDailyCalendarGoalType.eDailyCalendarGoalTypeRecipe;
 					goalInfo.mGoalId = recipeList [recipeListIdx];
 
 					int cookTimeToUse = currRecipe.GetBuildTime();
@@ -1214,22 +1214,22 @@ namespace  StarChef
 			float cntToAdd = 0.0f;
 
 			switch(inDiffLvl) {
-			case (int)SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_NONE:
+			case (int)SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyNone:
 				cntToAdd = SCGameVariablesConfigManager.Instance ().GetDailyCalDiffLvlNonePercent () / 100.0f * inPossCnt;
 				break;
-			case (int)SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_VERY_EASY:
+			case (int)SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyVeryEasy:
 				cntToAdd = SCGameVariablesConfigManager.Instance ().GetDailyCalDiffLvlVryEasyPercent () / 100.0f * inPossCnt;
 				break;
-			case (int)SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_EASY:
+			case (int)SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyEasy:
 				cntToAdd = SCGameVariablesConfigManager.Instance ().GetDailyCalDiffLvlEasyPercent () / 100.0f * inPossCnt;
 				break;
-			case (int)SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_MEDIUM:
+			case (int)SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyMedium:
 				cntToAdd = SCGameVariablesConfigManager.Instance ().GetDailyCalDiffLvlMediumPercent () / 100.0f * inPossCnt;
 				break;
-			case (int)SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_HARD:
+			case (int)SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyHard:
 				cntToAdd = SCGameVariablesConfigManager.Instance ().GetDailyCalDiffLvlHardPercent () / 100.0f * inPossCnt;
 				break;
-			case (int)SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_VERY_HARD:
+			case (int)SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyVeryHard:
 				cntToAdd = SCGameVariablesConfigManager.Instance ().GetDailyCalDiffLvlVryHardPercent () / 100.0f * inPossCnt;
 				break;
 			default:
@@ -1249,9 +1249,9 @@ namespace  StarChef
 				SCDailyCalendarDayInfo currDayInfo = mDailyCalendarDayInfoList [currDayInfoIdx];
 
 				if(currDayInfo.mDayNumber == mDailyCalendarEventDetail.mDayNumber) {
-					if(currDayInfo.mGoalStatus == (int)SCDailyCalendarUtilManager.GoalStatus.GOAL_STATUS_IN_PROGRESS) {
+					if(currDayInfo.mGoalStatus == (int)SCDailyCalendarGoal.eSCDailyCalendarGoalActive) {
 						// Just mark the goal in the current day info as failed
-						currDayInfo.mGoalStatus = (int)SCDailyCalendarUtilManager.GoalStatus.GOAL_STATUS_FAILED;
+						currDayInfo.mGoalStatus = (int)SCDailyCalendarGoal.eSCDailyCalendarGoalFailed;
 
 						bool isDecorOrMystryRewardDay = IsDailyCalendarRewardDay (mDailyCalendarDayInfoList[currDayInfoIdx].mDayNumber);
 
@@ -1300,10 +1300,10 @@ namespace  StarChef
 					SCDailyCalendarDayInfo currDayInfo = mDailyCalendarDayInfoList [currDayInfoIdx];
 
 					if(currDayInfo.mDayNumber == currDayNum) {
-						if(currDayInfo.mGoalStatus == (int)SCDailyCalendarUtilManager.GoalStatus.GOAL_STATUS_LOCKED) {
+						if(currDayInfo.mGoalStatus == (int)SCDailyCalendarGoal.eSCDailyCalendarGoalLocked) {
 							currDayInfo.mHasShownUnlock = true;
 							currDayInfo.mHasShownGoalItemScroll = true;
-							currDayInfo.mGoalStatus = (int)SCDailyCalendarUtilManager.GoalStatus.GOAL_STATUS_UNATTEMPTED;
+							currDayInfo.mGoalStatus = (int)SCDailyCalendarGoal.eSCDailyCalendarGoalNotAttempted;
 
 							bool isDecorOrMystryRewardDay = IsDailyCalendarRewardDay (currDayNum);
 
@@ -1351,7 +1351,7 @@ namespace  StarChef
 				// Get the goal status of the current day to check weather the user has completed the goal or not
 				int goalStatusOfCurrDay = GetDailyCalendarGoalStatusForDay(currDay);
 
-				if(goalStatusOfCurrDay == (int)SCDailyCalendarUtilManager.GoalStatus.GOAL_STATUS_COMPLETE) {
+				if(goalStatusOfCurrDay == (int)SCDailyCalendarGoal.eSCDailyCalendarGoalCompleted) {
 					isCompleted = true;
 				}
 			}
@@ -1693,7 +1693,7 @@ namespace  StarChef
 
 		public int GetDailyCalendarDifficultyLevelForDay(int inDay)
 		{
-			int difficultyLevel = (int)SCDailyCalendarUtilManager.DifficultyLevel.DIFFICULTY_LEVEL_VERY_EASY;
+			int difficultyLevel = (int)SCDailyCalendarDifficulty.eSCDailyCalendarDifficultyVeryEasy;
 			
 			for(int currIdx = 0; currIdx < mDailyCalendarDayInfoList.Count; currIdx++) {
 				if(mDailyCalendarDayInfoList[currIdx].mDayNumber == inDay) {
@@ -1768,19 +1768,19 @@ namespace  StarChef
 
 			// A per-user grow time from the server overrides the global crop duration only when it
 			// is positive.
-			if(mDifLvl == (int)SCDailyCalendarUtilManager.ChefChallengeDifficultyLevel.CHEF_CHALLENGE_DIFF_LVL_EASY) {
+			if(mDifLvl == (int)ChefChallengeDifficultyLevel.eChefChallengeDifficultyLevelEasy) {
 				int easyGrowTime = SCUserDetailsManager.Instance.GetChefChallengeEasyGrowTime ();
 
 				if(easyGrowTime > 0) {
 					duration = easyGrowTime;
 				}
-			} else if(mDifLvl == (int)SCDailyCalendarUtilManager.ChefChallengeDifficultyLevel.CHEF_CHALLENGE_DIFF_LVL_MEDIUM) {
+			} else if(mDifLvl == (int)ChefChallengeDifficultyLevel.eChefChallengeDifficultyLevelMedium) {
 				int mediumGrowTime = SCUserDetailsManager.Instance.GetChefChallengeMediumGrowTime ();
 
 				if(mediumGrowTime > 0) {
 					duration = mediumGrowTime;
 				}
-			} else if(mDifLvl == (int)SCDailyCalendarUtilManager.ChefChallengeDifficultyLevel.CHEF_CHALLENGE_DIFF_LVL_HARD) {
+			} else if(mDifLvl == (int)ChefChallengeDifficultyLevel.eChefChallengeDifficultyLevelHard) {
 				int hardGrowTime = SCUserDetailsManager.Instance.GetChefChallengeHardGrowTime ();
 
 				if(hardGrowTime > 0) {
@@ -1798,19 +1798,19 @@ namespace  StarChef
 			
 			int mDifLvl = SCUserDetailsManager.Instance.GetChefChallengeDifficultyLevel ();
 
-			if(mDifLvl == (int)SCDailyCalendarUtilManager.ChefChallengeDifficultyLevel.CHEF_CHALLENGE_DIFF_LVL_EASY) {
+			if(mDifLvl == (int)ChefChallengeDifficultyLevel.eChefChallengeDifficultyLevelEasy) {
 				int easyCookTime = SCUserDetailsManager.Instance.GetChefChallengeEasyCookTime ();
 
 				if(easyCookTime > 0) {
 					duration = easyCookTime;
 				}
-			} else if(mDifLvl == (int)SCDailyCalendarUtilManager.ChefChallengeDifficultyLevel.CHEF_CHALLENGE_DIFF_LVL_MEDIUM) {
+			} else if(mDifLvl == (int)ChefChallengeDifficultyLevel.eChefChallengeDifficultyLevelMedium) {
 				int mediumCookTime = SCUserDetailsManager.Instance.GetChefChallengeMediumCookTime ();
 
 				if(mediumCookTime > 0) {
 					duration = mediumCookTime;
 				}
-			} else if(mDifLvl == (int)SCDailyCalendarUtilManager.ChefChallengeDifficultyLevel.CHEF_CHALLENGE_DIFF_LVL_HARD) {
+			} else if(mDifLvl == (int)ChefChallengeDifficultyLevel.eChefChallengeDifficultyLevelHard) {
 				int hardCookTime = SCUserDetailsManager.Instance.GetChefChallengeHardCookTime ();
 
 				if(hardCookTime > 0) {
@@ -2348,7 +2348,7 @@ namespace  StarChef
 			SCGameEntity ent = SCGameEntityManager.Instance.GetGameEntity ((uint)entId);
 			
 			if (ent != null) {
-				if(goalType == (int)SCDailyCalendarUtilManager.GoalType.GOAL_TYPE_ITEM) {
+				if(goalType == (int)SCDailyCalendarGoalType.eDailyCalendarGoalTypeFarm) {
 					int xpToAdd = ent.GetXPGain ();
 					
 					xpVlaueToReturn = xpToAdd * inCount;
@@ -2392,7 +2392,7 @@ namespace  StarChef
 		/// </summary>
 		public void SetDayGoalComplete()
 		{
-			SetDailyCalendarGoalStatusForDay (mDailyCalendarEventDetail.mDayNumber, (int)SCDailyCalendarUtilManager.GoalStatus.GOAL_STATUS_COMPLETE);
+			SetDailyCalendarGoalStatusForDay (mDailyCalendarEventDetail.mDayNumber, (int)SCDailyCalendarGoal.eSCDailyCalendarGoalCompleted);
 
 			bool isDecorOrMystryRewardDay = IsDailyCalendarRewardDay (mDailyCalendarEventDetail.mDayNumber);
 
@@ -2415,8 +2415,8 @@ namespace  StarChef
 			int rewardIndex = GetDecorOrMystryRewardIndexIfExistForDay (inDay);
 
 			// A collected reward is never moved back to unlocked.
-			if (rewardIndex >= 0 && mDailyCalendarDecorOrMystryRewardInfoList [rewardIndex].mRewardState != (int)SCDailyCalendarUtilManager.RewardState.REWARD_STATE_COLLECTED) {
-				UpdateDailyCalendarDecorOrMystryRewardState (rewardIndex, (int)SCDailyCalendarUtilManager.RewardState.REWARD_STATE_UNLOCKED);
+			if (rewardIndex >= 0 && mDailyCalendarDecorOrMystryRewardInfoList [rewardIndex].mRewardState != (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateComplete) {
+				UpdateDailyCalendarDecorOrMystryRewardState (rewardIndex, (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateActive);
 			}
 		}
 
@@ -2490,7 +2490,7 @@ namespace  StarChef
 				if (mDailyCalendarDecorOrMystryRewardInfoList [currIdx].mIndex == inIndex) {
 					mDailyCalendarDecorOrMystryRewardInfoList [currIdx].mRewardState = inState;
 
-					if (inState == (int)SCDailyCalendarUtilManager.RewardState.REWARD_STATE_UNLOCKED) {
+					if (inState == (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateActive) {
 						// The chef hats to spend depend on the hats earned since the previous reward day
 						int previousRewardDay = SCDailyCalendarEventConfigManager.Instance.GetPreviousRewardDayForDay (mDailyCalendarEventDetail.mEventId, mDailyCalendarDecorOrMystryRewardInfoList [currIdx].mDayNumber);
 
@@ -2521,7 +2521,7 @@ namespace  StarChef
 			bool isAllUnlocked = true;
 
 			for(int currIdx = 0; currIdx < mDailyCalendarDecorOrMystryRewardInfoList.Count; currIdx++) {
-				if (mDailyCalendarDecorOrMystryRewardInfoList [currIdx].mRewardState != (int)SCDailyCalendarUtilManager.RewardState.REWARD_STATE_COLLECTED) {
+				if (mDailyCalendarDecorOrMystryRewardInfoList [currIdx].mRewardState != (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateComplete) {
 					isAllUnlocked = false;
 
 					break;
@@ -2541,7 +2541,7 @@ namespace  StarChef
 			// unattempted day in that range is skipped.
 			for(int dayIdx = inDay; dayIdx <= currDay; dayIdx++) {
 				// the first unattempted day is not counted
-				if (GetDailyCalendarGoalStatusForDay (dayIdx) == (int)SCDailyCalendarUtilManager.GoalStatus.GOAL_STATUS_UNATTEMPTED && !hasSkippedUnattemptedDay) {
+				if (GetDailyCalendarGoalStatusForDay (dayIdx) == (int)SCDailyCalendarGoal.eSCDailyCalendarGoalNotAttempted && !hasSkippedUnattemptedDay) {
 					hasSkippedUnattemptedDay = true;
 				} else {
 					chefHatCount += GetDailyCalendarChefHatRewardCountForDay (dayIdx);
@@ -2913,7 +2913,7 @@ namespace  StarChef
 			// Reward states are looked up by index 0 up to the block count, which assumes the
 			// indexes match the list positions.
 			for(int rewardIterator = 0; rewardIterator < GetDailyCalendarBlockToCollectCount(); rewardIterator++) {
-				if(GetDailyCalendarDecorOrMystryRewardState(rewardIterator) == (int)SCDailyCalendarUtilManager.RewardState.REWARD_STATE_UNLOCKED) {
+				if(GetDailyCalendarDecorOrMystryRewardState(rewardIterator) == (int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateActive) {
 					isAvailable = true;
 					break;
 				}

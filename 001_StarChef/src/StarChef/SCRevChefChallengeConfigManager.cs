@@ -579,10 +579,10 @@ namespace StarChef
                 SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
                 
                 // check whether the event uses secondary rewards
-                if (eventInfo.mFinalRewardType == (int)SCChefChallengeRewardType.eRewardTypeChefHat || 
-                    eventInfo.mFinalRewardType == (int)SCChefChallengeRewardType.eRewardTypeStarCash)
+                if (eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc || 
+                    eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades)
                 {
-                    // Chef hat and star cash final rewards share this unlock gate entity.
+                    // Workshop rewards are gated by the workshop entity.
                     SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity (10187u);
                     if (gameEntity != null)
                     {
@@ -595,11 +595,10 @@ namespace StarChef
                         }
                     }
                 }
-                else if (eventInfo.mFinalRewardType == (int)SCChefChallengeRewardType.eRewardTypeChefHatBarrel || 
-                         eventInfo.mFinalRewardType == (int)SCChefChallengeRewardType.eRewardTypeRecipeChest)
+                else if (eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc || 
+                         eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades)
                 {
-                    // Chef hat barrel and recipe chest final rewards share this second unlock gate
-                    // entity.
+                    // Academy rewards are gated by the academy entity.
                     SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity (10190u);
                     if (gameEntity != null)
                     {

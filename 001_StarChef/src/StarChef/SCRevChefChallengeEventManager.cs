@@ -3385,43 +3385,43 @@ namespace StarChef
 			}
 			
 			switch (SCRevChefChallengeConfigManager.Instance().GetFinalRewardType(eventId, IsUsingSecondaryReward())) {
-			case (int)SCChefChallengeRewardType.eSCRewPiL:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypePIL:
 				skinName = "vip_luxury";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewAcademyDiscount:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc:
 				skinName = "academy_tag";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewAcademyUpgrade:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades:
 				skinName = "academy_medal";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewXp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeXPRewards:
 				skinName = "xp";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewGoodie:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeGoodieRewards:
 				skinName = "goodies";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterXp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP:
 				skinName = "xp_booster";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterCoin:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin:
 				skinName = "coin_booster";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterCock:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking:
 				skinName = "cook_booster";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterGoodie:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterGoodies:
 				skinName = "goodies_booster";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewFreeCrpRecp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeRecipeOrCrop:
 				skinName = "free_recipe";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewFreeSkipNSpdUp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeSkipOrSpeedup:
 				skinName = "cook_speed";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewWorkhopDiscount:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc:
 				skinName = "workshop_tag";
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewWorkshopUpgrade:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades:
 				skinName = "workshop_medal";
 				break;
 			}
@@ -3446,43 +3446,43 @@ namespace StarChef
 			}
 			if (eventId > 0) {
 				switch (SCRevChefChallengeConfigManager.Instance().GetFinalRewardType(eventId, IsUsingSecondaryReward())) {
-				case (int)SCChefChallengeRewardType.eSCRewPiL:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypePIL:
 					itemName = "reward_vip_luxury";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewAcademyDiscount:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc:
 					itemName = "reward_academy_01";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewAcademyUpgrade:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades:
 					itemName = "reward_academy_02";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewXp:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeXPRewards:
 					itemName = "reward_xp";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewGoodie:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeGoodieRewards:
 					itemName = "reward_goodies";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterXp:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP:
 					itemName = "reward_xp_booster";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterCoin:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin:
 					itemName = "reward_coin_booster";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterCock:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking:
 					itemName = "reward_cook_booster";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterGoodie:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterGoodies:
 					itemName = "reward_goodies_booster";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewFreeCrpRecp:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeRecipeOrCrop:
 					itemName = "reward_recipe";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewFreeSkipNSpdUp:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeSkipOrSpeedup:
 					itemName = "reward_cook_speed";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewWorkhopDiscount:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc:
 					itemName = "reward_workshop_01";
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewWorkshopUpgrade:
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades:
 					itemName = "reward_workshop_02";
 					break;
 				}
@@ -3618,43 +3618,43 @@ namespace StarChef
 			if(null != mEventRewardInfo)
 			{
 				switch (mEventRewardInfo.mRewardType) {
-				case (int)SCChefChallengeRewardType.eSCRewPiL: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypePIL: 
 					CheckAndUpdatePILReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewAcademyDiscount: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc: 
 					CheckAndUpdateAcademyPerDiscountReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewAcademyUpgrade: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades: 
 					CheckAndUpdateFreeAcademyUpgradeReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewXp: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeXPRewards: 
 					CheckAndUpdateXPReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewGoodie: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeGoodieRewards: 
 					CheckAndUpdateGoodieReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterXp: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP: 
 					CheckAndUpdateBoosterPerXPReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterCoin: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin: 
 					CheckAndUpdateBoosterPerCoinReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterCock: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking: 
 					CheckAndUpdateBoosterFasterCookingReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterGoodie: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterGoodies: 
 					CheckAndUpdateBoosterFasterGoodieReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewFreeCrpRecp: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeRecipeOrCrop: 
 					CheckAndUpdateFreeRecipeOrCropReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewFreeSkipNSpdUp: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeSkipOrSpeedup: 
 					CheckAndUpdateFreeSkipOrSpeedupReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewWorkhopDiscount: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc: 
 					CheckAndUpdateWorkshopPerDiscountReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewWorkshopUpgrade: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades: 
 					CheckAndUpdateWorkshopUpgradeReward();
 					break;
 				}
@@ -3671,43 +3671,43 @@ namespace StarChef
 			if(null != mEventRewardInfo)
 			{
 				switch (mEventRewardInfo.mRewardType) {
-				case (int)SCChefChallengeRewardType.eSCRewPiL: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypePIL: 
 					CreditPILReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewAcademyDiscount: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc: 
 					CreditAcademyPerDiscountReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewAcademyUpgrade: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades: 
 					CreditFreeAcademyUpgradeReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewXp: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeXPRewards: 
 					CreditXpReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewGoodie: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeGoodieRewards: 
 					CreditGoodieReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterXp: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP: 
 					CreditBoosterPerXPReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterCoin: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin: 
 					CreditBoosterPerCoinReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterCock: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking: 
 					CreditBoosterFasterCookingReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewBoosterGoodie: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterGoodies: 
 					CreditBoosterFasterGoodieReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewFreeCrpRecp: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeRecipeOrCrop: 
 					CreditFreeRecipeOrCropReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewFreeSkipNSpdUp: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeSkipOrSpeedup: 
 					CreditFreeSkipOrSpeedupReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewWorkhopDiscount: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc: 
 					CreditWorkshopPerDiscountReward();
 					break;
-				case (int)SCChefChallengeRewardType.eSCRewWorkshopUpgrade: 
+				case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades: 
 					CreditWorkshopUpgradeReward();
 					break;
 				}
@@ -4166,52 +4166,52 @@ namespace StarChef
 
 		public bool IsEnabledRewardPIL()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewPiL);
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypePIL);
 		}
 
 		public bool IsEnabledRewardAcademyTrainDiscount()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewAcademyDiscount);
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc);
 		}
 
 		public bool IsEnabledRewardAcademyFreeUpgarade()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewAcademyUpgrade);
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades);
 		}
 
 		public bool IsEnabledRewardWorkshopTrainDiscount()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewWorkhopDiscount);
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc);
 		}
 
 		public bool IsEnabledRewardWorkshopFreeUpgarade()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewWorkshopUpgrade);
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades);
 		}
 
 		public bool IsEnabledRewardBoosterXP()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewBoosterXp);
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP);
 		}
 
 		public bool IsEnabledRewardBoosterCoin()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewBoosterCoin);
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin);
 		}
 
 		public bool IsEnabledRewardBoosterFasterCooking()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewBoosterCock);
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking);
 		}
 
 		public bool IsEnabledRewardBoosterFasterGoodie()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewBoosterGoodie);
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterGoodies);
 		}
 
 		public bool IsEnabledRewardFreeSkipOrSpeedup()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewFreeSkipNSpdUp);
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeFreeSkipOrSpeedup);
 		}
 
 		/// <summary>
@@ -4236,34 +4236,34 @@ namespace StarChef
 		/// </summary>
 		public bool IsEnabledAnyBoosterReward()
 		{
-			return IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewBoosterCoin) 
-			|| IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewBoosterXp) 
-			|| IsRewardTypeEnabled((int)SCChefChallengeRewardType.eSCRewBoosterCock); 
+			return IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin) 
+			|| IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP) 
+			|| IsRewardTypeEnabled((int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking); 
 		}
 
 		public void AddToAcademyTrainDiscountCount()
 		{
-			AddToRewardCreditedCount ((int)SCChefChallengeRewardType.eSCRewAcademyDiscount);
+			AddToRewardCreditedCount ((int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc);
 		}
 		
 		public void AddToAcademyFreeUpgaradeCount()
 		{
-			AddToRewardCreditedCount ((int)SCChefChallengeRewardType.eSCRewAcademyUpgrade);
+			AddToRewardCreditedCount ((int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades);
 		}
 
 		public void AddToWorkshopTrainDiscountCount()
 		{
-			AddToRewardCreditedCount ((int)SCChefChallengeRewardType.eSCRewWorkhopDiscount);
+			AddToRewardCreditedCount ((int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc);
 		}
 		
 		public void AddToWorkshopFreeUpgaradeCount()
 		{
-			AddToRewardCreditedCount ((int)SCChefChallengeRewardType.eSCRewWorkshopUpgrade);
+			AddToRewardCreditedCount ((int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades);
 		}
 		
 		public void AddToFreeSkipOrSpeedupCount()
 		{
-			AddToRewardCreditedCount ((int)SCChefChallengeRewardType.eSCRewFreeSkipNSpdUp);
+			AddToRewardCreditedCount ((int)SCChefChallengeFinalRewardType.eRewardTypeFreeSkipOrSpeedup);
 		}
 	
 		/// <summary>
@@ -4293,7 +4293,7 @@ namespace StarChef
 		public void EnableChefChallengeRewardBooster()
 		{
 			int rewardType = mEventRewardInfo.mRewardType;
-			if (rewardType == (int)SCChefChallengeRewardType.eSCRewBoosterCock) {
+			if (rewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking) {
 				
 				List<SCGameObject> stationObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntityType (SCGameEntityTypes.eSCGameEntityTypeAppliance);
 				for (int index = 0; index < stationObjectList.Count; index++) 
@@ -4324,8 +4324,8 @@ namespace StarChef
 						} 
 					}
 				}   
-			} else if (rewardType == (int)SCChefChallengeRewardType.eSCRewBoosterCoin ||
-			           rewardType == (int)SCChefChallengeRewardType.eSCRewBoosterXp) {
+			} else if (rewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin ||
+			           rewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP) {
 				// The list is appended to, so AddRange changes whatever list GetPendingOrders
 				// returned.
 				List<SCOrder> pendingOrderlist = SCOrderManager.Instance.GetPendingOrders(SCApplianceSubTypes.eSCApplianceOrderWheel);
@@ -4336,12 +4336,12 @@ namespace StarChef
 				for(int index = 0; index < pendingOrderlist.Count; ++index)
 				{
 					SCOrder order = pendingOrderlist[index];
-					if(rewardType == (int)SCChefChallengeRewardType.eSCRewBoosterCoin && !order.GetChefChallengeRewardBoosterCoinApplied())
+					if(rewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin && !order.GetChefChallengeRewardBoosterCoinApplied())
 					{
 						order.SetCoinPoints(GetRewardMultiplierValue(order.GetCoinPoints()));
 						order.SetChefChallengeRewardBoosterCoinApplied(true);
 					}
-					if(rewardType == (int)SCChefChallengeRewardType.eSCRewBoosterXp && !order.GetChefChallengeRewardBoosterXpApplied())
+					if(rewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP && !order.GetChefChallengeRewardBoosterXpApplied())
 					{
 						order.SetXpPoints(GetRewardMultiplierValue(order.GetXpPoints()));
 						order.SetChefChallengeRewardBoosterXpApplied(true);
@@ -5255,10 +5255,10 @@ namespace StarChef
 					string notiLocString = "LOC_NOTI_CHF_CHLLN_REWD_RDY";
 					
 					switch (mEventRewardInfo.mRewardType) {
-					case (int)SCChefChallengeRewardType.eSCRewBoosterXp:
-					case (int)SCChefChallengeRewardType.eSCRewBoosterCoin:
-					case (int)SCChefChallengeRewardType.eSCRewBoosterCock:
-					case (int)SCChefChallengeRewardType.eSCRewBoosterGoodie:
+					case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP:
+					case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin:
+					case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking:
+					case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterGoodies:
 						notiLocString = "LOC_NOTI_CHF_CHLLN_BOOST_REWD_RDY";
 						break;
 					default:
@@ -5447,51 +5447,51 @@ namespace StarChef
 			int rewType = SCRevChefChallengeConfigManager.Instance().GetFinalRewardType(eventId, IsUsingSecondaryReward());
 			int rewMulti = SCRevChefChallengeConfigManager.Instance().GetFinalRewardPercentOrMultiplier(eventId, IsUsingSecondaryReward());
 			switch (rewType) {
-			case (int)SCChefChallengeRewardType.eSCRewAcademyDiscount:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_ADMY_DISC_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG, rewMulti);
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewAcademyUpgrade:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_ADMY_UPG_ED",string.Empty);			
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG);
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewXp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeXPRewards:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_XP_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG);
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewGoodie:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeGoodieRewards:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_GOODIE_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG);	
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterXp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_BOOST_XP_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewMulti, GetTimeDescriptionStringFor(rewARG));
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterCoin:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_BOOST_COIN_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewMulti,  GetTimeDescriptionStringFor(rewARG));
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterCock:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_FST_COOK_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewMulti,  GetTimeDescriptionStringFor(rewARG));
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterGoodie:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterGoodies:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_FST_GOODIE_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewMulti, GetTimeDescriptionStringFor(rewARG));
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewFreeCrpRecp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeRecipeOrCrop:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_FREE_ITEM_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG);		
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewFreeSkipNSpdUp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeSkipOrSpeedup:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_SPEED_UP_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG);		
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewWorkhopDiscount:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_WRKSP_DISC_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG, rewMulti);		
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewWorkshopUpgrade:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_WRKSP_UPG_ED",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG);
 				break;
@@ -5513,51 +5513,51 @@ namespace StarChef
 			int rewFreq = SCRevChefChallengeConfigManager.Instance().GetFinalRewardFrequency(eventId, IsUsingSecondaryReward());
 			
 			switch (rewType) {
-			case (int)SCChefChallengeRewardType.eSCRewAcademyDiscount:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_ADMY_DISC",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewFreq, rewMulti);
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewAcademyUpgrade:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_ADMY_UPG",string.Empty);			
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG, rewFreq);
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewXp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeXPRewards:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_XP",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG, rewFreq);
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewGoodie:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeGoodieRewards:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_GOODIE",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG, rewFreq);	
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterXp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerXP:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_BOOST_XP",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewMulti, GetTimeDescriptionStringFor(rewARG), rewFreq);
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterCoin:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterPerCoin:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_BOOST_COIN",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewMulti,  GetTimeDescriptionStringFor(rewARG), rewFreq);
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterCock:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterCooking:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_FST_COOK",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewMulti,  GetTimeDescriptionStringFor(rewARG), rewFreq);
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewBoosterGoodie:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeBoosterFasterGoodies:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_FST_GOODIE",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewMulti, GetTimeDescriptionStringFor(rewARG), rewFreq);
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewFreeCrpRecp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeRecipeOrCrop:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_FREE_ITEM",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG, rewFreq);		
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewFreeSkipNSpdUp:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeSkipOrSpeedup:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_SPEED_UP",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG, rewFreq);		
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewWorkhopDiscount:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_WRKSP_DISC",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewFreq, rewMulti);		
 				break;
-			case (int)SCChefChallengeRewardType.eSCRewWorkshopUpgrade:
+			case (int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades:
 				locString = CLocalizationManager.Instance().GetLocalizedStringForKey("CHF_CHN_RWD_WRKSP_UPG",string.Empty);
 				descString = Neuron.CUtilities.CStringWithFormat(locString, rewARG, rewFreq);
 				break;
