@@ -88,10 +88,10 @@ namespace StarChef
             int rewardGoodies = SCDailyCalendarEventConfigManager.Instance.GetMysteryBoxRewardGoodies(eventId);
 
             List<KeyValuePair<int,int>> entityList = new List<KeyValuePair<int, int>>();
-            entityList.Add(new KeyValuePair<int, int>((int)eEntityID.STARCHEF_COINS, rewardCoins));
-            entityList.Add(new KeyValuePair<int, int>((int)eEntityID.STARCHEF_XP, rewardXp));
-            entityList.Add(new KeyValuePair<int, int>((int)eEntityID.STARCHEF_CASH, rewardCash));
-            entityList.Add(new KeyValuePair<int, int>((int)eEntityID.STARCHEF_GOODIES, rewardGoodies));
+            entityList.Add(new KeyValuePair<int, int>((int)SCGameEntityId.eSCGameEntityIdCollectibleCoins, rewardCoins));
+            entityList.Add(new KeyValuePair<int, int>((int)SCGameEntityId.eSCGameEntityIdCollectibleXP, rewardXp));
+            entityList.Add(new KeyValuePair<int, int>((int)SCGameEntityId.eSCGameEntityIdCollectibleCash, rewardCash));
+            entityList.Add(new KeyValuePair<int, int>((int)SCGameEntityId.eSCGameEntityIdCollectibleGoodies, rewardGoodies));
 
             // Random.Range with ints excludes the upper bound, so index is 0 to 3 and exactly one
             // of the four rewards is dropped; e.g. index 2 removes cash, leaving coins, XP and
@@ -99,10 +99,10 @@ namespace StarChef
             int index = UnityEngine.Random.Range(0, 4);
             entityList.RemoveAt(index);
 
-            SceneHandler.Instance().ShowEntityCollectionDialog(entityList, (int)eDialogSceneID.EntityCollectionOverlay, 90);
+            SceneHandler.Instance().ShowEntityCollectionDialog(entityList, SceneHandler.SceneType.EntityCollectionDialog, 90);
 
             SCUserInterfaceScene parentScene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();
-            EntityCollectionDialog entityCollDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>((int)eDialogSceneID.EntityCollectionOverlay);
+            EntityCollectionDialog entityCollDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(SceneHandler.SceneType.EntityCollectionDialog);
             // The finish callback is attached only if the overlay dialog can be found, so
             // parentScene is reached only then.
             if (entityCollDialog != null)

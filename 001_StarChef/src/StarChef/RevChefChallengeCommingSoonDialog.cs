@@ -148,7 +148,7 @@ namespace StarChef
 				}
 				else if( mEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems )
 				{
-					string mImagePath = SCGameEntityManager.Instance.GetImagePath( SCGameEntityTypes.eSCGameEntityTypeIngredients ) + "/" + mEntity.GetIngredientImageName();
+					string mImagePath = SCGameEntityManager.Instance.GetImagePath( SCGameEntityTypes.eSCGameEntityTypeIngredients, 0 ) + "/" + mEntity.GetIngredientImageName();
 					UIUtilities.FillImage( mGoalListItemsTag[i].mGoalItemImage, mImagePath, null, "gen_texture/", true );
 				}
 

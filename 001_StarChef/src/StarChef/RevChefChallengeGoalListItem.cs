@@ -72,7 +72,7 @@ namespace StarChef
 				mRecipe.gameObject.SetActive(false);
 				mCropImage.gameObject.SetActive(false);
 
-				if (iconType == (int)SCGoalTypes.RECIPE)
+				if (iconType == (int)SCChefChallengeDailyGoalItemType.eItemTypeRecipe)
 				{
 					var recipe = SCGameEntityManager.Instance.GetGameEntity((uint)inItemd);
 					if (recipe != null)
@@ -85,14 +85,14 @@ namespace StarChef
 					mRecipeCropName.SetText(recipeName);
 
 				}
-				else if (iconType == (int)SCGoalTypes.CROP)
+				else if (iconType == (int)SCChefChallengeDailyGoalItemType.eItemTypeFarm)
 				{
 					var ingredient = SCGameEntityManager.Instance.GetGameEntity((uint)inItemd);
 					if (ingredient != null)
 					{
 
 						mCropImage.gameObject.SetActive(true);
-						var imagePath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients);
+						var imagePath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients, 0);
 						imagePath = imagePath + "/" + ingredient.GetIngredientImageName();
 						UIUtilities.FillImage(mCropImage, imagePath, null, "gen_texture/");
 						mCropImage.preserveAspect = true;
@@ -113,7 +113,7 @@ namespace StarChef
 					mItemTap.SetActive(false);
 
 					UnityEngine.Material stencilMaterial = (UnityEngine.Resources.Load("Materials/StencilGrey", typeof(UnityEngine.Material)) as UnityEngine.Material);
-					if (iconType == (int)SCGoalTypes.RECIPE)
+					if (iconType == (int)SCChefChallengeDailyGoalItemType.eItemTypeRecipe)
 					{
 						mRecipe.material = stencilMaterial;
 						if (mRecipe.transform.childCount > 0)
@@ -121,7 +121,7 @@ namespace StarChef
 							mRecipe.transform.GetChild(0).GetComponent<Image>().material = stencilMaterial;
 						}
 					}
-					else if (iconType == (int)SCGoalTypes.CROP)
+					else if (iconType == (int)SCChefChallengeDailyGoalItemType.eItemTypeFarm)
 					{
 						mCropImage.material = stencilMaterial;
 					}
@@ -132,12 +132,12 @@ namespace StarChef
 		private int GetItemInStoreCount(int inGoalItemId, int inGoalType)
 		{
 			int itemStorageCount = 0;
-			if (inGoalType == (int)SCGoalTypes.RECIPE)
+			if (inGoalType == (int)SCChefChallengeDailyGoalItemType.eItemTypeRecipe)
 			{
 				var cookedRecipes = SCGameStateManager.Instance.GetCookedRecipes();
 				itemStorageCount = (int)(cookedRecipes.ContainsKey((uint)inGoalItemId) ? cookedRecipes[(uint)inGoalItemId] : 0);
 			}
-			else if (inGoalType == (int)SCGoalTypes.CROP)
+			else if (inGoalType == (int)SCChefChallengeDailyGoalItemType.eItemTypeFarm)
 			{
 				var availableIngredients = SCGameStateManager.Instance.GetAvailableIngredients();
 				itemStorageCount = (int)(availableIngredients.ContainsKey((uint)inGoalItemId) ? availableIngredients[(uint)inGoalItemId] : 0);
@@ -179,13 +179,13 @@ namespace StarChef
 				// completion flag below returns true on this path.
 				SCRevChefChallengeEventManager.Instance().SetHasCompletedChefChallengeGoalItemAtIndex(mItemIndex, true);
 				mSelectedItemAddedCount = itemNeededCount;
-				if (iconType == (int)SCGoalTypes.RECIPE)
+				if (iconType == (int)SCChefChallengeDailyGoalItemType.eItemTypeRecipe)
 				{
 					// The full required count is deducted even on the instant path, where fewer
 					// may be held.
 					SCGameStateManager.Instance.UseRecipe((uint)inItemId, itemNeededCount);
 				}
-				else if (iconType == (int)SCGoalTypes.CROP)
+				else if (iconType == (int)SCChefChallengeDailyGoalItemType.eItemTypeFarm)
 				{
 					SCGameStateManager.Instance.UseIngredient((uint)inItemId, itemNeededCount);
 				}
@@ -412,17 +412,17 @@ namespace StarChef
 			// Reward progress is credited at the start of the animation, not when it ends.
 			SCCollectiblesConfigManager.Instance().UpdateCollectibleToBeCollected(12010, collectibleProgress, false);
 
-			if (iconType == (int)SCGoalTypes.RECIPE)
+			if (iconType == (int)SCChefChallengeDailyGoalItemType.eItemTypeRecipe)
 			{
 				isItemARecipe = true;
 				SCGameObjectManager.Instance.FillRecipeForElement(mConsumedAttributeIcon, inItemd, SCCookStates.eSCCookStateComplete, true);
 			}
-			else if (iconType == (int)SCGoalTypes.CROP)
+			else if (iconType == (int)SCChefChallengeDailyGoalItemType.eItemTypeFarm)
 			{
 				var ingredient = SCGameEntityManager.Instance.GetGameEntity((uint)inItemd);
 				if (ingredient != null)
 				{
-					var imagePath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients);
+					var imagePath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients, 0);
 					imagePath = imagePath + "/" + ingredient.GetIngredientImageName();
 					UIUtilities.FillImage(mConsumedAttributeIcon, imagePath, null, "gen_texture/");
 					mConsumedAttributeIcon.preserveAspect = true;

@@ -207,8 +207,8 @@ namespace StarChef
                 // Day 1 has no previous day to check, so this step is skipped.
                 if (currentDayNum > 1) {
                     int lastDayStatus = SCRevChefChallengeEventManager.Instance().GetChefChallengeGoalStatusForDay(currentDayNum - 1);
-                    if ((lastDayStatus == (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.GOAL_FAILED_CLAIMED) ||
-                        (lastDayStatus == (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.NO_GOAL_UNLOCKED)) {
+                    if ((lastDayStatus == (int)SCChefChallengeDailyGoalStatus.eSCStatusFailed) ||
+                        (lastDayStatus == (int)SCChefChallengeDailyGoalStatus.eSCStatusNotAttempted)) {
 
                         SCTutorialManager.Instance().ShowTutorialStep((uint)SCStarChefTutorialsTags.eSCTutChefChallengeEvent_8);
 
@@ -405,12 +405,12 @@ namespace StarChef
             int statusOfDay = SCRevChefChallengeEventManager.Instance().GetChefChallengeGoalStatusForDay(dayCellNum);
             
             // Locked days only show the fly-up message; no scene is opened.
-            if(statusOfDay == (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.KEY_LOCKED || statusOfDay == (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.LOCKED_DAY) {
+            if(statusOfDay == (int)SCChefChallengeDailyGoalStatus.eSCStatusLocked || statusOfDay == (int)SCChefChallengeDailyGoalStatus.eSCStatusNone) {
                 ShowFlyingTextForLockedItem(target, dayCellNum);
             }
-            else if(statusOfDay == (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.KEY_UNLOCKED  && dayCellNum == SCRevChefChallengeEventManager.Instance().GetChefChallengeCurrentDayNumber()
+            else if(statusOfDay == (int)SCChefChallengeDailyGoalStatus.eSCStatusActive  && dayCellNum == SCRevChefChallengeEventManager.Instance().GetChefChallengeCurrentDayNumber()
                     && SCTutorialManager.Instance().GetTutorialHandler().DailyCalendarSceneCanHandleTap()) {  
-                StartSceneSlideOutAnimations((int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eGOAL_SCENE);
+                StartSceneSlideOutAnimations((int)ChefChallengeSceneType.eSceneTypeGoalScene);
                 
                 if(SCTutorialManager.Instance().GetIsTutorialActive())
                 {
@@ -442,7 +442,7 @@ namespace StarChef
             
             // On returning from a child scene, the large board is restored if the event needs it,
             // and any tutorial raise is undone.
-            if(!shouldShow && inSceneType != (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eSLIDE_IN) {     
+            if(!shouldShow && inSceneType != (int)ChefChallengeSceneType.eSceneTypeCalendarScene) {     
                 
                 if(!ShouldShowSmallStickerBoard())
                 {
@@ -462,14 +462,14 @@ namespace StarChef
             
             if(shouldShow) {
                 switch(inSceneType) {
-                case (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eGOAL_SCENE:
+                case (int)ChefChallengeSceneType.eSceneTypeGoalScene:
                     // The goal scene opens only when the reward box finishes sliding out.
                     LeanTween.moveLocalX(mRewardHolder, -SCUtilities.GetDeviceScreenSize().width, SC_CHF_CHAL_MOVE_CENTER_ANIM_DUR).setEase(LeanTweenType.easeInCubic).setOnComplete(()=>{
                         ShowChefChallengeGoalScene();
                     });
                     LeanTween.moveLocalX(mDateBlockHolder, SCUtilities.GetDeviceScreenSize().width, SC_CHF_CHAL_MOVE_CENTER_ANIM_DUR).setEase(LeanTweenType.easeInCubic);
                     break;
-                case (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eCOUNTDOWN_SCENE:
+                case (int)ChefChallengeSceneType.eSceneTypeRewardInfoScene:
                     LeanTween.moveLocalX(mRewardHolder, -SCUtilities.GetDeviceScreenSize().width, SC_CHF_CHAL_MOVE_CENTER_ANIM_DUR).setEase(LeanTweenType.easeInCubic).setOnComplete(()=>{
                         ShowChefChallengeRewardInfoScene();
                     });
@@ -481,9 +481,9 @@ namespace StarChef
             }
             else {
                 switch(inSceneType) {
-                case (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eGOAL_SCENE:
-                case (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eCOUNTDOWN_SCENE:
-                case (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eSLIDE_IN:
+                case (int)ChefChallengeSceneType.eSceneTypeGoalScene:
+                case (int)ChefChallengeSceneType.eSceneTypeRewardInfoScene:
+                case (int)ChefChallengeSceneType.eSceneTypeCalendarScene:
                     // All return types slide the holders back to x = 0.
                     LeanTween.moveLocalX(mRewardHolder, 0f, SC_CHF_CHAL_MOVE_CENTER_ANIM_DUR).setEase(LeanTweenType.easeInCubic);
                     LeanTween.moveLocalX(mDateBlockHolder, 0f, SC_CHF_CHAL_MOVE_CENTER_ANIM_DUR).setEase(LeanTweenType.easeInCubic);
@@ -611,15 +611,15 @@ namespace StarChef
                 int statusOnThisDay = SCRevChefChallengeEventManager.Instance().GetChefChallengeGoalStatusForDay(dayNum);
                 switch(statusOnThisDay) {
                     
-                    case (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.KEY_UNLOCKED:
+                    case (int)SCChefChallengeDailyGoalStatus.eSCStatusActive:
                         target.gameObject.GetComponent<Button>().interactable = true;
                         dateBlockActive.SetActive(true);
                         dateBlockKey.SetActive(true);
                         dateBlockDate.color = UIUtilities.ConvertToUnityFontColor(SCDefaults.SC_CHEF_CHALLENGE_ACTIVE_TXT);
                         break;
 
-                    case (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.KEY_LOCKED:
-                    case (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.LOCKED_DAY:
+                    case (int)SCChefChallengeDailyGoalStatus.eSCStatusLocked:
+                    case (int)SCChefChallengeDailyGoalStatus.eSCStatusNone:
                         // Locked tiles stay tappable so they can show the fly-up "locked" message.
                         target.gameObject.GetComponent<Button>().interactable = true;
                         dateBlockKey.SetActive(true);
@@ -627,14 +627,14 @@ namespace StarChef
                         dateBlockDate.color = UIUtilities.ConvertToUnityFontColor(SCDefaults.SC_CHEF_CHALLENGE_LOCKED_TXT);
                         break;
 
-                    case (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.GOAL_LIFTED_CLAIMED:
+                    case (int)SCChefChallengeDailyGoalStatus.eSCStatusCompleted:
                         dateBlockCompleted.SetActive(true);
                         dateBlockUnlocked.SetActive(true);
                         dateBlockDate.color = UIUtilities.ConvertToUnityFontColor(SCDefaults.SC_CHEF_CHALLENGE_UNLOCKED_TXT);
                         break;
 
-                    case (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.GOAL_FAILED_CLAIMED:
-                    case (int)eREV_CHEF_CHALLENGE_GOAL_DAY_STATUS.NO_GOAL_UNLOCKED:
+                    case (int)SCChefChallengeDailyGoalStatus.eSCStatusFailed:
+                    case (int)SCChefChallengeDailyGoalStatus.eSCStatusNotAttempted:
                         dateBlockFailed.SetActive(true);
                         dateBlockUnlocked.SetActive(true);
                         dateBlockDate.color = UIUtilities.ConvertToUnityFontColor(SCDefaults.SC_CHEF_CHALLENGE_UNLOCKED_TXT);
@@ -785,13 +785,13 @@ namespace StarChef
 
         private void OnClickStickerBoard()
         {
-            ShowSceneAnimationFor((int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eGOAL_SCENE);
+            ShowSceneAnimationFor((int)ChefChallengeSceneType.eSceneTypeGoalScene);
         }
 
         public void OnClickRewardBox()
         {
             if(SCTutorialManager.Instance().GetTutorialHandler().CanHandleChefChallengeMainSceneControlWithTag(SCChefChallengeControlTag.eInfoControlTag)) {
-                ShowSceneAnimationFor((int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eCOUNTDOWN_SCENE);
+                ShowSceneAnimationFor((int)ChefChallengeSceneType.eSceneTypeRewardInfoScene);
 
                 // The tapped flag is stored before the animation update, because
                 // UpdateRewardAnimation reads it.
@@ -803,12 +803,12 @@ namespace StarChef
         public void ShowSceneAnimationFor(int sceneType)
         {
             switch(sceneType) {
-                case (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eSLIDE_IN:
+                case (int)ChefChallengeSceneType.eSceneTypeCalendarScene:
                     StartSlideInSceneAnimations();
                     break;
 
-                case (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eGOAL_SCENE:
-                case (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eCOUNTDOWN_SCENE:
+                case (int)ChefChallengeSceneType.eSceneTypeGoalScene:
+                case (int)ChefChallengeSceneType.eSceneTypeRewardInfoScene:
                     StartSceneSlideOutAnimations(sceneType);
                     break;
 
@@ -879,10 +879,10 @@ namespace StarChef
                 mCloseButton.SetActive(false);
                 mHeaderHolder.gameObject.SetActive(false);
                 
-                if(sceneType == (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eCOUNTDOWN_SCENE) {
+                if(sceneType == (int)ChefChallengeSceneType.eSceneTypeRewardInfoScene) {
                     ShowChefChallengeRewardInfoScene();
                 }
-                else if(sceneType == (int)eREV_CHEF_CHALLENGE_GOAL_MOVE_TYPE.eGOAL_SCENE) {
+                else if(sceneType == (int)ChefChallengeSceneType.eSceneTypeGoalScene) {
                     ShowChefChallengeGoalScene();
                 }
             });

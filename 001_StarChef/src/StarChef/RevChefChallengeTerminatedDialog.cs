@@ -55,13 +55,13 @@ namespace StarChef
             switch (rewardtype)
             {
                 case SCChefChallengeTerminationRewardType.eRewardTypeCash:
-                    mEntityId = UIUtilities.CASH_ICON_ID;
+                    mEntityId = (uint)SCGameEntityId.eSCGameEntityIdCollectibleCash;
                     break;
                 case SCChefChallengeTerminationRewardType.eRewardTypeCoin:
-                    mEntityId = UIUtilities.COIN_ICON_ID;
+                    mEntityId = (uint)SCGameEntityId.eSCGameEntityIdCollectibleCoins;
                     break;
                 case SCChefChallengeTerminationRewardType.eRewardTypeGoodie:
-                    mEntityId = UIUtilities.GOODIE_ICON_ID;
+                    mEntityId = (uint)SCGameEntityId.eSCGameEntityIdCollectibleGoodies;
                     break;
                 default:
                     break;

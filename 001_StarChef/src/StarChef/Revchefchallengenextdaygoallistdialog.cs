@@ -98,7 +98,7 @@ namespace StarChef
 				else if (mGameEntity.GetEntityType () == SCGameEntityTypes.eSCGameEntityTypeFarmItems) 
 				{
 					// Farm items use the ingredient image folder, not a folder of their own.
-					string mImagePath = SCGameEntityManager.Instance.GetImagePath (SCGameEntityTypes.eSCGameEntityTypeIngredients);
+					string mImagePath = SCGameEntityManager.Instance.GetImagePath (SCGameEntityTypes.eSCGameEntityTypeIngredients, 0);
 					string mIngredientImagePath = mImagePath + "/" + mGameEntity.GetIngredientImageName ();
 
 					UIUtilities.FillImage (mGoalListItemsTag [i].mGoalItemImage, mIngredientImagePath, null, "gen_texture/", true);

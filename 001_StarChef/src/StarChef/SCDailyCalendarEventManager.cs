@@ -998,7 +998,7 @@ namespace  StarChef
 					// If it's a veg, we need to consider harvestable items
 					// check if it's a veg, then string & sapling have more than one harvest state
 					if (currItems.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems &&
-					    (currItems.GetEntitySubType () == (int)SCEntityGroupType.VEGETABLE || currItems.GetEntitySubType () == (int)SCEntityGroupType.FRUIT)) {
+					    (currItems.GetEntitySubType () == (int)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || currItems.GetEntitySubType () == (int)SCFarmItemSubTypes.eSCFarmItemTypeCropTree)) {
 						// Farm vegetables and fruits use harvest time, falling back to build time
 						// when harvest time is 0. That keeps the division below from being by
 						// zero.
@@ -1831,7 +1831,7 @@ namespace  StarChef
 			Dictionary<uint, SCGameEntity> gameEntities = SCGameEntityManager.Instance.GetGameEntities (SCGameEntityTypes.eSCGameEntityTypeFarmItems);
 			
 			foreach (KeyValuePair<uint, SCGameEntity> gameEntity in gameEntities) {
-				if(gameEntity.Value != null && gameEntity.Value.GetEntitySubType () != (int)SCEntityGroupType.SAPLING) {
+				if(gameEntity.Value != null && gameEntity.Value.GetEntitySubType () != (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil) {
 					uint ulvl = (uint)gameEntity.Value.GetUnlockLevel();
 
 					if(ulvl <= lvl) {
@@ -1867,7 +1867,7 @@ namespace  StarChef
 			
 			foreach (KeyValuePair<uint, SCGameEntity> gameEntity in gameEntities) {
 				// should not include saplings
-				if(gameEntity.Value != null && gameEntity.Value.GetEntitySubType () != (int)SCEntityGroupType.SAPLING) {
+				if(gameEntity.Value != null && gameEntity.Value.GetEntitySubType () != (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil) {
 					uint ulvl = (uint)gameEntity.Value.GetUnlockLevel();
 
 					if(ulvl <= lvl) {
@@ -1912,7 +1912,7 @@ namespace  StarChef
 
 				foreach (KeyValuePair<uint, SCGameEntity> gameEntity in gameEntities) {
 					// should not include saplings
-					if(gameEntity.Value != null && gameEntity.Value.GetEntitySubType () != (int)SCEntityGroupType.SAPLING) {
+					if(gameEntity.Value != null && gameEntity.Value.GetEntitySubType () != (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil) {
 						uint ulvl = (uint)gameEntity.Value.GetUnlockLevel();
 
 						if(ulvl <= lvl && ulvl > deltaVar && ulvl <= highestGLevel) {
@@ -1939,7 +1939,7 @@ namespace  StarChef
 
 				foreach (KeyValuePair<uint, SCGameEntity> gameEntity in gameEntities) {
 					// should not include saplings
-					if(gameEntity.Value != null && gameEntity.Value.GetEntitySubType () != (int)SCEntityGroupType.SAPLING) {
+					if(gameEntity.Value != null && gameEntity.Value.GetEntitySubType () != (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil) {
 						uint ulvl = (uint)gameEntity.Value.GetUnlockLevel();
 						
 						if(ulvl <= lvl && gameEntity.Value.GetTotalGrowTime () <= GetRemainingGoalDurationForDayOne()) {

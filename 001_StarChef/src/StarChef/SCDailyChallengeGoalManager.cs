@@ -204,9 +204,9 @@ public class SCDailyChallengeGoalManager{
                     tempList = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeFarmItems, iCurrentLevel);
                     
                     // Fallback for harvest goals. It adds every unlocked farm item whose subtype
-                    // is not Produce. The duplicate removal above does not apply to these.
+                    // is not a soil plot. The duplicate removal above does not apply to these.
                     foreach(SCGameEntity entity in tempList){
-                        if(entity.GetEntitySubType() != (uint)FarmItemCategories.Produce){
+                        if(entity.GetEntitySubType() != (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil){
                             currentGoalLevelItemList.Add((int)entity.GetEntityID());
                         }
                     }

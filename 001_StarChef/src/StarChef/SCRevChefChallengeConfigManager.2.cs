@@ -131,4 +131,17 @@ namespace StarChef
 			return isExcluded;
 		}
 	}
+
+	/// <summary>
+	/// One entity id on the list that daily goal selection skips.
+	/// </summary>
+	public class SCEntityExcludeInfo
+	{
+		public int mGoalEntityId;
+
+		public SCEntityExcludeInfo(int inEntityId)
+		{
+			mGoalEntityId = inEntityId;
+		}
+	}
 }

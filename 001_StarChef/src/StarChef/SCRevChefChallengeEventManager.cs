@@ -1700,10 +1700,10 @@ namespace StarChef
 					int stationMaxQty = 1;
 					if(objEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems)
 					{
-						if(objEntity.GetEntitySubType() == (uint)SCFarmSubType.eSCFarmSubTypeCropNormalSeeded
-						   ||objEntity.GetEntitySubType() == (uint)SCFarmSubType.eSCFarmSubTypeCropPremiumSeeded)
+						if(objEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree
+						   ||objEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig)
 						{
-							// Only seeded crops have a per-station quantity. Other farm items
+							// Only trees have a per-station quantity. Other farm items
 							// count as one per batch.
 							stationMaxQty = SCGameEntityManager.Instance.GetMaxQuantityOfEntityId(cropGoalsList[i], userLevel);
 						}
@@ -2437,7 +2437,7 @@ namespace StarChef
 		}
 		
 		/// <summary>
-		/// Every unlocked crop except seed-required ones, with no window and no exclusion of
+		/// Every unlocked farm item except soil plots, with no window and no exclusion of
 		/// previous goals. It is the last fallback when the eligible list is too short.
 		/// </summary>
 		private List<int> GetAllCropList()
@@ -2449,7 +2449,7 @@ namespace StarChef
 			
 			foreach(KeyValuePair<uint,SCGameEntity> item in entites)
 			{
-				if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmSubType.eSCFarmSubTypeCropSeedRequired)
+				if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil)
 				{
 					uint unLockingLevel = (uint)item.Value.GetUnlockLevel();
 					if(unLockingLevel <= userLevel)
@@ -2486,7 +2486,7 @@ namespace StarChef
 			
 			foreach(KeyValuePair<uint,SCGameEntity> item in entites)
 			{
-				if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmSubType.eSCFarmSubTypeCropSeedRequired)
+				if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil)
 				{
 					uint unLockingLevel = (uint)item.Value.GetUnlockLevel();
 					if(unLockingLevel <= userLevel)
@@ -2540,7 +2540,7 @@ namespace StarChef
 				//re-check for conditions
 				foreach(KeyValuePair<uint,SCGameEntity> item in entites)
 				{
-					if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmSubType.eSCFarmSubTypeCropSeedRequired)
+					if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil)
 					{
 						uint unLockingLevel = (uint)item.Value.GetUnlockLevel();
 						if(unLockingLevel <= userLevel && unLockingLevel > specifiedExistingUserLvl && unLockingLevel <= maxLevelUnlockEntity)
@@ -2572,7 +2572,7 @@ namespace StarChef
 				//re-check for conditions
 				foreach(KeyValuePair<uint,SCGameEntity> item in entites)
 				{
-					if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmSubType.eSCFarmSubTypeCropSeedRequired)
+					if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil)
 					{
 						uint unLockingLevel = (uint)item.Value.GetUnlockLevel();
 						if(unLockingLevel <= userLevel 
@@ -2929,7 +2929,7 @@ namespace StarChef
 			
 			foreach(KeyValuePair<uint,SCGameEntity> item in entites)
 			{
-				if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmSubType.eSCFarmSubTypeCropSeedRequired)
+				if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil)
 				{
 					uint unLockingLevel = (uint)item.Value.GetUnlockLevel();
 					if(unLockingLevel <= userLevel)
@@ -2964,7 +2964,7 @@ namespace StarChef
 				//re-check for conditions
 				foreach(KeyValuePair<uint,SCGameEntity> item in entites)
 				{
-					if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmSubType.eSCFarmSubTypeCropSeedRequired)
+					if(null != item.Value && item.Value.GetEntitySubType() != (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil)
 					{
 						uint unLockingLevel = (uint)item.Value.GetUnlockLevel();
 						if(unLockingLevel <= userLevel && unLockingLevel > specifiedExistingUserLvl && unLockingLevel <= maxLevelUnlockEntity)

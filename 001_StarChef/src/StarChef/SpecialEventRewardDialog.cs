@@ -50,22 +50,22 @@ namespace StarChef
                     {
                         case SCDefs.GiftTypes.Cash:
                             {
-                                theRewards.Add(new KeyValuePair<int, int>((int)UIUtilities.CASH_ICON_ID, theRewardItemInfo.GetAmount()));
+                                theRewards.Add(new KeyValuePair<int, int>((int)SCGameEntityId.eSCGameEntityIdCollectibleCash, theRewardItemInfo.GetAmount()));
                                 break;
                             }
                         case SCDefs.GiftTypes.Coin:
                             {
-                                theRewards.Add(new KeyValuePair<int, int>((int)UIUtilities.COIN_ICON_ID, theRewardItemInfo.GetAmount()));
+                                theRewards.Add(new KeyValuePair<int, int>((int)SCGameEntityId.eSCGameEntityIdCollectibleCoins, theRewardItemInfo.GetAmount()));
                                 break;
                             }
                         case SCDefs.GiftTypes.Essence:
                             {
-                                theRewards.Add(new KeyValuePair<int, int>((int)UIUtilities.ESSENCE_ICON_ID, theRewardItemInfo.GetAmount()));
+                                theRewards.Add(new KeyValuePair<int, int>((int)SCGameEntityId.eSCGameEntityIdCollectibleXP, theRewardItemInfo.GetAmount()));
                                 break;
                             }
                         case SCDefs.GiftTypes.Goodie:
                             {
-                                theRewards.Add(new KeyValuePair<int, int>((int)UIUtilities.GOODIE_ICON_ID, theRewardItemInfo.GetAmount()));
+                                theRewards.Add(new KeyValuePair<int, int>((int)SCGameEntityId.eSCGameEntityIdCollectibleGoodies, theRewardItemInfo.GetAmount()));
                                 break;
                             }
                         default:
