@@ -101,7 +101,7 @@ namespace StarChef
                     SCAudioManager.SC_STOP_MUSIC();
                     // The unread message count is reset before the support FAQs open.
                     PlayerPrefs.SetInt("unread_msg_cnt", 0);
-                    SCHelpshiftHandler.Instance().ShowFAQs((int)eHelpFaq.FAQ_TALK_TO_US);
+                    SCHelpshiftHandler.Instance().ShowFAQs(1);
                 }
                 else
                 {

@@ -558,7 +558,7 @@ namespace StarChef
                 int totalBonus = (int)Mathf.RoundToInt(coinReceivedCount * (bonusPercentage / 100.0f));
                 if (totalBonus > 0)
                 {
-                    SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventConfigManager.LevelGroup.eSCLevelGroupAcademyUpgradeBenefit, totalBonus);
+                    SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventCoinSourcesByLevel.eSCEventCashSourcesByLevelAttributeSourceAcademyChefOther, totalBonus);
                 }
 
                 bonusPercentage = SCAcademyManager.Instance().GetBonusPercentForRecipe(gameEntity.GetEntityID(), false, true);
@@ -566,7 +566,7 @@ namespace StarChef
                 totalBonus = (int)Mathf.RoundToInt(coinReceivedCount * (bonusPercentage / 100.0f));
                 if (totalBonus > 0)
                 {
-                    SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventConfigManager.LevelGroup.eSCLevelGroupFrontOfHouseBar, totalBonus);
+                    SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventCoinSourcesByLevel.eSCEventCashSourcesByLevelAttributeSourceAcademyJnrChefOther, totalBonus);
                 }
             }
         }

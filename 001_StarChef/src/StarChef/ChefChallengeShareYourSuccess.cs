@@ -111,7 +111,7 @@ namespace StarChef
             fbShareParams.Add(CFacebookHandler.kFBShareImageURL, fbShareImageUrl);
 
             // This dialog is passed in as the share context.
-            CFacebookHandler.SharedManager().ShareUsingFeedDialog(fbShareParams, this);
+            CFacebookHandler.SharedManager().ShareUsingFeedDialog(fbShareParams, this, null, null);
         }
     }
 }

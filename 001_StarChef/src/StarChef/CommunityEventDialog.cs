@@ -1688,7 +1688,7 @@ namespace StarChef
 			        purchaseInfo.mHaveCount = itemCount;
 			        purchaseInfo.mNeedCount = selectedItemCount;
 			        purchaseInfoList.Add(purchaseInfo);
-			        SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowInstantDialog(SCInstantType.eSCInstantCounterItem, (uint)cash, purchaseInfoList, DoInstantSink);
+			        SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowInstantDialog(SCInstantType.eSCInstantCounterItem, (uint)cash, purchaseInfoList, DoInstantSink, null, null);
 				}
 			}
 		}

@@ -124,7 +124,7 @@ namespace StarChef
             keyValuePairList.Add(new KeyValuePair<int, int>(rewardConfig.GetRewardItemId(), rewardConfig.GetRewardItemCount()));
             SceneHandler.Instance().ShowEntityCollectionDialog(keyValuePairList,
                                                                (int)SceneHandler.SceneType.EntityCollectionDialog,
-                                                               (int)Layer.COLLECTION);
+                                                               SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
 
             EntityCollectionDialog entityCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>((int)SceneHandler.SceneType.EntityCollectionDialog);
             // If the collection dialog can't be found, no finish callback is set, so the event is

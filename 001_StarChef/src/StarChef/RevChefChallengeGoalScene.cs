@@ -640,7 +640,7 @@ namespace StarChef
                             percentage = Mathf.Clamp(panX / (_rect.sizeDelta.x - scrollRect.sizeDelta.x), 0f, 1f);
                         }
                     }
-                    listHandler.PanContentsBy(percentage);
+                    listHandler.PanContentsBy(percentage, true);
                 }
             }
         }

@@ -162,7 +162,7 @@ namespace StarChef
 				SCUserDetailsManager.Instance.SpendChefHats (1, mRequiredChefHatCount);
 				// Credits exactly the missing keys captured in SetupScene, not a fresh recount.
 				SCRevChefChallengeEventManager.Instance ().IncrementKeyCountWhenByPassed (mTotalKeyCount - mCollectedKeyCount);
-				SCEventManager.Instance.SendChefHatSinksByLevelEvent (SCFeatureTypes.eSCRecipeTools, mRequiredChefHatCount);
+				SCEventManager.Instance.SendChefHatSinksByLevelEvent ((int)SCChefhatSinksByLevel.eSCEventChefHatSinkByLevelAttributeSourceSinkChefChallengeKeyCollection, mRequiredChefHatCount);
 
 				if (mSuccesSelector != null) {
 					mSuccesSelector.Invoke (this);
@@ -214,7 +214,7 @@ namespace StarChef
             if (SCUserDetailsManager.Instance.GetCashCount() >= mRequiredCashCount) {
                 SCUserDetailsManager.Instance.SpendCash(mRequiredCashCount);
                 SCRevChefChallengeEventManager.Instance().IncrementKeyCountWhenByPassed(mTotalKeyCount - mCollectedKeyCount);
-                SCEventManager.Instance.SendCashSinksByLevelEvent(SCFeatureTypes.eSCRevChefChallenge, mRequiredCashCount);
+                SCEventManager.Instance.SendCashSinksByLevelEvent((int)SCEventCashSinksByLevel.eSCEventCashSinksByLevelAttributeSinkChefChallengeKeyCollection, mRequiredCashCount);
 
                 if (mSuccesSelector != null) {
                     mSuccesSelector.Invoke(this);

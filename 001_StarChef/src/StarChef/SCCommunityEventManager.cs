@@ -507,7 +507,7 @@ namespace StarChef
                 {
                     int status = Convert.ToInt32(messageData["status"]);
 
-                    if (status == (int)SCNetworkInterface.eNetworkStatusCode.SUCCESS)
+                    if (status == 301)
                     {
                         switch (messageType)
                         {
@@ -657,7 +657,7 @@ namespace StarChef
                                 break;
                         }
                     }
-                    else if (status == (int)SCNetworkInterface.eNetworkStatusCode.FAILED)
+                    else if (status == 302)
                     {
                         switch (messageType)
                         {
@@ -928,7 +928,7 @@ namespace StarChef
                                                     {
                                                         List<KeyValuePair<int, int>> rewardPair = new List<KeyValuePair<int, int>>();
                                                         rewardPair.Add(new KeyValuePair<int, int>(rewardConfig.GetRewardItemId(), rewardConfig.GetRewardItemCount()));
-                                                        SceneHandler.Instance().ShowEntityCollectionDialog(rewardPair, COMMUNITY_EVENT_REWARD_COLLECTION_DIALOG_ID, (int)(SCEventManager.eEventIcon.COMMUNITY_EVENT));
+                                                        SceneHandler.Instance().ShowEntityCollectionDialog(rewardPair, COMMUNITY_EVENT_REWARD_COLLECTION_DIALOG_ID, SCDefaults.SC_DIALOG_COLLECTIBLE_COLLECTED_ZORDER);
                                                         EntityCollectionDialog scene = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(COMMUNITY_EVENT_REWARD_COLLECTION_DIALOG_ID);
                                                         if (scene != null)
                                                         {
@@ -1187,7 +1187,7 @@ namespace StarChef
                 string notificationDescription = CLocalizationManager.Instance().GetLocalizedStringForKey(notificationDescriptionKey, string.Empty);
                 if (notificationDescription != notificationDescriptionKey)
                 {
-                    SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(notificationDescription, convertedTimeString), timeToScheduleNotification, (int)CCookbookHandler.RecipeType.NONE);
+                    SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(notificationDescription, convertedTimeString), timeToScheduleNotification, 0);
                 }
             }
 
@@ -1200,7 +1200,7 @@ namespace StarChef
                 string notificationDescription = CLocalizationManager.Instance().GetLocalizedStringForKey(notificationDescriptionKey, string.Empty);
                 if (notificationDescription != notificationDescriptionKey)
                 {
-                    SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(notificationDescription, convertedTimeString), timeToScheduleNotification, (int)CCookbookHandler.RecipeType.NONE);
+                    SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(notificationDescription, convertedTimeString), timeToScheduleNotification, 0);
                 }
             }
 
@@ -1213,7 +1213,7 @@ namespace StarChef
                 string notificationDescription = CLocalizationManager.Instance().GetLocalizedStringForKey(notificationDescriptionKey, string.Empty);
                 if (notificationDescription != notificationDescriptionKey)
                 {
-                    SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(notificationDescription, convertedTimeString), timeToScheduleNotification, (int)CCookbookHandler.RecipeType.NONE);
+                    SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(notificationDescription, convertedTimeString), timeToScheduleNotification, 0);
                 }
             }
         }

@@ -2627,7 +2627,7 @@ namespace  StarChef
 
  						// Only successful responses are applied. A friend's entry is overwritten
  						// by the latest day received for that id.
- 						if(status == (int)SC_KNIGHTS_MSG_RESULT_CODE.SC_KNIGHTS_MSG_SUCCESS) {
+ 						if(status == 301) {
  							switch(messageType) {
  								case (int)SC_MESSAGE_TYPE.SCM_EVENT_CAL_FB_FRD_PROG:
  									// Update the User Progress List in this singleton already coming from server side if the user state has already been created

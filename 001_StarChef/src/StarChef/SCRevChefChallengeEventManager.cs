@@ -4301,8 +4301,8 @@ namespace StarChef
 					SCCookingStationObject objCookingStation = stationObjectList [index] as SCCookingStationObject;
 					if (objCookingStation != null) {
 						SCGameEntity stationEntity = objCookingStation.GetGameEntityRef ();
-						if (stationEntity.GetEntitySubType () == ((uint)SCApplianceSubTypes.eSCApplianceOven) ||
-						    stationEntity.GetEntitySubType () == ((uint)SCApplianceSubTypes.eSCApplianceChefTable)) {
+						if (stationEntity.GetEntitySubType () == ((uint)SCApplianceSubTypes.eSCApplianceCookingStation) ||
+						    stationEntity.GetEntitySubType () == ((uint)SCApplianceSubTypes.eSCApplianceChoppingTable)) {
 							for (int nCookIndex = 0; nCookIndex < objCookingStation.GetSlotCookInfos().Count; nCookIndex++) {
 								SCSlotCookInfo objCookInfo = objCookingStation.GetSlotCookInfos () [nCookIndex];
 								
