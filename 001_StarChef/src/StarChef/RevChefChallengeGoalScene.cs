@@ -641,7 +641,7 @@ namespace StarChef
                             percentage = Mathf.Clamp(panX / (_rect.sizeDelta.x - scrollRect.sizeDelta.x), 0f, 1f);
                         }
                     }
-                    listHandler.PanContentsBy(percentage);
+                    listHandler.PanContentsBy(percentage, true);
                 }
             }
         }
