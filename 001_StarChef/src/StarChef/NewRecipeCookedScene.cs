@@ -135,7 +135,7 @@ namespace StarChef
 			{
 			case 0:
 			{
-				SCFBStoryInfo tempStoryObj = SCShareConfigManager.Instance.GetFBStoryInfo((int)(SCFriendRecipeShareTypes.eSCFriendShareRecipeCooked));
+				SCFBStoryInfo tempStoryObj = SCShareConfigManager.Instance.GetFBStoryInfo((int)(eSCFBOGStory.eSCFBOGStoryDiscoverRecipeID));
 				SCShareItemInfo tempItemInfo = SCShareConfigManager.Instance.GetShareItemInfo((int)mRecipeToShowId);
 				SCGameEntity tempGameEntity = SCGameEntityManager.Instance.GetGameEntity(mRecipeToShowId);
 				// When any config entry is missing, nothing is posted, but the dialog still closes
@@ -158,13 +158,13 @@ namespace StarChef
 					tempDictionary.Add(CFacebookHandler.kFBGraphStoryActionType,tempStoryObj.GetActionType());
 					tempDictionary.Add(CFacebookHandler.kFBGraphStoryActionProperty,tempStoryObj.GetActionProperty());
 					tempDictionary.Add(SCFacebookHandler.kSCFBOGShareRewardAmount,SCShareConfigManager.Instance.GetRecipeShareGoodies((int)(SCUserDetailsManager.Instance.GetCurrentLevelNumber())));
-					tempDictionary.Add(SCFacebookHandler.kSCFBOGShareRewardType,(int)FBShareRewardType.eSCFBShareRewardTypeGoodies);
+					tempDictionary.Add(SCFacebookHandler.kSCFBOGShareRewardType,(int)SCFBShareRewardType.eSCFBShareRewardTypeGoodies);
 					tempDictionary.Add(SCFacebookHandler.kSCFBOGShareItemID,(int)mRecipeToShowId);
 					tempDictionary.Add(CFacebookHandler.kFBShareLink,SCGameVariablesConfigManager.Instance().GetFBShareLink());
-					tempDictionary.Add(SCFacebookHandler.kSCFBOGShareSource,(int)ShareReferenceSource.eSCShareReferenceSourceOnRecipeCooked);
+					tempDictionary.Add(SCFacebookHandler.kSCFBOGShareSource,(int)SCFBOGShareSource.eSCFBOGShareSourceRecipe);
 					tempDictionary.Add(CFacebookHandler.kFBGraphStoryActionGraphPath,tempStoryObj.GetActionGraphPath());
 					tempDictionary.Add (SCFacebookHandler.kSCFBOGShareStoryID, tempStoryObj.GetID ());
-					SCFacebookHandler.Instance.PublishOpenGraphStory(tempDictionary);
+					SCFacebookHandler.Instance.PublishOpenGraphStory(tempDictionary, null, null, null);
 				}
 				// Stops a second tap from posting twice while the close is still running.
 				m_NewRecipe.m_ShareButton.GetComponent<Button>().interactable = false;

@@ -553,7 +553,7 @@ namespace StarChef
                     {
                         // A challenge-event booster shows the effect even when no booster pack is
                         // active and the dialog is hidden.
-                        if ((gameObject.activeSelf && currentBoosterPackInfo.IsActive() && currentBoosterPackInfo.IsOfType(SCBoosterPackOfferType.Coins)) ||
+                        if ((gameObject.activeSelf && currentBoosterPackInfo.IsActive() && currentBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeOrderCoins)) ||
                             SCRevChefChallengeEventManager.Instance().IsEnabledRewardBoosterCoin())
                         {
                             tmpCoinsBoosterAnim.SetActive(true);
@@ -569,7 +569,7 @@ namespace StarChef
 
                     if (tmpXPBoosterAnim != null)
                     {
-                        if ((gameObject.activeSelf && currentBoosterPackInfo.IsActive() && currentBoosterPackInfo.IsOfType(SCBoosterPackOfferType.XP)) ||
+                        if ((gameObject.activeSelf && currentBoosterPackInfo.IsActive() && currentBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeOrderXP)) ||
                             SCRevChefChallengeEventManager.Instance().IsEnabledRewardBoosterXP())
                         {
                             tmpXPBoosterAnim.SetActive(true);
@@ -647,7 +647,7 @@ namespace StarChef
                         // Both events are passed the constant ten, the ticket capacity, not a
                         // per-order value.
                         SCEventManager.Instance.SetBypassGlobalVariables("OrderBypass", mMaxOrderCount);
-                        SCEventManager.Instance.SendBypassWithCashEvents(SCBypassTypes.eBTOrderBypass);
+                        SCEventManager.Instance.SendBypassWithCashEvents(mMaxOrderCount);
                     }
 
                     // Send fun nuggets event
@@ -663,7 +663,7 @@ namespace StarChef
                     List<InstantPurchaseInfo> missingIngredientInfo = GetMissingIngredientsInfo();
                     SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowInstantDialog(SCInstantType.eSCInstantServe, 
                                                                                                 (uint)cashCount, missingIngredientInfo, 
-                                                                                                DoInstantServe);
+                                                                                                DoInstantServe, null, null);
                 }
             }
         }

@@ -188,7 +188,7 @@ namespace StarChef
 					m_RecipeCookSlotTags[inSlotIndex].m_SlotNewIcon.SetActive(true);
 				}
 			}
-			if(inCookState == RecipeCookStates.eSCRecipeCookStateNotSelected)
+			if(inCookState == RecipeCookStates.eSCRecipeCookStateEmpty)
 			{ 
 				if(mSelectedSlotIndex == inSlotIndex)
 				{

@@ -69,7 +69,7 @@ namespace StarChef
                 m_RecipeCookTags.m_RecipeCookTimeBg.transform.GetChild(1).gameObject.SetActive(false);
             }
 
-            if (inCookState == RecipeCookStates.eSCRecipeCookStateAvailable)
+            if (inCookState == RecipeCookStates.eSCRecipeCookStateEmpty)
 			{
                 if (m_RecipeCookTags.m_RecipeListCoverFlow != null)
                 {

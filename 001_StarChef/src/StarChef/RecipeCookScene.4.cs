@@ -134,7 +134,7 @@ namespace StarChef
         }
 
         /// <summary>
-        /// Only the unlock state fills in the bottom panel. The cooking and locked states only hide
+        /// Only the empty state fills in the bottom panel. The cooking and locked states only hide
         /// the sub-background animation.
         /// </summary>
         public void FillApplianceSlotRecipeDetails(RecipeCookStates inCookState)
@@ -143,7 +143,7 @@ namespace StarChef
 
             if(null!=lCookContainer)
             {                
-                if(RecipeCookStates.eSCRecipeCookStateUnlock == inCookState)
+                if(RecipeCookStates.eSCRecipeCookStateEmpty == inCookState)
                 {                                                                       
                     bool lIsNeedToShowAnim = SCTutorialManager.Instance().GetTutorialHandler().ShouldShowSubAnimation(0);
 
@@ -226,21 +226,21 @@ namespace StarChef
 						// The faster-cook booster shows when the user's pack is a faster-cook pack
 						// and active, or when the challenge reward for faster cooking is on. The
 						// next checks repeat the same condition and must stay in step with it.
-						m_RecipeCookDetailsTags.m_BoosterAnim.SetActive((boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterTypeFasterCook) && boosterPackInfo.IsActive()) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardBoosterFasterCooking());
-						if ((boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterTypeFasterCook) && boosterPackInfo.IsActive()) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardBoosterFasterCooking())
+						m_RecipeCookDetailsTags.m_BoosterAnim.SetActive((boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime) && boosterPackInfo.IsActive()) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardBoosterFasterCooking());
+						if ((boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime) && boosterPackInfo.IsActive()) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardBoosterFasterCooking())
                         {
                             m_RecipeCookDetailsTags.m_TimeBg.transform.GetChild(0).gameObject.SetActive(false);
                         }
                     }
                     if (null != m_RecipeCookDetailsTags.m_BoosterHolder)
                     {
-						m_RecipeCookDetailsTags.m_BoosterHolder.SetActive((boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterTypeFasterCook) && boosterPackInfo.IsActive()) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardBoosterFasterCooking());
+						m_RecipeCookDetailsTags.m_BoosterHolder.SetActive((boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime) && boosterPackInfo.IsActive()) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardBoosterFasterCooking());
                     }
                     if (null != m_RecipeCookDetailsTags.m_BoostedCookingTimeText)
                     {
 						// The boosted time text is the inverse: it is visible only when no
 						// faster-cook boost applies.
-						m_RecipeCookDetailsTags.m_BoostedCookingTimeText.gameObject.SetActive(!((boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterTypeFasterCook) && boosterPackInfo.IsActive()) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardBoosterFasterCooking()));
+						m_RecipeCookDetailsTags.m_BoostedCookingTimeText.gameObject.SetActive(!((boosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime) && boosterPackInfo.IsActive()) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardBoosterFasterCooking()));
                     }
                 }
                 else
@@ -550,7 +550,7 @@ namespace StarChef
         {
             // The tutorial may take over the back tap. In that case, or while a close is already
             // in progress, nothing happens.
-            bool lIsTutorialHandling = SCTutorialManager.Instance().GetTutorialHandler().RecipeSceneHandleButtonTappedCallback((uint)RecipeCookButtonTags.eSCRecipeCookButtonTagBack);
+            bool lIsTutorialHandling = SCTutorialManager.Instance().GetTutorialHandler().RecipeSceneHandleButtonTappedCallback((uint)RecipeCookSceneButtonTags.eSCRecipeCookSceneCloseButton);
             if(false == lIsTutorialHandling && false == mIsDialogClosing)
             {                
                 // State is saved before timers are removed and the base close runs, so the slot
@@ -658,7 +658,7 @@ namespace StarChef
                         SCGameEntity recipeEntity = SCGameEntityManager.Instance.GetGameEntity(SCGameEntityTypes.eSCGameEntityTypeRecipe, (uint)mRecipeCoverFlowItems[mSelectedRecipeIndex[mSelectedSlotIndex]]);
                         
                         SCEventManager.Instance.SendRecipeCookedEvent(inCookingServiceInfo.GetEntityName(), recipeEntity.GetEntityName(), false, true, (int)lCookSerivice.GetSlotCookInfos()[mSelectedSlotIndex].mSelectedCountToCook);
-                        SCEventManager.Instance.SendInstantOptionUsedEvent((int)SCSpeedupType.SCSpeedupType_Instant_Cook, recipeEntity.GetEntityName(), InstantCashCount);
+                        SCEventManager.Instance.SendInstantOptionUsedEvent(2, recipeEntity.GetEntityName(), InstantCashCount);
 
                         // Post logic in successful record: since we assume 'purchase' was before recipe was cooked!
 
@@ -691,7 +691,7 @@ namespace StarChef
                         }
 
                         SCEventManager.Instance.SendCashSinksByLevelEvent(15, InstantCashCount);
-                        SCAudioManager.SC_PLAY_SFX(SCAudioManager.SFXAudioKey.sfx_instant_complete.ToString());
+                        SCAudioManager.SC_PLAY_SFX("sfx_instant_complete");
 
                         // The speed-up must come before the station update, so that the update
                         // sees the finished cook.
@@ -718,7 +718,7 @@ namespace StarChef
                     }
                     else
                     {
-                        SCAudioManager.SC_PLAY_SFX(SCAudioManager.SFXAudioKey.tap.ToString());    
+                        SCAudioManager.SC_PLAY_SFX("tap");    
                         StarChef.SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowInAppScene(SCCurrencyType.eSCCurrencyCash);
                     }
                 }
@@ -733,12 +733,12 @@ namespace StarChef
                 // Unlocking needs the full unlock cash. There are no free paths here.
                 if (SCUserDetailsManager.Instance.GetCashCount() >= lSlots[mSelectedSlotIndex].mUnlockCash)
                 {
-                    SCEventManager.Instance.SendInstantOptionUsedEvent((int)SCSpeedupType.SCSpeedupType_Slot_Unlock, "Slot_Unlock", (int)lSlots[mSelectedSlotIndex].mUnlockCash);
+                    SCEventManager.Instance.SendInstantOptionUsedEvent(6, "Slot_Unlock", (int)lSlots[mSelectedSlotIndex].mUnlockCash);
                     SCEventManager.Instance.SendApplianceSlotUpgradeEvent(inCookingServiceInfo.GetEntityName(), mSelectedSlotIndex+1);
                     // Unlock the cook slot
                     SCUserDetailsManager.Instance.SpendCash((int)lSlots[mSelectedSlotIndex].mUnlockCash, true);
                     SCEventManager.Instance.SendCashSinksByLevelEvent(5, (int)lSlots[mSelectedSlotIndex].mUnlockCash);
-                    SCAudioManager.SC_PLAY_SFX(SCAudioManager.SFXAudioKey.sfx_instant_complete.ToString());
+                    SCAudioManager.SC_PLAY_SFX("sfx_instant_complete");
 
                     if(null != lSlotCookInfo)
                     {

@@ -78,7 +78,7 @@ namespace StarChef
 					cookingStationObject			= (SCCookingStationObject)SCGameObjectManager.Instance.GetGameObjectFromId((uint)mSelectedApplianceObjectID);
 					
 					SCUtilityItem currentUtility	= (SCUtilityItem)cookingStationObject.GetGameEntityRef();
-					SCEventManager.Instance.SendRecipeCookedEvent(currentUtility.GetEntityName(), gameEntity.GetEntityName(), false, false);
+					SCEventManager.Instance.SendRecipeCookedEvent(currentUtility.GetEntityName(), gameEntity.GetEntityName(), false, false, 0);
 					
 					List<InstantPurchaseInfo> missingIngredientInfo	= GetMissingIngredientsInfo();
 					int bypassCashCount 							= GetBypassCashCount();
@@ -89,7 +89,7 @@ namespace StarChef
 					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowInstantDialog(SCInstantType.eSCInstantCook, 	(uint)bypassCashCount, 
 																																missingIngredientInfo, 
 																																new Neuron.CSelectorWithParam(DoInstantCook), 
-																																new Neuron.CSelectorWithParam(CloseThisDialog));
+																																new Neuron.CSelectorWithParam(CloseThisDialog), null);
 				}
 			}
 		}

@@ -398,7 +398,7 @@ public void HandleUnitCountPlus()
 				m_RecipeCookSceneTags.m_HelpRequestBtn.SetActive(false);
 				m_RecipeCookSceneTags.m_HelpRequestAlertBtn.SetActive(true);
 				
-				SCEventManager.Instance.SendFacebookOpenGraphShareEvent((int)FacebookOpenGraphShareType.eFacebookOpenGraphShareTypeRecipeCook);
+				SCEventManager.Instance.SendFacebookOpenGraphShareEvent(4);
 			}
             SCFacebookHandler.Instance.PostShareAchievements();
 		}
@@ -409,7 +409,7 @@ public void HandleUnitCountPlus()
 			m_RecipeCookSceneTags.m_HelpRequestBtn.SetActive(true);
 			m_RecipeCookSceneTags.m_HelpRequestAlertBtn.SetActive(false);
 			
-			SCEventManager.Instance.SendFacebookOpenGraphShareFAILEvent((int)FacebookOpenGraphShareType.eFacebookOpenGraphShareTypeRecipeCook, SCFacebookHandler.Instance.GetErrorCode(inObject));
+			SCEventManager.Instance.SendFacebookOpenGraphShareFAILEvent(4, SCFacebookHandler.Instance.GetErrorCode(inObject));
 		}
 		
 		public void HelpRequestSent()

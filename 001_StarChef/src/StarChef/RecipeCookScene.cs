@@ -250,7 +250,7 @@ namespace StarChef
 			unlock_level = (int)(inRecipeEntity.GetUnlockLevel() + local_level);
 
 			// check if recipe is hidden
-			bool hidden =  inRecipeEntity.GetHarvestState() == (int)SCRecipeHarvestState.hidden;
+			bool hidden =  inRecipeEntity.GetHarvestState() == (int)SCHarvestState.eSCHarvestStateChristmas;
 			uint entityId = inRecipeEntity.GetEntityID();
 
 			SCGameEntity mainStationEntity = SCGameEntityManager.Instance.GetGameEntity((uint)1021);
@@ -260,7 +260,7 @@ namespace StarChef
 			if( utility_item.GetEntitySubType() != 5 && mainStationEntity != null && inRecipeEntity.GetEntitySubType() == 5)
 			{
 				bool foundInAssociatedList = false;
-				bool t2 = inRecipeEntity.GetHarvestState() == (int)SCRecipeHarvestState.hidden2;
+				bool t2 = inRecipeEntity.GetHarvestState() == (int)SCHarvestState.eSCHarvestStateSapling;
 				if(t2)
 				{
 					if(levelTier <= 0)

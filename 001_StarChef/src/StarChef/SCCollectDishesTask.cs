@@ -47,7 +47,7 @@ namespace StarChef
 		public override bool HandleMessage( SCMessage inMsg )
 		{
 			// Pausing and resuming only freeze or restart the waiter's animations.
-			if(inMsg.GetId() == SCMessagesID.eSCMessageImmediate){
+			if(inMsg.GetId() == SCMessagesID.eSCMessagePause){
 				PauseTask();
 				return  true;
 			}else if(inMsg.GetId() == SCMessagesID.eSCMessageResume){

@@ -54,7 +54,7 @@ namespace StarChef
             uint tutNum = SCTutorialManager.Instance().GetCurrentTutorialNumber();
             // During these two tutorials the delay is cut to 0.1 so the order is taken almost at
             // once.
-            if (tutNum == SCTutorialBase.tut40_DaveDreamOn || tutNum == SCTutorialBase.tut171_DaveDreamOn)
+            if (tutNum == 40 || tutNum == 171)
             {
                 orderDelay = 0.1f;
             }

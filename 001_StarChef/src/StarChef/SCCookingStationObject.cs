@@ -65,11 +65,11 @@ namespace StarChef
             mHasRecipeToCollect = false;
             uint lUserLevel = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 
-            // For the dim sum sub type, unlock levels are compared against a level offset by the
+            // For the garden cooking sub type, unlock levels are compared against a level offset by the
             // garden restaurant's constructed level minus one. Example: user level 20 with
             // constructed level 3 gives 18. The subtraction is done in uint, so a constructed
             // level of 0 adds one to the user level.
-            if (GetGameEntityRef().GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceSubTypeDimSum)
+            if (GetGameEntityRef().GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceGardenBBq)
             {
                 int lConstructedrestaurantLevel = SCGameStateManager.Instance.GetGardenRestaurantContructedLevel() - 1;
                 lUserLevel -= (uint)lConstructedrestaurantLevel;
@@ -77,7 +77,7 @@ namespace StarChef
             
             SCUtilityItem lItem = (SCUtilityItem)GetGameEntityRef();
             // Initialize slots
-            for (int lCount = 0; lCount < kMaxSlots; lCount++)
+            for (int lCount = 0; lCount < SCUtilityItem.kCookingStationMaxSlot; lCount++)
             {
                 // Create Cook info for each slot
                 SCSlotCookInfo lSlotInfo = new SCSlotCookInfo();
@@ -134,11 +134,9 @@ namespace StarChef
 
             // These sub types start in state Two, ready to cook, and skip the delivery and
             // unboxing states.
-            if (lItem.GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceSubTypeMeatGrinder ||
-                lItem.GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceSubTypeGrillGrates ||
-                lItem.GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceSubTypeMix ||
-                lItem.GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceSubTypeChocoFountain ||
-                lItem.GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceSubTypeDimSum)
+            if (lItem.GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceChoppingTable ||
+                lItem.GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceDishWasher ||
+                lItem.GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceGardenBBq)
             {
                 mObjectState = SCGameObjectStates.eSCGameObjectStateTwo;
             }
@@ -166,9 +164,9 @@ namespace StarChef
 		/// </summary>
 		public override void Dispose ()
 		{
-            // This assumes the list holds kMaxSlots entries, which Initialize guarantees. Calling
+            // This assumes the list holds SCUtilityItem.kCookingStationMaxSlot entries, which Initialize guarantees. Calling
             // Dispose twice would index an empty list.
-            for (int lCount = 0; lCount < kMaxSlots; lCount++)
+            for (int lCount = 0; lCount < SCUtilityItem.kCookingStationMaxSlot; lCount++)
             {
                 mSlotCookInfos[lCount] = null;
             }
@@ -257,7 +255,7 @@ namespace StarChef
                         // before the booster is applied, so neither one depends on the other. The
                         // reward is subtracted from whatever the booster returned.
                         int lCookingTimeForBooster = lCookingTime;
-                        if (lBoosterInfo.IsOfType((int)SCBoosterPackTypes.eSCBoosterPackTypeCookingTimeReduced))
+                        if (lBoosterInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime))
                         {
                             lCookingTime = lBoosterInfo.GetReducedValue(lCookingTimeForBooster);
                         }
@@ -376,7 +374,7 @@ namespace StarChef
 
             bool lIsCooking = false;
             bool lShouldShowRecipe = false;
-            for (int lCount = 0; lCount < kMaxSlots && lCount < mSlotCookInfos.Count; lCount++)
+            for (int lCount = 0; lCount < SCUtilityItem.kCookingStationMaxSlot && lCount < mSlotCookInfos.Count; lCount++)
             {
                 // Get a Slot and its cook info
                 SCSlotCookInfo lSlotInfo = mSlotCookInfos[lCount];
@@ -488,17 +486,17 @@ namespace StarChef
             }
             else
             {
-                // The grill sub type is never stopped here, so its animation keeps looping while
+                // The dish washer sub type is never stopped here, so its animation keeps looping while
                 // idle.
-                if(lItem.GetEntitySubType() != (uint)SCApplianceSubTypes.eSCApplianceSubTypeGrillGrates)  // Always playing animation for grill
+                if(lItem.GetEntitySubType() != (uint)SCApplianceSubTypes.eSCApplianceDishWasher)  // Always playing animation for dish washer
                 {
 					StopCooking();
 				}
 			}
 
-            // The grill moves to state Three once its recipe count reaches the capacity factor,
+            // The dish washer moves to state Three once its recipe count reaches the capacity factor,
             // and back to Two when the count falls below it.
-            if (lItem.GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceSubTypeGrillGrates)
+            if (lItem.GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceDishWasher)
             {
                 if (mObjectState == SCGameObjectStates.eSCGameObjectStateTwo && mNumberOfRecipesCooked >= lItem.GetCapacityFactor())
                 {
@@ -547,7 +545,7 @@ namespace StarChef
 		public void CollectCookedRecipe()
         {
             SCTutorialManager.Instance().GetTutorialHandler().TappedToCollectRecipeCallback();
-            for (int lCount = 0; lCount < kMaxSlots; lCount++)
+            for (int lCount = 0; lCount < SCUtilityItem.kCookingStationMaxSlot; lCount++)
             {
                 SCSlotCookInfo lSlotInfo = mSlotCookInfos[lCount];
                 int lMaxAvailableCount = (int)lSlotInfo.mSelectedCountToCook;
@@ -841,7 +839,7 @@ namespace StarChef
                         SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowStorageCollectionUI(lEntity, Vector3.zero, (int)inSlotInfo.mSelectedCountToCook, false, null);
                     }
 
-                    if (lEntity.GetEntitySubType() == (int)SCOrderSubTypes.eSCOrderSubTypeSide)
+                    if (lEntity.GetEntitySubType() == (int)SCRecipeSubTypes.eSCRecipeTypePartialProduct)
                     {
                         SCGameStateManager.Instance.AddToCookedOnceSubRecipes(inSlotInfo.mSelectedRecipeID);
                     }
@@ -853,14 +851,14 @@ namespace StarChef
                 }
             }
 
-            // The station total grows by the full slot count. The grill compares this total with
+            // The station total grows by the full slot count. The dish washer compares this total with
             // its capacity factor.
             mNumberOfRecipesCooked += inSlotInfo.mSelectedCountToCook;
 
             SCGameEntity lRecipe = SCGameEntityManager.Instance.GetGameEntity(inSlotInfo.mSelectedRecipeID);
             // Side recipes are tracked in their own cooked-once list above. Only other recipes
             // trigger the first-cook dialog, order update and star-up goals.
-            if (lRecipe != null && lRecipe.GetEntitySubType() != (int)SCOrderSubTypes.eSCOrderSubTypeSide)
+            if (lRecipe != null && lRecipe.GetEntitySubType() != (int)SCRecipeSubTypes.eSCRecipeTypePartialProduct)
             {
                 List<int> lCookedOnceRecipes = SCGameStateManager.Instance.GetCookedOnceRecipes();
                 if (lCookedOnceRecipes.Contains((int)inSlotInfo.mSelectedRecipeID) == false)
@@ -869,7 +867,7 @@ namespace StarChef
                     SCGameStateManager.Instance.AddToCookedOnceRecipes(inSlotInfo.mSelectedRecipeID);
                     // Which recipe IDs update star-up goals on a first cook depends on the game
                     // configuration. The resort configuration adds 7021 to the list.
-                    if (SCGameConfigManager.Instance().GetConfigId() == (int)SCGameConfigId.ResortConfig)
+                    if (SCGameConfigManager.Instance().GetConfigId() == (int)SCGameConfigType.eSCGameConfigType3)
                     {
                         // Star up level upgrade goal update
                         if (inSlotInfo.mSelectedRecipeID == 7001 || inSlotInfo.mSelectedRecipeID == 7019 || inSlotInfo.mSelectedRecipeID == 7021)
@@ -887,10 +885,10 @@ namespace StarChef
                     if (inSlotInfo.mSelectedRecipeID == 7001 && lUserInterfaceScene != null)
                     {
                         // Star chow needs to update its UI. As we discovered the recipe for the first time
-                        RecipeCookScene lStarChousCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( (int)SCMenuID.eSCMenuRecipeCook );
+                        RecipeCookScene lStarChousCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>( SceneHandler.SceneType.RecipeCookScene );
                         if(lStarChousCookScene != null && lStarChousCookScene.gameObject.IsVisible())
                         {
-                            lStarChousCookScene.HandleButtonAction((int)SCUISceneActionTags.eSCActionCookRecipe);
+                            lStarChousCookScene.HandleButtonAction((int)RecipeCookSceneButtonTags.eSCRecipeCookButton);
                         }
                     }
                     
@@ -917,7 +915,7 @@ namespace StarChef
             inSlotInfo.mCookStateNeedsUIUpdate = true;
             inSlotInfo.mIsUpdatedInAppliance = false;
 			// Update Orders
-			OrderViewScene lOrderView = SceneHandler.Instance().GetDialogScene<OrderViewScene>( (int)SCMenuID.eSCMenuOrderView);
+			OrderViewScene lOrderView = SceneHandler.Instance().GetDialogScene<OrderViewScene>( SceneHandler.SceneType.OrderViewScene);
 			if(lOrderView != null && lOrderView.gameObject.IsVisible())
 			{
 				lOrderView.UpdateOrders();
@@ -1206,7 +1204,7 @@ namespace StarChef
                 GameObject lSpineObject = lEleToPlaceRecipe.mParGameObject.transform.GetChild(0).GetChild(0).gameObject;
                 SkeletonAnimation lSkeleton = lSpineObject.GetComponent<SkeletonAnimation>();
 
-                for (int i = 0; i < kMaxSlots; i++)
+                for (int i = 0; i < SCUtilityItem.kCookingStationMaxSlot; i++)
                 {
                     SCSlotCookInfo lSlotInfo = mSlotCookInfos[i];
                     string lSlotName = string.Format("recipe_location_{0:D2}", i + 1);
@@ -1321,7 +1319,7 @@ namespace StarChef
                 if (pair.Key == "cooked_recipe")
                 {
                     List<int> lPlace = pair.Value;
-                    for (int i = 0; i < kMaxSlots; i++)
+                    for (int i = 0; i < SCUtilityItem.kCookingStationMaxSlot; i++)
                     {
 
                         SCSlotCookInfo lSlotInfo = mSlotCookInfos[i];
@@ -1420,7 +1418,7 @@ namespace StarChef
         /// </summary>
         public void ShowApplianceIsDelivered()
         {
-            CRenderElement lBuildProg = GetRenderElementRef().ChildWithTag((int)SCGameObjectRenderTags.eSCDelivered);
+            CRenderElement lBuildProg = GetRenderElementRef().ChildWithTag(SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
             if (null != lBuildProg)
             {
                 if (lBuildProg.transform.childCount > 1)
@@ -1464,7 +1462,7 @@ namespace StarChef
             if (GetRenderElementRef() != null)
             {
                 CRenderElement lGameObjectRef = GetRenderElementRef();
-                CRenderElement lBuildProg = lGameObjectRef.ChildWithTag((int)SCGameObjectRenderTags.eSCDelivered);
+                CRenderElement lBuildProg = lGameObjectRef.ChildWithTag(SCGameObjectManager.SC_OBJECT_BUILD_ELE_TAG);
 
                 if (lBuildProg != null)
                 {
@@ -1512,7 +1510,7 @@ namespace StarChef
 
                 // This expects the station to have a shadow child. Without one, ChildWithTag gives
                 // nothing to make visible.
-                lGameObjec.ChildWithTag((int)SCGameObjectRenderTags.eSCShadow).SetIsVisible(true);
+                lGameObjec.ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG).SetIsVisible(true);
                 CRenderElement lEleToPlaceRecipe = null;
                 if ((lEleToPlaceRecipe = lGameObjectRef.ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG)) == null)
                 {
@@ -1681,7 +1679,7 @@ namespace StarChef
                         // then no notification is sent.
                         if(lLocalizedString != "LOC_NOTI_RECIPE_COOKED")
                         {
-                            SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(lLocalizedString, new object[]{CLocalizationManager.Instance().GetLocalizedStringForKey(lRecipeName, "")}), lRemainingTime);
+                            SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(lLocalizedString, new object[]{CLocalizationManager.Instance().GetLocalizedStringForKey(lRecipeName, "")}), lRemainingTime, 0);
                         }
                     }
                 }
@@ -1734,7 +1732,7 @@ namespace StarChef
             string lGEntityName = CLocalizationManager.Instance().GetLocalizedStringForKey(GetGameEntityRef().GetEntityName(), "");
             if(lLocalizedValue != lLocalizedString)
             {
-                SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(lLocalizedValue, new object[]{lGEntityName}), lMaxRemTime);
+                SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(lLocalizedValue, new object[]{lGEntityName}), lMaxRemTime, 0);
             }
         }
 
@@ -1769,7 +1767,7 @@ namespace StarChef
                     string lLocalizedString = CLocalizationManager.Instance().GetLocalizedStringForKey("LOC_NOTI_APPL_DELIVERED", "");
                     if(lLocalizedString != "LOC_NOTI_APPL_DELIVERED")
                     {
-                        SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(lLocalizedString, new object[]{CLocalizationManager.Instance().GetLocalizedStringForKey(GetGameEntityRef().GetEntityName(), "")}), lRemainingTime);
+                        SCLocalNotificationManager.Instance.GenerateLocalNotification(CUtilities.CStringWithFormat(lLocalizedString, new object[]{CLocalizationManager.Instance().GetLocalizedStringForKey(GetGameEntityRef().GetEntityName(), "")}), lRemainingTime, 0);
                     }
                 }
             }
@@ -1779,7 +1777,7 @@ namespace StarChef
 
         #region Unlock
         /// <summary>
-        /// Unlocks slots the user level has reached, using the same dim sum level offset as
+        /// Unlocks slots the user level has reached, using the same garden level offset as
         /// Initialize. A slot that is already unlocked is never locked again. mIsJustUnlockedNow
         /// marks slots that unlocked during this call.
         /// </summary>
@@ -1787,14 +1785,14 @@ namespace StarChef
         {
             uint lUserLevel = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 
-            if (GetGameEntityRef().GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceSubTypeDimSum)
+            if (GetGameEntityRef().GetEntitySubType() == (uint)SCApplianceSubTypes.eSCApplianceGardenBBq)
             {
                 int lConstructedrestaurantLevel = SCGameStateManager.Instance.GetGardenRestaurantContructedLevel() - 1;
                 lUserLevel -= (uint)lConstructedrestaurantLevel;
             }
 
             SCUtilityItem lItem = (SCUtilityItem)GetGameEntityRef();
-            for (int lCount = 0; lCount < kMaxSlots; lCount++)
+            for (int lCount = 0; lCount < SCUtilityItem.kCookingStationMaxSlot; lCount++)
             {
                 SCSlotCookInfo lCookInfo = mSlotCookInfos[lCount];
                 if (lItem.GetSlotInfos().Count > 0 && lItem.GetSlotInfos().Count > lCount)
@@ -1843,7 +1841,7 @@ namespace StarChef
         public void CheckAndSetHasRecipeToCollect()
         {
             bool lHasRecipe = false;
-            for (int lCount = 0; lCount < kMaxSlots; lCount++)
+            for (int lCount = 0; lCount < SCUtilityItem.kCookingStationMaxSlot; lCount++)
             {
                 SCSlotCookInfo lSlotInfo = mSlotCookInfos[lCount];
                 lHasRecipe = (lSlotInfo.mCookState == SCCookStates.eSCCookStateComplete);

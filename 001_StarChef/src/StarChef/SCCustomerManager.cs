@@ -102,7 +102,7 @@ namespace StarChef
                 spawnPoint = SCDefaults.SC_CUSTOMER_SPAWN_POINT;
                 SCGameObject tableObj = SCGameObjectManager.Instance.GetGameObjectFromId(inTableId);
                 if( tableObj != null && tableObj.GetGameEntityRef()!= null &&
-                    tableObj.GetGameEntityRef().GetEntitySubType() == (uint)SCTableEntitySubTypes.eSCTableEntitySubTypeTerrace)
+                    tableObj.GetGameEntityRef().GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
                 {
                     spawnPoint =  SCDefaults.SC_GARDEN_CUSTOMER_SPAWN_POINT;
                 }
@@ -231,7 +231,7 @@ namespace StarChef
                 debugDrawOffset.x = drawOffset.x - tileSize.width / 2.0f;
                 debugDrawOffset.y = drawOffset.y - tileSize.height / 2.0f;
                 tileCenterObj.SetFrame(CGeometry.CRectMake(debugDrawOffset.x, debugDrawOffset.y, tileSize.width, (tileSize.height / 2.0f)));
-                tileCenterObj.SetTag((int)SCUITags.eUID_Customer);
+                tileCenterObj.SetTag(SCDefaults.SC_OBJECT_BASE_ELE_TAG);
                 characterLayer.AddChild(tileCenterObj);
                 tileCenterObj.SendToBack();
                 tileCenterObj.SetColor(SCDefaults.SC_RED_COLOR);
@@ -241,7 +241,7 @@ namespace StarChef
                 // Add overlay layer
                 CRenderElement test = new GameObject().AddComponent<CRenderElement>();
                 test.SetFrame(CGeometry.CRectMake(0, 0, size.width, size.height));
-                test.SetTag((int)SCUITags.eUID_CustomerOverlayLayer);
+                test.SetTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG);
 
                 characterLayer.SortingLayer = "Objects";
                 characterLayer.AddChild(test);
@@ -466,7 +466,7 @@ namespace StarChef
                     if (childCount == 1)
                     {
                         // 1 Child
-                        SCCharacterObject child = SpawnNewCustomer(targetId, UnityEngine.Random.Range(0, 2) == 0 ? SCCustomerSubTypes.eSCCustomerTypeMaleBaby : SCCustomerSubTypes.eSCCustomerTypeFemaleBaby);
+                        SCCharacterObject child = SpawnNewCustomer(targetId, UnityEngine.Random.Range(0, 2) == 0 ? SCCustomerSubTypes.eSCCustomerTypeBoyWhite : SCCustomerSubTypes.eSCCustomerTypeGirlWhite);
                         // With one child the child takes seat 0 and the parents take seats 1 and 2
                         // in random order.
                         int dadSpot = 2;
@@ -507,7 +507,7 @@ namespace StarChef
                         // seat 2 as well, since childCount is 2.
                         for (uint i = 0; i < childCount; i++)
                         {
-                            SCCharacterObject child = SpawnNewCustomer(targetId, UnityEngine.Random.Range(0, 2) == 0 ? SCCustomerSubTypes.eSCCustomerTypeMaleBaby : SCCustomerSubTypes.eSCCustomerTypeFemaleBaby);
+                            SCCharacterObject child = SpawnNewCustomer(targetId, UnityEngine.Random.Range(0, 2) == 0 ? SCCustomerSubTypes.eSCCustomerTypeBoyWhite : SCCustomerSubTypes.eSCCustomerTypeGirlWhite);
                             SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageMoveToChair,
                                                                targetId,
                                                                child.GetObjectID(),

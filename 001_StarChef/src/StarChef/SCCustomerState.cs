@@ -398,7 +398,7 @@ namespace StarChef
 
 					CPoint lExitPoint = SCDefaults.SC_CUSTOMER_END_POINT;
 					// Garden tables use their own exit point.
-					if(lTableUI.GetEntitySubType() == (uint)SCUtilityItemSubType.eSCUtilityItemGardenTable)
+					if(lTableUI.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
 					{
 						lExitPoint = SCDefaults.SC_GARDEN_CUSTOMER_END_POINT;
 					}

@@ -215,16 +215,13 @@ namespace StarChef
                 // tile to walk to.
                 mPathToFollow.RemoveAt(0);
 
-                // Chef, Hostess, Waiter, NPC, and PC are allowed to play their animations that are attached to utility items 
+                // Chefs, line cooks, the waiter and the singer are allowed to play their animations that are attached to utility items 
                 bool playUtilityItemAnimations = tiledGameObject.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeCustomer ||
                                                  (tiledGameObject.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor &&
-                                                 (tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorChef ||
-                                                  tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorHostess ||
-                                                  tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorIntern ||
-                                                  tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorWaiter ||
-                                                  tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorDJ ||
-                                                  tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorPC ||
-                                                  tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorNpc));
+                                                 (tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeFemaleChef || tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeMaleChef ||
+                                                  tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeFemaleLineCook || tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeMaleLineCook ||
+                                                  tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeWaiter ||
+                                                  tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeSinger));
 
                 (moveAnimation as Neuron.CMoveAnimation).AlwaysPlay = playUtilityItemAnimations;
                 // When allowed, the first animation of the carried item keeps playing during the
@@ -326,13 +323,10 @@ namespace StarChef
 
                     bool playUtilityItemAnimations = tiledGameObject.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeCustomer ||
                                                       (tiledGameObject.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor &&
-                                                      (tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorChef ||
-                                                       tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorHostess ||
-                                                       tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorIntern ||
-                                                       tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorWaiter ||
-                                                       tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorPC ||
-                                                       tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorDJ ||
-                                                       tiledGameObject.GetEntitySubType() == SCActorEntityTypes.eSCActorNpc));
+                                                      (tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeFemaleChef || tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeMaleChef ||
+                                                       tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeFemaleLineCook || tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeMaleLineCook ||
+                                                       tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeWaiter ||
+                                                       tiledGameObject.GetEntitySubType() == (uint)SCActorSubTypes.eSCActorTypeSinger));
 
                     (moveAnimation as Neuron.CMoveAnimation).AlwaysPlay = playUtilityItemAnimations;
                     Neuron.CRenderElement ownerActualRenderElement = ownerRenderElement.ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG);

@@ -67,7 +67,7 @@ namespace StarChef
 			SCGameObject GO = SCGameObjectManager.Instance.GetGameObjectFromId (inOrder.GetAreaID ());
             SCUtilityItem Area = (SCUtilityItem)GO.GetGameEntityRef ();
 
-			if ((Area.GetEntitySubType() == (uint)SCUtilityItemTypes.eSCUtilityItemTypeGardenTable)) { 
+			if ((Area.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)) { 
 				// The count test uses <=, so a list may grow to max + 1 entries. A full list drops
 				// the order silently, yet the dirty flag is still set.
 				if(mPendingGardenOrders.Count <= mMaxPendingGardenOrders) {
@@ -254,7 +254,7 @@ namespace StarChef
 
 				// Garden tables always get a freshly generated order, replacing anything found
 				// above, including a tutorial order.
-				if (lGameObject.GetGameEntityRef().GetEntitySubType() == (uint)SCUtilityItemTypes.eSCUtilityItemTypeGardenTable) {
+				if (lGameObject.GetGameEntityRef().GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable) {
 					lOrder = GenerateOrderForGardenTable (inTableID);
 				}
 

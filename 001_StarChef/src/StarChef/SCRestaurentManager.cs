@@ -825,7 +825,7 @@ namespace StarChef
 
         public void AddPlatesToDishWasher()
         {
-            List<SCGameObject> dishWasherObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceDishwasher, false);
+            List<SCGameObject> dishWasherObjects = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceDishWasher, false);
             if (dishWasherObjects.Count > 0)
             {
                 SCCookingStationObject anCookingStation = (SCCookingStationObject)dishWasherObjects[0];
@@ -896,7 +896,7 @@ namespace StarChef
 				for (int j = 0; j < customerIds.Count; j++) {
 					SCCharacterObject characterObject = (SCCharacterObject) SCGameObjectManager.Instance.GetGameObjectFromId (customerIds [j]);
 					if (characterObject != null) {
-						((SCCustomerState)characterObject.GetStateMachine ().GetCurrentState ()).SetCustomerStateType((uint)SCCustomerStateTypes.eSCArriving);
+						((SCCustomerState)characterObject.GetStateMachine ().GetCurrentState ()).SetCustomerStateType((uint)SCCustomerStateTypes.eSCMovingToChair);
 						((SCCustomerState)characterObject.GetStateMachine ().GetCurrentState ()).RestoreState ();
 					}
 				}
@@ -983,20 +983,20 @@ namespace StarChef
             int chefCoinTotal = 0;
             foreach (SCDeliverableItem orderItem in orderDetails)
             {
-                // The same academy call returns the xp bonus when the flag is true and the chef
-                // coin bonus when it is false. Both are summed over the order items.
+                // The same academy call returns the chef's bonus coins when the flag is true and
+                // the junior chef's when it is false. Both are summed over the order items.
                 xpTotal += SCAcademyManager.Instance().GetBonusCoinForRecipeFromUpgrade(orderItem.mRecipeID, true, (int)orderItem.mCount);
                 chefCoinTotal += SCAcademyManager.Instance().GetBonusCoinForRecipeFromUpgrade(orderItem.mRecipeID, false, (int)orderItem.mCount);
             }
 
             if (xpTotal > 0)
             {
-                SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)eSCAcademyTraining.UpdateChefRaiseCoinsXpPercent, xpTotal);
+                SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventCoinSourcesByLevel.eSCEventCashSourcesByLevelAttributeSourceAcademyChefDishServed, xpTotal);
             }
 
             if (chefCoinTotal > 0)
             {
-                SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)eSCAcademyTraining.UpdateChefRaiseCoinsChefPercent, chefCoinTotal);
+                SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventCoinSourcesByLevel.eSCEventCashSourcesByLevelAttributeSourceAcademyJnrChefDishServed, chefCoinTotal);
             }
         }
 

@@ -242,7 +242,7 @@ namespace StarChef {
 								foreach(uint vObjId in inTables){
 									SCGameObject vWaiterTable = SCGameObjectManager.Instance.GetGameObjectFromId(vObjId);
 									SCGameEntity vTableEntity = vWaiterTable.GetGameEntityRef();
-									if(vTableEntity != null && vTableEntity.GetEntitySubType() == (uint)SCPropertySubTypes.eSCPropertyJapaneseTable && !SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdGardenWaiter)){
+									if(vTableEntity != null && vTableEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable && !SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdGardenWaiter)){
 										outTableId = vObjId;
 										outWaiterId = vItem.Key;
 										return;
@@ -262,7 +262,7 @@ namespace StarChef {
 									// Regular waiters take any non-Japanese table, and Japanese
 									// tables only while the garden waiter is in training and
 									// cannot serve them.
-									if(vTableEntity != null && vTableEntity.GetEntitySubType() != (uint)SCPropertySubTypes.eSCPropertyJapaneseTable){
+									if(vTableEntity != null && vTableEntity.GetEntitySubType() != (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable){
 										Neuron.CPoint vTablePosition = vWaiterTable.GetTilePosition();
 										float vDisTemp = Neuron.CGeometry.CDistanceBetweenPoints(vWaiterPosition, vTablePosition);
 
@@ -271,7 +271,7 @@ namespace StarChef {
 												outTableId = vObjId;
 												vFoundTable = true;
 										}
-									}else if(vTableEntity != null && vTableEntity.GetEntitySubType() == (uint)SCPropertySubTypes.eSCPropertyJapaneseTable && SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdGardenWaiter)){
+									}else if(vTableEntity != null && vTableEntity.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable && SCAcademyManager.Instance().IsTraningCharacterWithEntityId((int)SCGameEntityId.eSCGameEntityIdGardenWaiter)){
 										Neuron.CPoint vTablePosition = vWaiterTable.GetTilePosition();
 										float vDisTemp = Neuron.CGeometry.CDistanceBetweenPoints(vWaiterPosition, vTablePosition);
 
@@ -784,7 +784,7 @@ namespace StarChef {
 		public void UpdateWaitersForSkating() {
 			if(SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf) {
 				bool vShouldSkate = SCUserDetailsManager.Instance.GetSpeedyServiceCount() > 0 || ( SCTelraRaManager.Instance().IsActive() && SCTelraRaManager.Instance().GetBenifitValueForBenifitType(TelraRaBenifitType.eFreeSkatingWaiters) > 0);
-				List<SCGameObject> vWaiters = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCCharacterEntity.SCCharacterEntitySubTypes.eSCCharacterEntityTypeWaiter, false);
+				List<SCGameObject> vWaiters = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeActor, (uint)SCActorSubTypes.eSCActorTypeWaiter, false);
 				foreach(SCGameObject vItem in vWaiters) {
 					SCCharacterObject vWaiter = (SCCharacterObject)vItem;
 					vWaiter.SetShouldSkateForNextService(vShouldSkate);

@@ -25,13 +25,12 @@ namespace StarChef {
 		}
 
 		/// <summary>
-		/// The argument is stored as the attending table ID, while mWaiterID stays 0 until the
-		/// first message sets it from the receiver ID.
+		/// The argument is the waiter's object ID; no table is attended yet.
 		/// </summary>
 		public SCWaiterState(uint inWaiterID): base () {
 			mAttendedTables = new List<uint>();
-			mAttendingTableID = inWaiterID;
-			mWaiterID = 0;
+			mAttendingTableID = 0;
+			mWaiterID = inWaiterID;
 			mPresentState = SCWaiterStateTypes.eSCWaiterStateNone;
 		}
 
@@ -160,13 +159,13 @@ namespace StarChef {
 							// Garden tables send orders to the garden wheel and all other tables
 							// to the normal order wheel. If no wheel of that kind is placed, the
 							// default wheel position is used.
-							if (objUtilityItem.GetEntitySubType() == (uint)SCUtilityItemSubTypes.SC_GARDEN_TABLE_SUB_TYPE_ID)
+							if (objUtilityItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
 							{
-								objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCWhoelGarden, false);
+								objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCApplianceGardenOrderWheel, false);
 							}
 							else
 							{
-								objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCOrderWheel, false);
+								objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCApplianceOrderWheel, false);
 							}
 							
 							SCGameObject orderWheelObj = null;
@@ -302,13 +301,13 @@ namespace StarChef {
 
 						List<SCGameObject> objOrWheelArray;
 
-						if (objUtilityItem.GetEntitySubType() == (uint)SCUtilityItemSubTypes.SC_GARDEN_TABLE_SUB_TYPE_ID)
+						if (objUtilityItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
 						{
-							objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCWhoelGarden, false);
+							objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCApplianceGardenOrderWheel, false);
 						}
 						else
 						{
-							objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCOrderWheel, false);
+							objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCApplianceOrderWheel, false);
 						}
 
 						SCGameObject orderWheelObj = null;
@@ -372,7 +371,7 @@ namespace StarChef {
 					// For a garden table the waiter first walks to the garden storage position to
 					// fetch the food, then goes on to the table; both moves sit in the same queue
 					// in this order.
-					if(tableUtilityItem.GetEntitySubType() == (uint)SCUtilityItemSubTypes.SC_GARDEN_TABLE_SUB_TYPE_ID)
+					if(tableUtilityItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
 					{
 						CPoint gardenStoragePosition =  SCDefaults.SC_GARDEN_STORAGE_POSITION;
 						SCMoveTask waiMoveTask2 = new SCMoveTask((SCCharacterObject)waiObj, gardenStoragePosition, waiMoveSpeed, true);
@@ -518,7 +517,7 @@ namespace StarChef {
 					
 					SCUtilityItem objUtilityItem = (SCUtilityItem)tableObj.GetGameEntityRef();
 					
-					if (objUtilityItem.GetEntitySubType() == (uint)SCUtilityItemSubTypes.SC_GARDEN_TABLE_SUB_TYPE_ID)
+					if (objUtilityItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
 					{
 						dishesPosition = SCDefaults.SC_GARDEN_DISHES_POSITION;
 					}
@@ -756,13 +755,13 @@ namespace StarChef {
 					
 					List<SCGameObject> objOrWheelArray;
 					
-					if (tableUtilityItem.GetEntitySubType() == (uint)SCUtilityItemSubTypes.SC_GARDEN_TABLE_SUB_TYPE_ID)
+					if (tableUtilityItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
 					{
-						objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCWhoelGarden, false);
+						objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCApplianceGardenOrderWheel, false);
 					}
 					else
 					{
-						objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCOrderWheel, false);
+						objOrWheelArray = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint) SCApplianceSubTypes.eSCApplianceOrderWheel, false);
 					}
 					
 					SCGameObject orderWheelObj = null;
@@ -802,7 +801,7 @@ namespace StarChef {
 
 					
 				}else if (mPresentState == SCWaiterStateTypes.eSCWaiterGoingToPlaceDishes) {
-					if (tableUtilityItem.GetEntitySubType() == (uint)SCUtilityItemSubTypes.SC_GARDEN_TABLE_SUB_TYPE_ID)
+					if (tableUtilityItem.GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable)
 					{
 						waiPosition = SCDefaults.SC_GARDEN_DISHES_POSITION;
 					}

@@ -123,7 +123,7 @@ namespace StarChef
 
             if (cashInWallet >= mUpgradeCash)
             {
-                RecipeCookScene recipeCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>((int)SCDialogID.RecipeCookScene);
+                RecipeCookScene recipeCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene);
                 // Cash is spent only when the cooking dialog is open and visible; otherwise
                 // nothing happens and this dialog stays open.
                 if ((recipeCookScene != null) && (recipeCookScene.gameObject.IsVisible()))
