@@ -55,7 +55,7 @@ namespace StarChef
 						// The coverflow animation waits half a second after the slot UI is
 						// updated. The hint state is cleared inside the callback, so the hint
 						// stays pending until that callback runs.
-						LeanTween.delayedCall (gameObject, 0.5f, delegate {
+						LeanTween.delayedCall (gameObject, 0.5f, delegate () {
 							ShowCoverflowAnimationForHint ();
 							// These resets make the hint play once. Without them, the next
 							// DialogShowComplete would replay it.
