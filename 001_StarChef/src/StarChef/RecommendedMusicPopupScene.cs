@@ -91,19 +91,19 @@ namespace StarChef
             if (!SCTutorialManager.Instance().GetIsTutorialActive() && !SCTutorialManager.Instance().IsTutorialStepCompleted(371))
             {
                 SCTutorialManager.Instance().ShowTutorialStep(371);
-                LeanTween.moveLocalY(notificationDropDownGO, openPosition, 0.75f).setOnComplete(delegate
+                LeanTween.moveLocalY(notificationDropDownGO, openPosition, 0.75f).setOnComplete(delegate()
                 {
                     AppleMusicManager.Instance.Play();
                 });
             }
             else
             {
-                LeanTween.moveLocalY(notificationDropDownGO, openPosition, 0.75f).setOnComplete(delegate
+                LeanTween.moveLocalY(notificationDropDownGO, openPosition, 0.75f).setOnComplete(delegate()
                 {
                     AppleMusicManager.Instance.Play();
                     LeanTween.delayedCall(4.0f, delegate
                     {
-                        LeanTween.moveLocalY(notificationDropDownGO, uiPos.y, 0.5f).setOnComplete(delegate
+                        LeanTween.moveLocalY(notificationDropDownGO, uiPos.y, 0.5f).setOnComplete(delegate()
                         {
                             CloseDialog();
                         });
@@ -129,7 +129,7 @@ namespace StarChef
         /// </summary>
         public void Hide()
         {
-            LeanTween.moveLocalY(gameObject, m_PosY, 0.5f).setOnComplete(delegate
+            LeanTween.moveLocalY(gameObject, m_PosY, 0.5f).setOnComplete(delegate()
             {
                 CloseDialog();
             });

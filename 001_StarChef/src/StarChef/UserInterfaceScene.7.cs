@@ -239,7 +239,7 @@ namespace StarChef
 				// up off-screen. For example, init x 0, holder 600 and close button 80 gives a
 				// target of -680.
 				float x = this.mBottomMenuItemHolderInitPos.x - width - button2.GetComponent<RectTransform>().rect.width;
-				LeanTween.moveLocalX(gameObject5, x, SCUserInterfaceManager.kUIBottomMainMenuCloseSpeed).setOnComplete(delegate
+				LeanTween.moveLocalX(gameObject5, x, SCUserInterfaceManager.kUIBottomMainMenuCloseSpeed).setOnComplete(delegate()
 				{
 					this.StoreMenuAnimationEnded(gameObject5);
 				});
@@ -267,7 +267,7 @@ namespace StarChef
 				// The holder returns to the position it had when the bar was first laid out.
 				this.mIsMenuBarVisible = true;
 				float x2 = this.mBottomMenuItemHolderInitPos.x;
-				LeanTween.moveLocalX(gameObject5, x2, SCUserInterfaceManager.kUIBottomMainMenuOpenSpeed).setOnComplete(delegate
+				LeanTween.moveLocalX(gameObject5, x2, SCUserInterfaceManager.kUIBottomMainMenuOpenSpeed).setOnComplete(delegate()
 				{
 					this.StoreMenuAnimationEnded(gameObject5);
 				});
@@ -454,7 +454,7 @@ namespace StarChef
 					}
 					if (applianceButton.gameObject.IsVisible() != inState)
 					{
-						LeanTween.delayedCall(applianceButton.gameObject, num4 * 0f, delegate
+						LeanTween.delayedCall(applianceButton.gameObject, num4 * 0f, delegate()
 						{
 							this.ShowAndAnimateBottomBarControl(applianceButton);
 						});
@@ -478,7 +478,7 @@ namespace StarChef
 					}
 					if (farmButton.gameObject.IsVisible() != inState)
 					{
-						LeanTween.delayedCall(farmButton.gameObject, num4 * 1f, delegate
+						LeanTween.delayedCall(farmButton.gameObject, num4 * 1f, delegate()
 						{
 							this.ShowAndAnimateBottomBarControl(farmButton);
 						});
@@ -508,7 +508,7 @@ namespace StarChef
 					}
 					if (tableSetButton.gameObject.IsVisible() != inState)
 					{
-						LeanTween.delayedCall(tableSetButton.gameObject, num4 * 2f, delegate
+						LeanTween.delayedCall(tableSetButton.gameObject, num4 * 2f, delegate()
 						{
 							this.ShowAndAnimateBottomBarControl(tableSetButton);
 						});
@@ -532,7 +532,7 @@ namespace StarChef
 					}
 					if (staffButton.gameObject.IsVisible() != inState)
 					{
-						LeanTween.delayedCall(staffButton.gameObject, num4 * 3f, delegate
+						LeanTween.delayedCall(staffButton.gameObject, num4 * 3f, delegate()
 						{
 							this.ShowAndAnimateBottomBarControl(staffButton);
 						});
@@ -556,7 +556,7 @@ namespace StarChef
 					}
 					if (decoreButton.gameObject.IsVisible() != inState)
 					{
-						LeanTween.delayedCall(decoreButton.gameObject, num4 * 4f, delegate
+						LeanTween.delayedCall(decoreButton.gameObject, num4 * 4f, delegate()
 						{
 							this.ShowAndAnimateBottomBarControl(decoreButton);
 						});

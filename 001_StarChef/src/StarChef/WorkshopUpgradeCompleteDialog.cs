@@ -74,7 +74,7 @@ namespace StarChef
             mUpgradeBenifitTypeImg.preserveAspect = true;
             // The VIP money-back dialog is hidden while this dialog is up; OnOKButtonTapped shows
             // it again.
-            VIPMoneyBackDialog moneyBackDialog = SceneHandler.Instance().GetDialogScene<VIPMoneyBackDialog>((int)DialogTags.VIP_MONEYBACK_REWARD_DIALOG);
+            VIPMoneyBackDialog moneyBackDialog = SceneHandler.Instance().GetDialogScene<VIPMoneyBackDialog>(SceneHandler.SceneType.VIPMoneyBackDialog);
             if (moneyBackDialog != null && moneyBackDialog.gameObject.activeSelf)
             {
                 moneyBackDialog.gameObject.SetActive(false);
@@ -329,7 +329,7 @@ namespace StarChef
 
             SCAudioManager.SC_PLAY_SFX("tap");
 
-            VIPMoneyBackDialog moneyBackDialog = SceneHandler.Instance().GetDialogScene<VIPMoneyBackDialog>((int)DialogTags.VIP_MONEYBACK_REWARD_DIALOG);
+            VIPMoneyBackDialog moneyBackDialog = SceneHandler.Instance().GetDialogScene<VIPMoneyBackDialog>(SceneHandler.SceneType.VIPMoneyBackDialog);
             // Restores the money-back dialog that SetupScene hid.
             if (moneyBackDialog != null && !moneyBackDialog.gameObject.activeSelf)
             {
