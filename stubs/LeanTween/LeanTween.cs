@@ -65,6 +65,12 @@ public class LeanTween : MonoBehaviour
 		return Push(gameObject, time, () => t.position, v => t.position = v, to);
 	}
 
+	// Towards the place where the target transform stands when the tween starts.
+	public static LTDescr move(GameObject gameObject, Transform to, float time)
+	{
+		return move(gameObject, to.position, time);
+	}
+
 	// Along a bezier path of groups of four points (see LTBezierPath).
 	public static LTDescr move(GameObject gameObject, Vector3[] to, float time)
 	{

@@ -180,18 +180,18 @@ namespace StarChef
 
                 // This list of boost-like types must stay in step with the one used for
                 // mBoostPercentText below.
-                mBoostIcon.gameObject.SetActive(mBoosterPackInfo.IsOfType(BoosterPackType.eBoost) || mBoosterPackInfo.IsOfType(BoosterPackType.eMysteryBooster) || mBoosterPackInfo.IsOfType(BoosterPackType.ePILBooster)
-                    || mBoosterPackInfo.IsOfType(BoosterPackType.ePigggyBooster) || mBoosterPackInfo.IsOfType(BoosterPackType.eGiftBooster));
+                mBoostIcon.gameObject.SetActive(mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime) || mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeOrderCoins) || mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeOrderXP)
+                    || mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypePlantGrowth) || mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypePlantYield));
                 mBoostPercentText.text = string.Empty;
                 SCTextConfigManager.Instance().ApplyTextToTextComponent(mBoostPercentText, "boost_prcnt");
                 mBoostPercentText.SetText(mBoosterPackInfo.GetMultiplierDescription());
-                mBoostPercentText.gameObject.SetActive(mBoosterPackInfo.IsOfType(BoosterPackType.eBoost) || mBoosterPackInfo.IsOfType(BoosterPackType.eMysteryBooster) || mBoosterPackInfo.IsOfType(BoosterPackType.ePILBooster)
-                    || mBoosterPackInfo.IsOfType(BoosterPackType.ePigggyBooster) || mBoosterPackInfo.IsOfType(BoosterPackType.eGiftBooster));
+                mBoostPercentText.gameObject.SetActive(mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime) || mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeOrderCoins) || mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeOrderXP)
+                    || mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypePlantGrowth) || mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypePlantYield));
 
-                mUnlimitedBoostIcon.gameObject.SetActive(mBoosterPackInfo.IsOfType(BoosterPackType.eUnlimited));
+                mUnlimitedBoostIcon.gameObject.SetActive(mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies));
                 mUnlimitedBoostText.text = string.Empty;
                 SCTextConfigManager.Instance().ApplyTextToTextComponent(mUnlimitedBoostText, "boost_unlmtd");
-                mUnlimitedBoostText.gameObject.SetActive(mBoosterPackInfo.IsOfType(BoosterPackType.eUnlimited));
+                mUnlimitedBoostText.gameObject.SetActive(mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies));
 
                 SCTextConfigManager.Instance().ApplyTextToTextComponent(mBuyText, "boost_buy");
                 mDescriptionText.text = string.Empty;
@@ -237,7 +237,7 @@ namespace StarChef
                 }
 
                 // Only real-money packs need a store product fetched for pricing.
-                if (mBoosterPackInfo.GetCurrencyType() == SCCurrencyType.eSCCurrencyIAP)
+                if (mBoosterPackInfo.GetCurrencyType() == (int)SCBoosterPackCurrency.eSCBoosterPackCurrencyIAP)
                 {
                     FetchPack();
                 }
@@ -280,7 +280,7 @@ namespace StarChef
         {
             if (mBoosterPackInfo != null)
             {
-                if (mBoosterPackInfo.GetCurrencyType() == SCCurrencyType.eSCCurrencyIAP)
+                if (mBoosterPackInfo.GetCurrencyType() == (int)SCBoosterPackCurrency.eSCBoosterPackCurrencyIAP)
                 {
                     // The extension has its own store product id, separate from the base pack.
                     // This choice must stay the same in UpdateAmountText and FetchPack.
@@ -289,7 +289,7 @@ namespace StarChef
                     // the player must tap again.
                     if (SCInappPurchaseManager.Instance.IsProductFetchedWithId(buyPackId))
                     {
-                        SCInappPurchaseManager.Instance.BuyProductWithId(buyPackId, SCPackCategoryManager.eSCPackCategoryTypeBoosterPackBoost);
+                        SCInappPurchaseManager.Instance.BuyProductWithId(buyPackId, (int)SCIAPPackType.eSCIAPPackTypeBooster);
                         // Closing and further taps are blocked until one of the Transaction
                         // callbacks resets this flag.
                         mCanHandleTap = false;
@@ -303,7 +303,7 @@ namespace StarChef
                         FetchPack();
                     }
                 }
-                else if (mBoosterPackInfo.GetCurrencyType() == SCCurrencyType.eSCCurrencyCash)
+                else if (mBoosterPackInfo.GetCurrencyType() == (int)SCBoosterPackCurrency.eSCBoosterPackCurrencyCash)
                 {
                     // Cash packs complete at once with no store round trip. Without enough cash,
                     // the cash shop opens instead.

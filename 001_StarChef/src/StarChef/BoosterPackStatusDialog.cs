@@ -96,10 +96,10 @@ namespace StarChef
             SetBoosterPackInfo(inBoosterPackInfo);
             if (mBoosterPackInfo != null)
             {
-                mPackUnlimitedIcon.SetActive(mBoosterPackInfo.IsOfType(BoosterPackType.eUnlimited));
+                mPackUnlimitedIcon.SetActive(mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies));
                 // Unlike BoosterPackDialog, only eBoost counts here, so other boost-like types
                 // show neither icon nor percent.
-                mPackBoostIcon.SetActive(mBoosterPackInfo.IsOfType(BoosterPackType.eBoost));
+                mPackBoostIcon.SetActive(mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime));
                 int i;
                 for (i = 0; i < mSparkleAnimList.Count; ++i)
                 {
@@ -109,13 +109,13 @@ namespace StarChef
                 SCTextConfigManager.Instance().ApplyTextToTextComponent(mPackTimeText, "boost_sts_tme");
                 SCTextConfigManager.Instance().ApplyTextToTextComponent(mBoostPercentText, "boost_sts_prcnt");
                 mBoostPercentText.SetText(string.Format("{0}%", mBoosterPackInfo.GetMultiplier()));
-                mBoostPercentText.gameObject.SetActive(mBoosterPackInfo.IsOfType(BoosterPackType.eBoost));
+                mBoostPercentText.gameObject.SetActive(mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime));
                 mHeaderText.text = string.Empty;
                 SCTextConfigManager.Instance().ApplyTextToTextComponent(mHeaderText, "boost_sts_head");
                 mHeaderText.SetText(mBoosterPackInfo.GetStatusHeader());
                 mUnlimitedText.text = string.Empty;
                 SCTextConfigManager.Instance().ApplyTextToTextComponent(mUnlimitedText, "boost_sts_unlmtd");
-                mUnlimitedText.gameObject.SetActive(mBoosterPackInfo.IsOfType(BoosterPackType.eUnlimited));
+                mUnlimitedText.gameObject.SetActive(mBoosterPackInfo.IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeGoodies));
 
                 SCTextConfigManager.Instance().ApplyTextToTextComponent(mDescriptionText, "boost_sts_desc");
                 mDescriptionText.SetText(mBoosterPackInfo.GetActiveDescription());

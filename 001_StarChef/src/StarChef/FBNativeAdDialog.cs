@@ -60,7 +60,7 @@ namespace StarChef
             {
                 // Both events are sent before CallToAction, so the click is recorded even if the
                 // action leaves the app.
-                SCEventManager.Instance.SendAdInteractionsEvent(StarChef.AdInteractionType.AdCTAClicked, StarChef.AdType.FBNativeBased);
+                SCEventManager.Instance.SendAdInteractionsEvent((int)SCEventAdInteractions.eSCEventAdInteractionsAttributeFANClicks, 1);
                 SCEventManager.Instance.SendFANClick_ApsalarEvent();
                 this.mCurrentNativeAd.CallToAction();
             }

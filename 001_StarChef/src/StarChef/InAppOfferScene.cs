@@ -205,9 +205,9 @@ namespace StarChef
 			if(mPackInfoFetched && mShouldTakeTap)
 			{
 				if(mOfferPackType == 0) //0 - Starter pack
-					SCInappPurchaseManager.Instance.BuyProductWithId(mPackId, SCInappPurchaseManager.PurchaseSourceId.PurchaseId_starter_pack);
+					SCInappPurchaseManager.Instance.BuyProductWithId(mPackId, (int)SCIAPPackType.eSCIAPPackTypeStarter);
 				else 					//1 - Combo pack
-					SCInappPurchaseManager.Instance.BuyProductWithId(mPackId, SCInappPurchaseManager.PurchaseSourceId.PurchaseId_pack);
+					SCInappPurchaseManager.Instance.BuyProductWithId(mPackId, (int)SCIAPPackType.eSCIAPPackTypeGeneralOff);
 				EnableBuyControl(false);
 	            mShouldTakeTap = true;
 			}

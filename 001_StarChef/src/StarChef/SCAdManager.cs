@@ -285,8 +285,8 @@ namespace StarChef
         /// </summary>
         public bool CanUnloadNativeAds()
         {
-            return !SCDialogManager.Instance.DoesDialogExists((int)SCComponentTag.eSCNativeAdsDialog)
-                && !SCDialogManager.Instance.DoesDialogExists((int)SCComponentTag.eSCSunriseNativeAdDialog)
+            return !SCDialogManager.Instance.DoesDialogExists(SceneHandler.SceneType.FBNativeAdDialog)
+                && !SCDialogManager.Instance.DoesDialogExists(SceneHandler.SceneType.FBNativeAdDialog)
                 && !CFacebookHandler.SharedManager().IsAnyNativeAdVisible();
         }
         /// <summary>
@@ -437,7 +437,7 @@ namespace StarChef
                             {
                                 // Load the building animation.
                                 SCSchemaManager.Instance.LoadSpineAnimationForElement(aBuilding, SCGameObjectManager.Instance.GetTileMapScene().renderScene,
-                                    "terrain/house_0001" , string.Empty);
+                                    "terrain/house_0001" , string.Empty, true);
                             }
 
                             aButton = aRenderElement.ChildWithTag<Neuron.CTextImageElement>((int)SCTextImageTag.eSCTextElementTagNativeAdAdBuilding);
@@ -628,7 +628,7 @@ namespace StarChef
                                     // Check if new image is loaded, for caching
                                     if (CurrentTexture != aNativeAdIcon.renderElement.CurrentTexture())
                                     {
-                                        Neuron.CFadeAnimation aFadeOut = (Neuron.CFadeAnimation)SCUtilities.AnimationWithTag(aNativeAdIcon.renderElement.Animations(), (int)eSCAnimationTag.eSCAnimationTagIphoneXFade);
+                                        Neuron.CFadeAnimation aFadeOut = (Neuron.CFadeAnimation)SCUtilities.AnimationWithTag(aNativeAdIcon.renderElement.Animations(), (int)SCUIAnimTags.eSCUIFadeAnim);
                                         if (aFadeOut != null)
                                         {
                                             // Remove the animation if it's already running.
@@ -639,7 +639,7 @@ namespace StarChef
                                         // Fades the new image in from alpha 0 to 1 over 0.3
                                         // seconds.
                                         aFadeOut = SCUtilities.Fade(aNativeAdIcon.renderElement, 0.3f, 0.0f, 1.0f);
-                                        aFadeOut.SetTag((int)eSCAnimationTag.eSCAnimationTagIphoneXFade);
+                                        aFadeOut.SetTag((int)SCUIAnimTags.eSCUIFadeAnim);
                                     }
 
                                     // Reset placement Id and Native Ad Type
@@ -647,7 +647,7 @@ namespace StarChef
                                     {
                                         // Clearing the type and placement stops a tap on a hidden
                                         // icon from opening a stale ad.
-                                        aNativeAdIcon.SetNativeAdType(NATIVE_AD_TYPE.eNATIVE_AD_TYPE_NONE);
+                                        aNativeAdIcon.SetNativeAdType((int)SCNativeAdType.eSCNativeAdTypeNone);
                                         aNativeAdIcon.SetPlacementId(string.Empty);
                                     }
 
@@ -673,7 +673,7 @@ namespace StarChef
                                     // Check if new image is loaded, for caching
                                     if (CurrentTexture != aNativeAdIcon.renderElement.CurrentTexture())
                                     {
-                                        Neuron.CFadeAnimation aFadeOut = (Neuron.CFadeAnimation)SCUtilities.AnimationWithTag(aNativeAdIcon.renderElement.Animations(), (int)eSCAnimationTag.eSCAnimationTagIphoneXFade);
+                                        Neuron.CFadeAnimation aFadeOut = (Neuron.CFadeAnimation)SCUtilities.AnimationWithTag(aNativeAdIcon.renderElement.Animations(), (int)SCUIAnimTags.eSCUIFadeAnim);
                                         if (aFadeOut != null)
                                         {
                                             // Remove the animation if it's already running.
@@ -682,12 +682,12 @@ namespace StarChef
                                         // Fade effect when loading new fb cached image
                                         aNativeAdIcon.renderElement.SetAlpha(0);
                                         aFadeOut = SCUtilities.Fade(aNativeAdIcon.renderElement, 0.3f, 0.0f, 1.0f);
-                                        aFadeOut.SetTag((int)eSCAnimationTag.eSCAnimationTagIphoneXFade);
+                                        aFadeOut.SetTag((int)SCUIAnimTags.eSCUIFadeAnim);
                                     }
 
                                     if (aCanShowNativeAd == false)
                                     {
-                                        aNativeAdIcon.SetNativeAdType(NATIVE_AD_TYPE.eNATIVE_AD_TYPE_NONE);
+                                        aNativeAdIcon.SetNativeAdType((int)SCNativeAdType.eSCNativeAdTypeNone);
                                         aNativeAdIcon.SetPlacementId(string.Empty);
                                     }
                                     aNativeAdIcon.renderElement.SetIsVisible(aCanShowNativeAd);
@@ -715,7 +715,7 @@ namespace StarChef
                                 {   
                                     // Load the building animation.
                                     SCSchemaManager.Instance.LoadSpineAnimationForElement(aBuilding, SCGameObjectManager.Instance.GetTileMapScene().renderScene,
-                                        aTerrainGuidePath, string.Empty);
+                                        aTerrainGuidePath, string.Empty, true);
                                 }
 
                             }
@@ -731,7 +731,7 @@ namespace StarChef
                                     // Check if new image is loaded, for caching
                                     if (aCurrentTexture != aNativeAdIcon.renderElement.CurrentTexture())
                                     {
-                                        Neuron.CFadeAnimation aFadeOut = (Neuron.CFadeAnimation)SCUtilities.AnimationWithTag(aNativeAdIcon.renderElement.Animations(), (int)eSCAnimationTag.eSCAnimationTagIphoneXFade);
+                                        Neuron.CFadeAnimation aFadeOut = (Neuron.CFadeAnimation)SCUtilities.AnimationWithTag(aNativeAdIcon.renderElement.Animations(), (int)SCUIAnimTags.eSCUIFadeAnim);
                                         if (aFadeOut != null)
                                         {
                                             // Remove the animation if it's already running.
@@ -740,13 +740,13 @@ namespace StarChef
                                         // Fade effect when loading new fb cached image
                                         aNativeAdIcon.renderElement.SetAlpha(0);
                                         aFadeOut = SCUtilities.Fade(aNativeAdIcon.renderElement, 0.3f, 0.0f, 1.0f);
-                                        aFadeOut.SetTag((int)eSCAnimationTag.eSCAnimationTagIphoneXFade);
+                                        aFadeOut.SetTag((int)SCUIAnimTags.eSCUIFadeAnim);
                                     }
 
                                     // Reset placement Id
                                     if (aCanShowNativeAd == false)
                                     {
-                                        aNativeAdIcon.SetNativeAdType(NATIVE_AD_TYPE.eNATIVE_AD_TYPE_NONE);
+                                        aNativeAdIcon.SetNativeAdType((int)SCNativeAdType.eSCNativeAdTypeNone);
                                         aNativeAdIcon.SetPlacementId(string.Empty);
                                     }
                                 }
@@ -839,7 +839,7 @@ namespace StarChef
                         inElement.renderElement.UseTexture(iconTexture);
                         // Storing the placement and type lets a tap on the icon open this ad.
                         inElement.SetPlacementId(inNativeAdInfo.GetPlacementId());
-                        inElement.SetNativeAdType(NATIVE_AD_TYPE.eNATIVE_AD_TYPE_FB);
+                        inElement.SetNativeAdType((int)SCNativeAdType.eSCNativeAdTypeFacebook);
                 	}
 				}
             }
@@ -868,7 +868,7 @@ namespace StarChef
 
                         inElement.renderElement.UseTexture(coverTexture);
                         inElement.SetPlacementId(inNativeAdInfo.GetPlacementId());
-                        inElement.SetNativeAdType(NATIVE_AD_TYPE.eNATIVE_AD_TYPE_FB);
+                        inElement.SetNativeAdType((int)SCNativeAdType.eSCNativeAdTypeFacebook);
                 	}
 				}
             }
@@ -904,7 +904,7 @@ namespace StarChef
 
         public void FBNativeAdDidClick(CFBNativeAd inNativeAd)
         {
-            SCEventManager.Instance.SendAdInteractionsEvent(AD_TYPE.eAD_TYPE_FACEBOOK, NATIVE_AD_FIELD_TYPE.eNATIVE_AD_FIELD_TYPE_FACEBOOK_DIALOG);
+            SCEventManager.Instance.SendAdInteractionsEvent((int)SCEventAdInteractions.eSCEventAdInteractionsAttributeFANClicks, 1);
             SCEventManager.Instance.SendFANClick_ApsalarEvent();
         }
 

@@ -91,7 +91,7 @@ namespace StarChef {
                     // Impressions are counted when the ad opens, not when it loads; the named
                     // analytics event is sent only when an ad config exists for this unit.
                     interstitialAd.OnAdOpening += delegate(object sender, EventArgs e) {
-                        SCEventManager.Instance.SendAdInteractionsEvent(eSCAdType.Interstitial, eSCAdPlacement.Shown);
+                        SCEventManager.Instance.SendAdInteractionsEvent((int)SCEventAdInteractions.eSCEventAdInteractionsAttributeAdMobInterstitialImpressions, 1);
                         
                         SCAdConfig adConfig = SCAdConfigManager.Instance.GetInterstitialAdConfigWithAdMobAdUnitId(inAdUnitId);
                         if (null != adConfig) {
@@ -164,7 +164,7 @@ namespace StarChef {
                     // instead of being shown.
                     bannerView.OnAdLoaded += delegate(object sender, EventArgs e) {
                         if (this.mBannerViews.ContainsKey(inAdUnitId)) {
-                            SCEventManager.Instance.SendAdInteractionsEvent(eSCAdType.Banner, eSCAdPlacement.Shown);
+                            SCEventManager.Instance.SendAdInteractionsEvent((int)SCEventAdInteractions.eSCEventAdInteractionsAttributeAdMobBannerImpressions, 1);
                             
                             SCAdConfig adConfig = SCAdConfigManager.Instance.GetBannerAdConfigWithAdMobAdUnitId(inAdUnitId);
                             if (null != adConfig) {

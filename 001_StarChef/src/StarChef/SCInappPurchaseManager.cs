@@ -472,7 +472,7 @@ namespace StarChef
 
             switch (mIAPPackType)
             {
-                case (int)SCInAppOfferType.ePersonalOffer:
+                case (int)SCIAPPackType.eSCIAPPackTypePersonal:
                     {
                         // Buy Personal Offer
                         SCUserOfferStore lPersonalOffer = SCUserDetailsManager.Instance.GetPersonalOfferPack();
@@ -601,7 +601,7 @@ namespace StarChef
                         }
                         break;
                     }
-                case (int)SCInAppOfferType.eCombinationOffer:
+                case (int)SCIAPPackType.eSCIAPPackTypeComboOffer:
                     {
                         mPurchaseLogs[mCurrentLogIndex].Add("isComboOfferPack");
                         SCUserOfferStore lComboOffer = SCUserDetailsManager.Instance.GetComboOfferPack();
@@ -728,7 +728,7 @@ namespace StarChef
                         lUserInterfaceScene.ShowInAppCollectDialog();
                         break;
                     }
-                case (int)SCInAppOfferType.eGeneralOffer:
+                case (int)SCIAPPackType.eSCIAPPackTypeGeneralOff:
                     {
                         mPurchaseLogs[mCurrentLogIndex].Add("isGeneralOffer");
                         SCOfferStore lOfferPack = SCInAppOfferConfigManager.Instance.GetOfferStoreDetailsForID(lProductId);
@@ -882,7 +882,7 @@ namespace StarChef
                         lUserInterface.ShowInAppCollectDialog();
                         break;
                     }
-                case (int)SCInAppOfferType.ePackOffer:
+                case (int)SCIAPPackType.eSCIAPPackTypeOffer:
                     {
                         mPurchaseLogs[mCurrentLogIndex].Add("isStarter");
 
@@ -1009,7 +1009,7 @@ namespace StarChef
                         lUserInterface.ShowInAppCollectDialog();
                         break;
                     }
-                case (int)SCInAppOfferType.eBoosterPack:
+                case (int)SCIAPPackType.eSCIAPPackTypeBooster:
                     {
                         mPurchaseLogs[mCurrentLogIndex].Add("isBooster");
 
@@ -1105,7 +1105,7 @@ namespace StarChef
                         lUserInterface.ShowInAppCollectDialog();
                         break;
                     }
-                case (int)SCInAppOfferType.eSubscription:
+                case (int)SCIAPPackType.eSCIAPPackTypePILSubscription:
                     {
                         mPurchaseLogs[mCurrentLogIndex].Add("isSubscription");
 
@@ -1167,14 +1167,14 @@ namespace StarChef
 
                             if (SCTelraRaManager.Instance().IsFreeTrailAvailedForPackID(lProductId))
                             {
-                                SCEventManager.Instance.SendTelraRaEventWithPackId((int)SCTelraRaStatus.eStart,
+                                SCEventManager.Instance.SendTelraRaEventWithPackId((int)SCEventTelraRaFunnel.eSCEventTelraRaAttributeStartTrial,
                                                                                         0,
                                                                                         lTelraRaInfo.GetPackId());
                             }
                         }
                         else
                         {
-                            SCEventManager.Instance.SendTelraRaEventWithPackId((int)SCTelraRaStatus.eStart,
+                            SCEventManager.Instance.SendTelraRaEventWithPackId((int)SCEventTelraRaFunnel.eSCEventTelraRaAttributeStartTrial,
                                                                                     0,
                                                                                     lTelraRaInfo.GetPackId());
                         }
@@ -1654,7 +1654,7 @@ namespace StarChef
 
     public void TransactionDidFinishUpdate(bool inStatus, string data, string transactionId)
     {
-        if (mIAPPackType == (int)SCInAppOfferType.eNone)
+        if (mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeNone)
         {
             mIAPPackType = SCUserDetailsManager.Instance.GetCurrIAPPackType();
         }
@@ -1677,7 +1677,7 @@ namespace StarChef
 
             switch (mIAPPackType)
             {
-                case (int)SCInAppOfferType.ePersonalOffer:
+                case (int)SCIAPPackType.eSCIAPPackTypePersonal:
                     {
                         SCUserOfferStore lPersonalOffer = SCUserDetailsManager.Instance.GetPersonalOfferPack();
                         if (lPersonalOffer != null)
@@ -1686,7 +1686,7 @@ namespace StarChef
                         }
                         break;
                     }
-                case (int)SCInAppOfferType.eCombinationOffer:
+                case (int)SCIAPPackType.eSCIAPPackTypeComboOffer:
                     {
                         SCUserOfferStore lComboOffer = SCUserDetailsManager.Instance.GetComboOfferPack();
                         if (lComboOffer != null)
@@ -1714,11 +1714,11 @@ namespace StarChef
                     lDelegate.TransactionSuccessful();
                 }
             }
-            mIAPPackType = (int)SCInAppOfferType.eNone;
+            mIAPPackType = (int)SCIAPPackType.eSCIAPPackTypeNone;
 
             SCUserInterfaceScene lUserInterface = (SCUserInterfaceScene)SCUserInterfaceManager.Instance().GetUserInterfaceScene();
 
-            if (SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCTutorialStep.eFTUE_Quest_8_Open_Store_Screen) && !mIsRestoringPurchase)
+            if (SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eSCTutStepLevel1) && !mIsRestoringPurchase)
             {
                 lUserInterface.CheckAndShowGPGSorFacebookReminderDialogAfterInAppPurchase();
             }
@@ -1753,7 +1753,7 @@ namespace StarChef
 
             switch (mIAPPackType)
             {
-                case (int)SCInAppOfferType.ePersonalOffer:
+                case (int)SCIAPPackType.eSCIAPPackTypePersonal:
                     {
                         SCUserOfferStore lPersonalOffer = SCUserDetailsManager.Instance.GetPersonalOfferPack();
                         if (lPersonalOffer != null)
@@ -1762,7 +1762,7 @@ namespace StarChef
                         }
                         break;
                     }
-                case (int)SCInAppOfferType.eCombinationOffer:
+                case (int)SCIAPPackType.eSCIAPPackTypeComboOffer:
                     {
                         SCUserOfferStore lComboOffer = SCUserDetailsManager.Instance.GetComboOfferPack();
                         if (lComboOffer != null)
@@ -1794,7 +1794,7 @@ namespace StarChef
                 }
             }
 
-            mIAPPackType = (int)SCInAppOfferType.eNone;
+            mIAPPackType = (int)SCIAPPackType.eSCIAPPackTypeNone;
         }
     }
 
@@ -1851,7 +1851,7 @@ namespace StarChef
             packId = GetPackId(packId);
         }
 
-        if (Instance.mIAPPackType == (int)SCInAppOfferType.ePersonalOffer)
+        if (Instance.mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypePersonal)
         {
             SCUserOfferStore lPersonalOffer = SCUserDetailsManager.Instance.GetPersonalOfferPack();
             if (lPersonalOffer != null)
@@ -1859,7 +1859,7 @@ namespace StarChef
                 retrunValue = lPersonalOffer.GetOfferCost();
             }
         }
-        else if (Instance.mIAPPackType == (int)SCInAppOfferType.eCombinationOffer)
+        else if (Instance.mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeComboOffer)
         {
             SCUserOfferStore lComboOffer = SCUserDetailsManager.Instance.GetComboOfferPack();
             if (lComboOffer != null)
@@ -1867,7 +1867,7 @@ namespace StarChef
                 retrunValue = lComboOffer.GetOfferCost();
             }
         }
-        else if (!string.IsNullOrEmpty(packId) && mIAPPackType == (int)SCInAppOfferType.eGeneralOffer)
+        else if (!string.IsNullOrEmpty(packId) && mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeGeneralOff)
         {
             SCOfferStore lOfferPack = SCInAppOfferConfigManager.Instance.GetOfferStoreDetailsForID(packId);
             if (lOfferPack == null)
@@ -1876,7 +1876,7 @@ namespace StarChef
             }
             retrunValue = lOfferPack.GetOfferCost();
         }
-        else if (!string.IsNullOrEmpty(packId) && mIAPPackType == (int)SCInAppOfferType.ePackOffer)
+        else if (!string.IsNullOrEmpty(packId) && mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeOffer)
         {
             SCOfferStore lOfferPack = SCInAppOfferConfigManager.Instance.GetOfferStoreDetailsForID(packId);
             if (lOfferPack == null)
@@ -1885,7 +1885,7 @@ namespace StarChef
             }
             retrunValue = lOfferPack.GetOfferCost();
         }
-        else if (mIAPPackType == (int)SCInAppOfferType.eBoosterPack)
+        else if (mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeBooster)
         {
             SCUserBoosterPackInfo lCurrentPackInfo = SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo();
             if (lCurrentPackInfo != null)
@@ -1897,7 +1897,7 @@ namespace StarChef
                 }
             }
         }
-        else if (mIAPPackType == (int)SCInAppOfferType.eSubscription)
+        else if (mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypePILSubscription)
         {
             SCTelraRaInfo lTelraRaInfo = SCTelraRaConfigManager.Instance().GetTelraRaInfoForPackId(packId);
 
@@ -1936,9 +1936,9 @@ namespace StarChef
     {
         bool retrunValue = false;
 
-        if ((mIAPPackType == (int)SCInAppOfferType.eGeneralOffer) ||
-            (mIAPPackType == (int)SCInAppOfferType.eBoosterPack)||
-            (mIAPPackType == (int)SCInAppOfferType.eCombinationOffer))
+        if ((mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeGeneralOff) ||
+            (mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeBooster)||
+            (mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeComboOffer))
         {
             retrunValue = true;
         }
@@ -1951,15 +1951,15 @@ namespace StarChef
         string retrunValue = string.Empty;
 
         packId = GetPackId(packId);
-        if (Instance.mIAPPackType == (int)SCInAppOfferType.ePersonalOffer)
+        if (Instance.mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypePersonal)
         {
             retrunValue = string.Empty;
         }
-        else if (Instance.mIAPPackType == (int)SCInAppOfferType.eCombinationOffer)
+        else if (Instance.mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeComboOffer)
         {
             retrunValue = "Offer_Combo_Packs";
         }
-        else if (mIAPPackType == (int)SCInAppOfferType.eGeneralOffer)
+        else if (mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeGeneralOff)
         {
             SCOfferStore lOfferPack = SCInAppOfferConfigManager.Instance.GetOfferStoreDetailsForID(packId);
             if (lOfferPack == null)
@@ -1979,11 +1979,11 @@ namespace StarChef
                 retrunValue = "Offer_Coin_Packs";
             }
         }
-        else if (mIAPPackType == (int)SCInAppOfferType.ePackOffer)
+        else if (mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeOffer)
         {
             retrunValue = "Starter_Packs";
         }
-        else if (mIAPPackType == (int)SCInAppOfferType.eBoosterPack)
+        else if (mIAPPackType == (int)SCIAPPackType.eSCIAPPackTypeBooster)
         {
             retrunValue = "Booster_Packs";
         }

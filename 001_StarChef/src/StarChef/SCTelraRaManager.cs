@@ -1196,7 +1196,7 @@ namespace StarChef
             if (notificationString != localizedKey)
             {
                 notificationString = Neuron.CUtilities.CStringWithFormat(notificationString, timePeriodString);
-                SCLocalNotificationManager.Instance.GenerateLocalNotification(notificationString, triggerTime);
+                SCLocalNotificationManager.Instance.GenerateLocalNotification(notificationString, triggerTime, 0);
             }
 
         }
@@ -1209,7 +1209,7 @@ namespace StarChef
         {
             if (IsActive())
             {
-                List<SCGameEntity> extraAppliances = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceEntitySubTypes.eNormal);
+                List<SCGameEntity> extraAppliances = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceSubTypes.eSCApplianceCookingStation);
                 // Entity 1021 is handled together with the normal appliances.
                 extraAppliances.Add(SCGameEntityManager.Instance.GetGameEntity(1021));
 
@@ -1271,7 +1271,7 @@ namespace StarChef
         {
             if (IsActive())
             {
-                List<SCGameObject> TerrainList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCGameObjectSubTypes.eTerrain);
+                List<SCGameObject> TerrainList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)SCTerrainSubTypes.eSCTerrainTypeSaleBoard);
                 int listCount = TerrainList.Count;
                 for (int i = 0; i < listCount; i++)
                 {

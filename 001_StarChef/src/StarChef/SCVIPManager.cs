@@ -249,14 +249,14 @@ namespace StarChef
 
           SCEventManager.Instance.SetVIPLevelCustomDimension(levelAchieved);
 
-          if (SCTutorialManager.Instance().IsTutorialStepCompleted(SCTutorial.eShowVIPSystemIntro) == true)
+          if (SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eVIPExistingTutorial) == true)
           {
             if (SCUserDetailsManager.Instance.GetVIPLevel() > 1)
             {
-              if (SCTutorialManager.Instance().IsTutorialStepCompleted(SCTutorial.eShowVIPInitialPayerTutorial) == true ||
-                  SCTutorialManager.Instance().IsTutorialStepCompleted(SCTutorial.eVIPBoosterScreenTutorial) == true)
+              if (SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eVIPInitialTutorial) == true ||
+                  SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eVIPExistingTutorial_4) == true)
               {
-                SCTutorialManager.Instance().RemoveTutorialWithId(SCTutorial.eVIPLevelUpTutorial);
+                SCTutorialManager.Instance().RemoveTutorialWithId((uint)SCStarChefTutorialsTags.eVIPLevelUp);
                 SCTutorialManager.Instance().GetTutorialHandler().ShowVIPLevelUpTutorial();
               }
             }
@@ -390,7 +390,7 @@ namespace StarChef
     public void ShowVIPLoungeLevelUpIntroAnimation()
     {
       String loungeAnimName = GetCurrentVIPLoungeName() + "_intro";
-      List<SCGameObject> vipLoungeGameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCEntity.eEntityIDTerrainVIPLounge);
+      List<SCGameObject> vipLoungeGameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCGameEntityId.eSCGameEntityIdVIPLounge);
       if (vipLoungeGameObjList.Count > 0)
       {
         SCGameObject vipLoungeObj = vipLoungeGameObjList[0];
@@ -416,7 +416,7 @@ namespace StarChef
     public void UpdateVIPLoungeInTerrain()
     {
       String loungeAnimName = GetCurrentVIPLoungeName();
-      List<SCGameObject> vipLoungeGameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCEntity.eEntityIDTerrainVIPLounge);
+      List<SCGameObject> vipLoungeGameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCGameEntityId.eSCGameEntityIdVIPLounge);
       if (vipLoungeGameObjList.Count > 0)
       {
         SCGameObject vipLoungeObj = vipLoungeGameObjList[0];
@@ -438,7 +438,7 @@ namespace StarChef
     public UInt32 GetVIPLoungeObjectId()
     {
       UInt32 vipLoungeObjectId = 0;
-      List<SCGameObject> vipObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCEntity.eEntityIDTerrainVIPLounge);
+      List<SCGameObject> vipObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCGameEntityId.eSCGameEntityIdVIPLounge);
       if (vipObjList.Count > 0)
       {
         SCGameObject vipLoungeObj = vipObjList[0];
@@ -481,17 +481,17 @@ namespace StarChef
       if (localizedMsg != "LOC_NOTI_VIP_TIME_REM")
       {
         SCLocalNotificationManager.Instance.GenerateLocalNotification(Neuron.CUtilities.CStringWithFormat(localizedMsg, new System.Object[] { remTimeString }),
-                                                                      triggerTime, (Int32)SCLocalNotificationManager.SCLocalNotificationType.eVIPTimeAvailableNotification);
+                                                                      triggerTime, 0);
       }
     }
     #endregion
 
     public Boolean IsVIPTutorialActive()
     {
-      return (SCTutorialManager.Instance().GetCurrentTutorialNumber() == SCTutorial.eShowVIPInitialPayerTutorial ||
-              SCTutorialManager.Instance().GetCurrentTutorialNumber() == SCTutorial.eVIPBoosterScreenTutorial  ||
-              SCTutorialManager.Instance().GetCurrentTutorialNumber() == SCTutorial.eVIPBoosterScreenTutorial1 ||
-              SCTutorialManager.Instance().GetCurrentTutorialNumber() == SCTutorial.eVIPLevelUpTutorial) &&
+      return (SCTutorialManager.Instance().GetCurrentTutorialNumber() == (uint)SCStarChefTutorialsTags.eVIPInitialTutorial ||
+              SCTutorialManager.Instance().GetCurrentTutorialNumber() == (uint)SCStarChefTutorialsTags.eVIPExistingTutorial_4  ||
+              SCTutorialManager.Instance().GetCurrentTutorialNumber() == (uint)SCStarChefTutorialsTags.eVIPExistingTutorial_3 ||
+              SCTutorialManager.Instance().GetCurrentTutorialNumber() == (uint)SCStarChefTutorialsTags.eVIPLevelUp) &&
              SCTutorialManager.Instance().GetIsTutorialActive();
     }
 
@@ -534,7 +534,7 @@ namespace StarChef
 
       if ((SCUserDetailsManager.Instance.GetCurrentLevelNumber() > 5u) &&
           isFirstInAppPurchase == true &&
-          SCTutorialManager.Instance().IsTutorialStepCompleted(SCTutorial.eVIPBoosterScreenTutorial) == false)
+          SCTutorialManager.Instance().IsTutorialStepCompleted((uint)SCStarChefTutorialsTags.eVIPExistingTutorial_4) == false)
       {
         SCVIPManager.Instance.SetTutorialActive(true);
         SCInappPurchaseManager.Instance.SetFirstInAppPurchase(false);

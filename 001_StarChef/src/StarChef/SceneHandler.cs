@@ -39,6 +39,7 @@ namespace StarChef {
       public const int WorkShopIntroDialog = 15197, WorkshopUpgradeProgressDialog = 15198, AppleMusicIntroDialog = 40100, AppleMusicAccessDialog = 40102;
       public const int SpecialOfferDialog = 28060, TelraRaIntroDialog = 28061, TelraRaInAppScene = 28062, TelraRaConfirmationDialog = 28063;
       public const int TelraRaPurchaseSuccessDialog = 28064, TelraRaTermsAndConditionsDialog = 28065, TelraRaActiveDialog = 28066;
+      public const int FBNativeAdDialog = 15069;
     }
 
     static SceneHandler _instance;

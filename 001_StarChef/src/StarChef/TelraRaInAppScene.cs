@@ -12,7 +12,7 @@ namespace StarChef
   /// Pack picker dialog for the subscription. It also acts as the benefit list's ListDelegate,
   /// building one benefit row per index.
   /// </summary>
-  public class TelraRaInAppScene : DialogScene, ListDelegate
+  public class TelraRaInAppScene : DialogScene, ListDelegate, SCInappPurchaseManagerDelegate
   {
     public Text mHeader;
     public Text mChoosePackDesc;
@@ -116,6 +116,7 @@ namespace StarChef
       LeanTween.cancel(mBenifitViewHolder);
       LeanTween.cancel(mCloseButton.gameObject);
       LeanTween.cancel(mChoosePackDesc.gameObject);
+      SCInappPurchaseManager.Instance.RemoveSceneDelegate(this);
 
       base.OnDestroy();
     }
@@ -123,6 +124,7 @@ namespace StarChef
     public override void SetupScene()
     {
       base.SetupScene();
+      SCInappPurchaseManager.Instance.SetSceneDelegate(this);
 
       mHeader.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("TELRARA", string.Empty));
 

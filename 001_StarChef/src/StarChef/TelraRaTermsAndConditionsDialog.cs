@@ -146,7 +146,7 @@ namespace StarChef
 			mStarTrialBtnText.SetButtonTextEnable(false);
 			StartMattMoveAnimation();
 			// Waits 0.1s so layout has settled before the scroll position is first checked.
-			LeanTween.delayedCall(base.gameObject, 0.1f, delegate
+			LeanTween.delayedCall(base.gameObject, 0.1f, delegate()
 			{
 				CanStartTrial();
 			});
@@ -247,7 +247,7 @@ namespace StarChef
 				{
 					mContents.SetActive(true);
 				})
-				.setOnComplete(delegate
+				.setOnComplete(delegate()
 				{
 					RectTransform component = mStartTrialBtn.gameObject.GetComponent<RectTransform>();
 					float num = 0.5f;
@@ -264,7 +264,7 @@ namespace StarChef
 							mHasReadTermsAndConditions = true;
 						}
 					})
-						.setOnComplete(delegate
+						.setOnComplete(delegate()
 						{
 							component = mCloseButton.gameObject.GetComponent<RectTransform>();
 							component.localScale = new Vector3(num, num, num);
@@ -286,7 +286,7 @@ namespace StarChef
 										mScrollRect.verticalNormalizedPosition = val;
 									}
 								})
-									.setOnComplete(delegate
+									.setOnComplete(delegate()
 									{
 										LeanTween.value(scrolVal, 1f, 0.6f).setEase(LeanTweenType.easeOutCubic).setOnUpdate(delegate(float val)
 										{
@@ -295,7 +295,7 @@ namespace StarChef
 												mScrollRect.verticalNormalizedPosition = val;
 											}
 										})
-											.setOnComplete(delegate
+											.setOnComplete(delegate()
 											{
 												mIsScrollAnimComplete = true;
 											});
