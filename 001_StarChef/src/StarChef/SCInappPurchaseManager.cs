@@ -1167,14 +1167,14 @@ namespace StarChef
 
                             if (SCTelraRaManager.Instance().IsFreeTrailAvailedForPackID(lProductId))
                             {
-                                SCEventManager.Instance.SendTelraRaEventWithPackId((int)SCEventTelraRaFunnel.eSCEventTelraRaAttributeStartTrial,
+                                SCEventManager.Instance.SendTelraRaEventWithPackId((int)SCEventTelraRaFunnel.eSCEventTelraRaAttributePurchaseSuccess,
                                                                                         0,
                                                                                         lTelraRaInfo.GetPackId());
                             }
                         }
                         else
                         {
-                            SCEventManager.Instance.SendTelraRaEventWithPackId((int)SCEventTelraRaFunnel.eSCEventTelraRaAttributeStartTrial,
+                            SCEventManager.Instance.SendTelraRaEventWithPackId((int)SCEventTelraRaFunnel.eSCEventTelraRaAttributePurchaseSuccess,
                                                                                     0,
                                                                                     lTelraRaInfo.GetPackId());
                         }
