@@ -918,7 +918,7 @@ namespace StarChef
 		public bool IsAnyNativeAdVisible()
 		{
 			bool outBool = false;
-			outBool = SCDialogManager.Instance.DoesDialogExists((int)SCConst.DialogIDs.FBNativeAd);
+			outBool = SCDialogManager.Instance.DoesDialogExists(15069);
 			
 			return(outBool);
 		}

@@ -10,7 +10,7 @@ using Neuron;
 
 namespace StarChef
 {
-public class ChefCircleScene : DialogScene, LoopScrollRectDelegate
+public class ChefCircleScene : DialogScene, LoopScrollRectDelegate, SCFacebookFriendInfoDelegate
 {
     public GameObject mTabChefCircle;
     public GameObject mTabAdmirers;
@@ -146,6 +146,7 @@ public class ChefCircleScene : DialogScene, LoopScrollRectDelegate
     public void SetupScene(int inTab)
     {
         base.SetupScene();
+        SCFriendInfoManager.Instance.SetDelegate(this);
 
         // Check and apply additional y offset for iphone X family.
         if (SCUtilities.IsDeviceIPhoneX())
@@ -859,7 +860,7 @@ public class ChefCircleScene : DialogScene, LoopScrollRectDelegate
 			GameObject_Ext.SetText(panelItem.mProfileName, friendName);
 
             panelItem.SetPlayerInfo(friendInfo.mFriendUniqueID, friendInfo.mFriendFBID, friendInfo.mFriendGCID, friendInfo.mFriendName);
-            panelItem.LoadPlayerInfo();
+            panelItem.LoadPlayerInfo(true, true, true, true, true);
 
 			if (friendInfo.mFriendUniqueID != null)
 			{
@@ -970,7 +971,7 @@ public class ChefCircleScene : DialogScene, LoopScrollRectDelegate
             }
 
             panelItem.SetPlayerInfo(playerInfo.GetGameID(), playerInfo.GetFBID(), playerInfo.GetGCID(), playerInfo.GetRestaurantName());
-            panelItem.LoadPlayerInfo();
+            panelItem.LoadPlayerInfo(true, true, true, true, true);
 
             if (isThisAFriend != null && isThisAFriend.mFriendUniqueID != null)
             {
@@ -1076,7 +1077,7 @@ public class ChefCircleScene : DialogScene, LoopScrollRectDelegate
 			GameObject_Ext.SetText(panelItem.mProfileName, friendName);
 
 			panelItem.SetPlayerInfo(friendInfo.mFriendUniqueID, friendInfo.mFriendFBID, friendInfo.mFriendGCID, friendInfo.mFriendName);
-			panelItem.LoadPlayerInfo();
+			panelItem.LoadPlayerInfo(true, true, true, true, true);
 
 			if (friendInfo.mFriendUniqueID != null)
 			{

@@ -84,7 +84,7 @@ namespace StarChef {
       // The close path refreshes the slot in the store scene before closing, so the store view
       // matches the slot as it now stands.
       case 0: {
-          ChefStoreScene chefStore = SceneHandler.Instance().GetDialogScene<ChefStoreScene>((uint)DIALOG_TAGS.CHEF_STORE_SCENE);
+          ChefStoreScene chefStore = SceneHandler.Instance().GetDialogScene<ChefStoreScene>(SceneHandler.SceneType.ChefStoreScene);
 
           if (chefStore != null && chefStore.gameObject.activeSelf) {
             chefStore.UpdateItemAtIndex(mSlotId);
@@ -136,12 +136,12 @@ namespace StarChef {
       var chefStoreSlot = SCChefStoreManager.Instance.GetSaleSlotInfo(mSlotId);
 
       if (chefStoreSlot != null) {
-        ChefStoreScene chefStore = SceneHandler.Instance().GetDialogScene<ChefStoreScene>((uint)DIALOG_TAGS.CHEF_STORE_SCENE);
+        ChefStoreScene chefStore = SceneHandler.Instance().GetDialogScene<ChefStoreScene>(SceneHandler.SceneType.ChefStoreScene);
         int cashToRemove = SCGameVariablesConfigManager.Instance().GetCashToEmptyChefStoreSlot();
 
         if (SCUserDetailsManager.Instance.GetCashCount() >= cashToRemove) {
           SCUserDetailsManager.Instance.SpendCash(cashToRemove);
-          SCEventManager.Instance.SendCashSinksByLevelEvent((uint)PURCHASE_TYPE.CHEF_STORE, cashToRemove);
+          SCEventManager.Instance.SendCashSinksByLevelEvent((int)SCEventCashSinksByLevel.eSCEventCashSinksByLevelAttributeSinkClearChefStoreSlot, cashToRemove);
           SCGameEntity chefStoreEntity = SCGameEntityManager.Instance.GetGameEntity((uint)chefStoreSlot.mItermID);
           string itemName = null;
 

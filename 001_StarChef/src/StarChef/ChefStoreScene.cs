@@ -412,7 +412,7 @@ namespace StarChef
                             mAnimSlotIndex--;
                             float numColumn2 = handler.ItemOrder.y;
                             float newVal = mAnimSlotIndex / numColumn2;
-                            handler.PanContentsBy(newVal);
+                            handler.PanContentsBy(newVal, true);
                         }
                     }
                 }
@@ -1035,7 +1035,7 @@ namespace StarChef
         /// <summary>
         /// Rebuilds the single tile inside a wrapper for the given list index. Sold-to-others slots
         /// are drawn as sold. Indices with no slot info become the locked FB, unlocked FB, ad or
-        /// buy tile. The plain numbers must match the ChefStoreSlotItemTypes case labels below.
+        /// buy tile. The plain numbers must match the ChefStoreSceneSlotTags case labels below.
         /// </summary>
         public void FillItemInfoForElement(GameObject inListItem, int inItemIndex)
         {
@@ -1077,7 +1077,7 @@ namespace StarChef
             GameObject rotatingObj = null;
             switch (fillType)
             {
-                case ChefStoreSlotItemTypes.eSCChefStoreSlotTypeEmpty:
+                case (int)ChefStoreSceneSlotTags.eSCChefStoreSceneSlotStateEmpty:
                     {
                         GameObject item = UnityEngine.Object.Instantiate(m_ListAddItemPrefab) as GameObject;
                         StoreSceneAddItem addItem = item.GetComponent<StoreSceneAddItem>();
@@ -1095,7 +1095,7 @@ namespace StarChef
                         rotatingObj = addItem.m_RotatingItem;
                     }
                     break;
-                case ChefStoreSlotItemTypes.eSCChefStoreSlotTypeSale:
+                case (int)ChefStoreSceneSlotTags.eSCChefStoreSceneSlotStateKeptForSale:
                     {
                         bool isLocked = false;
                         if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf)
@@ -1250,7 +1250,7 @@ namespace StarChef
                         UpdateSaleItem(item, inItemIndex);
                     }
                     break;
-                case ChefStoreSlotItemTypes.eSCChefStoreSlotTypeSold:
+                case (int)ChefStoreSceneSlotTags.eSCChefStoreSceneSlotStateSold:
                     {
                         bool isLocked = false;
                         if (SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneSelf)
@@ -1383,7 +1383,7 @@ namespace StarChef
                         UpdateSoldItem(item, inItemIndex);
                     }
                     break;
-                case ChefStoreSlotItemTypes.eSCChefStoreSlotTypeBuySlot:
+                case (int)ChefStoreSceneSlotTags.eSCChefStoreSceneSlotStateBuy:
                     {
                         GameObject item = UnityEngine.Object.Instantiate(m_ListBuyItemPrefab) as GameObject;
                         StoreSceneBuyItem buyItem = item.GetComponent<StoreSceneBuyItem>();
@@ -1397,7 +1397,7 @@ namespace StarChef
                         rotatingObj = buyItem.m_RotatingItem;
                     }
                     break;
-                case ChefStoreSlotItemTypes.eSCChefStoreSlotTypeLockedFB:
+                case (int)ChefStoreSceneSlotTags.eSCChefStoreSceneSlotStateFBLock:
                     {
                         GameObject item = UnityEngine.Object.Instantiate(m_ListFbItemPrefab) as GameObject;
                         StoreSceneFBItem fbItem = item.GetComponent<StoreSceneFBItem>();
@@ -1437,7 +1437,7 @@ namespace StarChef
                         GameObject_Ext.SetText(fbItem.m_FreeSlotText, CLocalizationManager.Instance().GetLocalizedStringForKey("CS_FREE_SLOT", string.Empty));
                     }
                     break;
-                case ChefStoreSlotItemTypes.eSCChefStoreSlotTypeUnlockedFB:
+                case (int)ChefStoreSceneSlotTags.eSCChefStoreSceneSlotStateFBUnlock:
                     {
                         GameObject item = UnityEngine.Object.Instantiate(m_ListFbItemPrefab) as GameObject;
                         StoreSceneFBItem fbItem = item.GetComponent<StoreSceneFBItem>();
@@ -1451,7 +1451,7 @@ namespace StarChef
                         GameObject_Ext.SetText(fbItem.m_UnlockSceneText, CLocalizationManager.Instance().GetLocalizedStringForKey("UNLOCKED", string.Empty));
                     }
                     break;
-                case ChefStoreSlotItemTypes.eSCChefStoreSlotTypeNativeAd:
+                case (int)ChefStoreSceneSlotTags.eSCChefStoreSceneSlotStateFBNativeAd:
                     SCNativeAdInfo adInfo = SCAdConfigManager.Instance.GetNativeAdInfoWithId(6);
                     if (adInfo != null)
                     {

@@ -149,11 +149,11 @@ namespace StarChef
 				lStoryUtilityData.Add(SCFacebookHandler.kSCFBOGShareRewardAmount, SCShareConfigManager.Instance.GetLevelUpShareCash((int)SCUserDetailsManager.Instance.GetCurrentLevelNumber()));
 				lStoryUtilityData.Add(SCFacebookHandler.kSCFBOGShareRewardType, 1);
 				lStoryUtilityData.Add(CFacebookHandler.kFBShareLink, SCGameVariablesConfigManager.Instance().GetFBShareLink());
-				lStoryUtilityData.Add(SCFacebookHandler.kSCFBOGShareSource, 3);
+				lStoryUtilityData.Add(SCFacebookHandler.kSCFBOGShareSource, 1);
 				lStoryUtilityData.Add(CFacebookHandler.kFBGraphStoryActionGraphPath, lFBStoryInfo.GetActionGraphPath());
 				lStoryUtilityData.Add(SCFacebookHandler.kSCFBOGShareStoryID,lFBStoryInfo.GetID());
 				//Publish the open graph story
-				SCFacebookHandler.Instance.PublishOpenGraphStory(lStoryUtilityData);
+				SCFacebookHandler.Instance.PublishOpenGraphStory(lStoryUtilityData, null, null, null);
 			}
 
 			// Disabled before closing so a second tap cannot publish the story again.

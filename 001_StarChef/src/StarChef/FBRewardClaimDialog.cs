@@ -72,7 +72,7 @@ namespace StarChef
                                     mUserInterfaceScene.ShowCashCollectingAnimation(position, info2.GetAmount(), null);
                                 }
                                 inAmount = info2.GetAmount();
-                                SCEventManager.Instance.SendCashSourcesByLevel(StarChef.CashSource.FBRewardClaim, info2.GetAmount());
+                                SCEventManager.Instance.SendCashSourcesByLevel((int)SCEventCashSourcesByLevel.eSCEventCashSourcesByLevelAttributeSourceFacebookOffers, info2.GetAmount());
                                 break;
                             }
                             case 2:
@@ -85,7 +85,7 @@ namespace StarChef
                                     sScene2.ShowCoinsCollectingAnimation(v2, info2.GetAmount(), false, null);
                                 }
                                 inAmount = info2.GetAmount();
-                                SCEventManager.Instance.SendCoinSourcesByLevelEvent(StarChef.CoinSource.FackbookRewardClickSource, info2.GetAmount());
+                                SCEventManager.Instance.SendCoinSourcesByLevelEvent((int)SCEventCoinSourcesByLevel.eSCEventCoinSourcesByLevelAttributeSourceFacebookOffer, info2.GetAmount());
                                 break;
                             }
                             case 3:
@@ -113,8 +113,8 @@ namespace StarChef
                     }
                     // The state is set after all items are granted, so a failure partway through
                     // leaves the reward claimable again.
-                    userFBRewardInfoWithId.SetState((int) FBRewardState.STATE_CLAIM);
-                    SCEventManager.Instance.SendFBDeepLinkEvent(FacebookOfferState.Claimed, inAmount);
+                    userFBRewardInfoWithId.SetState((int) SCFBRewardState.eSCFBRewardStateClaimed);
+                    SCEventManager.Instance.SendFBDeepLinkEvent((int)SCEventFBDeeplink.eSCEventFBDeepLinkRewardClaim, inAmount);
                     SCEventManager.Instance.SendFacebookOfferInfo((int) SCUserDetailsManager.Instance.GetCurrentLevelNumber(), this.GetRewardInfo().GetId(), inAmount);
                 }
             }

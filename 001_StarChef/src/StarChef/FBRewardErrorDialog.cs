@@ -140,7 +140,7 @@ namespace StarChef
                     // The offer event is sent with the literal 1 here and 0 in the expired branch,
                     // not the reward id.
                     SCEventManager.Instance.SendFacebookOfferInfo((int) SCUserDetailsManager.Instance.GetCurrentLevelNumber(), 1, 0);
-                    SCEventManager.Instance.SendFBDeepLinkEvent(FacebookOfferState.AlreadyClaimed, 1);
+                    SCEventManager.Instance.SendFBDeepLinkEvent((int)SCEventFBDeeplink.eSCEventFBDeepLinkRewardAlreadyClaimed, 1);
                     if (this.mMascotMing != null)
                     {
                         this.mMascotMing.SetIsVisible(true);
@@ -153,7 +153,7 @@ namespace StarChef
                 else if (!this.GetRewardInfo().CanReward())
                 {
                     SCEventManager.Instance.SendFacebookOfferInfo((int) SCUserDetailsManager.Instance.GetCurrentLevelNumber(), 0, 0);
-                    SCEventManager.Instance.SendFBDeepLinkEvent(FacebookOfferState.Expired, 1);
+                    SCEventManager.Instance.SendFBDeepLinkEvent((int)SCEventFBDeeplink.eSCEventFBDeepLinkRewardExpired, 1);
                     if (this.mMascotBaker != null)
                     {
                         this.mMascotBaker.SetIsVisible(true);

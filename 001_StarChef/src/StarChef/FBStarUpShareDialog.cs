@@ -50,7 +50,7 @@ namespace StarChef
                     // The reward amount and type travel with the story properties so the handler
                     // can grant the reward.
                     inProperties.Add(SCFacebookHandler.kSCFBOGShareRewardAmount, SCShareConfigManager.Instance.GetStarUpShareCash((int) SCUserDetailsManager.Instance.GetStarRating()));
-                    inProperties.Add(SCFacebookHandler.kSCFBOGShareRewardType, SCShareRewardType.StarUp);
+                    inProperties.Add(SCFacebookHandler.kSCFBOGShareRewardType, (int)SCFBShareRewardType.eSCFBShareRewardTypeCash);
                     inProperties.Add(CFacebookHandler.kFBShareLink, SCGameVariablesConfigManager.Instance().GetFBShareLink());
                     // Share source 2 marks the share as coming from this dialog.
                     inProperties.Add(SCFacebookHandler.kSCFBOGShareSource, 2);

@@ -74,11 +74,11 @@ namespace StarChef
 			string lDesc = CLocalizationManager.Instance().GetLocalizedStringForKey("GC_PLAY_CURR_ALT_DESC", string.Empty);
 			// Placeholder order is the player's current level first and the game-service level
 			// second, e.g. local 12 and remote 30 gives (12, 30).
-			m_GCPlay.m_Desc2.SetText(lDesc.CStringWithFormat(lUserLevel, mGCLevelNumber));
+			m_GCPlay.m_Desc2.SetText(Neuron.CUtilities.CStringWithFormat(lDesc, lUserLevel, mGCLevelNumber));
 			
 			SCTextConfigManager.Instance().ApplyTextToTextComponent(m_GCPlay.m_Desc, "gc_play_curr_alt_desc");
 			lDesc = CLocalizationManager.Instance().GetLocalizedStringForKey("LEVEL_NUMBER", string.Empty);
-			m_GCPlay.m_Desc.SetText(lDesc.CStringWithFormat(lUserLevel.ToString()));
+			m_GCPlay.m_Desc.SetText(Neuron.CUtilities.CStringWithFormat(lDesc, lUserLevel.ToString()));
 
 			// Event Handler
 			if (m_GCPlay.m_YesControl != null && m_GCPlay.m_YesControl.GetComponent<Button>() != null)

@@ -73,7 +73,7 @@ namespace StarChef
 			string lDesc = CLocalizationManager.Instance().GetLocalizedStringForKey("GC_SYNC_ALT_DESC", string.Empty);
 			// Placeholder order is the reverse of the play-current dialog: the game-service level
 			// comes first, the local level second.
-			m_Sync.m_Desc.SetText(lDesc.CStringWithFormat(mLevelNumber, lUserLevel));
+			m_Sync.m_Desc.SetText(Neuron.CUtilities.CStringWithFormat(lDesc, mLevelNumber, lUserLevel));
 
 			// Event Handler
 			if (m_Sync.m_YesControl != null && m_Sync.m_YesControl.GetComponent<Button>() != null)

@@ -79,7 +79,7 @@ namespace StarChef
 			SCTextConfigManager.Instance().ApplyTextToTextComponent(mUserLevelText, "gc_dialog_user_level");
 			string lDesc = CLocalizationManager.Instance().GetLocalizedStringForKey("LEVEL_NUMBER", string.Empty);
 			// Shows the level string exactly as passed, not the parsed integer.
-			mUserLevelText.SetText(lDesc.CStringWithFormat(inUserLevel));
+			mUserLevelText.SetText(Neuron.CUtilities.CStringWithFormat(lDesc, inUserLevel));
 			
 			SCTextConfigManager.Instance().ApplyTextToTextComponent(mCurrentGameText, "gc_dialog_play_current");
 			SCTextConfigManager.Instance().ApplyTextToTextComponent(mLoadGameText, "gc_dialog_load_new");

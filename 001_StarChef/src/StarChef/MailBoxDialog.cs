@@ -95,7 +95,7 @@ namespace StarChef
 			// down by 15 units to make room for the banner.
 			if (SCUtilities.IsDeviceIPhoneX())
 			{
-				SCAdConfig config = SCAdConfigManager.Instance.GetBannerAdConfigWithId((uint)SCBannerAdPlacement.eSCBannerAdPlacementTryMoreAppsScene);
+				SCAdConfig config = SCAdConfigManager.Instance.GetBannerAdConfigWithId((int)SCBannerAdConfigId.eSCBannerAdConfigIdGifts);
 				if (config != null && config.IsEnabled() && SCAdManager.Instance.CanShowAdMobBannerAds())
 				{
 					Vector3 pos = gameObject.transform.localPosition;
@@ -461,14 +461,14 @@ namespace StarChef
 			bool shouldUpdateGiftInfo = true;
 			if (giftInfoForID != null) 
 			{
-				if ((SocialGiftRewardTypes)giftInfoForID.GetGiftType () == SocialGiftRewardTypes.eStorableRecipe)
+				if ((SCSocialGiftType)giftInfoForID.GetGiftType () == SCSocialGiftType.eSCSocialGiftTYpeRecipes)
 				{
 					if (SCGameStateManager.Instance.GetAvailableRecipeCount () + giftInfoForID.GetAmount () > SCGameStateManager.Instance.GetMaxAvailableRecipeCount ()) {
 						SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().ShowStorageFullDialog (1);
 						shouldUpdateGiftInfo = false;
 					}
 				} 
-                else if ((SocialGiftRewardTypes)giftInfoForID.GetGiftType () == SocialGiftRewardTypes.eStorableIngredient)
+                else if ((SCSocialGiftType)giftInfoForID.GetGiftType () == SCSocialGiftType.eSCSocialGiftTypeIngredients)
 				{
 					if (SCGameStateManager.Instance.GetAvailableRefrigeratorIngredientsCount () + giftInfoForID.GetAmount () > SCGameStateManager.Instance.GetMaxRefrigeratorIngredientsCount ()) {
 						SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().ShowStorageFullDialog (2);
@@ -775,7 +775,7 @@ namespace StarChef
 			{
 				// When no random-gift record exists, the reward falls back to cash of the
 				// configured chef-circle amount.
-				int rewardType = (int) SocialGiftRewardTypes.eCash;
+				int rewardType = (int) SCSocialGiftType.eSCSocialGiftTypeCash;
 				int giftValue = SCGameVariablesConfigManager.Instance().GetChefCircleGiftAmount();
 				if (giftInfo != null)
 				{
@@ -787,26 +787,26 @@ namespace StarChef
 				// StorageCollectionAnimationEnded.
 				if (giftValue > 0)
 				{
-					switch ((SocialGiftRewardTypes)rewardType)
+					switch ((SCSocialGiftType)rewardType)
 					{
-						case SocialGiftRewardTypes.eCash:
+						case SCSocialGiftType.eSCSocialGiftTypeCash:
                             SCUserDetailsManager.Instance.AddToCashCount(giftValue);
 							Vector3 cashAdPos = inPanel.mCollectGiftControl.gameObject.transform.position;
                             SceneHandler.Instance().mUserInterfaceScene.ShowCashCollectingAnimation(cashAdPos, giftValue, delegate(){StorageCollectionAnimationEnded(inPanel);});
 							SCEventManager.Instance.SendCashSourcesByLevel(1, giftValue);
                             break;
-						case SocialGiftRewardTypes.eCoins:
+						case SCSocialGiftType.eSCSocialGiftTypeCoins:
 							SCAudioManager.SC_PLAY_SFX("sfx_coins_gain");
 							SCUserDetailsManager.Instance.AddToCoinsCount(giftValue);
 							SCEventManager.Instance.SendCoinSourcesByLevelEvent(5, giftValue);
 							Vector3 coinsAdPos = inPanel.mCollectGiftControl.gameObject.transform.position;
                             SceneHandler.Instance().mUserInterfaceScene.ShowCoinsCollectingAnimation(coinsAdPos, giftValue, false, delegate(){StorageCollectionAnimationEnded(inPanel);});
                             break;
-						case SocialGiftRewardTypes.eGoodies:
+						case SCSocialGiftType.eSCSocialGiftTypeGoodies:
 							SCUserDetailsManager.Instance.AddToPurchasedGoodies (giftValue);
 							SceneHandler.Instance().mUserInterfaceScene.ShowGoodiesCollectionAnimation (giftValue, delegate(){StorageCollectionAnimationEnded(inPanel);});
 							break;
-                        case SocialGiftRewardTypes.eStorableRecipe:
+                        case SCSocialGiftType.eSCSocialGiftTYpeRecipes:
 							// The storage case uses giftInfo without a null check. A storable
 							// reward type can only come from a non-null giftInfo, because the
 							// fallback type is cash.
@@ -818,7 +818,7 @@ namespace StarChef
                                 SCGameStateManager.Instance.AddCookedRecipe(storableEntity.GetEntityID(), giftValue);
                             }
                             break;
-                        case SocialGiftRewardTypes.eStorableIngredient:
+                        case SCSocialGiftType.eSCSocialGiftTypeIngredients:
 							SCGameEntity entityIngredient = SCGameEntityManager.Instance.GetGameEntity((uint)giftInfo.GetItemID());
 							if(entityIngredient != null)
                             {
@@ -827,7 +827,7 @@ namespace StarChef
 								SCGameStateManager.Instance.AddAvailableIngredient(entityIngredient.GetEntityID(), giftValue);
 							}
                             break;
-						case SocialGiftRewardTypes.eChefHat:
+						case SCSocialGiftType.eSCSocialGiftTypeChefHat:
                             SCUserDetailsManager.Instance.AddChefHats(1, giftValue);
                             SCEventManager.Instance.SendChefHatSourcesByLevelEvent(7, giftValue);
 							Vector3 adPos1 = inPanel.mCollectGiftControl.gameObject.transform.position;
@@ -1081,18 +1081,18 @@ namespace StarChef
                     {
                         giftValue = giftInfo.GetAmount();
 
-                        switch ((SocialGiftRewardTypes)giftInfo.GetGiftType())
+                        switch ((SCSocialGiftType)giftInfo.GetGiftType())
                         {
-                            case SocialGiftRewardTypes.eCash:
+                            case SCSocialGiftType.eSCSocialGiftTypeCash:
                                 inPanel.mCollectGiftControlCashItem.SetActive(true);
                                 break;
-                            case SocialGiftRewardTypes.eCoins:
+                            case SCSocialGiftType.eSCSocialGiftTypeCoins:
                                 inPanel.mCollectGiftControlCoinItem.SetActive(true);
                                 break;
-                            case SocialGiftRewardTypes.eGoodies:
+                            case SCSocialGiftType.eSCSocialGiftTypeGoodies:
                                 inPanel.mCollectGiftControlGoodyItem.SetActive(true);
                                 break;
-                            case SocialGiftRewardTypes.eStorableRecipe:
+                            case SCSocialGiftType.eSCSocialGiftTYpeRecipes:
                                 inPanel.mCollectGiftControlRecipeOrIngredientItem.gameObject.SetActive(true);
                                 inPanel.mCollectGiftControlRecipeOrIngredientItem.gameObject.RemoveAllChilds();
                                 SCGameObjectManager.Instance.FillRecipeForElement(inPanel.mCollectGiftControlRecipeOrIngredientItem, giftInfo.GetItemID(), SCCookStates.eSCCookStateComplete, true, (Texture2D texObj) =>
@@ -1106,7 +1106,7 @@ namespace StarChef
                                     }
                                 });
                                 break;
-                            case SocialGiftRewardTypes.eStorableIngredient:
+                            case SCSocialGiftType.eSCSocialGiftTypeIngredients:
                                 inPanel.mCollectGiftControlRecipeOrIngredientItem.gameObject.SetActive(true);
                                 inPanel.mCollectGiftControlRecipeOrIngredientItem.gameObject.RemoveAllChilds();
                                 SCGameObjectManager.Instance.FillItemForElement(inPanel.mCollectGiftControlRecipeOrIngredientItem, SCGameEntityTypes.eSCGameEntityTypeIngredients, giftInfo.GetItemID(), true, (Texture2D texObj) =>
@@ -1120,7 +1120,7 @@ namespace StarChef
                                     }
                                 }, "MailBoxDialog/");
                                 break;
-                            case SocialGiftRewardTypes.eChefHat:
+                            case SCSocialGiftType.eSCSocialGiftTypeChefHat:
                                 inPanel.mCollectGiftControlChefHatItem.SetActive(true);
                                 break;
                             default:
@@ -1328,7 +1328,7 @@ namespace StarChef
                         break;
                     }
                 }
-				SCEventManager.Instance.SendSocialConnectEvent((int)SCSubEventNames.NEWS_POST_VIEW_COUNT);
+				SCEventManager.Instance.SendSocialConnectEvent(3);
             }
         }
 

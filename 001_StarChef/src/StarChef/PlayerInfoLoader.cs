@@ -129,7 +129,7 @@ namespace StarChef
 									}
 									else if(m_ShouldRequestInfos)
 									{
-										CFacebookHandler.SharedManager().StartRequestForUser(m_FBId);
+										CFacebookHandler.SharedManager().StartRequestForUser(m_FBId, null, null);
 									}
 								}
 								else if(m_ShouldRequestInfos)
@@ -137,8 +137,8 @@ namespace StarChef
 									// Picture and user data are requested together. The picture
 									// callback triggers a reload without new requests, so it
 									// cannot loop.
-									CFacebookHandler.SharedManager().StartRequestForProfilePicture(m_FBId, new Neuron.CSelectorWithParam(FBProfilePictureDidLoad));
-									CFacebookHandler.SharedManager().StartRequestForUser(m_FBId);
+									CFacebookHandler.SharedManager().StartRequestForProfilePicture(m_FBId, new Neuron.CSelectorWithParam(FBProfilePictureDidLoad), null);
+									CFacebookHandler.SharedManager().StartRequestForUser(m_FBId, null, null);
 								}
 							}
 						}
@@ -276,7 +276,7 @@ namespace StarChef
 		/// </summary>
 		public void FBProfilePictureDidLoad(System.Object inObject)
 		{
-			Sprite theProfileSprite = CFacebookHandler.SharedManager().GetProfilePictureImageRefFromID(m_FBId);
+			Texture2D theProfileSprite = CFacebookHandler.SharedManager().GetProfilePictureImageRefFromID(m_FBId);
 			if(theProfileSprite != null)
 			{
 				LoadPlayerInfo(loadFBInfo, loadGCInfo,loadDefaultInfo, false, false);
@@ -285,7 +285,7 @@ namespace StarChef
 		
 		public void GCProfilePictureDidLoad(System.Object inObject)
 		{
-			Sprite theProfileSprite = SCGameCenterManager.Instance.GetPlayerPhotoImageRefFromID(m_GCId);
+			Texture2D theProfileSprite = SCGameCenterManager.Instance.GetPlayerPhotoImageRefFromID(m_GCId);
 			if(theProfileSprite != null)
 			{
 				LoadPlayerInfo(loadFBInfo, loadGCInfo,loadDefaultInfo, false, false);

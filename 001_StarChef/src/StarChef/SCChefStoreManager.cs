@@ -949,7 +949,7 @@ public class SCChefStoreManager
 					lSlotId = System.Convert.ToInt32(lMessageResponse["slot_id"]);
 				}
 				
-				if(lStatus == (int)SCNetworkUtilities.e_SCM_STATUS.SC_SUCCESS) {
+				if(lStatus == (int)SC_MESSAGE_STATUS.SC_STATUS_SUCCESS) {
 					switch (lMessageType) {
 						
 						// SCM_CHEFSTORE_SELL
@@ -1054,7 +1054,7 @@ public class SCChefStoreManager
 					}				
 				}			
 				else 
-				if(lStatus == (int)SCNetworkUtilities.e_SCM_STATUS.SC_FAILURE) {
+				if(lStatus == (int)SC_MESSAGE_STATUS.SC_STATUS_FAILED) {
 					switch (lMessageType) {
 						// SCM_CHEFSTORE_SELL
 					case (int)SC_MESSAGE_TYPE.SCM_CHEFSTORE_SELL:

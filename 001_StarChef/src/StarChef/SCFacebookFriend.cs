@@ -63,7 +63,7 @@ namespace StarChef {
                 string inMessage = CLocalizationManager.Instance().GetLocalizedStringForKey("INVITE_FRIEND_FB_SUBJECT");
                 
                 
-                CFacebookHandler.SharedManager().SendRequest(inTitle, inMessage, null, this, new Neuron.CSelectorWithParam(FacebookRequestDidLoad));
+                CFacebookHandler.SharedManager().SendRequest(inTitle, inMessage, null, this, new Neuron.CSelectorWithParam(FacebookRequestDidLoad), new Neuron.CSelectorWithParam(FacebookRequestDidFail));
             } else if (CFacebookHandler.SharedManager().IsSessionOpen()) {
                 
                 List<string> permissions = new List<string>();

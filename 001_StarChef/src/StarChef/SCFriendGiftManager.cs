@@ -41,10 +41,10 @@ namespace StarChef
 			aSCRandomGiftInfo.SetID(string.Empty);
 			aSCRandomGiftInfo.SetItemID(0);
 			aSCRandomGiftInfo.SetAmount(1);
-			aSCRandomGiftInfo.SetType((int)eSocialGiftType.SocialGiftTypeIngredient);
+			aSCRandomGiftInfo.SetType((int)SCSocialGiftType.eSCSocialGiftTypeIngredients);
 			bool isFestiveTime = false;
 			bool canProvideFestiveReward = SCFestiveRewardConfigManager.Instance.CanProvideFestiveReward();
-			if(canProvideFestiveReward && SCFestiveRewardConfigManager.Instance.IsFestiveTimeForType((int)eSocialGiftType.SocialGiftTypeCurrency))
+			if(canProvideFestiveReward && SCFestiveRewardConfigManager.Instance.IsFestiveTimeForType((int)SCSocialGiftType.eSCSocialGiftTypeCash))
 			{
 				isFestiveTime = true;
 			}
@@ -78,7 +78,7 @@ namespace StarChef
 					aSCRandomGiftInfo.SetAmount(aSCSocialGiftItemInfo.GetMinAmount() + UnityEngine.Random.Range(0,aSCSocialGiftItemInfo.GetMaxAmount() - aSCSocialGiftItemInfo.GetMinAmount() + 1));
 					switch(aSCSocialGiftItemInfo.GetGiftType())
 					{
-						case (int)eSocialGiftType.SocialGiftTypeRecipe:
+						case (int)SCSocialGiftType.eSCSocialGiftTYpeRecipes:
 						{
 							int aRecipeId = 0;
 							// Cooked recipes are tried before new ones; new recipes are only used
@@ -114,7 +114,7 @@ namespace StarChef
 							aSCRandomGiftInfo.SetItemID(aRecipeId);
 							break;
 						}
-						case (int)eSocialGiftType.SocialGiftTypeOrder:
+						case (int)SCSocialGiftType.eSCSocialGiftTypeIngredients:
 						{
 							int anIngredientEntityId = 0;
 							List<int> aRequiredIngredientIds = SCOrderManager.Instance.GetRequiredIngredientsForSendGift();

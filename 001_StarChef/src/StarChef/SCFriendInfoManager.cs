@@ -787,7 +787,7 @@ namespace StarChef
                         
                         switch (messageType)
                         {
-                            case (int)SCS_MESSAGE_TYPE.SCR_GET_FRIEND:
+                            case (int)SC_MESSAGE_TYPE.SCR_GET_FRIEND_LIST:
                                 // Clear old friends list.
                                 try {
                                     // The list is fully rebuilt on each reply. The order is bots,
@@ -868,7 +868,7 @@ namespace StarChef
                                 }
                                 break;
                                 
-                            case (int)SCS_MESSAGE_TYPE.SCR_REQUEST_ITEMS_TO_FRIENDS:
+                            case (int)SC_MESSAGE_TYPE.SCR_REQUEST_ITEMS_TO_FRIENDS:
                                 DebugLog.Log("SCR_REQUEST_ITEMS_TO_FRIENDS: Success");
                                 
                                 if (mDelegate != null)
@@ -878,7 +878,7 @@ namespace StarChef
                                 
                                 break;
                                 
-                            case (int)SCS_MESSAGE_TYPE.SCR_REQUEST_ITEMS_FROM_FRIENDS:
+                            case (int)SC_MESSAGE_TYPE.SCR_REQUEST_ITEMS_FROM_FRIENDS:
                                 {
                                     DebugLog.Log("SCR_REQUEST_ITEMS_FROM_FRIENDS: Success");
                                     
@@ -909,7 +909,7 @@ namespace StarChef
                                 }
                                 break;
 
-                            case (int)SCS_MESSAGE_TYPE.SCR_ITEMS_NOTIFY:
+                            case (int)SC_MESSAGE_TYPE.SCR_ITEMS_NOTIFY:
                                 DebugLog.Log("SCR_ITEMS_NOTIFY: Success");
                                 if (mDelegate != null)
                                 {
@@ -917,7 +917,7 @@ namespace StarChef
                                 }
                                 break;
 
-                            case (int)SCS_MESSAGE_TYPE.SCR_GET_CHEF_FRIEND_INFO:
+                            case (int)SC_MESSAGE_TYPE.SCR_GET_RANDOM_CHEF:
                                 {
                                     if (mResultDict.ContainsKey("message_data"))
                                     {
@@ -957,19 +957,19 @@ namespace StarChef
                         
                         switch (messageType)
                         {
-                            case (int)SCS_MESSAGE_TYPE.SCR_GET_FRIEND:
+                            case (int)SC_MESSAGE_TYPE.SCR_GET_FRIEND_LIST:
                                 DebugLog.Log("SCR_GET_FRIEND: Failed");
                                 break;
                                 
-                            case (int)SCS_MESSAGE_TYPE.SCR_REQUEST_ITEMS_TO_FRIENDS:
+                            case (int)SC_MESSAGE_TYPE.SCR_REQUEST_ITEMS_TO_FRIENDS:
                                 DebugLog.Log("SCR_REQUEST_ITEMS_TO_FRIENDS: Failed");
                                 break;
                                 
-                            case (int)SCS_MESSAGE_TYPE.SCR_REQUEST_ITEMS_FROM_FRIENDS:
+                            case (int)SC_MESSAGE_TYPE.SCR_REQUEST_ITEMS_FROM_FRIENDS:
                                 DebugLog.Log("SCR_REQUEST_ITEMS_FROM_FRIENDS: Failed");
                                 break;
                             
-                            case (int)SCS_MESSAGE_TYPE.SCR_ITEMS_NOTIFY:
+                            case (int)SC_MESSAGE_TYPE.SCR_ITEMS_NOTIFY:
                                 DebugLog.Log("SCR_ITEMS_NOTIFY: Failed");
                                 if (mDelegate != null)
                                 {
@@ -977,7 +977,7 @@ namespace StarChef
                                 }
                                 break;
 
-                            case (int)SCS_MESSAGE_TYPE.SCR_GET_CHEF_FRIEND_INFO:
+                            case (int)SC_MESSAGE_TYPE.SCR_GET_RANDOM_CHEF:
                                 {
                                     SCUserInterfaceScene aInterfaceScene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();
                                     if ((aInterfaceScene != null) && aInterfaceScene.IsShowingChefCircleScene())

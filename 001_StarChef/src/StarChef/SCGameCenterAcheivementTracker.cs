@@ -244,7 +244,7 @@ namespace StarChef
 			if( chefInitiateAchievement.IsCompleted() == false )
 			{
 				if( SCUserDetailsManager.Instance.GetCurrentLevelNumber() >= SCDefaults.SC_GAME_CENTER_LOGIN_LEVEL ||
-				   SCTutorialManager.Instance().IsTutorialStepCompleted( SC_LEARNED_TUTORIAL_ID.SC_LEARNED_TUTORIAL_UPDATE_WORKSHOP_AFTER_L10 ) )
+				   SCTutorialManager.Instance().IsTutorialStepCompleted( 366 ) )
 				{
 					PostAchievementWithIdentifier( SCGameCenterHeader.kGCChefInitiate, 1, true );
 				}

@@ -213,7 +213,7 @@ namespace StarChef
                 }
 				SCFriendInfoManager.Instance.UpdateGCFriendsList();
 				
-				RestaurantLikeDialog dialog = SceneHandler.Instance().GetDialogScene<RestaurantLikeDialog>(DialogType.Likes);
+				RestaurantLikeDialog dialog = SceneHandler.Instance().GetDialogScene<RestaurantLikeDialog>(30006);
 				if (dialog != null && dialog.gameObject.activeSelf)
 				{
 					dialog.SetNeedsToUpdateList(true);

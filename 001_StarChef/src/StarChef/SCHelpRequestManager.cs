@@ -478,7 +478,7 @@ namespace StarChef
 			
 			postWriter.Add("m_id", mongoId);
 			postWriter.Add("obj_id", (int)inGameObjectId);
-			postWriter.Add("req_state", (int)SCHelpRequestState.eSCHelpRequestStateNone);
+			postWriter.Add("req_state", (int)SCHelpRequestState.eSCHelpRequestStateEmpty);
 			postWriter.Add("slot_id", inSlotId);
 			postWriter.Add("recp_id", inRecipeId);
 
@@ -529,11 +529,11 @@ namespace StarChef
 					int truckType = (int)item.mGameObjectId;
 					uint neededObjId = 0;
 					uint neededEntId = 0;
-					if (truckType == (int)SCCateringOrderTruck.eSCCateringOrderTruckMaleficance)
+					if (truckType == (int)SCCateringTruckID.eCateringTruckIdOne)
 					{
 						neededEntId = 10107;
 					}
-					else if (truckType == (int)SCCateringOrderTruck.eSCCateringOrderTruckDoomsday)
+					else if (truckType == (int)SCCateringTruckID.eCateringTruckIdTwo)
 					{
 						neededEntId = 10113;
 					}
@@ -699,11 +699,11 @@ namespace StarChef
 								int truckType = (int)req.mGameObjectId;
 								uint neededObjId = 0;
 								int neededEntId = 0;
-								if (truckType == (int)SCCateringOrderTruck.eSCCateringOrderTruckMaleficance)
+								if (truckType == (int)SCCateringTruckID.eCateringTruckIdOne)
 								{
 									neededEntId = 10107;
 								}
-								else if (truckType == (int)SCCateringOrderTruck.eSCCateringOrderTruckDoomsday)
+								else if (truckType == (int)SCCateringTruckID.eCateringTruckIdTwo)
 								{
 									neededEntId = 10113;
 								}
@@ -793,11 +793,11 @@ namespace StarChef
 						else
 						{
 							int truckType = 0;
-							if (req.mGameObjectId == (uint)SCCateringOrderTruck.eSCCateringOrderTruckMaleficance)
+							if (req.mGameObjectId == (uint)SCCateringTruckID.eCateringTruckIdOne)
 							{
 								truckType = 10107;
 							}
-							else if (req.mGameObjectId == (uint)SCCateringOrderTruck.eSCCateringOrderTruckDoomsday)
+							else if (req.mGameObjectId == (uint)SCCateringTruckID.eCateringTruckIdTwo)
 							{
 								truckType = 10113;
 							}
@@ -977,7 +977,7 @@ namespace StarChef
 				if (msgData.ContainsKey("status") == true)
 				{
 					int status = Convert.ToInt32(msgData["status"]);
-					if (status == (int)SCNetworkSuccessCodes.SCServerMessageSuccess)
+					if (status == (int)SC_MESSAGE_STATUS.SC_STATUS_SUCCESS)
 					{
 						//execute appropriate task on success on receiving data based on message type
 						switch (msgType)
@@ -1177,7 +1177,7 @@ namespace StarChef
 						}
 						}
 					}
-					else if (status == (int)SCNetworkFailureErrorCodes.SCServerMessageDataError)
+					else if (status == (int)SC_MESSAGE_STATUS.SC_STATUS_FAILED)
 					{
 						switch (msgType)
 						{

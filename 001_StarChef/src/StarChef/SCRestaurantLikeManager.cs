@@ -374,7 +374,7 @@ public class SCRestaurantLikeManager
 
 				/// FB PROFILE PHOTO
 
-				UnityEngine.UI.Image mPlayerImage = 
+				UnityEngine.Texture2D mPlayerImage = 
 					CFacebookHandler.SharedManager().GetProfilePictureImageRefFromID( 
 						aPlayerInfo.GetFBID()
 						);

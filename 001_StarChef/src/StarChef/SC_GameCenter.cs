@@ -421,7 +421,7 @@ public class SCGameReminderManager
     		
     		// Static plots are unlocked but not built. States ordered after static count as under
     		// construction.
-    		if(unlockedPlot.GetObjectState() == SCStateTypes.eSCStateTypeStatic)
+    		if(unlockedPlot.GetObjectState() == SCGameObjectStates.eSCGameObjectStateZero)
     		{
     			++mUnlockedTerrainPlotAvailCount;
     			
@@ -436,7 +436,7 @@ public class SCGameReminderManager
     				mForcedTerrainPlots.Add(unlockedPlot.GetTerrainGroupID());
     			}
     		}
-    		else if(unlockedPlot.GetObjectState() > SCStateTypes.eSCStateTypeStatic)
+    		else if(unlockedPlot.GetObjectState() > SCGameObjectStates.eSCGameObjectStateZero)
     		{
     			++mConstructingTerrainPlotAvailCount;
     		}

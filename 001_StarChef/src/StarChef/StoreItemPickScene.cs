@@ -472,7 +472,7 @@ namespace StarChef
 				
 				if ( recipeStore != null )
 				{
-					List<SCGameObject> recipeStorageGOs = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageObjectTypes.eSCStorageTypeSteamTable, false);
+					List<SCGameObject> recipeStorageGOs = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageSubTypes.eSCStorageTypePantry, false);
 					
 					if (  recipeStorageGOs.Count > 0 )
 					{
@@ -491,7 +491,7 @@ namespace StarChef
 				
 				if ( farmStore != null )
 				{
-					List<SCGameObject> farmStorageGOs = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageObjectTypes.eSCStorageTypeWoodenRack, false);
+					List<SCGameObject> farmStorageGOs = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageSubTypes.eSCStorageTypeWoodenCabinet, false);
 					
 					if (  farmStorageGOs.Count > 0 )
 					{
@@ -1053,7 +1053,7 @@ namespace StarChef
 		{
 			uint retCapacity = 0;
 			
-			List<SCGameObject> steamTableStorageGOs = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageObjectTypes.eSCStorageTypeSteamTable, false);
+			List<SCGameObject> steamTableStorageGOs = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageSubTypes.eSCStorageTypePantry, false);
 			// The first steam table found supplies the capacity; 0 is returned when there is none.
 			if ( steamTableStorageGOs.Count > 0 )
 			{
@@ -1085,7 +1085,7 @@ namespace StarChef
 		{
 			uint retCapacity = 0;
 
-			List<SCGameObject> woodenRackStorageGOs = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageObjectTypes.eSCStorageTypeWoodenRack , false);
+			List<SCGameObject> woodenRackStorageGOs = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeStorage, (uint)SCStorageSubTypes.eSCStorageTypeWoodenCabinet , false);
 			if ( woodenRackStorageGOs.Count > 0 )
 			{
 				SCStorageObject woodenRackObject = (SCStorageObject)woodenRackStorageGOs[0];
@@ -1228,7 +1228,7 @@ namespace StarChef
 				{
 					inItem.SetActive( true );
 					
-					string basePath = SCGameEntityManager.Instance.GetImagePath( SCGameEntityTypes.eSCGameEntityTypeIngredients, (int)SCIngredientStates.eSCIngredientState_Default );
+					string basePath = SCGameEntityManager.Instance.GetImagePath( SCGameEntityTypes.eSCGameEntityTypeIngredients, 0 );
 					string entityPath = basePath + "/" + inEntity.GetIngredientImageName();
 					UIUtilities.FillImage( inItem.GetComponent<Image>(), entityPath, null, "gen_texture/", true );
 				}
