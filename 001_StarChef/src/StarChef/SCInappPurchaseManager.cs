@@ -435,12 +435,12 @@ namespace StarChef
             // Set the type to user details scene: this will be used in ui scene
             SCUserDetailsManager.Instance.SetCurrIAPPackType(inIAPPackType);
 
-            IAPInterface.SharedInstance().PurchaseProduct(GetCompletePackId(inProductId), 1, new Action<bool, string, string>(TransactionDidFinishUpdate));
-
         // Save start log
         SetupCurrentLog();
         mPurchaseLogs[mCurrentLogIndex].Add("BuyProduct");
         mPurchaseLogs[mCurrentLogIndex].Add(inProductId);
+
+            IAPInterface.SharedInstance().PurchaseProduct(GetCompletePackId(inProductId), 1, new Action<bool, string, string>(TransactionDidFinishUpdate));
     }
 
         private void BuyPack(object inData, string inTransactionId)

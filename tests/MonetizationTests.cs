@@ -1,0 +1,172 @@
+using System.Collections.Generic;
+using System.Reflection;
+using StarChef;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace Tests
+{
+	// Currencies and in-app purchases, offers and booster packs, VIP, ads and analytics.
+	public class MonetizationTests
+	{
+		static Dictionary<string, object> D(params object[] inPairs)
+		{
+			Dictionary<string, object> d = new Dictionary<string, object>();
+			for (int i = 0; i < inPairs.Length; i += 2) d.Add((string)inPairs[i], inPairs[i + 1]);
+			return d;
+		}
+
+		static List<object> L(params object[] inItems) { return new List<object>(inItems); }
+
+		// A fresh player and frame loop, with the game variables given.
+		static void Fresh(params object[] inVariables)
+		{
+			PlayerLoop.Reset();
+			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
+			GameObject canvas = new GameObject("Canvas");
+			canvas.AddComponent<Canvas>();
+			canvas.AddComponent<SceneHandler>();
+			SCGameVariablesConfigManager.Instance().InitFromJSON(D(inVariables));
+			SCUserDetailsManager.Instance.DeleteInstance();
+		}
+
+		// The store as the game sets it up: the cash packs of the in-app config, then the products fetched from the store.
+		static void Store()
+		{
+			foreach (string name in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+				typeof(IAPInterface).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			SCCashStoreConfigManager.Instance.InitFromJSON(D("cash_packs", L(D("product_id", "cash_pack_1", "name", "Pile", "count", 40L, "price", 0.99))));
+			SCInappPurchaseManager.Instance.FetchAllInappPurchaseProducts();
+			PlayerLoop.Run(3);
+		}
+
+		[Fact]
+		public void UnpaidPurchaseGivesNothing()
+		{
+			Fresh();
+			Store();
+			Assert.True(SCInappPurchaseManager.Instance.IsProductFetchedWithId("cash_pack_1"));
+
+			SCInappPurchaseManager.Instance.BuyProductWithId("cash_pack_1", (int)SCIAPPackType.eSCIAPPackTypeCash);
+			Assert.True(SCInappPurchaseManager.Instance.IsPurchasing());
+			PlayerLoop.Run(3);
+
+			Assert.False(SCInappPurchaseManager.Instance.IsPurchasing());
+			Assert.Equal(0, SCUserDetailsManager.Instance.GetInAppPurchasedCash());
+			Assert.False(PurchasingManager.CompletePendingPurchase());
+
+		}
+
+		[Fact]
+		public void PurchaseTheStoreRefusesAtOnceIsLoggedAndEnds()
+		{
+			Fresh();
+			Store();
+			SCInappPurchaseManager.Instance.LoadPurchseLog(D());
+
+			SCInappPurchaseManager.Instance.BuyProductWithId("cash_pack_9", (int)SCIAPPackType.eSCIAPPackTypeCash);
+
+			Assert.False(SCInappPurchaseManager.Instance.IsPurchasing());
+			Dictionary<string, object> save = D();
+			SCInappPurchaseManager.Instance.SavePurchaseLog(save);
+			Dictionary<string, object> log = ((Dictionary<string, object>[])save["inap_logs"])[0];
+			Assert.Equal(new[] { "BuyProduct", "cash_pack_9", "failed" }, (string[])log["p_log"]);
+		}
+
+		// A booster pack of the config (rewards of type 1 take cook time to zero) as CheckAndShowBoosterPack offers it.
+		static SCUserBoosterPackInfo OfferBooster()
+		{
+			SCInAppOfferConfigManager.Instance.InitFromJSON(D("booster_p_infs", L(D("id", 7L, "c_type", 2L, "rwd_type", 1L, "disp_dur", 600L,
+				"c_amts", L(D("lvl", 0L, "amt", 20L)), "act_durs", L(D("lvl", 0L, "dur", 3600L)), "extend", D("duration", 1800L)))));
+			SCUserBoosterPackInfo pack = SCUserDetailsManager.Instance.GetBoosterPackInfo();
+			pack.LoadFromInfo(SCInAppOfferConfigManager.Instance.GetBoosterPackInfos()[0]);
+			pack.SetDisplayStartTime(SCGameTimeManager.Instance().GetCurrentTime());
+			return pack;
+		}
+
+		[Fact]
+		public void BoughtBoosterPackTurnsActiveForItsDuration()
+		{
+			Fresh();
+			SCUserBoosterPackInfo pack = OfferBooster();
+			Assert.True(pack.CanDisplay());
+			Assert.Equal(20, pack.GetCurrencyAmount());
+
+			SCOfferManager.Instance.BoosterPackPurchaseDidComplete();
+
+			Assert.True(pack.IsActive());
+			Assert.False(pack.CanDisplay());
+			Assert.Equal(0, pack.GetReducedValue(300));
+		}
+
+		[Fact]
+		public void BoosterPackExtensionAddsToTheTimeLeft()
+		{
+			Fresh();
+			SCUserBoosterPackInfo pack = OfferBooster();
+			SCOfferManager.Instance.BoosterPackPurchaseDidComplete();
+			double now = SCGameTimeManager.Instance().GetCurrentTime();
+			pack.SetPurchasedTime(now - 600);
+
+			SCOfferManager.Instance.BoosterPackPurchaseDidComplete();
+
+			Assert.InRange(pack.GetActiveDuration(), 3000 + 1800 - 2, 3000 + 1800);
+			Assert.True(pack.IsActive());
+		}
+
+		[Fact]
+		public void ComboOfferIsPickedForTheLanguageAndDevice()
+		{
+			Fresh("can_show_combo_offer_pack_tab", true);
+			SCInAppOfferConfigManager.Instance.LoadOfferPacksFromJson(D("combo_offer_packs", L(
+				D("product_id", "combo_1", "type", 1L, "cash_count", 10L, "keys", L("xx")),
+				D("product_id", "combo_2", "type", 1L, "cash_count", 10L),
+				D("product_id", "combo_3", "type", 1L, "cash_count", 10L, "coin_count", 100L))));
+
+			SCOfferManager.Instance.CheckAndGenerateComboOfferPack();
+
+			Assert.Equal("combo_3", SCUserDetailsManager.Instance.GetComboOfferPack().GetOfferStoreID());
+			Assert.True(SCOfferManager.Instance.IsComboOfferPackAvailable());
+		}
+
+		static void VipConfig()
+		{
+			SCVIPConfigManager.Instance().LoadFromJson(D(
+				"vip_lvl_infs", L(D("lvl", 1L, "req_vip_pts", 0L, "bnft", D("iap_p", 10L)), D("lvl", 2L, "req_vip_pts", 100L, "bnft", D("iap_p", 20L))),
+				"vip_dur_infs", L(D("iap_p", 1L, "d", 3600L), D("iap_p", 5L, "d", 7200L)),
+				"vip_pnt_infs", L(D("iap_p", 1L, "p", 50L), D("iap_p", 5L, "p", 150L))));
+		}
+
+		[Fact]
+		public void PurchaseGivesVipPointsTimeAndLevel()
+		{
+			Fresh();
+			VipConfig();
+			SCVIPManager.Instance.AddVIPInfos(SCVIPConfigManager.Instance().GetVIPPointsForIAPPrice(5), SCVIPConfigManager.Instance().GetVIPDurationForIAPPrice(5));
+
+			Assert.Equal(150, SCUserDetailsManager.Instance.GetVIPPoints());
+			Assert.Equal(2, SCUserDetailsManager.Instance.GetVIPLevel());
+			Assert.Equal(7200, SCUserDetailsManager.Instance.GetVIPDuration());
+			Assert.True(SCVIPManager.Instance.IsBenefitAvailable(SCVIPBenefit.eIAPExtra));
+			Assert.Equal(20, SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.eIAPExtra));
+		}
+
+		[Fact]
+		public void RewardedVideoWithNoFillGivesNoReward()
+		{
+			Fresh("can_show_ad_mob_rewarded_video_ads", true, "should_show_super_sonic_video_ads", true,
+				"ad_mob_rewarded_video_ad_count_per_day_for_non_payers", 3L, "super_sonic_ad_count_per_day_for_non_payers", 3L);
+			SCAdMobManager.Instance.Initialize();
+			CSuperSonicManager.Instance();
+			SCVideoAdManager.Instance.LoadVideoAds();
+			PlayerLoop.Run(3);
+
+			Assert.False(SCVideoAdManager.Instance.CanShowVideoAdInTerrainTV());
+			SCVideoAdManager.Instance.ShowVideoAdInTerrainTV();
+			PlayerLoop.Run(3);
+			Assert.False(SCUserDetailsManager.Instance.ShouldCreditRewardForVideoAds());
+			Assert.Equal(0, SCUserDetailsManager.Instance.GetSuperSonicAdCountPerDay());
+		}
+	}
+}
