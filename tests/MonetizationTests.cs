@@ -168,5 +168,48 @@ namespace Tests
 			Assert.False(SCUserDetailsManager.Instance.ShouldCreditRewardForVideoAds());
 			Assert.Equal(0, SCUserDetailsManager.Instance.GetSuperSonicAdCountPerDay());
 		}
+
+		[Fact]
+		public void OfferWallWithNoServiceGivesNoReward()
+		{
+			Fresh("can_show_tapjoy_offer_wall", true);
+			SCTapjoyHandler.Instance.SetOffersRewardAmount(0);
+			CTapjoyManager.Instance();
+			PlayerLoop.Run(3);
+
+			CTapjoyManager.Instance().ShowOffers();
+			CTapjoyManager.Instance().GetTapPoints();
+			PlayerLoop.Run(3);
+
+			Assert.Equal(0, SCTapjoyHandler.Instance.GetOffersRewardAmount());
+			Assert.False(CTapjoyManager.Instance().IsVideoAdAvailable());
+		}
+
+		// The game's analytics hub is internal to the game's assembly.
+		static object Analytics(string inMethod, params object[] inArgs)
+		{
+			System.Type events = typeof(SCUserDetailsManager).Assembly.GetType("StarChef.SCEventManager");
+			return events.GetMethod(inMethod).Invoke(events.GetProperty("Instance").GetValue(null), inArgs);
+		}
+
+		[Fact]
+		public void AdInteractionsAreSummedWhileTheDailyLimitHoldsThemBack()
+		{
+			Fresh();
+			SCEventConfigManager.Instance.LoadFromJson(D("lcl_evnt_infs", L(D("id", 12L, "lg", 1L, "lmt", 1L, "intvl", 1L))));
+			SCUserEventInfo ads = SCUserDetailsManager.Instance.GetUserEventInfo(12);
+
+			Analytics("SendAdInteractionsEvent", 7, 1);
+			Assert.Equal(1, ads.GetCount());
+			Assert.Empty(ads.GetAttributeValueInfos());
+
+			Analytics("SendAdInteractionsEvent", 7, 1);
+			Analytics("SendAdInteractionsEvent", 7, 2);
+			Assert.Equal(3, ads.GetAttributeValue(7));
+
+			Assert.True((bool)Analytics("SendAllPendingLocalyticsEvents", true));
+			Assert.Empty(ads.GetAttributeValueInfos());
+			Assert.Equal(2, ads.GetCount());
+		}
 	}
 }
