@@ -200,8 +200,8 @@ namespace StarChef
 					{
 						totalBuildTime += (sItemEntity.GetBuildTime() * associatedItems[assocItemCtr].mCount);
 
-						if(sItemEntity.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree ||
-						   sItemEntity.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable)
+						if(sItemEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree ||
+						   sItemEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig)
 						{
 							totalBuildTime += (sItemEntity.GetHarvestTime() * associatedItems[assocItemCtr].mCount);
 						}
@@ -225,11 +225,11 @@ namespace StarChef
 			// item.
 			switch(this.mEntitySubType)
 			{
-			case (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable:
+			case (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig:
 				totalGrowTime += GetHarvestTime();
 				break;
 
-			case (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree:
+			case (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree:
 				totalGrowTime += GetHarvestTime();
 				break;
 			default:
@@ -299,10 +299,10 @@ namespace StarChef
 			}
 			else if(mEntityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems)
 			{
-				if(mEntitySubType == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable ||
-				   mEntitySubType == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree ||
-				   mEntitySubType == (uint)SCFarmItemTypes.eSCFarmItemTypeCattle ||
-				   mEntitySubType == (uint)SCFarmItemTypes.eSCFarmItemTypePoultry)
+				if(mEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig ||
+				   mEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree ||
+				   mEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf ||
+				   mEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium)
 				{
 					// the state of harvest contains the image
 					filename	= GetImageName(mImageInfos.Count - 1);
@@ -338,10 +338,10 @@ namespace StarChef
 			}
 			else if(mEntityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems)
 			{
-				if(mEntitySubType == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable ||
-				   mEntitySubType == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree ||
-				   mEntitySubType == (uint)SCFarmItemTypes.eSCFarmItemTypeCattle ||
-				   mEntitySubType == (uint)SCFarmItemTypes.eSCFarmItemTypePoultry)
+				if(mEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig ||
+				   mEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree ||
+				   mEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf ||
+				   mEntitySubType == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium)
 				{
 					// the state of harvest contains the image
 					size	= GetImageSize(mImageInfos.Count - 1);

@@ -1113,9 +1113,9 @@ namespace StarChef
 					}
 				}
 			}
-			List<SCGameEntity> gameEntityList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemTypes.eSCFarmItemTypeCattle);
-			List<SCGameEntity> gameEntityList1 = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemTypes.eSCFarmItemTypePoultry);
-			// Cabbage and chicken farm items are checked one entity at a time, unlike tables.
+			List<SCGameEntity> gameEntityList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropTree);
+			List<SCGameEntity> gameEntityList1 = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropBig);
+			// Trees are checked one entity at a time, unlike tables.
 			gameEntityList.InsertRange(gameEntityList.Count, gameEntityList1);
 			foreach (SCGameEntity sc1 in gameEntityList)
 			{

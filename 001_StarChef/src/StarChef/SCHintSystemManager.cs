@@ -692,7 +692,7 @@ namespace StarChef {
 								{
                                     // Only these two farm-item subtypes count as growable crops.
                                     // Other ingredient types never produce a grow-crop hint.
-                                    if (associatedItem.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable || associatedItem.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree)
+                                    if (associatedItem.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf || associatedItem.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium)
 									{
 										if (SCGameStateManager.Instance.GetAvailableIngredients().ContainsKey((uint)associatedItemsCopy[associatedItemIndex].mItemID))
 											currentCountOfIngredient = (int)SCGameStateManager.Instance.GetAvailableIngredients()[(uint)associatedItemsCopy[associatedItemIndex].mItemID];

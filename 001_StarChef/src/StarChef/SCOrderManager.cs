@@ -974,7 +974,7 @@ namespace StarChef
 
 							lRecipesWeightage [i] += 2;
 
-							if (lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable || lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree) {
+							if (lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree) {
 							
 								int lOtherExistingOrderCount = 0;
 								int lCurrentRecipeFracass = 0;
@@ -1238,7 +1238,7 @@ namespace StarChef
 							}
 
 							lRecipesWeightage [i] += 2;
-							if (lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable || lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree) {
+							if (lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree) {
 								int lOtherExistingOrderCount = 0;
 								int lCurrentRecipeFracass = 0;
 
@@ -2135,8 +2135,8 @@ namespace StarChef
 				for (int k = 0; k < lItemsRelated.Count; k++) {
 					SCGameEntity lGameItemRelatedToRecipe = SCGameEntityManager.Instance.GetGameEntity ((uint)lItemsRelated [k].mItemID);
 					// Every associated item id must resolve to an entity.
-					if (lGameItemRelatedToRecipe.GetEntitySubType () == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable ||
-						lGameItemRelatedToRecipe.GetEntitySubType () == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree) {
+					if (lGameItemRelatedToRecipe.GetEntitySubType () == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig ||
+						lGameItemRelatedToRecipe.GetEntitySubType () == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree) {
 
 						int avgctRel = SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient ((uint)lItemsRelated [k].mItemID);
 						if (totalIngCount > 0) {

@@ -184,10 +184,10 @@ namespace StarChef
                         {
                             int lTime = lGameEntity.GetBuildTime();
                             if (lGameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems &&
-                                (lGameEntity.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable ||
-                                 lGameEntity.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree))
+                                (lGameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig ||
+                                 lGameEntity.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree))
                             {
-                                // Crops and bushes are measured by harvest time rather than build
+                                // Trees and bushes are measured by harvest time rather than build
                                 // time.
                                 lTime = lGameEntity.GetHarvestTime();
                             }

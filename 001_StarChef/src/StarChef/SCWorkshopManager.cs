@@ -159,7 +159,7 @@ namespace StarChef
 			{
 				benifitType = WorkshopUpgradeBenifitType.eFastCookTime;
 			}
-			else if ( (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems && entity.GetEntitySubType() == (int)SCFarmItemTypes.eProduceFarm ) ||
+			else if ( (entity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems && entity.GetEntitySubType() == (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil ) ||
 			          (inEntityID == (int)SCGameEntityId.eSCGameEntityIdSoilLayer ))
 			{
 				benifitType = WorkshopUpgradeBenifitType.eYieldFast;

@@ -541,7 +541,7 @@ namespace StarChef
             SCUserDetailsManager.Instance.UseCollectibleItem(GetCollectible2ItemType(), GetCountOfCollectible2UserHave());
 
             SCStorageObject IdealStorageObject = (SCStorageObject)SCGameObjectManager.Instance.GetGameObjectFromId(StorageGameObjectID);
-            uint InstantCash = GetCollectible2InstantCash() + GetCollectible2InstantCash();
+            uint InstantCash = GetCollectible1InstantCash() + GetCollectible2InstantCash();
             SCGameEntity StorageGameEntity = IdealStorageObject.GetGameEntityRef();
             SCEventManager.Instance.SendInstantOptionUsedEvent(5, StorageGameEntity.GetEntityName(), (int)InstantCash);
 

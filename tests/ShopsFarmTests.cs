@@ -1,0 +1,284 @@
+using System.Collections.Generic;
+using Neuron;
+using StarChef;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// Shops and timed sales, storage, the backyard farm, the Order Now booth and the Fortune Hut.
+	public class ShopsFarmTests
+	{
+		static Dictionary<string, object> D(params object[] inPairs)
+		{
+			Dictionary<string, object> dict = new Dictionary<string, object>();
+			for (int i = 0; i < inPairs.Length; i += 2)
+				dict[(string)inPairs[i]] = inPairs[i + 1];
+			return dict;
+		}
+
+		static List<object> L(params object[] inItems)
+		{
+			return new List<object>(inItems);
+		}
+
+		// A fresh profile (level 1, 1000 coins, 100 cash, 10 goodies) and the given catalogue.
+		static void NewGame(params object[] inEntities)
+		{
+			SCUserDetailsManager.Instance.DeleteInstance();
+			SCGameEntityManager.Instance.InitFromJSON(L(inEntities));
+		}
+
+		static SCGameObject Place(SCGameObject inObject)
+		{
+			SCGameObjectManager.Instance.RegisterGameObject(inObject);
+			return inObject;
+		}
+
+		static CRenderElement Element()
+		{
+			return new GameObject().AddComponent<CRenderElement>();
+		}
+
+		static Dictionary<string, object> Tree(long inId, long inSubType)
+		{
+			return D("id", inId, "sub_type", inSubType, "build_time", 600L, "harvest_time", 300L, "multiplier", 2L,
+				"states", D("mature_state", 3L, "harvest_state", 5L, "wither_state", 6L),
+				"image_infos", L(D("image_name", "apple_seed.png"), D("image_name", "apple.png")));
+		}
+
+		[Fact]
+		public void ApplianceSaleOffersHalfTheUnaffordableAppliances()
+		{
+			NewGame(D("id", 1001L, "sub_type", 1L, "unlock_at_level", 0L, "threshold_limit", 1L, "value_coins", 5000L),
+				D("id", 1002L, "sub_type", 1L, "unlock_at_level", 0L, "threshold_limit", 2L, "value_coins", 5000L),
+				D("id", 1005L, "sub_type", 1L, "unlock_at_level", 1L, "value_coins", 5000L),
+				D("id", 1006L, "sub_type", 1L, "unlock_at_level", 0L, "value_coins", 10L),
+				D("id", 1007L, "sub_type", 1L, "unlock_at_level", 2L, "value_coins", 5000L));
+			SCGameVariablesConfigManager.Instance().InitFromJSON(D("is_enabled_virtual_item_sale", true, "is_enabled_appl_virtual_item_sale", true,
+				"appl_sale_freq", L(D("seg", 0L, "freq", 100L, "dura", 50L, "min_sal_per", 10L, "max_sal_per", 50L))));
+
+			SCSalesManager.Instance.InitializeAllOffers();
+
+			Dictionary<int, int> offers = SCUserDetailsManager.Instance.GetApplianceOfferInfoList();
+			Assert.Equal(new Dictionary<int, int> { { 1001, 50 }, { 1002, 30 } }, offers);
+			Assert.True(SCUserDetailsManager.Instance.GetApplianceOfferStartTime() > 0);
+		}
+
+		[Fact]
+		public void ApplianceSaleWaitsForItsCooldownAfterTheLastOfferGoes()
+		{
+			NewGame(D("id", 1001L, "sub_type", 1L, "unlock_at_level", 1L, "value_coins", 5000L));
+			SCGameVariablesConfigManager.Instance().InitFromJSON(D("is_enabled_virtual_item_sale", true, "is_enabled_appl_virtual_item_sale", true));
+			SCSalesManager.Instance.InitializeAllOffers();
+			Assert.True(SCSalesManager.Instance.HasAnyOffersForApplianceWithId(1001));
+
+			SCSalesManager.Instance.RemoveApplianceOfferWithId(1001);
+			Assert.Equal(0.0, SCUserDetailsManager.Instance.GetApplianceOfferStartTime());
+			Assert.True(SCUserDetailsManager.Instance.GetApplianceFreqStartTime() > 0);
+			SCSalesManager.Instance.InitializeAllOffers();
+			Assert.False(SCSalesManager.Instance.HasAnyOffersForAppliances());
+
+			SCSalesManager.Instance.ResetApplianceOfferFreq();
+			SCSalesManager.Instance.InitializeAllOffers();
+			Assert.Equal(5, SCSalesManager.Instance.GetOfferPercentForApplianceWithId(1001));
+		}
+
+		[Fact]
+		public void StorageUpgradeRaisesTheCabinetLimitStepByStep()
+		{
+			NewGame(D("id", 2003L, "sub_type", 3L, "capacity_factor", 40L, "upgrade_info", D("req_collectibles", L(12001L, 12002L),
+				"upgrade_stages", L(D("capacity", 60L, "collectibles", L(2L, 3L)), D("capacity", 80L, "collectibles", L(4L, 5L))))));
+			SCStorageObject cabinet = (SCStorageObject)Place(new SCStorageObject(SCGameEntityTypes.eSCGameEntityTypeStorage, 2003, Element()));
+			SCGameObjectManager manager = SCGameObjectManager.Instance;
+			try
+			{
+				manager.UpdateStorageCapacityToGameState();
+				Assert.Equal(40, SCGameStateManager.Instance.GetMaxWoodenCabinetIngredientsCount());
+				Assert.Equal(60u, manager.GetNewStorageCapacity(cabinet.GetObjectID()));
+
+				cabinet.SetStorageCapacity(manager.GetNewStorageCapacity(cabinet.GetObjectID()));
+				manager.UpdateStorageCapacityToGameState();
+				Assert.Equal(60, SCGameStateManager.Instance.GetMaxWoodenCabinetIngredientsCount());
+				Assert.True(manager.CanUpgradeStorageCapacity(SCStorageSubTypes.eSCStorageTypeWoodenCabinet));
+
+				cabinet.SetStorageCapacity(manager.GetNewStorageCapacity(cabinet.GetObjectID()));
+				Assert.Equal(80u, manager.GetNewStorageCapacity(cabinet.GetObjectID()));
+				Assert.False(manager.CanUpgradeStorageCapacity(cabinet.GetObjectID()));
+			}
+			finally
+			{
+				manager.UnregisterGameObject(cabinet);
+			}
+		}
+
+		[Fact]
+		public void HarvestedTreeBearsAndRegrowsOnItsHarvestTime()
+		{
+			NewGame(Tree(4201L, 4L));
+			SCGameObject tree = Place(new SCGameObject(SCGameEntityTypes.eSCGameEntityTypeFarmItems, 4201, Element()));
+			SCBackYardManager farm = SCBackYardManager.Instance;
+			try
+			{
+				farm.StartObject(tree);
+				Assert.Equal(600, farm.GetTime(tree));
+
+				tree.SetObjectState(SCGameObjectStates.eSCGameObjectStateFive);
+				farm.HarvestTheCropFromObject((int)tree.GetObjectID());
+
+				Assert.Equal(SCGameObjectStates.eSCGameObjectStateThree, tree.GetObjectState());
+				Assert.Equal(1, tree.GetProductCount());
+				Assert.Equal(300, farm.GetTime(tree));
+			}
+			finally
+			{
+				SCGameObjectManager.Instance.UnregisterGameObject(tree);
+			}
+		}
+
+		[Fact]
+		public void FarmRulesFollowTheFarmSubTypes()
+		{
+			NewGame(Tree(4201L, 4L), Tree(4301L, 5L),
+				D("id", 4101L, "sub_type", 2L, "build_time", 60L, "harvest_time", 30L, "image_infos", L(D("image_name", "tomato_seed.png"), D("image_name", "tomato.png"))),
+				D("id", 7001L, "sub_type", 1L, "build_time", 10L, "associated_items", L(D("id", 4201L, "count", 2L), D("id", 4101L, "count", 1L))));
+			SCGameEntityManager entities = SCGameEntityManager.Instance;
+
+			Assert.Equal(900, entities.GetGameEntity(4201).GetTotalGrowTime());
+			Assert.Equal(900, entities.GetGameEntity(4301).GetTotalGrowTime());
+			Assert.Equal(60, entities.GetGameEntity(4101).GetTotalGrowTime());
+			Assert.Equal(10 + 2 * 900 + 60, entities.GetGameEntity(7001).GetTotalCookTime());
+			Assert.Equal("apple.png", entities.GetGameEntity(4201).GetIngredientImageName());
+			Assert.Equal("tomato.png", entities.GetGameEntity(4101).GetIngredientImageName());
+		}
+
+		[Fact]
+		public void FarmHarvestSequenceCollectsOnlyWhenAllItsPlotsAreHarvested()
+		{
+			SCBackYardManager farm = SCBackYardManager.Instance;
+			farm.DeleteInstance();
+			farm.AddToHarvestList(31, 7);
+			farm.AddToHarvestList(32, 7);
+
+			farm.HarvestedTheCrop(31);
+			Assert.False(farm.IsAllCropsHarvestedInSequance(31));
+			Assert.True(farm.IsSelectedAsMultiple(31));
+
+			farm.HarvestedTheCrop(32);
+			Assert.True(farm.IsAllCropsHarvestedInSequance(31));
+
+			farm.CollectedTheCrop(31);
+			Assert.False(farm.IsSelectedAsMultiple(31));
+			Assert.True(farm.IsAllCropsHarvestedInSequance(99));
+		}
+
+		[Fact]
+		public void OrderNowOffersThreeBundlesPricedFromTheOrderedItem()
+		{
+			NewGame(D("id", 4101L, "sub_type", 2L, "max_sale_price", 5L));
+			SCUserDetailsManager.Instance.SetOrderedItem(4101);
+			SCOrderNowManager booth = SCOrderNowManager.Instance;
+			booth.RemoveOrderItemInfo();
+
+			booth.FillEmptySlots();
+
+			List<SCOrderNowItemInfo> bundles = booth.GetOrderItemInfoList();
+			Assert.Equal(3, bundles.Count);
+			Assert.InRange(bundles[0].mSaleCount, 1, 3);
+			Assert.InRange(bundles[1].mSaleCount, 4, 7);
+			Assert.InRange(bundles[2].mSaleCount, 8, 10);
+			Assert.All(bundles, b => Assert.Equal(b.mSaleCount * 5, b.mSalePrice));
+		}
+
+		[Fact]
+		public void OrderNowBundlesSurviveASaveAndTopUpToThree()
+		{
+			NewGame(D("id", 4101L, "sub_type", 2L, "max_sale_price", 5L));
+			SCUserDetailsManager.Instance.SetOrderedItem(4101);
+			SCOrderNowManager booth = SCOrderNowManager.Instance;
+			booth.LoadSavedOrderNowDetails(D("ordered_item_info", L(D("sel_id", "u1", "item_id", 4101L, "sale_cnt", 2L, "sale_price", 9L))));
+			Assert.Equal(3, booth.GetOrderItemInfoList().Count);
+			Assert.Equal(9, booth.GetOrderItemInfoList()[0].mSalePrice);
+
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			booth.SaveOrderNowDetailsToJSONWriter(saved, false, 0);
+			booth.RemoveOrderItemInfo();
+			booth.LoadSavedOrderNowDetails(saved);
+
+			Assert.Equal(3, booth.GetOrderItemInfoList().Count);
+			Assert.Equal("u1", booth.GetOrderItemInfoList()[0].mSellerId);
+			Assert.Equal(2, booth.GetOrderItemInfoList()[0].mSaleCount);
+		}
+
+		[Fact]
+		public void OrderNowCallCostFollowsLevelAndOverride()
+		{
+			SCUserDetailsManager.Instance.DeleteInstance();
+			SCOrderNowConfigManager config = SCOrderNowConfigManager.Instance;
+			config.InitFromJSON(D("order_now_cash_info", L(D("level_number", 1L, "cash", 5L), D("level_number", 10L, "cash", 8L))));
+			Assert.Equal(5, config.GetOrderCashCountForCurrentLevel());
+
+			config.LoadSegTarOverrideForOrderNow(D("order_now_cash_info", L(D("level_number", 1L, "cash", 3L))));
+			Assert.Equal(3, config.GetOrderCashCountForCurrentLevel());
+
+			config.InitFromJSON(D("order_now_cash_info", L(D("level_number", 2L, "cash", 8L))));
+			Assert.Equal(0, config.GetOrderCashCountForCurrentLevel());
+		}
+
+		static void LoadFortuneHut()
+		{
+			NewGame(D("id", 7001L, "sub_type", 1L, "build_time", 30L, "unlock_at_level", 1L),
+				D("id", 7002L, "sub_type", 1L, "build_time", 30L, "unlock_at_level", 1L),
+				D("id", 15001L, "sub_type", 3L));
+			SCProbabilityConfigManager.Instance.LoadFromJson(D("p_ds", L(
+				D("id", 1L, "g_id", 901L, "p_infs", L(D("id", 10L, "p", 1.0))),
+				D("id", 2L, "g_id", 902L, "p_infs", L(D("id", 2L, "p", 1.0))),
+				D("id", 3L, "g_id", 903L, "p_infs", L(D("id", 1L, "p", 1.0))))));
+			SCFortuneHutConfigManager.Instance.LoadFromJSON(D(
+				"rwd_infs", L(D("id", 5L, "lvl", 1L, "ri_p_pd", 1L, "cs", L(100L), "ris", L(20L))),
+				"rwd_itm_infs", L(D("id", 20L, "t", 2L, "e_ids", L(7001L, 7002L), "bsz_ps", L(D("c_id", 100L, "p_id", 3L)), "b_szs", L(D("b_t", 0L, "b_ids", L(50L))))),
+				"b_sz_infs", L(D("id", 50L, "sz", 3L, "t", 1L)),
+				"c_is", L(D("id", 100L, "e_id", 15001L, "amt", 10L, "m_amt", 20L, "amt_inc", 5L, "p", 2L, "r_c", 1L)),
+				"ri_p_infs", L(D("id", 10L, "it_c_infs", L(D("c", 2L, "its", L(2L)))))));
+			SCFortuneHutManager.Instance.CheckAndGenerateRewards(1);
+		}
+
+		[Fact]
+		public void FortuneHutDrawRevealsASizedPrize()
+		{
+			LoadFortuneHut();
+			Assert.Equal(5, SCUserDetailsManager.Instance.GetFortuneHutRewardId());
+			Assert.Equal(2, SCUserDetailsManager.Instance.GetFortuneHutRewardItemInfos().Count);
+
+			SCFortuneHutManager.Instance.SelectRandomRewardItems(SCFortuneHutConfigManager.Instance.GetCurrencyInfoWithId(100));
+
+			List<SCRewardItemInfo> selected = SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos();
+			Assert.Single(selected);
+			Assert.Equal(3, selected[0].GetAmount());
+			Assert.Contains(selected[0].GetId(), new[] { 7001, 7002 });
+		}
+
+		[Fact]
+		public void FortuneHutKeepsItsPrizesAndRaisesTheCostToTheCap()
+		{
+			LoadFortuneHut();
+			List<SCRewardItemInfo> prizes = SCUserDetailsManager.Instance.GetFortuneHutRewardItemInfos();
+			SCFortuneHutManager.Instance.CheckAndGenerateRewards(1);
+			Assert.Same(prizes, SCUserDetailsManager.Instance.GetFortuneHutRewardItemInfos());
+
+			SCCurrencyInfo cash = SCFortuneHutConfigManager.Instance.GetCurrencyInfoWithId(100);
+			Assert.Equal(10, SCFortuneHutManager.Instance.GetCurrencyAmount(100));
+			SCFortuneHutManager.Instance.SelectRandomRewardItems(cash);
+			Assert.Equal(15, SCFortuneHutManager.Instance.GetCurrencyAmount(100));
+
+			SCUserDetailsManager.Instance.SetFortuneHutRewardGenerationTime(1000);
+			SCFortuneHutManager.Instance.CheckAndGenerateRewards(1);
+			Assert.Same(prizes, SCUserDetailsManager.Instance.GetFortuneHutRewardItemInfos());
+
+			SCFortuneHutManager.Instance.SelectRandomRewardItems(cash);
+			SCFortuneHutManager.Instance.SelectRandomRewardItems(cash);
+			Assert.Equal(2, SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos().Count);
+			Assert.Equal(20, SCFortuneHutManager.Instance.GetCurrencyAmount(100));
+		}
+	}
+}
