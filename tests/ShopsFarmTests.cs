@@ -43,7 +43,7 @@ namespace Tests
 		static Dictionary<string, object> Tree(long inId, long inSubType)
 		{
 			return D("id", inId, "sub_type", inSubType, "build_time", 600L, "harvest_time", 300L, "multiplier", 2L,
-				"states", D("mature_state", 3L, "harvest_state", 5L, "wither_state", 6L),
+				"states", D("mature_state", 3L, "harvest_state", 5L, "wither_state", 6L), "level_limits", L(D("ln", 1L, "ll", 1L)),
 				"image_infos", L(D("image_name", "apple_seed.png"), D("image_name", "apple.png")));
 		}
 
@@ -139,7 +139,7 @@ namespace Tests
 		[Fact]
 		public void FarmRulesFollowTheFarmSubTypes()
 		{
-			NewGame(Tree(4201L, 4L), Tree(4301L, 5L),
+			NewGame(Tree(4201L, 4L), Tree(4301L, 5L), D("id", 4001L, "sub_type", 1L, "level_limits", L(D("ln", 1L, "ll", 2L))),
 				D("id", 4101L, "sub_type", 2L, "build_time", 60L, "harvest_time", 30L, "image_infos", L(D("image_name", "tomato_seed.png"), D("image_name", "tomato.png"))),
 				D("id", 7001L, "sub_type", 1L, "build_time", 10L, "associated_items", L(D("id", 4201L, "count", 2L), D("id", 4101L, "count", 1L))));
 			SCGameEntityManager entities = SCGameEntityManager.Instance;
@@ -150,6 +150,10 @@ namespace Tests
 			Assert.Equal(10 + 2 * 900 + 60, entities.GetGameEntity(7001).GetTotalCookTime());
 			Assert.Equal("apple.png", entities.GetGameEntity(4201).GetIngredientImageName());
 			Assert.Equal("tomato.png", entities.GetGameEntity(4101).GetIngredientImageName());
+
+			List<int> newlyPlaceable = new List<int>();
+			SCGameStateManager.Instance.GetIncreasedFarmEntity(newlyPlaceable);
+			Assert.Equal(new List<int> { 4001, 4201, 4301 }, newlyPlaceable);
 		}
 
 		[Fact]
