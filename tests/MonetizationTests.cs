@@ -170,6 +170,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void NativeAdWithNoFillIsNotShownAndCapsResetOnANewDay()
+		{
+			Fresh("is_native_ad_enabled", true, "fb_native_ad_request_limit", 5L);
+			SCAdConfigManager.Instance.LoadFromJson(D("fb_n_ads", L(D("id", 3L, "en", 1L, "anrd_p_id", "billboard", "cnt_pd", 2L, "cnt_ph", 1L))));
+			SCNativeAdInfo billboard = SCAdConfigManager.Instance.GetNativeAdInfoWithId(3);
+			SCUserNativeAdInfo seen = SCUserDetailsManager.Instance.GetUserNativeAdInfoWithId(3);
+
+			SCAdManager.Instance.CacheFBInterstitial(billboard);
+			PlayerLoop.Run(3);
+			Assert.False(SCAdManager.Instance.ShowFBInterstitialWithPlacement(3));
+			Assert.Equal(0, seen.GetCmpltdCntPerDay());
+
+			// Yesterday's views used up the caps; today they count from zero again.
+			double yesterday = SCGameTimeManager.Instance().GetCurrentTime() - 86400 * 2;
+			seen.SetFBADRequestTime(yesterday);
+			seen.SetFBADViewTime(yesterday);
+			seen.SetCmpltdCntPerDay(2);
+			seen.SetCmpltdCntPerHr(1);
+			Assert.True(SCAdManager.Instance.CanShowFbInterstitial(billboard));
+			Assert.Equal(0, seen.GetCmpltdCntPerDay());
+		}
+
+		[Fact]
 		public void OfferWallWithNoServiceGivesNoReward()
 		{
 			Fresh("can_show_tapjoy_offer_wall", true);

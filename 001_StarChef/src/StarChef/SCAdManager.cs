@@ -118,8 +118,6 @@ namespace StarChef
 
                 // Fetch user stats from db
                 SCUserNativeAdInfo aUserNativeAdInfo = SCUserDetailsManager.Instance.GetUserNativeAdInfoWithId(inNativeAdInfo.GetId());
-                int aUserPerDay = aUserNativeAdInfo.GetCmpltdCntPerDay();
-                int aUserPerHour = aUserNativeAdInfo.GetCmpltdCntPerHr();
                 // Update user stats to zero
                 if (!IsSameDayOfAdShow(aUserNativeAdInfo))
                 {
@@ -135,6 +133,8 @@ namespace StarChef
                     aUserNativeAdInfo.SetCmpltdCntPerHr(0);
                 }
 
+                int aUserPerDay = aUserNativeAdInfo.GetCmpltdCntPerDay();
+                int aUserPerHour = aUserNativeAdInfo.GetCmpltdCntPerHr();
                 // Compare each of them
                 if (aUserPerDay < aCountPerDay && aUserPerHour < aCountPerHour)
                 {
