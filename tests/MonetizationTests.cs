@@ -153,6 +153,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void VipTimeAddsUpWhileActiveAndItsPerksEndWithIt()
+		{
+			Fresh();
+			VipConfig();
+			SCVIPManager.Instance.AddVIPInfos(150, 7200);
+			SCVIPManager.Instance.AddVIPInfos(50, 3600);
+			Assert.Equal(10800, SCUserDetailsManager.Instance.GetVIPDuration());
+			Assert.Equal(200, SCUserDetailsManager.Instance.GetVIPPoints());
+			Assert.Equal(8, SCVIPManager.Instance.GetMoneyBackValue(SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.eIAPExtra), 40));
+			Assert.Equal(1, SCVIPManager.Instance.GetMoneyBackValue(20, 2));
+			Assert.Equal(0, SCVIPManager.Instance.GetMoneyBackValue(0, 40));
+
+			SCUserDetailsManager.Instance.SetVIPStartTime(SCGameTimeManager.Instance().GetCurrentTime() - 10801);
+			Assert.False(SCVIPManager.Instance.IsVIPTimeActive());
+			Assert.False(SCVIPManager.Instance.IsBenefitAvailable(SCVIPBenefit.eIAPExtra));
+			Assert.Equal(2, SCUserDetailsManager.Instance.GetVIPLevel());
+		}
+
+		[Fact]
 		public void RewardedVideoWithNoFillGivesNoReward()
 		{
 			Fresh("can_show_ad_mob_rewarded_video_ads", true, "should_show_super_sonic_video_ads", true,
