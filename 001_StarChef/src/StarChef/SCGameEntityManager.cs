@@ -728,6 +728,8 @@ namespace StarChef
                         case SCTerrainSubTypes.eSCTerrainTypeCaterDecor:
                         case SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox:
                         case SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle:
+                        case SCTerrainSubTypes.eSCTerrainTypeConstructionFenceFlat:
+                        case SCTerrainSubTypes.eSCTerrainTypeConstructionFenceDecorative:
                             {
                                 objLayer = SCGameObjectLayer.eGameObjectLayerObject;
                             }

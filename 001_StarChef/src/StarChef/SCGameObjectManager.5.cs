@@ -138,9 +138,10 @@ namespace StarChef
 			{
 				string inLayerName = "Ground";
 				bool parGONeeded = true;
-				// Sub type 1 goes to "GroundBase". The long list goes to "Objects". Sub types 19,
+				// Sub type 1 goes to "GroundBase". The long list, with the construction fences (29,
+				// 30) that the land expansion places on "Objects", goes to "Objects". Sub types 19,
 				// 23, 25 and 26 go to "ObjectBase". Every other sub type stays on "Ground".
-				inLayerName = ((entitySubType == 1) ? "GroundBase" : ((entitySubType == 7 || entitySubType == 6 || entitySubType == 5 || entitySubType == 16 || entitySubType == 20 || entitySubType == 8 || entitySubType == 9 || entitySubType == 10 || entitySubType == 11 || entitySubType == 12L || entitySubType == 13L || entitySubType == 14L || entitySubType == 28 || entitySubType == 17 || entitySubType == 27 || entitySubType == 21L) ? "Objects" : ((entitySubType != 19 && entitySubType != 23 && entitySubType != 25 && entitySubType != 26) ? "Ground" : "ObjectBase")));
+				inLayerName = ((entitySubType == 1) ? "GroundBase" : ((entitySubType == 7 || entitySubType == 6 || entitySubType == 5 || entitySubType == 16 || entitySubType == 20 || entitySubType == 8 || entitySubType == 9 || entitySubType == 10 || entitySubType == 11 || entitySubType == 12L || entitySubType == 13L || entitySubType == 14L || entitySubType == 28 || entitySubType == 17 || entitySubType == 27 || entitySubType == 21L || entitySubType == 29 || entitySubType == 30) ? "Objects" : ((entitySubType != 19 && entitySubType != 23 && entitySubType != 25 && entitySubType != 26) ? "Ground" : "ObjectBase")));
 				// Outside traffic always uses "Objects", whatever its sub type.
 				if (entityType == SCGameEntityTypes.eSCGameEntityTypeOutsideTraffic)
 				{

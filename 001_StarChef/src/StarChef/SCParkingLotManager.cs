@@ -254,12 +254,12 @@ namespace StarChef
 							dirtyBoardReusabilityStatus = true;
 							dirtyBoard = boardGameObject;
 						}
-						if( dirtyBoardReusabilityStatus == false )
-						{
-							dirtyBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyDirtyBoard, 0, SCGameObjectStates.eSCGameObjectStateZero, false );
-							SCGameObjectManager.Instance.PlaceGameObject( dirtyBoard, false );
-							dirtyBoard.Release();
-						}
+					}
+					if( dirtyBoardReusabilityStatus == false )
+					{
+						dirtyBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyDirtyBoard, 0, SCGameObjectStates.eSCGameObjectStateZero, false );
+						SCGameObjectManager.Instance.PlaceGameObject( dirtyBoard, false );
+						dirtyBoard.Release();
 					}
 				}
 				dirtyBoard.SetContainsUncleanDishes( true );
@@ -341,12 +341,12 @@ namespace StarChef
 							dirtyBoardReusabilityStatus = true;
 							maintenanceBoard = boardGameObject;
 						}
-						if( dirtyBoardReusabilityStatus == false )
-						{
-							maintenanceBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyMaintenanceBoard, 0, SCGameObjectStates.eSCGameObjectStateZero, false );
-							SCGameObjectManager.Instance.PlaceGameObject( maintenanceBoard, false );
-							maintenanceBoard.Release();
-						}
+					}
+					if( dirtyBoardReusabilityStatus == false )
+					{
+						maintenanceBoard = SCGameObjectManager.Instance.GetNewTiledGameObject( GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, ( uint ) SCGameEntityId.eSCGameEntityIdPoolPartyMaintenanceBoard, 0, SCGameObjectStates.eSCGameObjectStateZero, false );
+						SCGameObjectManager.Instance.PlaceGameObject( maintenanceBoard, false );
+						maintenanceBoard.Release();
 					}
 				}
 				maintenanceBoard.SetContainsUncleanDishes( true );

@@ -776,13 +776,13 @@ namespace StarChef
                         if (mCurrentSlotLevel > 0)
                         {
                             SCSlotInfo lLevelInfo = lSlotInfos[mCurrentSlotLevel - 1];
-                            // The reduction value is a percentage of the build time that is kept,
-                            // not one that is removed; level 0 keeps the full time.
-                            lReductionPercentage = (float)lLevelInfo.mCookTimeReduction / 100;
+                            // The reduction value is the percentage of the build time that is
+                            // removed; level 0 keeps the full time.
+                            lReductionPercentage = (100 - (float)lLevelInfo.mCookTimeReduction) / 100;
                         }
 
                         int lBuildTime = (int)(lUtilityItemRef.GetBuildTime() * lReductionPercentage);
-                        // A cook time reduction below 100 shortens the fill. Example: a build time
+                        // A cook time reduction above 0 shortens the fill. Example: a build time
                         // of 600 with a reduction value of 50 gives 300 seconds; a max of 150 then
                         // gives 0.5 per second. A reduced build time of 0 gives an infinite rate.
                         float lGainRate = (float)maxCollectedValueCount / lBuildTime;
@@ -975,7 +975,7 @@ namespace StarChef
                     if (mCurrentSlotLevel > 0)
                     {
                         SCSlotInfo lLevelInfo = lSlotInfos[mCurrentSlotLevel - 1];
-                        lReductionPercentage = (float)lLevelInfo.mCookTimeReduction / 100;
+                        lReductionPercentage = (100 - (float)lLevelInfo.mCookTimeReduction) / 100;
                     }
 
                     int lBuildTime = (int)(lUtilityItemRef.GetBuildTime() * lReductionPercentage);
