@@ -1368,8 +1368,8 @@ namespace StarChef
 
 						SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowBottomRightButtonsForTutorials( true );
 						
-						//Gardner
-						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeActor, ( uint )SCActorSubTypes.eSCActorTypeGardener, false );
+						//Caterer
+						List<SCGameObject> mGameObjectList = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType( SCGameEntityTypes.eSCGameEntityTypeActor, ( uint )SCActorSubTypes.eSCActorTypeCaterer, false );
 						if ( mGameObjectList.Count > 0 )
 						{
 							SCGameObject scGameObject = mGameObjectList[ 0 ];

@@ -187,10 +187,8 @@ namespace StarChef
 							
 							if( objectIdConstruct.Count == 2 )
 							{
-								// A direct (int) cast only works if the JSON parser boxed the
-								// values as int; a long or double box throws InvalidCastException.
 								// A repeated object id throws from Dictionary.Add.
-								mStaffHires.mObjectList.Add( ( int )objectIdConstruct[ 0 ], ( int )objectIdConstruct[ 1 ] );
+								mStaffHires.mObjectList.Add( Convert.ToInt32( objectIdConstruct[ 0 ] ), Convert.ToInt32( objectIdConstruct[ 1 ] ) );
 							}
 						}
 					}
@@ -234,7 +232,7 @@ namespace StarChef
 										// Objects from earlier calls stay in the dictionary, so
 										// calling InitFromJSON twice on one instance appends and
 										// may throw on duplicate ids.
-										mDecoPlacements[ i ].mObjectList.Add( ( int )objectIdConstruct[ 0 ], ( int )objectIdConstruct[ 1 ] );
+										mDecoPlacements[ i ].mObjectList.Add( Convert.ToInt32( objectIdConstruct[ 0 ] ), Convert.ToInt32( objectIdConstruct[ 1 ] ) );
 									}
 								}
 							}
@@ -277,7 +275,7 @@ namespace StarChef
 							
 								if( objectIdConstruct.Count == 2 )
 								{
-									mTablePlacements.mObjectList.Add( ( int )objectIdConstruct[ 0 ], ( int )objectIdConstruct[ 1 ] );
+									mTablePlacements.mObjectList.Add( Convert.ToInt32( objectIdConstruct[ 0 ] ), Convert.ToInt32( objectIdConstruct[ 1 ] ) );
 								}
 							}
 						}
@@ -316,7 +314,7 @@ namespace StarChef
 							// first two are used; the other rules require exactly two.
 							if( objectIdConstruct.Count >= 2 )
 							{
-								mApplianceAdditions.mObjectList.Add( ( int )objectIdConstruct[ 0 ], ( int )objectIdConstruct[ 1 ] );
+								mApplianceAdditions.mObjectList.Add( Convert.ToInt32( objectIdConstruct[ 0 ] ), Convert.ToInt32( objectIdConstruct[ 1 ] ) );
 							}
 						}
 					}
@@ -350,7 +348,7 @@ namespace StarChef
 							
 							if( objectIdConstruct.Count == 2 )
 							{
-								mPlotConstructions.mObjectList.Add( ( int )objectIdConstruct[ 0 ], ( int )objectIdConstruct[ 1 ] );
+								mPlotConstructions.mObjectList.Add( Convert.ToInt32( objectIdConstruct[ 0 ] ), Convert.ToInt32( objectIdConstruct[ 1 ] ) );
 							}
 						}
 					}
@@ -395,8 +393,6 @@ namespace StarChef
 								
 								if( objectIdConstruct.Count == 2 )
 								{
-									// Convert.ToInt32 accepts any numeric box, unlike the direct
-									// casts used for the other rules.
 									lUtilityConstructionRule.mObjectList.Add( Convert.ToInt32( objectIdConstruct[ 0 ] ), Convert.ToInt32( objectIdConstruct[ 1 ] ) );
 								}
 							}

@@ -1109,17 +1109,15 @@ namespace StarChef
 										{
 											SCCollectiblesConfigManager.Instance().UpdateLastGiftBoxSelectedTime((SCCollectibleTasks)(Convert.ToInt32(json["task_type"])), Convert.ToInt32(json["last_selected_time"]));
 										}
+
+										// Saved with each counter entry, so read back from it.
+										if(json.ContainsKey("gift_skipped"))
+										{
+											SCCollectiblesConfigManager.Instance().SetLastGiftBoxSkipped((SCCollectibleTasks)(Convert.ToInt32(json["task_type"])),
+											                                                             Convert.ToBoolean(json["gift_skipped"]));
+										}
 									}
 								}
-							}
-
-							if(detailsJson.ContainsKey("gift_skipped"))
-							{
-								// "task_type" is read from the top level of "u_details" here, not
-								// from a counter entry. It must be present whenever "gift_skipped"
-								// is.
-								SCCollectiblesConfigManager.Instance().SetLastGiftBoxSkipped((SCCollectibleTasks)(Convert.ToInt32(detailsJson["task_type"])),
-								                                                             Convert.ToBoolean(detailsJson["gift_skipped"]));
 							}
 
 							// The collectible to be collected is applied only when all three keys
