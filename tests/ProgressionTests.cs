@@ -149,5 +149,117 @@ namespace Tests
 			Assert.Equal((int)SCMysteryRewardType.eSCMysteryRewardTypeCash, user.GetMysteryRewardType());
 			Assert.Equal(25, user.GetMysteryRewardItemInfo().GetAmount());
 		}
+			// J19: the streak counts calendar days: the same day, the next day, or a new start after a gap or a clock
+		// set back.
+		[Theory]
+		[InlineData(1, DailyLogin.SAMEDAY)]
+		[InlineData(24, DailyLogin.CONSECUTIVEDAY)]
+		[InlineData(48, DailyLogin.NEWDAY)]
+		[InlineData(-24, DailyLogin.NEWDAY)]
+		public void LoginDayStatusCountsCalendarDays(int inHoursLater, DailyLogin inStatus)
+		{
+			double noon = (new System.DateTime(2021, 3, 10, 12, 0, 0, System.DateTimeKind.Local).ToUniversalTime() - new System.DateTime(1970, 1, 1)).TotalSeconds;
+			Assert.Equal((int)inStatus, SCLoginBonusManager.Instance.CheckLoginDayStatus(noon, noon + inHoursLater * Hour));
+		}
+
+		// J19: a day that offers a booster pack gets the pack; the last configured day comes back every interval of
+		// days, and a day with no offer has no mystery reward.
+		[Fact]
+		public void MysteryRewardFollowsTheDaysOffer()
+		{
+			Fresh("{'mystery_reward_interval':3}");
+			SCDailyLoginConfigManager.Instance.InitFromJSON(Json<Dictionary<string, object>>(LoginConfig));
+			SCProbabilityConfigManager.Instance.LoadFromJson(Json<Dictionary<string, object>>("{'p_ds':[]}"));
+			SCUserDetailsManager user = SCUserDetailsManager.Instance;
+
+			foreach (int day in new[] { 5, 8 })
+			{
+				user.SetDailyBonusConsecutiveLoginCount(day);
+				SCLoginBonusManager.Instance.CheckAndGenerateMysteryReward();
+				Assert.Equal((int)SCMysteryRewardType.eSCMysteryRewardTypeBoosterPack, user.GetMysteryRewardType());
+				Assert.Equal(41, user.GetMysteryBoosterPackInfo().GetId());
+			}
+			user.SetDailyBonusConsecutiveLoginCount(7);
+			SCLoginBonusManager.Instance.CheckAndGenerateMysteryReward();
+			Assert.Equal((int)SCMysteryRewardType.eSCMysteryRewardTypeNone, user.GetMysteryRewardType());
+			Assert.Equal(5, SCDailyLoginConfigManager.Instance.GetNextMysteryRewardDay(2));
+			Assert.Equal(11, SCDailyLoginConfigManager.Instance.GetNextMysteryRewardDay(8));
+		}
+
+		static void CollectiblesAt(double inFirst, double inLast)
+		{
+			SCCollectiblesConfigManager collectibles = SCCollectiblesConfigManager.Instance();
+			collectibles.UpdateCollectibleCount(SCCollectibleTasks.eSCCollectibleDailyLogin, -100);
+			collectibles.UpdateMysteryGiftSelectedCount(SCCollectibleTasks.eSCCollectibleDailyLogin, -100);
+			collectibles.SetLastGiftBoxSkipped(SCCollectibleTasks.eSCCollectibleDailyLogin, false);
+			collectibles.UpdateFirstFreeCollectibleCollectedTime(SCCollectibleTasks.eSCCollectibleDailyLogin, inFirst);
+			collectibles.UpdateFreeCollectibleCollectedTime(SCCollectibleTasks.eSCCollectibleDailyLogin, inLast);
+			collectibles.UpdateLastGiftBoxSelectedTime(SCCollectibleTasks.eSCCollectibleDailyLogin, inLast);
+		}
+
+		const string GiftBoxes = "{'mstry_gft_box_infs':[{'gft_count':0,'restaurant':1,'gft_min_lvl':1,'gft_max_lvl':99,'gft_rewards':[{'r_type':2,'r_min_val':60,'r_max_val':70}]}," +
+			"{'gft_count':1,'restaurant':1,'gft_min_lvl':1,'gft_max_lvl':99,'gft_rewards':[{'r_type':1,'r_min_val':4,'r_max_val':4}]}]}";
+
+		// J20: a login gift is free while the level's daily count lasts; once it is collected the next one is a
+		// mystery box, offered when the box wait has passed.
+		[Fact]
+		public void LoginGiftIsFreeFirstThenAMysteryBox()
+		{
+			Fresh("{'is_mystery_gift_enabled':true}");
+			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>("[{'id':12101,'sub_type':8},{'id':12102,'sub_type':9}]"));
+			SCCollectiblesConfigManager collectibles = SCCollectiblesConfigManager.Instance();
+			collectibles.InitFromJSON(Json<Dictionary<string, object>>("{'daily_login_infos':[{'level_number':1,'max_count':1,'time_in_hours':4,'mstry_gft_time':2,'mstry_gft_skip_time':6}]}"));
+			SCMysteryGiftBoxConfigManager.Instance.InitFromJSON(Json<Dictionary<string, object>>(GiftBoxes));
+			CollectiblesAt(Now() - 25 * Hour, Now() - 5 * Hour);
+
+			uint free = collectibles.CanShowCollectible(SCCollectibleTasks.eSCCollectibleDailyLogin);
+			Assert.Contains(free, new uint[] { 12101, 12102 });
+			Assert.True(collectibles.IsGiftFree(SCCollectibleTasks.eSCCollectibleDailyLogin));
+
+			collectibles.UpdateCollectibleTime(SCCollectibleTasks.eSCCollectibleDailyLogin, Now());
+			collectibles.UpdateCollectibleCount(SCCollectibleTasks.eSCCollectibleDailyLogin, 1);
+			Assert.Equal(0u, collectibles.CanShowCollectible(SCCollectibleTasks.eSCCollectibleDailyLogin));
+
+			collectibles.UpdateLastGiftBoxSelectedTime(SCCollectibleTasks.eSCCollectibleDailyLogin, Now() - 3 * Hour);
+			Assert.Contains(collectibles.CanShowCollectible(SCCollectibleTasks.eSCCollectibleDailyLogin), new uint[] { 12101, 12102 });
+			Assert.False(collectibles.IsGiftFree(SCCollectibleTasks.eSCCollectibleDailyLogin));
+		}
+
+		// J20: a mystery box pays from the box the player has reached; a reward the box does not list falls back to
+		// the default amount.
+		[Fact]
+		public void MysteryBoxPaysFromTheBoxReached()
+		{
+			Fresh();
+			SCMysteryGiftBoxConfigManager.Instance.InitFromJSON(Json<Dictionary<string, object>>(GiftBoxes));
+			CollectiblesAt(Now(), Now());
+			SCCollectiblesConfigManager collectibles = SCCollectiblesConfigManager.Instance();
+
+			Assert.InRange(collectibles.GetCreditForRewardType((int)SCMysteryGiftRewardType.eSCMystryGiftRewardTypeCoins), 60, 70);
+			Assert.Equal(1, collectibles.GetCreditForRewardType((int)SCMysteryGiftRewardType.eSCMysteryGiftRewardTypeCash));
+			collectibles.UpdateMysteryGiftSelectedCount(SCCollectibleTasks.eSCCollectibleDailyLogin, 1);
+			Assert.Equal(4, collectibles.GetCreditForRewardType((int)SCMysteryGiftRewardType.eSCMysteryGiftRewardTypeCash));
+			Assert.Equal(30, collectibles.GetCreditForRewardType((int)SCMysteryGiftRewardType.eSCMystryGiftRewardTypeCoins));
+			Assert.Equal(2, SCMysteryGiftBoxConfigManager.Instance.GetMaximumMysteryGiftCount(0));
+		}
+
+		// J20: reward draws steer towards items drawn less than their share, a sure item wins at once, and every
+		// draw is counted in the player's group.
+		[Fact]
+		public void RewardDrawsKeepToTheirShares()
+		{
+			Fresh();
+			SCProbabilityConfigManager.Instance.LoadFromJson(Json<Dictionary<string, object>>("{'p_ds':[{'id':3,'g_id':2,'p_infs':[{'id':1,'p':0.5},{'id':2,'p':0.5}]}," +
+				"{'id':4,'g_id':5,'p_infs':[{'id':8,'p':0},{'id':9,'p':1.0}]}]}"));
+			SCUserDetailsManager user = SCUserDetailsManager.Instance;
+			SCDistributionInfo drawn = user.GetDistributionInfoWithGroupId(2);
+			drawn.SetItemCount(1, 3);
+			drawn.SetItemCount(2, 1);
+
+			Assert.Equal(2, user.GetRewardItemId(SCProbabilityConfigManager.Instance.GetProbabilityDistributionInfoWithId(3)));
+			Assert.Equal(2, drawn.GetItemCount(2));
+			Assert.Equal(9, user.GetRewardItemId(SCProbabilityConfigManager.Instance.GetProbabilityDistributionInfoWithId(4)));
+			Assert.Equal(-1, user.GetRewardItemId(null));
+		}
 	}
 }
