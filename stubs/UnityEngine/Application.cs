@@ -34,6 +34,7 @@ namespace UnityEngine
 		// Nothing is opened here: the URL is logged.
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
-		public static void Quit() { PlayerLoop.Stop(); }
+		// OnApplicationQuit to every script, then the loop stops.
+		public static void Quit() { PlayerLoop.SendToAll("OnApplicationQuit", null); PlayerLoop.Stop(); }
 	}
 }

@@ -48,6 +48,15 @@ namespace UnityEngine
 		// Stops Run after the current frame (Application.Quit does the same).
 		public static void Stop() { s_Stop = true; }
 
+		// The device sends the application to the background (true) or brings it back (false): OnApplicationPause to every script.
+		public static void Pause(bool paused) { SendToAll("OnApplicationPause", paused); }
+
+		internal static void SendToAll(string message, object argument)
+		{
+			foreach (var b in s_Behaviours.ToArray())
+				if (b.m_Awoken && !b.m_Destroyed) b.CallMessage(message, argument);
+		}
+
 		// Runs frames until Stop or Application.Quit is called, or for the given number of frames (a negative number: no limit).
 		public static int Run(int frames) { return RunUntil(null, frames); }
 
