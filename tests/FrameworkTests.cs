@@ -99,6 +99,26 @@ namespace Tests
 			File.Delete(languageFile);
 		}
 
+		// At launch the config load extracts the kept language's texts, then loads them (SCGameConfigManager).
+		[Fact]
+		public void TextsExtractedAtLaunchAreLoaded()
+		{
+			PlayerLoop.Reset();
+			ResourcesWithEnglish();
+			DeleteLanguage("en");
+			SCLanguageConfigManager.Instance().InitFromJSON(new Dictionary<string, object> { { "lang_infs", new List<object> { Lang("en", "true") } } });
+			string languageFile = Path.Combine(CPathUtilities.GetApplicationLibraryCachesDirectory(), "assets", "config", "language_en.gz");
+			WriteFile(languageFile, Gzip("[{\"lan\":\"en\",\"localization_texts\":[{\"HELLO\":\"" + B64("Hi there") + "\"}]}]"));
+			SCUtilities.SetSelectedLanguage("en");
+
+			SCGameConfigManager.Instance().LoadAndExtractLocalization(SCUtilities.GetSelectedLanguage());
+			CLocalizationManager.Instance().LoadLocalizationForCurrentLanguage();
+
+			Assert.Equal("Hi there", CLocalizationManager.Instance().GetLocalizedStringForKey("HELLO"));
+			File.Delete(languageFile);
+			DeleteLanguage("en");
+		}
+
 		[Fact]
 		public void MissingTextsFallBackToEnglishThenToTheDefault()
 		{

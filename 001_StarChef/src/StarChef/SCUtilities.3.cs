@@ -49,10 +49,9 @@ namespace StarChef
 			}
 			PlayerPrefs.SetString(kSelectedLanguageKey, inLanguage);
 			PlayerPrefs.Save();
-			if (CLocalizationManager.Instance().GetSelectedLanguage() != inLanguage)
-			{
-				CLocalizationManager.Instance().SetSelectedLanguage(inLanguage);
-			}
+			// Reloads the texts even for the same language: LoadLocalizationForCurrentLanguage calls this
+			// after a new language file was extracted.
+			CLocalizationManager.Instance().SetSelectedLanguage(inLanguage);
 		}
 
 		/// <summary>
