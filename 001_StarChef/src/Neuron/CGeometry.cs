@@ -131,8 +131,7 @@ namespace Neuron
             return value;
         }
         /// <summary>
-        /// The parse result is discarded. Any non-empty text returns true, so "false" gives true
-        /// and only null or an empty string gives false.
+        /// "true" or "false" in any case; anything else gives false.
         /// </summary>
         public static bool BoolOf(string inValue)
         {
@@ -141,7 +140,7 @@ namespace Neuron
             {
                 value = false;
             }
-            return !string.IsNullOrEmpty(inValue);
+            return value;
         }
 
         /// <summary>

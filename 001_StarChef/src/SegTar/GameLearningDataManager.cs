@@ -205,22 +205,22 @@ namespace SegTar
 						int status = Convert.ToInt32(responseMessageDataDict["status"]);
 						if(status == 301)
 						{
-							if(messageType == (int)eSTEMessageType.eReq_MLDetails)
+							if(messageType == (int)eSTEMessageType.eRespo_MLDetails)
 							{
 								Debug.Log("PostMLDetails : SUCCESS");
 							}
-							else if(messageType == (int)eSTEMessageType.eReq_GameActivityDetails)
+							else if(messageType == (int)eSTEMessageType.eRespo_GameActivityDetails)
 							{
 								Debug.Log("GameActivity : SUCCESS");
 							}
 						}
 						else if(status == 302)
 						{
-							if(messageType == (int)eSTEMessageType.eReq_MLDetails)
+							if(messageType == (int)eSTEMessageType.eRespo_MLDetails)
 							{
 								Debug.Log("PostMLDetails : FAILED");
 							}
-							else if(messageType == (int)eSTEMessageType.eReq_GameActivityDetails)
+							else if(messageType == (int)eSTEMessageType.eRespo_GameActivityDetails)
 							{
 								Debug.Log("GameActivity : FAILED");
 							}
@@ -313,7 +313,7 @@ namespace SegTar
 								}
 								else
 								{
-									value = (float)currData.mSinkCount;
+									value = (float)currData.mSourceCount;
 								}
 								
 								msgToSend["currency_" + currTypeValue] = value;
