@@ -171,6 +171,11 @@ namespace Tests
 			Assert.Equal(30u, texts.GetTextDetails("loading").mFontSize);
 			Assert.Equal(2.5f, texts.Get3DTextDetails("loading").mRadius);
 			Assert.Null(texts.GetTextDetails("ui_title"));
+			CTextImageElement sign = new GameObject().AddComponent<CTextImageElement>();
+			texts.ApplyConfigToTextElement(sign, "loading");
+			Assert.Equal(30u, sign.GetFontSize());
+			Assert.Equal("LOADING", sign.GetText());
+			Assert.True(sign.ShouldDisplay3DText());
 
 			CLocalizationManager.Instance().SetSelectedLanguage("ja");
 			Text title = new GameObject().AddComponent<Text>();

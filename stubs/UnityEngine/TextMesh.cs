@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: TextMesh, 3D text kept as values.
 namespace UnityEngine
 {
+	[RequireComponent(typeof(MeshRenderer))]
 	public sealed class TextMesh : Component
 	{
 		public string text { get; set; } = "";
