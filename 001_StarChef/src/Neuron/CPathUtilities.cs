@@ -73,9 +73,8 @@ namespace Neuron
         
         if (arrFilePath.Length == 3)
         {
-          // Unlike the other branch, this extension has no leading dot, so the bundle key is
-          // inPath directly followed by the extension text.
-          extension = arrFilePath[2];
+          // The same bundle key as CFileManager.GetFileContent loads: "a.b" + ".ext".
+          extension += arrFilePath[2];
         }
 
         int sIndex = inPath.LastIndexOf("/Resources/");
