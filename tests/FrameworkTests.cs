@@ -322,6 +322,30 @@ namespace Tests
 			Assert.Same(param, received);
 		}
 
+		// A render element draws its colour times its alpha; a transparent one is switched off until it shows again.
+		[Fact]
+		public void RenderElementShowsItsColourAndAlpha()
+		{
+			PlayerLoop.Reset();
+			new GameObject().AddComponent<SCDeviceManager>();
+			CRenderElement element = new GameObject().AddComponent<CRenderElement>();
+			element.SetColor(CGeometry.CRectMake(1f, 0.5f, 0f, 0.8f));
+			element.SetAlpha(0.5f);
+			PlayerLoop.Run(2);
+			SpriteRenderer sprite = element.GetComponentInChildren<SpriteRenderer>();
+			Assert.Equal(0.4f, sprite.color.a, 3);
+			Assert.Equal(0.5f, sprite.color.g, 3);
+			Assert.True(sprite.enabled);
+
+			element.SetAlpha(0f);
+			PlayerLoop.Run(2);
+			Assert.False(element.gameObject.activeInHierarchy);
+			element.SetAlpha(1f);
+			PlayerLoop.Run(2);
+			Assert.True(element.gameObject.activeInHierarchy);
+			Assert.Equal(0.8f, sprite.color.a, 3);
+		}
+
 		// Touches go to the current scene's elements: a control element under the touch gets begin and end.
 		[Fact]
 		public void TouchOnAControlReachesItsHandlers()
@@ -339,6 +363,7 @@ namespace Tests
 			List<string> calls = new List<string>();
 			button.AddTarget(delegate(CControlElement c) { calls.Add("begin"); }, CTouchEventType.CTouchBegin);
 			button.AddTarget(delegate(CControlElement c) { calls.Add("end"); }, CTouchEventType.CTouchEnd);
+			PlayerLoop.Run(3);
 			CRect rect = button.renderElement.GetTouchRect();
 			CTouch touch = new CTouch();
 			touch.currentPoint = CGeometry.CPointMake(rect.origin.x + rect.size.width / 2f, rect.origin.y + rect.size.height / 2f);
