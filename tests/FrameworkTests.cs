@@ -16,8 +16,20 @@ using Xunit;
 namespace Tests
 {
 	// The Neuron framework under every job, localization (J38) and the SegTar managers (J40).
-	public class FrameworkTests
+	public class FrameworkTests : IDisposable
 	{
+		readonly string mResources = Application.resourcesPath;
+		readonly NetworkReachability mReachability = Application.internetReachability;
+
+		// Each test leaves the engine settings and the language as it found them.
+		public void Dispose()
+		{
+			Application.resourcesPath = mResources;
+			Application.internetReachability = mReachability;
+			SCUtilities.SetSelectedLanguage("en");
+			PlayerLoop.Reset();
+		}
+
 		static void WriteFile(string path, byte[] bytes)
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -97,6 +109,7 @@ namespace Tests
 			Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
 			Assert.Equal("Sprache wählen", header.text);
 			File.Delete(languageFile);
+			DeleteLanguage("de");
 		}
 
 		// At launch the config load extracts the kept language's texts, then loads them (SCGameConfigManager).
@@ -177,14 +190,14 @@ namespace Tests
 			Assert.Equal("LOADING", sign.GetText());
 			Assert.True(sign.ShouldDisplay3DText());
 
-			CLocalizationManager.Instance().SetSelectedLanguage("ja");
+			SCUtilities.SetSelectedLanguage("ja");
 			Text title = new GameObject().AddComponent<Text>();
 			title.fontSize = 30;
 			title.text = "kept";
 			texts.ApplyTextToTextComponent(title, "ui_title");
 			Assert.Equal("kept", title.text);
 			Assert.Equal(24, title.resizeTextMinSize);
-			CLocalizationManager.Instance().SetSelectedLanguage("en");
+			SCUtilities.SetSelectedLanguage("en");
 			texts.ApplyTextToTextComponent(title, "ui_title");
 			Assert.Equal(15, title.resizeTextMinSize);
 		}
@@ -460,7 +473,6 @@ namespace Tests
 		[Fact]
 		public void OfflineSegTarEventsAreKeptForTheNextLaunch()
 		{
-			NetworkReachability reachability = Application.internetReachability;
 			Application.internetReachability = NetworkReachability.NotReachable;
 			PlayerLoop.Reset();
 			DeleteSegTarFiles();
@@ -483,8 +495,6 @@ namespace Tests
 			Assert.Equal(2, kept.Count);
 			Assert.Equal("level_up", (kept[0] as Dictionary<string, object>)["name"]);
 			Assert.Equal(1, Convert.ToInt32(STEUtilities.ReadDictionaryFromFile("sessionuserdata.dat")["session"]));
-			Application.internetReachability = reachability;
-			PlayerLoop.Reset();
 			DeleteSegTarFiles();
 		}
 
@@ -500,7 +510,6 @@ namespace Tests
 		[Fact]
 		public void LearningDataIsSavedAndLoadedBack()
 		{
-			NetworkReachability reachability = Application.internetReachability;
 			Application.internetReachability = NetworkReachability.NotReachable;
 			PlayerLoop.Reset();
 			DeleteSegTarFiles();
@@ -538,8 +547,6 @@ namespace Tests
 			Assert.Equal(20, details["m_a_h"]);
 			Assert.Equal(8, details["l_a_h"]);
 			Assert.Equal((int)DayOfWeek.Sunday, details["m_a_d"]);
-			Application.internetReachability = reachability;
-			PlayerLoop.Reset();
 			DeleteSegTarFiles();
 		}
 	}
