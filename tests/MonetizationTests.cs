@@ -235,6 +235,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SegmentationEventsSentOfflineAreKeptForTheNextSession()
+		{
+			Fresh("is_set_tar_events_enabled", true);
+			SegTar.STEUtilities.DeleteFile("batchedEvents.dat");
+			SegTar.STEAutoSingletonManager<SegTar.SegTarEventsManager>.InitInstance(true);
+			Application.internetReachability = NetworkReachability.NotReachable;
+			try
+			{
+				Analytics("SendGrowGenericEvent", "Visited_Shop");
+				PlayerLoop.Pause(true);
+			}
+			finally
+			{
+				Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			}
+
+			List<object> kept = SegTar.STEUtilities.ReadObjectListFromFile("batchedEvents.dat");
+			Assert.Single(kept);
+			Assert.Equal("Visited_Shop", ((Dictionary<string, object>)kept[0])["name"]);
+		}
+
+		[Fact]
 		public void AdInteractionsAreSummedWhileTheDailyLimitHoldsThemBack()
 		{
 			Fresh();
