@@ -171,6 +171,43 @@ namespace Tests
 			Assert.Equal(2, SCUserDetailsManager.Instance.GetVIPLevel());
 		}
 
+		// A subscription of the player's save whose period the store no longer shows, so the game asks the server.
+		static SCTelraRaManager Subscribed()
+		{
+			SCTelraRaConfigManager.Instance().InitFromJSON(D("ply_in_lxry", L(D("pck_id", "luxury_1", "pck_cst", "$4.99", "sub_dys", 30L, "fr_trl_dys", 3L))));
+			SCTelraRaManager.DeleteInstance();
+			IAPInterface.mProductFetchCompletionCallback = null;
+			System.DateTime bought = System.DateTime.UtcNow.AddDays(-40);
+			SCTelraRaManager.Instance().LoadFromJsonServer(D("ply_n_lxry", D("actv_pck_id", "luxury_1", "is_actv", true, "sbscr_pltfrm", 2L, "sbscr_state", 1L,
+				"pck_pur_dt", bought.ToString("o"), "pck_expr_dt", bought.AddDays(30).ToString("o"))));
+			return SCTelraRaManager.Instance();
+		}
+
+		// The server's subscription status reply, handed to the manager's reader as the network does.
+		static void StatusReply(SCTelraRaManager inManager, Dictionary<string, object> inDetails)
+		{
+			typeof(SCTelraRaManager).GetMethod("SubscriptionStatusDidComplete", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(inManager,
+				new object[] { D("message_type", 182L, "message_data", D("status", 301L, "transaction_details", inDetails)) });
+		}
+
+		[Fact]
+		public void ServerStatusKeepsARenewedSubscriptionAndEndsACancelledOne()
+		{
+			Fresh();
+			SCTelraRaManager luxury = Subscribed();
+			StatusReply(luxury, D("product_id", Application.identifier + ".luxury_1", "auto_renew_status", true));
+			Assert.True(luxury.IsSubscriptionActive());
+			Assert.Equal("luxury_1", luxury.GetActivePackId());
+			Assert.True(luxury.GetRemainingRenewalTime() > 0);
+
+			StatusReply(luxury, D("product_id", Application.identifier + ".luxury_1", "notification_type", "CANCEL"));
+			Assert.False(luxury.IsSubscriptionActive());
+
+			luxury = Subscribed();
+			StatusReply(luxury, D("product_id", Application.identifier + ".luxury_2", "auto_renew_status", true));
+			Assert.False(luxury.IsSubscriptionActive());
+		}
+
 		[Fact]
 		public void RewardedVideoWithNoFillGivesNoReward()
 		{

@@ -1341,7 +1341,7 @@ namespace StarChef
 
         /// <summary>
         /// Handles the server's subscription status reply. On status 301 with transaction details,
-        /// the subscription is reset if the product matches the active pack, auto-renew is off, or
+        /// the subscription is reset if the product is not the active pack, auto-renew is off, or
         /// the notification type is CANCEL; otherwise the dates are rolled forward. Status 302
         /// always resets it.
         /// </summary>
@@ -1370,7 +1370,7 @@ namespace StarChef
                                 {
                                     productID = System.Convert.ToString(transactionDetails["product_id"]);
                                     string currentProductID = SCInappPurchaseManager.Instance.GetCompletePackId(mActivePackID);
-                                    if (productID.ToLower().Equals(currentProductID.ToLower()))
+                                    if (!productID.ToLower().Equals(currentProductID.ToLower()))
                                     {
                                         shouldRemoveStatus = false;
                                     }
