@@ -130,6 +130,31 @@ namespace Tests
 			Assert.True(SCOfferManager.Instance.IsComboOfferPackAvailable());
 		}
 
+		[Fact]
+		public void PersonalOfferIsPickedByTheSegmentsCashLimitWithinTheDailyAllowance()
+		{
+			Fresh("personal_offer_pack_per_day", 1L);
+			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
+			SCInAppOfferConfigManager.Instance.InitFromJSON(D(
+				"prsnl_pcks", L(D("id", 2L, "product_id", "personal_2", "cash_count", 30L, "duration", 600L), D("id", 3L, "product_id", "personal_3", "cash_count", 90L, "duration", 600L)),
+				"prsnl_pck_sgmnts", L(D("lvl", 0L, "csh_lmts", L(D("amt", 10L, "p_id", 2L), D("amt", 100L, "p_id", 3L))))));
+			SCUserDetailsManager.Instance.SetCashCount(50);
+
+			SCOfferManager.Instance.CheckAndGeneratePersonalOfferPack();
+
+			SCUserOfferStore offer = SCUserDetailsManager.Instance.GetPersonalOfferPack();
+			Assert.Equal("personal_3", offer.GetOfferStoreID());
+			Assert.True(offer.CanDisplay());
+			Assert.Equal(1, SCUserDetailsManager.Instance.GetPersonalOfferPackCount());
+
+			// Once it has run out, today's allowance is spent: no other offer comes.
+			offer.SetDisplayStartTime(offer.GetDisplayStartTime() - 601);
+			SCUserDetailsManager.Instance.SetCashCount(5);
+			SCOfferManager.Instance.CheckAndGeneratePersonalOfferPack();
+			Assert.Equal("personal_3", offer.GetOfferStoreID());
+			Assert.False(offer.CanDisplay());
+		}
+
 		static void VipConfig()
 		{
 			SCVIPConfigManager.Instance().LoadFromJson(D(
