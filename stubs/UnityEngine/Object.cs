@@ -76,6 +76,7 @@ namespace UnityEngine
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			var found = new List<Object>();
+			if (type == typeof(Font)) found.Add(Font.s_BuiltinArial);
 			foreach (var go in GameObject.s_All.ToArray())
 			{
 				if (IsNull(go) || !go.activeInHierarchy) continue;

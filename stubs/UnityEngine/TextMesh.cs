@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine: TextMesh, 3D text kept as values.
+// Stand-in for the Unity engine: TextMesh, 3D text kept as values. As in Unity, it comes with a MeshRenderer.
 namespace UnityEngine
 {
+	[RequireComponent(typeof(MeshRenderer))]
 	public sealed class TextMesh : Component
 	{
 		public string text { get; set; } = "";

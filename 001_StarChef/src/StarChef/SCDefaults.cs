@@ -12,8 +12,8 @@ namespace StarChef
 	public class SCDefaults
 	{
 		// Server. The address points at the game server on this machine; the start sets
-		// GAME_SERVER_URL, and requests append "?message_type=N" to it.
-		public static readonly string SC_SERVER_URL = GetSetting("GAME_SERVER_URL", "http://127.0.0.1:8080/game");
+		// GAME_SERVER_URL (read each time the address is used), and requests append "?message_type=N" to it.
+		public static string SC_SERVER_URL { get { return GetSetting("GAME_SERVER_URL", "http://127.0.0.1:8080/game"); } }
 		public static readonly string SC_DEV_SERVER_URL = SC_SERVER_URL;
 		public static readonly string SC_STAGE_SERVER_URL = SC_SERVER_URL;
 		public static readonly string SC_TESTING_SERVER_URL = SC_SERVER_URL;

@@ -33,12 +33,17 @@ namespace StarChef
         }
 
         /// <summary>
-        /// This saves under the "old_game_id" key, not the "game_id" key that GetUIDFromStore
-        /// reads. It always returns an empty string.
+        /// This saves under the "game_id" key that GetUIDFromStore reads, and keeps the id it
+        /// replaces under "old_game_id". It always returns an empty string.
         /// </summary>
         public String StoreUIDToStore(String inUIDVal)
         {
-            PlayerPrefs.SetString("old_game_id", inUIDVal);
+            String oldUID = PlayerPrefs.GetString("game_id", string.Empty);
+            if (oldUID.Length > 0)
+            {
+                PlayerPrefs.SetString("old_game_id", oldUID);
+            }
+            PlayerPrefs.SetString("game_id", inUIDVal);
 
             return string.Empty;
         }
@@ -80,6 +85,8 @@ namespace StarChef
             }
 
             retVal = key;
+            // Once read from the store the id is in sync, and the server time may be fetched.
+            mIsIDSynced = true;
 
             return retVal;
         }

@@ -1,0 +1,96 @@
+// The start: does the engine's part for the game and no more. It sets the engine's paths and screen, creates what the
+// game's one scene holds and runs the frames; the game's server stand-in runs in the same process.
+// Usage: Player [frames]   (no frames given: until the game stops)
+using System;
+using System.IO;
+using GameServer;
+using Neuron;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Player
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			int frames = args.Length > 0 ? int.Parse(args[0]) : -1;
+			string resources = FindResources();
+			string root = Path.Combine(Path.GetTempPath(), "game-player");
+			using (var server = new LocalGameServer(0, Path.Combine(root, "server"), Path.Combine(resources, "assets", "config")))
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+				Application.targetFrameRate = 30;
+				SetUpScene(Path.Combine(root, "persistent"), Path.Combine(root, "cache"), resources);
+				PlayerLoop.Run(frames);
+			}
+			return 0;
+		}
+
+		// The Resources folder that ships with the game's code (001_StarChef/Resources), found upwards from the program
+		// or the working folder.
+		public static string FindResources()
+		{
+			foreach (var start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+				for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+				{
+					var path = Path.Combine(dir.FullName, "001_StarChef", "Resources");
+					if (Directory.Exists(path)) return path;
+				}
+			throw new DirectoryNotFoundException("001_StarChef/Resources");
+		}
+
+		// The engine's paths and screen (a 1024x768 tablet), then the objects of the game's scene; the game's delegate
+		// starts the game at the first frame.
+		public static void SetUpScene(string persistentPath, string cachePath, string resourcesPath)
+		{
+			Application.persistentDataPath = persistentPath;
+			Application.temporaryCachePath = cachePath;
+			Application.resourcesPath = resourcesPath;
+			Application.streamingAssetsPath = Path.Combine(resourcesPath, "StreamingAssets");
+			Application.platform = RuntimePlatform.Android;
+			Screen.width = 1024;
+			Screen.height = 768;
+			Screen.dpi = 132;
+			Directory.CreateDirectory(persistentPath);
+			Directory.CreateDirectory(cachePath);
+
+			Camera("Main Camera", "MainCamera", 0);
+			Camera("UI Camera", "UICamera", 1);
+			Camera("TileMap Camera", "TileMap", 0);
+			Camera("Snapshot Camera", "Untagged", -1).gameObject.AddComponent<RenderTextureHelper>();
+			new GameObject("EventSystem").AddComponent<EventSystem>();
+			new GameObject("DeviceManager").AddComponent<SCDeviceManager>();
+
+			SceneObject<SCUnityAnimationController>("AnimationHolder", holder =>
+			{
+				holder.m_StoredRenderElement = Resources.Load<GameObject>("Prefab/RenderElement");
+				holder.m_StoredControlElement = Resources.Load<GameObject>("Prefab/ControlElement");
+			});
+			SceneObject<StarChef.AnimationManager>("AnimationManager", manager =>
+			{
+				manager.mAnimPrefabs = new GameObject[0];
+				manager.mFortuneAnimPrefabs = new GameObject[0];
+			});
+			new GameObject("AppleMusicManager").AddComponent<AppleMusic.AppleMusicManager>();
+			new GameObject("ReferralLinkManager").AddComponent<StarChef.SCReferralLinkManager>();
+			new GameObject("Game").AddComponent<StarChef.SCStarChefDelegate>();
+		}
+
+		// An object of the scene with its component's fields set before it wakes, as a scene file gives them.
+		static void SceneObject<T>(string name, Action<T> setFields) where T : Component
+		{
+			var go = new GameObject(name);
+			go.SetActive(false);
+			setFields(go.AddComponent<T>());
+			go.SetActive(true);
+		}
+
+		static Camera Camera(string name, string tag, float depth)
+		{
+			var camera = new GameObject(name) { tag = tag }.AddComponent<Camera>();
+			camera.depth = depth;
+			return camera;
+		}
+	}
+}

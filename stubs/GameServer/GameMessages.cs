@@ -1,0 +1,73 @@
+// Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves. Status
+// 301 is success and 302 failure, as the game reads them; a message the server does not handle fails.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public sealed class GameMessages
+	{
+		const int Success = 301, Failed = 302;
+		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180;
+
+		readonly PlayerStore m_Players;
+		readonly ConfigStore m_Configs;
+
+		public GameMessages(PlayerStore players, ConfigStore configs)
+		{
+			m_Players = players;
+			m_Configs = configs;
+		}
+
+		static double Now() { return (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds; }
+
+		public JsonObject Answer(int type, JsonObject common, JsonObject data)
+		{
+			string id = (string)common["game_id"] ?? "";
+			string language = (string)common["lan"] ?? "en";
+			int deviceType = int.TryParse((string)common["device_type"], out var d) ? d : 0;
+			switch (type)
+			{
+				case ServerTime:
+					if (!m_Players.Exists(id))
+					{
+						id = m_Players.NewId();
+						m_Players.Register(id);
+					}
+					return new JsonObject
+					{
+						["status"] = Success, ["server_time"] = Now(), ["game_id"] = id,
+						["fingerprint"] = m_Configs.Fingerprint(language, deviceType),
+					};
+				case GetGame:
+					var saved = m_Players.Load(id);
+					if (saved != null && saved["game_data"] != null)
+						return new JsonObject { ["status"] = Success, ["game_data"] = (string)saved["game_data"], ["updated_time"] = (double)saved["updated_time"] };
+					return new JsonObject { ["status"] = Success, ["new_user"] = 1, ["profile_data"] = NewPlayer() };
+				case SaveGame:
+					double token = data["token"] != null ? (double)data["token"] : 0, now = Now();
+					if (!m_Players.Exists(id) || data["game_data"] == null) return new JsonObject { ["status"] = Failed, ["token"] = token };
+					m_Players.Save(id, (string)data["game_data"], token, now);
+					return new JsonObject { ["status"] = Success, ["token"] = token, ["updated_time"] = now };
+				case GameSettings:
+					var keys = (data["required_configs"] as JsonArray ?? new JsonArray()).Select(k => (string)k);
+					return new JsonObject { ["status"] = Success, ["game_config"] = m_Configs.Contents(keys, language, deviceType) };
+				case PlayerType:
+					return new JsonObject { ["status"] = Success, ["is_master"] = false };
+				default:
+					return new JsonObject { ["status"] = Failed };
+			}
+		}
+
+		// The restaurant of a player who has saved nothing yet.
+		static JsonNode NewPlayer()
+		{
+			using (var stream = typeof(GameMessages).Assembly.GetManifestResourceStream("GameServer.NewPlayer.json"))
+			using (var reader = new StreamReader(stream))
+				return JsonNode.Parse(reader.ReadToEnd());
+		}
+	}
+}

@@ -1,0 +1,106 @@
+// Stand-in for the game's server, which can't be had: an HTTP server on 127.0.0.1 that takes the game's requests
+// (POST <url>?message_type=N with the form body data=<json>, or encoded=1&data=<URL-escaped base64 of gzip json>) and
+// answers {"message_type": N, "message_data": {...}}, gzip-compressed when the request's common part asks for "gz".
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+namespace GameServer
+{
+	public sealed class LocalGameServer : IDisposable
+	{
+		readonly HttpListener m_Listener = new HttpListener();
+		readonly GameMessages m_Messages;
+		readonly Thread m_Thread;
+
+		// Serves at http://127.0.0.1:<port>/game (port 0: a free port); saved games are kept in dataFolder, the configs
+		// it hands out are the gzip files in configFolder.
+		public LocalGameServer(int port, string dataFolder, string configFolder)
+		{
+			if (port == 0) port = FreePort();
+			Url = "http://127.0.0.1:" + port + "/game";
+			m_Messages = new GameMessages(new PlayerStore(dataFolder), new ConfigStore(configFolder));
+			m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			m_Listener.Start();
+			m_Thread = new Thread(Serve) { IsBackground = true, Name = "GameServer" };
+			m_Thread.Start();
+		}
+
+		public string Url { get; }
+
+		public void Dispose()
+		{
+			try { m_Listener.Close(); } catch (ObjectDisposedException) { }
+		}
+
+		static int FreePort()
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			return port;
+		}
+
+		void Serve()
+		{
+			while (m_Listener.IsListening)
+			{
+				HttpListenerContext context;
+				try { context = m_Listener.GetContext(); }
+				catch (Exception) { return; }
+				try { Answer(context); }
+				catch (Exception e)
+				{
+					Console.Error.WriteLine("GameServer: " + e.Message);
+					context.Response.StatusCode = 500;
+				}
+				finally { context.Response.Close(); }
+			}
+		}
+
+		void Answer(HttpListenerContext context)
+		{
+			int type = int.Parse(context.Request.QueryString["message_type"] ?? "0");
+			string body;
+			using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
+			string json;
+			if (body.StartsWith("encoded=1&data=", StringComparison.Ordinal))
+				json = Gunzip(Convert.FromBase64String(Uri.UnescapeDataString(body.Substring(15).Replace('+', ' '))));
+			else if (body.StartsWith("data=", StringComparison.Ordinal))
+				json = body.Substring(5);
+			else
+				json = "{}";
+			var request = JsonNode.Parse(json) as JsonObject ?? new JsonObject();
+			var common = request["common"] as JsonObject ?? new JsonObject();
+			var data = request["message_data"] as JsonObject ?? new JsonObject();
+			var reply = new JsonObject { ["message_type"] = type, ["message_data"] = m_Messages.Answer(type, common, data) };
+			byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
+			if ((string)common["compression"] == "gz") bytes = Gzip(bytes);
+			context.Response.ContentType = "application/json";
+			context.Response.ContentLength64 = bytes.Length;
+			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+		}
+
+		internal static byte[] Gzip(byte[] bytes)
+		{
+			using (var output = new MemoryStream())
+			{
+				using (var zip = new GZipStream(output, CompressionLevel.Optimal)) zip.Write(bytes, 0, bytes.Length);
+				return output.ToArray();
+			}
+		}
+
+		internal static string Gunzip(byte[] bytes)
+		{
+			using (var zip = new GZipStream(new MemoryStream(bytes), CompressionMode.Decompress))
+			using (var reader = new StreamReader(zip, Encoding.UTF8))
+				return reader.ReadToEnd();
+		}
+	}
+}

@@ -1,0 +1,50 @@
+// Stand-in for the game's server: its store of players. Each player has an id that the server gives out, and the last
+// game the player saved (the save message's compressed game data), kept as one JSON file per player in a folder.
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public sealed class PlayerStore
+	{
+		readonly string m_Folder;
+
+		public PlayerStore(string folder)
+		{
+			m_Folder = folder;
+			Directory.CreateDirectory(folder);
+		}
+
+		public string NewId() { return Guid.NewGuid().ToString("N").Substring(0, 24); }
+
+		public bool Exists(string id) { return IsId(id) && File.Exists(FileOf(id)); }
+
+		// The saved record of the player: game_data, token and updated_time; null when the player has none.
+		public JsonObject Load(string id)
+		{
+			return Exists(id) ? JsonNode.Parse(File.ReadAllText(FileOf(id))) as JsonObject : null;
+		}
+
+		public void Register(string id)
+		{
+			if (IsId(id) && !Exists(id)) File.WriteAllText(FileOf(id), "{}");
+		}
+
+		public void Save(string id, string gameData, double token, double time)
+		{
+			if (!IsId(id)) return;
+			var record = new JsonObject { ["game_data"] = gameData, ["token"] = token, ["updated_time"] = time };
+			File.WriteAllText(FileOf(id), record.ToJsonString());
+		}
+
+		static bool IsId(string id)
+		{
+			if (string.IsNullOrEmpty(id) || id.Length > 64) return false;
+			foreach (char c in id) if (!char.IsLetterOrDigit(c)) return false;
+			return true;
+		}
+
+		string FileOf(string id) { return Path.Combine(m_Folder, id + ".json"); }
+	}
+}
