@@ -72,6 +72,10 @@ namespace Player
 				manager.mAnimPrefabs = new GameObject[0];
 				manager.mFortuneAnimPrefabs = new GameObject[0];
 			});
+			SceneObject<SCUnityCharacterLoader>("CharacterLoader", loader =>
+			{
+				loader.mCharactersGO = new System.Collections.Generic.List<GameObject> { Resources.Load<GameObject>("Prefab/Characters/m_chef") };
+			});
 			new GameObject("AppleMusicManager").AddComponent<AppleMusic.AppleMusicManager>();
 			new GameObject("ReferralLinkManager").AddComponent<StarChef.SCReferralLinkManager>();
 			new GameObject("Game").AddComponent<StarChef.SCStarChefDelegate>();

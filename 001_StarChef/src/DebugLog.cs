@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Every method ignores its argument, so these calls produce no output.
+/// The game's log: each message goes to the engine's console.
 /// </summary>
 public class DebugLog : MonoBehaviour
 {
@@ -11,12 +11,15 @@ public class DebugLog : MonoBehaviour
 	
 	public static void Log(string str)
 	{
+		Debug.Log(str);
 	}
 	
 	public static void LogWarning(string str)
 	{
+		Debug.LogWarning(str);
 	}
 	public static void LogError(string str)
 	{
+		Debug.LogError(str);
 	}
 }

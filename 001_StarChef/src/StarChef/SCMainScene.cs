@@ -392,6 +392,7 @@ namespace StarChef
 	  
 		public void SetLoadingStage(SCGameLoadingStage inStage)
 		{
+			DebugLog.Log("Loading stage: " + inStage);
 			mLoadingStage = inStage;
 			// Maps the loading stage to a percentage in steps of ten, e.g. stage 3 gives ceil(3 *
 			// 100 / 10) = 30. Stages beyond 10 would push the value over 100.
@@ -541,6 +542,7 @@ namespace StarChef
 				}
 				if(CAssetBundleManager.Instance.IsAllAssetBundlesLoaded())
 				{
+					DebugLog.Log("Asset bundles loaded.....");
 					mIsAssetBundlesLoaded = true;
 				}
 			}
@@ -834,6 +836,7 @@ namespace StarChef
 
 		public void LoadingComplete()
 		{
+			DebugLog.Log("Loading complete.....");
 			if (mIsLaunch)
             {
                 SCGameVariablesConfigManager gVariablesMgr = SCGameVariablesConfigManager.Instance();
