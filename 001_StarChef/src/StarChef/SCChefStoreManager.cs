@@ -1036,7 +1036,9 @@ public class SCChefStoreManager
 						break;
 						// SCM_CHEFSTORE_CHECK_STATUS end
 						
-					case (int)SC_MESSAGE_TYPE.SCM_FOODTRUCK_BUY_ITEM:
+						// The buy reply is the food truck's message, answered as SCR_ (request + 100) as
+						// SCFoodTruckManager reads it.
+					case (int)SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM:
 						int lSeqNum = 0;
 						if(lMessageResponse.ContainsKey("seq_num")) {
 							lSeqNum = System.Convert.ToInt32(lMessageResponse["seq_num"]);
@@ -1161,7 +1163,7 @@ public class SCChefStoreManager
 						// case (int)SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS end
 						
 						// SCM_FOODTRUCK_BUY_ITEM
-					case (int)SC_MESSAGE_TYPE.SCM_FOODTRUCK_BUY_ITEM:
+					case (int)SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM:
 						int lSeqNum = 0;
 						if(lMessageResponse.ContainsKey("seq_num")) {
 							lSeqNum = System.Convert.ToInt32(lMessageResponse["seq_num"]);

@@ -341,13 +341,13 @@ namespace StarChef
             Dictionary<string, object> inData = (Dictionary<string, object>) SCUtilities.Deserialize(inItems);
             if (inData != null)
             {
-                Dictionary<string, object>[] objArray = inData["items"] as Dictionary<string, object>[];
+                List<object> objArray = inData["items"] as List<object>;
                 if (objArray != null)
                 {
                     this.mDefaultTruckItemInfos.Clear();
-                    for (int i = 0; i < objArray.Length; i++)
+                    for (int i = 0; i < objArray.Count; i++)
                     {
-                        Dictionary<string, object> dictionary2 = objArray[i];
+                        Dictionary<string, object> dictionary2 = objArray[i] as Dictionary<string, object>;
                         SCFoodTruckItemInfo item = new SCFoodTruckItemInfo();
                         if (dictionary2.ContainsKey("slot_id"))
                         {

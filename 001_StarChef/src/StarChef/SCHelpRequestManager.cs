@@ -355,6 +355,7 @@ namespace StarChef
 				helpReq.mRecipeId = inRecipeId;
 				helpReq.mRequestedTime = currentTime;
 				helpReq.mRequestState = inRequestState;
+				helpReq.mRequestType = inType;
 				helpReq.mMongoId = string.Empty;
 				mHelpRequests.Add(helpReq);
 
