@@ -34,9 +34,11 @@ namespace Tests
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 		}
 
-		// The friend manager as the game first creates it: it reads the saved gift file, if any.
-		static SCFriendInfoManager NewFriendManager()
+		// The friend manager as the game first creates it: it reads the saved gift file, if any (none if inClearSaved).
+		static SCFriendInfoManager NewFriendManager(bool inClearSaved = false)
 		{
+			if (inClearSaved && File.Exists(GiftFile()))
+				File.Delete(GiftFile());
 			typeof(SCFriendInfoManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			return SCFriendInfoManager.Instance;
 		}
@@ -44,6 +46,43 @@ namespace Tests
 		static string GiftFile()
 		{
 			return CPathUtilities.GetApplicationDocumentsDirectory() + SCFriendInfoManager.SC_GIFT_INFO_PATH;
+		}
+
+		static object Internal(string inClass)
+		{
+			return typeof(SCFriendInfoManager).Assembly.GetType("StarChef." + inClass).GetProperty("Instance").GetValue(null);
+		}
+
+		static object Call(object inTarget, string inMethod, params object[] inArgs)
+		{
+			return inTarget.GetType().GetMethod(inMethod).Invoke(inTarget, inArgs);
+		}
+
+		// The achievement config as SCGameConfigManager hands it over (gc_achievement_info): one group, ids with their
+		// max counts in ladder order.
+		static void Achievements(params object[] inIdsAndMax)
+		{
+			string list = string.Empty;
+			for (int i = 0; i < inIdsAndMax.Length; i += 2)
+				list += (i > 0 ? "," : "") + "{'achievenment_id':'" + inIdsAndMax[i] + "','grp_id':1,'lvl_id':" + i + ",'max_count':" + inIdsAndMax[i + 1] +
+					",'image_path':'','header_id':'h','detail_id':'d','unach_detail_id':'u','cash':5,'xp':10}";
+			Call(Internal("SCGameCenterConfig"), "InitFromJSON", Json<Dictionary<string, object>>("{'enable_gamecenter':true,'achievement_info':[" + list + "]}"));
+		}
+
+		// The game's one scene as SCMainScene joins it, without prefab-wired controls: the tile-map scene and the UI
+		// scene, with the canvas and cameras the engine holds.
+		static void Scene()
+		{
+			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
+			GameObject canvas = new GameObject("Canvas");
+			canvas.AddComponent<Canvas>();
+			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
+			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
+			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
+			scenes.Add(new GameObject().AddComponent<SCTileMapScene>().GetComponent<CRenderElement>());
+			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
+			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
 		}
 
 		// A server reply: {"message_type": type, "message_data": {"status": status, ...data}} plus top-level keys.
@@ -76,6 +115,384 @@ namespace Tests
 			Assert.True(friends.CheckIsFriendForId("fb9"));
 			Assert.Equal(4, SCUserDetailsManager.Instance.GetTotalFriendCount());
 			Assert.False(friends.IsFetchingFriendInfos());
+		}
+
+		// J28: friends' help requests: Matt's tutorial request comes first at the tutorial level; a catering-only
+		// request counts only if the player has unlocked one of its dishes; requests list cook, water, then the rest,
+		// and one served to its end drops out.
+		[Fact]
+		public void FriendHelpRequestsKeepMattsAndThoseThePlayerCanServe()
+		{
+			Fresh("{'help_req_tut_lvl':1,'fb_frd_cnt_to_inc_gody_max_lmt':99}");
+			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>("[{'id':7101,'sub_type':1,'unlock_at_level':1},{'id':7102,'sub_type':1,'unlock_at_level':9}]"));
+			SCFriendInfoManager friends = NewFriendManager();
+			friends.FriendInfosFetchDidComplete(Reply(SC_MESSAGE_TYPE.SCR_GET_FRIEND_LIST, 301, "{}",
+				"{'followers':[{'profile':{'unique_id':'f1'}},{'profile':{'unique_id':'f2'}},{'profile':{'unique_id':'f3'}},{'profile':{'unique_id':'f4'}}]," +
+				"'help_req_lst':[{'unique_id':'f1','count':2,'rt_water':2},{'unique_id':'f2','count':1,'rt_cate':1,'rt_rec_ids':[7102]}," +
+				"{'unique_id':'f3','count':1,'rt_cate':1,'rt_rec_ids':[7102,7101]},{'unique_id':'f4','count':0}]}"));
+
+			Assert.Equal(new[] { "bot1", "f1", "f3" }, friends.GetFriendHelpReqInfo().Select(f => f.mFriendUniqueID));
+			friends.AddHelpedCount("f1", 1);
+			Assert.Equal(1, friends.GetFriendHelpReqCountInfoWithUniqueId("f1").mWaterCount);
+			friends.AddHelpedCount("f1", 1);
+			Assert.Null(friends.GetFriendHelpReqCountInfoWithUniqueId("f1"));
+			Assert.Equal(2, friends.GetRequestReceivedCount());
+		}
+
+		// J28: the likes reply lists who liked the restaurant (padded with bots while short), the restaurants voted
+		// today and the visitor counts; a vote records the restaurant and counts towards the thumbs-up achievement; a
+		// failed refresh waits a minute.
+		[Fact]
+		public void LikesReplyListsLikersAndVisitorsAndAVoteIsRecorded()
+		{
+			Fresh("{'restaurant_like_maximum_list_size':3}");
+			Achievements("thumbs_up_i", 10);
+			SCRestaurantLikeManager likes = SCRestaurantLikeManager.Instance;
+			likes.ClearLikedRestaurantIds();
+			string name = SCUtilities.GetURLEncode(SCUtilities.Base64Encode("Ann's"));
+			likes.ServerCommunicationDidComplete(Reply(SC_MESSAGE_TYPE.SCR_RESTAURANT_LIKES, 301,
+				"{'rest_lks':7,'lkd_plr_infs':[{'gm_id':'g1','r_nm_e':'" + name + "'},{'gm_id':'g2'}],'vtd_gme_infs':[{'id':'g5'}],'visitors':{'today':2,'week':9,'tot':40}}"));
+
+			Assert.Equal(new[] { "g1", "bot1" }, likes.GetLikersGameIDs());
+			Assert.Equal("Ann's", likes.GetLikersInfos()[0].GetRestaurantName());
+			Assert.Equal(7, SCUserDetailsManager.Instance.GetRestaurantLikes());
+			Assert.Equal(new[] { 2, 9, 40 }, new[] { SCUserDetailsManager.Instance.GetVisitorCountForToday(), SCUserDetailsManager.Instance.GetVisitorCountForWeek(), SCUserDetailsManager.Instance.GetVisitorCountOverAll() });
+			Assert.True(likes.HasLikedRestaurant("g5"));
+
+			likes.ServerCommunicationDidComplete(Reply(SC_MESSAGE_TYPE.SCR_VOTE_RESTAURANT, 301, "{'votes':[{'id':'g8'}]}"));
+			Assert.True(likes.HasLikedRestaurant("g8"));
+			Assert.Equal(1, SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("thumbs_up_i").GetValue());
+		}
+
+		// J28: referrals through Branch: with no Branch service the rewards never load, so no reward dialog is due and
+		// nothing is credited, and sharing makes no link.
+		[Fact]
+		public void ReferralRewardsAndShareLinkFailCleanlyWithoutBranch()
+		{
+			Fresh();
+			Scene();
+			SCUserDetailsManager.Instance.SetCurrentLevelNumber(8);
+			SCReferralLinkManager referral = new GameObject("Referral").AddComponent<SCReferralLinkManager>();
+			Assert.Same(referral, SCReferralLinkManager.Instance());
+			referral.LoadReferConfigs();
+			bool loaded = false, shared = false;
+			referral.LoadReferralRewards(() => loaded = true);
+			Assert.Null(referral.ShareReferralLink(() => shared = true));
+			PlayerLoop.Run(3);
+
+			Assert.False(loaded);
+			Assert.False(shared);
+			Assert.False(referral.mIsRewardFetched);
+			Assert.Equal(0, referral.GetInstallReward() + referral.GetReferReward());
+			Assert.Equal(6, referral.mReferMinReqLvl);
+		}
+
+		// J29: the gifts reply fills the mailbox: gifts waiting (state 2) or collected (4) are kept, newest first, each
+		// with its reward drawn once (a helper's thank-you is chef credits by level, a follower's the default
+		// ingredient); they are saved, read back by the next start, collected, then cleared.
+		[Fact]
+		public void GiftsReplyFillsTheMailboxAndGiftsAreSavedCollectedAndCleared()
+		{
+			Fresh("{'chef_circle_helper_gift_credit_count':[{'level_number':1,'value':4}],'chef_circle_not_collected_gift_remove_duration':3,'fb_frd_cnt_to_inc_gody_max_lmt':99}");
+			SCFriendInfoManager friends = NewFriendManager(true);
+			friends.FriendInfosFetchDidComplete(Reply(SC_MESSAGE_TYPE.SCR_GET_FRIEND_LIST, 301, "{}", "{'followers':[{'profile':{'unique_id':'f1'}}]}"));
+			friends.ServerCommunicationDidComplete(Reply(SC_MESSAGE_TYPE.SCR_REQUEST_ITEMS_FROM_FRIENDS, 301, "{'gift_time':5}",
+				"{'items':[{'usr_gft_id':'g1','from':'f1','unique_id':'f1','item_state':2,'type':1,'count':1,'name':'Al'}," +
+				"{'usr_gft_id':'g2','from':'f2','unique_id':'f2','item_state':2,'type':2,'count':1,'name':'Bo'}," +
+				"{'usr_gft_id':'g3','from':'f3','unique_id':'f3','item_state':3,'type':1,'count':1,'name':'Cy'}]}"));
+
+			Assert.Equal(new[] { "g2", "g1" }, friends.GetFriendRequestAndGiftInfo().Select(g => g.mUserGiftID));
+			Assert.Equal(new[] { (int)SCSocialGiftType.eSCSocialGiftTypeGoodies, 4 }, new[] { SCUserDetailsManager.Instance.GetSocialRandomGiftInfo("g2").GetGiftType(), SCUserDetailsManager.Instance.GetSocialRandomGiftInfo("g2").GetAmount() });
+			Assert.Equal((int)SCSocialGiftType.eSCSocialGiftTypeIngredients, SCUserDetailsManager.Instance.GetSocialRandomGiftInfo("g1").GetGiftType());
+			Assert.Null(SCUserDetailsManager.Instance.GetSocialRandomGiftInfo("g3"));
+			Assert.True(SCUserDetailsManager.Instance.GetShouldShowNewGiftIcon());
+
+			friends = NewFriendManager();
+			Assert.Equal(2, friends.GetGiftReceivedCount());
+			friends.UpdateGiftInfoForInfoAndIndex(0, 2);
+			Assert.Equal(new[] { 4, 2 }, friends.GetFriendRequestAndGiftInfo().Select(g => g.mPostState));
+			friends.UpdateGiftInfoForInfoAndIndex(0, 4);
+			Assert.Equal(new[] { "g1" }, friends.GetFriendRequestAndGiftInfo().Select(g => g.mUserGiftID));
+		}
+
+		// J29: saved gifts past their lifetime are dropped when the game reads them back.
+		[Fact]
+		public void SavedGiftsPastTheirLifetimeAreDroppedOnLoad()
+		{
+			Fresh("{'chef_circle_not_collected_gift_remove_duration':3}");
+			SCFriendInfoManager friends = NewFriendManager(true);
+			friends.GetFriendsRequestAndGiftList(Json<List<object>>("[{'usr_gft_id':'g1','from':'f1','unique_id':'f1','item_state':2,'type':1,'name':'Al'}]"));
+			friends.SaveFriendGiftInfo();
+			Assert.Equal(1, NewFriendManager().GetGiftReceivedCount());
+
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'chef_circle_not_collected_gift_remove_duration':0}"));
+			PlayerLoop.Run(2);
+			Assert.Equal(0, NewFriendManager().GetGiftReceivedCount());
+		}
+
+		// J29: the player's own help requests: the saved counts come back (a new day restarts the daily count, which
+		// the daily limit caps); the server list replaces the local one and status checks mark them served by a
+		// helper; a catering request made now counts for its truck and keeps its type, so when served and cleared it
+		// is left to the catering thank-you list.
+		[Fact]
+		public void OwnHelpRequestsFollowTheServerAndTheDailyLimit()
+		{
+			Fresh("{'max_help_request_per_day':5,'is_help_request_enabled':true}");
+			Scene();
+			SCHelpRequestManager help = SCHelpRequestManager.Instance;
+			help.DeleteInstance();
+			help.LoadSavedHelpRequestInfo(Json<object>("{'help_req_details':{'help_req_count':9,'help_req_day':" + (long)(Now() - 2 * 86400) + "}}"));
+			Assert.Equal(0, help.GetTotalReqSent());
+			help.DeleteInstance();
+			help.LoadSavedHelpRequestInfo(Json<object>("{'help_req_details':{'help_req_count':9,'tot_help_req_count':10,'help_req_day':" + (long)Now() +
+				",'cater_req_details':{'0':{'cater_trk_id':1,'cater_req_count':2}}}}"));
+			Assert.Equal(5, help.GetTotalReqSent());
+			Assert.Equal(2, help.GetTotalCaterReqSentForTruckId(1));
+
+			help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_GET_LIST, 301,
+				"{'help_req_lst':[{'m_id':'m1','obj_id':40,'req_state':1,'slot_id':0,'req_type':2,'user_id':'x'},{'obj_id':41,'slot_id':2,'req_state':1,'req_type':1}]}"));
+			Assert.Equal("m1", help.GetHelpRequestFor(40, 0).mMongoId);
+			Assert.Equal(string.Empty, help.GetHelpRequestFor(40, 0).mServedFriendId);
+			help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_CHECK_STATUS, 301,
+				"{'help_req_lst':[{'obj_id':41,'slot_id':2,'m_id':'m2','req_state':3,'helper_id':{'u':'f1','rn':'Al','lvl':4}}]}"));
+			SCHelpRequest served = help.GetHelpRequestFor(41, 2);
+			Assert.Equal(new object[] { SCHelpRequestState.eSCHelpRequestStateServed, "f1" }, new object[] { served.mRequestState, served.mServedFriendId });
+
+			SCUserDetailsManager.Instance.SetHasShownFBLoginAlertForFstHelpReq(true);
+			help.DoHelpRequestFor(1, 0, SCHelpRequestState.eSCHelpRequestStateRequested, 1, SCHelpRequestType.eSCHelpRequestTypeCatering, 7101, 0);
+			Assert.Equal(3, help.GetTotalCaterReqSentForTruckId(1));
+			Assert.Equal(SCHelpRequestType.eSCHelpRequestTypeCatering, help.GetHelpRequestFor(1, 0, 7101).mRequestType);
+			help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_CHECK_STATUS, 301, "{'help_req_lst':[{'obj_id':1,'slot_id':0,'recp_id':7101,'req_state':3,'helper_id':{'u':'f2','rn':'Bo','lvl':3}}]}"));
+			help.ClearAllHelpRequestForObjectId(1);
+			Assert.False(help.IsThereAnyHelpReqForObjectId(1));
+			Assert.Empty(SCUserDetailsManager.Instance.GetRequestHelperInfo());
+
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			help.SaveHelpRequestInfo(saved, false, 1);
+			Assert.Equal(10, ((Dictionary<string, object>)saved["help_req_details"])["tot_help_req_count"]);
+		}
+
+		// J29: the mailbox's announcements tab: the notes reply replaces the notes (encoded headers decoded), the
+		// newest note with an action counts as unread until read, and the last read note is saved and read back.
+		[Fact]
+		public void NotesReplyFillsTheAnnouncementsAndTheLastReadNoteIsSaved()
+		{
+			Fresh();
+			SCNewsLetterManager news = SCNewsLetterManager.Instance;
+			news.SetLastReadNewsId(0);
+			string header = SCUtilities.GetURLEncode(SCUtilities.Base64Encode("Big sale"));
+			news.NewsLetterInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_GET_NOTES_FROM_SERVER, 301,
+				"{'notes':[{'n_id':3,'n_hdr_e':'" + header + "','n_desc':'D','n_act':'open','n_icon':'i.png','n_act_vals':['a',1]}," +
+				"{'n_id':9,'n_hdr':'Old','n_desc':'x','n_act':null,'n_icon':null}]}"));
+
+			Assert.Equal(new[] { "Big sale", "Old" }, news.GetNewsLetters().Select(n => n.mNsHeader));
+			Assert.Equal(new List<string> { "a", "1" }, news.GetNewsLetters()[0].mNsLinks);
+			Assert.Equal(3, news.GetLatestNewsLetterId());
+
+			news.SetLastReadNewsId(3);
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			news.SaveNewsLetterInfo(saved, false, 1);
+			news.SetLastReadNewsId(0);
+			news.LoadSavedNewsLetterInfo(Json<object>(SCUtilities.Serialize(saved)));
+			Assert.Equal(3, news.GetLastReadNewsId());
+		}
+
+		// J30: logging in to Facebook on the signed-out stand-in fails cleanly: the login ends, no session opens, no
+		// Facebook profile is stored and no cash is given; a story share first tries to log in and ends in the
+		// share's failure, with no share reward pending.
+		[Fact]
+		public void FacebookLoginAndShareFailCleanlyWithNoReward()
+		{
+			Fresh();
+			CFacebookHandler.DeleteInstance();
+			int cash = SCUserDetailsManager.Instance.GetCashCount();
+			SCFacebookFriend.Instance.LoginToFacebook();
+			Assert.True(SCFacebookHandler.mFBLogingIn);
+			PlayerLoop.Run(3);
+
+			Assert.False(SCFacebookHandler.mFBLogingIn);
+			Assert.False(CFacebookHandler.SharedManager().IsSessionOpen());
+			Assert.True(string.IsNullOrEmpty(SCUserDetailsManager.Instance.GetFaceBookInfoOfUser().mFaceBookID));
+
+			string result = null;
+			SCFacebookHandler.Instance.SetPendingFBShareRewardCash(0);
+			SCFacebookHandler.Instance.PublishOpenGraphStory(new Dictionary<string, object> {
+				{ SCFacebookHandler.kSCFBOGShareRewardAmount, 5 }, { SCFacebookHandler.kSCFBOGShareRewardType, (int)SCFBShareRewardType.eSCFBShareRewardTypeCash },
+				{ SCFacebookHandler.kSCFBOGShareSource, SCFBOGShareSource.eSCFBOGShareSourceLevelUp }, { SCFacebookHandler.kSCFBOGShareStoryID, (int)eSCFBOGStory.eSCFBOGStoryReachLevelID } },
+				this, o => result = "shared", o => result = "failed");
+			PlayerLoop.Run(3);
+
+			Assert.Equal("failed", result);
+			Assert.Equal(0, SCFacebookHandler.Instance.GetPendingFBShareRewardCash());
+			Assert.Equal(cash, SCUserDetailsManager.Instance.GetCashCount());
+		}
+
+		// J31: signing in to Play Games on the signed-out stand-in ends unauthenticated, with no account to link.
+		[Fact]
+		public void PlayGamesSignInEndsSignedOut()
+		{
+			Fresh();
+			object games = Internal("SCGameCenterManager");
+			bool? signedIn = null;
+			Call(games, "Authenticate", new System.Action<bool>(s => signedIn = s));
+			Call(games, "AuthenticateGameCenter");
+			PlayerLoop.Run(2);
+
+			Assert.False(signedIn);
+			Assert.False((bool)games.GetType().GetProperty("Authenticating").GetValue(games));
+			Assert.False(Social.localUser.authenticated);
+			Assert.Equal(string.Empty, Call(games, "GameCenterID"));
+		}
+
+		// J31: achievement progress is kept on the device while signed out: each share adds to every tier of its
+		// ladder; a count of zero adds nothing.
+		[Fact]
+		public void AchievementProgressAddsUpWhileSignedOut()
+		{
+			Fresh();
+			Achievements("shr_d_fun_i", 5, "shr_d_fun_ii", 25);
+			SCFacebookHandler.Instance.PostShareAchievements();
+			SCFacebookHandler.Instance.PostShareAchievements();
+			Call(Internal("SCGameCenterAcheivementTracker"), "PostAchievementWithIdentifier", "shr_d_fun_i", 0L, true);
+
+			SCUserAchievementInfo first = SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("shr_d_fun_i");
+			Assert.Equal(new[] { 2, 2 }, new[] { first.GetValue(), SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("shr_d_fun_ii").GetValue() });
+			Assert.False(first.IsCompleted());
+			Assert.False(SCUserDetailsManager.Instance.IsAchievementGroupCompleted(1));
+		}
+
+		static List<object> Sell(string inVariables)
+		{
+			Fresh(inVariables);
+			Scene();
+			SCUserDetailsManager.Instance.LoadSavedScoreInfo(Json<Dictionary<string, object>>("{'u_details':{'coins':1000}}"));
+			SCGameStateManager.Instance.DeleteInstance();
+			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>("[{'id':4201,'sub_type':2,'unlock_at_level':1,'name':'Corn'}]"));
+			SCGameStateManager.Instance.AddAvailableIngredient(4201, 5);
+			SCChefStoreManager.Instance.DeleteInstance();
+			SCChefStoreManager.Instance.LoadSavedChefStoreInfo(Json<Dictionary<string, object>>("{'chef_store_details':{'unlocked_sale_slots':2}}"));
+			return new List<object>();
+		}
+
+		// J32: selling in the Chef Store: the slot shows the item at once, the stock leaves storage when the server
+		// takes the sale, the status check shows it sold to another chef, and collecting clears the slot.
+		[Fact]
+		public void ChefStoreSaleIsPlacedSoldAndCollected()
+		{
+			List<object> done = Sell("{}");
+			SCChefStoreManager store = SCChefStoreManager.Instance;
+			store.PlaceAnItemToSale(store.GetFreeSlotId(), 4201, 3, 40, done.Add);
+			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateKeptForSale, store.GetSaleSlotInfo(0).mSaleStatus);
+			Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
+			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_SELL, 301, "{'slot_id':0,'m_id':'s1'}"));
+
+			Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
+			Assert.Equal(new object[] { 0 }, done);
+			Assert.Equal(1, store.GetFreeSlotId());
+
+			string buyer = SCUtilities.GetURLEncode(SCUtilities.Base64Encode("Zed"));
+			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301,
+				"{'items':[{'slot_id':0,'m_id':'s1','entity_id':4201,'sale_count':3,'sale_price':40,'sale_status':2,'sold_to_user_id':'u7','name_e':'" + buyer + "'}]}"));
+			Assert.True(store.AnyNewSoldItems());
+			Assert.Equal("Zed", store.GetSoldItems()[0].mPurchasedUserName);
+
+			store.ClearAnItemKeptForSale(0);
+			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_REMOVE_ITEM, 301, "{'slot_id':0}"));
+			Assert.Empty(store.GetNonEmptySlots());
+		}
+
+		// J32: a refused sale empties the slot and leaves the stock; a listing the status check finds without a price
+		// is emptied.
+		[Fact]
+		public void ChefStoreRefusedSaleAndEmptyListingClearTheSlot()
+		{
+			Sell("{}");
+			SCChefStoreManager store = SCChefStoreManager.Instance;
+			store.PlaceAnItemToSale(1, 4201, 3, 40);
+			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_SELL, 302, "{'slot_id':1}"));
+			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, store.GetSaleSlotInfo(1).mSaleStatus);
+			Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
+
+			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301, "{'items':[{'slot_id':0,'entity_id':4201,'sale_count':3,'sale_price':0,'sale_status':1}]}"));
+			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, store.GetSaleSlotInfo(0).mSaleStatus);
+		}
+
+		// J32: buying from a friend's Chef Store with strict purchase: the price is held until the server confirms the
+		// buy (the food truck's buy message), then the goods arrive and the coins are spent.
+		[Fact]
+		public void ChefStoreBuyFromAFriendCompletesOnTheServersBuyReply()
+		{
+			List<object> done = Sell("{'is_strict_purchase_from_food_truck':true}");
+			SCChefStoreManager store = SCChefStoreManager.Instance;
+			store.LoadChefStoreInfo("friend7");
+			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301, "{'items':[{'slot_id':0,'m_id':'s9','entity_id':4201,'sale_count':3,'sale_price':30,'sale_status':1}]}"));
+			int coins = SCUserDetailsManager.Instance.GetCoinsCount();
+			store.RequestForPurchaseOfItem(0, 0, done.Add);
+			Assert.Equal(30, store.GetAllPendingItemsPriceCount());
+			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM, 301, "{'seq_num':0}"));
+
+			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateSold, store.GetSaleSlotInfo(0).mSaleStatus);
+			Assert.Equal(8, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
+			Assert.Equal(coins - 30, SCUserDetailsManager.Instance.GetCoinsCount());
+			Assert.Equal(0, store.GetAllPendingItemsPriceCount());
+			Assert.Equal(new object[] { 0 }, done);
+		}
+
+		static string TruckItem(string inId, int inPrice, int inStatus)
+		{
+			return "{'m_id':'" + inId + "','slot_id':0,'entity_id':4201,'sale_count':3,'sale_price':" + inPrice + ",'sale_time':0,'user_id':'u5','seller_name_e':'" +
+				SCUtilities.GetURLEncode(SCUtilities.Base64Encode("Sue")) + "','fb_id':'','sale_status':" + inStatus + "}";
+		}
+
+		// J32: the Food Truck: the items reply lists other chefs' goods (and the default goods it falls back on); a
+		// strict buy holds the price until the server confirms, then the goods arrive and the coins are spent; a
+		// status check shows goods others bought as sold.
+		[Fact]
+		public void FoodTruckListsGoodsAndABuyCompletesOnTheServersReply()
+		{
+			List<object> done = Sell("{'is_strict_purchase_from_food_truck':true}");
+			SCFoodTruckManager truck = SCFoodTruckManager.Instance;
+			truck.RemoveAllUpdateSelectors();
+			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_GET_ITEMS, 301,
+				"{'items':[" + TruckItem("t1", 25, 1) + "," + TruckItem("t2", 10, 1) + "],'foodtruck_items':[" + TruckItem("d1", 5, 1) + "],'foodtruck_items_count':4}"));
+
+			Assert.Equal(2, truck.GetFoodTruckItemCount());
+			Assert.Equal("Sue", truck.GetFoodTruckInfo(0).mSellerName);
+			Assert.Single((List<SCFoodTruckItemInfo>)typeof(SCFoodTruckManager).GetField("mDefaultTruckItemInfos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(truck));
+
+			int coins = SCUserDetailsManager.Instance.GetCoinsCount();
+			truck.RequestForPurchaseOfItem(0, 0, done.Add);
+			Assert.Equal(25, truck.GetAllPendingItemsPriceCount());
+			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM, 301, "{'seq_num':0}"));
+			Assert.Equal(SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased, truck.GetFoodTruckInfo(0).mItemStatus);
+			Assert.Equal(8, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
+			Assert.Equal(coins - 25, SCUserDetailsManager.Instance.GetCoinsCount());
+			Assert.Equal(new object[] { 0 }, done);
+
+			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_CHECK_STATUS, 301, "{'items':[{'seq_num':0,'sale_status':0},{'seq_num':1,'sale_status':2}]}"));
+			Assert.Equal(new[] { SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased, SCFoodTruckItemStatus.eSCFoodTruckItemStateSold },
+				new[] { truck.GetFoodTruckInfo(0).mItemStatus, truck.GetFoodTruckInfo(1).mItemStatus });
+		}
+
+		// J32: a strict Food Truck buy the server refuses because another chef got there first releases the held price,
+		// shows the goods as sold to that chef and gives nothing.
+		[Fact]
+		public void FoodTruckBuyRefusedAsSoldToAnotherGivesNothing()
+		{
+			List<object> done = Sell("{'is_strict_purchase_from_food_truck':true}");
+			SCFoodTruckManager truck = SCFoodTruckManager.Instance;
+			truck.RemoveAllUpdateSelectors();
+			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_GET_ITEMS, 301, "{'items':[" + TruckItem("t1", 25, 1) + "]}"));
+			int coins = SCUserDetailsManager.Instance.GetCoinsCount();
+			truck.RequestForPurchaseOfItem(0, 0, done.Add);
+			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM, 302, "{'seq_num':0,'sale_status':2,'sold_to_user_id':'u8','name':'Max','name_e':null}"));
+
+			Assert.Equal(SCFoodTruckItemStatus.eSCFoodTruckItemStateSold, truck.GetFoodTruckInfo(0).mItemStatus);
+			Assert.Equal("Max", truck.GetFoodTruckInfo(0).mPurchasedUserName);
+			Assert.Equal(0, truck.GetAllPendingItemsPriceCount());
+			Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
+			Assert.Equal(coins, SCUserDetailsManager.Instance.GetCoinsCount());
+			Assert.Equal(new object[] { 0 }, done);
 		}
 	}
 }
