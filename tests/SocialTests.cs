@@ -5,6 +5,7 @@ using System.Reflection;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -359,6 +360,62 @@ namespace Tests
 			Assert.Equal(new[] { 2, 2 }, new[] { first.GetValue(), SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("shr_d_fun_ii").GetValue() });
 			Assert.False(first.IsCompleted());
 			Assert.False(SCUserDetailsManager.Instance.IsAchievementGroupCompleted(1));
+		}
+
+		static T Part<T>(GameObject inParent) where T : Component
+		{
+			GameObject part = new GameObject(typeof(T).Name);
+			part.transform.SetParent(inParent.transform);
+			return part.AddComponent<T>();
+		}
+
+		// The achievements dialog with the controls its prefab wires: the sign-in button and a list row.
+		static AchievementDialog AchievementsDialog()
+		{
+			GameObject row = new GameObject("AchievementListItem");
+			AchievementListItem item = row.AddComponent<AchievementListItem>();
+			item.mIcon = Part<Image>(row); item.mProgressBar = Part<Image>(row); item.mProgressBg = Part<Image>(row); item.mTick = Part<Image>(row);
+			item.mCashIcon = Part<Image>(row); item.mXPIcon = Part<Image>(row); item.mClaimButton = Part<Button>(row);
+			Part<Outline>(item.mClaimButton.gameObject);
+			item.mHeaderText = Part<Text>(row); item.mDescriptionText = Part<Text>(row); item.mProgressText = Part<Text>(row);
+			item.mClaimButtonText = Part<Text>(row); item.mCashText = Part<Text>(row); item.mXpText = Part<Text>(row);
+			GameObject holder = new GameObject("AchievementDialog");
+			holder.SetActive(false);
+			AchievementDialog dialog = holder.AddComponent<AchievementDialog>();
+			dialog.mGCButton = Part<Button>(holder);
+			dialog.mAchievementListItemPrefab = row;
+			holder.SetActive(true);
+			return dialog;
+		}
+
+		// J31: the achievements dialog shows each ladder at its first step not yet claimed: the progress so far
+		// against the step's goal, the claim button live once the step is done, and the next step after a claim.
+		[Fact]
+		public void AchievementRowShowsTheLaddersCurrentStep()
+		{
+			Fresh();
+			Achievements("shr_d_fun_i", 5, "shr_d_fun_ii", 25);
+			AchievementDialog dialog = AchievementsDialog();
+			SCUserAchievementInfo first = SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("shr_d_fun_i");
+			first.SetValue(2);
+
+			AchievementListItem row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
+			Assert.Equal("shr_d_fun_i", row.mAchievementInfo.GetId());
+			Assert.Equal("2/5", row.mProgressText.text);
+			Assert.Equal(0.4f, row.mProgressBar.fillAmount, 3);
+			Assert.False(row.mClaimButton.interactable);
+
+			first.SetValue(7);
+			row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
+			Assert.True(row.mClaimButton.interactable);
+			Assert.Equal(1f, row.mProgressBar.fillAmount);
+			Assert.False(row.mProgressText.gameObject.activeSelf);
+
+			first.SetRewarded(true);
+			row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
+			Assert.Equal("shr_d_fun_ii", row.mAchievementInfo.GetId());
+			Assert.Equal("0/25", row.mProgressText.text);
+			Assert.False(row.mTick.gameObject.activeSelf);
 		}
 
 		static List<object> Sell(string inVariables)
