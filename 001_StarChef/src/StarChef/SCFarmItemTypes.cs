@@ -6,8 +6,8 @@ namespace StarChef
     /// </summary>
     public enum SCFarmItemTypes
     {
-        eSCFarmItemTypeVegetable = 6,
-        eSCFarmItemTypeFruitTree = 7,
+        eSCFarmItemTypeVegetable = 5,
+        eSCFarmItemTypeFruitTree = 4,
         eSCFarmItemTypeCattle = 8,
         eSCFarmItemTypePoultry = 9,
         eProduceFarm = 10

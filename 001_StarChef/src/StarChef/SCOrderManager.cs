@@ -293,10 +293,10 @@ namespace StarChef
 					}
 
 					List<int> lOrderSelectionClass = SCGameVariablesConfigManager.Instance().GetOrderSelectionClass();
-					// Class search starts one past the last index and steps down. It stops at the
+					// Class search starts at the last index and steps down. It stops at the
 					// first class that has recipes, or at class 0, or when the class already has
 					// its share of orders.
-					int lSelectedClass = lOrderSelectionClass.Count + 1;
+					int lSelectedClass = lOrderSelectionClass.Count;
 					float lMaxTimeForOrder = 0;
 					bool lIsSearchDone = false;
 					if (lOrderSelectionClass.Count > 0) {//Get class that should be allocated
@@ -750,7 +750,7 @@ namespace StarChef
 				List<int> lSelectedNewlyAddedRecipes = new List<int>();
 				bool lIsWhatsNewOfferGiven = false;
 				List<int> lOrderSelectionClass = SCGameVariablesConfigManager.Instance().GetOrderSelectionClass();
-				int lSelectedClass = lOrderSelectionClass.Count + 1;
+				int lSelectedClass = lOrderSelectionClass.Count;
 				float lMaxTimeForOrder = 0;
 				bool lIsSearchDone = false;
 				if (lOrderSelectionClass.Count > 0) {//Get class that should be allocated
@@ -1551,11 +1551,10 @@ namespace StarChef
 			List<int> lResultTime = new List<int>();
 
 			int lTotalClass = lOrderSelectionClass.Count;
-			// Class i holds recipes with build time above bound[i-1]. The max is never set, so
-			// there is no upper limit. Class 0 takes every cooked-once recipe with a positive
-			// build time.
-			if (inClassIndex <= lTotalClass) {
-				int lMaxTimeForClass = 0;
+			// Class i holds recipes with build time above bound[i-1] and below bound[i]. Class 0
+			// takes every cooked-once recipe with a positive build time below bound[0].
+			if (inClassIndex < lTotalClass) {
+				int lMaxTimeForClass = lOrderSelectionClass[inClassIndex];
 
 				int lMinTimeForClass = 0;
 				if (inClassIndex > 0) {
