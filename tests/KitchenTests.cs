@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using MiniJSON;
 using Neuron;
@@ -10,8 +11,20 @@ namespace Tests
 	// The kitchen: cooking in a station's slots (J10), tables, orders and diners (J11), and the staff's message-driven
 	// state machines with their task queues (J12). Entities come in through SCGameEntityManager.InitFromJSON, as the
 	// game loads virtual_items; objects are registered with SCGameObjectManager as the map loader does.
-	public class KitchenTests
+	public class KitchenTests : IDisposable
 	{
+		static readonly List<SCGameObject> sPlaced = new List<SCGameObject>();
+
+		// The objects a test placed leave the map again, so other tests see none of them.
+		public void Dispose()
+		{
+			foreach (SCGameObject placed in sPlaced)
+			{
+				SCGameObjectManager.Instance.UnregisterGameObject(placed);
+			}
+			sPlaced.Clear();
+		}
+
 		static Dictionary<string, object> D(params object[] inPairs)
 		{
 			Dictionary<string, object> dict = new Dictionary<string, object>();
@@ -50,6 +63,9 @@ namespace Tests
 			SCGameEntityManager.Instance.InitFromJSON(entities);
 			SCGameVariablesConfigManager.Instance().InitFromJSON(D("recently_cooked_recipe_level_selection_percent", 25L));
 			SCGameLevelConfigManager.Instance().InitFromJSON(L(D("level_number", 1L, "goal_xp", 100L, "min_orders", 4L, "max_coins_for_orders", 100L)));
+			SCUserDetailsManager.Instance.DeleteInstance();
+			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
+			SCTutorialManager.Instance().SetIsTutorialActive(false);
 			SCGameStateManager.Instance.DeleteInstance();
 			SCOrderManager.Instance.DeleteInstance();
 			SCRestaurentManager.Instance.DeleteInstance();
@@ -67,6 +83,7 @@ namespace Tests
 		static T Place<T>(T inObject) where T : SCGameObject
 		{
 			SCGameObjectManager.Instance.RegisterGameObject(inObject);
+			sPlaced.Add(inObject);
 			return inObject;
 		}
 
