@@ -32,6 +32,8 @@ namespace Tests
 			SCUserDetailsManager.Instance.DeleteInstance();
 			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>(inVariables));
 			SCBotConfigManager.Instance().InitFromJSON(Json<List<object>>("[{'id':'bot1','name':'Matt','level':12,'star':3}]"));
+			SCSocialConfigManager.Instance.DeleteInstance();
+			Achievements();
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 		}
 
@@ -229,6 +231,27 @@ namespace Tests
 			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'chef_circle_not_collected_gift_remove_duration':0}"));
 			PlayerLoop.Run(2);
 			Assert.Equal(0, NewFriendManager().GetGiftReceivedCount());
+		}
+
+		// J29: what a gift gives: a follower's gift is drawn from the first random-gift tier that covers the player's
+		// level; a Facebook friend's gives a chef hat, at most one per cool-down, and then cash.
+		[Fact]
+		public void GiftRewardsFollowTheLevelTierAndTheChefHatCoolDown()
+		{
+			Fresh("{'fb_frnd_chef_hat_freq':24,'fb_cash_gift_probablity':100,'chef_circle_gift_amount':7,'fb_frd_cnt_to_inc_gody_max_lmt':99}");
+			SCSocialConfigManager.Instance.InitFromJSON(Json<Dictionary<string, object>>("{'rand_gft_infs':[{'max_lvl':0,'gft_itms':[{'type':2,'min_val':50,'max_val':50}]}," +
+				"{'max_lvl':5,'gft_itms':[{'type':1,'min_val':2,'max_val':2}]},{'max_lvl':99,'gft_itms':[{'type':3,'min_val':1,'max_val':1}]}]}"));
+			SCFriendInfoManager friends = NewFriendManager(true);
+			friends.FriendInfosFetchDidComplete(Reply(SC_MESSAGE_TYPE.SCR_GET_FRIEND_LIST, 301, "{}",
+				"{'followers':[{'profile':{'unique_id':'f1'}}],'friends':[{'profile':{'unique_id':'u9'},'fb_id':'fb9'}]}"));
+			friends.GetFriendsRequestAndGiftList(Json<List<object>>("[{'usr_gft_id':'g1','from':'f1','unique_id':'f1','item_state':2,'type':1,'name':'Al'}," +
+				"{'usr_gft_id':'g2','from':'fb9','fb_id':'fb9','unique_id':'u9','item_state':2,'type':1,'name':'Fe'}," +
+				"{'usr_gft_id':'g3','from':'fb9','fb_id':'fb9','unique_id':'u9','item_state':2,'type':1,'name':'Fe'}]"));
+
+			SCUserDetailsManager user = SCUserDetailsManager.Instance;
+			Assert.Equal(new[] { 1, 2 }, new[] { user.GetSocialRandomGiftInfo("g1").GetGiftType(), user.GetSocialRandomGiftInfo("g1").GetAmount() });
+			Assert.Equal(new[] { 6, 1 }, new[] { user.GetSocialRandomGiftInfo("g2").GetGiftType(), user.GetSocialRandomGiftInfo("g2").GetAmount() });
+			Assert.Equal(new[] { 1, 7 }, new[] { user.GetSocialRandomGiftInfo("g3").GetGiftType(), user.GetSocialRandomGiftInfo("g3").GetAmount() });
 		}
 
 		// J29: the player's own help requests: the saved counts come back (a new day restarts the daily count, which
