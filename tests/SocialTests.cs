@@ -33,6 +33,7 @@ namespace Tests
 			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>(inVariables));
 			SCBotConfigManager.Instance().InitFromJSON(Json<List<object>>("[{'id':'bot1','name':'Matt','level':12,'star':3}]"));
 			SCSocialConfigManager.Instance.DeleteInstance();
+			Call(Internal("SCBotInfoManager"), "DeleteInstance");
 			Achievements();
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 		}
@@ -252,6 +253,25 @@ namespace Tests
 			Assert.Equal(new[] { 1, 2 }, new[] { user.GetSocialRandomGiftInfo("g1").GetGiftType(), user.GetSocialRandomGiftInfo("g1").GetAmount() });
 			Assert.Equal(new[] { 6, 1 }, new[] { user.GetSocialRandomGiftInfo("g2").GetGiftType(), user.GetSocialRandomGiftInfo("g2").GetAmount() });
 			Assert.Equal(new[] { 1, 7 }, new[] { user.GetSocialRandomGiftInfo("g3").GetGiftType(), user.GetSocialRandomGiftInfo("g3").GetAmount() });
+		}
+
+		// J29: a gift Matt the bot sent (as saved with the profile) waits in the mailbox under his name until it is
+		// accepted, then shows as collected.
+		[Fact]
+		public void BotGiftWaitsInTheMailboxUntilAccepted()
+		{
+			Fresh();
+			SCSocialConfigManager.Instance.InitFromJSON(Json<Dictionary<string, object>>("{'bot_info':[{'level_number':0,'time_stamp_to_remove_sent_gift':1}]}"));
+			object bots = Internal("SCBotInfoManager");
+			Call(bots, "LoadSavedBotInfo", Json<Dictionary<string, object>>("{'bot_info':{'gift_sent_by_bot':[{'bot_id':'bot1','time':" + (long)Now() + ",'is_accepted':false}]}}"));
+			SCFriendInfoManager friends = NewFriendManager(true);
+			friends.GetRequestOrGiftFromFriend();
+			SCFriendRequestAndGiftInfo gift = friends.GetFriendRequestAndGiftInfo().Single();
+			Assert.Equal(new object[] { "bot1", "Matt", 2, 12 }, new object[] { gift.mFriendUniqueID, gift.mName, gift.mPostState, gift.mLevel });
+
+			Call(bots, "GiftSentByBotAccepted", "bot1");
+			friends.GetRequestOrGiftFromFriend();
+			Assert.Equal(4, friends.GetFriendRequestAndGiftInfo().Single().mPostState);
 		}
 
 		// J29: the player's own help requests: the saved counts come back (a new day restarts the daily count, which
