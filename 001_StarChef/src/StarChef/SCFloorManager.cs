@@ -1041,7 +1041,7 @@ namespace StarChef {
 		/// </summary>
 		private uint CheckCanReplaceAndReturnFloorObjectIdAtCoord(CPoint inTileCoord) {
 			uint lObjectId = 0;
-			lObjectId = (uint)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(inTileCoord, SCGameObjectLayer.eGameObjectLayerBase, (int)SCDecorativeSubTypes.eSCDecorativeTypeFloor);
+			lObjectId = (uint)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(inTileCoord, SCGameObjectLayer.eGameObjectLayerBase, (uint)SCGameObjectRegion.eGameObjectRegionAll);
 			SCGameObject lSwitchObject = SCGameObjectManager.Instance.GetGameObjectFromId(lObjectId);
 			SCFloorObject lFloorObject = lSwitchObject as SCFloorObject;
 			if (lFloorObject != null && lFloorObject.GetRenderElementRef().IsVisible() && CheckIsFloorOfSameArea(lFloorObject) && !lFloorObject.GetIsSpecialPatternModified() && !GetIsReplacingPatternSameAsPrevious (lFloorObject)) {

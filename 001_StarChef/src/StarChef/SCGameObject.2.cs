@@ -14,16 +14,17 @@ namespace StarChef
 	};
 	
 	/// <summary>
-	/// Members are numbered implicitly from zero, so inserting a member shifts every later value.
+	/// All is 3, the region that the wall and floor lookups ask for; the bottom region (pillars)
+	/// is 4, the region that the placement and replacement rules give the pillar's.
 	/// </summary>
 	public enum SCGameObjectRegion
 	{
 		eGameObjectRegionNone,
 		eGameObjectTopRegion,
 		eGameObjectMiddleRegion,
-		eGameObjectBottomRegion,
-		eGameObjectRegionAll,
-		eGameObjectWholeRegion
+		eGameObjectBottomRegion = 4,
+		eGameObjectRegionAll = 3,
+		eGameObjectWholeRegion = 5
 	};
 	
 	/// <summary>

@@ -117,7 +117,7 @@ namespace StarChef
                             if (entityId > 0 && entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeFloor || entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialFloor || entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenFloor))
                             {
                                 UInt32 tmpFloorTileID = 0;                                
-                                tmpFloorTileID = (UInt32)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(objCoordinate, SCGameObjectLayer.eGameObjectLayerBase, (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative);
+                                tmpFloorTileID = (UInt32)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(objCoordinate, SCGameObjectLayer.eGameObjectLayerBase, (UInt32)SCGameObjectRegion.eGameObjectRegionAll);
                                 SCGameObject tmpFloorTile = Instance.GetGameObjectFromId(tmpFloorTileID);
                                 if (tmpFloorTile is SCReplaceableObject)
                                 {
@@ -152,7 +152,7 @@ namespace StarChef
                             else if (entityId > 0 && entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative && (entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeWall || entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeSpecialWall || entitySubTypeId == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenWall))
                             {
                                 UInt32 tmpWallTileID = 0;                                
-                                tmpWallTileID = (UInt32)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(objCoordinate, SCGameObjectLayer.eGameObjectLayerObject, (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative);
+                                tmpWallTileID = (UInt32)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(objCoordinate, SCGameObjectLayer.eGameObjectLayerObject, (UInt32)SCGameObjectRegion.eGameObjectRegionAll);
                                 SCGameObject tmpWallTile = Instance.GetGameObjectFromId(tmpWallTileID);
                                 if (tmpWallTile is SCReplaceableObject)
                                 {
@@ -182,7 +182,7 @@ namespace StarChef
                             }
 
                             if (entityId > 0 && entityTypeId != (UInt32)SCGameEntityTypes.eSCGameEntityTypeNone && (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeStorage ||
-                            entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeAppliance || entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeCustomer ||
+                            entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeAppliance || entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeFarmItems ||
                             entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeDecorative || entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeCollectible ||
                             entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeTerrain || entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeSpecial ||
                             entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeActor))
@@ -339,7 +339,7 @@ namespace StarChef
                                 {
                                     tmpGameObj.SetWateringCount(Convert.ToInt32(tmpDataDict["water_count"]));
                                 }
-                                if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeCustomer)
+                                if (entityTypeId == (UInt32)SCGameEntityTypes.eSCGameEntityTypeFarmItems)
                                 {
                                     if (tmpDataDict.ContainsKey("cns_val"))
                                     {

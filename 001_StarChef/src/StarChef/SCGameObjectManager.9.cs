@@ -27,13 +27,13 @@ namespace StarChef
             }
                 
             // Whether a line cook spawns depends on the number of available stoves, the count of
-            // the other line cook and whether that character is in academy training.
-            if (availableStoveCount >= 1 && femaleLineCooksCount == 0 && !SCAcademyManager.Instance().IsTraningCharacterWithEntityId(6010))
+            // that line cook and whether that character is in academy training.
+            if (availableStoveCount >= 1 && maleLineCooksCount == 0 && !SCAcademyManager.Instance().IsTraningCharacterWithEntityId(6010))
             {
                 SCLineCookManager.Instance.SpawnNewLineCook(SCActorSubTypes.eSCActorTypeMaleLineCook);
             }
             
-            if (availableStoveCount > 1 && maleLineCooksCount == 0 && !SCAcademyManager.Instance().IsTraningCharacterWithEntityId(6009))
+            if (availableStoveCount > 1 && femaleLineCooksCount == 0 && !SCAcademyManager.Instance().IsTraningCharacterWithEntityId(6009))
             {
                 SCLineCookManager.Instance.SpawnNewLineCook(SCActorSubTypes.eSCActorTypeFemaleLineCook);
             }

@@ -1510,7 +1510,7 @@ namespace StarChef
 		private uint CheckCanReplaceAndReturnWallObjectIdAtCoord(CPoint inTileCoord)
 		{
 			uint objectIdAtCoord = 0;
-			objectIdAtCoord = (uint) SCObjectLayerManager.Instance.GetObjectIdForCoordinate(inTileCoord, SCGameObjectLayer.eGameObjectLayerObject, ((uint)SCDecorativeSubTypes.eSCDecorativeTypeWall));
+			objectIdAtCoord = (uint) SCObjectLayerManager.Instance.GetObjectIdForCoordinate(inTileCoord, SCGameObjectLayer.eGameObjectLayerObject, ((uint)SCGameObjectRegion.eGameObjectRegionAll));
 			SCGameObject replaceableObject = SCGameObjectManager.Instance.GetGameObjectFromId(objectIdAtCoord);
 			SCWallObject wallObject = replaceableObject as SCWallObject;
 			if (wallObject != null && wallObject.GetRenderElementRef().IsVisible() && CheckIsWallOfSameArea(wallObject) && !wallObject.GetIsSpecialPatternModified() && !GetIsReplacingPatternSameAsPrevious(wallObject))

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Neuron;
+using StarChef;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// Placing and redesigning objects on the restaurant grid (SCGameObjectManager, SCObjectLayerManager) and the
+	// message bus that the staff's state machines use (SCMessageDispatcher).
+	public class MapObjectTests
+	{
+		const int kMapSize = 160;
+
+		// A small map in the game's binary tile-map form: the layers the game draws and reads, a TileSpec region of
+		// restaurant (1), kitchen (0) and wall (12) tiles, and one locked tile (terrain group 7) at (140, 140).
+		static byte[] MapBytes()
+		{
+			MemoryStream stream = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(stream);
+			w.Write(1); w.Write(kMapSize); w.Write(kMapSize); w.Write("isometric"); w.Write(64); w.Write(32);
+			string[] layers = { "GroundBase", "Ground", "ObjectBase", "Objects", "TileSpec", "LevelUnlocking" };
+			w.Write(layers.Length);
+			foreach (string layer in layers)
+			{
+				w.Write(layer); w.Write("tilelayer"); w.Write(kMapSize); w.Write(kMapSize); w.Write(0); w.Write(0); w.Write(1.0); w.Write(layer != "TileSpec" && layer != "LevelUnlocking");
+				List<KeyValuePair<int, uint>> tiles = new List<KeyValuePair<int, uint>>();
+				for (int x = 80; x < 130 && layer == "TileSpec"; x++)
+				{
+					for (int y = 80; y < 130; y++)
+					{
+						uint region = x < 90 ? 12u : (y < 100 ? 0u : 1u);
+						tiles.Add(new KeyValuePair<int, uint>(y * kMapSize + x, region + 2u));
+					}
+				}
+				if (layer == "LevelUnlocking")
+				{
+					tiles.Add(new KeyValuePair<int, uint>(140 * kMapSize + 140, 42u));
+				}
+				w.Write(tiles.Count);
+				foreach (KeyValuePair<int, uint> tile in tiles)
+				{
+					w.Write(tile.Key); w.Write(tile.Value);
+				}
+			}
+			// Tile sets: the region set sits between two others, as the map's gid search expects.
+			object[][] sets = { new object[] { 1, 64, "first" }, new object[] { 2, 64 * 40, "spec" }, new object[] { 42, 64, "unlock" }, new object[] { 43, 64, "last" } };
+			w.Write(sets.Length);
+			foreach (object[] set in sets)
+			{
+				w.Write((int)set[0]); w.Write((string)set[2] + ".png"); w.Write((int)set[1]); w.Write(32); w.Write(0); w.Write((string)set[2]); w.Write(0); w.Write(64); w.Write(32); w.Write(0);
+				bool unlock = (string)set[2] == "unlock";
+				w.Write(unlock ? 1 : 0);
+				if (unlock)
+				{
+					w.Write("0"); w.Write(1); w.Write("terrainGroupID"); w.Write("7");
+				}
+			}
+			w.Flush();
+			return stream.ToArray();
+		}
+
+		static Dictionary<string, object> Entity(int inId, int inSubType, string inDimension, params int[] inRegions)
+		{
+			List<object> regions = new List<object>();
+			foreach (int region in inRegions)
+			{
+				regions.Add((long)region);
+			}
+			return new Dictionary<string, object> { { "id", (long)inId }, { "sub_type", (long)inSubType }, { "name", "item" + inId }, { "dimension", inDimension }, { "placement_regions", regions }, { "can_rearrange", true }, { "can_rotate", true }, { "storable", true } };
+		}
+
+		// An element under the pivot object that it makes for itself, as the element prefabs hold it.
+		static GameObject Template<T>() where T : Component
+		{
+			return new GameObject(typeof(T).Name).AddComponent<T>().transform.parent.gameObject;
+		}
+
+		// The game's scene as SCStarChefDelegate builds it, the tile map as SCTileMapScene loads it, and the layer
+		// elements as SCUserStateManager maps them; then the managers reset on it.
+		static SCTileMapScene Scene()
+		{
+			PlayerLoop.Reset();
+			CSceneManager.DeleteInstance();
+			string dir = Path.Combine(Path.GetTempPath(), "mapobjects-" + Guid.NewGuid().ToString("N"), "Resources");
+			Directory.CreateDirectory(Path.Combine(dir, "assets", "maps"));
+			File.WriteAllBytes(Path.Combine(dir, "assets", "maps", "restaurant_map.bytes"), MapBytes());
+			string resources = Application.resourcesPath;
+			Application.resourcesPath = dir;
+			SCSchemaManager.Instance.mBaseTileMap = null;
+			CTileMap map = SCSchemaManager.Instance.GetBaseTileMap();
+			Application.resourcesPath = resources;
+
+			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			// The element templates that the inspector gives the animation holder.
+			GameObject holder = new GameObject("AnimationHolder");
+			holder.SetActive(false);
+			SCUnityAnimationController animations = holder.AddComponent<SCUnityAnimationController>();
+			animations.m_StoredRenderElement = Template<CRenderElement>();
+			animations.m_StoredControlElement = Template<CControlElement>();
+			holder.SetActive(true);
+			// The tile-map half of SCMainScene.BuildUIFromSchema; its interface half needs the prefabs.
+			SCMainScene mainScene = new GameObject().AddComponent<SCMainScene>();
+			SCTileMapScene scene = new GameObject().AddComponent<SCTileMapScene>();
+			scene.BuildUIFromSchema(string.Empty);
+			List<CRenderElement> sceneList = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mainScene.GetComponent<CRenderMultipleScene>());
+			sceneList.Add(scene.GetComponent<CRenderElement>());
+			// The interface half: the scene handler with its interface scene, as the prefab wires them.
+			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
+			GameObject handlerObject = new GameObject("SceneHandler");
+			handlerObject.SetActive(false);
+			handlerObject.AddComponent<Canvas>();
+			handlerObject.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject("UserInterfaceScene").AddComponent<UserInterfaceScene>();
+			handlerObject.SetActive(true);
+			sceneList.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
+			CSceneManager.Instance().AddSceneToSceneChain(mainScene.GetComponent<CRenderScene>());
+			scene.ScreenForwardTransitionDidEnd();
+			map.ClearLayerMapToRenderElement();
+			foreach (string layer in map.GetLayerNames())
+			{
+				CRenderElement element = new GameObject().AddComponent<CRenderElement>();
+				scene.GetComponent<CRenderElement>().AddChild(element, true);
+				map.MapRenderElementForLayer(map.GetMapLayerByName(layer), element);
+			}
+
+			SCGameEntityManager.Instance.InitFromJSON(new List<object>
+			{
+				Entity(1004, 1, "{2,2}", 0), Entity(3001, 1, "{2,2}", 1), Entity(3002, 2, "{2,2}", 12), Entity(3003, 3, "{1,1}", 1),
+				Entity(3009, 9, "{1,1}", 12), Entity(3010, 10, "{1,1}", 12), Entity(4001, 1, "{2,2}", 1)
+			});
+			SCObjectLayerManager.Instance.DeleteInstance();
+			SCTerrainUnlockManager.Instance.DeleteInstance();
+			SCGameObjectManager.Instance.DeleteInstance();
+			SCMessageDispatcher.Instance().ClearMessageDispatcherQueue();
+			return scene;
+		}
+
+		[Fact]
+		public void BoughtItemIsPlacedOnTheGrid()
+		{
+			Scene();
+			SCGameObjectManager manager = SCGameObjectManager.Instance;
+			SCGameObject stove = manager.GetNewTiledGameObject(CGeometry.CPointMake(100, 95), SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004);
+
+			Assert.True(manager.PlaceGameObject(stove, true));
+			Assert.Equal((int)stove.GetObjectID(), SCObjectLayerManager.Instance.GetObjectIdForCoordinate(CGeometry.CPointMake(99, 94), SCGameObjectLayer.eGameObjectLayerObject, (uint)SCGameObjectRegion.eGameObjectRegionAll));
+		}
+	}
+}
