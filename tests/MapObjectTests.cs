@@ -15,8 +15,8 @@ namespace Tests
 	{
 		const int kMapSize = 160;
 
-		// A small map in the game's binary tile-map form: the layers the game draws and reads, a TileSpec region of
-		// restaurant (1), kitchen (0) and wall (12) tiles, and one locked tile (terrain group 7) at (140, 140).
+		// A small map in the game's binary tile-map form: the layers the game draws and reads, TileSpec regions of
+		// wall (12, x < 90), kitchen (0, y < 100) and restaurant (1) tiles, and one locked tile (terrain group 7) at (140, 140).
 		static byte[] MapBytes()
 		{
 			MemoryStream stream = new MemoryStream();
@@ -28,9 +28,9 @@ namespace Tests
 			{
 				w.Write(layer); w.Write("tilelayer"); w.Write(kMapSize); w.Write(kMapSize); w.Write(0); w.Write(0); w.Write(1.0); w.Write(layer != "TileSpec" && layer != "LevelUnlocking");
 				List<KeyValuePair<int, uint>> tiles = new List<KeyValuePair<int, uint>>();
-				for (int x = 80; x < 130 && layer == "TileSpec"; x++)
+				for (int x = 0; x < kMapSize && layer == "TileSpec"; x++)
 				{
-					for (int y = 80; y < 130; y++)
+					for (int y = 0; y < kMapSize; y++)
 					{
 						uint region = x < 90 ? 12u : (y < 100 ? 0u : 1u);
 						tiles.Add(new KeyValuePair<int, uint>(y * kMapSize + x, region + 2u));
@@ -102,6 +102,11 @@ namespace Tests
 			animations.m_StoredRenderElement = Template<CRenderElement>();
 			animations.m_StoredControlElement = Template<CControlElement>();
 			holder.SetActive(true);
+			// The character loader with the character prefab list that the inspector gives it.
+			GameObject loaderObject = new GameObject("CharacterLoader");
+			loaderObject.SetActive(false);
+			loaderObject.AddComponent<SCUnityCharacterLoader>().mCharactersGO = new List<GameObject> { new GameObject("m_slim_cook") };
+			loaderObject.SetActive(true);
 			// The tile-map half of SCMainScene.BuildUIFromSchema; its interface half needs the prefabs.
 			SCMainScene mainScene = new GameObject().AddComponent<SCMainScene>();
 			SCTileMapScene scene = new GameObject().AddComponent<SCTileMapScene>();
@@ -129,24 +134,127 @@ namespace Tests
 			SCGameEntityManager.Instance.InitFromJSON(new List<object>
 			{
 				Entity(1004, 1, "{2,2}", 0), Entity(3001, 1, "{2,2}", 1), Entity(3002, 2, "{2,2}", 12), Entity(3003, 3, "{1,1}", 1),
-				Entity(3009, 9, "{1,1}", 12), Entity(3010, 10, "{1,1}", 12), Entity(4001, 1, "{2,2}", 1)
+				Entity(3008, 8, "{1,1}", 1), Entity(3009, 9, "{1,1}", 12), Entity(3010, 10, "{1,1}", 12), Entity(4001, 1, "{2,2}", 1),
+				Entity(6009, 1, "{1,1}", 0), Entity(6010, 2, "{1,1}", 0)
 			});
 			SCObjectLayerManager.Instance.DeleteInstance();
 			SCTerrainUnlockManager.Instance.DeleteInstance();
 			SCGameObjectManager.Instance.DeleteInstance();
+			SCLineCookManager.Instance.DeleteInstance();
 			SCMessageDispatcher.Instance().ClearMessageDispatcherQueue();
 			return scene;
 		}
 
 		[Fact]
-		public void BoughtItemIsPlacedOnTheGrid()
+		public void StockedItemIsPlacedAndRearranged()
+		{
+			SCTileMapScene scene = Scene();
+			SCGameObjectManager manager = SCGameObjectManager.Instance;
+			SCGameStateManager.Instance.AddToStock(3008, 1);
+
+			// Placing from the store: the item appears in the area as SCTileMapScene.SceneMoveDone puts it there, and the
+			// player confirms.
+			scene.ChangeTMModeForAddNew(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3008);
+			SCGameObject plant = manager.GetNewTiledGameObject(CGeometry.CPointMake(112, 120), SCGameEntityTypes.eSCGameEntityTypeDecorative, 3008);
+			manager.SetRedesignStateForObject(plant);
+			manager.SetCurrentSelectedGameObject(plant);
+			manager.SetCurrentGameState(SCGameObjectManagerStates.NewObject, SCGameObjectManagerNewObjectType.Rearrange);
+			Assert.True(scene.ConfirmPlaceObject(out SCGameEntityTypes type, out uint entityId, out uint objectId));
+			Assert.Equal(3008u, entityId);
+			Assert.Equal(0, SCGameStateManager.Instance.GetCountInStock(3008));
+			Assert.Equal((int)objectId, SCObjectLayerManager.Instance.GetObjectIdForCoordinate(plant.GetTilePosition(), SCGameObjectLayer.eGameObjectLayerObject, (uint)SCGameObjectRegion.eGameObjectRegionAll));
+
+			// Redesign: a tap selects it and the flip button turns it.
+			manager.EnterRedesignMode();
+			manager.SetCurrentSelectedGameObject(manager.SelectAndGetObjectWithID(objectId));
+			scene.FlipGameObject();
+			Assert.True(plant.GetIsObjectFlipped());
+		}
+
+		[Fact]
+		public void WallDecorHangsOnWallsOnePerRegion()
 		{
 			Scene();
+			for (int x = 84; x <= 85; x++)
+			{
+				for (int y = 99; y <= 100; y++)
+				{
+					Place(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3002, x, y);
+				}
+			}
 			SCGameObjectManager manager = SCGameObjectManager.Instance;
-			SCGameObject stove = manager.GetNewTiledGameObject(CGeometry.CPointMake(100, 95), SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004);
+			Assert.True(manager.GetIsWallExistAtCoordinate(CGeometry.CPointMake(85, 100)));
+			Assert.False(manager.GetIsWallExistAtCoordinate(CGeometry.CPointMake(86, 100)));
 
-			Assert.True(manager.PlaceGameObject(stove, true));
-			Assert.Equal((int)stove.GetObjectID(), SCObjectLayerManager.Instance.GetObjectIdForCoordinate(CGeometry.CPointMake(99, 94), SCGameObjectLayer.eGameObjectLayerObject, (uint)SCGameObjectRegion.eGameObjectRegionAll));
+			SCGameObject top = manager.GetNewTiledGameObject(CGeometry.CPointMake(85, 100), SCGameEntityTypes.eSCGameEntityTypeDecorative, 3009);
+			Assert.True(manager.PlaceGameObject(top, true));
+			SCGameObject secondTop = manager.GetNewTiledGameObject(CGeometry.CPointMake(85, 100), SCGameEntityTypes.eSCGameEntityTypeDecorative, 3009);
+			Assert.False(manager.PlaceGameObject(secondTop, true));
+		}
+
+		[Fact]
+		public void FarmPlotKeepsItsValuesOverASaveAndReload()
+		{
+			Scene();
+			SCGameObject plot = Place(SCGameEntityTypes.eSCGameEntityTypeFarmItems, 4001, 112, 112);
+			plot.SetCoinsValue(3);
+			plot.SetTime(-40);
+			Dictionary<string, object> save = new Dictionary<string, object>();
+			SCGameObjectManager.Instance.SaveGameObjectsToJSONWriter(save);
+			Dictionary<string, object> profile = (Dictionary<string, object>)SCUtilities.Deserialize(SCUtilities.Serialize(save));
+
+			Scene();
+			SCGameObjectManager.Instance.LoadGameObjectsFromJSONObject(profile);
+
+			SCGameObject loaded = SCGameObjectManager.Instance.GetGameObjectFromId(plot.GetObjectID());
+			Assert.NotNull(loaded);
+			Assert.Equal(4001u, loaded.GetGameEntityRef().GetEntityID());
+			Assert.Equal(CGeometry.CPointMake(112, 112), loaded.GetTilePosition());
+			Assert.Equal(3, loaded.GetCoinsValue());
+			Assert.Equal(-40, loaded.GetTime());
+		}
+
+		static SCGameObject Place(SCGameEntityTypes inType, uint inEntityId, int inX, int inY)
+		{
+			SCGameObject gameObject = SCGameObjectManager.Instance.GetNewTiledGameObject(CGeometry.CPointMake(inX, inY), inType, inEntityId);
+			gameObject.SetIsPurchased();
+			SCGameObjectManager.Instance.PlaceGameObject(gameObject, true);
+			return gameObject;
+		}
+
+		[Fact]
+		public void OneStoveBringsOneMaleLineCook()
+		{
+			Scene();
+			Place(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004, 100, 95).SetObjectState(SCGameObjectStates.eSCGameObjectStateTwo);
+			Place(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004, 110, 95);
+
+			SCGameObjectManager.Instance.CheckAndSpownLinecooks();
+			SCGameObjectManager.Instance.CheckAndSpownLinecooks();
+
+			Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6010));
+			Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6009));
+		}
+
+		[Fact]
+		public void StaffMessagesArriveAfterTheirDelay()
+		{
+			Scene();
+			Place(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004, 100, 95).SetObjectState(SCGameObjectStates.eSCGameObjectStateTwo);
+			SCGameObjectManager.Instance.CheckAndSpownLinecooks();
+			SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6010)[0];
+			SCMessageDispatcher dispatcher = SCMessageDispatcher.Instance();
+
+			CRenderElement element = cook.GetRenderElementRef();
+			element.SetScaleValue(CGeometry.CPointMake(-1f, 1f));
+
+			// The wait message turns the cook to face the default way (x scale 1).
+			dispatcher.DispatchMessage(SCMessagesID.eSCMessageLineCookWait, 0, cook.GetObjectID(), 2.0);
+			dispatcher.DispatchDelayedMessages(0.5f);
+			dispatcher.DispatchDelayedMessages(1.5f);
+			Assert.Equal(-1f, element.GetScaleValue().x);
+			dispatcher.DispatchDelayedMessages(0.5f);
+			Assert.Equal(1f, element.GetScaleValue().x);
 		}
 	}
 }
