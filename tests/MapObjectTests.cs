@@ -101,6 +101,12 @@ namespace Tests
 			SCUnityAnimationController animations = holder.AddComponent<SCUnityAnimationController>();
 			animations.m_StoredRenderElement = Template<CRenderElement>();
 			animations.m_StoredControlElement = Template<CControlElement>();
+			// The interface's base layout, whose size it scales by (a phone, as the delegate sets on one).
+			SCSchemaManager.SetSchemaType(SCSchemaType.eSCSchemaTypeIPhone);
+			GameObject layout = Template<CRenderElement>();
+			layout.transform.GetChild(0).GetComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768));
+			animations.m_SchemaiPhoneUIPrefabList.Add(layout);
+			animations.m_SchemaiPhoneUIPrefabNames.Add("main_ui/main_menu");
 			holder.SetActive(true);
 			// The character loader with the character prefab list that the inspector gives it.
 			GameObject loaderObject = new GameObject("CharacterLoader");
@@ -118,7 +124,9 @@ namespace Tests
 			GameObject handlerObject = new GameObject("SceneHandler");
 			handlerObject.SetActive(false);
 			handlerObject.AddComponent<Canvas>();
-			handlerObject.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject("UserInterfaceScene").AddComponent<UserInterfaceScene>();
+			UserInterfaceScene interfaceScene = new GameObject("UserInterfaceScene").AddComponent<UserInterfaceScene>();
+			interfaceScene.mRedesignControlElement = new GameObject("RedesignControl").AddComponent<RectTransform>().gameObject;
+			handlerObject.AddComponent<SceneHandler>().mUserInterfaceScene = interfaceScene;
 			handlerObject.SetActive(true);
 			sceneList.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
 			CSceneManager.Instance().AddSceneToSceneChain(mainScene.GetComponent<CRenderScene>());
@@ -141,6 +149,10 @@ namespace Tests
 			SCTerrainUnlockManager.Instance.DeleteInstance();
 			SCGameObjectManager.Instance.DeleteInstance();
 			SCLineCookManager.Instance.DeleteInstance();
+			// The queue's own reset clears the waiting messages; one empty dispatch moves the fresh ones over to clear them too.
+			SCMessageDispatcher.Instance().SetCanDispatchMessage(true);
+			SCMessageDispatcher.Instance().ClearMessageDispatcherQueue();
+			SCMessageDispatcher.Instance().DispatchDelayedMessages(0f);
 			SCMessageDispatcher.Instance().ClearMessageDispatcherQueue();
 			return scene;
 		}
@@ -236,25 +248,101 @@ namespace Tests
 			Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6009));
 		}
 
+		static SCCharacterObject LineCook()
+		{
+			Place(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004, 100, 95).SetObjectState(SCGameObjectStates.eSCGameObjectStateTwo);
+			SCGameObjectManager.Instance.CheckAndSpownLinecooks();
+			SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6010)[0];
+			cook.GetRenderElementRef().SetScaleValue(CGeometry.CPointMake(-1f, 1f));
+			return cook;
+		}
+
+		// The line cook's wait message turns the cook to face the default way (x scale 1).
+		static bool Delivered(SCCharacterObject inCook)
+		{
+			return inCook.GetRenderElementRef().GetScaleValue().x == 1f;
+		}
+
 		[Fact]
 		public void StaffMessagesArriveAfterTheirDelay()
 		{
 			Scene();
-			Place(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004, 100, 95).SetObjectState(SCGameObjectStates.eSCGameObjectStateTwo);
-			SCGameObjectManager.Instance.CheckAndSpownLinecooks();
-			SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6010)[0];
+			SCCharacterObject cook = LineCook();
 			SCMessageDispatcher dispatcher = SCMessageDispatcher.Instance();
 
-			CRenderElement element = cook.GetRenderElementRef();
-			element.SetScaleValue(CGeometry.CPointMake(-1f, 1f));
-
-			// The wait message turns the cook to face the default way (x scale 1).
 			dispatcher.DispatchMessage(SCMessagesID.eSCMessageLineCookWait, 0, cook.GetObjectID(), 2.0);
 			dispatcher.DispatchDelayedMessages(0.5f);
 			dispatcher.DispatchDelayedMessages(1.5f);
-			Assert.Equal(-1f, element.GetScaleValue().x);
+			Assert.False(Delivered(cook));
 			dispatcher.DispatchDelayedMessages(0.5f);
-			Assert.Equal(1f, element.GetScaleValue().x);
+			Assert.True(Delivered(cook));
+		}
+
+		[Fact]
+		public void PausedDispatcherHoldsAllButStrictMessages()
+		{
+			Scene();
+			SCCharacterObject cook = LineCook();
+			SCMessageDispatcher dispatcher = SCMessageDispatcher.Instance();
+
+			dispatcher.DispatchMessage(SCMessagesID.eSCMessageLineCookWait, 0, cook.GetObjectID(), 1.0);
+			dispatcher.DispatchDelayedMessages(0f);
+			dispatcher.SetCanDispatchMessage(false);
+			dispatcher.DispatchMessage(SCMessagesID.eSCMessageLineCookWait, 0, cook.GetObjectID(), 0.0);
+			dispatcher.DispatchDelayedMessages(5f);
+			dispatcher.DispatchDelayedMessages(5f);
+			Assert.False(Delivered(cook));
+
+			dispatcher.DispatchMessage(SCMessagesID.eSCMessageLineCookWait, 0, cook.GetObjectID(), 0.5, null, true);
+			dispatcher.DispatchDelayedMessages(0f);
+			dispatcher.DispatchDelayedMessages(0.5f);
+			Assert.True(Delivered(cook));
+
+			cook.GetRenderElementRef().SetScaleValue(CGeometry.CPointMake(-1f, 1f));
+			dispatcher.SetCanDispatchMessage(true);
+			dispatcher.DispatchDelayedMessages(0.75f);
+			Assert.False(Delivered(cook));
+			dispatcher.DispatchDelayedMessages(0.25f);
+			Assert.True(Delivered(cook));
+		}
+
+		// The screen point that the tile map scene turns into the given tile (CRenderElement.GetTransformedPoint reversed).
+		static CPoint ScreenPointForTile(SCTileMapScene inScene, CPoint inTile)
+		{
+			CRenderElement element = inScene.GetComponent<CRenderElement>();
+			CPoint position = inScene.GetTileMapInfo().PositionForTileCoord(inTile);
+			CRect visible = CSceneManager.Instance().GetVisibleRect();
+			float halfWidth = visible.size.width * 0.5f, halfHeight = visible.size.height * 0.5f;
+			return CGeometry.CPointMake((position.x - halfWidth + element.GetFrame().origin.x) * element.GetScaleValue().x + halfWidth,
+				(position.y - halfHeight + element.GetFrame().origin.y) * element.GetScaleValue().y + halfHeight);
+		}
+
+		[Fact]
+		public void RedesignMovesATappedItem()
+		{
+			SCTileMapScene scene = Scene();
+			SCGameObjectManager manager = SCGameObjectManager.Instance;
+			SCGameObject plant = Place(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3008, 112, 120);
+			CPoint onPlant = ScreenPointForTile(scene, CGeometry.CPointMake(112, 120));
+
+			// Each touch on the item as SCTileMapScene.HandleTouchBeginEvent/HandleTouchEndEvent pass it on.
+			manager.EnterRedesignMode();
+			for (int tap = 0; tap < 2; tap++)
+			{
+				manager.SetCurrentSelectedGameObject(manager.SelectAndGetObjectWithID(plant.GetObjectID()));
+				manager.HandleGameObjectTouchBegin(onPlant);
+				if (tap == 0)
+				{
+					manager.GameObjectTouchEndWithID((int)plant.GetObjectID());
+					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateRedesigning, plant.GetObjectDesignState());
+				}
+			}
+			Assert.True(manager.HandleGameObjectTouchMove(ScreenPointForTile(scene, CGeometry.CPointMake(115, 124))));
+			Assert.True(scene.ConfirmPlaceObject(out SCGameEntityTypes type, out uint entityId, out uint objectId));
+
+			Assert.Equal(CGeometry.CPointMake(115, 124), plant.GetTilePosition());
+			Assert.Equal((int)plant.GetObjectID(), SCObjectLayerManager.Instance.GetObjectIdForCoordinate(CGeometry.CPointMake(115, 124), SCGameObjectLayer.eGameObjectLayerObject, (uint)SCGameObjectRegion.eGameObjectRegionAll));
+			Assert.Equal(0, SCObjectLayerManager.Instance.GetObjectIdForCoordinate(CGeometry.CPointMake(112, 120), SCGameObjectLayer.eGameObjectLayerObject, (uint)SCGameObjectRegion.eGameObjectRegionAll));
 		}
 	}
 }

@@ -876,6 +876,7 @@ namespace StarChef
                             }
                         }
                     }
+                }
                     if (mCurrentObject != null)
                     {
                         SCGameEntity mCurrentObjectEntityRef = mCurrentObject.GetGameEntityRef();
@@ -950,7 +951,6 @@ namespace StarChef
                             }
                         }
                     }
-                }
             }
 
             // The previous object is always released here, whatever the state was.
