@@ -93,6 +93,7 @@ namespace Tests
 			SCSchemaManager.Instance.mBaseTileMap = null;
 			CTileMap map = SCSchemaManager.Instance.GetBaseTileMap();
 			Application.resourcesPath = resources;
+			Directory.Delete(Path.GetDirectoryName(dir), true);
 
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			// The element templates that the inspector gives the animation holder.
@@ -141,9 +142,8 @@ namespace Tests
 
 			SCGameEntityManager.Instance.InitFromJSON(new List<object>
 			{
-				Entity(1004, 1, "{2,2}", 0), Entity(3001, 1, "{2,2}", 1), Entity(3002, 2, "{2,2}", 12), Entity(3003, 3, "{1,1}", 1),
-				Entity(3008, 8, "{1,1}", 1), Entity(3009, 9, "{1,1}", 12), Entity(3010, 10, "{1,1}", 12), Entity(4001, 1, "{2,2}", 1),
-				Entity(6009, 1, "{1,1}", 0), Entity(6010, 2, "{1,1}", 0)
+				Entity(1004, 1, "{2,2}", 0), Entity(3002, 2, "{1,1}", 12), Entity(3008, 8, "{1,1}", 1), Entity(3009, 9, "{1,1}", 12),
+				Entity(4001, 1, "{2,2}", 1), Entity(6009, 1, "{1,1}", 0), Entity(6010, 2, "{1,1}", 0)
 			});
 			SCObjectLayerManager.Instance.DeleteInstance();
 			SCTerrainUnlockManager.Instance.DeleteInstance();
@@ -181,6 +181,21 @@ namespace Tests
 			manager.SetCurrentSelectedGameObject(manager.SelectAndGetObjectWithID(objectId));
 			scene.FlipGameObject();
 			Assert.True(plant.GetIsObjectFlipped());
+		}
+
+		[Fact]
+		public void TakenTilesAndLockedLandRefuseItems()
+		{
+			Scene();
+			SCGameObjectManager manager = SCGameObjectManager.Instance;
+			Place(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004, 100, 95);
+			Assert.False(manager.PlaceGameObject(manager.GetNewTiledGameObject(CGeometry.CPointMake(101, 95), SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004), true));
+			Assert.False(manager.PlaceGameObject(manager.GetNewTiledGameObject(CGeometry.CPointMake(100, 110), SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004), true));
+
+			SCGameObject plant = manager.GetNewTiledGameObject(CGeometry.CPointMake(140, 140), SCGameEntityTypes.eSCGameEntityTypeDecorative, 3008);
+			Assert.False(manager.PlaceGameObject(plant, true));
+			SCTerrainUnlockManager.Instance.AddUnlockedTerrainGroupID(7);
+			Assert.True(manager.PlaceGameObject(plant, true));
 		}
 
 		[Fact]
