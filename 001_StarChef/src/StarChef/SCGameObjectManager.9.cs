@@ -26,8 +26,8 @@ namespace StarChef
                 }
             }
                 
-            // Whether a line cook spawns depends on the number of available stoves, the count of
-            // that line cook and whether that character is in academy training.
+            // Whether a line cook spawns depends on the number of available stoves, whether that
+            // line cook is already there and whether that character is in academy training.
             if (availableStoveCount >= 1 && maleLineCooksCount == 0 && !SCAcademyManager.Instance().IsTraningCharacterWithEntityId(6010))
             {
                 SCLineCookManager.Instance.SpawnNewLineCook(SCActorSubTypes.eSCActorTypeMaleLineCook);
