@@ -149,6 +149,7 @@ namespace Tests
 			SCTerrainUnlockManager.Instance.DeleteInstance();
 			SCGameObjectManager.Instance.DeleteInstance();
 			SCLineCookManager.Instance.DeleteInstance();
+			SCGameStateManager.Instance.DeleteInstance();
 			// The queue's own reset clears the waiting messages; one empty dispatch moves the fresh ones over to clear them too.
 			SCMessageDispatcher.Instance().SetCanDispatchMessage(true);
 			SCMessageDispatcher.Instance().ClearMessageDispatcherQueue();
