@@ -178,7 +178,7 @@ namespace Tests
 			Assert.Equal((int)objectId, SCObjectLayerManager.Instance.GetObjectIdForCoordinate(plant.GetTilePosition(), SCGameObjectLayer.eGameObjectLayerObject, (uint)SCGameObjectRegion.eGameObjectRegionAll));
 
 			// Redesign: a tap selects it and the flip button turns it.
-			manager.EnterRedesignMode();
+			scene.StartReordering();
 			manager.SetCurrentSelectedGameObject(manager.SelectAndGetObjectWithID(objectId));
 			scene.FlipGameObject();
 			Assert.True(plant.GetIsObjectFlipped());
@@ -342,7 +342,7 @@ namespace Tests
 			CPoint onPlant = ScreenPointForTile(scene, CGeometry.CPointMake(112, 120));
 
 			// Each touch on the item as SCTileMapScene.HandleTouchBeginEvent/HandleTouchEndEvent pass it on.
-			manager.EnterRedesignMode();
+			scene.StartReordering();
 			for (int tap = 0; tap < 2; tap++)
 			{
 				manager.SetCurrentSelectedGameObject(manager.SelectAndGetObjectWithID(plant.GetObjectID()));
