@@ -15,7 +15,7 @@ namespace StarChef
 	
 	/// <summary>
 	/// All is 3, the region that the wall and floor lookups ask for; the bottom region (pillars)
-	/// is 4, the region that the placement and replacement rules give the pillar's.
+	/// is 4, the region that the placement and replacement rules treat as the pillar's.
 	/// </summary>
 	public enum SCGameObjectRegion
 	{
