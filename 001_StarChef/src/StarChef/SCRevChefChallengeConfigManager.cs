@@ -576,13 +576,13 @@ namespace StarChef
             bool shouldUseSecondaryReward = false;
             if (mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 
                 // check whether the event uses secondary rewards
-                if (eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc || 
-                    eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades)
+                if (eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc || 
+                    eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades)
                 {
-                    // Workshop rewards are gated by the workshop entity.
+                    // Academy rewards are gated by the academy building entity.
                     SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity (10187u);
                     if (gameEntity != null)
                     {
@@ -595,10 +595,10 @@ namespace StarChef
                         }
                     }
                 }
-                else if (eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeAcademyPerDisc || 
-                         eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeFreeAcademyUpgrades)
+                else if (eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeWorkshopPerDisc || 
+                         eventInfo.mFinalRewardType == (int)SCChefChallengeFinalRewardType.eRewardTypeFreeWorkshopUpgrades)
                 {
-                    // Academy rewards are gated by the academy entity.
+                    // Workshop rewards are gated by the workshop building entity.
                     SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity (10190u);
                     if (gameEntity != null)
                     {
@@ -623,7 +623,7 @@ namespace StarChef
             int eventTargetedUser = 0;
             if (mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 eventTargetedUser = eventInfo.mTargetUser;
             }
             
@@ -638,7 +638,7 @@ namespace StarChef
             double eventEntryStartDate = 0;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 eventEntryStartDate = eventInfo.mEventEntryStartDate;
             }
             
@@ -650,7 +650,7 @@ namespace StarChef
             double eventEntryEndDate = 0;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 eventEntryEndDate = eventInfo.mEventEntryEndDate;
             }
             
@@ -665,7 +665,7 @@ namespace StarChef
             double eventEntryPrevDate = 0;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 eventEntryPrevDate = eventInfo.mEventEntryPreviewDate;
             }
             
@@ -677,7 +677,7 @@ namespace StarChef
             int eventDurationInDays = 0;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 eventDurationInDays = eventInfo.mEventDurationInDays;
             }
             
@@ -693,7 +693,7 @@ namespace StarChef
             string eventKey = string.Empty;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 eventKey = eventInfo.mEventKey;
             }
             
@@ -705,7 +705,7 @@ namespace StarChef
             int extentedRewardDuration = 0;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 extentedRewardDuration = eventInfo.mExtentedRewardDuration;
             }
             
@@ -721,7 +721,7 @@ namespace StarChef
             int finalRewardType = 0;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
 
                 finalRewardType = eventInfo.mFinalRewardType;
                 if(inShouldUseSecondaryReward == true)
@@ -738,7 +738,7 @@ namespace StarChef
             bool shouldTerminateEvent = false;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 shouldTerminateEvent = eventInfo.mShouldTerminateEvent;
             }
             
@@ -754,7 +754,7 @@ namespace StarChef
             SCChefChallengeTerminationRewardType terminationRewardType = SCChefChallengeTerminationRewardType.eRewardTypeNone;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 terminationRewardType = eventInfo.mTerminationRewardType;
             }
             
@@ -766,7 +766,7 @@ namespace StarChef
             int terminationRewardCount = 0;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 terminationRewardCount = eventInfo.mTerminationRewardCount;
             }
             
@@ -783,7 +783,7 @@ namespace StarChef
             uint currentLevelNumber = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 List<SCChefChallengeFinalRewardLevelInfo> finalRewardLevelInfoList = eventInfo.mFinalRewardLevelInfoList;
                 if(inShouldUseSecondaryReward == true)
                     finalRewardLevelInfoList = eventInfo.mSecondaryRewardLevelInfoList;
@@ -816,7 +816,7 @@ namespace StarChef
             uint currentLevelNumber = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 List<SCChefChallengeFinalRewardLevelInfo> finalRewardLevelInfoList = eventInfo.mFinalRewardLevelInfoList;
                 if(inShouldUseSecondaryReward == true)
                     finalRewardLevelInfoList = eventInfo.mSecondaryRewardLevelInfoList;
@@ -847,7 +847,7 @@ namespace StarChef
             uint currentLevelNumber = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 List<SCChefChallengeFinalRewardLevelInfo> finalRewardLevelInfoList = eventInfo.mFinalRewardLevelInfoList;
                 if(inShouldUseSecondaryReward == true)
                     finalRewardLevelInfoList = eventInfo.mSecondaryRewardLevelInfoList;
@@ -874,7 +874,7 @@ namespace StarChef
             int chefHatEquivalentToKey = 0;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 chefHatEquivalentToKey = eventInfo.mChefHatEquivalentToKey;
             }
             
@@ -886,7 +886,7 @@ namespace StarChef
             int cashEquivalentToKey = 0;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 cashEquivalentToKey = eventInfo.mCashEquivalentToKey;
             }
             
@@ -903,7 +903,7 @@ namespace StarChef
             int cookTimeReductionPercent = 0;
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 List<SCChefChallengeReduceCookGrowTimeInfo> cookGrowTimeInfoList = eventInfo.mReduceCookGrowTimeInfoList;
                 for(int index = 0; index < cookGrowTimeInfoList.Count; index++)
                 {
@@ -929,7 +929,7 @@ namespace StarChef
             SCChefChallengeDailyGoalLevelInfo levelInfo = new SCChefChallengeDailyGoalLevelInfo();
             if(mEventInfoMap.Contains(inEventId))
             {
-                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [inEventId];
+                SCChefChallengeEventInfo eventInfo = (SCChefChallengeEventInfo) mEventInfoMap [(object)inEventId];
                 OrderedDictionary dailyGoalLevelInfoMap = eventInfo.mDailyGoalLevelInfoMap;
                 // Unlike the reward getters, this reads GetCurrentUserLevelNumber rather than
                 // GetCurrentLevelNumber.

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using Neuron;
+using StarChef;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// Timed events: the chef challenge (J22), the daily calendar (J23), daily challenge goals and seasonal events (J24)
+	// and the community event (J26), fed with config in the JSON shape SCGameConfigManager hands the config managers.
+	public class EventsTests
+	{
+		const double Day = 86400;
+
+		static Dictionary<string, object> D(params object[] inPairs)
+		{
+			Dictionary<string, object> dict = new Dictionary<string, object>();
+			for (int i = 0; i < inPairs.Length; i += 2)
+				dict[(string)inPairs[i]] = inPairs[i + 1];
+			return dict;
+		}
+
+		static List<object> L(params object[] inItems)
+		{
+			return new List<object>(inItems);
+		}
+
+		static double Now()
+		{
+			return SCGameTimeManager.Instance().GetCurrentTime();
+		}
+
+		// A fresh level-1 profile and catalogue, with the game's one scene holding its UI scene (without its
+		// prefab-wired controls), as the managers reach it through SCUserInterfaceManager.
+		static void NewGame(params object[] inEntities)
+		{
+			PlayerLoop.Reset();
+			SCUserDetailsManager.Instance.DeleteInstance();
+			SCGameVariablesConfigManager.Instance().InitFromJSON(D());
+			SCGameEntityManager.Instance.InitFromJSON(L(inEntities));
+			SCTutorialManager.Instance().InitFromJSON(L());
+			SCTutorialManager.Instance().LoadTutorialsInfoFromJSONObject(D("completed_tuts", L(381L, 385L)));
+			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
+			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
+			scenes.Add(new GameObject().AddComponent<CRenderElement>());
+			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
+			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
+		}
+
+		// J22: an event in its entry window is set up (as the building tap of its intro tutorial does) with one crop goal a
+		// day; handing in the crops completes the day, earns its key and, on the last day, unlocks the final reward;
+		// collecting it starts the reward cycle with the configured reward type.
+		[Fact]
+		public void ChefChallengeDayGoalsEarnKeysAndUnlockTheFinalReward()
+		{
+			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L));
+			SCRevChefChallengeEventManager events = SCRevChefChallengeEventManager.Instance();
+			events.DeleteInstance();
+			SCRevChefChallengeConfigManager.Instance().InitFromJSON(D("chf_chall_evnt", L(D("id", 7L, "strt_dat", Now() - Day, "end_dat", Now() + Day,
+				"prev_dat", Now() - 2 * Day, "dura", 1L, "trgt_usr", 1L, "fnl_rwd_typ", 3L, "lvl_info", L(D("lvl_no", 1L, "no_of_recp_gols", 0L, "no_of_crp_gols", 1L, "diff_lvl", 1L))))));
+			Assert.True(events.HasAnyChefChallengeEvent());
+
+			events.SetupChefChallengeEvent();
+			Assert.Equal(SCChefChallengeEventState.eStateRunningEvent, events.GetChefChallengeState());
+			Assert.Equal(1, events.GetChefChallengeDailyGoalItemCount());
+			Assert.Equal(4001, events.GetChefChallengeGoalIdAtIndex(0));
+
+			events.SetHasCompletedChefChallengeGoalItemAtIndex(0, true);
+			new GameObject().AddComponent<RevChefChallengeGoalScene>().CheckAllGoalsAcheived();
+			Assert.Equal(1, events.GetCollectedKeyCount());
+			Assert.True(events.CheckGoalCompletedForCurrDay());
+			events.CheckForEndOfEvent();
+			Assert.Equal(SCChefChallengeEventState.eStateRewardUnlocking, events.GetChefChallengeState());
+
+			events.ChefChallengeEventCompletedSuccessfully();
+			Assert.Equal(SCChefChallengeEventState.eStateGeneratingReward, events.GetChefChallengeState());
+			Assert.True(SCUserDetailsManager.Instance.HasShownChefChallengeEventWithId(7));
+			Assert.Equal("reward_xp", events.GetRewardItemName());
+		}
+	}
+}
