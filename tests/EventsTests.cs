@@ -45,6 +45,18 @@ namespace Tests
 			scenes.Add(new GameObject().AddComponent<CRenderElement>());
 			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
 			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
+			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
+			GameObject canvas = new GameObject("Canvas");
+			canvas.AddComponent<Canvas>();
+			UserInterfaceScene ui = new GameObject().AddComponent<UserInterfaceScene>();
+			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = ui;
+			SCUserInterfaceManager.Instance().GetUserInterfaceScene().mInterfaceScene = ui;
+		}
+
+		// A dialog the UI scene finds already loaded, so it is shown again rather than built from its prefab.
+		static void Loaded<T>(int inTag) where T : DialogScene
+		{
+			SceneHandler.Instance().AddScene(inTag, new GameObject().AddComponent<T>());
 		}
 
 		// J22: an event in its entry window is set up (as the building tap of its intro tutorial does) with one crop goal a
@@ -76,6 +88,37 @@ namespace Tests
 			Assert.Equal(SCChefChallengeEventState.eStateGeneratingReward, events.GetChefChallengeState());
 			Assert.True(SCUserDetailsManager.Instance.HasShownChefChallengeEventWithId(7));
 			Assert.Equal("reward_xp", events.GetRewardItemName());
+		}
+	
+		// J23: a calendar event in its entry window is set up (as the HUD check does on launch) with its days, day one's
+		// crop goal and chef-hat reward, and the mystery box of a reward day; handing in the goal's crops completes the
+		// day, which unlocks that day's box at the price of the hats earned so far plus the configured addition.
+		[Fact]
+		public void DailyCalendarDayGoalUnlocksTheRewardDaysBox()
+		{
+			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L));
+			Loaded<ChefsChallengeBriefScene>(ChefsChallengeBriefScene.ASSET_BUNDLE_ID);
+			SCDailyCalendarEventManager calendar = SCDailyCalendarEventManager.Instance;
+			calendar.DeleteInstance();
+			SCDailyCalendarEventConfigManager.Instance.InitFromJSON(D("cal_evnt", L(D("cal_evnt_id", 3L, "cal_evnt_trgt", 1L, "evnt_strt_dat", Now() - Day,
+				"evnt_end_dat", Now() + 5 * Day, "no_of_days", 3L, "redu_evnt_time", L(), "rewd_day_info", L(D("day", 1L, "type", 1L, "bund_lvl_inf", L(D("lvl_no", 1L, "bund_typ", 4L, "bund_size", 5L)))),
+				"cal_evnt_lvl_info", L(D("lvl_no", 1L, "no_of_recp_gols", 0L, "no_of_crp_gols", 1L, "min_cef_hat", 10L, "max_cef_hat", 30L, "cef_hat_ad_fac", 50L))))));
+			Assert.True(calendar.HasAnyDailyCalendarEvent());
+
+			calendar.SetupDailyCalendarEvent();
+			Assert.True(calendar.IsShowingAnyDailyCalendarEvent());
+			Assert.Equal(1, calendar.GetDailyCalendarGoalCount());
+			Assert.Equal(4001, calendar.GetDailyCalendarGoalIdAtIndex(0));
+			Assert.Equal(10, calendar.GetDailyCalendarChefHatRewardCountForDay(1));
+			Assert.Equal(1, calendar.GetDailyCalendarBlockToCollectCount());
+			Assert.Equal((int)SCDailyCalendarGoal.eSCDailyCalendarGoalLocked, calendar.GetDailyCalendarGoalStatusForDay(2));
+
+			calendar.AddToDailyCalendarGoalItemAddedCntAtIndex(0, calendar.GetDailyCalendarGoalItemRequiredCountAtIndex(0));
+			Assert.True(calendar.CheckAllGoalsCompleted());
+			calendar.SetDayGoalComplete();
+			Assert.True(calendar.CheckGoalCompletedForCurrDay());
+			Assert.Equal((int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateActive, calendar.GetDailyCalendarDecorOrMystryRewardState(0));
+			Assert.Equal(15, calendar.GetDailyCalendarDecorOrMystryRewardChefHatToSpend(0));
 		}
 	}
 }
