@@ -38,11 +38,12 @@ namespace Tests
 			SCUserDetailsManager.Instance.DeleteInstance();
 			SCGameVariablesConfigManager.Instance().InitFromJSON(D());
 			SCGameEntityManager.Instance.InitFromJSON(L(inEntities));
+			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 			SCTutorialManager.Instance().InitFromJSON(L());
-			SCTutorialManager.Instance().LoadTutorialsInfoFromJSONObject(D("completed_tuts", L(381L, 385L)));
+			SCTutorialManager.Instance().LoadTutorialsInfoFromJSONObject(D("completed_tuts", L(321L, 381L, 385L)));
 			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
 			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
-			scenes.Add(new GameObject().AddComponent<CRenderElement>());
+			scenes.Add(new GameObject().AddComponent<SCTileMapScene>().GetComponent<CRenderElement>());
 			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
 			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
@@ -119,6 +120,67 @@ namespace Tests
 			Assert.True(calendar.CheckGoalCompletedForCurrDay());
 			Assert.Equal((int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateActive, calendar.GetDailyCalendarDecorOrMystryRewardState(0));
 			Assert.Equal(15, calendar.GetDailyCalendarDecorOrMystryRewardChefHatToSpend(0));
+		}
+	
+		// J24: a daily challenge in its time window is offered; taking part (what its participate dialog does) builds its
+		// harvest goal for the player's level with the configured count; handing in the crops completes it, and the
+		// reward is the configured share of the items' sale value; a reload of the saved state keeps the progress.
+		[Fact]
+		public void DailyChallengeGoalIsBuiltRewardedAndKeptAcrossASave()
+		{
+			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L, "max_sale_price", 30L));
+			SCDailyChallengeGoalManager challenges = SCDailyChallengeGoalManager.Instance;
+			challenges.ClearDailyChallengeGoalDetailList();
+			SCDailyChallengeGoalConfigManager.Instance.InitFromJSON(D("daily_challenge_info", L(D("challenge_id", 41L, "challenge_dur", 3600L, "no_of_goal", 1L,
+				"coin_rwd_per", 50L, "xp_factor", 10L, "daily_challenge_goal_info", L(D("daily_challenge_lvl_info", L(D("lvl", 1L, "typ", 2L, "cnt", 5L, "lst", L(4001L))))))),
+				"daily_challenge_time", L(D("challenge_id", 41L, "start_tim", (long)Now() - 600, "end_tim", (long)(Now() + Day)))));
+			Assert.Equal(41, challenges.GetPresentDailyChallengeGoalId());
+
+			challenges.GenerateDailyChallengeGoalDetails(41);
+			Assert.Equal(4001, challenges.GetGoalItemForEventIdAtIndex(41, 0));
+			Assert.Equal(5, challenges.GetGoalItemReqCntForEventIdAtIndex(41, 0));
+			Assert.False(challenges.CheckAllGoalsCompletedForEventId(41));
+			challenges.AddToGoalItemAddedCntForEventIdAtIndex(41, 0, 5);
+			Assert.True(challenges.CheckAllGoalsCompletedForEventId(41));
+			Assert.Equal(75, challenges.CalculateCoinValue(41));
+
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			challenges.SaveDailyChallengeGoalDetailsToJSONWriter(saved, false, 0);
+			challenges.ClearDailyChallengeGoalDetailList();
+			challenges.LoadSavedDailyChallengeGoalDetails((Dictionary<string, object>)SCUtilities.Deserialize(SCUtilities.Serialize(saved)));
+			Assert.Equal(5, challenges.GetGoalItemAddedCntForEventIdAtIndex(41, 0));
+			Assert.True(challenges.CheckAllGoalsCompletedForEventId(41));
+		}
+
+		// J26: with an active community event the player qualifies for, the check asks the server for the event; its
+		// answer makes the player a participant who can contribute; contributions past the eligibility goal put the
+		// player in the global event, and the sync answer that confirms the same count clears the unsynced mark.
+		[Fact]
+		public void CommunityEventAnswerJoinsThePlayerAndTheSyncAnswerConfirmsContributions()
+		{
+			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L));
+			SCCommunityEventManager.DeleteInstance();
+			SCCommunityEventManager community = SCCommunityEventManager.Instance();
+			SCCommunityEventConfigManager.Instance.LoadFromJson(D("es", L(D("id", 5L, "t_t", 2L, "t", 1L, "l", 1L, "si_id", 4001L, "si_c", 100L,
+				"s_t", Now() - 3600, "n_p_e_t", Now() + Day, "e_t", Now() + 2 * Day, "e_gs", L(D("l", 1L, "c", 10L))))));
+			Assert.True(community.IsEventConfigActive(SCCommunityEventConfigManager.Instance.GetCommunityEventConfigWithId(5)));
+			Assert.False(community.IsParticipatingInCommunityEvent());
+
+			community.CheckAndGenerateEvent();
+			community.RequestDidComplete(D("message_type", 173L, "message_data", D("status", 301L, "ei", D("id", 5L, "s", 1L, "s_c", 40L))));
+			SCCommunityEventInfo info = community.GetCommunityEventInfo();
+			Assert.True(community.IsParticipatingInCommunityEvent());
+			Assert.True(info.CanContribute());
+			Assert.Equal(40, info.GetSinkCount());
+			Assert.False(info.IsPlayerEligibleForGlobalEvent());
+
+			info.GetPlayerInfo().SetSinkCount(12);
+			info.SetNeedsToSyncServer(true);
+			Assert.True(info.IsPlayerEligibleForGlobalEvent());
+			community.RequestDidComplete(D("message_type", 175L, "message_data", D("status", 301L, "ei", D("pi", D("s_c", 11L)))));
+			Assert.True(info.NeedsToSyncServer());
+			community.RequestDidComplete(D("message_type", 175L, "message_data", D("status", 301L, "ei", D("pi", D("s_c", 12L)))));
+			Assert.False(info.NeedsToSyncServer());
 		}
 	}
 }
