@@ -36,6 +36,7 @@ namespace Tests
 		{
 			PlayerLoop.Reset();
 			SCUserDetailsManager.Instance.DeleteInstance();
+			SCGameStateManager.Instance.DeleteInstance();
 			SCGameVariablesConfigManager.Instance().InitFromJSON(D());
 			SCGameEntityManager.Instance.InitFromJSON(L(inEntities));
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
@@ -181,6 +182,27 @@ namespace Tests
 			Assert.True(info.NeedsToSyncServer());
 			community.RequestDidComplete(D("message_type", 175L, "message_data", D("status", 301L, "ei", D("pi", D("s_c", 12L)))));
 			Assert.False(info.NeedsToSyncServer());
+		}
+	
+		// J24: a recipe goal's configured count is a cooking time, turned into the cooks of the chosen recipe that fit
+		// it (capped at 6); the next challenge built from the same config asks the same again.
+		[Fact]
+		public void EveryDailyChallengeTurnsItsCookingTimeIntoCooks()
+		{
+			NewGame(D("id", 7001L, "sub_type", 1L, "unlock_at_level", 1L, "build_time", 900L), D("id", 7002L, "sub_type", 1L, "unlock_at_level", 1L, "build_time", 900L));
+			SCUserDetailsManager.Instance.SetCurrentLevelNumber(3);
+			SCGameStateManager.Instance.AddToCookedOnceRecipes(7001);
+			SCGameStateManager.Instance.AddToCookedOnceRecipes(7002);
+			SCDailyChallengeGoalManager challenges = SCDailyChallengeGoalManager.Instance;
+			SCDailyChallengeGoalConfigManager.Instance.InitFromJSON(D("daily_challenge_info", L(D("challenge_id", 42L, "no_of_goal", 1L,
+				"daily_challenge_goal_info", L(D("daily_challenge_lvl_info", L(D("lvl", 1L, "offset", 5L, "typ", 1L, "cnt", 3600L))))))));
+
+			for (int i = 0; i < 2; i++)
+			{
+				challenges.ClearDailyChallengeGoalDetailList();
+				challenges.GenerateDailyChallengeGoalDetails(42);
+				Assert.Equal(4, challenges.GetGoalItemReqCntForEventIdAtIndex(42, 0));
+			}
 		}
 	}
 }

@@ -137,6 +137,7 @@ public class SCDailyChallengeGoalManager{
                 eventGoalItemInfo.mGoalType = eventGoalLevelInfo.mGoalType;
                 
                 int iCurrentUserLevel = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
+                int iGoalCount = eventGoalLevelInfo.mCount;
                 List<int> currentGoalLevelItemList = new List<int>();
                 if(eventGoalLevelInfo.mGoalType == 1)
                 {
@@ -157,18 +158,17 @@ public class SCDailyChallengeGoalManager{
                             int iRecipeBuildTime = 0;
                             int iActualRecipeCountNeeded;
                             iRecipeBuildTime = entity.GetBuildTime();
-                            // Integer division by the recipe build time rounds down, and the
-                            // result is written back into the config's level info, so each loop
-                            // pass divides the already reduced count again. For example, a count
-                            // of 3600 with a build time of 600 gives 6. A build time of 0 throws
+                            // Integer division of the configured count (a cooking time) by the
+                            // recipe build time rounds down. For example, a count of 3600 with a
+                            // build time of 600 gives 6. A build time of 0 throws
                             // DivideByZeroException.
                             iActualRecipeCountNeeded = eventGoalLevelInfo.mCount / iRecipeBuildTime;
-                            eventGoalLevelInfo.mCount = iActualRecipeCountNeeded;
+                            iGoalCount = iActualRecipeCountNeeded;
 
                             // Caps the required recipe count at 6 after the division. The count is
                             // only clamped from above, so it can still end up 0.
-                            if (eventGoalLevelInfo.mCount > 6){
-                                eventGoalLevelInfo.mCount = 6;
+                            if (iGoalCount > 6){
+                                iGoalCount = 6;
                             }
                         }
                     }
@@ -219,7 +219,7 @@ public class SCDailyChallengeGoalManager{
                 
                 // If no branch picked an item, mGoalItemId stays 0 but the goal is still added
                 // with its required count.
-                eventGoalItemInfo.mGoalItemReqCount = eventGoalLevelInfo.mCount;
+                eventGoalItemInfo.mGoalItemReqCount = iGoalCount;
                 eventGoalItemInfo.mGoalItemAddCount = 0;
                 
                 goalDetail.mEventGoalItemList.Add(eventGoalItemInfo);
