@@ -61,6 +61,31 @@ namespace Tests
 			SceneHandler.Instance().AddScene(inTag, new GameObject().AddComponent<T>());
 		}
 
+		static Dictionary<string, object> Crop(long inId)
+		{
+			return D("id", inId, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L);
+		}
+
+		// A chef challenge event (target: every player) in its entry window since an hour, with one crop goal a day.
+		static Dictionary<string, object> ChefEvent(long inId, long inDays, params object[] inMore)
+		{
+			Dictionary<string, object> info = D("id", inId, "strt_dat", Now() - 3600, "end_dat", Now() + 5 * Day, "prev_dat", Now() - Day, "dura", inDays,
+				"trgt_usr", 1L, "lvl_info", L(D("lvl_no", 1L, "no_of_recp_gols", 0L, "no_of_crp_gols", 1L, "diff_lvl", 1L)));
+			for (int i = 0; i < inMore.Length; i += 2)
+				info[(string)inMore[i]] = inMore[i + 1];
+			return info;
+		}
+
+		static SCRevChefChallengeEventManager ChefChallenge(params object[] inEvents)
+		{
+			SCRevChefChallengeEventManager events = SCRevChefChallengeEventManager.Instance();
+			events.DeleteInstance();
+			events.ClearGoalRelatedDetails();
+			SCRevChefChallengeConfigManager.Instance().InitFromJSON(D("chf_chall_evnt", L(inEvents)));
+			SCUserDetailsManager.Instance.SetCanShowRevChefChallengeIntroDialog(false);
+			return events;
+		}
+
 		// J22: an event in its entry window is set up (as the building tap of its intro tutorial does) with one crop goal a
 		// day; handing in the crops completes the day, earns its key and, on the last day, unlocks the final reward;
 		// collecting it starts the reward cycle with the configured reward type.
@@ -203,6 +228,94 @@ namespace Tests
 				challenges.GenerateDailyChallengeGoalDetails(42);
 				Assert.Equal(4, challenges.GetGoalItemReqCntForEventIdAtIndex(42, 0));
 			}
+		}
+	
+		// J22: the entry window wins over a preview listed before it, and an event already shown is passed over; an
+		// academy (workshop) final reward falls back to the secondary one while the academy (workshop) is locked.
+		[Fact]
+		public void ChefChallengeConfigPicksTheEventAndTheRewardThePlayerCanUse()
+		{
+			NewGame(D("id", 10187L, "sub_type", 1L, "unlock_at_level", 10L), D("id", 10190L, "sub_type", 1L, "unlock_at_level", 1L));
+			SCRevChefChallengeConfigManager config = SCRevChefChallengeConfigManager.Instance();
+			ChefChallenge(ChefEvent(1, 3, "prev_dat", Now() - 3600, "strt_dat", Now() + 3600), ChefEvent(2, 3, "fnl_rwd_typ", 1L, "snd_rwd_typ", 3L),
+				ChefEvent(3, 3, "fnl_rwd_typ", 11L, "snd_rwd_typ", 4L));
+
+			Assert.Equal(2, config.GetCurrentEventId());
+			Assert.True(config.ShouldUseSecondaryReward(2));
+			Assert.Equal(3, config.GetFinalRewardType(2, config.ShouldUseSecondaryReward(2)));
+			Assert.False(config.ShouldUseSecondaryReward(3));
+			Assert.Equal(11, config.GetFinalRewardType(3, config.ShouldUseSecondaryReward(3)));
+			SCUserDetailsManager.Instance.AddToCompletedChefChallengeEventId(2);
+			Assert.Equal(3, config.GetCurrentEventId());
+			SCUserDetailsManager.Instance.AddToCompletedChefChallengeEventId(3);
+			Assert.Equal(1, config.GetCurrentEventId());
+			Assert.True(config.IsPreviewPeriodOfChefChallengeEvent());
+			Assert.False(config.HasAnyChefChallengeEventToShow());
+		}
+
+		// J22: a day that ends with its goals undone is missed and the next day brings a goal other than yesterday's;
+		// the saved event comes back on that day with its statuses.
+		[Fact]
+		public void ChefChallengeMissedDayMovesOnToANewGoalAndIsSaved()
+		{
+			NewGame(Crop(4001), Crop(4002));
+			SCRevChefChallengeEventManager events = ChefChallenge(ChefEvent(71, 3));
+			events.SetupChefChallengeEvent();
+			int firstGoal = events.GetChefChallengeGoalIdAtIndex(0);
+			events.SetChefChallengeGoalStartTimeForDay(1, events.GetChefChallengeGoalStartTimeForDay(1) - Day);
+
+			events.CheckForRevChefChallengeEvent();
+			Assert.Equal(2, events.GetChefChallengeCurrentDayNumber());
+			Assert.Equal((int)SCChefChallengeDailyGoalStatus.eSCStatusFailed, events.GetChefChallengeGoalStatusForDay(1));
+			Assert.Equal((int)SCChefChallengeDailyGoalStatus.eSCStatusActive, events.GetChefChallengeGoalStatusForDay(2));
+			Assert.Equal(1, events.GetChefChallengeDailyGoalItemCount());
+			Assert.NotEqual(firstGoal, events.GetChefChallengeGoalIdAtIndex(0));
+
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			events.SaveChefChallengeEventDetailsToJSONWriter(saved, false, 0);
+			events.DeleteInstance();
+			events.LoadSavedChefChallengeEvent((Dictionary<string, object>)SCUtilities.Deserialize(SCUtilities.Serialize(saved)));
+			Assert.Equal(SCChefChallengeEventState.eStateRunningEvent, events.GetChefChallengeState());
+			Assert.Equal(2, events.GetChefChallengeCurrentDayNumber());
+			Assert.Equal((int)SCChefChallengeDailyGoalStatus.eSCStatusFailed, events.GetChefChallengeGoalStatusForDay(1));
+			Assert.NotEqual(firstGoal, events.GetChefChallengeGoalIdAtIndex(0));
+		}
+
+		// J22: an event the config terminates while it runs shows the terminated dialog and ends, never to be offered again.
+		[Fact]
+		public void ChefChallengeTerminatedByConfigEnds()
+		{
+			NewGame(Crop(4001));
+			Loaded<RevChefChallengeTerminatedDialog>(RevChefChallengeTerminatedDialog.ASSET_BUNDLE_ID);
+			SCRevChefChallengeEventManager events = ChefChallenge(ChefEvent(72, 3));
+			events.SetupChefChallengeEvent();
+			SCRevChefChallengeConfigManager.Instance().InitFromJSON(D("chf_chall_evnt", L(ChefEvent(72, 3, "shd_termi", true))));
+
+			events.CheckForRevChefChallengeEvent();
+			Assert.True(SceneHandler.Instance().GetDialogScene(RevChefChallengeTerminatedDialog.ASSET_BUNDLE_ID).gameObject.activeSelf);
+			Assert.Equal(SCChefChallengeEventState.eStateNotRunning, events.GetChefChallengeState());
+			Assert.False(events.IsShowingAnyChefChallengeEvent());
+			Assert.True(SCUserDetailsManager.Instance.HasShownChefChallengeEventWithId(72));
+		}
+
+		// J22: a counted final reward (free skips) is credited on claim and reloads once its uses are spent.
+		[Fact]
+		public void ChefChallengeCountedRewardReloadsWhenItsUsesAreSpent()
+		{
+			NewGame(Crop(4001));
+			SCRevChefChallengeEventManager events = ChefChallenge(ChefEvent(73, 1, "fnl_rwd_typ", 10L, "rwd_lvl_info", L(D("lvl_no", 1L, "fnl_rwd_freq", 1L, "fnl_rwd_amt", 2L))));
+			events.SetupChefChallengeEvent();
+			events.ChefChallengeEventCompletedSuccessfully();
+			Assert.False(events.IsEnabledRewardFreeSkipOrSpeedup());
+
+			events.CreditChefChallengeReward();
+			Assert.True(events.IsEnabledRewardFreeSkipOrSpeedup());
+			events.AddToFreeSkipOrSpeedupCount();
+			Assert.True(events.IsEnabledRewardFreeSkipOrSpeedup());
+			events.AddToFreeSkipOrSpeedupCount();
+			Assert.False(events.IsEnabledRewardFreeSkipOrSpeedup());
+			events.UpdateRevChefChallengeEvent();
+			Assert.Equal("reward_cook_speed", events.GetRewardItemName());
 		}
 	}
 }
