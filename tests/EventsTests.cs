@@ -117,6 +117,30 @@ namespace Tests
 			Assert.Equal("reward_xp", events.GetRewardItemName());
 		}
 	
+		// The calendar as a save from inDays days ago brings it back: its days started that much earlier.
+		static void CalendarDaysLater(int inDays)
+		{
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			SCDailyCalendarEventManager.Instance.SaveDailyCalendarEventDetailsToJSONWriter(saved, false, 0);
+			saved = (Dictionary<string, object>)SCUtilities.Deserialize(SCUtilities.Serialize(saved));
+			foreach (Dictionary<string, object> day in (List<object>)((Dictionary<string, object>)saved["dly_cal_det"])["dly_cal_day_inf_lst"])
+			{
+				day["day_str_tim"] = System.Convert.ToDouble(day["day_str_tim"]) - inDays * Day;
+				day["gl_str_tim"] = System.Convert.ToDouble(day["gl_str_tim"]) - inDays * Day;
+			}
+			SCDailyCalendarEventManager.Instance.LoadSavedDailyCalendarEventDetails(saved);
+		}
+
+		static SCDailyCalendarEventManager Calendar(long inId, long inDays, long inRewardDay)
+		{
+			SCDailyCalendarEventManager calendar = SCDailyCalendarEventManager.Instance;
+			calendar.DeleteInstance();
+			SCDailyCalendarEventConfigManager.Instance.InitFromJSON(D("cal_evnt", L(D("cal_evnt_id", inId, "cal_evnt_trgt", 1L, "evnt_strt_dat", Now() - Day,
+				"evnt_end_dat", Now() + 5 * Day, "no_of_days", inDays, "redu_evnt_time", L(), "rewd_day_info", L(D("day", inRewardDay, "type", 1L, "bund_lvl_inf", L(D("lvl_no", 1L, "bund_typ", 4L, "bund_size", 5L)))),
+				"cal_evnt_lvl_info", L(D("lvl_no", 1L, "no_of_recp_gols", 0L, "no_of_crp_gols", 1L, "min_cef_hat", 10L, "max_cef_hat", 30L, "cef_hat_ad_fac", 50L))))));
+			return calendar;
+		}
+
 		// J23: a calendar event in its entry window is set up (as the HUD check does on launch) with its days, day one's
 		// crop goal and chef-hat reward, and the mystery box of a reward day; handing in the goal's crops completes the
 		// day, which unlocks that day's box at the price of the hats earned so far plus the configured addition.
@@ -125,11 +149,7 @@ namespace Tests
 		{
 			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L));
 			Loaded<ChefsChallengeBriefScene>(ChefsChallengeBriefScene.ASSET_BUNDLE_ID);
-			SCDailyCalendarEventManager calendar = SCDailyCalendarEventManager.Instance;
-			calendar.DeleteInstance();
-			SCDailyCalendarEventConfigManager.Instance.InitFromJSON(D("cal_evnt", L(D("cal_evnt_id", 3L, "cal_evnt_trgt", 1L, "evnt_strt_dat", Now() - Day,
-				"evnt_end_dat", Now() + 5 * Day, "no_of_days", 3L, "redu_evnt_time", L(), "rewd_day_info", L(D("day", 1L, "type", 1L, "bund_lvl_inf", L(D("lvl_no", 1L, "bund_typ", 4L, "bund_size", 5L)))),
-				"cal_evnt_lvl_info", L(D("lvl_no", 1L, "no_of_recp_gols", 0L, "no_of_crp_gols", 1L, "min_cef_hat", 10L, "max_cef_hat", 30L, "cef_hat_ad_fac", 50L))))));
+			SCDailyCalendarEventManager calendar = Calendar(3, 3, 1);
 			Assert.True(calendar.HasAnyDailyCalendarEvent());
 
 			calendar.SetupDailyCalendarEvent();
@@ -316,6 +336,35 @@ namespace Tests
 			Assert.False(events.IsEnabledRewardFreeSkipOrSpeedup());
 			events.UpdateRevChefChallengeEvent();
 			Assert.Equal("reward_cook_speed", events.GetRewardItemName());
+		}
+	
+		// J23: days that pass without their goal fail (the day that was on) or go unattempted (the days skipped), a
+		// skipped reward day's box still unlocks, the day reached gets its goal; past the last day with a box not
+		// collected, the event fails.
+		[Fact]
+		public void DailyCalendarSkippedDaysFailAndTheEventEndsInFailure()
+		{
+			NewGame(Crop(4001));
+			Loaded<ChefsChallengeBriefScene>(ChefsChallengeBriefScene.ASSET_BUNDLE_ID);
+			Loaded<ChefChallengeFailureScene>(ChefChallengeFailureScene.ASSET_BUNDLE_ID);
+			SCDailyCalendarEventManager calendar = Calendar(31, 3, 2);
+			calendar.SetupDailyCalendarEvent();
+			SceneHandler.Instance().GetDialogScene(ChefChallengeFailureScene.ASSET_BUNDLE_ID).gameObject.SetActive(false);
+
+			CalendarDaysLater(2);
+			calendar.CheckForNewDay();
+			Assert.Equal(3, calendar.GetDailyCalendarDayNumber());
+			Assert.Equal((int)SCDailyCalendarGoal.eSCDailyCalendarGoalFailed, calendar.GetDailyCalendarGoalStatusForDay(1));
+			Assert.Equal((int)SCDailyCalendarGoal.eSCDailyCalendarGoalNotAttempted, calendar.GetDailyCalendarGoalStatusForDay(2));
+			Assert.Equal((int)SCDailyCalendarGoal.eSCDailyCalendarGoalActive, calendar.GetDailyCalendarGoalStatusForDay(3));
+			Assert.Equal(10, calendar.GetDailyCalendarChefHatRewardCountForDay(2));
+			Assert.Equal((int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateActive, calendar.GetDailyCalendarDecorOrMystryRewardState(0));
+			Assert.Equal(1, calendar.GetDailyCalendarGoalCount());
+			Assert.False(SceneHandler.Instance().GetDialogScene(ChefChallengeFailureScene.ASSET_BUNDLE_ID).gameObject.activeSelf);
+
+			CalendarDaysLater(1);
+			calendar.CheckForNewDay();
+			Assert.True(SceneHandler.Instance().GetDialogScene(ChefChallengeFailureScene.ASSET_BUNDLE_ID).gameObject.activeSelf);
 		}
 	}
 }
