@@ -198,22 +198,29 @@ namespace Tests
 			Assert.True(challenges.CheckAllGoalsCompletedForEventId(41));
 		}
 
+		// The player joins community event inId (target 100 items, 10 of the player's own for the global event) through
+		// the check the HUD makes and the server's answer to it.
+		static SCCommunityEventManager JoinCommunityEvent(long inId)
+		{
+			SCCommunityEventManager.DeleteInstance();
+			SCCommunityEventManager community = SCCommunityEventManager.Instance();
+			SCCommunityEventConfigManager.Instance.LoadFromJson(D("es", L(D("id", inId, "t_t", 2L, "t", 1L, "l", 1L, "si_id", 4001L, "si_c", 100L,
+				"s_t", Now() - 3600, "n_p_e_t", Now() + Day, "e_t", Now() + 2 * Day, "e_gs", L(D("l", 1L, "c", 10L))))));
+			Assert.True(community.IsEventConfigActive(SCCommunityEventConfigManager.Instance.GetCommunityEventConfigWithId((int)inId)));
+			Assert.False(community.IsParticipatingInCommunityEvent());
+			community.CheckAndGenerateEvent();
+			community.RequestDidComplete(D("message_type", 173L, "message_data", D("status", 301L, "ei", D("id", inId, "s", 1L, "s_c", 40L))));
+			return community;
+		}
+
 		// J26: with an active community event the player qualifies for, the check asks the server for the event; its
 		// answer makes the player a participant who can contribute; contributions past the eligibility goal put the
 		// player in the global event, and the sync answer that confirms the same count clears the unsynced mark.
 		[Fact]
 		public void CommunityEventAnswerJoinsThePlayerAndTheSyncAnswerConfirmsContributions()
 		{
-			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L));
-			SCCommunityEventManager.DeleteInstance();
-			SCCommunityEventManager community = SCCommunityEventManager.Instance();
-			SCCommunityEventConfigManager.Instance.LoadFromJson(D("es", L(D("id", 5L, "t_t", 2L, "t", 1L, "l", 1L, "si_id", 4001L, "si_c", 100L,
-				"s_t", Now() - 3600, "n_p_e_t", Now() + Day, "e_t", Now() + 2 * Day, "e_gs", L(D("l", 1L, "c", 10L))))));
-			Assert.True(community.IsEventConfigActive(SCCommunityEventConfigManager.Instance.GetCommunityEventConfigWithId(5)));
-			Assert.False(community.IsParticipatingInCommunityEvent());
-
-			community.CheckAndGenerateEvent();
-			community.RequestDidComplete(D("message_type", 173L, "message_data", D("status", 301L, "ei", D("id", 5L, "s", 1L, "s_c", 40L))));
+			NewGame(Crop(4001));
+			SCCommunityEventManager community = JoinCommunityEvent(5);
 			SCCommunityEventInfo info = community.GetCommunityEventInfo();
 			Assert.True(community.IsParticipatingInCommunityEvent());
 			Assert.True(info.CanContribute());
@@ -228,7 +235,35 @@ namespace Tests
 			community.RequestDidComplete(D("message_type", 175L, "message_data", D("status", 301L, "ei", D("pi", D("s_c", 12L)))));
 			Assert.False(info.NeedsToSyncServer());
 		}
-	
+
+		// J26: an answer about another event that is already ending is ignored; the joined event's status answers move it
+		// to ending (no more contributions, nothing to claim yet) and ended (a reward to claim); claiming when the
+		// community missed its target tells the eligible player so (the failure dialog, here already loaded) and closes
+		// the event.
+		[Fact]
+		public void CommunityEventEndsAndAMissedTargetFailsTheClaim()
+		{
+			NewGame(Crop(4001));
+			Loaded<CommunityEventFailureDialog>(15100);
+			typeof(SCTileMapScene).GetField("mIsGameLoadingCompleted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(SCUserInterfaceManager.Instance().GetGameScene(), true);
+			SCCommunityEventManager community = JoinCommunityEvent(8);
+			SCCommunityEventInfo info = community.GetCommunityEventInfo();
+			info.GetPlayerInfo().SetSinkCount(12);
+
+			community.RequestDidComplete(D("message_type", 173L, "message_data", D("status", 301L, "ei", D("id", 9L, "s", 2L))));
+			Assert.Equal(8, info.GetId());
+			community.RequestDidComplete(D("message_type", 174L, "message_data", D("status", 301L, "ei", D("id", 8L, "s", 2L, "s_c", 60L))));
+			Assert.False(info.CanContribute());
+			Assert.False(info.CanClaimReward());
+			community.RequestDidComplete(D("message_type", 174L, "message_data", D("status", 301L, "ei", D("id", 8L, "s", 3L))));
+			Assert.True(info.CanClaimReward());
+			Assert.False(info.CanClaimSuccessfulReward());
+
+			community.CheckAndRewardPlayer(inObject => { });
+			Assert.True(info.HasRewarded());
+			Assert.False(community.IsParticipatingInCommunityEvent());
+		}
+
 		// J24: a recipe goal's configured count is a cooking time, turned into the cooks of the chosen recipe that fit
 		// it (capped at 6); the next challenge built from the same config asks the same again.
 		[Fact]
