@@ -401,5 +401,18 @@ namespace Tests
 			calendar.CheckForNewDay();
 			Assert.True(SceneHandler.Instance().GetDialogScene(ChefChallengeFailureScene.ASSET_BUNDLE_ID).gameObject.activeSelf);
 		}
+	
+		// J22: the server's answer to the friends' progress request (its reply carries the request's number, as the
+		// daily calendar reads the same message) stores each friend's day; a failed status stores nothing.
+		[Fact]
+		public void ChefChallengeStoresTheFriendsProgressAnswer()
+		{
+			SCRevChefChallengeEventManager events = SCRevChefChallengeEventManager.Instance();
+			events.GetFbFriendsProgress().Clear();
+			events.ChefChallengeEventRequestDidComplete(D("message_type", 167L, "message_data", D("status", 302L, "progress", L(D("fbid", "f1", "day", 3L)))));
+			Assert.Empty(events.GetFbFriendsProgress());
+			events.ChefChallengeEventRequestDidComplete(D("message_type", 167L, "message_data", D("status", 301L, "progress", L(D("fbid", "f1", "day", 3L)))));
+			Assert.Equal(3, events.GetFbFriendsProgress()["f1"]);
+		}
 	}
 }
