@@ -79,16 +79,6 @@ namespace StarChef
 	};
 
 	/// <summary>
-	/// Truck states kept by SCCateringOrderManager (GetStateOfTruckWithId). A truck with no state
-	/// yet reads 0 and opens its order scene; a complete or closed one does not.
-	/// </summary>
-	public enum CateringStates
-	{
-		Complete = 1,
-		Closed = 2,
-	};
-
-	/// <summary>
 	/// Entity ids of terrain objects that need their own preview offset. The hedge maze is not
 	/// among the ids in SCGameEntityId; 0 is no entity's id.
 	/// </summary>

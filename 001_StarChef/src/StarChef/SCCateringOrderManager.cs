@@ -1252,12 +1252,11 @@ namespace StarChef
 			// The category key must exist in the event's recipe list, or the indexer throws.
 			if(eventList.Count > 0 && eventList[inEventCategory].Count > 0)
 			{
-				recipeArr = eventList[inEventCategory];
+				recipeArr = new List<int>(eventList[inEventCategory]);
 				
 				unlockedArr = RemoveLockedRecipes(recipeArr);
 				
-				// recipeArr is the config's own list, so clearing and refilling it rewrites the
-				// shared list with only unlocked recipes.
+				// recipeArr is a copy, so the config keeps the recipes still locked for later orders.
 				recipeArr.Clear();
 				recipeArr.AddRange(unlockedArr);
 				if(recipeArr.Count > 0)

@@ -329,9 +329,9 @@ namespace StarChef
 							}
 							SCVehicle vehicle = (SCVehicle)mCurrentObject;
 							int stateOfTruck = SCCateringOrderManager.Instance.GetStateOfTruckWithId(cateringTruckID);
-							// The order scene opens only for a parked truck whose catering is
-							// neither complete nor closed.
-							if (vehicle.IsParkOn()  && stateOfTruck != (int)CateringStates.Complete && stateOfTruck != (int)CateringStates.Closed) {
+							// The order scene opens only for a parked truck that is neither back
+							// home nor on its way.
+							if (vehicle.IsParkOn()  && stateOfTruck != (int)SCCateringTruckState.eCateringTruckStateHome && stateOfTruck != (int)SCCateringTruckState.eCateringTruckStateMoving) {
 								CPoint tilePoint = mCurrentObject.GetTilePosition();
 								CSize dim = ((SCTiledGameEntity)gameEntity).GetDimension();
 								tilePoint.x -= (dim.width / 2);
