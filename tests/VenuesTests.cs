@@ -50,8 +50,9 @@ namespace Tests
 		}
 
 		// The game's one scene as SCMainScene joins it: the tile-map scene, then the UI scene, with the canvas and its
-		// dialog handler; each map layer gets its element, and the player is at home.
-		static void Scene()
+		// dialog handler (holding the prefabs of the given dialogs); each map layer gets its element, and the player is
+		// at home.
+		static void Scene(params Type[] inDialogs)
 		{
 			PlayerLoop.Reset();
 			Application.resourcesPath = MapFolder();
@@ -60,8 +61,25 @@ namespace Tests
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
 			GameObject canvas = new GameObject("Canvas");
+			canvas.SetActive(false);
 			canvas.AddComponent<Canvas>();
-			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
+			SceneHandler handler = canvas.AddComponent<SceneHandler>();
+			handler.mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
+			GameObject topMenu = Prefab(typeof(TopMenu));
+			topMenu.SetActive(true);
+			handler.mTopMenu = topMenu.GetComponent<TopMenu>();
+			handler.mNeighbourMenuHud = new GameObject().AddComponent<NeighbourMenuHud>();
+			handler.mScenePrefabsList = new List<GameObject>();
+			foreach (Type dialog in inDialogs) handler.mScenePrefabsList.Add(Prefab(dialog));
+			canvas.SetActive(true);
+			new GameObject("Device").AddComponent<SCDeviceManager>();
+			new GameObject("Snap").AddComponent<Camera>().gameObject.AddComponent<RenderTextureHelper>();
+			GameObject holder = new GameObject("AnimationHolder");
+			holder.SetActive(false);
+			GameObject stored = new GameObject("RenderElement");
+			new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
+			holder.AddComponent<SCUnityAnimationController>().m_StoredRenderElement = stored;
+			holder.SetActive(true);
 			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
 			SCTileMapScene tileMapScene = new GameObject().AddComponent<SCTileMapScene>();
 			tileMapScene.BuildUIFromSchema(string.Empty);
@@ -82,11 +100,30 @@ namespace Tests
 			SCObjectLayerManager.Instance.DeleteInstance();
 			SCTerrainUnlockManager.Instance.DeleteInstance();
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
+			PlayerLoop.RunFrame();
 		}
 
-		static void Fresh(string inVariables, string inEntities)
+		// A dialog's prefab as the scene handler holds it: the dialog with a fresh child object for each control field.
+		static GameObject Prefab(Type inDialog)
 		{
-			Scene();
+			GameObject prefab = new GameObject(inDialog.Name);
+			prefab.SetActive(false);
+			Component dialog = prefab.AddComponent(inDialog);
+			foreach (FieldInfo field in inDialog.GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				if (field.GetValue(dialog) == null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
+				{
+					GameObject child = new GameObject(field.Name);
+					child.transform.SetParent(prefab.transform);
+					field.SetValue(dialog, field.FieldType == typeof(GameObject) ? child : (object)child.AddComponent(field.FieldType));
+				}
+			}
+			return prefab;
+		}
+
+		static void Fresh(string inVariables, string inEntities, params Type[] inDialogs)
+		{
+			Scene(inDialogs);
 			SCUserDetailsManager.Instance.DeleteInstance();
 			SCGameStateManager.Instance.DeleteInstance();
 			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>(inVariables));
@@ -161,10 +198,61 @@ namespace Tests
 			Assert.Equal("picnic", Cat("GetCateringOrderEventNameForTruckId", 0));
 			Assert.Equal(7002, Cat("GetRecipeIdAtIndexForTruck", 0, 0));
 
-			SCUserDetailsManager.Instance.SetCurrentLevelNumber(5);
+			SCUserDetailsManager.Instance.SetCurrentLevelNumber(7);
 			SCGameStateManager.Instance.AddToNewUnlockedRecipes(7003);
 			Cat("RemoveTruckInfoForId", 0);
 			Assert.Equal(new List<int> { 7003 }, Cat("GetNxtEventRecipeListForTruck", 0));
+		}
+
+		// J25: an order lasts its event's duration, lengthened by the catering truck's workshop bonus and by each
+		// extension bought; when it runs out the truck loses the order, starts resting and has its next order lined up.
+		[Fact]
+		public void CateringOrderRunsOutAfterItsBonusAndExtendedTime()
+		{
+			Fresh("{'catering_max_recipe_cnt_per_container':5,'cat_time_extension_val':1}", kCateringRecipes.Replace("]", ",{'id':10107,'sub_type':1,'l_infs':[{'l':1,'b_p':50}]}]"));
+			Catering("{'evnt_nam':'picnic','evnt_cat':{'appetizer':1},'recipe_lst':{'appetizer':[7001]},'evnt_dur':7200}");
+			SCGameStateManager.Instance.GetEntityLevelInfoForId(10107).SetEntityLevel(1);
+			Cat("GetCateringOrderEventNameForTruckId", 0);
+			Assert.Equal(10800.0, Cat("GetCateringEventDurationForTruckId", 0));
+			Cat("SetExtendedEventDurationForTruckId", 0);
+			Assert.Equal(14400.0, Cat("GetCateringEventDurationForTruckId", 0));
+
+			Cat("SetCateringStartTimeForTruckId", 0, Now() - 14390);
+			Cat("UpdateCateringOrders", 0f);
+			Assert.True((bool)Cat("HasAnyEventForTruckId", 0));
+			Cat("SetCateringStartTimeForTruckId", 0, Now() - 14401);
+			Cat("UpdateCateringOrders", 0f);
+			Assert.False((bool)Cat("HasAnyEventForTruckId", 0));
+			Assert.InRange(Now() - (double)Cat("GetRestStartTimeForTruckId", 0), 0, 1);
+			Assert.Equal(new List<int> { 7001 }, Cat("GetNxtEventRecipeListForTruck", 0));
+		}
+
+		// An oven and the workshop's other upgradable entities (grill, farm plots and layer, food and catering trucks).
+		const string kWorkshopEntities = "[{'id':1005,'sub_type':1,'name':'oven','l_infs':[{'l':1,'b_p':10,'r_c':500,'l_t':600},{'l':2,'b_p':20,'r_c':900,'l_t':1200}]}," +
+			"{'id':1021,'sub_type':2},{'id':4001,'sub_type':1},{'id':4014,'sub_type':1},{'id':10087,'sub_type':1},{'id':10107,'sub_type':1}]";
+
+		// J16: an upgrade takes a free workshop slot for its time; the workshop's update finishes it when the time is
+		// up, raising the appliance's level (and its bonus) and freeing the slot.
+		[Fact]
+		public void WorkshopUpgradeFinishesWhenItsTimeIsUp()
+		{
+			Fresh("{'work_shop_max_upgrade_levels':10}", kWorkshopEntities, typeof(WorkshopUpgradeCompleteDialog));
+			SCWorkshopManager.DeleteInstance();
+			SCWorkshopManager workshop = SCWorkshopManager.Instance();
+			SCWorkshopSlotInfo slot = workshop.GetSlotInfoForIndex(workshop.GetAvailableSlotIndex());
+			slot.SetUpgradingEntityId(1005);
+			slot.SetUpgradeStartTime(Now() - 590);
+			slot.SetUpgradeDuration(600);
+			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
+
+			workshop.UpdateWorkshop();
+			Assert.True(workshop.IsUpgradingMachineWithEntityId(1005));
+			slot.SetUpgradeStartTime(Now() - 601);
+			workshop.UpdateWorkshop();
+			Assert.False(workshop.IsUpgradingMachineWithEntityId(1005));
+			Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(1005).GetEntityLevel());
+			Assert.Equal(10, workshop.GetBonusPerForEntityWithId(1005));
+			Assert.Equal(0, workshop.GetAvailableSlotIndex());
 		}
 	}
 }
