@@ -49,9 +49,9 @@ namespace Tests
 			return dir;
 		}
 
-		// The game's one scene as SCMainScene joins it: the tile-map scene, then the UI scene, with the canvas and its
-		// dialog handler (holding the prefabs of the given dialogs); each map layer gets its element, and the player is
-		// at home.
+		// The game's one scene as SCMainScene joins it, on a tablet: the tile-map scene, then the UI scene, with the
+		// canvas and its dialog handler (holding the prefabs of the given dialogs), the main menu's layout and the
+		// character loader; each map layer gets its element, and the player is at home.
 		static void Scene(params Type[] inDialogs)
 		{
 			PlayerLoop.Reset();
@@ -62,9 +62,11 @@ namespace Tests
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
 			GameObject canvas = new GameObject("Canvas");
 			canvas.SetActive(false);
+			canvas.AddComponent<RectTransform>();
 			canvas.AddComponent<Canvas>();
 			SceneHandler handler = canvas.AddComponent<SceneHandler>();
 			handler.mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
+			handler.mUserInterfaceScene.mStorageMoveToObj = new GameObject("StorageMoveTo");
 			GameObject topMenu = Prefab(typeof(TopMenu));
 			topMenu.SetActive(true);
 			handler.mTopMenu = topMenu.GetComponent<TopMenu>();
@@ -72,13 +74,27 @@ namespace Tests
 			handler.mScenePrefabsList = new List<GameObject>();
 			foreach (Type dialog in inDialogs) handler.mScenePrefabsList.Add(Prefab(dialog));
 			canvas.SetActive(true);
+			int width = Screen.width, height = Screen.height;
+			Screen.width = 1024;
+			Screen.height = 768;
 			new GameObject("Device").AddComponent<SCDeviceManager>();
+			Screen.width = width;
+			Screen.height = height;
+			GameObject characters = new GameObject("Characters");
+			characters.SetActive(false);
+			characters.AddComponent<SCUnityCharacterLoader>().mCharactersGO = new List<GameObject> { new GameObject("Character") };
+			characters.SetActive(true);
 			new GameObject("Snap").AddComponent<Camera>().gameObject.AddComponent<RenderTextureHelper>();
 			GameObject holder = new GameObject("AnimationHolder");
 			holder.SetActive(false);
 			GameObject stored = new GameObject("RenderElement");
 			new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
-			holder.AddComponent<SCUnityAnimationController>().m_StoredRenderElement = stored;
+			SCUnityAnimationController animations = holder.AddComponent<SCUnityAnimationController>();
+			animations.m_StoredRenderElement = stored;
+			GameObject menu = new GameObject("main_menu");
+			menu.AddComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768), false);
+			animations.m_SchemaiPadUIPrefabList.Add(menu);
+			animations.m_SchemaiPadUIPrefabNames.Add("main_ui/main_menu");
 			holder.SetActive(true);
 			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
 			SCTileMapScene tileMapScene = new GameObject().AddComponent<SCTileMapScene>();
@@ -103,7 +119,15 @@ namespace Tests
 			PlayerLoop.RunFrame();
 		}
 
-		// A dialog's prefab as the scene handler holds it: the dialog with a fresh child object for each control field.
+		static GameObject Child(GameObject inParent, string inName)
+		{
+			GameObject child = new GameObject(inName);
+			child.transform.SetParent(inParent.transform);
+			return child;
+		}
+
+		// A dialog's prefab as the scene handler holds it: the dialog with a fresh child object for each control field
+		// (five for a list of them).
 		static GameObject Prefab(Type inDialog)
 		{
 			GameObject prefab = new GameObject(inDialog.Name);
@@ -111,10 +135,13 @@ namespace Tests
 			Component dialog = prefab.AddComponent(inDialog);
 			foreach (FieldInfo field in inDialog.GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
-				if (field.GetValue(dialog) == null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
+				if (field.GetValue(dialog) == null && field.FieldType == typeof(GameObject[]))
 				{
-					GameObject child = new GameObject(field.Name);
-					child.transform.SetParent(prefab.transform);
+					field.SetValue(dialog, new[] { Child(prefab, field.Name), Child(prefab, field.Name), Child(prefab, field.Name), Child(prefab, field.Name), Child(prefab, field.Name) });
+				}
+				else if (field.GetValue(dialog) == null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
+				{
+					GameObject child = Child(prefab, field.Name);
 					field.SetValue(dialog, field.FieldType == typeof(GameObject) ? child : (object)child.AddComponent(field.FieldType));
 				}
 			}
@@ -253,6 +280,97 @@ namespace Tests
 			Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(1005).GetEntityLevel());
 			Assert.Equal(10, workshop.GetBonusPerForEntityWithId(1005));
 			Assert.Equal(0, workshop.GetAvailableSlotIndex());
+			Assert.Equal("1/10", SceneHandler.Instance().GetDialogScene<WorkshopUpgradeCompleteDialog>(15199).mUpgradeLeveInfoTxt.text);
+		}
+
+		// J16: training takes a free academy slot for its time; when it is up the trainee comes back a level higher and
+		// its bonus counts towards the recipes' coins.
+		[Fact]
+		public void AcademyTrainingFinishesWhenItsTimeIsUp()
+		{
+			Fresh("{}", "[{'id':6009,'sub_type':1,'name':'linda','l_infs':[{'l':1,'b_p':5,'r_c':500,'l_t':3600}]},{'id':6007,'sub_type':6},{'id':6019,'sub_type':6}]",
+				typeof(AcademyTrainingCompletedDialog));
+			SCAcademyManager.DeleteInstance();
+			SCAcademyManager academy = SCAcademyManager.Instance();
+			SCAcademySlotInfo slot = academy.GetSlotInfoForIndex(academy.GetAvailableSlotIndex());
+			slot.SetUpgradingEntityId(6009);
+			slot.SetUpgradeStartTime(Now() - 3590);
+			slot.SetUpgradeDuration(3600);
+
+			academy.UpdateAcademy();
+			Assert.True(academy.IsTraningCharacterWithEntityId(6009));
+			slot.SetUpgradeStartTime(Now() - 3601);
+			academy.UpdateAcademy();
+			Assert.False(academy.IsTraningCharacterWithEntityId(6009));
+			Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(6009).GetEntityLevel());
+			Assert.Equal(5, academy.GetBonusPercentForRecipe(7001, false, true));
+			Assert.True(SceneHandler.Instance().IsShowingAcademyCompletionDialog());
+		}
+
+		// Pool party menu: a recipe per course (7101-7104) and a special dish (7105) made with a sub-recipe (7106); the
+		// pool's waitress (6026), its menu and reward callouts (10177, 10176), a table's pin board (3001) and the steam table (2001).
+		const string kPoolEntities = "[{'id':7101,'sub_type':1,'build_time':200},{'id':7102,'sub_type':2,'build_time':200},{'id':7103,'sub_type':3,'build_time':200}," +
+			"{'id':7104,'sub_type':4,'build_time':200},{'id':7105,'sub_type':2,'build_time':100,'associated_items':[{'id':7106,'count':2}]},{'id':7106,'sub_type':5,'build_time':50}," +
+			"{'id':6026,'sub_type':5,'name':'pam','dimension':'{1,1}','image_infos':[{'image_name':'pam.png','image_size':'{64,64}'}]}," +
+			"{'id':10177,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'menu.png','image_size':'{64,32}'}]},{'id':10176,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'reward.png','image_size':'{64,32}'}]},{'id':3001,'sub_type':37,'dimension':'{1,1}'},{'id':2001,'sub_type':1,'name':'steam_table'}]";
+
+		static string Course(int inType, int inRecipe)
+		{
+			return "{'id':" + inType + ",'t':" + inType + ",'lvl':1,'lvl_ofst':5,'opt_sz':1,'smp_sz':3,'ct_infs':[{'lvl':1,'t':600}],'e_ids':[" + inRecipe + "],'rq_infs':[{'lvl':1,'rq':2}]}";
+		}
+
+		// A party of an hour on a menu of four courses and a special dish asked for twice, two guests, happiness of 10 a
+		// bubble up to 3 bubbles, and two ratings: any party, and one serving 4 special dishes.
+		static void PoolParty()
+		{
+			Fresh("{'max_pool_party_general_recipe_need_count':5,'max_pool_party_special_recipe_need_count':5}", kPoolEntities, typeof(StorageCollectionScene));
+			SCChefHatsConfigManager.Instance.LoadFromJson(new Dictionary<string, object>());
+			SCUserDetailsManager.Instance.GetPoolPartyInfo().Reset();
+			SCPoolPartyConfigManager.Instance.LoadFromJson(Json<Dictionary<string, object>>("{'pty_infs':[{'id':1,'lvl':1,'dur_infs':[{'lvl':1,'dur':3600}]," +
+				"'rsp_fl_dur_infs':[{'lvl':1,'dur':600,'fct':60}],'md_infs':[{'lvl':1,'dur':1800,'r_cns':100}],'rcp_cat_infs':[" + Course(1, 7101) + "," +
+				Course(2, 7102) + "," + Course(3, 7103) + "," + Course(4, 7104) + "],'spl_rcp_cat_infs':[" + Course(2, 7105) + "]," +
+				"'rat_infs':[{'id':1,'lvl':1,'rat':1,'rq_t':1,'rwd_xp':100,'rwd_xp_dshs_m':2,'rwd_xp_g_hpns':1},{'id':2,'lvl':1,'rat':2,'rq_dshs':4,'rq_t':1,'rwd_xp':200,'rwd_xp_dshs_m':2,'rwd_xp_g_hpns':1}]," +
+				"'gh_infs':[{'id':1,'lvl':1,'hp':10,'mhbc':3}]}],'c_infs':[{'e_id':16001,'mn':2,'mx':2,'ofs':[{'coi':0,'poi':1}]}]}"));
+		}
+
+		// J27: a party is planned with its menu and guests; started, it asks for its special dish at intervals; each
+		// dish served counts towards the rating, and when the time is up the party ends rated, with its reward.
+		[Fact]
+		public void PoolPartyIsPlannedServedAndRated()
+		{
+			PoolParty();
+			SCPoolPartyManager party = SCPoolPartyManager.Instance;
+			SCUserPoolPartyInfo info = SCUserDetailsManager.Instance.GetPoolPartyInfo();
+			party.CheckAndGenerateParty();
+			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStatePickRecipe, info.GetState());
+			Assert.Equal(4, info.GetRecipeInfos().Count);
+			Assert.Equal(3, info.GetSpecialRecipeInfoWithId(7105).GetNeedCount());
+			Assert.Equal(2, info.GetGuestInfos().Count);
+
+			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateFillRecipe);
+			party.StartParty();
+			Assert.True(info.IsActive());
+			SCGameObjectManager.Instance.RegisterGameObject(new SCGameObject(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3001, new GameObject().AddComponent<CRenderElement>()));
+			SCGameStateManager.Instance.AddCookedRecipe(7105, 6);
+			party.Update(0f);
+			for (int served = 1; served <= 2; served++)
+			{
+				SCUserPoolPartyRecipeRequestInfo request = info.GetSpecialRecipeRequestInfos()[0];
+				Assert.NotEqual(1, request.GetState());
+				request.SetRequestClosedTime(Now() - 1800);
+				party.Update(0f);
+				Assert.Equal(1, request.GetState());
+				Assert.Equal(7105, request.GetRecipeId());
+				party.FillRecipesForRequest(request, false);
+				Assert.Equal(served, info.GetSpecialRecipeInfoWithId(7105).GetServeCount());
+			}
+			Assert.False(SCGameStateManager.Instance.GetCookedRecipes().ContainsKey(7105) && SCGameStateManager.Instance.GetCookedRecipes()[7105] > 0);
+
+			info.SetPartyStartTime(Now() - 3601);
+			party.Update(0f);
+			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateRewardCollection, info.GetState());
+			Assert.Equal(2, info.GetRatingId());
+			Assert.Equal(200 + 6 * 2, info.GetRewardXP());
 		}
 	}
 }
