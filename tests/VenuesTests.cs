@@ -372,5 +372,23 @@ namespace Tests
 			Assert.Equal(2, info.GetRatingId());
 			Assert.Equal(200 + 6 * 2, info.GetRewardXP());
 		}
+
+		// J27: the cash price of dishes short for the menu or for a request covers the goodies and the cooking time of
+		// the dish and of the sub-recipes it is made with.
+		[Fact]
+		public void InstantPriceOfPoolDishesCountsTheSubRecipesCookingTime()
+		{
+			PoolParty();
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'time_linear_info':[{'p_type':3,'level_number':1,'base_minute':1," +
+				"'cash_for_minute':1,'cash_for_hour':60,'cash_for_day':1440,'cash_for_week':10080}],'goodies_info':[{'level_number':1,'cash_equivalent':1}]}"));
+			SCGameStateManager.Instance.AddCookedRecipe(7105, 1);
+			PoolPartyRecipePickDialog dialog = new GameObject().AddComponent<PoolPartyRecipePickDialog>();
+
+			// Two dishes short: 2 x 100 s of the dish and 4 x 50 s of its sub-recipe, each priced at a cash a minute
+			// started.
+			Assert.Equal(4 + 4, SCPoolPartyManager.Instance.GetBypassCashCount(7105, 3));
+			Assert.Equal(4 + 4, dialog.GetBypassCashCount(7105, 3));
+			Assert.Equal(0, dialog.GetBypassCashCount(7105, 1));
+		}
 	}
 }

@@ -700,9 +700,8 @@ namespace StarChef
                         }
 
                         rootGoodiesRequired += (associatedGoodies * count);
-                        // Only the time of the sub-recipe is converted to cash here. It is added
-                        // to timeRequired, which is never added into cashNeeded, so it does not
-                        // change the price returned.
+                        // The sub-recipe's cooking time is priced here and added to the price
+                        // after the loop.
                         rootLinearTime = (int)SCGameVariablesConfigManager.Instance().GetEquivalentCashForTime((uint)(childEntity.GetBuildTime() * count), SCTimeLinearType.eSCPurposeRecipeCook);
 
                         timeRequired += rootLinearTime;
@@ -712,9 +711,10 @@ namespace StarChef
                         rootGoodiesRequired += (associatedEntity.GetGoodiesRequired() * count);
                     }
                 }
-                // All goodies are converted to cash in one call, then the cooking time of the root
-                // dish for every bought unit is added.
+                // All goodies are converted to cash in one call, then the sub-recipes' cooking time
+                // and that of the root dish for every bought unit are added.
                 cashNeeded += (int)SCGameVariablesConfigManager.Instance().GetEquivalentCashForGoodies((uint)rootGoodiesRequired);
+                cashNeeded += timeRequired;
 
                 rootLinearTime = (int)SCGameVariablesConfigManager.Instance().GetEquivalentCashForTime((uint)(rootEntity.GetBuildTime() * rootBuyCount), SCTimeLinearType.eSCPurposeRecipeCook);
                 cashNeeded += rootLinearTime;

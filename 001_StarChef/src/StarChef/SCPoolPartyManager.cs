@@ -1726,9 +1726,10 @@ namespace StarChef
 					
 				}
 				
-				// Cash price = cash for all goodies + cash for cooking the missing recipes' build
-				// time.
+				// Cash price = cash for all goodies + cash for cooking the sub-recipes and the missing
+				// recipes' build time.
 				instantPriceInCash +=(int) SCGameVariablesConfigManager.Instance().GetEquivalentCashForGoodies((uint)instaPriceInGoodies) ;
+				instantPriceInCash += totalItemsRequired;
 				totalBuildTimeCost = (int)SCGameVariablesConfigManager.Instance().GetEquivalentCashForTime((uint)(recipeEntity.GetBuildTime ()*neededRecipesCount),SCTimeLinearType.eSCPurposeRecipeCook); ;
 				instantPriceInCash +=totalBuildTimeCost;
 			}
