@@ -390,5 +390,34 @@ namespace Tests
 			Assert.Equal(4 + 4, dialog.GetBypassCashCount(7105, 3));
 			Assert.Equal(0, dialog.GetBypassCashCount(7105, 1));
 		}
+
+		static int MenuCallouts()
+		{
+			return SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177).Count;
+		}
+
+		// J27: while the pool's waitress trains at the academy the menu callout is down, also while the menu is being
+		// prepared; it is back when she returns.
+		[Fact]
+		public void PoolMenuCalloutWaitsForTheWaitressInTraining()
+		{
+			PoolParty();
+			SCAcademyManager.DeleteInstance();
+			SCPoolPartyManager party = SCPoolPartyManager.Instance;
+			party.CheckAndGenerateParty();
+			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateFillRecipe);
+			Assert.Equal(1, MenuCallouts());
+
+			SCAcademyManager academy = SCAcademyManager.Instance();
+			academy.GetSlotInfoForIndex(academy.GetAvailableSlotIndex()).SetUpgradingEntityId(6026);
+			academy.RemoveCharacterWithEntityId(6026);
+			Assert.Equal(0, MenuCallouts());
+			party.SpawnMenuCallout();
+			Assert.Equal(0, MenuCallouts());
+
+			academy.GetSlotInfoForEnityId(6026).ResetSlotInfo();
+			academy.AddedCharacterWithEntityId(6026);
+			Assert.Equal(1, MenuCallouts());
+		}
 	}
 }

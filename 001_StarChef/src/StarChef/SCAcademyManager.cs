@@ -1355,6 +1355,7 @@ namespace StarChef
                 {
                 case (int)SCPoolPartyState.eSCPoolPartyStateIdle:
                 case (int)SCPoolPartyState.eSCPoolPartyStatePickRecipe:
+                case (int)SCPoolPartyState.eSCPoolPartyStateFillRecipe:
                     SCPoolPartyManager.Instance.SpawnMenuCallout();
                     break;
                 case (int)SCPoolPartyState.eSCPoolPartyStateMaintenance:
@@ -1371,6 +1372,7 @@ namespace StarChef
                 {
                 case (int)SCPoolPartyState.eSCPoolPartyStateIdle:
                 case (int)SCPoolPartyState.eSCPoolPartyStatePickRecipe:
+                case (int)SCPoolPartyState.eSCPoolPartyStateFillRecipe:
                     SCPoolPartyManager.Instance.RemoveAllMenuCallouts();
                     break;
                 case (int)SCPoolPartyState.eSCPoolPartyStateMaintenance:
