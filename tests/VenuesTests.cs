@@ -419,5 +419,38 @@ namespace Tests
 			academy.AddedCharacterWithEntityId(6026);
 			Assert.Equal(1, MenuCallouts());
 		}
+
+		// J16: a workshop offer from the server adds slots and discounts its group while it runs; once over, its free
+		// slots go as they come free, and a running upgrade keeps its slot.
+		[Fact]
+		public void WorkshopOfferSlotsLastAsLongAsTheOffer()
+		{
+			Fresh("{'work_shop_max_upgrade_levels':10}", kWorkshopEntities);
+			SCWorkshopManager.DeleteInstance();
+			SCWorkshopManager workshop = SCWorkshopManager.Instance();
+			SCWorkshopOfferManager offers = SCWorkshopOfferManager.Instance;
+			offers.LoadFromJson(Json<Dictionary<string, object>>("{'wrksp_ofrs':{'duration':3600,'add_slts':2,'dscnt_offrs':[{'trgt_group':'appliance','coin_prcnt':20}]}}"));
+			offers.SetOfferStartTime(Now());
+			workshop.InitSlotsAvailableThroughOffer();
+
+			Assert.Equal(3, workshop.GetMaxAvailableUpgradeSlots());
+			Assert.True(offers.DoesOfferExistsForType("appliance"));
+			Assert.False(offers.DoesOfferExistsForType("other"));
+			Assert.Equal(20, offers.GetDiscountInfoForGroupType("appliance").GetCoinDiscountPercent());
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.Equal(i, workshop.GetAvailableSlotIndex());
+				workshop.GetSlotInfoForIndex(i).SetUpgradingEntityId(i == 0 ? 1005 : 4001 + i);
+			}
+			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
+
+			offers.SetOfferStartTime(Now() - 3600);
+			Assert.False(offers.DoesOfferExistsForType("appliance"));
+			workshop.ResetSlotInfoForIndex(2);
+			workshop.UpdateOfferSlotInfoList();
+			Assert.Equal(2, workshop.GetMaxAvailableUpgradeSlots());
+			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
+			Assert.True(workshop.IsUpgradingMachineWithEntityId(1005));
+		}
 	}
 }
