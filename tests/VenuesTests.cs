@@ -9,8 +9,16 @@ using Xunit;
 
 namespace Tests
 {
-	public class VenuesTests
+	// The venues: Workshop and Academy upgrades (J16), catering orders (J25) and the pool party (J27).
+	public class VenuesTests : IDisposable
 	{
+		// The objects a test placed on the map go with it.
+		public void Dispose()
+		{
+			SCGameObjectManager.Instance.DeleteInstance();
+			PlayerLoop.Reset();
+		}
+
 		static T Json<T>(string inText)
 		{
 			return (T)SCUtilities.Deserialize(inText.Replace('\'', '"'));
@@ -161,19 +169,19 @@ namespace Tests
 			"{'id':7003,'sub_type':2,'build_time':300,'unlock_at_level':5}]";
 
 		// The catering manager is internal to the game's assembly: its members are called by name.
-		static readonly System.Type kCatering = typeof(SCGameStateManager).Assembly.GetType("StarChef.SCCateringOrderManager");
+		static readonly Type kCatering = typeof(SCGameStateManager).Assembly.GetType("StarChef.SCCateringOrderManager");
 
 		static object Cat(string inMethod, params object[] inArgs)
 		{
 			object catering = kCatering.GetProperty("Instance").GetValue(null);
-			foreach (System.Reflection.MethodInfo method in kCatering.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+			foreach (MethodInfo method in kCatering.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
 			{
 				if (method.Name == inMethod && method.GetParameters().Length == inArgs.Length)
 				{
 					return method.Invoke(catering, inArgs);
 				}
 			}
-			throw new System.MissingMethodException(inMethod);
+			throw new MissingMethodException(inMethod);
 		}
 
 		static void Catering(string inEvents)
@@ -185,8 +193,8 @@ namespace Tests
 		}
 
 		// J25: a truck's order takes a recipe of each category, enough per container to fill the configured cook time
-		// (capped); the three containers of each are filled one by one, and handing the truck back rests it and lines
-		// up its next order.
+		// (capped); the three containers of each are filled one by one, the fills are kept in the saved state, and
+		// handing the truck back rests it and lines up its next order.
 		[Fact]
 		public void CateringOrderIsFilledContainerByContainerAndTheTruckRests()
 		{
@@ -208,6 +216,12 @@ namespace Tests
 				Assert.Equal(3, Cat("GetFilledContainerCountForTruckIdAndRecipeId", 0, recipe));
 			}
 			Assert.True((bool)Cat("HasFilledAllOrdersForTruckId", 0));
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			Cat("SaveCateringOrderDetailsToJSONWriter", saved, false, 0.0);
+			Cat("DeleteInstance");
+			Cat("LoadSavedCateringOrderDetails", Json<Dictionary<string, object>>(SCUtilities.Serialize(saved)));
+			Assert.True((bool)Cat("HasFilledAllOrdersForTruckId", 0));
+			Assert.Equal(new List<int> { 0, 1, 2 }, Cat("GetFilledContainerIndexListForTruckIdAndRecipeId", 0, 7002));
 
 			Cat("RemoveTruckInfoForId", 0);
 			Assert.False((bool)Cat("HasAnyEventForTruckId", 0));
@@ -291,6 +305,7 @@ namespace Tests
 			Fresh("{}", "[{'id':6009,'sub_type':1,'name':'linda','l_infs':[{'l':1,'b_p':5,'r_c':500,'l_t':3600}]},{'id':6007,'sub_type':6},{'id':6019,'sub_type':6}]",
 				typeof(AcademyTrainingCompletedDialog));
 			SCAcademyManager.DeleteInstance();
+			SCLineCookManager.Instance.DeleteInstance();
 			SCAcademyManager academy = SCAcademyManager.Instance();
 			SCAcademySlotInfo slot = academy.GetSlotInfoForIndex(academy.GetAvailableSlotIndex());
 			slot.SetUpgradingEntityId(6009);
@@ -308,11 +323,13 @@ namespace Tests
 		}
 
 		// Pool party menu: a recipe per course (7101-7104) and a special dish (7105) made with a sub-recipe (7106); the
-		// pool's waitress (6026), its menu and reward callouts (10177, 10176), a table's pin board (3001) and the steam table (2001).
+		// pool's waitress (6026), its menu and reward callouts (10177, 10176), dirty and maintenance boards (10171, 10172), a table's pin board (3001) and the steam table (2001).
 		const string kPoolEntities = "[{'id':7101,'sub_type':1,'build_time':200},{'id':7102,'sub_type':2,'build_time':200},{'id':7103,'sub_type':3,'build_time':200}," +
 			"{'id':7104,'sub_type':4,'build_time':200},{'id':7105,'sub_type':2,'build_time':100,'associated_items':[{'id':7106,'count':2}]},{'id':7106,'sub_type':5,'build_time':50}," +
 			"{'id':6026,'sub_type':5,'name':'pam','dimension':'{1,1}','image_infos':[{'image_name':'pam.png','image_size':'{64,64}'}]}," +
-			"{'id':10177,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'menu.png','image_size':'{64,32}'}]},{'id':10176,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'reward.png','image_size':'{64,32}'}]},{'id':3001,'sub_type':37,'dimension':'{1,1}'},{'id':2001,'sub_type':1,'name':'steam_table'}]";
+			"{'id':10177,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'menu.png','image_size':'{64,32}'}]},{'id':10176,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'reward.png','image_size':'{64,32}'}]}," +
+			"{'id':10171,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'dirty.png','image_size':'{64,32}'}]},{'id':10172,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'repair.png','image_size':'{64,32}'}]}," +
+			"{'id':3001,'sub_type':37,'dimension':'{1,1}'},{'id':2001,'sub_type':1,'name':'steam_table'}]";
 
 		static string Course(int inType, int inRecipe)
 		{
@@ -451,6 +468,31 @@ namespace Tests
 			Assert.Equal(2, workshop.GetMaxAvailableUpgradeSlots());
 			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
 			Assert.True(workshop.IsUpgradingMachineWithEntityId(1005));
+		}
+
+		// J27: once its reward is collected the pool is dirty until the player pays for the cleaning; it then rests under
+		// maintenance for the configured time, after which a new party can be planned.
+		[Fact]
+		public void PoolIsCleanedThenRestsUnderMaintenance()
+		{
+			PoolParty();
+			SCPoolPartyManager party = SCPoolPartyManager.Instance;
+			SCUserPoolPartyInfo info = SCUserDetailsManager.Instance.GetPoolPartyInfo();
+			party.CheckAndGenerateParty();
+			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateRewardCollection);
+			party.RewardCollectionDidEnd(null);
+			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateDirty, info.GetState());
+			Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
+
+			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateMaintenance);
+			Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
+			Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
+			party.Update(0f);
+			Assert.Equal(1800, info.GetRemainingMaintenanceTime(), 0);
+			info.SetMaintenanceStartTime(Now() - 1801);
+			party.Update(0f);
+			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateIdle, info.GetState());
+			Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
 		}
 	}
 }
