@@ -272,8 +272,9 @@ namespace Tests
 		const string kWorkshopEntities = "[{'id':1005,'sub_type':1,'name':'oven','l_infs':[{'l':1,'b_p':10,'r_c':500,'l_t':600},{'l':2,'b_p':20,'r_c':900,'l_t':1200}]}," +
 			"{'id':1021,'sub_type':2},{'id':4001,'sub_type':1},{'id':4014,'sub_type':1},{'id':10087,'sub_type':1},{'id':10107,'sub_type':1}]";
 
-		// J16: an upgrade takes a free workshop slot for its time; the workshop's update finishes it when the time is
-		// up, raising the appliance's level (and its bonus) and freeing the slot.
+		// J16: an upgrade takes a free workshop slot for its time (kept in the saved state); the workshop's update
+		// finishes it when the time is up, raising the appliance's level (and its bonus), freeing the slot and showing
+		// the new level.
 		[Fact]
 		public void WorkshopUpgradeFinishesWhenItsTimeIsUp()
 		{
@@ -285,6 +286,10 @@ namespace Tests
 			slot.SetUpgradeStartTime(Now() - 590);
 			slot.SetUpgradeDuration(600);
 			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			workshop.SaveToJsonWriter(saved);
+			workshop.LoadFromJsonServer(Json<Dictionary<string, object>>(SCUtilities.Serialize(saved)));
+			slot = workshop.GetSlotInfoForEnityId(1005);
 
 			workshop.UpdateWorkshop();
 			Assert.True(workshop.IsUpgradingMachineWithEntityId(1005));
@@ -320,6 +325,34 @@ namespace Tests
 			Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(6009).GetEntityLevel());
 			Assert.Equal(5, academy.GetBonusPercentForRecipe(7001, false, true));
 			Assert.True(SceneHandler.Instance().IsShowingAcademyCompletionDialog());
+		}
+
+		static void Tables(int inCount)
+		{
+			for (int i = 0; i < inCount; i++)
+			{
+				SCGameObjectManager.Instance.RegisterGameObject(new SCGameObject(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3002, new GameObject().AddComponent<CRenderElement>()));
+			}
+		}
+
+		// J16: of fewer than three waiters at work only one trains at a time; with all three, two may.
+		[Fact]
+		public void AcademyKeepsEnoughWaitersServing()
+		{
+			Fresh("{'table_cnt_to_unlktird_waiter':6}", "[{'id':6003,'sub_type':5},{'id':6015,'sub_type':5},{'id':6025,'sub_type':5},{'id':6002,'sub_type':3},{'id':3002,'sub_type':1}]");
+			SCStarRatingConfigManager.Instance().InitFromJSON(new List<object>());
+			SCAcademyManager.DeleteInstance();
+			SCAcademyManager academy = SCAcademyManager.Instance();
+			Tables(4);
+			academy.GetSlotInfoForIndex(0).SetUpgradingEntityId(6003);
+			Assert.False(academy.CanTrainWaiter(6015));
+			Assert.True(academy.CanTrainWaiter(6002));
+
+			Tables(2);
+			SCUserDetailsManager.Instance.SetHasHiredThirdWaiter(true);
+			Assert.True(academy.CanTrainWaiter(6015));
+			academy.GetSlotInfoForIndex(1).SetUpgradingEntityId(6015);
+			Assert.False(academy.CanTrainWaiter(6025));
 		}
 
 		// Pool party menu: a recipe per course (7101-7104) and a special dish (7105) made with a sub-recipe (7106); the
