@@ -11,8 +11,18 @@ namespace Tests
 {
 	// Placing and redesigning objects on the restaurant grid (SCGameObjectManager, SCObjectLayerManager) and the
 	// message bus that the staff's state machines use (SCMessageDispatcher).
-	public class MapObjectTests
+	public class MapObjectTests : IDisposable
 	{
+		// The objects a test placed leave the map again, so other tests see none of them.
+		public void Dispose()
+		{
+			SCMainScene main = CSceneManager.Instance().CurrentScene() == null ? null : CSceneManager.Instance().CurrentScene().GetComponent<SCMainScene>();
+			if (main != null && main.GetTileMapScene() != null)
+			{
+				SCGameObjectManager.Instance.DeleteInstance();
+			}
+		}
+
 		const int kMapSize = 160;
 
 		// A small map in the game's binary tile-map form: the layers the game draws and reads, TileSpec regions of

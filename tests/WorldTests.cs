@@ -10,8 +10,18 @@ using Xunit;
 namespace Tests
 {
 	// The restaurant world: map view and camera (J05), land expansion (J07), special objects, parking lot and traffic (J15).
-	public class WorldTests
+	public class WorldTests : IDisposable
 	{
+		// The objects a test placed leave the map again, so other tests see none of them.
+		public void Dispose()
+		{
+			SCMainScene main = CSceneManager.Instance().CurrentScene() == null ? null : CSceneManager.Instance().CurrentScene().GetComponent<SCMainScene>();
+			if (main != null && main.GetTileMapScene() != null)
+			{
+				SCGameObjectManager.Instance.DeleteInstance();
+			}
+		}
+
 		const int kMapSize = 180;
 
 		// A 180 x 180 map of 64 x 32 tiles: ground (first gid 1), land plots (5: tile 0 is group 3, tile 1 group 4) and
