@@ -47,7 +47,6 @@ namespace Tests
 			scenes.Add(new GameObject().AddComponent<SCTileMapScene>().GetComponent<CRenderElement>());
 			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
 			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
-			SCGameObjectManager.Instance.DeleteInstance();
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
 			GameObject canvas = new GameObject("Canvas");
 			canvas.AddComponent<Canvas>();
