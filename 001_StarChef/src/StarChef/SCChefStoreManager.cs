@@ -949,7 +949,7 @@ public class SCChefStoreManager
 					lSlotId = System.Convert.ToInt32(lMessageResponse["slot_id"]);
 				}
 				
-				if(lStatus == (int)SCNetworkUtilities.e_SCM_STATUS.SC_SUCCESS) {
+				if(lStatus == (int)SC_MESSAGE_STATUS.SC_STATUS_SUCCESS) {
 					switch (lMessageType) {
 						
 						// SCM_CHEFSTORE_SELL
@@ -1036,7 +1036,9 @@ public class SCChefStoreManager
 						break;
 						// SCM_CHEFSTORE_CHECK_STATUS end
 						
-					case (int)SC_MESSAGE_TYPE.SCM_FOODTRUCK_BUY_ITEM:
+						// The buy reply is the food truck's message, answered as SCR_ (request + 100) as
+						// SCFoodTruckManager reads it.
+					case (int)SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM:
 						int lSeqNum = 0;
 						if(lMessageResponse.ContainsKey("seq_num")) {
 							lSeqNum = System.Convert.ToInt32(lMessageResponse["seq_num"]);
@@ -1054,7 +1056,7 @@ public class SCChefStoreManager
 					}				
 				}			
 				else 
-				if(lStatus == (int)SCNetworkUtilities.e_SCM_STATUS.SC_FAILURE) {
+				if(lStatus == (int)SC_MESSAGE_STATUS.SC_STATUS_FAILED) {
 					switch (lMessageType) {
 						// SCM_CHEFSTORE_SELL
 					case (int)SC_MESSAGE_TYPE.SCM_CHEFSTORE_SELL:
@@ -1161,7 +1163,7 @@ public class SCChefStoreManager
 						// case (int)SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS end
 						
 						// SCM_FOODTRUCK_BUY_ITEM
-					case (int)SC_MESSAGE_TYPE.SCM_FOODTRUCK_BUY_ITEM:
+					case (int)SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM:
 						int lSeqNum = 0;
 						if(lMessageResponse.ContainsKey("seq_num")) {
 							lSeqNum = System.Convert.ToInt32(lMessageResponse["seq_num"]);

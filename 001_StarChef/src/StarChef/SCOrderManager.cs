@@ -293,10 +293,10 @@ namespace StarChef
 					}
 
 					List<int> lOrderSelectionClass = SCGameVariablesConfigManager.Instance().GetOrderSelectionClass();
-					// Class search starts one past the last index and steps down. It stops at the
+					// Class search starts at the last index and steps down. It stops at the
 					// first class that has recipes, or at class 0, or when the class already has
 					// its share of orders.
-					int lSelectedClass = lOrderSelectionClass.Count + 1;
+					int lSelectedClass = lOrderSelectionClass.Count;
 					float lMaxTimeForOrder = 0;
 					bool lIsSearchDone = false;
 					if (lOrderSelectionClass.Count > 0) {//Get class that should be allocated
@@ -750,7 +750,7 @@ namespace StarChef
 				List<int> lSelectedNewlyAddedRecipes = new List<int>();
 				bool lIsWhatsNewOfferGiven = false;
 				List<int> lOrderSelectionClass = SCGameVariablesConfigManager.Instance().GetOrderSelectionClass();
-				int lSelectedClass = lOrderSelectionClass.Count + 1;
+				int lSelectedClass = lOrderSelectionClass.Count;
 				float lMaxTimeForOrder = 0;
 				bool lIsSearchDone = false;
 				if (lOrderSelectionClass.Count > 0) {//Get class that should be allocated
@@ -974,7 +974,7 @@ namespace StarChef
 
 							lRecipesWeightage [i] += 2;
 
-							if (lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable || lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree) {
+							if (lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree) {
 							
 								int lOtherExistingOrderCount = 0;
 								int lCurrentRecipeFracass = 0;
@@ -1238,7 +1238,7 @@ namespace StarChef
 							}
 
 							lRecipesWeightage [i] += 2;
-							if (lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable || lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree) {
+							if (lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree) {
 								int lOtherExistingOrderCount = 0;
 								int lCurrentRecipeFracass = 0;
 
@@ -1551,11 +1551,10 @@ namespace StarChef
 			List<int> lResultTime = new List<int>();
 
 			int lTotalClass = lOrderSelectionClass.Count;
-			// Class i holds recipes with build time above bound[i-1]. The max is never set, so
-			// there is no upper limit. Class 0 takes every cooked-once recipe with a positive
-			// build time.
-			if (inClassIndex <= lTotalClass) {
-				int lMaxTimeForClass = 0;
+			// Class i holds recipes with build time above bound[i-1] and below bound[i]. Class 0
+			// takes every cooked-once recipe with a positive build time below bound[0].
+			if (inClassIndex < lTotalClass) {
+				int lMaxTimeForClass = lOrderSelectionClass[inClassIndex];
 
 				int lMinTimeForClass = 0;
 				if (inClassIndex > 0) {
@@ -2135,8 +2134,8 @@ namespace StarChef
 				for (int k = 0; k < lItemsRelated.Count; k++) {
 					SCGameEntity lGameItemRelatedToRecipe = SCGameEntityManager.Instance.GetGameEntity ((uint)lItemsRelated [k].mItemID);
 					// Every associated item id must resolve to an entity.
-					if (lGameItemRelatedToRecipe.GetEntitySubType () == (uint)SCFarmItemTypes.eSCFarmItemTypeVegetable ||
-						lGameItemRelatedToRecipe.GetEntitySubType () == (uint)SCFarmItemTypes.eSCFarmItemTypeFruitTree) {
+					if (lGameItemRelatedToRecipe.GetEntitySubType () == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig ||
+						lGameItemRelatedToRecipe.GetEntitySubType () == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree) {
 
 						int avgctRel = SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient ((uint)lItemsRelated [k].mItemID);
 						if (totalIngCount > 0) {
