@@ -297,8 +297,8 @@ namespace StarChef {
                         if (display) {
                             DialogScene dialog = showInfo.Value.mDialog;
                             if (dialog != null) {
-                                dialog.ShowSceneFromPoint(showInfo.Value.mShouldAniamte, showInfo.Value.mShowStartPoint);
                                 mCurrentShowingDialog = showInfo.Value.mDialog;
+                                dialog.ShowSceneFromPoint(showInfo.Value.mShouldAniamte, showInfo.Value.mShowStartPoint);
                             }
 
                             if (!mDialogList.Contains(dialog))
