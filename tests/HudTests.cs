@@ -46,18 +46,19 @@ namespace Tests
 			SCUserDetailsManager.Instance.DeleteInstance();
 			SCUserDetailsManager.Instance.LoadSavedScoreInfo(Json<Dictionary<string, object>>("{'u_details':" + inDetails + "}"));
 		}
-		// A scene object of type T whose public controls (texts, buttons, toggles, plain objects, and the tag structs
-		// that hold them) are children made in code, as a prefab would give them.
+		// A scene object of type T whose public controls (texts, buttons, toggles, plain objects, arrays of three objects,
+		// the tag structs and panels that hold them; a notification icon with its count label) are children made in code,
+		// as a prefab would give them.
 		static T Wired<T>(Transform inParent) where T : Component
 		{
 			GameObject go = new GameObject(typeof(T).Name);
 			go.transform.SetParent(inParent);
 			T component = go.AddComponent<T>();
-			Fill(component, go.transform);
+			Fill(component, go.transform, 2);
 			return component;
 		}
 
-		static void Fill(object inTarget, Transform inParent)
+		static void Fill(object inTarget, Transform inParent, int inDepth)
 		{
 			foreach (FieldInfo field in inTarget.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
@@ -67,19 +68,23 @@ namespace Tests
 				{
 					GameObject child = new GameObject(field.Name);
 					child.transform.SetParent(inParent);
-					if (type == typeof(GameObject)) child.AddComponent<Image>();
+					if (!typeof(Graphic).IsAssignableFrom(type)) child.AddComponent<Image>();
 					Component control = child.AddComponent(type == typeof(GameObject) ? typeof(Button) : type);
 					if (type == typeof(Toggle)) child.AddComponent<Button>();
+					if (field.Name.EndsWith("NIcon")) new GameObject("Count").AddComponent<Text>().transform.SetParent(child.transform);
+					if (inDepth > 1 && type.Namespace == "StarChef") Fill(control, child.transform, inDepth - 1);
 					field.SetValue(inTarget, type == typeof(GameObject) ? (object)child : control);
 				}
 				else if (type == typeof(GameObject[]))
 				{
-					field.SetValue(inTarget, new GameObject[0]);
+					GameObject[] items = new GameObject[3];
+					for (int i = 0; i < items.Length; i++) (items[i] = new GameObject(field.Name + i)).transform.SetParent(inParent);
+					field.SetValue(inTarget, items);
 				}
 				else if (type.IsValueType && type.IsDefined(typeof(SerializableAttribute), false) && type.Namespace == "StarChef")
 				{
 					object tags = field.GetValue(inTarget);
-					Fill(tags, inParent);
+					Fill(tags, inParent, inDepth);
 					field.SetValue(inTarget, tags);
 				}
 			}
@@ -94,6 +99,8 @@ namespace Tests
 			SCDialogManager.Instance.DeleteInstance();
 			SCUserDetailsManager.Instance.DeleteInstance();
 			SCDeviceProfileManager.Instance.SetCanPlaySound(true);
+			SCLocalNotificationManager.Instance.LoadSavedLocalNotificationsState(Json<Dictionary<string, object>>("{'local_notification_state':[" +
+				"{'notification_id':'LOC_NOTIF_GOODY_RESTK','state':true},{'notification_id':'LOC_NOTIF_COM_BAK','state':true}]}"));
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
 			GameObject prefabs = new GameObject("Prefabs");
 			prefabs.SetActive(false);
@@ -116,7 +123,8 @@ namespace Tests
 			main.name = "SCMainScene";
 			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
 			scenes.Add(new GameObject("SCTileMapScene").AddComponent<SCTileMapScene>().GetComponent<CRenderElement>());
-			scenes.Add(new GameObject("SCUserInterfaceScene").AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
+			SCUserInterfaceScene ui = new GameObject("SCUserInterfaceScene").AddComponent<SCUserInterfaceScene>();
+			scenes.Add(ui.GetComponent<CRenderElement>());
 			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
 			GameObject holder = new GameObject("AnimationHolder");
 			holder.SetActive(false);
@@ -124,10 +132,15 @@ namespace Tests
 			new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
 			holder.AddComponent<SCUnityAnimationController>().m_StoredRenderElement = stored;
 			AnimationManager animations = holder.AddComponent<AnimationManager>();
-			animations.mAnimPrefabs = new GameObject[0];
+			GameObject collect = new GameObject("attribute_collection_anim");
+			collect.transform.SetParent(prefabs.transform);
+			collect.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { new AnimationClip() } };
+			animations.mAnimPrefabs = new[] { collect };
 			animations.mFortuneAnimPrefabs = new GameObject[0];
 			holder.SetActive(true);
+			new GameObject("AppleMusicManager").AddComponent<AppleMusic.AppleMusicManager>();
 			PlayerLoop.RunFrame();
+			ui.BuildUIFromSchema(string.Empty);
 			return handler;
 		}
 
@@ -203,6 +216,167 @@ namespace Tests
 
 			PlayerLoop.Pause(false);
 			Assert.Empty(LocalNotifications.SharedInstance().ScheduledNotifications);
+		}
+	
+		// J39: the settings button opens the settings dialog showing the sound and music switches as the player left
+		// them; switching music off is kept on the device, and switching sound off stops the looping effects.
+		[Fact]
+		public void SettingsSwitchOffMusicAndSound()
+		{
+			Hud(typeof(SettingsScene));
+			Texts("{'ON':'On','OFF':'Off'}");
+			SCDeviceProfileManager.Instance.SetCanPlayMusic(true);
+			SCAudioManager.Instance.mMusicPool["starchef_sfx_stage_ambience"] = new AudioClip();
+			SCAudioManager.SC_PLAY_SFX_REPEAT("starchef_sfx_stage_ambience");
+
+			Ui().OnClickSettingButton();
+			RunUntil(() => Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene) != null);
+			SettingsScene settings = Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene);
+			Assert.True(settings.mMusicToggle.isOn);
+			Assert.Equal("On", settings.mMusticStateText.text);
+			settings.mMusicToggle.onValueChanged.AddListener(on => settings.OnMusicToggleValueChanged(settings.mMusicToggle.gameObject));
+			settings.mSoundToggle.onValueChanged.AddListener(on => settings.OnSoundToggleValueChanged(settings.mSoundToggle.gameObject));
+
+			settings.mMusicToggle.isOn = false;
+			settings.mSoundToggle.isOn = false;
+			Assert.Equal("Off", settings.mMusticStateText.text);
+			Assert.Equal("Off", settings.mSoundStateText.text);
+			Assert.Equal(0, PlayerPrefs.GetInt("can_play_music", 1));
+			Assert.False(SCAudioManager.SC_IS_SFX_PLAYING("starchef_sfx_stage_ambience"));
+			SCAudioManager.SC_PLAY_SFX_REPEAT("starchef_sfx_stage_ambience");
+			Assert.False(SCAudioManager.SC_IS_SFX_PLAYING("starchef_sfx_stage_ambience"));
+		}
+	
+		// J04: queued dialogs come up one at a time, the lowest show priority number first, each after the one before
+		// it is closed; a queued dialog closed before its turn is dropped from the queue.
+		[Fact]
+		public void QueuedDialogsComeUpLowestPriorityNumberFirst()
+		{
+			Hud(typeof(DialogScene));
+			DialogScene[] dialogs = new DialogScene[5];
+			foreach (int priority in new[] { 4, 1, 3, 2 })
+			{
+				dialogs[priority] = SCDialogManager.Instance.LoadDialogFor<DialogScene>(100 + priority, 90);
+				dialogs[priority].PauseRenderMapOnDialogDisplay = false;
+				SCDialogManager.Instance.SetupAndShowDialog(dialogs[priority], 90, DialogScene.SC_DIALOG_DEFAULT_PT, 0, priority);
+			}
+			dialogs[2].CloseDialog();
+
+			foreach (int priority in new[] { 1, 3, 4 })
+			{
+				RunUntil(() => Shown<DialogScene>(100 + priority) != null);
+				PlayerLoop.Run(10);
+				Assert.Equal(1, Array.FindAll(dialogs, d => d != null && d.gameObject.activeSelf).Length);
+				dialogs[priority].CloseDialog();
+			}
+			RunUntil(() => !SCDialogManager.Instance.IsShowingOrQueuedAnyDialog());
+			Assert.Null(Shown<DialogScene>(102));
+		}
+
+		// J37: the push prompt comes at the prompt level and again the configured number of levels later, not in
+		// between; once the player allows pushes it is not asked again.
+		[Fact]
+		public void PushPromptComesAtItsLevelsUntilAllowed()
+		{
+			Hud(typeof(PushNotificationDialog));
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'push_notif_remind_level':4}"));
+			SCDeviceProfileManager.Instance.SetCanRegisterPushNotification(true);
+			Func<uint, bool> asked = level =>
+			{
+				SCUserDetailsManager.Instance.SetCurrentLevelNumber(level);
+				Ui().CheckAndShowRegisterPushNotification();
+				PlayerLoop.Run(5);
+				return Shown<PushNotificationDialog>(15034) != null;
+			};
+
+			Assert.False(asked(SCDefaults.SC_LEVEL_TO_SHOW_REMOTE_NOTIF + 1));
+			Assert.True(asked(SCDefaults.SC_LEVEL_TO_SHOW_REMOTE_NOTIF + 4));
+			Shown<PushNotificationDialog>(15034).m_PushNotif.m_AllowControl.GetComponent<Button>().onClick.Invoke();
+			PlayerLoop.Run(5);
+			Assert.Null(SceneHandler.Instance().GetDialogScene(15034));
+			Assert.False(SCDeviceProfileManager.Instance.GetCanRegisterPushNotification());
+			Assert.False(asked(SCDefaults.SC_LEVEL_TO_SHOW_REMOTE_NOTIF));
+		}
+
+		// J39: the rating prompt comes at its level and every interval after it; rating pays the configured goodies
+		// once and the player is not asked again.
+		[Fact]
+		public void RatingPromptPaysGoodiesOnce()
+		{
+			Hud(typeof(RateNowScene));
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'rate_now_info':[{'level_number':5,'level_interval':5,'goodies_credited':20}]}"));
+			Player("{'level':12}");
+			Ui().CheckCanRateApp();
+			PlayerLoop.Run(60);
+			Assert.Null(SceneHandler.Instance().GetDialogScene(15028));
+
+			SCUserDetailsManager.Instance.SetCurrentLevelNumber(15);
+			Ui().CheckCanRateApp();
+			RunUntil(() => Shown<RateNowScene>(15028) != null);
+			Shown<RateNowScene>(15028).m_RateNow.m_RateControl.GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(20, SCUserDetailsManager.Instance.GetPurchasedGoodiesCount());
+			RunUntil(() => SceneHandler.Instance().GetDialogScene(15028) == null);
+
+			SCUserDetailsManager.Instance.SetCurrentLevelNumber(20);
+			Ui().CheckCanRateApp();
+			PlayerLoop.Run(60);
+			Assert.Null(SceneHandler.Instance().GetDialogScene(15028));
+			Assert.Equal(20, SCUserDetailsManager.Instance.GetPurchasedGoodiesCount());
+		}
+
+		// J37: a reminder type the player switched off is not scheduled; the switches are saved with the player's
+		// state until the server confirms the save with the same token, and load back.
+		[Fact]
+		public void SwitchedOffRemindersAreSkippedAndTheSwitchesAreSaved()
+		{
+			Hud();
+			Texts("{'LOC_NOTI_GOT_GOODY':'Goodies full','BACK_1':'Come back'}");
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'goodies_info':[{'level_number':1,'max_limit':5}]}"));
+			Player("{'level':2}");
+			SCLocalNotifConfigManager.Instance.LoadFromJson(Json<Dictionary<string, object>>("{'lcl_notif_infs':[{'type':1,'lvl':1,'dur':3600,'desc':'BACK_1'}]}"));
+			SCLocalNotificationManager notifications = SCLocalNotificationManager.Instance;
+			notifications.SetLocalNotificationStateWithId("LOC_NOTIF_COM_BAK", false);
+
+			LocalNotifications.CreateAllNotification();
+			Assert.Equal(new[] { "Goodies full" }, new List<LocalNotifications.ScheduledNotification>(LocalNotifications.SharedInstance().ScheduledNotifications).ConvertAll(n => n.Message));
+
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			notifications.SaveLocalNotificationsStateToJSONWriter(saved, true, 7);
+			notifications.UpdatedToServer(6);
+			Assert.True(notifications.IsDataUpdated());
+			notifications.UpdatedToServer(7);
+			Assert.False(notifications.IsDataUpdated());
+			notifications.SetLocalNotificationStateWithId("LOC_NOTIF_COM_BAK", true);
+			notifications.LoadSavedLocalNotificationsState(Json<Dictionary<string, object>>(SCUtilities.Serialize(saved)));
+			Assert.False(notifications.GetLocalNotificationStateWithId("LOC_NOTIF_COM_BAK"));
+			Assert.True(notifications.GetLocalNotificationStateWithId("LOC_NOTIF_GOODY_RESTK"));
+		}
+	
+		// J04: the top menu shows the player's level, XP toward the level's goal, coins, cash and goodies against
+		// their limit; with purchased goodies the two goodies labels trade places.
+		[Fact]
+		public void TopMenuShowsThePlayersValues()
+		{
+			Hud();
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'goodies_info':[{'level_number':1,'max_limit':6}]}"));
+			SCGameLevelConfigManager.Instance().InitFromJSON(Json<List<object>>("[{'level_number':7,'goal_xp':2000}]"));
+			Player("{'level':7,'xp':250,'coins':12345,'cash':67,'star':0}");
+			SCUserDetailsManager.Instance.AddToGoodiesCount(4, false);
+			TopMenu top = SceneHandler.Instance().mTopMenu;
+
+			Ui().UpdateTopMenu();
+			Assert.Equal("7", top.mLevelText.text);
+			Assert.Equal("250/2,000", top.mXPText.text);
+			Assert.Equal("12,345", top.mCoinText.text);
+			Assert.Equal("67", top.mCashText.text);
+			Assert.Equal("4/6", top.mGoodiesText.text);
+			Assert.False(top.mPurchasedGoodiesBg.activeSelf);
+
+			SCUserDetailsManager.Instance.AddToPurchasedGoodies(15, false);
+			Ui().UpdateTopMenu();
+			Assert.Equal("15", top.mGoodiesText.text);
+			Assert.Equal("4/6", top.mPurchasedGoodiesText.text);
+			Assert.True(top.mPurchasedGoodiesBg.activeSelf);
 		}
 	}
 }

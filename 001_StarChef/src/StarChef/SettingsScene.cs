@@ -92,26 +92,26 @@ namespace StarChef
 				mMusicToggle.isOn = true;
 				// The child button under each toggle is only interactable while that channel is
 				// on.
-				mMusicToggle.GetComponentInChildren<Button>().interactable = true;
+				mMusicToggle.GetComponentInChildren<Button>(true).interactable = true;
 			}
 			else
 			{
 				mMusticStateText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey(LocalizationKeyConstants.OFF, string.Empty));
 				mMusicToggle.isOn = false;
-				mMusicToggle.GetComponentInChildren<Button>().interactable = false;
+				mMusicToggle.GetComponentInChildren<Button>(true).interactable = false;
 			}
 
 			if (SCDeviceProfileManager.Instance.GetCanPlaySound())
 			{
 				mSoundStateText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey(LocalizationKeyConstants.ON, string.Empty));
 				mSoundToggle.isOn = true;
-				mSoundToggle.GetComponentInChildren<Button>().interactable = true;
+				mSoundToggle.GetComponentInChildren<Button>(true).interactable = true;
 			}
 			else
 			{
 				mSoundStateText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey(LocalizationKeyConstants.OFF, string.Empty));
 				mSoundToggle.isOn = false;
-				mSoundToggle.GetComponentInChildren<Button>().interactable = false;
+				mSoundToggle.GetComponentInChildren<Button>(true).interactable = false;
 			}
 			
 			// Shown here but overridden below by the TelraRa state, so the later SetActive
