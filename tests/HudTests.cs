@@ -149,15 +149,16 @@ namespace Tests
 			return SceneHandler.Instance().mUserInterfaceScene;
 		}
 
-		// Runs the frames (the dialog manager on the UI scene's clock) until the condition holds.
-		static void RunUntil(Func<bool> inDone)
+		// Runs the frames (the dialog manager on the UI scene's clock) until the condition holds; returns the frames.
+		static int RunUntil(Func<bool> inDone)
 		{
-			PlayerLoop.RunUntil(() =>
+			int frames = PlayerLoop.RunUntil(() =>
 			{
 				SCDialogManager.Instance.Update(Time.deltaTime);
 				return inDone();
 			}, 200);
 			Assert.True(inDone());
+			return frames;
 		}
 
 		static T Shown<T>(int inTag) where T : DialogScene
@@ -247,8 +248,9 @@ namespace Tests
 			Assert.False(SCAudioManager.SC_IS_SFX_PLAYING("starchef_sfx_stage_ambience"));
 		}
 	
-		// J04: queued dialogs come up one at a time, the lowest show priority number first, each after the one before
-		// it is closed; a queued dialog closed before its turn is dropped from the queue.
+		// J04: queued dialogs come up one at a time, the lowest show priority number first, each 0.8 s after the one
+		// before it is closed (and then leaves the list of open dialogs); a queued dialog closed before its turn is
+		// dropped from the queue.
 		[Fact]
 		public void QueuedDialogsComeUpLowestPriorityNumberFirst()
 		{
@@ -264,13 +266,14 @@ namespace Tests
 
 			foreach (int priority in new[] { 1, 3, 4 })
 			{
-				RunUntil(() => Shown<DialogScene>(100 + priority) != null);
+				Assert.InRange(RunUntil(() => Shown<DialogScene>(100 + priority) != null), priority == 1 ? 0 : 20, 30);
 				PlayerLoop.Run(10);
-				Assert.Equal(1, Array.FindAll(dialogs, d => d != null && d.gameObject.activeSelf).Length);
+				Assert.Single(Array.FindAll(dialogs, d => d != null && d.gameObject.activeSelf));
 				dialogs[priority].CloseDialog();
 			}
 			RunUntil(() => !SCDialogManager.Instance.IsShowingOrQueuedAnyDialog());
 			Assert.Null(Shown<DialogScene>(102));
+			Assert.Empty(SCDialogManager.mDialogList);
 		}
 
 		// J37: the push prompt comes at the prompt level and again the configured number of levels later, not in
