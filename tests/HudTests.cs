@@ -139,9 +139,20 @@ namespace Tests
 			animations.mFortuneAnimPrefabs = new GameObject[0];
 			holder.SetActive(true);
 			new GameObject("AppleMusicManager").AddComponent<AppleMusic.AppleMusicManager>();
-			PlayerLoop.RunFrame();
 			ui.BuildUIFromSchema(string.Empty);
+			handler.mUserInterfaceScene.gameObject.SetActive(true);
+			handler.mTopMenu.gameObject.SetActive(true);
+			PlayerLoop.RunFrame();
 			return handler;
+		}
+
+		// The game's delegate as the scene holds it once it has started (its start-up itself is not run here).
+		static SCStarChefDelegate Game()
+		{
+			SCStarChefDelegate game = new GameObject("Game").AddComponent<SCStarChefDelegate>();
+			game.enabled = false;
+			typeof(SCStarChefDelegate).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game);
+			return game;
 		}
 
 		static UserInterfaceScene Ui()
@@ -207,7 +218,7 @@ namespace Tests
 			SCUserDetailsManager.Instance.AddToGoodiesCount(3, false);
 			SCLocalNotifConfigManager.Instance.LoadFromJson(Json<Dictionary<string, object>>("{'lcl_notif_infs':[{'type':1,'lvl':1,'dur':3600,'desc':'BACK_1'}," +
 				"{'type':1,'lvl':4,'dur':7200,'rep_intvl':86400,'desc':'BACK_4'},{'type':1,'lvl':9,'dur':60,'desc':'BACK_9'}]}"));
-			new GameObject("Game").AddComponent<SCStarChefDelegate>().enabled = false;
+			Game();
 
 			PlayerLoop.Pause(true);
 			IList<LocalNotifications.ScheduledNotification> reminders = LocalNotifications.SharedInstance().ScheduledNotifications;
@@ -380,6 +391,71 @@ namespace Tests
 			Assert.Equal("15", top.mGoodiesText.text);
 			Assert.Equal("4/6", top.mPurchasedGoodiesText.text);
 			Assert.True(top.mPurchasedGoodiesBg.activeSelf);
+		}
+	
+		// J39: the privacy consent dialog comes only when the config asks for it and the player has not accepted;
+		// closing it leaves consent off, accepting it records consent and starts the analytics events.
+		[Fact]
+		public void ConsentDialogRecordsTheAnswer()
+		{
+			Hud(typeof(GDPRDialog));
+			Game();
+			PlayerPrefs.DeleteKey("can_initialize");
+			Player("{'level':3}");
+			Ui().ShowGDPRDialog();
+			Assert.Null(SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog));
+
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'should_show_gdpr_dialog_to_player':true,'can_close_gdpr_dialog':true}"));
+			Ui().ShowGDPRDialog();
+			RunUntil(() => Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog) != null);
+			GDPRDialog dialog = Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog);
+			Assert.True(dialog.mCloseButton.gameObject.activeSelf);
+			dialog.mCloseButton.onClick.Invoke();
+			RunUntil(() => SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog) == null);
+			Assert.False(SCUserDetailsManager.Instance.HasPlayerAcceptedPrivaryPolicy());
+
+			Ui().ShowGDPRDialog();
+			RunUntil(() => Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog) != null);
+			Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog).mAcceptButton.onClick.Invoke();
+			RunUntil(() => SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog) == null);
+			Assert.True(SCUserDetailsManager.Instance.HasPlayerAcceptedPrivaryPolicy());
+			Assert.True(PlayerPrefsManager.Instance().CanInitializeEvents());
+			Ui().ShowGDPRDialog();
+			Assert.Null(SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog));
+		}
+
+		// J39: unread support messages reported by the support service show as a count on the talk-to-us button;
+		// tapping it (online, with the support pages on) opens the support pages and clears the count.
+		[Fact]
+		public void SupportMessagesCountShowsUntilTheSupportPagesOpen()
+		{
+			Hud();
+			Game();
+			Player("{'level':3}");
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'should_show_fresh_desk_support_page':true}"));
+			SCNetworkInterface.Instance().NetworkReachable(true, true);
+
+			SCHelpshiftHandler.Instance().didReceiveUnreadMessagesCount("3");
+			Assert.True(Ui().mMailToUsNotifIcon.IsVisible());
+			Assert.Equal("3", Ui().mMailToUsNIcon.GetComponentInChildren<Text>(true).text);
+
+			Ui().mMailToUsButton.onClick.Invoke();
+			Assert.False(Ui().mMailToUsNotifIcon.IsVisible());
+			Assert.Equal(0, PlayerPrefs.GetInt("unread_msg_cnt"));
+		}
+
+		// J04: dialogs, the top menu and the HUD are kept in order of their z-order under the canvas, whatever order
+		// they open in.
+		[Fact]
+		public void DialogsStackByTheirZOrder()
+		{
+			SceneHandler handler = Hud(typeof(PushNotificationDialog), typeof(SettingsScene));
+			Ui().ShowPushNotificationDialog();
+			Ui().ShowSettingsScene();
+			RunUntil(() => Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene) != null);
+			int[] order = { Ui().transform.GetSiblingIndex(), handler.mTopMenu.transform.GetSiblingIndex(),
+				handler.GetDialogScene(SceneHandler.SceneType.SettingsScene).transform.GetSiblingIndex(), handler.GetDialogScene(15034).transform.GetSiblingIndex() };
+			Assert.True(order[0] < order[1] && order[1] < order[2] && order[2] < order[3], string.Join(",", order));
 		}
 	}
 }
