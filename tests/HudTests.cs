@@ -90,7 +90,7 @@ namespace Tests
 			}
 		}
 
-		// The game's one scene as the engine holds it: the UI camera and canvas with the scene handler (its dialog
+		// The game's one scene as the engine holds it: the cameras, the device manager, the canvas with the scene handler (its dialog
 		// prefabs in the inspector list), the HUD scenes, and the main scene with its tile-map and UI scenes.
 		static SceneHandler Hud(params Type[] inDialogs)
 		{
@@ -101,7 +101,10 @@ namespace Tests
 			SCDeviceProfileManager.Instance.SetCanPlaySound(true);
 			SCLocalNotificationManager.Instance.LoadSavedLocalNotificationsState(Json<Dictionary<string, object>>("{'local_notification_state':[" +
 				"{'notification_id':'LOC_NOTIF_GOODY_RESTK','state':true},{'notification_id':'LOC_NOTIF_COM_BAK','state':true}]}"));
+			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
+			new GameObject("Snapshot Camera").AddComponent<Camera>().gameObject.AddComponent<RenderTextureHelper>();
+			new GameObject("DeviceManager").AddComponent<SCDeviceManager>();
 			GameObject prefabs = new GameObject("Prefabs");
 			prefabs.SetActive(false);
 			GameObject canvas = new GameObject("Canvas");
@@ -128,9 +131,9 @@ namespace Tests
 			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
 			GameObject holder = new GameObject("AnimationHolder");
 			holder.SetActive(false);
-			GameObject stored = new GameObject("RenderElement");
-			new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
-			holder.AddComponent<SCUnityAnimationController>().m_StoredRenderElement = stored;
+			SCUnityAnimationController elements = holder.AddComponent<SCUnityAnimationController>();
+			elements.m_StoredRenderElement = new GameObject("CRenderElement").AddComponent<CRenderElement>().transform.parent.gameObject;
+			elements.m_StoredControlElement = new GameObject("CControlElement").AddComponent<CControlElement>().transform.parent.gameObject;
 			AnimationManager animations = holder.AddComponent<AnimationManager>();
 			GameObject collect = new GameObject("attribute_collection_anim");
 			collect.transform.SetParent(prefabs.transform);
@@ -456,6 +459,35 @@ namespace Tests
 			int[] order = { Ui().transform.GetSiblingIndex(), handler.mTopMenu.transform.GetSiblingIndex(),
 				handler.GetDialogScene(SceneHandler.SceneType.SettingsScene).transform.GetSiblingIndex(), handler.GetDialogScene(15034).transform.GetSiblingIndex() };
 			Assert.True(order[0] < order[1] && order[1] < order[2] && order[2] < order[3], string.Join(",", order));
+		}
+	
+		// J37: when tables can still be placed and the player's level has reached the table threshold, the
+		// reminder to add tables comes once; after it is closed the next due reminder (soil plots, once their
+		// threshold is reached) takes its place.
+		[Fact]
+		public void GameRemindersComeOnceEachInTurn()
+		{
+			Hud(typeof(GameRemainderDialog));
+			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>("[{'id':3001,'sub_type':1,'unlock_level':1,'level_limits':[{'ln':1,'ll':4,'tln':3}]}," +
+				"{'id':4001,'sub_type':1,'unlock_level':1,'level_limits':[{'ln':1,'ll':6,'tln':5}]}]"));
+			SCGameObjectManager.Instance.DeleteInstance();
+			SCGameReminderManager reminders = SCGameReminderManager.Instance;
+			reminders.SetReminderStates(new SCGameReminderStates());
+			Player("{'level':4}");
+
+			reminders.CheckForReminder();
+			Assert.Equal(SCGameReminderTypes.eSCGameReminderInstallMoreTables, reminders.GetReminderTypeToShow());
+			Ui().ShowGameReminderDialogUI();
+			RunUntil(() => Shown<GameRemainderDialog>(SceneHandler.SceneType.GameRemainderDialog) != null);
+			PlayerLoop.Run(5);
+			Shown<GameRemainderDialog>(SceneHandler.SceneType.GameRemainderDialog).mOkButton.onClick.Invoke();
+			RunUntil(() => SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GameRemainderDialog) == null);
+			Assert.True(reminders.GetReminderStates().mIsTableReminderShown);
+			Assert.False(reminders.IsThereAnyReminderToShow());
+
+			SCUserDetailsManager.Instance.SetCurrentLevelNumber(5);
+			reminders.CheckForReminder();
+			Assert.Equal(SCGameReminderTypes.eSCGameReminderInstallMoreSoilPlots, reminders.GetReminderTypeToShow());
 		}
 	}
 }
