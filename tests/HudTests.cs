@@ -14,11 +14,14 @@ namespace Tests
 	public class HudTests : IDisposable
 	{
 		readonly string mResources = Application.resourcesPath;
+		static string sTexts;
 
 		// Each test leaves the resources folder and the language as it found them.
 		public void Dispose()
 		{
 			Application.resourcesPath = mResources;
+			if (sTexts != null) Directory.Delete(sTexts, true);
+			sTexts = null;
 			SCUtilities.SetSelectedLanguage("en");
 			PlayerLoop.Reset();
 		}
@@ -28,13 +31,18 @@ namespace Tests
 			return (T)SCUtilities.Deserialize(inText.Replace('\'', '"'));
 		}
 
+		static Dictionary<string, object> Obj(string inText)
+		{
+			return Json<Dictionary<string, object>>(inText);
+		}
+
 		// The game's English texts, as the bundle holds them in Resources.
 		static void Texts(string inJson)
 		{
-			string resources = Path.Combine(Path.GetTempPath(), "r05-res-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Path.Combine(resources, "en.lproj"));
-			File.WriteAllText(Path.Combine(resources, "en.lproj", "Localization.json"), inJson.Replace('\'', '"'));
-			Application.resourcesPath = resources;
+			sTexts = Path.Combine(Path.GetTempPath(), "hud-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(sTexts, "en.lproj"));
+			File.WriteAllText(Path.Combine(sTexts, "en.lproj", "Localization.json"), inJson.Replace('\'', '"'));
+			Application.resourcesPath = sTexts;
 			CLocalizationManager.Instance().ShouldLocalize(true);
 			CLocalizationManager.Instance().SetSelectedLanguage("en");
 		}
@@ -44,8 +52,9 @@ namespace Tests
 		{
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 			SCUserDetailsManager.Instance.DeleteInstance();
-			SCUserDetailsManager.Instance.LoadSavedScoreInfo(Json<Dictionary<string, object>>("{'u_details':" + inDetails + "}"));
+			SCUserDetailsManager.Instance.LoadSavedScoreInfo(Obj("{'u_details':" + inDetails + "}"));
 		}
+
 		// A scene object of type T whose public controls (texts, buttons, toggles, plain objects, arrays of three objects,
 		// the tag structs and panels that hold them; a notification icon with its count label) are children made in code,
 		// as a prefab would give them.
@@ -90,8 +99,10 @@ namespace Tests
 			}
 		}
 
-		// The game's one scene as the engine holds it: the cameras, the device manager, the canvas with the scene handler (its dialog
-		// prefabs in the inspector list), the HUD scenes, and the main scene with its tile-map and UI scenes.
+		// The game's one scene as the engine holds it: the cameras, the device manager, the canvas with the scene
+		// handler (its dialog prefabs in the inspector list) and the HUD, the element and animation templates, the
+		// music service; the main scene with its tile-map and UI scenes, the UI half built by the game
+		// (SCUserInterfaceScene.BuildUIFromSchema) and the HUD shown as the end of loading shows it.
 		static SceneHandler Hud(params Type[] inDialogs)
 		{
 			PlayerLoop.Reset();
@@ -99,7 +110,7 @@ namespace Tests
 			SCDialogManager.Instance.DeleteInstance();
 			SCUserDetailsManager.Instance.DeleteInstance();
 			SCDeviceProfileManager.Instance.SetCanPlaySound(true);
-			SCLocalNotificationManager.Instance.LoadSavedLocalNotificationsState(Json<Dictionary<string, object>>("{'local_notification_state':[" +
+			SCLocalNotificationManager.Instance.LoadSavedLocalNotificationsState(Obj("{'local_notification_state':[" +
 				"{'notification_id':'LOC_NOTIF_GOODY_RESTK','state':true},{'notification_id':'LOC_NOTIF_COM_BAK','state':true}]}"));
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
@@ -205,63 +216,7 @@ namespace Tests
 			RunUntil(() => !SCDialogManager.Instance.IsShowingOrQueuedAnyDialog());
 			Assert.False(SCUserDetailsManager.Instance.GetCanRateThisApp());
 		}
-	
-		// J37: when the game goes to the background every reminder the player keeps on is scheduled (here the
-		// goodies-full reminder at the time the last missing goodie is made, and the comeback reminder of the highest
-		// level not above the player's); back in the game they are dropped.
-		[Fact]
-		public void GoingToTheBackgroundSchedulesRemindersAndComingBackDropsThem()
-		{
-			Hud();
-			Texts("{'LOC_NOTI_GOT_GOODY':'Goodies full','BACK_1':'Come back','BACK_4':'We miss you','BACK_9':'Later'}");
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'goodies_info':[{'level_number':1,'max_limit':5}]," +
-				"'goodies_gen_time_interval':[{'goodies_count':0,'time_interval':100},{'goodies_count':4,'time_interval':300}]}"));
-			double now = SCGameTimeManager.Instance().GetCurrentTime();
-			Player("{'level':5,'goodies_start_time':" + (now - 40) + "}");
-			SCUserDetailsManager.Instance.AddToGoodiesCount(3, false);
-			SCLocalNotifConfigManager.Instance.LoadFromJson(Json<Dictionary<string, object>>("{'lcl_notif_infs':[{'type':1,'lvl':1,'dur':3600,'desc':'BACK_1'}," +
-				"{'type':1,'lvl':4,'dur':7200,'rep_intvl':86400,'desc':'BACK_4'},{'type':1,'lvl':9,'dur':60,'desc':'BACK_9'}]}"));
-			Game();
 
-			PlayerLoop.Pause(true);
-			IList<LocalNotifications.ScheduledNotification> reminders = LocalNotifications.SharedInstance().ScheduledNotifications;
-			Assert.Contains(reminders, r => r.Message == "Goodies full" && r.SecondsFromNow >= 359 && r.SecondsFromNow <= 360);
-			Assert.Contains(reminders, r => r.Message == "We miss you" && r.SecondsFromNow == 7200 && r.RepeatInterval == 86400);
-			Assert.DoesNotContain(reminders, r => r.Message == "Come back" || r.Message == "Later");
-
-			PlayerLoop.Pause(false);
-			Assert.Empty(LocalNotifications.SharedInstance().ScheduledNotifications);
-		}
-	
-		// J39: the settings button opens the settings dialog showing the sound and music switches as the player left
-		// them; switching music off is kept on the device, and switching sound off stops the looping effects.
-		[Fact]
-		public void SettingsSwitchOffMusicAndSound()
-		{
-			Hud(typeof(SettingsScene));
-			Texts("{'ON':'On','OFF':'Off'}");
-			SCDeviceProfileManager.Instance.SetCanPlayMusic(true);
-			SCAudioManager.Instance.mMusicPool["starchef_sfx_stage_ambience"] = new AudioClip();
-			SCAudioManager.SC_PLAY_SFX_REPEAT("starchef_sfx_stage_ambience");
-
-			Ui().OnClickSettingButton();
-			RunUntil(() => Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene) != null);
-			SettingsScene settings = Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene);
-			Assert.True(settings.mMusicToggle.isOn);
-			Assert.Equal("On", settings.mMusticStateText.text);
-			settings.mMusicToggle.onValueChanged.AddListener(on => settings.OnMusicToggleValueChanged(settings.mMusicToggle.gameObject));
-			settings.mSoundToggle.onValueChanged.AddListener(on => settings.OnSoundToggleValueChanged(settings.mSoundToggle.gameObject));
-
-			settings.mMusicToggle.isOn = false;
-			settings.mSoundToggle.isOn = false;
-			Assert.Equal("Off", settings.mMusticStateText.text);
-			Assert.Equal("Off", settings.mSoundStateText.text);
-			Assert.Equal(0, PlayerPrefs.GetInt("can_play_music", 1));
-			Assert.False(SCAudioManager.SC_IS_SFX_PLAYING("starchef_sfx_stage_ambience"));
-			SCAudioManager.SC_PLAY_SFX_REPEAT("starchef_sfx_stage_ambience");
-			Assert.False(SCAudioManager.SC_IS_SFX_PLAYING("starchef_sfx_stage_ambience"));
-		}
-	
 		// J04: queued dialogs come up one at a time, the lowest show priority number first, each 0.8 s after the one
 		// before it is closed (and then leaves the list of open dialogs); a queued dialog closed before its turn is
 		// dropped from the queue.
@@ -290,92 +245,28 @@ namespace Tests
 			Assert.Empty(SCDialogManager.mDialogList);
 		}
 
-		// J37: the push prompt comes at the prompt level and again the configured number of levels later, not in
-		// between; once the player allows pushes it is not asked again.
+		// J04: dialogs, the top menu and the HUD are kept in order of their z-order under the canvas, whatever order
+		// they open in.
 		[Fact]
-		public void PushPromptComesAtItsLevelsUntilAllowed()
+		public void DialogsStackByTheirZOrder()
 		{
-			Hud(typeof(PushNotificationDialog));
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'push_notif_remind_level':4}"));
-			SCDeviceProfileManager.Instance.SetCanRegisterPushNotification(true);
-			Func<uint, bool> asked = level =>
-			{
-				SCUserDetailsManager.Instance.SetCurrentLevelNumber(level);
-				Ui().CheckAndShowRegisterPushNotification();
-				PlayerLoop.Run(5);
-				return Shown<PushNotificationDialog>(15034) != null;
-			};
-
-			Assert.False(asked(SCDefaults.SC_LEVEL_TO_SHOW_REMOTE_NOTIF + 1));
-			Assert.True(asked(SCDefaults.SC_LEVEL_TO_SHOW_REMOTE_NOTIF + 4));
-			Shown<PushNotificationDialog>(15034).m_PushNotif.m_AllowControl.GetComponent<Button>().onClick.Invoke();
-			PlayerLoop.Run(5);
-			Assert.Null(SceneHandler.Instance().GetDialogScene(15034));
-			Assert.False(SCDeviceProfileManager.Instance.GetCanRegisterPushNotification());
-			Assert.False(asked(SCDefaults.SC_LEVEL_TO_SHOW_REMOTE_NOTIF));
+			SceneHandler handler = Hud(typeof(PushNotificationDialog), typeof(SettingsScene));
+			Ui().ShowPushNotificationDialog();
+			Ui().ShowSettingsScene();
+			RunUntil(() => Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene) != null);
+			int[] order = { Ui().transform.GetSiblingIndex(), handler.mTopMenu.transform.GetSiblingIndex(),
+				handler.GetDialogScene(SceneHandler.SceneType.SettingsScene).transform.GetSiblingIndex(),
+				handler.GetDialogScene(15034).transform.GetSiblingIndex() };
+			Assert.True(order[0] < order[1] && order[1] < order[2] && order[2] < order[3], string.Join(",", order));
 		}
 
-		// J39: the rating prompt comes at its level and every interval after it; rating pays the configured goodies
-		// once and the player is not asked again.
-		[Fact]
-		public void RatingPromptPaysGoodiesOnce()
-		{
-			Hud(typeof(RateNowScene));
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'rate_now_info':[{'level_number':5,'level_interval':5,'goodies_credited':20}]}"));
-			Player("{'level':12}");
-			Ui().CheckCanRateApp();
-			PlayerLoop.Run(60);
-			Assert.Null(SceneHandler.Instance().GetDialogScene(15028));
-
-			SCUserDetailsManager.Instance.SetCurrentLevelNumber(15);
-			Ui().CheckCanRateApp();
-			RunUntil(() => Shown<RateNowScene>(15028) != null);
-			Shown<RateNowScene>(15028).m_RateNow.m_RateControl.GetComponent<Button>().onClick.Invoke();
-			Assert.Equal(20, SCUserDetailsManager.Instance.GetPurchasedGoodiesCount());
-			RunUntil(() => SceneHandler.Instance().GetDialogScene(15028) == null);
-
-			SCUserDetailsManager.Instance.SetCurrentLevelNumber(20);
-			Ui().CheckCanRateApp();
-			PlayerLoop.Run(60);
-			Assert.Null(SceneHandler.Instance().GetDialogScene(15028));
-			Assert.Equal(20, SCUserDetailsManager.Instance.GetPurchasedGoodiesCount());
-		}
-
-		// J37: a reminder type the player switched off is not scheduled; the switches are saved with the player's
-		// state until the server confirms the save with the same token, and load back.
-		[Fact]
-		public void SwitchedOffRemindersAreSkippedAndTheSwitchesAreSaved()
-		{
-			Hud();
-			Texts("{'LOC_NOTI_GOT_GOODY':'Goodies full','BACK_1':'Come back'}");
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'goodies_info':[{'level_number':1,'max_limit':5}]}"));
-			Player("{'level':2}");
-			SCLocalNotifConfigManager.Instance.LoadFromJson(Json<Dictionary<string, object>>("{'lcl_notif_infs':[{'type':1,'lvl':1,'dur':3600,'desc':'BACK_1'}]}"));
-			SCLocalNotificationManager notifications = SCLocalNotificationManager.Instance;
-			notifications.SetLocalNotificationStateWithId("LOC_NOTIF_COM_BAK", false);
-
-			LocalNotifications.CreateAllNotification();
-			Assert.Equal(new[] { "Goodies full" }, new List<LocalNotifications.ScheduledNotification>(LocalNotifications.SharedInstance().ScheduledNotifications).ConvertAll(n => n.Message));
-
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			notifications.SaveLocalNotificationsStateToJSONWriter(saved, true, 7);
-			notifications.UpdatedToServer(6);
-			Assert.True(notifications.IsDataUpdated());
-			notifications.UpdatedToServer(7);
-			Assert.False(notifications.IsDataUpdated());
-			notifications.SetLocalNotificationStateWithId("LOC_NOTIF_COM_BAK", true);
-			notifications.LoadSavedLocalNotificationsState(Json<Dictionary<string, object>>(SCUtilities.Serialize(saved)));
-			Assert.False(notifications.GetLocalNotificationStateWithId("LOC_NOTIF_COM_BAK"));
-			Assert.True(notifications.GetLocalNotificationStateWithId("LOC_NOTIF_GOODY_RESTK"));
-		}
-	
 		// J04: the top menu shows the player's level, XP toward the level's goal, coins, cash and goodies against
 		// their limit; with purchased goodies the two goodies labels trade places.
 		[Fact]
 		public void TopMenuShowsThePlayersValues()
 		{
 			Hud();
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'goodies_info':[{'level_number':1,'max_limit':6}]}"));
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Obj("{'goodies_info':[{'level_number':1,'max_limit':6}]}"));
 			SCGameLevelConfigManager.Instance().InitFromJSON(Json<List<object>>("[{'level_number':7,'goal_xp':2000}]"));
 			Player("{'level':7,'xp':250,'coins':12345,'cash':67,'star':0}");
 			SCUserDetailsManager.Instance.AddToGoodiesCount(4, false);
@@ -395,72 +286,88 @@ namespace Tests
 			Assert.Equal("4/6", top.mPurchasedGoodiesText.text);
 			Assert.True(top.mPurchasedGoodiesBg.activeSelf);
 		}
-	
-		// J39: the privacy consent dialog comes only when the config asks for it and the player has not accepted;
-		// closing it leaves consent off, accepting it records consent and starts the analytics events.
+
+		// J37: when the game goes to the background every reminder the player keeps on is scheduled (here the
+		// goodies-full reminder at the time the last missing goodie is made, and the comeback reminder of the highest
+		// level not above the player's); back in the game they are dropped.
 		[Fact]
-		public void ConsentDialogRecordsTheAnswer()
-		{
-			Hud(typeof(GDPRDialog));
-			Game();
-			PlayerPrefs.DeleteKey("can_initialize");
-			Player("{'level':3}");
-			Ui().ShowGDPRDialog();
-			Assert.Null(SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog));
-
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'should_show_gdpr_dialog_to_player':true,'can_close_gdpr_dialog':true}"));
-			Ui().ShowGDPRDialog();
-			RunUntil(() => Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog) != null);
-			GDPRDialog dialog = Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog);
-			Assert.True(dialog.mCloseButton.gameObject.activeSelf);
-			dialog.mCloseButton.onClick.Invoke();
-			RunUntil(() => SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog) == null);
-			Assert.False(SCUserDetailsManager.Instance.HasPlayerAcceptedPrivaryPolicy());
-
-			Ui().ShowGDPRDialog();
-			RunUntil(() => Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog) != null);
-			Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog).mAcceptButton.onClick.Invoke();
-			RunUntil(() => SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog) == null);
-			Assert.True(SCUserDetailsManager.Instance.HasPlayerAcceptedPrivaryPolicy());
-			Assert.True(PlayerPrefsManager.Instance().CanInitializeEvents());
-			Ui().ShowGDPRDialog();
-			Assert.Null(SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog));
-		}
-
-		// J39: unread support messages reported by the support service show as a count on the talk-to-us button;
-		// tapping it (online, with the support pages on) opens the support pages and clears the count.
-		[Fact]
-		public void SupportMessagesCountShowsUntilTheSupportPagesOpen()
+		public void GoingToTheBackgroundSchedulesRemindersAndComingBackDropsThem()
 		{
 			Hud();
+			Texts("{'LOC_NOTI_GOT_GOODY':'Goodies full','BACK_1':'Come back','BACK_4':'We miss you','BACK_9':'Later'}");
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Obj("{'goodies_info':[{'level_number':1,'max_limit':5}]," +
+				"'goodies_gen_time_interval':[{'goodies_count':0,'time_interval':100},{'goodies_count':4,'time_interval':300}]}"));
+			double now = SCGameTimeManager.Instance().GetCurrentTime();
+			Player("{'level':5,'goodies_start_time':" + (now - 40) + "}");
+			SCUserDetailsManager.Instance.AddToGoodiesCount(3, false);
+			SCLocalNotifConfigManager.Instance.LoadFromJson(Obj("{'lcl_notif_infs':[{'type':1,'lvl':1,'dur':3600,'desc':'BACK_1'}," +
+				"{'type':1,'lvl':4,'dur':7200,'rep_intvl':86400,'desc':'BACK_4'},{'type':1,'lvl':9,'dur':60,'desc':'BACK_9'}]}"));
 			Game();
-			Player("{'level':3}");
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'should_show_fresh_desk_support_page':true}"));
-			SCNetworkInterface.Instance().NetworkReachable(true, true);
 
-			SCHelpshiftHandler.Instance().didReceiveUnreadMessagesCount("3");
-			Assert.True(Ui().mMailToUsNotifIcon.IsVisible());
-			Assert.Equal("3", Ui().mMailToUsNIcon.GetComponentInChildren<Text>(true).text);
+			PlayerLoop.Pause(true);
+			IList<LocalNotifications.ScheduledNotification> reminders = LocalNotifications.SharedInstance().ScheduledNotifications;
+			Assert.Contains(reminders, r => r.Message == "Goodies full" && r.SecondsFromNow >= 359 && r.SecondsFromNow <= 360);
+			Assert.Contains(reminders, r => r.Message == "We miss you" && r.SecondsFromNow == 7200 && r.RepeatInterval == 86400);
+			Assert.DoesNotContain(reminders, r => r.Message == "Come back" || r.Message == "Later");
 
-			Ui().mMailToUsButton.onClick.Invoke();
-			Assert.False(Ui().mMailToUsNotifIcon.IsVisible());
-			Assert.Equal(0, PlayerPrefs.GetInt("unread_msg_cnt"));
+			PlayerLoop.Pause(false);
+			Assert.Empty(LocalNotifications.SharedInstance().ScheduledNotifications);
 		}
 
-		// J04: dialogs, the top menu and the HUD are kept in order of their z-order under the canvas, whatever order
-		// they open in.
+		// J37: a reminder type the player switched off is not scheduled; the switches are saved with the player's
+		// state until the server confirms the save with the same token, and load back.
 		[Fact]
-		public void DialogsStackByTheirZOrder()
+		public void SwitchedOffRemindersAreSkippedAndTheSwitchesAreSaved()
 		{
-			SceneHandler handler = Hud(typeof(PushNotificationDialog), typeof(SettingsScene));
-			Ui().ShowPushNotificationDialog();
-			Ui().ShowSettingsScene();
-			RunUntil(() => Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene) != null);
-			int[] order = { Ui().transform.GetSiblingIndex(), handler.mTopMenu.transform.GetSiblingIndex(),
-				handler.GetDialogScene(SceneHandler.SceneType.SettingsScene).transform.GetSiblingIndex(), handler.GetDialogScene(15034).transform.GetSiblingIndex() };
-			Assert.True(order[0] < order[1] && order[1] < order[2] && order[2] < order[3], string.Join(",", order));
+			Hud();
+			Texts("{'LOC_NOTI_GOT_GOODY':'Goodies full','BACK_1':'Come back'}");
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Obj("{'goodies_info':[{'level_number':1,'max_limit':5}]}"));
+			Player("{'level':2}");
+			SCLocalNotifConfigManager.Instance.LoadFromJson(Obj("{'lcl_notif_infs':[{'type':1,'lvl':1,'dur':3600,'desc':'BACK_1'}]}"));
+			SCLocalNotificationManager notifications = SCLocalNotificationManager.Instance;
+			notifications.SetLocalNotificationStateWithId("LOC_NOTIF_COM_BAK", false);
+
+			LocalNotifications.CreateAllNotification();
+			LocalNotifications.ScheduledNotification reminder = Assert.Single(LocalNotifications.SharedInstance().ScheduledNotifications);
+			Assert.Equal("Goodies full", reminder.Message);
+
+			Dictionary<string, object> saved = new Dictionary<string, object>();
+			notifications.SaveLocalNotificationsStateToJSONWriter(saved, true, 7);
+			notifications.UpdatedToServer(6);
+			Assert.True(notifications.IsDataUpdated());
+			notifications.UpdatedToServer(7);
+			Assert.False(notifications.IsDataUpdated());
+			notifications.SetLocalNotificationStateWithId("LOC_NOTIF_COM_BAK", true);
+			notifications.LoadSavedLocalNotificationsState(Obj(SCUtilities.Serialize(saved)));
+			Assert.False(notifications.GetLocalNotificationStateWithId("LOC_NOTIF_COM_BAK"));
+			Assert.True(notifications.GetLocalNotificationStateWithId("LOC_NOTIF_GOODY_RESTK"));
 		}
-	
+
+		// J37: the push prompt comes at the prompt level and again the configured number of levels later, not in
+		// between; once the player allows pushes it is not asked again.
+		[Fact]
+		public void PushPromptComesAtItsLevelsUntilAllowed()
+		{
+			Hud(typeof(PushNotificationDialog));
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Obj("{'push_notif_remind_level':4}"));
+			SCDeviceProfileManager.Instance.SetCanRegisterPushNotification(true);
+			Func<uint, bool> asked = level =>
+			{
+				SCUserDetailsManager.Instance.SetCurrentLevelNumber(level);
+				Ui().CheckAndShowRegisterPushNotification();
+				PlayerLoop.Run(5);
+				return Shown<PushNotificationDialog>(15034) != null;
+			};
+
+			Assert.False(asked(SCDefaults.SC_LEVEL_TO_SHOW_REMOTE_NOTIF + 1));
+			Assert.True(asked(SCDefaults.SC_LEVEL_TO_SHOW_REMOTE_NOTIF + 4));
+			Shown<PushNotificationDialog>(15034).m_PushNotif.m_AllowControl.GetComponent<Button>().onClick.Invoke();
+			PlayerLoop.Run(5);
+			Assert.Null(SceneHandler.Instance().GetDialogScene(15034));
+			Assert.False(SCDeviceProfileManager.Instance.GetCanRegisterPushNotification());
+			Assert.False(asked(SCDefaults.SC_LEVEL_TO_SHOW_REMOTE_NOTIF));
+		}
+
 		// J37: when tables can still be placed and the player's level has reached the table threshold, the
 		// reminder to add tables comes once; after it is closed the next due reminder (soil plots, once their
 		// threshold is reached) takes its place.
@@ -488,6 +395,112 @@ namespace Tests
 			SCUserDetailsManager.Instance.SetCurrentLevelNumber(5);
 			reminders.CheckForReminder();
 			Assert.Equal(SCGameReminderTypes.eSCGameReminderInstallMoreSoilPlots, reminders.GetReminderTypeToShow());
+		}
+
+		// J39: the settings button opens the settings dialog showing the sound and music switches as the player left
+		// them; switching music off is kept on the device, and switching sound off stops the looping effects.
+		[Fact]
+		public void SettingsSwitchOffMusicAndSound()
+		{
+			Hud(typeof(SettingsScene));
+			Texts("{'ON':'On','OFF':'Off'}");
+			SCDeviceProfileManager.Instance.SetCanPlayMusic(true);
+			SCAudioManager.Instance.mMusicPool["starchef_sfx_stage_ambience"] = new AudioClip();
+			SCAudioManager.SC_PLAY_SFX_REPEAT("starchef_sfx_stage_ambience");
+
+			Ui().OnClickSettingButton();
+			RunUntil(() => Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene) != null);
+			SettingsScene settings = Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene);
+			Assert.True(settings.mMusicToggle.isOn);
+			Assert.Equal("On", settings.mMusticStateText.text);
+			settings.mMusicToggle.onValueChanged.AddListener(on => settings.OnMusicToggleValueChanged(settings.mMusicToggle.gameObject));
+			settings.mSoundToggle.onValueChanged.AddListener(on => settings.OnSoundToggleValueChanged(settings.mSoundToggle.gameObject));
+
+			settings.mMusicToggle.isOn = false;
+			settings.mSoundToggle.isOn = false;
+			Assert.Equal("Off", settings.mMusticStateText.text);
+			Assert.Equal("Off", settings.mSoundStateText.text);
+			Assert.Equal(0, PlayerPrefs.GetInt("can_play_music", 1));
+			Assert.False(SCAudioManager.SC_IS_SFX_PLAYING("starchef_sfx_stage_ambience"));
+			SCAudioManager.SC_PLAY_SFX_REPEAT("starchef_sfx_stage_ambience");
+			Assert.False(SCAudioManager.SC_IS_SFX_PLAYING("starchef_sfx_stage_ambience"));
+		}
+
+		// J39: the rating prompt comes at its level and every interval after it; rating pays the configured goodies
+		// once and the player is not asked again.
+		[Fact]
+		public void RatingPromptPaysGoodiesOnce()
+		{
+			Hud(typeof(RateNowScene));
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Obj("{'rate_now_info':[{'level_number':5,'level_interval':5,'goodies_credited':20}]}"));
+			Player("{'level':12}");
+			Ui().CheckCanRateApp();
+			PlayerLoop.Run(60);
+			Assert.Null(SceneHandler.Instance().GetDialogScene(15028));
+
+			SCUserDetailsManager.Instance.SetCurrentLevelNumber(15);
+			Ui().CheckCanRateApp();
+			RunUntil(() => Shown<RateNowScene>(15028) != null);
+			Shown<RateNowScene>(15028).m_RateNow.m_RateControl.GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(20, SCUserDetailsManager.Instance.GetPurchasedGoodiesCount());
+			RunUntil(() => SceneHandler.Instance().GetDialogScene(15028) == null);
+
+			SCUserDetailsManager.Instance.SetCurrentLevelNumber(20);
+			Ui().CheckCanRateApp();
+			PlayerLoop.Run(60);
+			Assert.Null(SceneHandler.Instance().GetDialogScene(15028));
+			Assert.Equal(20, SCUserDetailsManager.Instance.GetPurchasedGoodiesCount());
+		}
+
+		// J39: the privacy consent dialog comes only when the config asks for it and the player has not accepted;
+		// closing it leaves consent off, accepting it records consent and starts the analytics events.
+		[Fact]
+		public void ConsentDialogRecordsTheAnswer()
+		{
+			Hud(typeof(GDPRDialog));
+			Game();
+			PlayerPrefs.DeleteKey("can_initialize");
+			Player("{'level':3}");
+			Ui().ShowGDPRDialog();
+			Assert.Null(SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog));
+
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Obj("{'should_show_gdpr_dialog_to_player':true,'can_close_gdpr_dialog':true}"));
+			Ui().ShowGDPRDialog();
+			RunUntil(() => Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog) != null);
+			GDPRDialog dialog = Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog);
+			Assert.True(dialog.mCloseButton.gameObject.activeSelf);
+			dialog.mCloseButton.onClick.Invoke();
+			RunUntil(() => SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog) == null);
+			Assert.False(SCUserDetailsManager.Instance.HasPlayerAcceptedPrivaryPolicy());
+
+			Ui().ShowGDPRDialog();
+			RunUntil(() => Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog) != null);
+			Shown<GDPRDialog>(SceneHandler.SceneType.GDPRDialog).mAcceptButton.onClick.Invoke();
+			RunUntil(() => SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog) == null);
+			Assert.True(SCUserDetailsManager.Instance.HasPlayerAcceptedPrivaryPolicy());
+			Assert.True(PlayerPrefsManager.Instance().CanInitializeEvents());
+			Ui().ShowGDPRDialog();
+			Assert.Null(SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GDPRDialog));
+		}
+
+		// J39: unread support messages reported by the support service show as a count on the talk-to-us button;
+		// tapping it (online, with the support pages on) opens the support pages and clears the count.
+		[Fact]
+		public void SupportMessagesCountShowsUntilTheSupportPagesOpen()
+		{
+			Hud();
+			Game();
+			Player("{'level':3}");
+			SCGameVariablesConfigManager.Instance().InitFromJSON(Obj("{'should_show_fresh_desk_support_page':true}"));
+			SCNetworkInterface.Instance().NetworkReachable(true, true);
+
+			SCHelpshiftHandler.Instance().didReceiveUnreadMessagesCount("3");
+			Assert.True(Ui().mMailToUsNotifIcon.IsVisible());
+			Assert.Equal("3", Ui().mMailToUsNIcon.GetComponentInChildren<Text>(true).text);
+
+			Ui().mMailToUsButton.onClick.Invoke();
+			Assert.False(Ui().mMailToUsNotifIcon.IsVisible());
+			Assert.Equal(0, PlayerPrefs.GetInt("unread_msg_cnt"));
 		}
 	}
 }
