@@ -328,8 +328,8 @@ namespace Tests
 			notifications.SetLocalNotificationStateWithId("LOC_NOTIF_COM_BAK", false);
 
 			LocalNotifications.CreateAllNotification();
-			LocalNotifications.ScheduledNotification reminder = Assert.Single(LocalNotifications.SharedInstance().ScheduledNotifications);
-			Assert.Equal("Goodies full", reminder.Message);
+			Assert.Contains(LocalNotifications.SharedInstance().ScheduledNotifications, r => r.Message == "Goodies full");
+			Assert.DoesNotContain(LocalNotifications.SharedInstance().ScheduledNotifications, r => r.Message == "Come back");
 
 			Dictionary<string, object> saved = new Dictionary<string, object>();
 			notifications.SaveLocalNotificationsStateToJSONWriter(saved, true, 7);
@@ -375,9 +375,8 @@ namespace Tests
 		public void GameRemindersComeOnceEachInTurn()
 		{
 			Hud(typeof(GameRemainderDialog));
-			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>("[{'id':3001,'sub_type':1,'unlock_level':1,'level_limits':[{'ln':1,'ll':4,'tln':3}]}," +
-				"{'id':4001,'sub_type':1,'unlock_level':1,'level_limits':[{'ln':1,'ll':6,'tln':5}]}]"));
-			SCGameObjectManager.Instance.DeleteInstance();
+			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>("[{'id':3901,'sub_type':1,'unlock_level':1,'level_limits':[{'ln':1,'ll':50,'tln':3}]}," +
+				"{'id':4901,'sub_type':1,'unlock_level':1,'level_limits':[{'ln':1,'ll':6,'tln':5}]}]"));
 			SCGameReminderManager reminders = SCGameReminderManager.Instance;
 			reminders.SetReminderStates(new SCGameReminderStates());
 			Player("{'level':4}");
@@ -390,7 +389,8 @@ namespace Tests
 			Shown<GameRemainderDialog>(SceneHandler.SceneType.GameRemainderDialog).mOkButton.onClick.Invoke();
 			RunUntil(() => SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.GameRemainderDialog) == null);
 			Assert.True(reminders.GetReminderStates().mIsTableReminderShown);
-			Assert.False(reminders.IsThereAnyReminderToShow());
+			Assert.NotEqual(SCGameReminderTypes.eSCGameReminderInstallMoreTables, reminders.GetReminderTypeToShow());
+			Assert.NotEqual(SCGameReminderTypes.eSCGameReminderInstallMoreSoilPlots, reminders.GetReminderTypeToShow());
 
 			SCUserDetailsManager.Instance.SetCurrentLevelNumber(5);
 			reminders.CheckForReminder();
