@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GameServer;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using Xunit.Abstractions;
+
+[assembly: TestCollectionOrderer("Tests.StartTestsLast", "Tests")]
 
 namespace Tests
 {
@@ -14,6 +19,8 @@ namespace Tests
 		public void BootLoadsTheRestaurant()
 		{
 			PlayerLoop.Reset();
+			// The game's timer starts empty, as in a new process: nothing that earlier tests scheduled fires here.
+			Neuron.CTimeManager.Instance().DeleteInstance();
 			string root = Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"));
 			string resources = Player.Program.FindResources();
 			using (var server = new LocalGameServer(0, Path.Combine(root, "server"), Path.Combine(resources, "assets", "config")))
@@ -28,6 +35,15 @@ namespace Tests
 				Assert.NotEmpty(SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true));
 			}
 			PlayerLoop.Reset();
+		}
+	}
+
+	// The start boots every manager of the game, so it runs after the tests that each set up only their own.
+	public class StartTestsLast : ITestCollectionOrderer
+	{
+		public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+		{
+			return testCollections.OrderBy(c => c.DisplayName.EndsWith(".StartTests") ? 1 : 0);
 		}
 	}
 }
