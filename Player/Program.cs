@@ -2,6 +2,7 @@
 // game's one scene holds and runs the frames; the game's server stand-in runs in the same process.
 // Usage: Player [frames]   (no frames given: until the game stops)
 using System;
+using System.Collections.Generic;
 using System.IO;
 using GameServer;
 using Neuron;
@@ -74,7 +75,7 @@ namespace Player
 			});
 			SceneObject<SCUnityCharacterLoader>("CharacterLoader", loader =>
 			{
-				loader.mCharactersGO = new System.Collections.Generic.List<GameObject> { Resources.Load<GameObject>("Prefab/Characters/m_chef") };
+				loader.mCharactersGO = new List<GameObject> { Resources.Load<GameObject>("Prefab/Characters/m_chef") };
 			});
 			new GameObject("AppleMusicManager").AddComponent<AppleMusic.AppleMusicManager>();
 			new GameObject("ReferralLinkManager").AddComponent<StarChef.SCReferralLinkManager>();
