@@ -15,6 +15,18 @@ using Xunit;
 
 namespace Tests
 {
+	// Each test run keeps its saves and player preferences in a folder of its own.
+	static class TestRun
+	{
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void UseOwnFolders()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			Application.persistentDataPath = Path.Combine(root, "persistent");
+			Application.temporaryCachePath = Path.Combine(root, "cache");
+		}
+	}
+
 	// The Neuron framework under every job, localization (J38) and the SegTar managers (J40).
 	public class FrameworkTests : IDisposable
 	{
