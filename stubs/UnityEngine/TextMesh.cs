@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: TextMesh, 3D text kept as values.
+// Stand-in for the Unity engine: TextMesh, 3D text kept as values. As in Unity, it comes with a MeshRenderer.
 namespace UnityEngine
 {
 	[RequireComponent(typeof(MeshRenderer))]
