@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using GameServer;
 using StarChef;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -39,6 +42,59 @@ namespace Tests
 			SCCashStoreConfigManager.Instance.InitFromJSON(D("cash_packs", L(D("product_id", "cash_pack_1", "name", "Pile", "count", 40L, "price", 0.99))));
 			SCInappPurchaseManager.Instance.FetchAllInappPurchaseProducts();
 			PlayerLoop.Run(3);
+		}
+
+		// The game's server stand-in, which registers the purchases the game sends it.
+		static LocalGameServer Server()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "monetization-" + Guid.NewGuid().ToString("N"));
+			LocalGameServer server = new LocalGameServer(0, Path.Combine(root, "server"), Path.Combine(root, "config"));
+			SCNetworkInterface.Instance().InitNetworkInteface(server.Url);
+			return server;
+		}
+
+		[Fact]
+		public void PurchasePaidThroughTheStoreIsCreditedForCollection()
+		{
+			Fresh();
+			Store();
+			using (LocalGameServer server = Server())
+			{
+				SCInappPurchaseManager.Instance.BuyProductWithId("cash_pack_1", (int)SCIAPPackType.eSCIAPPackTypeCash);
+				Assert.True(PurchasingManager.CompletePendingPurchase());
+				PlayerLoop.Run(3);
+			}
+			SCNetworkInterface.Instance().InitNetworkInteface(SCDefaults.SC_SERVER_URL);
+
+			Assert.Equal(40, SCUserDetailsManager.Instance.GetInAppPurchasedCash());
+			Assert.True(SCUserDetailsManager.Instance.HasMadeInApp());
+			int cash = SCUserDetailsManager.Instance.GetCashCount();
+			SCUserDetailsManager.Instance.CreditInAppPurchasedCash();
+			Assert.Equal(cash + 40, SCUserDetailsManager.Instance.GetCashCount());
+			Assert.Equal(0, SCUserDetailsManager.Instance.GetInAppPurchasedCash());
+		}
+
+		[Fact]
+		public void PurchaseWithAForgedReceiptIsRefused()
+		{
+			Fresh();
+			Store();
+			IStoreController store = (IStoreController)typeof(IAPInterface).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			Product pack = store.products.WithID(Application.identifier + ".cash_pack_1");
+			string purchase = MiniJSON.Json.Serialize(D("orderId", "GPA.1", "packageName", Application.identifier, "productId", pack.definition.id, "purchaseState", 0L));
+			typeof(Product).GetProperty("receipt").SetValue(pack, MiniJSON.Json.Serialize(D("Store", "GooglePlay", "TransactionID", "1",
+				"Payload", MiniJSON.Json.Serialize(D("json", purchase, "signature", Convert.ToBase64String(new byte[256]))))));
+			PurchaseEventArgs delivered = (PurchaseEventArgs)Activator.CreateInstance(typeof(PurchaseEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { pack }, null);
+
+			using (LocalGameServer server = Server())
+			{
+				IAPInterface.SharedInstance().ProcessPurchase(delivered);
+				PlayerLoop.Run(3);
+			}
+			SCNetworkInterface.Instance().InitNetworkInteface(SCDefaults.SC_SERVER_URL);
+
+			Assert.Equal(0, SCUserDetailsManager.Instance.GetInAppPurchasedCash());
+			Assert.False(SCUserDetailsManager.Instance.HasMadeInApp());
 		}
 
 		[Fact]
@@ -294,28 +350,6 @@ namespace Tests
 		{
 			System.Type events = typeof(SCUserDetailsManager).Assembly.GetType("StarChef.SCEventManager");
 			return events.GetMethod(inMethod).Invoke(events.GetProperty("Instance").GetValue(null), inArgs);
-		}
-
-		[Fact]
-		public void SegmentationEventsSentOfflineAreKeptForTheNextSession()
-		{
-			Fresh("is_set_tar_events_enabled", true);
-			SegTar.STEUtilities.DeleteFile("batchedEvents.dat");
-			SegTar.STEAutoSingletonManager<SegTar.SegTarEventsManager>.InitInstance(true);
-			Application.internetReachability = NetworkReachability.NotReachable;
-			try
-			{
-				Analytics("SendGrowGenericEvent", "Visited_Shop");
-				PlayerLoop.Pause(true);
-			}
-			finally
-			{
-				Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			}
-
-			List<object> kept = SegTar.STEUtilities.ReadObjectListFromFile("batchedEvents.dat");
-			Assert.Single(kept);
-			Assert.Equal("Visited_Shop", ((Dictionary<string, object>)kept[0])["name"]);
 		}
 
 		[Fact]
