@@ -53,12 +53,13 @@ namespace Tests
 			return server;
 		}
 
+		// J33: a cash pack paid through the store is registered with the server and waits in the profile until collected.
 		[Fact]
 		public void PurchasePaidThroughTheStoreIsCreditedForCollection()
 		{
 			Fresh();
 			Store();
-			using (LocalGameServer server = Server())
+			using (Server())
 			{
 				SCInappPurchaseManager.Instance.BuyProductWithId("cash_pack_1", (int)SCIAPPackType.eSCIAPPackTypeCash);
 				Assert.True(PurchasingManager.CompletePendingPurchase());
@@ -86,7 +87,7 @@ namespace Tests
 				"Payload", MiniJSON.Json.Serialize(D("json", purchase, "signature", Convert.ToBase64String(new byte[256]))))));
 			PurchaseEventArgs delivered = (PurchaseEventArgs)Activator.CreateInstance(typeof(PurchaseEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { pack }, null);
 
-			using (LocalGameServer server = Server())
+			using (Server())
 			{
 				IAPInterface.SharedInstance().ProcessPurchase(delivered);
 				PlayerLoop.Run(3);
@@ -111,7 +112,6 @@ namespace Tests
 			Assert.False(SCInappPurchaseManager.Instance.IsPurchasing());
 			Assert.Equal(0, SCUserDetailsManager.Instance.GetInAppPurchasedCash());
 			Assert.False(PurchasingManager.CompletePendingPurchase());
-
 		}
 
 		[Fact]
@@ -133,7 +133,7 @@ namespace Tests
 		// A booster pack of the config (rewards of type 1 take cook time to zero) as CheckAndShowBoosterPack offers it.
 		static SCUserBoosterPackInfo OfferBooster()
 		{
-			SCInAppOfferConfigManager.Instance.InitFromJSON(D("booster_p_infs", L(D("id", 7L, "c_type", 2L, "rwd_type", 1L, "disp_dur", 600L,
+			SCInAppOfferConfigManager.Instance.InitFromJSON(D("booster_p_infs", L(D("id", 7L, "p_id", "booster_7", "c_type", 1L, "rwd_type", 1L, "disp_dur", 600L,
 				"c_amts", L(D("lvl", 0L, "amt", 20L)), "act_durs", L(D("lvl", 0L, "dur", 3600L)), "extend", D("duration", 1800L)))));
 			SCUserBoosterPackInfo pack = SCUserDetailsManager.Instance.GetBoosterPackInfo();
 			pack.LoadFromInfo(SCInAppOfferConfigManager.Instance.GetBoosterPackInfos()[0]);
@@ -141,15 +141,23 @@ namespace Tests
 			return pack;
 		}
 
+		// J34: a booster pack offered from the config and bought through the store is active for its duration.
 		[Fact]
-		public void BoughtBoosterPackTurnsActiveForItsDuration()
+		public void BoosterPackBoughtThroughTheStoreTurnsActiveForItsDuration()
 		{
 			Fresh();
 			SCUserBoosterPackInfo pack = OfferBooster();
+			Store();
 			Assert.True(pack.CanDisplay());
-			Assert.Equal(20, pack.GetCurrencyAmount());
+			Assert.True(SCInappPurchaseManager.Instance.IsProductFetchedWithId("booster_7"));
 
-			SCOfferManager.Instance.BoosterPackPurchaseDidComplete();
+			using (Server())
+			{
+				SCInappPurchaseManager.Instance.BuyProductWithId("booster_7", (int)SCIAPPackType.eSCIAPPackTypeBooster);
+				Assert.True(PurchasingManager.CompletePendingPurchase());
+				PlayerLoop.Run(3);
+			}
+			SCNetworkInterface.Instance().InitNetworkInteface(SCDefaults.SC_SERVER_URL);
 
 			Assert.True(pack.IsActive());
 			Assert.False(pack.CanDisplay());
@@ -219,6 +227,7 @@ namespace Tests
 				"vip_pnt_infs", L(D("iap_p", 1L, "p", 50L), D("iap_p", 5L, "p", 150L))));
 		}
 
+		// J35: a purchase's price gives VIP points and time, and the points raise the VIP level and its perks.
 		[Fact]
 		public void PurchaseGivesVipPointsTimeAndLevel()
 		{
@@ -289,6 +298,7 @@ namespace Tests
 			Assert.False(luxury.IsSubscriptionActive());
 		}
 
+		// J36: with no ad to show, the rewarded video gives no reward and the TV is not offered.
 		[Fact]
 		public void RewardedVideoWithNoFillGivesNoReward()
 		{
@@ -352,6 +362,7 @@ namespace Tests
 			return events.GetMethod(inMethod).Invoke(events.GetProperty("Instance").GetValue(null), inArgs);
 		}
 
+		// J40: game actions become analytics events; those over the daily limit are summed until the next send.
 		[Fact]
 		public void AdInteractionsAreSummedWhileTheDailyLimitHoldsThemBack()
 		{
