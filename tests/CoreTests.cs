@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using System.Text;
+using GameServer;
+using Neuron;
+using StarChef;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// The game's core (p02): remote configs and the item catalogue (J02), the player's profile, its saves to disk and to the
+	// server, server time and the network layer (J03), against the game server's stand-in run in this process.
+	public class CoreTests : IDisposable
+	{
+		readonly string mResources = Application.resourcesPath;
+		readonly int[] mScreen = { Screen.width, Screen.height };
+		readonly string mConfigs = Path.Combine(Path.GetTempPath(), "core-tests-" + Guid.NewGuid().ToString("N"));
+		LocalGameServer mServer;
+
+		// The server, the files the game wrote (configs in the cache, the saved game and asset list in the documents
+		// folder) and the objects of the restaurant go; the managers the tests loaded start afresh.
+		public void Dispose()
+		{
+			SCMainScene main = CSceneManager.Instance().CurrentScene() == null ? null : CSceneManager.Instance().CurrentScene().GetComponent<SCMainScene>();
+			if (main != null && main.GetTileMapScene() != null)
+			{
+				SCGameObjectManager.Instance.DeleteInstance();
+			}
+			if (mServer != null) mServer.Dispose();
+			foreach (string dir in new[] { mConfigs, CPathUtilities.GetApplicationLibraryCachesDirectory() + "/assets", CPathUtilities.GetApplicationDocumentsDirectory() + "/assets" })
+			{
+				if (Directory.Exists(dir)) Directory.Delete(dir, true);
+			}
+			foreach (string key in new[] { "game_id", "old_game_id", "config_id" }) PlayerPrefs.DeleteKey(key);
+			Fresh(typeof(SCGameConfigManager), "_instance");
+			Fresh(typeof(SCGameTimeManager), "_instance");
+			Fresh(typeof(SCUserStateManager), "mInstance");
+			CTimeManager.Instance().DeleteInstance();
+			Application.resourcesPath = mResources;
+			Screen.width = mScreen[0];
+			Screen.height = mScreen[1];
+			PlayerLoop.Reset();
+		}
+
+		static void Fresh(Type inType, string inField)
+		{
+			inType.GetField(inField, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		static void Gz(string inPath, string inJson)
+		{
+			using (FileStream file = File.Create(inPath))
+			using (GZipStream zip = new GZipStream(file, CompressionLevel.Optimal))
+			{
+				byte[] bytes = Encoding.UTF8.GetBytes(inJson.Replace('\'', '"'));
+				zip.Write(bytes, 0, bytes.Length);
+			}
+		}
+
+		// The server's stand-in with the shipped configs (the game's Resources folder), the game pointed at it.
+		void Server()
+		{
+			Application.resourcesPath = Player.Program.FindResources();
+			Directory.CreateDirectory(mConfigs);
+			foreach (string file in Directory.GetFiles(Path.Combine(Application.resourcesPath, "assets", "config")))
+			{
+				File.Copy(file, Path.Combine(mConfigs, Path.GetFileName(file)));
+			}
+			mServer = new LocalGameServer(0, Path.Combine(mConfigs, "players"), mConfigs);
+			SCNetworkInterface.Instance().InitNetworkInteface(mServer.Url);
+			SCNetworkInterface.Instance().NetworkReachable(true, true);
+		}
+
+		// The game's one scene on a tablet as SCMainScene.BuildUIFromSchema joins it: the tile-map scene (its map read from
+		// the shipped Resources when it comes on screen) and the UI scene (its controls not wired), with the cameras and
+		// element template the engine holds. The managers under test start afresh.
+		static SCMainScene Scene()
+		{
+			PlayerLoop.Reset();
+			Application.resourcesPath = Player.Program.FindResources();
+			Screen.width = 1024;
+			Screen.height = 768;
+			Fresh(typeof(SCGameConfigManager), "_instance");
+			Fresh(typeof(SCGameTimeManager), "_instance");
+			Fresh(typeof(SCUserStateManager), "mInstance");
+			CSceneManager.DeleteInstance();
+			CTimeManager.Instance().DeleteInstance();
+			SCSchemaManager.Instance.mBaseTileMap = null;
+			CGameManagerWrapper.SetScreenSize(CGeometry.CSizeMake(1024, 768));
+			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
+			new GameObject("DeviceManager").AddComponent<SCDeviceManager>();
+			GameObject canvas = new GameObject("Canvas");
+			canvas.AddComponent<Canvas>();
+			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
+			SceneHandler.Instance().mUserInterfaceScene.enabled = false;
+			GameObject holder = new GameObject("AnimationHolder");
+			holder.SetActive(false);
+			SCUnityAnimationController elements = holder.AddComponent<SCUnityAnimationController>();
+			elements.m_StoredRenderElement = Resources.Load<GameObject>("Prefab/RenderElement");
+			elements.m_StoredControlElement = Resources.Load<GameObject>("Prefab/ControlElement");
+			holder.SetActive(true);
+			GameObject loader = new GameObject("CharacterLoader");
+			loader.SetActive(false);
+			loader.AddComponent<SCUnityCharacterLoader>().mCharactersGO = new List<GameObject> { Resources.Load<GameObject>("Prefab/Characters/m_chef") };
+			loader.SetActive(true);
+			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
+			SCTileMapScene tileMapScene = new GameObject().AddComponent<SCTileMapScene>();
+			tileMapScene.BuildUIFromSchema(string.Empty);
+			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
+			scenes.Add(tileMapScene.GetComponent<CRenderElement>());
+			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
+			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
+			tileMapScene.ScreenForwardTransitionDidEnd();
+			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
+			SCUserStateManager.Instance.RemoveAllManagers();
+			return main;
+		}
+
+		// Frames as the game's delegate runs them (the engine's frame, then the game's timer) until the condition holds.
+		static void Frames(Func<bool> inDone)
+		{
+			for (int i = 0; i < 300 && !inDone(); i++)
+			{
+				PlayerLoop.RunFrame();
+				CTimeManager.Instance().Update(PlayerLoop.FrameStep, false);
+			}
+			Assert.True(inDone());
+		}
+
+		// J02: the server's fingerprint (117) names the configs whose digest differs from the game's copy; only those are
+		// asked for (101), written to the cache and loaded from there with the shipped rest: the catalogue holds the
+		// server's items.
+		[Fact]
+		public void ChangedConfigsAreDownloadedAndLoadedIntoTheCatalogue()
+		{
+			Server();
+			Scene();
+			Gz(Path.Combine(mConfigs, "virtual_items.gz.bytes"), "[{'id':1001,'sub_type':1,'dimension':'{1,1}'},{'id':1002,'sub_type':1,'dimension':'{1,1}'}]");
+
+			SCGameTimeManager.Instance().FetchServerTime(true);
+			Frames(() => SCGameTimeManager.Instance().IsServerTimeFetchComplete());
+			Assert.True(SCGameConfigManager.Instance().NeedsConfigUpdate());
+
+			SCGameConfigManager.Instance().LoadGameConfig();
+			Frames(() => SCGameConfigManager.Instance().IsGameConfigLoaded());
+			Assert.NotNull(SCGameEntityManager.Instance.GetGameEntity(1002));
+			Assert.False(SCGameConfigManager.Instance().NeedsConfigUpdate());
+			Assert.True(SCGameVariablesConfigManager.Instance().GetGameSaveInterval() > 0);
+		}
+
+		// The start of a game as SCMainScene.UpdateMainScene runs it: the server time (117), then the player's profile, which
+		// is followed by the configs and the placing of the restaurant.
+		static void Load()
+		{
+			SCGameTimeManager.Instance().FetchServerTime(true);
+			Frames(() => SCGameTimeManager.Instance().IsServerTimeFetchComplete());
+			SCUserStateManager.Instance.LoadUserStateForPlayer();
+			Frames(() => SCUserStateManager.Instance.IsUserStateLoaded());
+		}
+
+		static int CookingStations()
+		{
+			return SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true).Count;
+		}
+
+		// J03: a new player's restaurant comes from the server (118) and is placed on the map; the game saves it to its
+		// file and to the server (119); on another device (no file) the server's copy (118) places the same restaurant.
+		[Fact]
+		public void TheRestaurantIsSavedToTheServerAndLoadsBackOnAnotherDevice()
+		{
+			Server();
+			Scene();
+			Load();
+			Assert.Equal(1, CookingStations());
+			SCUserDetailsManager.Instance.AddToCoinsCount(250, false);
+			SCUserStateManager.Instance.SaveUserStateForPlayer(false, true);
+			Frames(() => SCUserStateManager.Instance.IsUserStateSaved());
+
+			File.Delete(CPathUtilities.GetApplicationDocumentsDirectory() + SCUserStateManager.SC_PROFILE_PATH);
+			Scene();
+			Assert.Equal(0, CookingStations());
+			Load();
+			Assert.Equal(1, CookingStations());
+			Assert.Equal(750, SCUserDetailsManager.Instance.GetCoinsCount());
+		}
+	}
+}
