@@ -28,7 +28,7 @@ namespace Tests
 			SCMainScene main = CSceneManager.Instance().CurrentScene() == null ? null : CSceneManager.Instance().CurrentScene().GetComponent<SCMainScene>();
 			if (main != null && main.GetTileMapScene() != null)
 			{
-				SCGameObjectManager.Instance.DeleteInstance();
+				SCUserStateManager.Instance.RemoveAllManagers();
 			}
 			if (mServer != null) mServer.Dispose();
 			foreach (string dir in new[] { mConfigs, CPathUtilities.GetApplicationLibraryCachesDirectory() + "/assets", CPathUtilities.GetApplicationDocumentsDirectory() + "/assets" })
@@ -118,16 +118,24 @@ namespace Tests
 			tileMapScene.ScreenForwardTransitionDidEnd();
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 			SCUserStateManager.Instance.RemoveAllManagers();
+			new GameObject("Game").AddComponent<Timer>();
 			return main;
 		}
 
-		// Frames as the game's delegate runs them (the engine's frame, then the game's timer) until the condition holds.
+		// The game's timer, ticked each frame as the game's delegate (SCStarChefDelegate.Update) ticks it.
+		class Timer : MonoBehaviour
+		{
+			void Update()
+			{
+				CTimeManager.Instance().Update(Time.deltaTime, false);
+			}
+		}
+
 		static void Frames(Func<bool> inDone)
 		{
 			for (int i = 0; i < 300 && !inDone(); i++)
 			{
 				PlayerLoop.RunFrame();
-				CTimeManager.Instance().Update(PlayerLoop.FrameStep, false);
 			}
 			Assert.True(inDone());
 		}
@@ -187,6 +195,29 @@ namespace Tests
 			Load();
 			Assert.Equal(1, CookingStations());
 			Assert.Equal(750, SCUserDetailsManager.Instance.GetCoinsCount());
+		}
+
+		// J03: a save the server can't take (it is gone) switches the game to saving on the device, in its file (encrypted,
+		// D3Encoding); the next start finds no server time (117 fails) and starts from that file.
+		[Fact]
+		public void WithoutTheServerTheGameSavesAndStartsFromItsFile()
+		{
+			Server();
+			Scene();
+			Load();
+			mServer.Dispose();
+			SCUserDetailsManager.Instance.AddToCoinsCount(100, false);
+			SCUserStateManager.Instance.SaveUserStateForPlayer(false, true);
+			Frames(() => SCGameTimeManager.Instance().IsInLocalSave());
+			Assert.True(SCUserStateManager.Instance.IsUserStateSaved());
+			byte[] saved = File.ReadAllBytes(CPathUtilities.GetApplicationDocumentsDirectory() + SCUserStateManager.SC_PROFILE_PATH);
+			Assert.DoesNotContain("profile_data", Encoding.UTF8.GetString(saved));
+
+			Scene();
+			Load();
+			Assert.True(SCGameTimeManager.Instance().IsInLocalSave());
+			Assert.Equal(1, CookingStations());
+			Assert.Equal(600, SCUserDetailsManager.Instance.GetCoinsCount());
 		}
 	}
 }

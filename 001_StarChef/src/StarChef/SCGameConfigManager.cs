@@ -172,9 +172,8 @@ namespace StarChef
 					}
 				}
 				
-				// dstDigest is not reset here, so if the server map lacks "text_details" the last
-				// table entry's digest is compared instead. The same holds for the language check
-				// below, which then compares against the text file's digest.
+				// As in the table above, a key the server leaves out compares as an empty digest.
+				dstDigest = string.Empty;
 				string file = (string)kTextDetailsMap.GetValue (0,0);
 				srcDigest = SCUtilities.GetMD5DigestForFileAtPath(file.Substring(1));
 				if (inJsonValue.ContainsKey((string)kTextDetailsMap.GetValue (0,1)))
@@ -192,6 +191,7 @@ namespace StarChef
 				string language = SCUtilities.GetSelectedLanguage();
 				string localizeFile = "assets/config/language_" + language + ".gz";
 				srcDigest = SCUtilities.GetMD5DigestForFileAtPath(localizeFile);
+				dstDigest = string.Empty;
 				if (inJsonValue.ContainsKey(language))
 				{
 					dstDigest = inJsonValue[language] as string;

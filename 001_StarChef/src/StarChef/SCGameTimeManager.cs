@@ -358,8 +358,9 @@ namespace StarChef
 				
 				if (inValue.ContainsKey("server_time")){
 					mServerTime = Convert.ToDouble(inValue["server_time"]);
-					mIsServerTimeFetchComplete = true;
 				}
+				// Without a server time (the local-save fallback) the local time stands in for it.
+				mIsServerTimeFetchComplete = true;
 				
 				if (inValue.ContainsKey("fingerprint")){
 					SCGameConfigManager.Instance().CheckIntegrirty(inValue["fingerprint"] as Dictionary<string, object>);

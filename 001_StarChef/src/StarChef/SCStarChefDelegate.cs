@@ -761,7 +761,7 @@ namespace StarChef
 				{
 					string lLanguageKey = CLocalizationManager.Instance().GetSelectedLanguage();
 					List<SCOfferStore> offerInfo = SCInAppOfferConfigManager.Instance.GetOfferStoresWithLanguageKey(lLanguageKey);
-					if (offerInfo != null)
+					if (offerInfo != null && offerInfo.Count > 0)
 					{
 						canLoadOfferPack = false;
 					}

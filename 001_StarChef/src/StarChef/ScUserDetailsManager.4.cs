@@ -455,12 +455,9 @@ namespace StarChef
 							{	
 								SetVungleAddCountPerDay(Convert.ToInt32(detailsJson["vng_ad_cnt_per_day"]));
 							}
-							// "tpjy_ad_cnt_per_day" and "tpjy_viewed_ad_cnt" both go through
-							// SetTapjoyUserViewedAdCountPerDay. When both keys are present, the
-							// later one, "tpjy_viewed_ad_cnt", wins.
 							if (detailsJson.ContainsKey("tpjy_ad_cnt_per_day"))
 							{	
-								SetTapjoyUserViewedAdCountPerDay(Convert.ToInt32(detailsJson["tpjy_ad_cnt_per_day"]));
+								SetTapjoyAdCountPerDay(Convert.ToInt32(detailsJson["tpjy_ad_cnt_per_day"]));
 							}
 							if (detailsJson.ContainsKey("tj_ad_ofr_wal_tme"))
 							{	
