@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Security.Cryptography;
 using System.Reflection;
 using System.Text;
 using GameServer;
@@ -39,6 +40,7 @@ namespace Tests
 			Fresh(typeof(SCGameConfigManager), "_instance");
 			Fresh(typeof(SCGameTimeManager), "_instance");
 			Fresh(typeof(SCUserStateManager), "mInstance");
+			Fresh(typeof(SCAssetUpdater), "mAssetUpdater");
 			CTimeManager.Instance().DeleteInstance();
 			Application.resourcesPath = mResources;
 			Screen.width = mScreen[0];
@@ -82,6 +84,7 @@ namespace Tests
 		{
 			PlayerLoop.Reset();
 			Application.resourcesPath = Player.Program.FindResources();
+			Directory.CreateDirectory(Application.temporaryCachePath);
 			Screen.width = 1024;
 			Screen.height = 768;
 			Fresh(typeof(SCGameConfigManager), "_instance");
@@ -218,6 +221,62 @@ namespace Tests
 			Assert.True(SCGameTimeManager.Instance().IsInLocalSave());
 			Assert.Equal(1, CookingStations());
 			Assert.Equal(600, SCUserDetailsManager.Instance.GetCoinsCount());
+		}
+
+		static Dictionary<string, object> Json(string inText)
+		{
+			return (Dictionary<string, object>)SCUtilities.Deserialize(inText.Replace('\'', '"'));
+		}
+
+		// J03: the game's clock runs on the server's time (117 reply); a fetch made while playing that finds the server's
+		// time moved by more than 150 s against the device's clock flags a clock change, one within 150 s clears it.
+		[Fact]
+		public void TheGameClockFollowsTheServerAndCatchesAClockChange()
+		{
+			Server();
+			Scene();
+			SCGameTimeManager time = SCGameTimeManager.Instance();
+			double now = CTimeManager.Instance().GetCurrentTime();
+			time.GameTimeRequestDidComplete(Json("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 3600) + "}}"));
+			Assert.InRange(time.GetCurrentTime() - now, 3590, 3610);
+			Assert.False(time.HasTimeDifference());
+
+			time.FetchServerTime(false);
+			time.GameTimeRequestDidComplete(Json("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 4000) + "}}"));
+			Assert.True(time.HasTimeDifference());
+			time.GameTimeRequestDidComplete(Json("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 4050) + "}}"));
+			Assert.False(time.HasTimeDifference());
+		}
+
+		// J02: the asset list of the server's time reply (117) names an archive (here at a file URL) that the player's level
+		// needs now (force_for_lvl 0); the loading screen's critical update downloads it, checks its md5, unpacks it into
+		// the documents and keeps its md5, so the next start (a fresh updater) needs no update.
+		[Fact]
+		public void AnArchiveTheLevelNeedsIsDownloadedUnpackedAndKept()
+		{
+			Scene();
+			Directory.CreateDirectory(mConfigs);
+			string zip = Path.Combine(mConfigs, "asset_bundle_1.zip");
+			using (ZipArchive archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+			using (StreamWriter entry = new StreamWriter(archive.CreateEntry("assets/bundles/kitchen.txt").Open()))
+			{
+				entry.Write("kitchen");
+			}
+			string md5 = Convert.ToHexString(MD5.HashData(File.ReadAllBytes(zip))).ToLowerInvariant();
+			Dictionary<string, object> reply = Json("{'asset_infs':[{'asset_name':'asset_bundle_1.zip','asset_url':'" + new Uri(zip).AbsoluteUri +
+				"','md5':'" + md5 + "','can_dwnld':true,'force_for_lvl':0,'required_for_lvl':0,'platforms_infs':[{'platform':2}]}]}");
+			Fresh(typeof(SCAssetUpdater), "mAssetUpdater");
+			SCAssetUpdater assets = SCAssetUpdater.Instance();
+			assets.InitFromJSON(reply);
+			Assert.True(assets.IsCriticalUpdateRequiredForCurrentLevel(0));
+
+			CTimeManager.Instance().PerformSelectorOnObjectAfterDelay(() => assets.UpdateAssetsToGameLevel(0, true), assets, 0f);
+			Frames(() => assets.IsCriticalUpdateInProgress());
+			Frames(() => !assets.IsCriticalUpdateInProgress());
+			Assert.Equal("kitchen", File.ReadAllText(CPathUtilities.GetApplicationDocumentsDirectory() + "/assets/bundles/kitchen.txt"));
+			Fresh(typeof(SCAssetUpdater), "mAssetUpdater");
+			SCAssetUpdater.Instance().InitFromJSON(reply);
+			Assert.False(SCAssetUpdater.Instance().IsCriticalUpdateRequiredForCurrentLevel(0));
 		}
 	}
 }
