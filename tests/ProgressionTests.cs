@@ -106,6 +106,21 @@ namespace Tests
 			Assert.False(tutorials.IsTutorialStepCompleted(13));
 		}
 
+		// J18: at step 113 of the singer stage tutorial the stage dialog's collect tap goes through and its add-supply
+		// tap is held back.
+		[Fact]
+		public void StageTutorialStepLetsOnlyTheCollectTapThrough()
+		{
+			SCTutorialManager tutorials = SCTutorialManager.Instance();
+			typeof(SCTutorialManager).GetField("mCurrentTutorialStep", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tutorials, 113u);
+			tutorials.SetIsTutorialActive(true);
+			bool collectHeld = tutorials.GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((uint)SCSchemaManager.SC_BUTTON_TYPE.COLLECT);
+			bool supplyHeld = tutorials.GetTutorialHandler().UserInterfaceSceneButtonTappedCallback((uint)SCSchemaManager.SC_BUTTON_TYPE.ADD_SUPPLY);
+			tutorials.SetIsTutorialActive(false);
+			Assert.False(collectHeld);
+			Assert.True(supplyHeld);
+		}
+
 		// J18: hints need the config switch, the player's setting and the unlock level; the wait comes from the
 		// last level threshold reached.
 		[Fact]

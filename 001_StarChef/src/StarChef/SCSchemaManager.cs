@@ -25,9 +25,9 @@ namespace StarChef
 		/// </summary>
 		public enum SC_BUTTON_TYPE
 		{
-			ADD_SUPPLY = 5686,
-			CLOSE = 5687,
-			COLLECT = 5694
+			ADD_SUPPLY = (int)SCAddSupplySceneTags.eSCAddSupplySceneAddSupplyBtn,
+			CLOSE = (int)SCDecoXPEarnSceneTags.eSCDecoXPEarnSceneCloseBtn,
+			COLLECT = (int)SCDecoXPEarnSceneTags.eSCDecoXPEarnSceneCollectBtn
 		}
 
 		/// <summary>
