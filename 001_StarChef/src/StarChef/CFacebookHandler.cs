@@ -918,7 +918,7 @@ namespace StarChef
 		public bool IsAnyNativeAdVisible()
 		{
 			bool outBool = false;
-			outBool = SCDialogManager.Instance.DoesDialogExists(15069);
+			outBool = SCDialogManager.Instance.DoesDialogExists(SceneHandler.SceneType.FBNativeAdDialog);
 			
 			return(outBool);
 		}

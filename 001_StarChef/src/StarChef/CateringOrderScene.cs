@@ -1410,7 +1410,7 @@ namespace StarChef
         {
             ListHandler listHandler = mListHandler.GetComponent<ListHandler>();
 
-            GameObject gameObject = listHandler.GetObjectAtIndex(mSelectedRecipeListIndex, 0);
+            GameObject gameObject = listHandler.GetObjectAtIndex(mSelectedRecipeListIndex);
 
             // Only the selected item is refreshed after a serve. The other items keep their last
             // state until UpdateListInfo runs.
@@ -1426,7 +1426,7 @@ namespace StarChef
 
             for (int i = 0; i < eventCount; i++)
             {
-                GameObject gameObject = listHandler.GetObjectAtIndex(i, 0);
+                GameObject gameObject = listHandler.GetObjectAtIndex(i);
 
                 CateringOrderListItem listItem = gameObject.GetComponent<CateringOrderListItem>();
 

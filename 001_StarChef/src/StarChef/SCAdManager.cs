@@ -280,13 +280,12 @@ namespace StarChef
 		}
 
         /// <summary>
-        /// Cached ads must stay in memory while either native ad dialog is open or any native ad is
+        /// Cached ads must stay in memory while the native ad dialog is open or any native ad is
         /// on screen.
         /// </summary>
         public bool CanUnloadNativeAds()
         {
             return !SCDialogManager.Instance.DoesDialogExists(SceneHandler.SceneType.FBNativeAdDialog)
-                && !SCDialogManager.Instance.DoesDialogExists(SceneHandler.SceneType.FBNativeAdDialog)
                 && !CFacebookHandler.SharedManager().IsAnyNativeAdVisible();
         }
         /// <summary>

@@ -696,7 +696,6 @@ namespace StarChef{
         eSCGameEntityIdFBNAdBillboard       = 10120,
         eSCGameEntityIdFBNAdBuilding        = 10121,
         eSCGameEntityIdFBNAdSmallBoard      = 10122,
-        eSCGameEntityIdVIPLounge            = 10186,
 
         /// <summary>
         /// 6022 belongs with the staff range but is declared here, and 6022 is not used elsewhere

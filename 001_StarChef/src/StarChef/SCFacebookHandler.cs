@@ -750,7 +750,7 @@ public class SCFacebookHandler
         int aLevelNum = (int) SCUserDetailsManager.Instance.GetCurrentLevelNumber();
         if ((int) SCUserSceneManager.Instance().GetCurrentUserScene() != (int) SCUserSceneTag.eSCUserSceneSelf)
             aLevelNum = (int) SCUserDetailsManager.Instance.GetCurrentUserLevelNumber();
-        SCEventManager.Instance.SendInterstitialAdsClickEvent(2, aLevelNum );
+        SCEventManager.Instance.SendInterstitialAdsClickEvent((int) eSCInterstitialAd.eSCInterstitialAdFacebook, aLevelNum );
     }
 }
 }

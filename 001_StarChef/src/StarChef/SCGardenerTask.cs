@@ -29,7 +29,7 @@ namespace StarChef
             {
                 SCBackYardManager.Instance.SeedTheCropToObject((int)mOwnerID);
 
-                SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageGardenerDoSeed, mOwnerID, mGardenerID, 0);
+                SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageGardenerDoSeed, mOwnerID, mGardenerID);
             }
             else if (mGardenerTask == SCGardenerTasks.eScGardenerTaskHarvest)
             {
@@ -41,15 +41,15 @@ namespace StarChef
                 objectItemRE.RemoveAllChilds(false);
                 objectItemRE.SetIsVisible(false);
 
-                SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageGardenerDoHarvest, mOwnerID, mGardenerID, 0);
+                SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageGardenerDoHarvest, mOwnerID, mGardenerID);
             }
             else if (mGardenerTask == SCGardenerTasks.eScGardenerTaskStand)
             {
-                SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageGardenerWait, mOwnerID, mGardenerID, 0);
+                SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageGardenerWait, mOwnerID, mGardenerID);
             }
             else if (mGardenerTask == SCGardenerTasks.eScGardenerTaskWatering)
             {
-                SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageGardenerDoWatering, mOwnerID, mGardenerID, 0);
+                SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageGardenerDoWatering, mOwnerID, mGardenerID);
             }
         }
 

@@ -51,7 +51,7 @@ namespace StarChef
 			}
 		}
 
-		public void DispatchMessage(SCMessagesID inMsgId, uint inSender, uint inReceiver, double inDelay, Dictionary<string, object> inExtraInfo = null, bool inShouldDispatchStrictly = false)
+		public void DispatchMessage(SCMessagesID inMsgId, uint inSender, uint inReceiver, double inDelay = 0, Dictionary<string, object> inExtraInfo = null, bool inShouldDispatchStrictly = false)
 		{
 			// Strict messages are queued even while dispatching is turned off.
 			if (this.GetCanDispatchMessage() || inShouldDispatchStrictly)

@@ -6,13 +6,6 @@ namespace StarChef
 	internal enum SCParkingLot
 	{
 		eSCPoolPartyMaintenanceBroomAnim = 12563, // SPUM_CLECING_CHEIF
-		/// <summary>
-		/// The parking lot shares the pool party's boards and trash bin, so these are the tags of
-		/// their children: the dirty board's callout and the bin's empty and full trash.
-		/// </summary>
-		eSCParkingLotDirtyCalloutTag = 11561,
-		eSCParkingLotTrashEmptyTag = 11501,
-		eSCParkingLotTrashFullTag = 11502,
 	}
 	
 	/// <summary>

@@ -267,7 +267,7 @@ namespace StarChef
 				if( dirtyBoard != null)
 				{
 					CRenderElement parentEntity = dirtyBoard.GetRenderElementRef();
-					CRenderElement entity = parentEntity.ChildWithTag( (int)SCParkingLot.eSCParkingLotDirtyCalloutTag );
+					CRenderElement entity = parentEntity.ChildWithTag( (int)SCPoolParty.eSCPoolPartyDirtyBoardCallout );
 					if( entity != null )
 					{
 						// Toggle visibility of the arrow
@@ -375,14 +375,14 @@ namespace StarChef
 				if( parentEntity != null )
 				{
 					CRenderElement entity = null;
-					entity = parentEntity.ChildWithTag( (int)SCParkingLot.eSCParkingLotTrashEmptyTag );
+					entity = parentEntity.ChildWithTag( (int)SCPoolParty.eSCPoolPartyTrashEmptyIcon );
 					if( entity != null )
 					{
 						entity.SetIsVisible( !isFull );
 					}
 					
 					// Find full trash
-					entity = parentEntity.ChildWithTag( (int)SCParkingLot.eSCParkingLotTrashFullTag );
+					entity = parentEntity.ChildWithTag( (int)SCPoolParty.eSCPoolPartyTrashFullIcon );
 					if( entity != null )
 					{
 						entity.SetIsVisible( isFull );

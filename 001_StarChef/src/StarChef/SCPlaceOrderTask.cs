@@ -91,7 +91,7 @@ namespace StarChef
             // The customer's own element is hidden because its item is now drawn inside the chair.
             customerRenderElement.SetIsVisible(false);
 
-            SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessagePlaceOrder, mOwnerID, mOwnerID, 0);
+            SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessagePlaceOrder, mOwnerID, mOwnerID);
 
             // Only this seat's menu is hidden; the other seats keep theirs.
             tableGameObject.ShowMenuAtIndex(chairSubIndex, false);

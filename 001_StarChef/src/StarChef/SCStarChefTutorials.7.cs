@@ -1683,7 +1683,7 @@ namespace StarChef
 					
 					case 314:
 					{	//Sequence - done
-						ChefChallengeGoalScene lChefChallengeGoalScene = SceneHandler.Instance().GetDialogScene<ChefChallengeGoalScene>( 15096 );
+						ChefChallengeGoalScene lChefChallengeGoalScene = SceneHandler.Instance().GetDialogScene<ChefChallengeGoalScene>( ChefChallengeGoalScene.ASSET_BUNDLE_ID );
 						if ( lChefChallengeGoalScene != null && lChefChallengeGoalScene.gameObject.activeSelf )
 						{
 							lChefChallengeGoalScene.CheckForNextTutorialAfterDelay();
@@ -1693,7 +1693,7 @@ namespace StarChef
 					
 					case 317:
 					{	//Chef Challenge tutorial show
-						ChefsChallengeScene lChefChallengeScene = SceneHandler.Instance().GetDialogScene<ChefsChallengeScene>( 15089 );
+						ChefsChallengeScene lChefChallengeScene = SceneHandler.Instance().GetDialogScene<ChefsChallengeScene>( ChefsChallengeScene.ASSET_BUNDLE_ID );
 						if ( lChefChallengeScene != null && lChefChallengeScene.gameObject.activeSelf )
 						{
 							lChefChallengeScene.DisableKeyHighlight();

@@ -390,7 +390,7 @@ namespace StarChef
     public void ShowVIPLoungeLevelUpIntroAnimation()
     {
       String loungeAnimName = GetCurrentVIPLoungeName() + "_intro";
-      List<SCGameObject> vipLoungeGameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCGameEntityId.eSCGameEntityIdVIPLounge);
+      List<SCGameObject> vipLoungeGameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCGameEntityId.eSCGameEntityIDVIPLounge);
       if (vipLoungeGameObjList.Count > 0)
       {
         SCGameObject vipLoungeObj = vipLoungeGameObjList[0];
@@ -416,7 +416,7 @@ namespace StarChef
     public void UpdateVIPLoungeInTerrain()
     {
       String loungeAnimName = GetCurrentVIPLoungeName();
-      List<SCGameObject> vipLoungeGameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCGameEntityId.eSCGameEntityIdVIPLounge);
+      List<SCGameObject> vipLoungeGameObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCGameEntityId.eSCGameEntityIDVIPLounge);
       if (vipLoungeGameObjList.Count > 0)
       {
         SCGameObject vipLoungeObj = vipLoungeGameObjList[0];
@@ -438,7 +438,7 @@ namespace StarChef
     public UInt32 GetVIPLoungeObjectId()
     {
       UInt32 vipLoungeObjectId = 0;
-      List<SCGameObject> vipObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCGameEntityId.eSCGameEntityIdVIPLounge);
+      List<SCGameObject> vipObjList = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((UInt32)SCGameEntityId.eSCGameEntityIDVIPLounge);
       if (vipObjList.Count > 0)
       {
         SCGameObject vipLoungeObj = vipObjList[0];

@@ -242,7 +242,7 @@ namespace StarChef
 		
 		public void OnClickCommunityEventTruckButton()
 		{
-			this.FocusCateringTruck((int)SCGameEntityId.eSCGameEntityIdCommunityTruck);
+			this.FocusCateringTruck((int)SCCateringOrderManager.SC_COMMUNITY_EVENT_TIMED_CATER_ID);
 			this.MoveAnimBtn(false, true, ((uint)SC_UI_BUTTON_TAGS.COMMUNITY_EVENT_BUTTON_TAG), this.mCommunityEventTruckButton);
 		}
 
