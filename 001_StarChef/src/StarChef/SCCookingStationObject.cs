@@ -1508,14 +1508,13 @@ namespace StarChef
                     lControlElement.ResetAlphaCheck();
                 }
 
-                // This expects the station to have a shadow child. Without one, ChildWithTag gives
-                // nothing to make visible.
-                lGameObjec.ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG).SetIsVisible(true);
                 CRenderElement lEleToPlaceRecipe = null;
                 if ((lEleToPlaceRecipe = lGameObjectRef.ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG)) == null)
                 {
                     lEleToPlaceRecipe = lGameObjectRef;
                 }
+                // The item child is made visible; a station without one stands in for it.
+                lEleToPlaceRecipe.SetIsVisible(true);
                 if (lEleToPlaceRecipe.mParGameObject.transform.childCount > 1)
                 {
                     GameObject lImage = lEleToPlaceRecipe.mParGameObject.transform.GetChild(0).gameObject;
