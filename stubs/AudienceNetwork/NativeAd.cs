@@ -39,11 +39,7 @@ namespace AudienceNetwork
 
 		public void LoadAd()
 		{
-			PlayerLoop.Schedule(Time.time, () =>
-			{
-				try { if (NativeAdDidFailWithError != null) NativeAdDidFailWithError("No fill"); }
-				catch (Exception e) { Debug.LogException(e); }
-			});
+			PlayerLoop.Later(() => { if (NativeAdDidFailWithError != null) NativeAdDidFailWithError("No fill"); });
 		}
 
 		public void RegisterGameObjectForImpression(GameObject gameObject, Button[] clickableButtons, Camera camera) { }

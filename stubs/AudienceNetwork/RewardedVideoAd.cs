@@ -22,11 +22,7 @@ namespace AudienceNetwork
 
 		public void LoadAd()
 		{
-			PlayerLoop.Schedule(Time.time, () =>
-			{
-				try { if (RewardedVideoAdDidFailWithError != null) RewardedVideoAdDidFailWithError("No fill"); }
-				catch (Exception e) { Debug.LogException(e); }
-			});
+			PlayerLoop.Later(() => { if (RewardedVideoAdDidFailWithError != null) RewardedVideoAdDidFailWithError("No fill"); });
 		}
 
 		public bool IsValid() { return false; }

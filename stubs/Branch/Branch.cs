@@ -1,7 +1,6 @@
 // Stand-in for the Branch Metrics SDK for Unity: Branch, referral links and credits. There is no Branch service here:
 // the session, the rewards and the share link answer at the next frame with an error, there are no credits and no
 // link is made.
-using System;
 using UnityEngine;
 
 public class Branch
@@ -12,12 +11,12 @@ public class Branch
 
 	public static void initSession(BranchCallbackWithBranchUniversalObject callback)
 	{
-		Later(() => callback(null, null, NoService));
+		PlayerLoop.Later(() => callback(null, null, NoService));
 	}
 
 	public static void loadRewards(BranchCallbackWithStatus callback)
 	{
-		Later(() => callback(false, NoService));
+		PlayerLoop.Later(() => callback(false, NoService));
 	}
 
 	public static int getCredits(string bucket) { return 0; }
@@ -26,17 +25,8 @@ public class Branch
 
 	public static void shareLink(BranchUniversalObject universalObject, BranchLinkProperties linkProperties, string message, BranchCallbackWithParams callback)
 	{
-		Later(() => callback(null, NoService));
+		PlayerLoop.Later(() => callback(null, NoService));
 	}
 
 	public static void logout() { }
-
-	static void Later(Action answer)
-	{
-		PlayerLoop.Schedule(Time.time, () =>
-		{
-			try { answer(); }
-			catch (Exception e) { Debug.LogException(e); }
-		});
-	}
 }

@@ -53,12 +53,7 @@ namespace Facebook.Unity
 
 		static void Answer<T>(FacebookDelegate<T> callback, ResultBase result) where T : IResult
 		{
-			if (callback == null) return;
-			PlayerLoop.Schedule(Time.time, () =>
-			{
-				try { callback((T)(IResult)result); }
-				catch (Exception e) { Debug.LogException(e); }
-			});
+			if (callback != null) PlayerLoop.Later(() => callback((T)(IResult)result));
 		}
 
 		public sealed class Mobile

@@ -12,14 +12,10 @@ namespace GoogleMobileAds.Api
 		// Answers a load at the next frame through the ad's OnAdFailedToLoad, as the SDK answers when no ad fills the request.
 		internal static void NoFill(Func<EventHandler<AdFailedToLoadEventArgs>> failed, object sender)
 		{
-			PlayerLoop.Schedule(Time.time, () =>
+			PlayerLoop.Later(() =>
 			{
-				try
-				{
-					EventHandler<AdFailedToLoadEventArgs> handler = failed();
-					if (handler != null) handler(sender, new AdFailedToLoadEventArgs { Message = "No fill" });
-				}
-				catch (Exception e) { Debug.LogException(e); }
+				EventHandler<AdFailedToLoadEventArgs> handler = failed();
+				if (handler != null) handler(sender, new AdFailedToLoadEventArgs { Message = "No fill" });
 			});
 		}
 	}

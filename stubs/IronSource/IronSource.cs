@@ -1,7 +1,6 @@
 // Stand-in for the IronSource SDK for Unity: IronSource, the front of the SDK (IronSource.Agent). There is no ad network
 // here: after init the rewarded video answers at the next frame that it is not available, isRewardedVideoAvailable is
 // false, and showRewardedVideo answers through onRewardedVideoAdShowFailedEvent.
-using System;
 using UnityEngine;
 
 public class IronSource
@@ -18,12 +17,12 @@ public class IronSource
 
 	public void init(string appKey)
 	{
-		Later(() => IronSourceEvents.RewardedVideoAvailabilityChanged(false));
+		PlayerLoop.Later(() => IronSourceEvents.RewardedVideoAvailabilityChanged(false));
 	}
 
 	public void init(string appKey, params string[] adUnits)
 	{
-		Later(() => IronSourceEvents.RewardedVideoAvailabilityChanged(false));
+		PlayerLoop.Later(() => IronSourceEvents.RewardedVideoAvailabilityChanged(false));
 	}
 
 	public void onApplicationPause(bool isPaused) { }
@@ -32,15 +31,6 @@ public class IronSource
 
 	public void showRewardedVideo(string placementName)
 	{
-		Later(() => IronSourceEvents.RewardedVideoAdShowFailed(new IronSourceError(509, "Show Fail - No ads to show")));
-	}
-
-	static void Later(Action answer)
-	{
-		PlayerLoop.Schedule(Time.time, () =>
-		{
-			try { answer(); }
-			catch (Exception e) { Debug.LogException(e); }
-		});
+		PlayerLoop.Later(() => IronSourceEvents.RewardedVideoAdShowFailed(new IronSourceError(509, "Show Fail - No ads to show")));
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Tapjoy SDK for Unity: TapjoyUnity.TJPlacement, a placement (a video or the offer wall). The SDK is
 // never connected here: RequestContent answers at the next frame through OnRequestFailure, and no content is available.
 using System;
+using UnityEngine;
 
 namespace TapjoyUnity
 {
@@ -47,7 +48,7 @@ namespace TapjoyUnity
 
 		public void RequestContent()
 		{
-			Tapjoy.Later(() => { if (OnRequestFailure != null) OnRequestFailure(this, "Tapjoy is not connected"); });
+			PlayerLoop.Later(() => { if (OnRequestFailure != null) OnRequestFailure(this, "Tapjoy is not connected"); });
 		}
 
 		public bool IsContentAvailable() { return false; }

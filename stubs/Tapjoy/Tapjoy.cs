@@ -1,7 +1,6 @@
 // Stand-in for the Tapjoy SDK for Unity: TapjoyUnity.Tapjoy, the front of the SDK. There is no Tapjoy service here:
 // Connect answers at the next frame through OnConnectFailure and the SDK stays unconnected, so no placement gets
 // content, no video plays and there is no currency to read or spend.
-using System;
 using UnityEngine;
 
 namespace TapjoyUnity
@@ -36,7 +35,7 @@ namespace TapjoyUnity
 
 		public static void Connect(string sdkKey)
 		{
-			Later(() => { if (OnConnectFailure != null) OnConnectFailure(); });
+			PlayerLoop.Later(() => { if (OnConnectFailure != null) OnConnectFailure(); });
 		}
 
 		public static void SetUserID(string userId) { }
@@ -44,14 +43,5 @@ namespace TapjoyUnity
 		public static void GetCurrencyBalance() { }
 
 		public static void SpendCurrency(int amount) { }
-
-		internal static void Later(Action answer)
-		{
-			PlayerLoop.Schedule(Time.time, () =>
-			{
-				try { answer(); }
-				catch (Exception e) { Debug.LogException(e); }
-			});
-		}
 	}
 }

@@ -28,6 +28,16 @@ namespace UnityEngine
 
 		internal static void Schedule(float time, Action action) { s_Scheduled.Add((time, action)); }
 
+		// A stand-in SDK answers a call at the next frame, as the SDK does; what the answer throws is logged.
+		internal static void Later(Action answer)
+		{
+			Schedule(Time.time, () =>
+			{
+				try { answer(); }
+				catch (Exception e) { Debug.LogException(e); }
+			});
+		}
+
 		internal static void StartRoutine(Coroutine co)
 		{
 			if (co.Step()) s_Routines.Add(co);

@@ -28,7 +28,7 @@ namespace UnityEngine.Purchasing
 		{
 			PendingPurchase pending = new PendingPurchase { store = this, product = product, payload = payload };
 			s_Pending = pending;
-			Later(() =>
+			PlayerLoop.Later(() =>
 			{
 				if (pending.answered) return;
 				pending.answered = true;
@@ -40,7 +40,7 @@ namespace UnityEngine.Purchasing
 		public void FetchAdditionalProducts(HashSet<ProductDefinition> products, Action successCallback, Action<InitializationFailureReason> failCallback)
 		{
 			foreach (ProductDefinition definition in products) m_Products.Add(definition);
-			if (successCallback != null) Later(successCallback);
+			if (successCallback != null) PlayerLoop.Later(successCallback);
 		}
 
 		public T GetExtension<T>()
@@ -51,7 +51,7 @@ namespace UnityEngine.Purchasing
 
 		public void RestoreTransactions(Action<bool> callback)
 		{
-			if (callback != null) Later(() => callback(false));
+			if (callback != null) PlayerLoop.Later(() => callback(false));
 		}
 
 		// Test hook, the only way a purchase is paid here: completes the purchase that InitiatePurchase left pending, before
@@ -66,15 +66,6 @@ namespace UnityEngine.Purchasing
 			pending.product.receipt = Security.CrossPlatformValidator.Issue(pending.product, pending.payload);
 			pending.store.m_Listener.ProcessPurchase(new PurchaseEventArgs(pending.product));
 			return true;
-		}
-
-		internal static void Later(Action answer)
-		{
-			PlayerLoop.Schedule(Time.time, () =>
-			{
-				try { answer(); }
-				catch (Exception e) { Debug.LogException(e); }
-			});
 		}
 
 		sealed class PendingPurchase

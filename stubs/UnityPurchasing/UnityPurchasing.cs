@@ -8,7 +8,7 @@ namespace UnityEngine.Purchasing
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
 			PurchasingManager manager = new PurchasingManager(listener, builder.m_Products);
-			PurchasingManager.Later(() => listener.OnInitialized(manager, manager));
+			PlayerLoop.Later(() => listener.OnInitialized(manager, manager));
 		}
 	}
 }
