@@ -20,22 +20,22 @@ namespace Spine.Unity
 		{
 			get
 			{
-				if (!valid) return null;
+				if (skeleton == null) return null;
 				var entry = state.GetCurrent(0);
 				return entry == null ? null : entry.Animation.Name;
 			}
 		}
 
-		internal override void Initialize(bool overwrite)
+		internal override void Initialize()
 		{
-			if (valid && !overwrite) return;
-			base.Initialize(overwrite);
-			if (valid) state = new AnimationState(skeleton.data);
+			if (skeleton != null) return;
+			base.Initialize();
+			if (skeleton != null) state = new AnimationState(skeleton.data);
 		}
 
 		void Update()
 		{
-			if (!valid) return;
+			if (skeleton == null) return;
 			state.Update(Time.deltaTime);
 			state.Apply(skeleton);
 			if (UpdateLocal != null) UpdateLocal(this);

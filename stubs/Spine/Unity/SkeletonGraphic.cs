@@ -28,7 +28,6 @@ namespace Spine.Unity
 		{
 			if (m_Skeleton != null || skeletonDataAsset == null) return;
 			var data = skeletonDataAsset.GetSkeletonData(false);
-			if (data == null) return;
 			m_Skeleton = new Skeleton(data);
 			m_State = new AnimationState(data);
 		}

@@ -9,7 +9,6 @@ namespace Spine.Unity
 	{
 		public SkeletonDataAsset skeletonDataAsset;
 		[System.NonSerialized] public Skeleton skeleton;
-		[System.NonSerialized] internal bool valid;
 
 		public SkeletonDataAsset SkeletonDataAsset { get { return skeletonDataAsset; } }
 
@@ -17,24 +16,18 @@ namespace Spine.Unity
 		{
 			get
 			{
-				Initialize(false);
+				Initialize();
 				return skeleton;
 			}
 		}
 
-		public virtual void Awake() { Initialize(false); }
+		public virtual void Awake() { Initialize(); }
 
-		// Makes the skeleton from the data asset (again, with overwrite); with no data asset there is none.
-		internal virtual void Initialize(bool overwrite)
+		// Makes the skeleton from the data asset, once; with no data asset there is none.
+		internal virtual void Initialize()
 		{
-			if (valid && !overwrite) return;
-			valid = false;
-			skeleton = null;
-			if (skeletonDataAsset == null) return;
-			var data = skeletonDataAsset.GetSkeletonData(false);
-			if (data == null) return;
-			valid = true;
-			skeleton = new Skeleton(data);
+			if (skeleton != null || skeletonDataAsset == null) return;
+			skeleton = new Skeleton(skeletonDataAsset.GetSkeletonData(false));
 		}
 
 		public virtual void LateUpdate()
