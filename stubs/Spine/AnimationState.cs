@@ -92,7 +92,7 @@ namespace Spine
 			{
 				var current = m_Tracks[i];
 				if (current == null) continue;
-				float step = delta * current.timeScale;
+				float step = delta;
 				if (current.delay > 0f)
 				{
 					current.delay -= step;

@@ -3,8 +3,5 @@ namespace Spine
 {
 	public abstract class Attachment
 	{
-		internal readonly string name;
-
-		protected Attachment(string name) { this.name = name; }
 	}
 }

@@ -3,8 +3,6 @@ namespace Spine
 {
 	public class RegionAttachment : Attachment
 	{
-		internal RegionAttachment(string name) : base(name) { }
-
 		public float X { get; internal set; }
 
 		public float Y { get; internal set; }

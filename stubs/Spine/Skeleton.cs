@@ -1,5 +1,5 @@
 // Stand-in for the Spine runtime: Skeleton, the state of one skeleton made from its SkeletonData: its slots and what
-// each shows, its skin, flips and colour. Nothing is posed or drawn. SetSkin with a name the data does not hold
+// each shows, its skin and flips. Nothing is posed or drawn. SetSkin with a name the data does not hold
 // takes an empty skin of that name (there are no skeleton files here to hold it).
 namespace Spine
 {
@@ -23,14 +23,6 @@ namespace Spine
 		public bool FlipX { get; set; }
 
 		public bool FlipY { get; set; }
-
-		internal float R { get; set; } = 1f;
-
-		internal float G { get; set; } = 1f;
-
-		internal float B { get; set; } = 1f;
-
-		internal float A { get; set; } = 1f;
 
 		public void SetSkin(string skinName) { SetSkin(data.FindSkin(skinName) ?? new Skin(skinName)); }
 
@@ -63,12 +55,10 @@ namespace Spine
 			}
 		}
 
-		// The attachment from the skin, else from the data's default skin.
+		// The attachment from the skin, or null.
 		internal Attachment GetAttachment(int slotIndex, string attachmentName)
 		{
-			Attachment attachment = skin == null ? null : skin.GetAttachment(slotIndex, attachmentName);
-			if (attachment == null && data.defaultSkin != null) attachment = data.defaultSkin.GetAttachment(slotIndex, attachmentName);
-			return attachment;
+			return skin == null ? null : skin.GetAttachment(slotIndex, attachmentName);
 		}
 
 		public Slot FindSlot(string slotName)

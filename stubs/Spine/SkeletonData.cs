@@ -5,11 +5,9 @@ namespace Spine
 {
 	public class SkeletonData
 	{
-		internal string name;
 		internal readonly ExposedList<SlotData> slots = new ExposedList<SlotData>();
 		internal readonly ExposedList<Skin> skins = new ExposedList<Skin>();
 		internal readonly ExposedList<Animation> animations = new ExposedList<Animation>();
-		internal Skin defaultSkin;
 
 		public ExposedList<Skin> Skins { get { return skins; } }
 

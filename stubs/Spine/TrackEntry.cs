@@ -8,7 +8,7 @@ namespace Spine
 		internal TrackEntry next;
 		internal int trackIndex;
 		internal bool loop;
-		internal float delay, trackTime, timeScale = 1f;
+		internal float delay, trackTime;
 		internal float trackLast = -1f, animationLast = -1f;
 
 		public event AnimationState.TrackEntryDelegate Complete;

@@ -13,7 +13,7 @@ namespace Spine.Unity
 
 		public SkeletonData GetSkeletonData(bool quiet)
 		{
-			if (m_SkeletonData == null) m_SkeletonData = new SkeletonData { name = name };
+			if (m_SkeletonData == null) m_SkeletonData = new SkeletonData();
 			return m_SkeletonData;
 		}
 	}

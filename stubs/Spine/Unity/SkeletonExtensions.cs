@@ -5,12 +5,9 @@ namespace Spine.Unity
 {
 	public static class SkeletonExtensions
 	{
+		// Nothing is drawn here, so the colour is not kept.
 		public static void SetColor(this Skeleton skeleton, Color color)
 		{
-			skeleton.A = color.a;
-			skeleton.R = color.r;
-			skeleton.G = color.g;
-			skeleton.B = color.b;
 		}
 	}
 }
