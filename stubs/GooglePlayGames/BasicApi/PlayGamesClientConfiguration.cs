@@ -1,27 +1,17 @@
 // Stand-in for Google Play Games for Unity: GooglePlayGames.BasicApi.PlayGamesClientConfiguration, the settings the
-// platform is set up with, made by its Builder.
+// platform is set up with, made by its Builder. There is no Play Games service here to use them, so none is kept.
 namespace GooglePlayGames.BasicApi
 {
 	public struct PlayGamesClientConfiguration
 	{
-		readonly bool mEnableSavedGames;
-
-		PlayGamesClientConfiguration(Builder builder)
-		{
-			mEnableSavedGames = builder.mEnableSavedGames;
-		}
-
 		public class Builder
 		{
-			internal bool mEnableSavedGames;
-
 			public Builder EnableSavedGames()
 			{
-				mEnableSavedGames = true;
 				return this;
 			}
 
-			public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(this); }
+			public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
 		}
 	}
 }
