@@ -4,6 +4,7 @@
 // plays as an animation of that name that lasts no time (there are no skeleton files here to hold it).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Spine
 {
@@ -118,10 +119,7 @@ namespace Spine
 		{
 			var completed = new List<TrackEntry>();
 			bool applied = false;
-			var entries = new List<TrackEntry>(m_Ended);
-			entries.AddRange(m_Tracks);
-			m_Ended.Clear();
-			foreach (var entry in entries)
+			foreach (var entry in m_Ended.Concat(m_Tracks))
 			{
 				if (entry == null || entry.delay > 0f) continue;
 				applied = true;
@@ -134,6 +132,7 @@ namespace Spine
 				entry.animationLast = animationTime;
 				if (complete) completed.Add(entry);
 			}
+			m_Ended.Clear();
 			foreach (var entry in completed)
 			{
 				entry.OnComplete();
