@@ -65,7 +65,7 @@ public class LeanTween : MonoBehaviour
 		return Push(gameObject, time, () => t.position, v => t.position = v, to);
 	}
 
-	// Towards the place where the target transform stands when the tween starts.
+	// Towards the place where the target transform stands when move is called.
 	public static LTDescr move(GameObject gameObject, Transform to, float time)
 	{
 		return move(gameObject, to.position, time);
