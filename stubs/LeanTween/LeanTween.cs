@@ -240,12 +240,7 @@ public class LeanTween : MonoBehaviour
 
 	// ---- values and calls ----
 	// A number from one value to another, handed to the onUpdate callback.
-	public static LTDescr value(float from, float to, float time)
-	{
-		var tween = Push(null, time, null, null, new Vector3(to, 0f, 0f));
-		tween.m_From = new Vector3(from, 0f, 0f);
-		return tween;
-	}
+	public static LTDescr value(float from, float to, float time) { return value(null, from, to, time); }
 
 	// As value(from, to, time), bound to the object: cancelled with it, stopped when it is destroyed.
 	public static LTDescr value(GameObject gameObject, float from, float to, float time)
@@ -256,7 +251,7 @@ public class LeanTween : MonoBehaviour
 	}
 
 	// Calls the callback (as onComplete) once the time has passed.
-	public static LTDescr delayedCall(float delayTime, Action callback) { return Push(null, delayTime, null, null, Vector3.zero).setOnComplete(callback); }
+	public static LTDescr delayedCall(float delayTime, Action callback) { return delayedCall(null, delayTime, callback); }
 
 	public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback) { return Push(gameObject, delayTime, null, null, Vector3.zero).setOnComplete(callback); }
 
