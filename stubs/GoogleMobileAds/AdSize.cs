@@ -13,14 +13,9 @@ namespace GoogleMobileAds.Api
 
 		public static readonly AdSize SmartBanner = new AdSize(0, 0);
 
-		readonly int width;
-
-		readonly int height;
-
+		// No banner is shown here, so the size is not kept.
 		public AdSize(int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 }
