@@ -46,24 +46,23 @@ namespace UnityEngine
 			return Directory.GetFiles(dir).Where(f => (Path.GetFileNameWithoutExtension(f) == name || Path.GetFileName(f) == name) && Fits(f, type)).OrderBy(f => f, StringComparer.Ordinal).FirstOrDefault();
 		}
 
+		// The object of the type from a file that Fits it.
 		static Object FromFile(string file, Type type)
 		{
 			var name = Path.GetFileNameWithoutExtension(file);
 			if (IsPrefab(file))
 			{
-				if (!IsObjectType(type) && type != typeof(Object)) return null;
 				var prefab = LoadPrefab(file);
 				return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : prefab;
 			}
-			if ((type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Sprite) || (type == typeof(Object) && IsImage(file))) && IsImage(file))
+			if (type != typeof(TextAsset) && IsImage(file))
 			{
 				var tex = new Texture2D(2, 2) { name = name };
 				tex.LoadImage(File.ReadAllBytes(file));
 				if (type != typeof(Sprite)) return tex;
 				return Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 			}
-			if (type == typeof(TextAsset) || type == typeof(Object)) return new TextAsset(File.ReadAllBytes(file)) { name = name };
-			return null;
+			return new TextAsset(File.ReadAllBytes(file)) { name = name };
 		}
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
