@@ -85,9 +85,8 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			if (componentType == typeof(Transform) || componentType == typeof(RectTransform)) return m_Transform;
-			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && GetComponent(t) == null && !t.IsAbstract) AddComponent(t);
+			foreach (var t in RequireComponent.Of(componentType))
+				if (GetComponent(t) == null) AddComponent(t);
 			var c = AttachComponent(componentType);
 			if (c is Behaviour b && activeInHierarchy) b.Activate();
 			return c;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the attribute [RequireComponent]; AddComponent adds the required components first.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -13,5 +14,13 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 
 		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
+
+		// The components that the type requires and that can be added (not abstract).
+		internal static IEnumerable<Type> Of(Type type)
+		{
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+					if (t != null && !t.IsAbstract) yield return t;
+		}
 	}
 }

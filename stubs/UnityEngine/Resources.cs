@@ -127,13 +127,12 @@ namespace UnityEngine
 		// The components that a component requires are on the prefab before it, as the editor adds them.
 		static void AttachRequired(GameObject go, Type type)
 		{
-			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && !t.IsAbstract && go.GetComponent(t) == null)
-					{
-						AttachRequired(go, t);
-						go.AttachComponent(t);
-					}
+			foreach (var t in RequireComponent.Of(type))
+				if (go.GetComponent(t) == null)
+				{
+					AttachRequired(go, t);
+					go.AttachComponent(t);
+				}
 		}
 
 		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
