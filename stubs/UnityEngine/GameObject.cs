@@ -50,8 +50,15 @@ namespace UnityEngine
 			if (m_ActiveSelf == value) return;
 			bool wasActive = activeInHierarchy;
 			m_ActiveSelf = value;
-			if (!wasActive && activeInHierarchy) WakeHierarchy();
-			else if (wasActive && !activeInHierarchy) SleepHierarchy();
+			ActiveChanged(wasActive);
+		}
+
+		// Wakes the hierarchy when it has become active, puts it to sleep when it has become inactive.
+		internal void ActiveChanged(bool wasActive)
+		{
+			bool isActive = activeInHierarchy;
+			if (!wasActive && isActive) WakeHierarchy();
+			else if (wasActive && !isActive) SleepHierarchy();
 		}
 
 		// Awake and OnEnable for every behaviour of this object and its children that is now active.

@@ -68,9 +68,7 @@ namespace UnityEngine
 				var ps = m_Parent == null ? Vector3.one : m_Parent.lossyScale;
 				m_LocalScale = new Vector3(ps.x == 0 ? scale.x : scale.x / ps.x, ps.y == 0 ? scale.y : scale.y / ps.y, ps.z == 0 ? scale.z : scale.z / ps.z);
 			}
-			bool isActive = gameObject.activeInHierarchy;
-			if (!wasActive && isActive) gameObject.WakeHierarchy();
-			else if (wasActive && !isActive) gameObject.SleepHierarchy();
+			gameObject.ActiveChanged(wasActive);
 		}
 
 		internal void SetParentInternal(Transform newParent)
