@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal static readonly List<GameObject> s_All = new List<GameObject>();
 		[NonSerialized] internal readonly List<Component> m_Components = new List<Component>();
-		[NonSerialized] internal string m_Name;
 		[NonSerialized] internal bool m_ActiveSelf = true;
 		[NonSerialized] RectTransform m_Transform;
 

@@ -12,12 +12,12 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal bool m_Destroyed;
 		[NonSerialized] internal bool m_DestroyPending;
-		[NonSerialized] string m_Name = "";
+		[NonSerialized] internal string m_Name = "";
 
 		public string name
 		{
-			get { return this is GameObject g ? g.m_Name : this is Component c && c.m_GameObject != null ? c.m_GameObject.m_Name : m_Name; }
-			set { if (this is GameObject g) g.m_Name = value; else if (this is Component c && c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
+			get { return this is Component c && c.m_GameObject != null ? c.m_GameObject.m_Name : m_Name; }
+			set { if (this is Component c && c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
 		}
 
 		public HideFlags hideFlags { get; set; }
