@@ -55,9 +55,6 @@ namespace UnityEngine
 				case WaitForEndOfFrame _: return endOfFrame;
 				case WaitForSeconds _: return !endOfFrame && Time.time >= m_ResumeTime;
 				case Coroutine c: return !endOfFrame && c.m_Done;
-				case CustomYieldInstruction y: return !endOfFrame && !y.keepWaiting;
-				case AsyncOperation op: return !endOfFrame && op.isDone;
-				case WWW www: return !endOfFrame && www.isDone;
 				default: return !endOfFrame;
 			}
 		}
