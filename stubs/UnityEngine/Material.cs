@@ -11,8 +11,6 @@ namespace UnityEngine
 
 		public Texture mainTexture { get; set; }
 
-		private readonly System.Collections.Generic.Dictionary<string, Color> mNamedColors = new System.Collections.Generic.Dictionary<string, Color>();
-
-		public void SetColor(string name, Color value) { mNamedColors[name] = value; }
+		public void SetColor(string name, Color value) { }
 	}
 }

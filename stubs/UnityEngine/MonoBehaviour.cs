@@ -42,8 +42,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal bool HasMessage(string name) { return FindMessage(GetType(), name) != null; }
-
 		// ---- coroutines ----
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
