@@ -18,22 +18,18 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 
-		public GameObject(string name) : this(name, true)
-		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (var type in components) AddComponent(type);
-		}
-
-		internal GameObject(string name, bool bare)
+		public GameObject(string name)
 		{
 			m_Name = name;
 			m_Transform = new RectTransform();
 			m_Transform.m_GameObject = this;
 			m_Components.Add(m_Transform);
 			s_All.Add(this);
+		}
+
+		public GameObject(string name, params Type[] components) : this(name)
+		{
+			foreach (var type in components) AddComponent(type);
 		}
 
 		public Transform transform { get { return m_Transform; } }
@@ -90,7 +86,6 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
-			if (componentType == typeof(Transform) || componentType == typeof(RectTransform)) return m_Transform;
 			foreach (var t in RequireComponent.Of(componentType))
 				if (GetComponent(t) == null) AddComponent(t);
 			var c = AttachComponent(componentType);

@@ -133,7 +133,7 @@ namespace UnityEngine
 
 		static GameObject CloneHierarchy(GameObject source, Dictionary<object, object> map)
 		{
-			var go = new GameObject(source.name, true);
+			var go = new GameObject(source.name);
 			go.m_ActiveSelf = source.m_ActiveSelf;
 			go.layer = source.layer;
 			go.tag = source.tag;

@@ -105,7 +105,7 @@ namespace UnityEngine
 
 		static GameObject BuildObject(JsonElement json, Transform parent, List<(object, JsonElement)> pending)
 		{
-			var go = new GameObject(json.TryGetProperty("name", out var n) ? n.GetString() : "GameObject", true);
+			var go = new GameObject(json.TryGetProperty("name", out var n) ? n.GetString() : "GameObject");
 			GameObject.s_All.Remove(go);
 			if (json.TryGetProperty("active", out var a)) go.m_ActiveSelf = a.GetBoolean();
 			if (json.TryGetProperty("tag", out var t)) go.tag = t.GetString();
