@@ -16,16 +16,22 @@ namespace Player
 		public static int Main(string[] args)
 		{
 			int frames = args.Length > 0 ? int.Parse(args[0]) : -1;
+			Application.targetFrameRate = 30;
+			Boot(Path.Combine(Path.GetTempPath(), "game-player"), () => PlayerLoop.Run(frames));
+			return 0;
+		}
+
+		// Starts the game's server stand-in with its folders under root, sets up the scene against it, then runs run; the
+		// server stops when run returns.
+		public static void Boot(string root, Action run)
+		{
 			string resources = FindResources();
-			string root = Path.Combine(Path.GetTempPath(), "game-player");
 			using (var server = new LocalGameServer(0, Path.Combine(root, "server"), Path.Combine(resources, "assets", "config")))
 			{
 				Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-				Application.targetFrameRate = 30;
 				SetUpScene(Path.Combine(root, "persistent"), Path.Combine(root, "cache"), resources);
-				PlayerLoop.Run(frames);
+				run();
 			}
-			return 0;
 		}
 
 		// The Resources folder that ships with the game's code (001_StarChef/Resources), found upwards from the program

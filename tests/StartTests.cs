@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using GameServer;
 using StarChef;
 using UnityEngine;
 using Xunit;
@@ -22,18 +21,15 @@ namespace Tests
 			// The game's timer starts empty, as in a new process: nothing that earlier tests scheduled fires here.
 			Neuron.CTimeManager.Instance().DeleteInstance();
 			string root = Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"));
-			string resources = Player.Program.FindResources();
-			using (var server = new LocalGameServer(0, Path.Combine(root, "server"), Path.Combine(resources, "assets", "config")))
+			Player.Program.Boot(root, () =>
 			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-				Player.Program.SetUpScene(Path.Combine(root, "persistent"), Path.Combine(root, "cache"), resources);
 				PlayerLoop.RunUntil(() => SceneHandler.Instance() != null && SceneHandler.Instance().mTopMenu.gameObject.activeSelf, 3000);
 
 				Assert.True(SCUserInterfaceManager.Instance().GetGameScene().IsGameLoadingCompleted());
 				Assert.True(SCUserStateManager.Instance.IsUserStateLoaded());
 				Assert.True(SceneHandler.Instance().mUserInterfaceScene.gameObject.activeInHierarchy);
 				Assert.NotEmpty(SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true));
-			}
+			});
 			PlayerLoop.Reset();
 		}
 	}
