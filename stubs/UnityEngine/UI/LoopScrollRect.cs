@@ -226,30 +226,26 @@ namespace UnityEngine.UI
 			return extent;
 		}
 
-		// The view and the content in the view's frame: x from the view's left, y from its top (down is negative).
-		void GetBounds(out Bounds viewBounds, out Bounds contentBounds)
+		// UpdateItems with the view and the content in the view's frame: x from the view's left, y from its top (down is
+		// negative).
+		void UpdateItemsInView()
 		{
 			var viewSize = ((RectTransform)transform).rect.size;
 			var offset = content.anchoredPosition;
 			float extent = ContentExtent();
+			var viewBounds = new Bounds(new Vector3(viewSize.x / 2f, -viewSize.y / 2f, 0f), new Vector3(viewSize.x, viewSize.y, 0f));
+			Bounds contentBounds;
 			if (Horizontal)
-			{
-				viewBounds = new Bounds(new Vector3(viewSize.x / 2f, -viewSize.y / 2f, 0f), new Vector3(viewSize.x, viewSize.y, 0f));
 				contentBounds = new Bounds(new Vector3(offset.x + extent / 2f, -viewSize.y / 2f, 0f), new Vector3(extent, viewSize.y, 0f));
-			}
 			else
-			{
-				viewBounds = new Bounds(new Vector3(viewSize.x / 2f, -viewSize.y / 2f, 0f), new Vector3(viewSize.x, viewSize.y, 0f));
 				contentBounds = new Bounds(new Vector3(viewSize.x / 2f, offset.y - extent / 2f, 0f), new Vector3(viewSize.x, extent, 0f));
-			}
+			UpdateItems(viewBounds, contentBounds);
 		}
 
 		protected virtual void LateUpdate()
 		{
 			if (content == null) return;
-			Bounds viewBounds, contentBounds;
-			GetBounds(out viewBounds, out contentBounds);
-			UpdateItems(viewBounds, contentBounds);
+			UpdateItemsInView();
 		}
 
 		// The scroll position from 0 (start) to 1 (end) along the axis, by the first item in view.
@@ -267,9 +263,7 @@ namespace UnityEngine.UI
 			if (!m_Dragging || content == null) return;
 			float move = GetDimension(eventData.delta);
 			content.anchoredPosition += Horizontal ? new Vector2(move, 0f) : new Vector2(0f, move);
-			Bounds viewBounds, contentBounds;
-			GetBounds(out viewBounds, out contentBounds);
-			UpdateItems(viewBounds, contentBounds);
+			UpdateItemsInView();
 			m_OnValueChanged.Invoke(NormalizedPosition());
 		}
 
