@@ -38,11 +38,7 @@ namespace GameServer
 			switch (type)
 			{
 				case ServerTime:
-					if (!m_Players.Exists(id))
-					{
-						id = m_Players.NewId();
-						m_Players.Register(id);
-					}
+					if (!m_Players.Exists(id)) id = m_Players.Register();
 					return new JsonObject
 					{
 						["status"] = Success, ["server_time"] = Now(), ["game_id"] = id,

@@ -16,8 +16,6 @@ namespace GameServer
 			Directory.CreateDirectory(folder);
 		}
 
-		public string NewId() { return Guid.NewGuid().ToString("N").Substring(0, 24); }
-
 		public bool Exists(string id) { return IsId(id) && File.Exists(FileOf(id)); }
 
 		// The saved record of the player: game_data, token and updated_time; null when the player has none.
@@ -26,9 +24,12 @@ namespace GameServer
 			return Exists(id) ? JsonNode.Parse(File.ReadAllText(FileOf(id))) as JsonObject : null;
 		}
 
-		public void Register(string id)
+		// A new player with an empty record; returns the id the server gives out.
+		public string Register()
 		{
-			if (IsId(id) && !Exists(id)) File.WriteAllText(FileOf(id), "{}");
+			string id = Guid.NewGuid().ToString("N").Substring(0, 24);
+			File.WriteAllText(FileOf(id), "{}");
+			return id;
 		}
 
 		public void Save(string id, string gameData, double token, double time)
