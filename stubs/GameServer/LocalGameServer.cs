@@ -16,7 +16,6 @@ namespace GameServer
 	{
 		readonly HttpListener m_Listener = new HttpListener();
 		readonly GameMessages m_Messages;
-		readonly Thread m_Thread;
 
 		// Serves at http://127.0.0.1:<port>/game (port 0: a free port); saved games are kept in dataFolder, the configs
 		// it hands out are the gzip files in configFolder.
@@ -27,8 +26,7 @@ namespace GameServer
 			m_Messages = new GameMessages(new PlayerStore(dataFolder), new ConfigStore(configFolder));
 			m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			m_Listener.Start();
-			m_Thread = new Thread(Serve) { IsBackground = true, Name = "GameServer" };
-			m_Thread.Start();
+			new Thread(Serve) { IsBackground = true, Name = "GameServer" }.Start();
 		}
 
 		public string Url { get; }
