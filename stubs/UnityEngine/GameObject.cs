@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal static readonly List<GameObject> s_All = new List<GameObject>();
 		[NonSerialized] internal readonly List<Component> m_Components = new List<Component>();
-		[NonSerialized] internal string m_Name;
 		[NonSerialized] internal bool m_ActiveSelf = true;
 		[NonSerialized] RectTransform m_Transform;
 
@@ -19,22 +18,18 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 
-		public GameObject(string name) : this(name, true)
-		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (var type in components) AddComponent(type);
-		}
-
-		internal GameObject(string name, bool bare)
+		public GameObject(string name)
 		{
 			m_Name = name;
 			m_Transform = new RectTransform();
 			m_Transform.m_GameObject = this;
 			m_Components.Add(m_Transform);
 			s_All.Add(this);
+		}
+
+		public GameObject(string name, params Type[] components) : this(name)
+		{
+			foreach (var type in components) AddComponent(type);
 		}
 
 		public Transform transform { get { return m_Transform; } }
@@ -50,8 +45,15 @@ namespace UnityEngine
 			if (m_ActiveSelf == value) return;
 			bool wasActive = activeInHierarchy;
 			m_ActiveSelf = value;
-			if (!wasActive && activeInHierarchy) WakeHierarchy();
-			else if (wasActive && !activeInHierarchy) SleepHierarchy();
+			ActiveChanged(wasActive);
+		}
+
+		// Wakes the hierarchy when it has become active, puts it to sleep when it has become inactive.
+		internal void ActiveChanged(bool wasActive)
+		{
+			bool isActive = activeInHierarchy;
+			if (!wasActive && isActive) WakeHierarchy();
+			else if (wasActive && !isActive) SleepHierarchy();
 		}
 
 		// Awake and OnEnable for every behaviour of this object and its children that is now active.
@@ -84,10 +86,8 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
-			if (componentType == typeof(Transform) || componentType == typeof(RectTransform)) return m_Transform;
-			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && GetComponent(t) == null && !t.IsAbstract) AddComponent(t);
+			foreach (var t in RequireComponent.Of(componentType))
+				if (GetComponent(t) == null) AddComponent(t);
 			var c = AttachComponent(componentType);
 			if (c is Behaviour b && activeInHierarchy) b.Activate();
 			return c;
