@@ -9,11 +9,6 @@ namespace StarChef
 	/// </summary>
 	public partial class SCGameVariablesConfigManager
 	{
-		partial void InitSaleInfoFromJSON(Dictionary<string, object> inJsonValue)
-		{
-			SCSaleInfoConfigManager.Instance.InitFromJSON(inJsonValue);
-		}
-
 		/// <summary>
 		/// Order selection settings sent by segment targeting (the "order_ai_info" file). They
 		/// replace the ones loaded before and the config's values of the same keys. The analytics

@@ -69,11 +69,9 @@ namespace StarChef
 				{
 					mVariables[entry.Key] = entry.Value;
 				}
-				InitSaleInfoFromJSON(inJsonValue);
+				SCSaleInfoConfigManager.Instance.InitFromJSON(inJsonValue);
 			}
 		}
-
-		partial void InitSaleInfoFromJSON(Dictionary<string, object> inJsonValue);
 
 		/// <summary>
 		/// Cross promotion settings sent by segment targeting. They replace the config's values of
