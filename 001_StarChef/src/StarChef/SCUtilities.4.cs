@@ -192,12 +192,12 @@ namespace StarChef
 			{
 				return null;
 			}
-			float[] fromAlpha = new float[] { GetAlpha(inObject) };
+			float fromAlpha = 1.0f;
 			return LeanTween.value(inObject, 0.0f, 1.0f, inDuration).setDelay(inDelay).setOnStart(() =>
 			{
 				if (inObject != null)
 				{
-					fromAlpha[0] = GetAlpha(inObject);
+					fromAlpha = GetAlpha(inObject);
 				}
 				if (inWillStartSelector != null)
 				{
@@ -207,7 +207,7 @@ namespace StarChef
 			{
 				if (inObject != null)
 				{
-					GameObject_Ext.SetAlpha(inObject, fromAlpha[0] + (inAlpha - fromAlpha[0]) * inProgress);
+					GameObject_Ext.SetAlpha(inObject, fromAlpha + (inAlpha - fromAlpha) * inProgress);
 				}
 			}).setOnComplete(() =>
 			{
