@@ -261,7 +261,7 @@ namespace StarChef
 			{
 				return;
 			}
-			List<CAnimation> animations = new List<CAnimation>(inElement.Animations());
+			List<CAnimation> animations = inElement.Animations();
 			for (int i = 0; i < animations.Count; i++)
 			{
 				if (animations[i] != null && animations[i].GetTag() == inTag)
