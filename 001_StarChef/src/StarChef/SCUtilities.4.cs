@@ -142,7 +142,7 @@ namespace StarChef
 		/// </summary>
 		public static Vector3 GetOnCanvasPositionForCRect(CRect inRect)
 		{
-			return GetOnCanvasPositionForCPoint(CGeometry.CPointMake(inRect.origin.x + inRect.size.width / 2.0f, inRect.origin.y + inRect.size.height / 2.0f));
+			return GetOnCanvasPositionForCPoint(CGeometry.CPointMake(CGeometry.CRectGetMidX(inRect), CGeometry.CRectGetMidY(inRect)));
 		}
 
 		/// <summary>
