@@ -541,6 +541,26 @@ namespace StarChef
 		}
 
 		/// <summary>
+		/// The index of the first and of the last digit of the text; -1 for both when it has none.
+		/// </summary>
+		private static void GetDigitSpan(string inText, out int outFirst, out int outLast)
+		{
+			outFirst = -1;
+			outLast = -1;
+			for (int i = 0; i < inText.Length; i++)
+			{
+				if (char.IsDigit(inText[i]))
+				{
+					if (outFirst < 0)
+					{
+						outFirst = i;
+					}
+					outLast = i;
+				}
+			}
+		}
+
+		/// <summary>
 		/// The number in a store price such as "$4.99", "4,99 €" or "1.299,00 kr". The last '.'
 		/// or ',' that has one or two digits after it is the decimal point; other separators are
 		/// thousands separators. A price with no digits gives 0.
@@ -551,20 +571,9 @@ namespace StarChef
 			{
 				return 0.0;
 			}
-			int first = -1;
-			int last = -1;
-			for (int i = 0; i < inCurrencyString.Length; i++)
-			{
-				char c = inCurrencyString[i];
-				if (char.IsDigit(c))
-				{
-					if (first < 0)
-					{
-						first = i;
-					}
-					last = i;
-				}
-			}
+			int first;
+			int last;
+			GetDigitSpan(inCurrencyString, out first, out last);
 			if (first < 0)
 			{
 				return 0.0;
@@ -607,19 +616,9 @@ namespace StarChef
 			{
 				return string.Empty;
 			}
-			int first = -1;
-			int last = -1;
-			for (int i = 0; i < inCurrencyString.Length; i++)
-			{
-				if (char.IsDigit(inCurrencyString[i]))
-				{
-					if (first < 0)
-					{
-						first = i;
-					}
-					last = i;
-				}
-			}
+			int first;
+			int last;
+			GetDigitSpan(inCurrencyString, out first, out last);
 			if (first < 0)
 			{
 				return inCurrencyString.Trim();
