@@ -58,10 +58,10 @@ namespace StarChef
 		public const string SC_LOCALNOTI_STAGE_READY = "LOCALNOTI_STAGE_READY";
 		public const string SC_LOCALNOTI_PARKING_READY = "LOCALNOTI_PARKING_READY";
 
-		// Element tags; the first three are the same as SCGameObjectManager's.
-		public const int SC_OBJECT_BASE_ELE_TAG = 11201;
-		public const int SC_OBJECT_ITEM_ELE_TAG = 11202;
-		public const int SC_OBJECT_ITEM_SUB_TAG = 11203;
+		// Element tags; the first three are SCGameObjectManager's.
+		public const int SC_OBJECT_BASE_ELE_TAG = SCGameObjectManager.SC_OBJECT_BASE_ELE_TAG;
+		public const int SC_OBJECT_ITEM_ELE_TAG = SCGameObjectManager.SC_OBJECT_ITEM_ELE_TAG;
+		public const int SC_OBJECT_ITEM_SUB_TAG = SCGameObjectManager.SC_OBJECT_ITEM_SUB_TAG;
 		public const int SC_CHARACTER_BUBBLE_TAG = 11205;
 
 		// Subtypes of special objects.
