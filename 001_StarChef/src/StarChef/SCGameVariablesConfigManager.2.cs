@@ -117,23 +117,28 @@ namespace StarChef
 
 		protected SCTimeLinearInfo GetTimeLinearInfo(SCTimeLinearType inPurpose)
 		{
-			SCTimeLinearInfo info = null;
+			Dictionary<string, object> entry = null;
 			int level = GetCurrentLevel();
 			List<Dictionary<string, object>> entries = GetTable("time_linear_info");
 			for (int i = 0; i < entries.Count; i++)
 			{
 				if (GetEntryInt(entries[i], "p_type") == (int)inPurpose && GetEntryInt(entries[i], "level_number") <= level)
 				{
-					info = new SCTimeLinearInfo();
-					info.mLevelNumber = GetEntryInt(entries[i], "level_number");
-					info.mBaseMinute = GetEntryInt(entries[i], "base_minute");
-					info.mCashForMinute = GetEntryInt(entries[i], "cash_for_minute");
-					info.mCashForHour = GetEntryInt(entries[i], "cash_for_hour");
-					info.mCashForDay = GetEntryInt(entries[i], "cash_for_day");
-					info.mCashForWeek = GetEntryInt(entries[i], "cash_for_week");
-					info.mPType = inPurpose;
+					entry = entries[i];
 				}
 			}
+			if (entry == null)
+			{
+				return null;
+			}
+			SCTimeLinearInfo info = new SCTimeLinearInfo();
+			info.mLevelNumber = GetEntryInt(entry, "level_number");
+			info.mBaseMinute = GetEntryInt(entry, "base_minute");
+			info.mCashForMinute = GetEntryInt(entry, "cash_for_minute");
+			info.mCashForHour = GetEntryInt(entry, "cash_for_hour");
+			info.mCashForDay = GetEntryInt(entry, "cash_for_day");
+			info.mCashForWeek = GetEntryInt(entry, "cash_for_week");
+			info.mPType = inPurpose;
 			return info;
 		}
 
