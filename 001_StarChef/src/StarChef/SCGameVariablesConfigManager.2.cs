@@ -211,12 +211,7 @@ namespace StarChef
 		/// </summary>
 		public uint GetGoodiesRefillTime(uint inGeneratedCount)
 		{
-			Dictionary<string, object> entry = GetTierEntry("goodies_gen_time_interval", "goodies_count", inGeneratedCount);
-			SCGoodiesGenTimeInterval interval = new SCGoodiesGenTimeInterval();
-			interval.mGoodiesCount = GetEntryInt(entry, "goodies_count");
-			interval.mTimeInterval = GetEntryInt(entry, "time_interval");
-			interval.mMaxLimit = GetEntryInt(entry, "max_limit");
-			return (uint)interval.mTimeInterval;
+			return (uint)GetEntryInt(GetTierEntry("goodies_gen_time_interval", "goodies_count", inGeneratedCount), "time_interval");
 		}
 
 		/// <summary>
@@ -224,14 +219,11 @@ namespace StarChef
 		/// </summary>
 		public uint GetEquivalentCashForCoins(uint inCoins)
 		{
-			SCCoinsInfo info = new SCCoinsInfo();
-			Dictionary<string, object> entry = GetCurrentLevelEntry("coins_info");
-			info.mLevelNumber = GetEntryInt(entry, "level_number");
-			info.mCashEquivalent = GetEntryInt(entry, "cash_equivalent");
+			int cashEquivalent = GetEntryInt(GetCurrentLevelEntry("coins_info"), "cash_equivalent");
 			uint cash = 0;
-			if (info.mCashEquivalent > 0)
+			if (cashEquivalent > 0)
 			{
-				cash = (uint)Math.Ceiling((double)inCoins / info.mCashEquivalent);
+				cash = (uint)Math.Ceiling((double)inCoins / cashEquivalent);
 			}
 			return cash;
 		}
