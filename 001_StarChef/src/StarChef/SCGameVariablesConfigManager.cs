@@ -226,6 +226,20 @@ namespace StarChef
 		}
 
 		/// <summary>
+		/// Of a friend table, the first entry whose inFieldKey value is above inValue, or the last
+		/// entry when none is, as (friends, value).
+		/// </summary>
+		private KeyValuePair<int, int> GetNextFriendTierInfo(string inTableKey, string inFieldKey, int inValue)
+		{
+			Dictionary<string, object> tier = GetNextTierEntry(inTableKey, inFieldKey, inValue);
+			if (tier == null)
+			{
+				tier = GetLastTierEntry(inTableKey);
+			}
+			return new KeyValuePair<int, int>(GetEntryInt(tier, "friend_count"), GetEntryInt(tier, "value"));
+		}
+
+		/// <summary>
 		/// The value of a level table for a level.
 		/// </summary>
 		protected int GetLevelTableValue(string inTableKey, int inLevel)
@@ -259,12 +273,7 @@ namespace StarChef
 		/// </summary>
 		public KeyValuePair<int, int> GetNextFBHelpRequestInfo(int inFriendCount)
 		{
-			Dictionary<string, object> tier = GetNextTierEntry("fb_help_requests_per_day", "friend_count", inFriendCount);
-			if (tier == null)
-			{
-				tier = GetLastTierEntry("fb_help_requests_per_day");
-			}
-			return new KeyValuePair<int, int>(GetEntryInt(tier, "friend_count"), GetEntryInt(tier, "value"));
+			return GetNextFriendTierInfo("fb_help_requests_per_day", "friend_count", inFriendCount);
 		}
 
 		public int GetMaxFBHelpRequests()
@@ -291,12 +300,7 @@ namespace StarChef
 		/// </summary>
 		public KeyValuePair<int, int> GetNextFBChefStoreSlotInfo(int inSlotCount)
 		{
-			Dictionary<string, object> tier = GetNextTierEntry("fb_chef_store_slots", "value", inSlotCount);
-			if (tier == null)
-			{
-				tier = GetLastTierEntry("fb_chef_store_slots");
-			}
-			return new KeyValuePair<int, int>(GetEntryInt(tier, "friend_count"), GetEntryInt(tier, "value"));
+			return GetNextFriendTierInfo("fb_chef_store_slots", "value", inSlotCount);
 		}
 
 		public int GetMaxFBChefStoreSlots()
