@@ -160,16 +160,7 @@ namespace StarChef
 			{
 				return string.Empty;
 			}
-			using (MD5 md5 = MD5.Create())
-			{
-				byte[] hash = md5.ComputeHash(content);
-				StringBuilder digest = new StringBuilder(hash.Length * 2);
-				for (int i = 0; i < hash.Length; i++)
-				{
-					digest.Append(hash[i].ToString("x2"));
-				}
-				return digest.ToString();
-			}
+			return Convert.ToHexString(MD5.HashData(content)).ToLowerInvariant();
 		}
 
 		/// <summary>
