@@ -79,11 +79,11 @@ namespace StarChef
 		// Pool party.
 		public const int SC_PP_STATE_RECIPE_PICK = (int)SCPoolPartyState.eSCPoolPartyStatePickRecipe;
 		public const int SC_PP_STATE_RECIPE_FILL = (int)SCPoolPartyState.eSCPoolPartyStateFillRecipe;
-		// Recipe subtypes of the party's courses, as in SCRecipeSubTypes.
-		public const int SC_PP_EVENT_RECIPE_TYPE_APPETIZER = 1;
-		public const int SC_PP_EVENT_RECIPE_TYPE_MAIN_COURSE = 2;
-		public const int SC_PP_EVENT_RECIPE_TYPE_DESSERT = 3;
-		public const int SC_PP_EVENT_RECIPE_TYPE_BEVERAGE = 4;
+		// Recipe subtypes of the party's courses.
+		public const int SC_PP_EVENT_RECIPE_TYPE_APPETIZER = (int)SCRecipeSubTypes.eSCRecipeTypeAppetizer;
+		public const int SC_PP_EVENT_RECIPE_TYPE_MAIN_COURSE = (int)SCRecipeSubTypes.eSCRecipeTypeMainCourse;
+		public const int SC_PP_EVENT_RECIPE_TYPE_DESSERT = (int)SCRecipeSubTypes.eSCRecipeTypeDesserts;
+		public const int SC_PP_EVENT_RECIPE_TYPE_BEVERAGE = (int)SCRecipeSubTypes.eSCRecipeTypeBeverages;
 		public const uint SC_TUTORIAL_TARGET_ELEMENT_ID_POOL_PARTY_RECIPE_FILL_CLOSE_BUTTON = (uint)PoolPartyRecipePickDialogTags.eSCPoolPartyRecipePickCloseButton;
 		public const uint SC_TUTORIAL_TARGET_ELEMENT_ID_POOL_PARTY_RECIPE_FILL_SELECT_TAB_APPETIZER_BUTTON = (uint)PoolPartyRecipePickDialogTags.eSCPoolPartyRecipePickBottomSelectTabAppetiser;
 		public const uint SC_TUTORIAL_TARGET_ELEMENT_ID_POOL_PARTY_RECIPE_FILL_SELECT_TAB_MAIN_COURSE_BUTTON = (uint)PoolPartyRecipePickDialogTags.eSCPoolPartyRecipePickBottomSelectTabMainCourse;
