@@ -9,11 +9,6 @@ namespace StarChef
 	/// </summary>
 	public partial class SCGameVariablesConfigManager
 	{
-		partial void InitSaleInfoFromJSON(Dictionary<string, object> inJsonValue)
-		{
-			SCSaleInfoConfigManager.Instance.InitFromJSON(inJsonValue);
-		}
-
 		/// <summary>
 		/// Order selection settings sent by segment targeting (the "order_ai_info" file). They
 		/// replace the ones loaded before and the config's values of the same keys. The analytics
@@ -122,23 +117,28 @@ namespace StarChef
 
 		protected SCTimeLinearInfo GetTimeLinearInfo(SCTimeLinearType inPurpose)
 		{
-			SCTimeLinearInfo info = null;
+			Dictionary<string, object> entry = null;
 			int level = GetCurrentLevel();
 			List<Dictionary<string, object>> entries = GetTable("time_linear_info");
 			for (int i = 0; i < entries.Count; i++)
 			{
 				if (GetEntryInt(entries[i], "p_type") == (int)inPurpose && GetEntryInt(entries[i], "level_number") <= level)
 				{
-					info = new SCTimeLinearInfo();
-					info.mLevelNumber = GetEntryInt(entries[i], "level_number");
-					info.mBaseMinute = GetEntryInt(entries[i], "base_minute");
-					info.mCashForMinute = GetEntryInt(entries[i], "cash_for_minute");
-					info.mCashForHour = GetEntryInt(entries[i], "cash_for_hour");
-					info.mCashForDay = GetEntryInt(entries[i], "cash_for_day");
-					info.mCashForWeek = GetEntryInt(entries[i], "cash_for_week");
-					info.mPType = inPurpose;
+					entry = entries[i];
 				}
 			}
+			if (entry == null)
+			{
+				return null;
+			}
+			SCTimeLinearInfo info = new SCTimeLinearInfo();
+			info.mLevelNumber = GetEntryInt(entry, "level_number");
+			info.mBaseMinute = GetEntryInt(entry, "base_minute");
+			info.mCashForMinute = GetEntryInt(entry, "cash_for_minute");
+			info.mCashForHour = GetEntryInt(entry, "cash_for_hour");
+			info.mCashForDay = GetEntryInt(entry, "cash_for_day");
+			info.mCashForWeek = GetEntryInt(entry, "cash_for_week");
+			info.mPType = inPurpose;
 			return info;
 		}
 
@@ -211,12 +211,7 @@ namespace StarChef
 		/// </summary>
 		public uint GetGoodiesRefillTime(uint inGeneratedCount)
 		{
-			Dictionary<string, object> entry = GetTierEntry("goodies_gen_time_interval", "goodies_count", inGeneratedCount);
-			SCGoodiesGenTimeInterval interval = new SCGoodiesGenTimeInterval();
-			interval.mGoodiesCount = GetEntryInt(entry, "goodies_count");
-			interval.mTimeInterval = GetEntryInt(entry, "time_interval");
-			interval.mMaxLimit = GetEntryInt(entry, "max_limit");
-			return (uint)interval.mTimeInterval;
+			return (uint)GetEntryInt(GetTierEntry("goodies_gen_time_interval", "goodies_count", inGeneratedCount), "time_interval");
 		}
 
 		/// <summary>
@@ -224,14 +219,11 @@ namespace StarChef
 		/// </summary>
 		public uint GetEquivalentCashForCoins(uint inCoins)
 		{
-			SCCoinsInfo info = new SCCoinsInfo();
-			Dictionary<string, object> entry = GetCurrentLevelEntry("coins_info");
-			info.mLevelNumber = GetEntryInt(entry, "level_number");
-			info.mCashEquivalent = GetEntryInt(entry, "cash_equivalent");
+			int cashEquivalent = GetEntryInt(GetCurrentLevelEntry("coins_info"), "cash_equivalent");
 			uint cash = 0;
-			if (info.mCashEquivalent > 0)
+			if (cashEquivalent > 0)
 			{
-				cash = (uint)Math.Ceiling((double)inCoins / info.mCashEquivalent);
+				cash = (uint)Math.Ceiling((double)inCoins / cashEquivalent);
 			}
 			return cash;
 		}

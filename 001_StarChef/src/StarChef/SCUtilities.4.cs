@@ -142,7 +142,7 @@ namespace StarChef
 		/// </summary>
 		public static Vector3 GetOnCanvasPositionForCRect(CRect inRect)
 		{
-			return GetOnCanvasPositionForCPoint(CGeometry.CPointMake(inRect.origin.x + inRect.size.width / 2.0f, inRect.origin.y + inRect.size.height / 2.0f));
+			return GetOnCanvasPositionForCPoint(CGeometry.CPointMake(CGeometry.CRectGetMidX(inRect), CGeometry.CRectGetMidY(inRect)));
 		}
 
 		/// <summary>
@@ -192,12 +192,12 @@ namespace StarChef
 			{
 				return null;
 			}
-			float[] fromAlpha = new float[] { GetAlpha(inObject) };
+			float fromAlpha = 1.0f;
 			return LeanTween.value(inObject, 0.0f, 1.0f, inDuration).setDelay(inDelay).setOnStart(() =>
 			{
 				if (inObject != null)
 				{
-					fromAlpha[0] = GetAlpha(inObject);
+					fromAlpha = GetAlpha(inObject);
 				}
 				if (inWillStartSelector != null)
 				{
@@ -207,7 +207,7 @@ namespace StarChef
 			{
 				if (inObject != null)
 				{
-					GameObject_Ext.SetAlpha(inObject, fromAlpha[0] + (inAlpha - fromAlpha[0]) * inProgress);
+					GameObject_Ext.SetAlpha(inObject, fromAlpha + (inAlpha - fromAlpha) * inProgress);
 				}
 			}).setOnComplete(() =>
 			{
@@ -261,7 +261,7 @@ namespace StarChef
 			{
 				return;
 			}
-			List<CAnimation> animations = new List<CAnimation>(inElement.Animations());
+			List<CAnimation> animations = inElement.Animations();
 			for (int i = 0; i < animations.Count; i++)
 			{
 				if (animations[i] != null && animations[i].GetTag() == inTag)
