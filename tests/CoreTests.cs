@@ -10,6 +10,7 @@ using Neuron;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -46,21 +47,6 @@ namespace Tests
 			Screen.width = mScreen[0];
 			Screen.height = mScreen[1];
 			PlayerLoop.Reset();
-		}
-
-		static void Fresh(Type inType, string inField)
-		{
-			inType.GetField(inField, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		}
-
-		static void Gz(string inPath, string inJson)
-		{
-			using (FileStream file = File.Create(inPath))
-			using (GZipStream zip = new GZipStream(file, CompressionLevel.Optimal))
-			{
-				byte[] bytes = Encoding.UTF8.GetBytes(inJson.Replace('\'', '"'));
-				zip.Write(bytes, 0, bytes.Length);
-			}
 		}
 
 		// The server's stand-in with the shipped configs (the game's Resources folder), the game pointed at it.
@@ -151,7 +137,7 @@ namespace Tests
 		{
 			Server();
 			Scene();
-			Gz(Path.Combine(mConfigs, "virtual_items.gz.bytes"), "[{'id':1001,'sub_type':1,'dimension':'{1,1}'},{'id':1002,'sub_type':1,'dimension':'{1,1}'}]");
+			File.WriteAllBytes(Path.Combine(mConfigs, "virtual_items.gz.bytes"), Gzip("[{'id':1001,'sub_type':1,'dimension':'{1,1}'},{'id':1002,'sub_type':1,'dimension':'{1,1}'}]".Replace('\'', '"')));
 
 			SCGameTimeManager.Instance().FetchServerTime(true);
 			Frames(() => SCGameTimeManager.Instance().IsServerTimeFetchComplete());
@@ -223,11 +209,6 @@ namespace Tests
 			Assert.Equal(600, SCUserDetailsManager.Instance.GetCoinsCount());
 		}
 
-		static Dictionary<string, object> Json(string inText)
-		{
-			return (Dictionary<string, object>)SCUtilities.Deserialize(inText.Replace('\'', '"'));
-		}
-
 		// J03: the game's clock runs on the server's time (117 reply); a fetch made while playing that finds the server's
 		// time moved by more than 150 s against the device's clock flags a clock change, one within 150 s clears it.
 		[Fact]
@@ -237,14 +218,14 @@ namespace Tests
 			Scene();
 			SCGameTimeManager time = SCGameTimeManager.Instance();
 			double now = CTimeManager.Instance().GetCurrentTime();
-			time.GameTimeRequestDidComplete(Json("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 3600) + "}}"));
+			time.GameTimeRequestDidComplete(Json<Dictionary<string, object>>("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 3600) + "}}"));
 			Assert.InRange(time.GetCurrentTime() - now, 3590, 3610);
 			Assert.False(time.HasTimeDifference());
 
 			time.FetchServerTime(false);
-			time.GameTimeRequestDidComplete(Json("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 4000) + "}}"));
+			time.GameTimeRequestDidComplete(Json<Dictionary<string, object>>("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 4000) + "}}"));
 			Assert.True(time.HasTimeDifference());
-			time.GameTimeRequestDidComplete(Json("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 4050) + "}}"));
+			time.GameTimeRequestDidComplete(Json<Dictionary<string, object>>("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 4050) + "}}"));
 			Assert.False(time.HasTimeDifference());
 		}
 
@@ -263,7 +244,7 @@ namespace Tests
 				entry.Write("kitchen");
 			}
 			string md5 = Convert.ToHexString(MD5.HashData(File.ReadAllBytes(zip))).ToLowerInvariant();
-			Dictionary<string, object> reply = Json("{'asset_infs':[{'asset_name':'asset_bundle_1.zip','asset_url':'" + new Uri(zip).AbsoluteUri +
+			Dictionary<string, object> reply = Json<Dictionary<string, object>>("{'asset_infs':[{'asset_name':'asset_bundle_1.zip','asset_url':'" + new Uri(zip).AbsoluteUri +
 				"','md5':'" + md5 + "','can_dwnld':true,'force_for_lvl':0,'required_for_lvl':0,'platforms_infs':[{'platform':2}]}]}");
 			Fresh(typeof(SCAssetUpdater), "mAssetUpdater");
 			SCAssetUpdater assets = SCAssetUpdater.Instance();

@@ -3,6 +3,7 @@ using Neuron;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -11,24 +12,6 @@ namespace Tests
 	public class EventsTests
 	{
 		const double Day = 86400;
-
-		static Dictionary<string, object> D(params object[] inPairs)
-		{
-			Dictionary<string, object> dict = new Dictionary<string, object>();
-			for (int i = 0; i < inPairs.Length; i += 2)
-				dict[(string)inPairs[i]] = inPairs[i + 1];
-			return dict;
-		}
-
-		static List<object> L(params object[] inItems)
-		{
-			return new List<object>(inItems);
-		}
-
-		static double Now()
-		{
-			return SCGameTimeManager.Instance().GetCurrentTime();
-		}
 
 		// A fresh level-1 profile and catalogue, with the game's one scene holding its UI scene (without its
 		// prefab-wired controls), as the managers reach it through SCUserInterfaceManager.

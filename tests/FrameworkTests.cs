@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using Neuron;
@@ -10,6 +9,7 @@ using StarChef;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Shared;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -46,19 +46,6 @@ namespace Tests
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllBytes(path, bytes);
-		}
-
-		static byte[] Gzip(string text)
-		{
-			using (MemoryStream output = new MemoryStream())
-			{
-				using (GZipStream zip = new GZipStream(output, CompressionMode.Compress))
-				{
-					byte[] bytes = Encoding.UTF8.GetBytes(text);
-					zip.Write(bytes, 0, bytes.Length);
-				}
-				return output.ToArray();
-			}
 		}
 
 		static string B64(string text)

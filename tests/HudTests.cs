@@ -7,6 +7,7 @@ using StarChef;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -24,11 +25,6 @@ namespace Tests
 			sTexts = null;
 			SCUtilities.SetSelectedLanguage("en");
 			PlayerLoop.Reset();
-		}
-
-		static T Json<T>(string inText)
-		{
-			return (T)SCUtilities.Deserialize(inText.Replace('\'', '"'));
 		}
 
 		static Dictionary<string, object> Obj(string inText)

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 using Neuron;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -23,21 +23,6 @@ namespace Tests
 				SCGameObjectManager.Instance.UnregisterGameObject(placed);
 			}
 			sPlaced.Clear();
-		}
-
-		static Dictionary<string, object> D(params object[] inPairs)
-		{
-			Dictionary<string, object> dict = new Dictionary<string, object>();
-			for (int i = 0; i < inPairs.Length; i += 2)
-			{
-				dict.Add((string)inPairs[i], inPairs[i + 1]);
-			}
-			return dict;
-		}
-
-		static List<object> L(params object[] inItems)
-		{
-			return new List<object>(inItems);
 		}
 
 		static Dictionary<string, object> Recipe(long inId, long inBuildTime, params object[] inItems)
@@ -85,11 +70,6 @@ namespace Tests
 			SCGameObjectManager.Instance.RegisterGameObject(inObject);
 			sPlaced.Add(inObject);
 			return inObject;
-		}
-
-		static CRenderElement Element()
-		{
-			return new GameObject().AddComponent<CRenderElement>();
 		}
 
 		static SCGameObject Table(params uint[] inDiners)
@@ -234,7 +214,7 @@ namespace Tests
 			SCOrderManager.Instance.SaveOrdersInfoToJSONWriter(saved, false, 1);
 
 			SCOrderManager.Instance.DeleteInstance();
-			SCOrderManager.Instance.LoadSavedOrdersInfo((Dictionary<string, object>)Json.Deserialize(Json.Serialize(saved)));
+			SCOrderManager.Instance.LoadSavedOrdersInfo((Dictionary<string, object>)SCUtilities.Deserialize(SCUtilities.Serialize(saved)));
 
 			SCOrder loaded = SCOrderManager.Instance.GetPendingOrders()[0];
 			Assert.Equal(table.GetObjectID(), loaded.GetAreaID());

@@ -7,21 +7,13 @@ using StarChef;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
 	// Currencies and in-app purchases, offers and booster packs, VIP, ads and analytics.
 	public class MonetizationTests
 	{
-		static Dictionary<string, object> D(params object[] inPairs)
-		{
-			Dictionary<string, object> d = new Dictionary<string, object>();
-			for (int i = 0; i < inPairs.Length; i += 2) d.Add((string)inPairs[i], inPairs[i + 1]);
-			return d;
-		}
-
-		static List<object> L(params object[] inItems) { return new List<object>(inItems); }
-
 		// A fresh player and frame loop, with the game variables given.
 		static void Fresh(params object[] inVariables)
 		{

@@ -3,6 +3,7 @@ using System.Reflection;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -11,11 +12,6 @@ namespace Tests
 	public class ProgressionTests
 	{
 		const double Hour = 3600;
-
-		static T Json<T>(string inText)
-		{
-			return (T)SCUtilities.Deserialize(inText.Replace('\'', '"'));
-		}
 
 		static void Fresh(string inVariables = "{}")
 		{
@@ -27,11 +23,6 @@ namespace Tests
 		static List<uint> UnlockedList(object inScene)
 		{
 			return (List<uint>)inScene.GetType().GetField("mUnlockedItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(inScene);
-		}
-
-		static double Now()
-		{
-			return SCGameTimeManager.Instance().GetCurrentTime();
 		}
 
 		// J17: the level-up dialog lists what the reached level unlocks, and the next-level preview lists the same

@@ -3,25 +3,13 @@ using Neuron;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
 	// Shops and timed sales, storage, the backyard farm, the Order Now booth and the Fortune Hut.
 	public class ShopsFarmTests
 	{
-		static Dictionary<string, object> D(params object[] inPairs)
-		{
-			Dictionary<string, object> dict = new Dictionary<string, object>();
-			for (int i = 0; i < inPairs.Length; i += 2)
-				dict[(string)inPairs[i]] = inPairs[i + 1];
-			return dict;
-		}
-
-		static List<object> L(params object[] inItems)
-		{
-			return new List<object>(inItems);
-		}
-
 		// A fresh profile (level 1, 1000 coins, 100 cash, 10 goodies) and the given catalogue.
 		static void NewGame(params object[] inEntities)
 		{
@@ -33,11 +21,6 @@ namespace Tests
 		{
 			SCGameObjectManager.Instance.RegisterGameObject(inObject);
 			return inObject;
-		}
-
-		static CRenderElement Element()
-		{
-			return new GameObject().AddComponent<CRenderElement>();
 		}
 
 		static Dictionary<string, object> Tree(long inId, long inSubType)

@@ -7,6 +7,7 @@ using StarChef;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -15,16 +16,6 @@ namespace Tests
 	// registers with its request, in the form that handler reads.
 	public class SocialTests
 	{
-		static T Json<T>(string inText)
-		{
-			return (T)SCUtilities.Deserialize(inText.Replace('\'', '"'));
-		}
-
-		static double Now()
-		{
-			return SCGameTimeManager.Instance().GetCurrentTime();
-		}
-
 		// A fresh level-1 profile, the given game variables and one bot (Matt, "bot1").
 		static void Fresh(string inVariables = "{}")
 		{
@@ -43,7 +34,7 @@ namespace Tests
 		{
 			if (inClearSaved && File.Exists(GiftFile()))
 				File.Delete(GiftFile());
-			typeof(SCFriendInfoManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Shared.Fresh(typeof(SCFriendInfoManager), "instance");
 			return SCFriendInfoManager.Instance;
 		}
 

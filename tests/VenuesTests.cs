@@ -6,6 +6,7 @@ using Neuron;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -17,16 +18,6 @@ namespace Tests
 		{
 			SCGameObjectManager.Instance.DeleteInstance();
 			PlayerLoop.Reset();
-		}
-
-		static T Json<T>(string inText)
-		{
-			return (T)SCUtilities.Deserialize(inText.Replace('\'', '"'));
-		}
-
-		static double Now()
-		{
-			return SCGameTimeManager.Instance().GetCurrentTime();
 		}
 
 		const int kMapSize = 256;

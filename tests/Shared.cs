@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using System.Text;
+using Neuron;
+using StarChef;
+using UnityEngine;
+
+namespace Tests
+{
+	// What the test classes share: config and replies in the JSON shape SCGameConfigManager and the network hand the
+	// managers, the game's clock, and singletons started afresh.
+	static class Shared
+	{
+		public static Dictionary<string, object> D(params object[] inPairs)
+		{
+			Dictionary<string, object> dict = new Dictionary<string, object>();
+			for (int i = 0; i < inPairs.Length; i += 2)
+				dict[(string)inPairs[i]] = inPairs[i + 1];
+			return dict;
+		}
+
+		public static List<object> L(params object[] inItems)
+		{
+			return new List<object>(inItems);
+		}
+
+		// JSON text written with ' for ", read as the game reads it.
+		public static T Json<T>(string inText)
+		{
+			return (T)SCUtilities.Deserialize(inText.Replace('\'', '"'));
+		}
+
+		public static byte[] Gzip(string text)
+		{
+			using (MemoryStream output = new MemoryStream())
+			{
+				using (GZipStream zip = new GZipStream(output, CompressionMode.Compress))
+				{
+					byte[] bytes = Encoding.UTF8.GetBytes(text);
+					zip.Write(bytes, 0, bytes.Length);
+				}
+				return output.ToArray();
+			}
+		}
+
+		public static double Now()
+		{
+			return SCGameTimeManager.Instance().GetCurrentTime();
+		}
+
+		// The singleton held in the static field is made afresh by its next Instance().
+		public static void Fresh(Type inType, string inField)
+		{
+			inType.GetField(inField, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		public static CRenderElement Element()
+		{
+			return new GameObject().AddComponent<CRenderElement>();
+		}
+	}
+}
