@@ -25,11 +25,7 @@ namespace Tests
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 			SCTutorialManager.Instance().InitFromJSON(L());
 			SCTutorialManager.Instance().LoadTutorialsInfoFromJSONObject(D("completed_tuts", L(321L, 381L, 385L)));
-			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
-			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
-			scenes.Add(new GameObject().AddComponent<SCTileMapScene>().GetComponent<CRenderElement>());
-			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
+			MainScene(false);
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
 			GameObject canvas = new GameObject("Canvas");
 			canvas.AddComponent<Canvas>();

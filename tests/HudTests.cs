@@ -129,13 +129,7 @@ namespace Tests
 			handler.mNeighbourMenuHud = Wired<NeighbourMenuHud>(canvas.transform);
 			canvas.SetActive(true);
 
-			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
-			main.name = "SCMainScene";
-			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
-			scenes.Add(new GameObject("SCTileMapScene").AddComponent<SCTileMapScene>().GetComponent<CRenderElement>());
-			SCUserInterfaceScene ui = new GameObject("SCUserInterfaceScene").AddComponent<SCUserInterfaceScene>();
-			scenes.Add(ui.GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
+			SCUserInterfaceScene ui = MainScene(false).GetUIScene().GetComponent<SCUserInterfaceScene>();
 			GameObject holder = new GameObject("AnimationHolder");
 			holder.SetActive(false);
 			SCUnityAnimationController elements = holder.AddComponent<SCUnityAnimationController>();

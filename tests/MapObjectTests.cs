@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using Neuron;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -124,12 +124,6 @@ namespace Tests
 			loaderObject.SetActive(false);
 			loaderObject.AddComponent<SCUnityCharacterLoader>().mCharactersGO = new List<GameObject> { new GameObject("m_slim_cook") };
 			loaderObject.SetActive(true);
-			// The tile-map half of SCMainScene.BuildUIFromSchema; its interface half needs the prefabs.
-			SCMainScene mainScene = new GameObject().AddComponent<SCMainScene>();
-			SCTileMapScene scene = new GameObject().AddComponent<SCTileMapScene>();
-			scene.BuildUIFromSchema(string.Empty);
-			List<CRenderElement> sceneList = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mainScene.GetComponent<CRenderMultipleScene>());
-			sceneList.Add(scene.GetComponent<CRenderElement>());
 			// The interface half: the scene handler with its interface scene, as the prefab wires them.
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
 			GameObject handlerObject = new GameObject("SceneHandler");
@@ -139,16 +133,10 @@ namespace Tests
 			interfaceScene.mRedesignControlElement = new GameObject("RedesignControl").AddComponent<RectTransform>().gameObject;
 			handlerObject.AddComponent<SceneHandler>().mUserInterfaceScene = interfaceScene;
 			handlerObject.SetActive(true);
-			sceneList.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(mainScene.GetComponent<CRenderScene>());
-			scene.ScreenForwardTransitionDidEnd();
+			// The tile-map half of SCMainScene.BuildUIFromSchema; its interface half needs the prefabs.
+			SCTileMapScene scene = MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>();
 			map.ClearLayerMapToRenderElement();
-			foreach (string layer in map.GetLayerNames())
-			{
-				CRenderElement element = new GameObject().AddComponent<CRenderElement>();
-				scene.GetComponent<CRenderElement>().AddChild(element, true);
-				map.MapRenderElementForLayer(map.GetMapLayerByName(layer), element);
-			}
+			LayerElements(scene);
 
 			SCGameEntityManager.Instance.InitFromJSON(new List<object>
 			{

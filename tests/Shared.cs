@@ -57,6 +57,35 @@ namespace Tests
 			inType.GetField(inField, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
 
+		// The game's one scene as SCMainScene.BuildUIFromSchema joins it, under the name the game finds it by: the tile-map
+		// scene, then the UI scene (its BuildUIFromSchema left to the caller). With inLoadMap the tile-map scene builds
+		// itself, its map read from the resources, and comes on screen.
+		public static SCMainScene MainScene(bool inLoadMap)
+		{
+			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
+			main.name = "SCMainScene";
+			SCTileMapScene tileMapScene = new GameObject().AddComponent<SCTileMapScene>();
+			if (inLoadMap) tileMapScene.BuildUIFromSchema(string.Empty);
+			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
+			scenes.Add(tileMapScene.GetComponent<CRenderElement>());
+			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
+			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
+			if (inLoadMap) tileMapScene.ScreenForwardTransitionDidEnd();
+			return main;
+		}
+
+		// Each layer of the scene's map gets its element in the scene, as the state loader gives them.
+		public static void LayerElements(SCTileMapScene inScene)
+		{
+			CTileMap map = inScene.GetTileMapInfo();
+			foreach (string layer in map.GetLayerNames())
+			{
+				CRenderElement element = new GameObject(layer).AddComponent<CRenderElement>();
+				inScene.GetComponent<CRenderElement>().AddChild(element, true);
+				map.MapRenderElementForLayer(map.GetMapLayerByName(layer), element);
+			}
+		}
+
 		public static CRenderElement Element()
 		{
 			return new GameObject().AddComponent<CRenderElement>();

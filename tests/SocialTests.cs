@@ -73,11 +73,7 @@ namespace Tests
 			GameObject canvas = new GameObject("Canvas");
 			canvas.AddComponent<Canvas>();
 			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
-			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
-			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
-			scenes.Add(new GameObject().AddComponent<SCTileMapScene>().GetComponent<CRenderElement>());
-			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
+			MainScene(false);
 		}
 
 		// A server reply: {"message_type": type, "message_data": {"status": status, ...data}} plus top-level keys.

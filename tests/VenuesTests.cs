@@ -95,21 +95,7 @@ namespace Tests
 			animations.m_SchemaiPadUIPrefabList.Add(menu);
 			animations.m_SchemaiPadUIPrefabNames.Add("main_ui/main_menu");
 			holder.SetActive(true);
-			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
-			SCTileMapScene tileMapScene = new GameObject().AddComponent<SCTileMapScene>();
-			tileMapScene.BuildUIFromSchema(string.Empty);
-			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
-			scenes.Add(tileMapScene.GetComponent<CRenderElement>());
-			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
-			tileMapScene.ScreenForwardTransitionDidEnd();
-			CTileMap map = tileMapScene.GetTileMapInfo();
-			foreach (string layer in map.GetLayerNames())
-			{
-				CRenderElement element = new GameObject(layer).AddComponent<CRenderElement>();
-				tileMapScene.GetComponent<CRenderElement>().AddChild(element, true);
-				map.MapRenderElementForLayer(map.GetMapLayerByName(layer), element);
-			}
+			LayerElements(MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>());
 			SCDeviceProfileManager.Instance.SetCanPlaySound(false);
 			SCGameObjectManager.Instance.DeleteInstance();
 			SCObjectLayerManager.Instance.DeleteInstance();

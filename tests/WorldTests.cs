@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using Neuron;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -83,21 +83,8 @@ namespace Tests
 			holder.AddComponent<SCUnityAnimationController>().m_StoredRenderElement = stored;
 			holder.SetActive(true);
 
-			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
-			SCTileMapScene tileMapScene = new GameObject().AddComponent<SCTileMapScene>();
-			tileMapScene.BuildUIFromSchema(string.Empty);
-			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
-			scenes.Add(tileMapScene.GetComponent<CRenderElement>());
-			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
-			tileMapScene.ScreenForwardTransitionDidEnd();
-			CTileMap map = tileMapScene.GetTileMapInfo();
-			foreach (string layer in map.GetLayerNames())
-			{
-				CRenderElement element = new GameObject(layer).AddComponent<CRenderElement>();
-				tileMapScene.GetComponent<CRenderElement>().AddChild(element, true);
-				map.MapRenderElementForLayer(map.GetMapLayerByName(layer), element);
-			}
+			SCTileMapScene tileMapScene = MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>();
+			LayerElements(tileMapScene);
 			SCDeviceProfileManager.Instance.SetCanPlaySound(false);
 			SCGameObjectManager.Instance.DeleteInstance();
 			SCObjectLayerManager.Instance.DeleteInstance();
