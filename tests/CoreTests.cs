@@ -114,10 +114,7 @@ namespace Tests
 
 		static void Frames(Func<bool> inDone)
 		{
-			for (int i = 0; i < 300 && !inDone(); i++)
-			{
-				PlayerLoop.RunFrame();
-			}
+			PlayerLoop.RunUntil(inDone, 300);
 			Assert.True(inDone());
 		}
 
