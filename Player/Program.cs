@@ -83,7 +83,7 @@ namespace Player
 		}
 
 		// An object of the scene with its component's fields set before it wakes, as a scene file gives them.
-		static void SceneObject<T>(string name, Action<T> setFields) where T : Component
+		public static void SceneObject<T>(string name, Action<T> setFields) where T : Component
 		{
 			var go = new GameObject(name);
 			go.SetActive(false);

@@ -86,16 +86,12 @@ namespace Tests
 			canvas.AddComponent<Canvas>();
 			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
 			SceneHandler.Instance().mUserInterfaceScene.enabled = false;
-			GameObject holder = new GameObject("AnimationHolder");
-			holder.SetActive(false);
-			SCUnityAnimationController elements = holder.AddComponent<SCUnityAnimationController>();
-			elements.m_StoredRenderElement = Resources.Load<GameObject>("Prefab/RenderElement");
-			elements.m_StoredControlElement = Resources.Load<GameObject>("Prefab/ControlElement");
-			holder.SetActive(true);
-			GameObject loader = new GameObject("CharacterLoader");
-			loader.SetActive(false);
-			loader.AddComponent<SCUnityCharacterLoader>().mCharactersGO = new List<GameObject> { Resources.Load<GameObject>("Prefab/Characters/m_chef") };
-			loader.SetActive(true);
+			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", elements =>
+			{
+				elements.m_StoredRenderElement = Resources.Load<GameObject>("Prefab/RenderElement");
+				elements.m_StoredControlElement = Resources.Load<GameObject>("Prefab/ControlElement");
+			});
+			Player.Program.SceneObject<SCUnityCharacterLoader>("CharacterLoader", loader => loader.mCharactersGO = new List<GameObject> { Resources.Load<GameObject>("Prefab/Characters/m_chef") });
 			SCMainScene main = MainScene(true);
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 			SCUserStateManager.Instance.RemoveAllManagers();

@@ -58,10 +58,7 @@ namespace Tests
 			SCMessageDispatcher.Instance().ClearMessageDispatcherQueue();
 			if (SCUnityCharacterLoader.Instance == null)
 			{
-				GameObject holder = new GameObject("CharacterLoader");
-				holder.SetActive(false);
-				holder.AddComponent<SCUnityCharacterLoader>().mCharactersGO = new List<GameObject> { new GameObject() };
-				holder.SetActive(true);
+				Player.Program.SceneObject<SCUnityCharacterLoader>("CharacterLoader", loader => loader.mCharactersGO = new List<GameObject> { new GameObject() });
 			}
 		}
 

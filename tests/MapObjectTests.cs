@@ -107,23 +107,19 @@ namespace Tests
 
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			// The element templates that the inspector gives the animation holder.
-			GameObject holder = new GameObject("AnimationHolder");
-			holder.SetActive(false);
-			SCUnityAnimationController animations = holder.AddComponent<SCUnityAnimationController>();
-			animations.m_StoredRenderElement = Template<CRenderElement>();
-			animations.m_StoredControlElement = Template<CControlElement>();
-			// The interface's base layout, whose size it scales by (a phone, as the delegate sets on one).
-			SCSchemaManager.SetSchemaType(SCSchemaType.eSCSchemaTypeIPhone);
-			GameObject layout = Template<CRenderElement>();
-			layout.transform.GetChild(0).GetComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768));
-			animations.m_SchemaiPhoneUIPrefabList.Add(layout);
-			animations.m_SchemaiPhoneUIPrefabNames.Add("main_ui/main_menu");
-			holder.SetActive(true);
+			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", animations =>
+			{
+				animations.m_StoredRenderElement = Template<CRenderElement>();
+				animations.m_StoredControlElement = Template<CControlElement>();
+				// The interface's base layout, whose size it scales by (a phone, as the delegate sets on one).
+				SCSchemaManager.SetSchemaType(SCSchemaType.eSCSchemaTypeIPhone);
+				GameObject layout = Template<CRenderElement>();
+				layout.transform.GetChild(0).GetComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768));
+				animations.m_SchemaiPhoneUIPrefabList.Add(layout);
+				animations.m_SchemaiPhoneUIPrefabNames.Add("main_ui/main_menu");
+			});
 			// The character loader with the character prefab list that the inspector gives it.
-			GameObject loaderObject = new GameObject("CharacterLoader");
-			loaderObject.SetActive(false);
-			loaderObject.AddComponent<SCUnityCharacterLoader>().mCharactersGO = new List<GameObject> { new GameObject("m_slim_cook") };
-			loaderObject.SetActive(true);
+			Player.Program.SceneObject<SCUnityCharacterLoader>("CharacterLoader", loader => loader.mCharactersGO = new List<GameObject> { new GameObject("m_slim_cook") });
 			// The interface half: the scene handler with its interface scene, as the prefab wires them.
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
 			GameObject handlerObject = new GameObject("SceneHandler");

@@ -79,22 +79,18 @@ namespace Tests
 			new GameObject("Device").AddComponent<SCDeviceManager>();
 			Screen.width = width;
 			Screen.height = height;
-			GameObject characters = new GameObject("Characters");
-			characters.SetActive(false);
-			characters.AddComponent<SCUnityCharacterLoader>().mCharactersGO = new List<GameObject> { new GameObject("Character") };
-			characters.SetActive(true);
+			Player.Program.SceneObject<SCUnityCharacterLoader>("Characters", loader => loader.mCharactersGO = new List<GameObject> { new GameObject("Character") });
 			new GameObject("Snap").AddComponent<Camera>().gameObject.AddComponent<RenderTextureHelper>();
-			GameObject holder = new GameObject("AnimationHolder");
-			holder.SetActive(false);
-			GameObject stored = new GameObject("RenderElement");
-			new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
-			SCUnityAnimationController animations = holder.AddComponent<SCUnityAnimationController>();
-			animations.m_StoredRenderElement = stored;
-			GameObject menu = new GameObject("main_menu");
-			menu.AddComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768), false);
-			animations.m_SchemaiPadUIPrefabList.Add(menu);
-			animations.m_SchemaiPadUIPrefabNames.Add("main_ui/main_menu");
-			holder.SetActive(true);
+			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", animations =>
+			{
+				GameObject stored = new GameObject("RenderElement");
+				new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
+				animations.m_StoredRenderElement = stored;
+				GameObject menu = new GameObject("main_menu");
+				menu.AddComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768), false);
+				animations.m_SchemaiPadUIPrefabList.Add(menu);
+				animations.m_SchemaiPadUIPrefabNames.Add("main_ui/main_menu");
+			});
 			LayerElements(MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>());
 			SCDeviceProfileManager.Instance.SetCanPlaySound(false);
 			SCGameObjectManager.Instance.DeleteInstance();

@@ -76,12 +76,12 @@ namespace Tests
 			GameObject canvas = new GameObject("Canvas");
 			canvas.AddComponent<Canvas>();
 			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
-			GameObject holder = new GameObject("AnimationHolder");
-			holder.SetActive(false);
-			GameObject stored = new GameObject("RenderElement");
-			new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
-			holder.AddComponent<SCUnityAnimationController>().m_StoredRenderElement = stored;
-			holder.SetActive(true);
+			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", holder =>
+			{
+				GameObject stored = new GameObject("RenderElement");
+				new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
+				holder.m_StoredRenderElement = stored;
+			});
 
 			SCTileMapScene tileMapScene = MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>();
 			LayerElements(tileMapScene);
