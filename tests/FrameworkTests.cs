@@ -18,12 +18,13 @@ namespace Tests
 	// Each test run keeps its saves and player preferences in a folder of its own.
 	static class TestRun
 	{
+		internal static readonly string Root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
 		[System.Runtime.CompilerServices.ModuleInitializer]
 		internal static void UseOwnFolders()
 		{
-			string root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-			Application.persistentDataPath = Path.Combine(root, "persistent");
-			Application.temporaryCachePath = Path.Combine(root, "cache");
+			Application.persistentDataPath = Path.Combine(Root, "persistent");
+			Application.temporaryCachePath = Path.Combine(Root, "cache");
 		}
 	}
 

@@ -86,6 +86,23 @@ namespace Tests
 			}
 		}
 
+		// A layer of an inSize x inSize map in the game's binary tile-map form, each tile's gid from its column and row.
+		public static void Layer(BinaryWriter w, int inSize, string inName, string inType, Func<int, int, uint> inGid)
+		{
+			w.Write(inName); w.Write(inType); w.Write(inSize); w.Write(inSize); w.Write(0); w.Write(0); w.Write(1.0); w.Write(true);
+			w.Write(inSize * inSize);
+			for (int i = 0; i < inSize * inSize; i++) { w.Write(i); w.Write(inGid(i % inSize, i / inSize)); }
+		}
+
+		// A tile set of 64 x 32 tiles from its first gid; tile i holds terrain group inGroups[i].
+		public static void TileSet(BinaryWriter w, int inFirstGid, string inName, string[] inGroups)
+		{
+			w.Write(inFirstGid); w.Write("maps/" + inName + ".png"); w.Write(128); w.Write(32); w.Write(0); w.Write(inName);
+			w.Write(0); w.Write(64); w.Write(32); w.Write(0);
+			w.Write(inGroups == null ? 0 : inGroups.Length);
+			for (int i = 0; inGroups != null && i < inGroups.Length; i++) { w.Write(i.ToString()); w.Write(1); w.Write("terrainGroupID"); w.Write(inGroups[i]); }
+		}
+
 		public static CRenderElement Element()
 		{
 			return new GameObject().AddComponent<CRenderElement>();

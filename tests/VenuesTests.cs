@@ -26,7 +26,7 @@ namespace Tests
 		// (up to column 245) lie on it, all on open land.
 		static string MapFolder()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "venues-tests", "Resources");
+			string dir = Path.Combine(TestRun.Root, "venues-tests", "Resources");
 			string file = Path.Combine(dir, "assets", "maps", "restaurant_map.bytes");
 			if (!File.Exists(file))
 			{
@@ -37,12 +37,10 @@ namespace Tests
 					w.Write(3);
 					foreach (string layer in new[] { "Objects", "LevelUnlocking", "TileSpec" })
 					{
-						w.Write(layer); w.Write("tilelayer"); w.Write(kMapSize); w.Write(kMapSize); w.Write(0); w.Write(0); w.Write(1.0); w.Write(true);
-						w.Write(kMapSize * kMapSize);
-						for (int i = 0; i < kMapSize * kMapSize; i++) { w.Write(i); w.Write(0u); }
+						Layer(w, kMapSize, layer, "tilelayer", (x, y) => 0u);
 					}
 					w.Write(1);
-					w.Write(1); w.Write("maps/ground.png"); w.Write(128); w.Write(32); w.Write(0); w.Write("ground"); w.Write(0); w.Write(64); w.Write(32); w.Write(0); w.Write(0);
+					TileSet(w, 1, "ground", null);
 				}
 			}
 			return dir;

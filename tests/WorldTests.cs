@@ -29,37 +29,22 @@ namespace Tests
 		// layer marks no region; an object group layer follows the tile layers.
 		static void WriteMap()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "world-tests", "Resources");
+			string dir = Path.Combine(TestRun.Root, "world-tests", "Resources");
 			Directory.CreateDirectory(Path.Combine(dir, "assets", "maps"));
 			using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(dir, "assets", "maps", "restaurant_map.bytes"))))
 			{
 				w.Write(1); w.Write(kMapSize); w.Write(kMapSize); w.Write("isometric"); w.Write(64); w.Write(32);
 				w.Write(4);
-				Layer(w, "Objects", "tilelayer", (x, y) => 0u);
-				Layer(w, "LevelUnlocking", "tilelayer", (x, y) => y < 6 || y > 9 || x > 9 ? 0u : (x < 5 ? 5u : 6u));
-				Layer(w, "TileSpec", "tilelayer", (x, y) => 0u);
-				Layer(w, "Spots", "objectgroup", (x, y) => 7u);
+				Layer(w, kMapSize, "Objects", "tilelayer", (x, y) => 0u);
+				Layer(w, kMapSize, "LevelUnlocking", "tilelayer", (x, y) => y < 6 || y > 9 || x > 9 ? 0u : (x < 5 ? 5u : 6u));
+				Layer(w, kMapSize, "TileSpec", "tilelayer", (x, y) => 0u);
+				Layer(w, kMapSize, "Spots", "objectgroup", (x, y) => 7u);
 				w.Write(3);
 				TileSet(w, 1, "ground", null);
 				TileSet(w, 5, "plots", new[] { "3", "4" });
 				TileSet(w, 7, "objects", null);
 			}
 			Application.resourcesPath = dir;
-		}
-
-		static void Layer(BinaryWriter w, string inName, string inType, Func<int, int, uint> inGid)
-		{
-			w.Write(inName); w.Write(inType); w.Write(kMapSize); w.Write(kMapSize); w.Write(0); w.Write(0); w.Write(1.0); w.Write(true);
-			w.Write(kMapSize * kMapSize);
-			for (int i = 0; i < kMapSize * kMapSize; i++) { w.Write(i); w.Write(inGid(i % kMapSize, i / kMapSize)); }
-		}
-
-		static void TileSet(BinaryWriter w, int inFirstGid, string inName, string[] inGroups)
-		{
-			w.Write(inFirstGid); w.Write("maps/" + inName + ".png"); w.Write(128); w.Write(32); w.Write(0); w.Write(inName);
-			w.Write(0); w.Write(64); w.Write(32); w.Write(0);
-			w.Write(inGroups == null ? 0 : inGroups.Length);
-			for (int i = 0; inGroups != null && i < inGroups.Length; i++) { w.Write(i.ToString()); w.Write(1); w.Write("terrainGroupID"); w.Write(inGroups[i]); }
 		}
 
 		// The game's one scene as SCMainScene.BuildUIFromSchema joins it: the tile-map scene first, then the UI scene (here
