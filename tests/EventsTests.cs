@@ -71,11 +71,8 @@ namespace Tests
 		[Fact]
 		public void ChefChallengeDayGoalsEarnKeysAndUnlockTheFinalReward()
 		{
-			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L));
-			SCRevChefChallengeEventManager events = SCRevChefChallengeEventManager.Instance();
-			events.DeleteInstance();
-			SCRevChefChallengeConfigManager.Instance().InitFromJSON(D("chf_chall_evnt", L(D("id", 7L, "strt_dat", Now() - Day, "end_dat", Now() + Day,
-				"prev_dat", Now() - 2 * Day, "dura", 1L, "trgt_usr", 1L, "fnl_rwd_typ", 3L, "lvl_info", L(D("lvl_no", 1L, "no_of_recp_gols", 0L, "no_of_crp_gols", 1L, "diff_lvl", 1L))))));
+			NewGame(Crop(4001));
+			SCRevChefChallengeEventManager events = ChefChallenge(ChefEvent(7, 1, "strt_dat", Now() - Day, "end_dat", Now() + Day, "prev_dat", Now() - 2 * Day, "fnl_rwd_typ", 3L));
 			Assert.True(events.HasAnyChefChallengeEvent());
 
 			events.SetupChefChallengeEvent();
@@ -126,7 +123,7 @@ namespace Tests
 		[Fact]
 		public void DailyCalendarDayGoalUnlocksTheRewardDaysBox()
 		{
-			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L));
+			NewGame(Crop(4001));
 			Loaded<ChefsChallengeBriefScene>(ChefsChallengeBriefScene.ASSET_BUNDLE_ID);
 			SCDailyCalendarEventManager calendar = Calendar(3, 3, 1);
 			Assert.True(calendar.HasAnyDailyCalendarEvent());
