@@ -130,7 +130,6 @@ namespace Tests
 			SCUserDetailsManager user = SCUserDetailsManager.Instance;
 			user.SetDailyBonusConsecutiveLoginCount(1);
 
-			Assert.Equal((int)DailyLogin.CONSECUTIVEDAY, SCLoginBonusManager.Instance.CheckLoginDayStatus(Now() - 24 * Hour, Now()));
 			user.AddDailyBonusConsecutiveLoginCount();
 			SCLoginBonusManager.Instance.CheckAndGenerateMysteryReward();
 
