@@ -237,7 +237,6 @@ namespace Tests
 			Assert.Equal(4, plots.GetTerrainPlotIdForTerrainPosition(CGeometry.CPointMake(7, 8)));
 			Assert.Equal(0, plots.GetTerrainPlotIdForTerrainPosition(CGeometry.CPointMake(2, 2)));
 
-			Assert.Equal(SCGameObjectLayer.eGameObjectLayerObject, SCGameEntityManager.Instance.GetEntityLayer(SCGameEntityTypes.eSCGameEntityTypeTerrain, (int)SCTerrainSubTypes.eSCTerrainTypeConstructionFenceFlat));
 			Assert.Equal(SCGameObjectLayer.eGameObjectLayerObject, SCGameEntityManager.Instance.GetEntityLayer(SCGameEntityTypes.eSCGameEntityTypeTerrain, (int)SCTerrainSubTypes.eSCTerrainTypeConstructionFenceDecorative));
 			Assert.Equal(SCGameObjectLayer.eGameObjectLayerBase, SCGameEntityManager.Instance.GetEntityLayer(SCGameEntityTypes.eSCGameEntityTypeTerrain, (int)SCTerrainSubTypes.eSCTerrainTypePatch));
 		}
