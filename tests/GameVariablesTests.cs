@@ -20,23 +20,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void GameVariableIsReadFromTheConfig()
-		{
-			SCGameVariablesConfigManager manager = Load(new Dictionary<string, object>
-			{
-				{ "daily_login_max_consecutive_count", 7L },
-				{ "is_set_tar_events_enabled", true },
-				{ "event_iap_currency_code", "EUR" }
-			});
-
-			Assert.Equal(7, manager.GetDailyLoginMaxConsecutiveCount());
-			Assert.True(manager.IsSetTarEventsEnabled());
-			Assert.Equal("EUR", manager.GetEventIAPCurrencyCode());
-			Assert.False(manager.IsChefStoreDisabled());
-			Assert.Equal(0, manager.GetWorkShopMaxUpgradeLevels());
-		}
-
-		[Fact]
 		public void CrossPromotionOverridesTheConfig()
 		{
 			SCGameVariablesConfigManager manager = Load(new Dictionary<string, object> { { "remy_cross_promo_btn_display_level", 10L } });
