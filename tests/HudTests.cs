@@ -51,50 +51,6 @@ namespace Tests
 			SCUserDetailsManager.Instance.LoadSavedScoreInfo(Obj("{'u_details':" + inDetails + "}"));
 		}
 
-		// A scene object of type T whose public controls (texts, buttons, toggles, plain objects, arrays of three objects,
-		// the tag structs and panels that hold them; a notification icon with its count label) are children made in code,
-		// as a prefab would give them.
-		static T Wired<T>(Transform inParent) where T : Component
-		{
-			GameObject go = new GameObject(typeof(T).Name);
-			go.transform.SetParent(inParent);
-			T component = go.AddComponent<T>();
-			Fill(component, go.transform, 2);
-			return component;
-		}
-
-		static void Fill(object inTarget, Transform inParent, int inDepth)
-		{
-			foreach (FieldInfo field in inTarget.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-			{
-				Type type = field.FieldType;
-				if (field.GetValue(inTarget) != null && !type.IsValueType) continue;
-				if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract))
-				{
-					GameObject child = new GameObject(field.Name);
-					child.transform.SetParent(inParent);
-					if (!typeof(Graphic).IsAssignableFrom(type)) child.AddComponent<Image>();
-					Component control = child.AddComponent(type == typeof(GameObject) ? typeof(Button) : type);
-					if (type == typeof(Toggle)) child.AddComponent<Button>();
-					if (field.Name.EndsWith("NIcon")) new GameObject("Count").AddComponent<Text>().transform.SetParent(child.transform);
-					if (inDepth > 1 && type.Namespace == "StarChef") Fill(control, child.transform, inDepth - 1);
-					field.SetValue(inTarget, type == typeof(GameObject) ? (object)child : control);
-				}
-				else if (type == typeof(GameObject[]))
-				{
-					GameObject[] items = new GameObject[3];
-					for (int i = 0; i < items.Length; i++) (items[i] = new GameObject(field.Name + i)).transform.SetParent(inParent);
-					field.SetValue(inTarget, items);
-				}
-				else if (type.IsValueType && type.IsDefined(typeof(SerializableAttribute), false) && type.Namespace == "StarChef")
-				{
-					object tags = field.GetValue(inTarget);
-					Fill(tags, inParent, inDepth);
-					field.SetValue(inTarget, tags);
-				}
-			}
-		}
-
 		// The game's one scene as the engine holds it: the cameras, the device manager, the canvas with the scene
 		// handler (its dialog prefabs in the inspector list) and the HUD, the element and animation templates, the
 		// music service; the main scene with its tile-map and UI scenes, the UI half built by the game
@@ -121,12 +77,11 @@ namespace Tests
 			handler.mScenePrefabsList = new List<GameObject>();
 			foreach (Type dialog in inDialogs)
 			{
-				MethodInfo wired = typeof(HudTests).GetMethod("Wired", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(dialog);
-				handler.mScenePrefabsList.Add(((Component)wired.Invoke(null, new object[] { prefabs.transform })).gameObject);
+				handler.mScenePrefabsList.Add(Wired(dialog, prefabs.transform).gameObject);
 			}
-			handler.mUserInterfaceScene = Wired<UserInterfaceScene>(canvas.transform);
-			handler.mTopMenu = Wired<TopMenu>(canvas.transform);
-			handler.mNeighbourMenuHud = Wired<NeighbourMenuHud>(canvas.transform);
+			handler.mUserInterfaceScene = (UserInterfaceScene)Wired(typeof(UserInterfaceScene), canvas.transform);
+			handler.mTopMenu = (TopMenu)Wired(typeof(TopMenu), canvas.transform);
+			handler.mNeighbourMenuHud = (NeighbourMenuHud)Wired(typeof(NeighbourMenuHud), canvas.transform);
 			canvas.SetActive(true);
 
 			SCUserInterfaceScene ui = MainScene(false).GetUIScene().GetComponent<SCUserInterfaceScene>();

@@ -7,6 +7,7 @@ using System.Text;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Tests
 {
@@ -101,6 +102,50 @@ namespace Tests
 			w.Write(0); w.Write(64); w.Write(32); w.Write(0);
 			w.Write(inGroups == null ? 0 : inGroups.Length);
 			for (int i = 0; inGroups != null && i < inGroups.Length; i++) { w.Write(i.ToString()); w.Write(1); w.Write("terrainGroupID"); w.Write(inGroups[i]); }
+		}
+
+		// A scene object of the given type whose public controls (texts, buttons, toggles, plain objects, arrays of three objects,
+		// the tag structs and panels that hold them; a notification icon with its count label) are children made in code,
+		// as a prefab would give them.
+		public static Component Wired(Type inType, Transform inParent)
+		{
+			GameObject go = new GameObject(inType.Name);
+			go.transform.SetParent(inParent);
+			Component component = go.AddComponent(inType);
+			Fill(component, go.transform, 2);
+			return component;
+		}
+
+		static void Fill(object inTarget, Transform inParent, int inDepth)
+		{
+			foreach (FieldInfo field in inTarget.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				Type type = field.FieldType;
+				if (field.GetValue(inTarget) != null && !type.IsValueType) continue;
+				if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract))
+				{
+					GameObject child = new GameObject(field.Name);
+					child.transform.SetParent(inParent);
+					if (!typeof(Graphic).IsAssignableFrom(type)) child.AddComponent<Image>();
+					Component control = child.AddComponent(type == typeof(GameObject) ? typeof(Button) : type);
+					if (type == typeof(Toggle)) child.AddComponent<Button>();
+					if (field.Name.EndsWith("NIcon")) new GameObject("Count").AddComponent<Text>().transform.SetParent(child.transform);
+					if (inDepth > 1 && type.Namespace == "StarChef") Fill(control, child.transform, inDepth - 1);
+					field.SetValue(inTarget, type == typeof(GameObject) ? (object)child : control);
+				}
+				else if (type == typeof(GameObject[]))
+				{
+					GameObject[] items = new GameObject[3];
+					for (int i = 0; i < items.Length; i++) (items[i] = new GameObject(field.Name + i)).transform.SetParent(inParent);
+					field.SetValue(inTarget, items);
+				}
+				else if (type.IsValueType && type.IsDefined(typeof(SerializableAttribute), false) && type.Namespace == "StarChef")
+				{
+					object tags = field.GetValue(inTarget);
+					Fill(tags, inParent, inDepth);
+					field.SetValue(inTarget, tags);
+				}
+			}
 		}
 
 		public static CRenderElement Element()

@@ -402,18 +402,13 @@ namespace Tests
 		// The achievements dialog with the controls its prefab wires: the sign-in button and a list row.
 		static AchievementDialog AchievementsDialog()
 		{
-			GameObject row = new GameObject("AchievementListItem");
-			AchievementListItem item = row.AddComponent<AchievementListItem>();
-			item.mIcon = Part<Image>(row); item.mProgressBar = Part<Image>(row); item.mProgressBg = Part<Image>(row); item.mTick = Part<Image>(row);
-			item.mCashIcon = Part<Image>(row); item.mXPIcon = Part<Image>(row); item.mClaimButton = Part<Button>(row);
+			AchievementListItem item = (AchievementListItem)Wired(typeof(AchievementListItem), null);
 			Part<Outline>(item.mClaimButton.gameObject);
-			item.mHeaderText = Part<Text>(row); item.mDescriptionText = Part<Text>(row); item.mProgressText = Part<Text>(row);
-			item.mClaimButtonText = Part<Text>(row); item.mCashText = Part<Text>(row); item.mXpText = Part<Text>(row);
 			GameObject holder = new GameObject("AchievementDialog");
 			holder.SetActive(false);
 			AchievementDialog dialog = holder.AddComponent<AchievementDialog>();
 			dialog.mGCButton = Part<Button>(holder);
-			dialog.mAchievementListItemPrefab = row;
+			dialog.mAchievementListItemPrefab = item.gameObject;
 			holder.SetActive(true);
 			return dialog;
 		}

@@ -57,6 +57,8 @@ namespace Tests
 			CGameManagerWrapper.SetScreenSize(CGeometry.CSizeMake(1024, 768));
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
+			GameObject prefabs = new GameObject("Prefabs");
+			prefabs.SetActive(false);
 			GameObject canvas = new GameObject("Canvas");
 			canvas.SetActive(false);
 			canvas.AddComponent<RectTransform>();
@@ -64,12 +66,10 @@ namespace Tests
 			SceneHandler handler = canvas.AddComponent<SceneHandler>();
 			handler.mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
 			handler.mUserInterfaceScene.mStorageMoveToObj = new GameObject("StorageMoveTo");
-			GameObject topMenu = Prefab(typeof(TopMenu));
-			topMenu.SetActive(true);
-			handler.mTopMenu = topMenu.GetComponent<TopMenu>();
+			handler.mTopMenu = (TopMenu)Wired(typeof(TopMenu), canvas.transform);
 			handler.mNeighbourMenuHud = new GameObject().AddComponent<NeighbourMenuHud>();
 			handler.mScenePrefabsList = new List<GameObject>();
-			foreach (Type dialog in inDialogs) handler.mScenePrefabsList.Add(Prefab(dialog));
+			foreach (Type dialog in inDialogs) handler.mScenePrefabsList.Add(Wired(dialog, prefabs.transform).gameObject);
 			canvas.SetActive(true);
 			int width = Screen.width, height = Screen.height;
 			Screen.width = 1024;
@@ -96,35 +96,6 @@ namespace Tests
 			SCTerrainUnlockManager.Instance.DeleteInstance();
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 			PlayerLoop.RunFrame();
-		}
-
-		static GameObject Child(GameObject inParent, string inName)
-		{
-			GameObject child = new GameObject(inName);
-			child.transform.SetParent(inParent.transform);
-			return child;
-		}
-
-		// A dialog's prefab as the scene handler holds it: the dialog with a fresh child object for each control field
-		// (five for a list of them).
-		static GameObject Prefab(Type inDialog)
-		{
-			GameObject prefab = new GameObject(inDialog.Name);
-			prefab.SetActive(false);
-			Component dialog = prefab.AddComponent(inDialog);
-			foreach (FieldInfo field in inDialog.GetFields(BindingFlags.Public | BindingFlags.Instance))
-			{
-				if (field.GetValue(dialog) == null && field.FieldType == typeof(GameObject[]))
-				{
-					field.SetValue(dialog, new[] { Child(prefab, field.Name), Child(prefab, field.Name), Child(prefab, field.Name), Child(prefab, field.Name), Child(prefab, field.Name) });
-				}
-				else if (field.GetValue(dialog) == null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
-				{
-					GameObject child = Child(prefab, field.Name);
-					field.SetValue(dialog, field.FieldType == typeof(GameObject) ? child : (object)child.AddComponent(field.FieldType));
-				}
-			}
-			return prefab;
 		}
 
 		static void Fresh(string inVariables, string inEntities, params Type[] inDialogs)
