@@ -88,8 +88,8 @@ namespace Tests
 			GameObject holder = new GameObject("AnimationHolder");
 			holder.SetActive(false);
 			SCUnityAnimationController elements = holder.AddComponent<SCUnityAnimationController>();
-			elements.m_StoredRenderElement = new GameObject("CRenderElement").AddComponent<CRenderElement>().transform.parent.gameObject;
-			elements.m_StoredControlElement = new GameObject("CControlElement").AddComponent<CControlElement>().transform.parent.gameObject;
+			elements.m_StoredRenderElement = Template<CRenderElement>();
+			elements.m_StoredControlElement = Template<CControlElement>();
 			AnimationManager animations = holder.AddComponent<AnimationManager>();
 			GameObject collect = new GameObject("attribute_collection_anim");
 			collect.transform.SetParent(prefabs.transform);

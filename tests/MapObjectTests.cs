@@ -83,12 +83,6 @@ namespace Tests
 			return new Dictionary<string, object> { { "id", (long)inId }, { "sub_type", (long)inSubType }, { "name", "item" + inId }, { "dimension", inDimension }, { "placement_regions", regions }, { "can_rearrange", true }, { "can_rotate", true }, { "storable", true } };
 		}
 
-		// An element under the pivot object that it makes for itself, as the element prefabs hold it.
-		static GameObject Template<T>() where T : Component
-		{
-			return new GameObject(typeof(T).Name).AddComponent<T>().transform.parent.gameObject;
-		}
-
 		// The game's scene as SCStarChefDelegate builds it, the tile map as SCTileMapScene loads it, and the layer
 		// elements as SCUserStateManager maps them; then the managers reset on it.
 		static SCTileMapScene Scene()

@@ -350,8 +350,7 @@ namespace Tests
 		// The game's analytics hub is internal to the game's assembly.
 		static object Analytics(string inMethod, params object[] inArgs)
 		{
-			System.Type events = typeof(SCUserDetailsManager).Assembly.GetType("StarChef.SCEventManager");
-			return events.GetMethod(inMethod).Invoke(events.GetProperty("Instance").GetValue(null), inArgs);
+			return Call(Internal("SCEventManager"), inMethod, inArgs);
 		}
 
 		// J40: game actions become analytics events; those over the daily limit are summed until the next send.

@@ -148,6 +148,23 @@ namespace Tests
 			}
 		}
 
+		// The singleton of a class internal to the game's assembly, and a call of one of its members by name.
+		public static object Internal(string inClass)
+		{
+			return typeof(SCFriendInfoManager).Assembly.GetType("StarChef." + inClass).GetProperty("Instance").GetValue(null);
+		}
+
+		public static object Call(object inTarget, string inMethod, params object[] inArgs)
+		{
+			return inTarget.GetType().GetMethod(inMethod).Invoke(inTarget, inArgs);
+		}
+
+		// An element under the pivot object that it makes for itself, as the element prefabs hold it.
+		public static GameObject Template<T>() where T : Component
+		{
+			return new GameObject(typeof(T).Name).AddComponent<T>().transform.parent.gameObject;
+		}
+
 		public static CRenderElement Element()
 		{
 			return new GameObject().AddComponent<CRenderElement>();

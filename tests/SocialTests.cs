@@ -43,16 +43,6 @@ namespace Tests
 			return CPathUtilities.GetApplicationDocumentsDirectory() + SCFriendInfoManager.SC_GIFT_INFO_PATH;
 		}
 
-		static object Internal(string inClass)
-		{
-			return typeof(SCFriendInfoManager).Assembly.GetType("StarChef." + inClass).GetProperty("Instance").GetValue(null);
-		}
-
-		static object Call(object inTarget, string inMethod, params object[] inArgs)
-		{
-			return inTarget.GetType().GetMethod(inMethod).Invoke(inTarget, inArgs);
-		}
-
 		// The achievement config as SCGameConfigManager hands it over (gc_achievement_info): one group, ids with their
 		// max counts in ladder order.
 		static void Achievements(params object[] inIdsAndMax)
