@@ -12,7 +12,7 @@ using UnityEngine.UI;
 namespace Tests
 {
 	// What the test classes share: config and replies in the JSON shape SCGameConfigManager and the network hand the
-	// managers, the game's clock, and singletons started afresh.
+	// managers, the game's clock, singletons started afresh, the game's one scene, map files and prefab-wired controls.
 	static class Shared
 	{
 		public static Dictionary<string, object> D(params object[] inPairs)
@@ -104,9 +104,9 @@ namespace Tests
 			for (int i = 0; inGroups != null && i < inGroups.Length; i++) { w.Write(i.ToString()); w.Write(1); w.Write("terrainGroupID"); w.Write(inGroups[i]); }
 		}
 
-		// A scene object of the given type whose public controls (texts, buttons, toggles, plain objects, arrays of three objects,
-		// the tag structs and panels that hold them; a notification icon with its count label) are children made in code,
-		// as a prefab would give them.
+		// A scene object of the given type whose public controls (texts, buttons, toggles, plain objects, arrays of three
+		// objects, the tag structs and panels that hold them; a notification icon with its count label) are children made in
+		// code, as a prefab would give them.
 		public static Component Wired(Type inType, Transform inParent)
 		{
 			GameObject go = new GameObject(inType.Name);
