@@ -3,6 +3,7 @@ using Neuron;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -11,24 +12,6 @@ namespace Tests
 	public class EventsTests
 	{
 		const double Day = 86400;
-
-		static Dictionary<string, object> D(params object[] inPairs)
-		{
-			Dictionary<string, object> dict = new Dictionary<string, object>();
-			for (int i = 0; i < inPairs.Length; i += 2)
-				dict[(string)inPairs[i]] = inPairs[i + 1];
-			return dict;
-		}
-
-		static List<object> L(params object[] inItems)
-		{
-			return new List<object>(inItems);
-		}
-
-		static double Now()
-		{
-			return SCGameTimeManager.Instance().GetCurrentTime();
-		}
 
 		// A fresh level-1 profile and catalogue, with the game's one scene holding its UI scene (without its
 		// prefab-wired controls), as the managers reach it through SCUserInterfaceManager.
@@ -42,11 +25,7 @@ namespace Tests
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 			SCTutorialManager.Instance().InitFromJSON(L());
 			SCTutorialManager.Instance().LoadTutorialsInfoFromJSONObject(D("completed_tuts", L(321L, 381L, 385L)));
-			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
-			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
-			scenes.Add(new GameObject().AddComponent<SCTileMapScene>().GetComponent<CRenderElement>());
-			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
+			MainScene(false);
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
 			GameObject canvas = new GameObject("Canvas");
 			canvas.AddComponent<Canvas>();
@@ -92,11 +71,8 @@ namespace Tests
 		[Fact]
 		public void ChefChallengeDayGoalsEarnKeysAndUnlockTheFinalReward()
 		{
-			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L));
-			SCRevChefChallengeEventManager events = SCRevChefChallengeEventManager.Instance();
-			events.DeleteInstance();
-			SCRevChefChallengeConfigManager.Instance().InitFromJSON(D("chf_chall_evnt", L(D("id", 7L, "strt_dat", Now() - Day, "end_dat", Now() + Day,
-				"prev_dat", Now() - 2 * Day, "dura", 1L, "trgt_usr", 1L, "fnl_rwd_typ", 3L, "lvl_info", L(D("lvl_no", 1L, "no_of_recp_gols", 0L, "no_of_crp_gols", 1L, "diff_lvl", 1L))))));
+			NewGame(Crop(4001));
+			SCRevChefChallengeEventManager events = ChefChallenge(ChefEvent(7, 1, "strt_dat", Now() - Day, "end_dat", Now() + Day, "prev_dat", Now() - 2 * Day, "fnl_rwd_typ", 3L));
 			Assert.True(events.HasAnyChefChallengeEvent());
 
 			events.SetupChefChallengeEvent();
@@ -147,7 +123,7 @@ namespace Tests
 		[Fact]
 		public void DailyCalendarDayGoalUnlocksTheRewardDaysBox()
 		{
-			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L));
+			NewGame(Crop(4001));
 			Loaded<ChefsChallengeBriefScene>(ChefsChallengeBriefScene.ASSET_BUNDLE_ID);
 			SCDailyCalendarEventManager calendar = Calendar(3, 3, 1);
 			Assert.True(calendar.HasAnyDailyCalendarEvent());

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using Neuron;
@@ -10,6 +9,7 @@ using StarChef;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Shared;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -18,12 +18,13 @@ namespace Tests
 	// Each test run keeps its saves and player preferences in a folder of its own.
 	static class TestRun
 	{
+		internal static readonly string Root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
 		[System.Runtime.CompilerServices.ModuleInitializer]
 		internal static void UseOwnFolders()
 		{
-			string root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-			Application.persistentDataPath = Path.Combine(root, "persistent");
-			Application.temporaryCachePath = Path.Combine(root, "cache");
+			Application.persistentDataPath = Path.Combine(Root, "persistent");
+			Application.temporaryCachePath = Path.Combine(Root, "cache");
 		}
 	}
 
@@ -46,19 +47,6 @@ namespace Tests
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllBytes(path, bytes);
-		}
-
-		static byte[] Gzip(string text)
-		{
-			using (MemoryStream output = new MemoryStream())
-			{
-				using (GZipStream zip = new GZipStream(output, CompressionMode.Compress))
-				{
-					byte[] bytes = Encoding.UTF8.GetBytes(text);
-					zip.Write(bytes, 0, bytes.Length);
-				}
-				return output.ToArray();
-			}
 		}
 
 		static string B64(string text)

@@ -7,6 +7,7 @@ using StarChef;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -24,11 +25,6 @@ namespace Tests
 			sTexts = null;
 			SCUtilities.SetSelectedLanguage("en");
 			PlayerLoop.Reset();
-		}
-
-		static T Json<T>(string inText)
-		{
-			return (T)SCUtilities.Deserialize(inText.Replace('\'', '"'));
 		}
 
 		static Dictionary<string, object> Obj(string inText)
@@ -53,50 +49,6 @@ namespace Tests
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 			SCUserDetailsManager.Instance.DeleteInstance();
 			SCUserDetailsManager.Instance.LoadSavedScoreInfo(Obj("{'u_details':" + inDetails + "}"));
-		}
-
-		// A scene object of type T whose public controls (texts, buttons, toggles, plain objects, arrays of three objects,
-		// the tag structs and panels that hold them; a notification icon with its count label) are children made in code,
-		// as a prefab would give them.
-		static T Wired<T>(Transform inParent) where T : Component
-		{
-			GameObject go = new GameObject(typeof(T).Name);
-			go.transform.SetParent(inParent);
-			T component = go.AddComponent<T>();
-			Fill(component, go.transform, 2);
-			return component;
-		}
-
-		static void Fill(object inTarget, Transform inParent, int inDepth)
-		{
-			foreach (FieldInfo field in inTarget.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-			{
-				Type type = field.FieldType;
-				if (field.GetValue(inTarget) != null && !type.IsValueType) continue;
-				if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract))
-				{
-					GameObject child = new GameObject(field.Name);
-					child.transform.SetParent(inParent);
-					if (!typeof(Graphic).IsAssignableFrom(type)) child.AddComponent<Image>();
-					Component control = child.AddComponent(type == typeof(GameObject) ? typeof(Button) : type);
-					if (type == typeof(Toggle)) child.AddComponent<Button>();
-					if (field.Name.EndsWith("NIcon")) new GameObject("Count").AddComponent<Text>().transform.SetParent(child.transform);
-					if (inDepth > 1 && type.Namespace == "StarChef") Fill(control, child.transform, inDepth - 1);
-					field.SetValue(inTarget, type == typeof(GameObject) ? (object)child : control);
-				}
-				else if (type == typeof(GameObject[]))
-				{
-					GameObject[] items = new GameObject[3];
-					for (int i = 0; i < items.Length; i++) (items[i] = new GameObject(field.Name + i)).transform.SetParent(inParent);
-					field.SetValue(inTarget, items);
-				}
-				else if (type.IsValueType && type.IsDefined(typeof(SerializableAttribute), false) && type.Namespace == "StarChef")
-				{
-					object tags = field.GetValue(inTarget);
-					Fill(tags, inParent, inDepth);
-					field.SetValue(inTarget, tags);
-				}
-			}
 		}
 
 		// The game's one scene as the engine holds it: the cameras, the device manager, the canvas with the scene
@@ -125,26 +77,19 @@ namespace Tests
 			handler.mScenePrefabsList = new List<GameObject>();
 			foreach (Type dialog in inDialogs)
 			{
-				MethodInfo wired = typeof(HudTests).GetMethod("Wired", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(dialog);
-				handler.mScenePrefabsList.Add(((Component)wired.Invoke(null, new object[] { prefabs.transform })).gameObject);
+				handler.mScenePrefabsList.Add(Wired(dialog, prefabs.transform).gameObject);
 			}
-			handler.mUserInterfaceScene = Wired<UserInterfaceScene>(canvas.transform);
-			handler.mTopMenu = Wired<TopMenu>(canvas.transform);
-			handler.mNeighbourMenuHud = Wired<NeighbourMenuHud>(canvas.transform);
+			handler.mUserInterfaceScene = (UserInterfaceScene)Wired(typeof(UserInterfaceScene), canvas.transform);
+			handler.mTopMenu = (TopMenu)Wired(typeof(TopMenu), canvas.transform);
+			handler.mNeighbourMenuHud = (NeighbourMenuHud)Wired(typeof(NeighbourMenuHud), canvas.transform);
 			canvas.SetActive(true);
 
-			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
-			main.name = "SCMainScene";
-			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
-			scenes.Add(new GameObject("SCTileMapScene").AddComponent<SCTileMapScene>().GetComponent<CRenderElement>());
-			SCUserInterfaceScene ui = new GameObject("SCUserInterfaceScene").AddComponent<SCUserInterfaceScene>();
-			scenes.Add(ui.GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
+			SCUserInterfaceScene ui = MainScene(false).GetUIScene().GetComponent<SCUserInterfaceScene>();
 			GameObject holder = new GameObject("AnimationHolder");
 			holder.SetActive(false);
 			SCUnityAnimationController elements = holder.AddComponent<SCUnityAnimationController>();
-			elements.m_StoredRenderElement = new GameObject("CRenderElement").AddComponent<CRenderElement>().transform.parent.gameObject;
-			elements.m_StoredControlElement = new GameObject("CControlElement").AddComponent<CControlElement>().transform.parent.gameObject;
+			elements.m_StoredRenderElement = Template<CRenderElement>();
+			elements.m_StoredControlElement = Template<CControlElement>();
 			AnimationManager animations = holder.AddComponent<AnimationManager>();
 			GameObject collect = new GameObject("attribute_collection_anim");
 			collect.transform.SetParent(prefabs.transform);

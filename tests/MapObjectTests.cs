@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using Neuron;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -83,12 +83,6 @@ namespace Tests
 			return new Dictionary<string, object> { { "id", (long)inId }, { "sub_type", (long)inSubType }, { "name", "item" + inId }, { "dimension", inDimension }, { "placement_regions", regions }, { "can_rearrange", true }, { "can_rotate", true }, { "storable", true } };
 		}
 
-		// An element under the pivot object that it makes for itself, as the element prefabs hold it.
-		static GameObject Template<T>() where T : Component
-		{
-			return new GameObject(typeof(T).Name).AddComponent<T>().transform.parent.gameObject;
-		}
-
 		// The game's scene as SCStarChefDelegate builds it, the tile map as SCTileMapScene loads it, and the layer
 		// elements as SCUserStateManager maps them; then the managers reset on it.
 		static SCTileMapScene Scene()
@@ -107,29 +101,19 @@ namespace Tests
 
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			// The element templates that the inspector gives the animation holder.
-			GameObject holder = new GameObject("AnimationHolder");
-			holder.SetActive(false);
-			SCUnityAnimationController animations = holder.AddComponent<SCUnityAnimationController>();
-			animations.m_StoredRenderElement = Template<CRenderElement>();
-			animations.m_StoredControlElement = Template<CControlElement>();
-			// The interface's base layout, whose size it scales by (a phone, as the delegate sets on one).
-			SCSchemaManager.SetSchemaType(SCSchemaType.eSCSchemaTypeIPhone);
-			GameObject layout = Template<CRenderElement>();
-			layout.transform.GetChild(0).GetComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768));
-			animations.m_SchemaiPhoneUIPrefabList.Add(layout);
-			animations.m_SchemaiPhoneUIPrefabNames.Add("main_ui/main_menu");
-			holder.SetActive(true);
+			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", animations =>
+			{
+				animations.m_StoredRenderElement = Template<CRenderElement>();
+				animations.m_StoredControlElement = Template<CControlElement>();
+				// The interface's base layout, whose size it scales by (a phone, as the delegate sets on one).
+				SCSchemaManager.SetSchemaType(SCSchemaType.eSCSchemaTypeIPhone);
+				GameObject layout = Template<CRenderElement>();
+				layout.transform.GetChild(0).GetComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768));
+				animations.m_SchemaiPhoneUIPrefabList.Add(layout);
+				animations.m_SchemaiPhoneUIPrefabNames.Add("main_ui/main_menu");
+			});
 			// The character loader with the character prefab list that the inspector gives it.
-			GameObject loaderObject = new GameObject("CharacterLoader");
-			loaderObject.SetActive(false);
-			loaderObject.AddComponent<SCUnityCharacterLoader>().mCharactersGO = new List<GameObject> { new GameObject("m_slim_cook") };
-			loaderObject.SetActive(true);
-			// The tile-map half of SCMainScene.BuildUIFromSchema; its interface half needs the prefabs.
-			SCMainScene mainScene = new GameObject().AddComponent<SCMainScene>();
-			SCTileMapScene scene = new GameObject().AddComponent<SCTileMapScene>();
-			scene.BuildUIFromSchema(string.Empty);
-			List<CRenderElement> sceneList = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mainScene.GetComponent<CRenderMultipleScene>());
-			sceneList.Add(scene.GetComponent<CRenderElement>());
+			Player.Program.SceneObject<SCUnityCharacterLoader>("CharacterLoader", loader => loader.mCharactersGO = new List<GameObject> { new GameObject("m_slim_cook") });
 			// The interface half: the scene handler with its interface scene, as the prefab wires them.
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
 			GameObject handlerObject = new GameObject("SceneHandler");
@@ -139,16 +123,10 @@ namespace Tests
 			interfaceScene.mRedesignControlElement = new GameObject("RedesignControl").AddComponent<RectTransform>().gameObject;
 			handlerObject.AddComponent<SceneHandler>().mUserInterfaceScene = interfaceScene;
 			handlerObject.SetActive(true);
-			sceneList.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(mainScene.GetComponent<CRenderScene>());
-			scene.ScreenForwardTransitionDidEnd();
+			// The tile-map half of SCMainScene.BuildUIFromSchema; its interface half needs the prefabs.
+			SCTileMapScene scene = MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>();
 			map.ClearLayerMapToRenderElement();
-			foreach (string layer in map.GetLayerNames())
-			{
-				CRenderElement element = new GameObject().AddComponent<CRenderElement>();
-				scene.GetComponent<CRenderElement>().AddChild(element, true);
-				map.MapRenderElementForLayer(map.GetMapLayerByName(layer), element);
-			}
+			LayerElements(scene);
 
 			SCGameEntityManager.Instance.InitFromJSON(new List<object>
 			{

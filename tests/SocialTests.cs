@@ -7,6 +7,7 @@ using StarChef;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -15,16 +16,6 @@ namespace Tests
 	// registers with its request, in the form that handler reads.
 	public class SocialTests
 	{
-		static T Json<T>(string inText)
-		{
-			return (T)SCUtilities.Deserialize(inText.Replace('\'', '"'));
-		}
-
-		static double Now()
-		{
-			return SCGameTimeManager.Instance().GetCurrentTime();
-		}
-
 		// A fresh level-1 profile, the given game variables and one bot (Matt, "bot1").
 		static void Fresh(string inVariables = "{}")
 		{
@@ -43,23 +34,13 @@ namespace Tests
 		{
 			if (inClearSaved && File.Exists(GiftFile()))
 				File.Delete(GiftFile());
-			typeof(SCFriendInfoManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Shared.Fresh(typeof(SCFriendInfoManager), "instance");
 			return SCFriendInfoManager.Instance;
 		}
 
 		static string GiftFile()
 		{
 			return CPathUtilities.GetApplicationDocumentsDirectory() + SCFriendInfoManager.SC_GIFT_INFO_PATH;
-		}
-
-		static object Internal(string inClass)
-		{
-			return typeof(SCFriendInfoManager).Assembly.GetType("StarChef." + inClass).GetProperty("Instance").GetValue(null);
-		}
-
-		static object Call(object inTarget, string inMethod, params object[] inArgs)
-		{
-			return inTarget.GetType().GetMethod(inMethod).Invoke(inTarget, inArgs);
 		}
 
 		// The achievement config as SCGameConfigManager hands it over (gc_achievement_info): one group, ids with their
@@ -82,11 +63,7 @@ namespace Tests
 			GameObject canvas = new GameObject("Canvas");
 			canvas.AddComponent<Canvas>();
 			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
-			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
-			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
-			scenes.Add(new GameObject().AddComponent<SCTileMapScene>().GetComponent<CRenderElement>());
-			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
+			MainScene(false);
 		}
 
 		// A server reply: {"message_type": type, "message_data": {"status": status, ...data}} plus top-level keys.
@@ -415,18 +392,13 @@ namespace Tests
 		// The achievements dialog with the controls its prefab wires: the sign-in button and a list row.
 		static AchievementDialog AchievementsDialog()
 		{
-			GameObject row = new GameObject("AchievementListItem");
-			AchievementListItem item = row.AddComponent<AchievementListItem>();
-			item.mIcon = Part<Image>(row); item.mProgressBar = Part<Image>(row); item.mProgressBg = Part<Image>(row); item.mTick = Part<Image>(row);
-			item.mCashIcon = Part<Image>(row); item.mXPIcon = Part<Image>(row); item.mClaimButton = Part<Button>(row);
+			AchievementListItem item = (AchievementListItem)Wired(typeof(AchievementListItem), null);
 			Part<Outline>(item.mClaimButton.gameObject);
-			item.mHeaderText = Part<Text>(row); item.mDescriptionText = Part<Text>(row); item.mProgressText = Part<Text>(row);
-			item.mClaimButtonText = Part<Text>(row); item.mCashText = Part<Text>(row); item.mXpText = Part<Text>(row);
 			GameObject holder = new GameObject("AchievementDialog");
 			holder.SetActive(false);
 			AchievementDialog dialog = holder.AddComponent<AchievementDialog>();
 			dialog.mGCButton = Part<Button>(holder);
-			dialog.mAchievementListItemPrefab = row;
+			dialog.mAchievementListItemPrefab = item.gameObject;
 			holder.SetActive(true);
 			return dialog;
 		}

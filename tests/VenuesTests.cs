@@ -6,6 +6,7 @@ using Neuron;
 using StarChef;
 using UnityEngine;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -19,23 +20,13 @@ namespace Tests
 			PlayerLoop.Reset();
 		}
 
-		static T Json<T>(string inText)
-		{
-			return (T)SCUtilities.Deserialize(inText.Replace('\'', '"'));
-		}
-
-		static double Now()
-		{
-			return SCGameTimeManager.Instance().GetCurrentTime();
-		}
-
 		const int kMapSize = 256;
 
 		// A 256 x 256 map of 64 x 32 tiles with empty object, land and tile-spec layers: the pool party's fixed tiles
 		// (up to column 245) lie on it, all on open land.
 		static string MapFolder()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "venues-tests", "Resources");
+			string dir = Path.Combine(TestRun.Root, "venues-tests", "Resources");
 			string file = Path.Combine(dir, "assets", "maps", "restaurant_map.bytes");
 			if (!File.Exists(file))
 			{
@@ -46,12 +37,10 @@ namespace Tests
 					w.Write(3);
 					foreach (string layer in new[] { "Objects", "LevelUnlocking", "TileSpec" })
 					{
-						w.Write(layer); w.Write("tilelayer"); w.Write(kMapSize); w.Write(kMapSize); w.Write(0); w.Write(0); w.Write(1.0); w.Write(true);
-						w.Write(kMapSize * kMapSize);
-						for (int i = 0; i < kMapSize * kMapSize; i++) { w.Write(i); w.Write(0u); }
+						Layer(w, kMapSize, layer, "tilelayer", (x, y) => 0u);
 					}
 					w.Write(1);
-					w.Write(1); w.Write("maps/ground.png"); w.Write(128); w.Write(32); w.Write(0); w.Write("ground"); w.Write(0); w.Write(64); w.Write(32); w.Write(0); w.Write(0);
+					TileSet(w, 1, "ground", null);
 				}
 			}
 			return dir;
@@ -68,6 +57,8 @@ namespace Tests
 			CGameManagerWrapper.SetScreenSize(CGeometry.CSizeMake(1024, 768));
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
+			GameObject prefabs = new GameObject("Prefabs");
+			prefabs.SetActive(false);
 			GameObject canvas = new GameObject("Canvas");
 			canvas.SetActive(false);
 			canvas.AddComponent<RectTransform>();
@@ -75,12 +66,10 @@ namespace Tests
 			SceneHandler handler = canvas.AddComponent<SceneHandler>();
 			handler.mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
 			handler.mUserInterfaceScene.mStorageMoveToObj = new GameObject("StorageMoveTo");
-			GameObject topMenu = Prefab(typeof(TopMenu));
-			topMenu.SetActive(true);
-			handler.mTopMenu = topMenu.GetComponent<TopMenu>();
+			handler.mTopMenu = (TopMenu)Wired(typeof(TopMenu), canvas.transform);
 			handler.mNeighbourMenuHud = new GameObject().AddComponent<NeighbourMenuHud>();
 			handler.mScenePrefabsList = new List<GameObject>();
-			foreach (Type dialog in inDialogs) handler.mScenePrefabsList.Add(Prefab(dialog));
+			foreach (Type dialog in inDialogs) handler.mScenePrefabsList.Add(Wired(dialog, prefabs.transform).gameObject);
 			canvas.SetActive(true);
 			int width = Screen.width, height = Screen.height;
 			Screen.width = 1024;
@@ -88,72 +77,25 @@ namespace Tests
 			new GameObject("Device").AddComponent<SCDeviceManager>();
 			Screen.width = width;
 			Screen.height = height;
-			GameObject characters = new GameObject("Characters");
-			characters.SetActive(false);
-			characters.AddComponent<SCUnityCharacterLoader>().mCharactersGO = new List<GameObject> { new GameObject("Character") };
-			characters.SetActive(true);
+			Player.Program.SceneObject<SCUnityCharacterLoader>("Characters", loader => loader.mCharactersGO = new List<GameObject> { new GameObject("Character") });
 			new GameObject("Snap").AddComponent<Camera>().gameObject.AddComponent<RenderTextureHelper>();
-			GameObject holder = new GameObject("AnimationHolder");
-			holder.SetActive(false);
-			GameObject stored = new GameObject("RenderElement");
-			new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
-			SCUnityAnimationController animations = holder.AddComponent<SCUnityAnimationController>();
-			animations.m_StoredRenderElement = stored;
-			GameObject menu = new GameObject("main_menu");
-			menu.AddComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768), false);
-			animations.m_SchemaiPadUIPrefabList.Add(menu);
-			animations.m_SchemaiPadUIPrefabNames.Add("main_ui/main_menu");
-			holder.SetActive(true);
-			SCMainScene main = new GameObject().AddComponent<SCMainScene>();
-			SCTileMapScene tileMapScene = new GameObject().AddComponent<SCTileMapScene>();
-			tileMapScene.BuildUIFromSchema(string.Empty);
-			List<CRenderElement> scenes = (List<CRenderElement>)typeof(CRenderMultipleScene).GetField("mRenderSceneList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.GetComponent<CRenderMultipleScene>());
-			scenes.Add(tileMapScene.GetComponent<CRenderElement>());
-			scenes.Add(new GameObject().AddComponent<SCUserInterfaceScene>().GetComponent<CRenderElement>());
-			CSceneManager.Instance().AddSceneToSceneChain(main.GetComponent<CRenderScene>());
-			tileMapScene.ScreenForwardTransitionDidEnd();
-			CTileMap map = tileMapScene.GetTileMapInfo();
-			foreach (string layer in map.GetLayerNames())
+			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", animations =>
 			{
-				CRenderElement element = new GameObject(layer).AddComponent<CRenderElement>();
-				tileMapScene.GetComponent<CRenderElement>().AddChild(element, true);
-				map.MapRenderElementForLayer(map.GetMapLayerByName(layer), element);
-			}
+				GameObject stored = new GameObject("RenderElement");
+				new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
+				animations.m_StoredRenderElement = stored;
+				GameObject menu = new GameObject("main_menu");
+				menu.AddComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768), false);
+				animations.m_SchemaiPadUIPrefabList.Add(menu);
+				animations.m_SchemaiPadUIPrefabNames.Add("main_ui/main_menu");
+			});
+			LayerElements(MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>());
 			SCDeviceProfileManager.Instance.SetCanPlaySound(false);
 			SCGameObjectManager.Instance.DeleteInstance();
 			SCObjectLayerManager.Instance.DeleteInstance();
 			SCTerrainUnlockManager.Instance.DeleteInstance();
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
 			PlayerLoop.RunFrame();
-		}
-
-		static GameObject Child(GameObject inParent, string inName)
-		{
-			GameObject child = new GameObject(inName);
-			child.transform.SetParent(inParent.transform);
-			return child;
-		}
-
-		// A dialog's prefab as the scene handler holds it: the dialog with a fresh child object for each control field
-		// (five for a list of them).
-		static GameObject Prefab(Type inDialog)
-		{
-			GameObject prefab = new GameObject(inDialog.Name);
-			prefab.SetActive(false);
-			Component dialog = prefab.AddComponent(inDialog);
-			foreach (FieldInfo field in inDialog.GetFields(BindingFlags.Public | BindingFlags.Instance))
-			{
-				if (field.GetValue(dialog) == null && field.FieldType == typeof(GameObject[]))
-				{
-					field.SetValue(dialog, new[] { Child(prefab, field.Name), Child(prefab, field.Name), Child(prefab, field.Name), Child(prefab, field.Name), Child(prefab, field.Name) });
-				}
-				else if (field.GetValue(dialog) == null && (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)))
-				{
-					GameObject child = Child(prefab, field.Name);
-					field.SetValue(dialog, field.FieldType == typeof(GameObject) ? child : (object)child.AddComponent(field.FieldType));
-				}
-			}
-			return prefab;
 		}
 
 		static void Fresh(string inVariables, string inEntities, params Type[] inDialogs)
