@@ -21,17 +21,21 @@ namespace Player
 			return 0;
 		}
 
-		// Starts the game's server stand-in with its folders under root, sets up the scene against it, then runs run; the
-		// server stops when run returns.
+		// Starts the game with its folders under root (Start), then runs run; the server stops when run returns.
 		public static void Boot(string root, Action run)
 		{
+			using (Start(root)) run();
+		}
+
+		// Starts the game's server stand-in with its folders under root and sets up the scene against it; the server
+		// runs until it is disposed.
+		public static LocalGameServer Start(string root)
+		{
 			string resources = FindResources();
-			using (var server = new LocalGameServer(0, Path.Combine(root, "server"), Path.Combine(resources, "assets", "config")))
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-				SetUpScene(Path.Combine(root, "persistent"), Path.Combine(root, "cache"), resources);
-				run();
-			}
+			var server = new LocalGameServer(0, Path.Combine(root, "server"), Path.Combine(resources, "assets", "config"));
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+			SetUpScene(Path.Combine(root, "persistent"), Path.Combine(root, "cache"), resources);
+			return server;
 		}
 
 		// The Resources folder that ships with the game's code (001_StarChef/Resources), found upwards from the program

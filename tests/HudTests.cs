@@ -342,35 +342,6 @@ namespace Tests
 			Assert.Equal(SCGameReminderTypes.eSCGameReminderInstallMoreSoilPlots, reminders.GetReminderTypeToShow());
 		}
 
-		// J39: the settings button opens the settings dialog showing the sound and music switches as the player left
-		// them; switching music off is kept on the device, and switching sound off stops the looping effects.
-		[Fact]
-		public void SettingsSwitchOffMusicAndSound()
-		{
-			Hud(typeof(SettingsScene));
-			Texts("{'ON':'On','OFF':'Off'}");
-			SCDeviceProfileManager.Instance.SetCanPlayMusic(true);
-			SCAudioManager.Instance.mMusicPool["starchef_sfx_stage_ambience"] = new AudioClip();
-			SCAudioManager.SC_PLAY_SFX_REPEAT("starchef_sfx_stage_ambience");
-
-			Ui().OnClickSettingButton();
-			RunUntil(() => Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene) != null);
-			SettingsScene settings = Shown<SettingsScene>(SceneHandler.SceneType.SettingsScene);
-			Assert.True(settings.mMusicToggle.isOn);
-			Assert.Equal("On", settings.mMusticStateText.text);
-			settings.mMusicToggle.onValueChanged.AddListener(on => settings.OnMusicToggleValueChanged(settings.mMusicToggle.gameObject));
-			settings.mSoundToggle.onValueChanged.AddListener(on => settings.OnSoundToggleValueChanged(settings.mSoundToggle.gameObject));
-
-			settings.mMusicToggle.isOn = false;
-			settings.mSoundToggle.isOn = false;
-			Assert.Equal("Off", settings.mMusticStateText.text);
-			Assert.Equal("Off", settings.mSoundStateText.text);
-			Assert.Equal(0, PlayerPrefs.GetInt("can_play_music", 1));
-			Assert.False(SCAudioManager.SC_IS_SFX_PLAYING("starchef_sfx_stage_ambience"));
-			SCAudioManager.SC_PLAY_SFX_REPEAT("starchef_sfx_stage_ambience");
-			Assert.False(SCAudioManager.SC_IS_SFX_PLAYING("starchef_sfx_stage_ambience"));
-		}
-
 		// J39: the rating prompt comes at its level and every interval after it; rating pays the configured goodies
 		// once and the player is not asked again.
 		[Fact]

@@ -3,18 +3,123 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection;
+using System.Runtime.Loader;
 using System.Text;
+using System.Threading;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Xunit;
 
 namespace Tests
 {
-	// What the test classes share: config and replies in the JSON shape SCGameConfigManager and the network hand the
-	// managers, the game's clock, singletons started afresh, the game's one scene, map files and prefab-wired controls.
+	// What the test classes share: the game from the start (a new process, a boot as the Player boots, a click, a tap);
+	// config and replies in the JSON shape SCGameConfigManager and the network hand the managers, the game's clock,
+	// singletons started afresh, the game's one scene, map files and prefab-wired controls.
 	static class Shared
 	{
+		// ---- From the start ----
+
+		// Runs inSteps(inArg) as in a new process: the game's assemblies and the tests' own are loaded afresh into a context
+		// of their own, so no static state of an earlier boot or test is seen; the context is dropped afterwards. inSteps
+		// captures nothing (a lambda of its argument only); what it hands on goes through inArg, a folder say.
+		public static void NewProcess(Action<string> inSteps, string inArg = null)
+		{
+			MethodInfo method = inSteps.Method;
+			if (inSteps.Target != null && inSteps.Target.GetType().GetField("<>9", BindingFlags.Public | BindingFlags.Static) == null)
+				throw new ArgumentException("The steps of a new process capture nothing: " + method.Name);
+			ProcessContext context = new ProcessContext(Path.GetDirectoryName(typeof(Shared).Assembly.Location));
+			Type owner = context.LoadFromAssemblyPath(typeof(Shared).Assembly.Location).GetType(method.DeclaringType.FullName);
+			object target = method.IsStatic ? null : owner.GetField("<>9", BindingFlags.Public | BindingFlags.Static).GetValue(null);
+			SynchronizationContext sync = SynchronizationContext.Current;
+			try { owner.GetMethod(method.Name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, new object[] { inArg }); }
+			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+			finally
+			{
+				SynchronizationContext.SetSynchronizationContext(sync);
+				context.Unload();
+			}
+		}
+
+		// The assemblies of the tests' folder, xunit's aside, loaded into the context itself.
+		sealed class ProcessContext : AssemblyLoadContext
+		{
+			readonly string mFolder;
+
+			public ProcessContext(string inFolder) : base("process", true) { mFolder = inFolder; }
+
+			protected override Assembly Load(AssemblyName inName)
+			{
+				string path = Path.Combine(mFolder, inName.Name + ".dll");
+				return !inName.Name.StartsWith("xunit") && File.Exists(path) ? LoadFromAssemblyPath(path) : null;
+			}
+		}
+
+		public static string NewFolder()
+		{
+			return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		}
+
+		// Boots the game as Player.Program.Boot does, into inRoot (a fresh folder when null), and runs its frames until the
+		// HUD is up; the server stand-in runs until the result is disposed. A returning player (inSavedGame: the
+		// profile_data of a saved game, JSON) is registered on the server with that game, and the device keeps the
+		// player's id, as after an earlier session whose local files are gone.
+		public static IDisposable Boot(string inRoot = null, string inSavedGame = null)
+		{
+			inRoot = inRoot ?? NewFolder();
+			IDisposable server = Player.Program.Start(inRoot);
+			if (inSavedGame != null)
+			{
+				GameServer.PlayerStore players = new GameServer.PlayerStore(Path.Combine(inRoot, "server"));
+				string id = players.Register();
+				string game = Uri.EscapeDataString(Convert.ToBase64String(Gzip("{\"profile_data\":" + inSavedGame.Replace('\'', '"') + "}")));
+				players.Save(id, game, 0, (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds);
+				PlayerPrefs.SetString("game_id", id);
+			}
+			PlayerLoop.RunUntil(() => SceneHandler.Instance() != null && SceneHandler.Instance().mTopMenu.gameObject.activeSelf, 3000);
+			Assert.True(SceneHandler.Instance().mTopMenu.gameObject.activeSelf, "the HUD is up");
+			return server;
+		}
+
+		// A tap on a control (a button: its onClick; a toggle: its switch; an event trigger), as the EventSystem hands it
+		// to the control's click handler, then inFrames frames.
+		public static void Click(IPointerClickHandler inControl, int inFrames = 10)
+		{
+			inControl.OnPointerClick(new PointerEventData(EventSystem.current));
+			PlayerLoop.Run(inFrames);
+		}
+
+		// A touch on the map at the object's screen position, handed to the game's input entry as UpdateInputEvents hands the
+		// engine's touches (began, a frame, ended), then inFrames frames.
+		public static void Tap(SCGameObject inObject, int inFrames = 10)
+		{
+			CRect rect = inObject.GetRenderElementRef().GetTouchRect();
+			CSize size = CGameManagerWrapper.GetScreenSize();
+			Vector3 camera = Camera.main.transform.localPosition;
+			float x = (rect.origin.x + rect.size.width / 2 - camera.x) * Screen.width / size.width;
+			float y = Screen.height - (rect.origin.y + rect.size.height / 2 - camera.y) * Screen.height / size.height;
+			Vector3 world = CEventManager.Instance().ScreenToWorldPoint(new Vector3(x, y, 0));
+			foreach (CTouchPhase phase in new[] { CTouchPhase.CTouchPhaseBegan, CTouchPhase.CTouchPhaseEnded })
+			{
+				CTouch touch = new CTouch { touchPhase = phase, tapCount = 1, currentPoint = CGeometry.CPointMake(world.x, world.y), previousPoint = CGeometry.CPointMake(world.x, world.y) };
+				List<CTouch> touches = new List<CTouch> { touch };
+				if (phase == CTouchPhase.CTouchPhaseBegan) CEventManager.Instance().touchesBegan(touches, CEventManager.Instance().GetTouchEvent());
+				else CEventManager.Instance().touchesEnded(touches, CEventManager.Instance().GetTouchEvent());
+				PlayerLoop.Run(phase == CTouchPhase.CTouchPhaseBegan ? 1 : inFrames);
+			}
+		}
+
+		// The dialog open under its tag, shown (null while none is).
+		public static T Open<T>(int inTag) where T : DialogScene
+		{
+			T dialog = SceneHandler.Instance().GetDialogScene<T>(inTag);
+			return dialog != null && dialog.gameObject.activeInHierarchy ? dialog : null;
+		}
+
+		// ---- Config, replies, the scene in parts ----
+
 		public static Dictionary<string, object> D(params object[] inPairs)
 		{
 			Dictionary<string, object> dict = new Dictionary<string, object>();

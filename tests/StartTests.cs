@@ -1,45 +1,81 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using StarChef;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
-
-[assembly: TestCollectionOrderer("Tests.StartTestsLast", "Tests")]
+using static Tests.Shared;
 
 namespace Tests
 {
-	// The start: the scene the Player sets up, against the server stand-in, loads the game up to the running restaurant.
+	// The start: the scene the Player sets up, against the server stand-in, loads the game up to the running restaurant;
+	// from there the shared dialogs open from their prefabs and the map takes the player's touches.
 	public class StartTests
 	{
 		[Fact]
 		public void BootLoadsTheRestaurant()
 		{
-			PlayerLoop.Reset();
-			// The game's timer starts empty, as in a new process: nothing that earlier tests scheduled fires here.
-			Neuron.CTimeManager.Instance().DeleteInstance();
-			string root = Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"));
-			Player.Program.Boot(root, () =>
+			NewProcess(_ =>
 			{
-				PlayerLoop.RunUntil(() => SceneHandler.Instance() != null && SceneHandler.Instance().mTopMenu.gameObject.activeSelf, 3000);
-
-				Assert.True(SCUserInterfaceManager.Instance().GetGameScene().IsGameLoadingCompleted());
-				Assert.True(SCUserStateManager.Instance.IsUserStateLoaded());
-				Assert.True(SceneHandler.Instance().mUserInterfaceScene.gameObject.activeInHierarchy);
-				Assert.NotEmpty(SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true));
+				using (Boot())
+				{
+					Assert.True(SCUserInterfaceManager.Instance().GetGameScene().IsGameLoadingCompleted());
+					Assert.True(SCUserStateManager.Instance.IsUserStateLoaded());
+					Assert.True(SceneHandler.Instance().mUserInterfaceScene.gameObject.activeInHierarchy);
+					Assert.NotEmpty(Stoves());
+				}
 			});
-			PlayerLoop.Reset();
 		}
-	}
 
-	// The start boots every manager of the game, so it runs after the tests that each set up only their own.
-	public class StartTestsLast : ITestCollectionOrderer
-	{
-		public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+		static System.Collections.Generic.List<SCGameObject> Stoves()
 		{
-			return testCollections.OrderBy(c => c.DisplayName.EndsWith(".StartTests") ? 1 : 0);
+			return SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true);
+		}
+
+		// J39: the HUD's settings button opens the settings dialog from its prefab; its music and sound switches, tapped,
+		// turn the game's music and sound off, and the next boot starts with both off.
+		[Fact]
+		public void SettingsSwitchesAreKept()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					Click(SceneHandler.Instance().mUserInterfaceScene.mSettingButton, 30);
+					SettingsScene settings = Open<SettingsScene>(SceneHandler.SceneType.SettingsScene);
+					Assert.True(settings.mMusicToggle.isOn);
+					Assert.True(settings.mSoundToggle.isOn);
+					Click(settings.mMusicToggle);
+					Click(settings.mSoundToggle);
+					Assert.False(SCDeviceProfileManager.Instance.GetCanPlayMusic());
+					Assert.False(SCDeviceProfileManager.Instance.GetCanPlaySound());
+					Assert.Equal(CLocalizationManager.Instance().GetLocalizedStringForKey(LocalizationKeyConstants.OFF, string.Empty), settings.mSoundStateText.text);
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					Click(SceneHandler.Instance().mUserInterfaceScene.mSettingButton, 30);
+					SettingsScene settings = Open<SettingsScene>(SceneHandler.SceneType.SettingsScene);
+					Assert.False(settings.mMusicToggle.isOn);
+					Assert.False(settings.mSoundToggle.isOn);
+				}
+			}, root);
+		}
+
+		// A tap on the new player's stove, through the game's touch handling, selects it.
+		[Fact]
+		public void TapOnTheStoveSelectsIt()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot())
+				{
+					SCGameObject stove = Stoves().First();
+					Tap(stove);
+					Assert.Same(stove, SCGameObjectManager.Instance.GetCurrentSelectedGameObject());
+				}
+			});
 		}
 	}
 }

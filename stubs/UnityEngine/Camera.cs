@@ -53,10 +53,16 @@ namespace UnityEngine
 
 		public void Render() { }
 
-		// An orthographic camera looking down the z axis: the world point relative to the camera, scaled to pixels.
+		// An orthographic camera looking down the z axis: the world point relative to the camera, through the projection
+		// matrix when one is set (as the game's flipped Ortho), else scaled by the orthographic size.
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
 			var local = position - transform.position;
+			if (m_Projection != null)
+			{
+				var p = m_Projection.Value;
+				return new Vector3((p.m00 * local.x + p.m03 + 1f) / 2f, (p.m11 * local.y + p.m13 + 1f) / 2f, local.z);
+			}
 			float h = orthographicSize * 2f, w = h * aspect;
 			return new Vector3(local.x / w + 0.5f, local.y / h + 0.5f, local.z);
 		}

@@ -185,7 +185,12 @@ namespace UnityEngine
 			if (value is Object o) return map.TryGetValue(o, out var mapped) ? mapped : o;
 			if (depth > 10) return null;
 			var type = value.GetType();
-			if (value is Events.UnityEventBase) return Activator.CreateInstance(type, true);
+			if (value is Events.UnityEventBase e)
+			{
+				var events = (Events.UnityEventBase)Activator.CreateInstance(type, true);
+				events.m_PersistentCalls = (List<Events.PersistentCall>)CopyValue(e.m_PersistentCalls, map, depth + 1);
+				return events;
+			}
 			if (value is Array array)
 			{
 				var copy = Array.CreateInstance(type.GetElementType(), array.Length);

@@ -6,8 +6,10 @@
 // A value is a JSON number, string (also an enum's name), bool, array (for a list or array) or object (for a struct or
 // class, by field names); {"ref": "Child/Path"} names an object of the same prefab, from the object that holds the
 // component ("" is that object, a leading "/" starts from the prefab's root) or, for a component field, the component of
-// that type on it; {"asset": "Resources/path"} is loaded with Resources.Load. The prefab is
-// built once into an inactive template, outside the scene, that Instantiate copies.
+// that type on it; {"asset": "Resources/path"} is loaded with Resources.Load. An event's listeners set in the editor
+// (a Button's "m_OnClick", a Toggle's "onValueChanged", ...) are {"m_PersistentCalls": [{"m_Target": {"ref": ...},
+// "m_MethodName": ..., "m_Mode": "Object", "m_Arguments": {"m_ObjectArgument": {"ref": ...}}}]} (see PersistentCall).
+// The prefab is built once into an inactive template, outside the scene, that Instantiate copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;

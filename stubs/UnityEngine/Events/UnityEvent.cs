@@ -10,6 +10,6 @@ namespace UnityEngine.Events
 
 		public void RemoveListener(UnityAction call) { Remove(call); }
 
-		public void Invoke() { InvokeAll(d => ((UnityAction)d)()); }
+		public void Invoke() { InvokeAll(new object[0], d => ((UnityAction)d)()); }
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: UnityEventBase, the list of listeners that an event calls in order.
+// Stand-in for the Unity engine: UnityEventBase, the listeners that an event calls in order: first those set in the
+// editor (m_PersistentCalls, kept by Instantiate), then those added in code.
 using System;
 using System.Collections.Generic;
 
@@ -9,6 +10,8 @@ namespace UnityEngine.Events
 	{
 		[NonSerialized] internal readonly List<Delegate> m_Listeners = new List<Delegate>();
 
+		[SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
 		public void RemoveAllListeners() { m_Listeners.Clear(); }
 
 		internal void Add(Delegate d) { if (d != null) m_Listeners.Add(d); }
@@ -16,8 +19,13 @@ namespace UnityEngine.Events
 		internal void Remove(Delegate d) { int i = m_Listeners.LastIndexOf(d); if (i >= 0) m_Listeners.RemoveAt(i); }
 
 		// Each listener runs; one that throws is logged and the rest still run, as in Unity.
-		internal void InvokeAll(Action<Delegate> call)
+		internal void InvokeAll(object[] args, Action<Delegate> call)
 		{
+			foreach (var persistent in m_PersistentCalls.ToArray())
+			{
+				try { persistent.Invoke(args); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
 			foreach (var d in m_Listeners.ToArray())
 			{
 				try { call(d); }

@@ -10,6 +10,6 @@ namespace UnityEngine.Events
 
 		public void RemoveListener(UnityAction<T0> call) { Remove(call); }
 
-		public void Invoke(T0 arg0) { InvokeAll(d => ((UnityAction<T0>)d)(arg0)); }
+		public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }, d => ((UnityAction<T0>)d)(arg0)); }
 	}
 }
