@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Resources, which loads from a Resources folder on disk (Application.resourcesPath):
-// a TextAsset from any file, a Texture2D or Sprite from an image file, a GameObject from a prefab file. What has no file
-// there is null.
+// a TextAsset from any file, a Texture2D or Sprite from an image file, an AudioClip from a sound file, a GameObject from
+// a prefab file. What has no file there is null.
 // A prefab is a ".prefab" file holding a JSON object for a GameObject: "name", "active" (default true), "tag", "layer",
 // "components" (each {"type": "TypeName", "field or property": value, ...}) and "children" (objects of the same form).
 // A value is a JSON number, string (also an enum's name), bool, array (for a list or array) or object (for a struct or
@@ -29,12 +29,15 @@ namespace UnityEngine
 
 		static bool IsImage(string file) { var ext = Path.GetExtension(file).ToLowerInvariant(); return ext == ".png" || ext == ".jpg" || ext == ".jpeg"; }
 
+		static bool IsSound(string file) { var ext = Path.GetExtension(file).ToLowerInvariant(); return ext == ".wav" || ext == ".mp3" || ext == ".ogg"; }
+
 		static bool IsObjectType(Type type) { return type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type); }
 
 		static bool Fits(string file, Type type)
 		{
 			if (IsObjectType(type)) return IsPrefab(file);
 			if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Sprite)) return IsImage(file);
+			if (type == typeof(AudioClip)) return IsSound(file);
 			if (type == typeof(TextAsset)) return !IsPrefab(file);
 			return type == typeof(Object);
 		}
@@ -57,6 +60,7 @@ namespace UnityEngine
 				var prefab = LoadPrefab(file);
 				return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : prefab;
 			}
+			if (type == typeof(AudioClip)) return new AudioClip { name = name };
 			if (type != typeof(TextAsset) && IsImage(file))
 			{
 				var tex = new Texture2D(2, 2) { name = name };
