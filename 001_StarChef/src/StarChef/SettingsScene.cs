@@ -125,6 +125,12 @@ namespace StarChef
 				OnManageSubscrictionsBtnClick();
 			});
 
+			mServerSelection.onClick.RemoveAllListeners();
+			mServerSelection.onClick.AddListener(() =>
+			                                     {
+				SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowServerSelectionDialog();
+			});
+
 			mRestorePurchaseBtnText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey(LocalizationKeyConstants.RESTORE_PURCHASES, string.Empty));
 			mRestorePurchaseButton.onClick.RemoveAllListeners();
 			mRestorePurchaseButton.onClick.AddListener(() =>
