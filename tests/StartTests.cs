@@ -31,7 +31,8 @@ namespace Tests
 		}
 
 		// J39: the HUD's settings button opens the settings dialog from its prefab; its music and sound switches, tapped,
-		// turn the game's music and sound off, and the next boot starts with both off.
+		// turn the game's music and sound off (the playing music stops), and the next boot starts with both off; switched on
+		// there, the music starts.
 		[Fact]
 		public void SettingsSwitchesAreKept()
 		{
@@ -44,7 +45,9 @@ namespace Tests
 					SettingsScene settings = Open<SettingsScene>(SceneHandler.SceneType.SettingsScene);
 					Assert.True(settings.mMusicToggle.isOn);
 					Assert.True(settings.mSoundToggle.isOn);
+					Assert.True(MusicPlays());
 					Click(settings.mMusicToggle);
+					Assert.False(MusicPlays());
 					Click(settings.mSoundToggle);
 					Assert.False(SCDeviceProfileManager.Instance.GetCanPlayMusic());
 					Assert.False(SCDeviceProfileManager.Instance.GetCanPlaySound());
@@ -59,8 +62,17 @@ namespace Tests
 					SettingsScene settings = Open<SettingsScene>(SceneHandler.SceneType.SettingsScene);
 					Assert.False(settings.mMusicToggle.isOn);
 					Assert.False(settings.mSoundToggle.isOn);
+					Assert.False(MusicPlays());
+					Click(settings.mMusicToggle);
+					Assert.True(MusicPlays());
 				}
 			}, root);
+		}
+
+		static bool MusicPlays()
+		{
+			GameObject music = GameObject.Find("Background Music");
+			return music != null && music.GetComponent<AudioSource>().isPlaying;
 		}
 
 		// A tap on the new player's stove, through the game's touch handling, selects it.
