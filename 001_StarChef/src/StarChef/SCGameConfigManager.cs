@@ -1232,7 +1232,7 @@ namespace StarChef
 				DebugLog.Log("Error : ...Loading special event goal infos from JSON....");
 			}
 			yield return new WaitForSeconds(durInSec);
-			destString = GET_CONTENT("/assets/config/cal_evnt_infos.gz");
+			destString = GET_CONTENT("assets/config/cal_evnt_infos.gz");
 			if (destString.Length > 0)
 			{
                 try
@@ -1253,7 +1253,7 @@ namespace StarChef
 			}
 			yield return new WaitForSeconds(durInSec);
 
-            destString = GET_CONTENT("/assets/config/chf_chall_evnt_infos.gz");
+            destString = GET_CONTENT("assets/config/chf_chall_evnt_infos.gz");
 			if (destString.Length > 0)
 			{
 				try
@@ -1274,7 +1274,7 @@ namespace StarChef
 			}
 			yield return new WaitForSeconds(durInSec);
 
-			destString = GET_CONTENT("/assets/config/com_evt_infos.gz");
+			destString = GET_CONTENT("assets/config/com_evt_infos.gz");
 			if (destString.Length > 0)
 			{
 				try
@@ -1295,7 +1295,7 @@ namespace StarChef
 			}
 			yield return new WaitForSeconds(durInSec);
 
-            destString = GET_CONTENT("/assets/config/lodg_tip_info.gz");
+            destString = GET_CONTENT("assets/config/lodg_tip_info.gz");
 			if (destString.Length > 0)
 			{
 				try

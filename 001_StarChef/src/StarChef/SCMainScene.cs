@@ -1494,6 +1494,8 @@ namespace StarChef
                         SCMainScene scene = Neuron.CSceneManager.Instance().CurrentScene().GetComponent<SCMainScene>();
                         if (scene != null)
                         {
+                            // The profile that failed is asked for again once the server time is back.
+                            scene.mIsRequestedForConfig = false;
                             scene.SyncToServerTime(true, false);
                         }
                     }
