@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, and the
 // registration of in-app purchases, which it accepts only with the store's signature. Status 301 is success and 302
-// failure, as the game reads them; a message the server does not handle fails.
+// failure, as the game reads them; a message the server does not handle fails. The server time answer lists the files
+// of the server's asset folder for download, when the game asks for them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,11 +22,15 @@ namespace GameServer
 
 		readonly PlayerStore m_Players;
 		readonly ConfigStore m_Configs;
+		readonly string m_Assets, m_AssetUrl;
 
-		public GameMessages(PlayerStore players, ConfigStore configs)
+		// assets: the folder of the files the game may download, at assetUrl + the file's name.
+		public GameMessages(PlayerStore players, ConfigStore configs, string assets, string assetUrl)
 		{
 			m_Players = players;
 			m_Configs = configs;
+			m_Assets = assets;
+			m_AssetUrl = assetUrl;
 		}
 
 		static double Now() { return (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds; }
@@ -39,11 +44,13 @@ namespace GameServer
 			{
 				case ServerTime:
 					if (!m_Players.Exists(id)) id = m_Players.Register();
-					return new JsonObject
+					var time = new JsonObject
 					{
 						["status"] = Success, ["server_time"] = Now(), ["game_id"] = id,
 						["fingerprint"] = m_Configs.Fingerprint(language, deviceType),
 					};
+					if (data["need_asset_infs"] != null) time["asset_infs"] = AssetInfos();
+					return time;
 				case GetGame:
 					var saved = m_Players.Load(id);
 					if (saved != null && saved["game_data"] != null)
@@ -66,6 +73,23 @@ namespace GameServer
 				default:
 					return new JsonObject { ["status"] = Failed };
 			}
+		}
+
+		// Each file of the asset folder, with its md5, for download on iOS (1) and Android (2).
+		JsonArray AssetInfos()
+		{
+			var infos = new JsonArray();
+			foreach (var file in Directory.Exists(m_Assets) ? Directory.GetFiles(m_Assets).OrderBy(f => f, StringComparer.Ordinal) : Enumerable.Empty<string>())
+			{
+				string name = Path.GetFileName(file);
+				infos.Add(new JsonObject
+				{
+					["asset_name"] = name, ["asset_url"] = m_AssetUrl + Uri.EscapeDataString(name), ["can_dwnld"] = true,
+					["md5"] = Convert.ToHexString(MD5.HashData(File.ReadAllBytes(file))).ToLowerInvariant(),
+					["platforms_infs"] = new JsonArray(new JsonObject { ["platform"] = 1 }, new JsonObject { ["platform"] = 2 }),
+				});
+			}
+			return infos;
 		}
 
 		// A purchase is genuine when its data carries the store's signature (SHA1withRSA, base64), as Google Play signs it.

@@ -1,6 +1,7 @@
 // Stand-in for the game's server, which can't be had: an HTTP server on 127.0.0.1 that takes the game's requests
 // (POST <url>?message_type=N with the form body data=<json>, or encoded=1&data=<URL-escaped base64 of gzip json>) and
-// answers {"message_type": N, "message_data": {...}}, gzip-compressed when the request's common part asks for "gz".
+// answers {"message_type": N, "message_data": {...}}, gzip-compressed when the request's common part asks for "gz"; a
+// GET of /assets/<name> answers the file of that name in the server's asset folder (dataFolder/assets).
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -16,6 +17,7 @@ namespace GameServer
 	{
 		readonly HttpListener m_Listener = new HttpListener();
 		readonly GameMessages m_Messages;
+		readonly string m_Assets;
 
 		// Serves at http://127.0.0.1:<port>/game (port 0: a free port); saved games are kept in dataFolder, the configs
 		// it hands out are the gzip files in configFolder.
@@ -23,7 +25,8 @@ namespace GameServer
 		{
 			if (port == 0) port = FreePort();
 			Url = "http://127.0.0.1:" + port + "/game";
-			m_Messages = new GameMessages(new PlayerStore(dataFolder), new ConfigStore(configFolder));
+			m_Assets = Path.Combine(dataFolder, "assets");
+			m_Messages = new GameMessages(new PlayerStore(dataFolder), new ConfigStore(configFolder), m_Assets, "http://127.0.0.1:" + port + "/assets/");
 			m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			m_Listener.Start();
 			new Thread(Serve) { IsBackground = true, Name = "GameServer" }.Start();
@@ -64,6 +67,15 @@ namespace GameServer
 
 		void Answer(HttpListenerContext context)
 		{
+			if (context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath.StartsWith("/assets/", StringComparison.Ordinal))
+			{
+				string file = Path.Combine(m_Assets, Path.GetFileName(Uri.UnescapeDataString(context.Request.Url.AbsolutePath)));
+				if (!File.Exists(file)) { context.Response.StatusCode = 404; return; }
+				byte[] content = File.ReadAllBytes(file);
+				context.Response.ContentLength64 = content.Length;
+				context.Response.OutputStream.Write(content, 0, content.Length);
+				return;
+			}
 			int type = int.Parse(context.Request.QueryString["message_type"] ?? "0");
 			string body;
 			using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();

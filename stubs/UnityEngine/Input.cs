@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine: Input. There is no touch screen or keyboard here: no touches, no keys.
+// Stand-in for the Unity engine: Input. There is no touch screen or keyboard here: no touches; a key is down only in the
+// frame after the device sends it (PlayerLoop.KeyDown).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public static class Input
@@ -13,6 +16,8 @@ namespace UnityEngine
 
 		public static float GetAxis(string axisName) { return 0f; }
 
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
+
+		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
 	}
 }

@@ -61,6 +61,9 @@ namespace UnityEngine
 		// The device sends the application to the background (true) or brings it back (false): OnApplicationPause to every script.
 		public static void Pause(bool paused) { SendToAll("OnApplicationPause", paused); }
 
+		// The device's key goes down (Android's back key is Escape): Input.GetKeyDown answers true for it during the next frame.
+		public static void KeyDown(KeyCode key) { Input.s_KeysDown.Add(key); }
+
 		internal static void SendToAll(string message, object argument)
 		{
 			foreach (var b in s_Behaviours.ToArray())
@@ -111,6 +114,7 @@ namespace UnityEngine
 				RunRoutines(true);
 				foreach (var o in s_PendingDestroy.ToArray()) o.DestroyNow();
 				s_PendingDestroy.Clear();
+				Input.s_KeysDown.Clear();
 			}
 			finally
 			{

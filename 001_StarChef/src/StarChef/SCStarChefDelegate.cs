@@ -300,6 +300,7 @@ namespace StarChef
 			mLoadingErrorCanvas = null;
 			InvokeRepeating("CheckNetwork", 0, 5f);
 			SCHelpshiftHandler.Instance();
+			SCBackKeyController.SharedInstance();
 			SCAudioManager.Instance.Initialize();
 
 			SCNetworkInterface.Instance().InitNetworkInteface(SCDefaults.SC_SERVER_URL);
