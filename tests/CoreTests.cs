@@ -2,247 +2,317 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using GameServer;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Tests.Shared;
 
 namespace Tests
 {
-	// The game's core (p02): remote configs and the item catalogue (J02), the player's profile, its saves to disk and to the
-	// server, server time and the network layer (J03), against the game server's stand-in run in this process.
-	public class CoreTests : IDisposable
+	// The game's core (p02) from the start: loading and the app's life (J01), the configs, the catalogue and the
+	// downloadable assets (J02), the player's save on the device and the server (J03), against the server stand-in.
+	public class CoreTests
 	{
-		readonly string mResources = Application.resourcesPath;
-		readonly int[] mScreen = { Screen.width, Screen.height };
-		readonly string mConfigs = Path.Combine(Path.GetTempPath(), "core-tests-" + Guid.NewGuid().ToString("N"));
-		LocalGameServer mServer;
+		// A player at level 5 (its loading tips are the config's), the tutorial of that level done, with currencies of its
+		// own, in the new player's restaurant.
+		const string Level5Game = "{'completed_tuts':[93],'u_details':{'level':5,'xp':0,'coins':750,'cash':15,'goodies':7},'objects':[" +
+			"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
+			"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
+			"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
+			"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]}";
 
-		// The server, the files the game wrote (configs in the cache, the saved game and asset list in the documents
-		// folder) and the objects of the restaurant go; the managers the tests loaded start afresh.
-		public void Dispose()
+		static bool HudUp()
 		{
-			SCMainScene main = CSceneManager.Instance().CurrentScene() == null ? null : CSceneManager.Instance().CurrentScene().GetComponent<SCMainScene>();
-			if (main != null && main.GetTileMapScene() != null)
-			{
-				SCUserStateManager.Instance.RemoveAllManagers();
-			}
-			if (mServer != null) mServer.Dispose();
-			foreach (string dir in new[] { mConfigs, CPathUtilities.GetApplicationLibraryCachesDirectory() + "/assets", CPathUtilities.GetApplicationDocumentsDirectory() + "/assets" })
-			{
-				if (Directory.Exists(dir)) Directory.Delete(dir, true);
-			}
-			foreach (string key in new[] { "game_id", "old_game_id", "config_id" }) PlayerPrefs.DeleteKey(key);
-			Fresh(typeof(SCGameConfigManager), "_instance");
-			Fresh(typeof(SCGameTimeManager), "_instance");
-			Fresh(typeof(SCUserStateManager), "mInstance");
-			Fresh(typeof(SCAssetUpdater), "mAssetUpdater");
-			CTimeManager.Instance().DeleteInstance();
-			Application.resourcesPath = mResources;
-			Screen.width = mScreen[0];
-			Screen.height = mScreen[1];
-			PlayerLoop.Reset();
+			return SceneHandler.Instance() != null && SceneHandler.Instance().mTopMenu.gameObject.activeSelf;
 		}
 
-		// The server's stand-in with the shipped configs (the game's Resources folder), the game pointed at it.
-		void Server()
+		// The server stand-in (back) at the address the game was given, its players under inRoot, the configs of inConfigs
+		// (the shipped ones when null).
+		static IDisposable ServerAt(string inRoot, string inConfigs = null)
 		{
-			Application.resourcesPath = Player.Program.FindResources();
-			Directory.CreateDirectory(mConfigs);
+			int port = new Uri(Environment.GetEnvironmentVariable("GAME_SERVER_URL")).Port;
+			return new LocalGameServer(port, Path.Combine(inRoot, "server"), inConfigs ?? Path.Combine(Application.resourcesPath, "assets", "config"));
+		}
+
+		// The server's own config folder under inRoot: the shipped configs, the loading tips' (lodg_tip_info) written as inTips.
+		static string ServerConfigs(string inRoot, string inTips)
+		{
+			string configs = Path.Combine(inRoot, "configs");
+			Directory.CreateDirectory(configs);
 			foreach (string file in Directory.GetFiles(Path.Combine(Application.resourcesPath, "assets", "config")))
-			{
-				File.Copy(file, Path.Combine(mConfigs, Path.GetFileName(file)));
-			}
-			mServer = new LocalGameServer(0, Path.Combine(mConfigs, "players"), mConfigs);
-			SCNetworkInterface.Instance().InitNetworkInteface(mServer.Url);
-			SCNetworkInterface.Instance().NetworkReachable(true, true);
+				File.Copy(file, Path.Combine(configs, Path.GetFileName(file)), true);
+			File.WriteAllBytes(Path.Combine(configs, "lodg_tip_info.gz.bytes"), Gzip(inTips.Replace('\'', '"')));
+			return configs;
 		}
 
-		// The game's one scene on a tablet as SCMainScene.BuildUIFromSchema joins it: the tile-map scene (its map read from
-		// the shipped Resources when it comes on screen) and the UI scene (its controls not wired), with the cameras and
-		// element template the engine holds. The managers under test start afresh.
-		static SCMainScene Scene()
+		static T Tagged<T>(int inTag) where T : Component
 		{
-			PlayerLoop.Reset();
-			Application.resourcesPath = Player.Program.FindResources();
-			Directory.CreateDirectory(Application.temporaryCachePath);
-			Screen.width = 1024;
-			Screen.height = 768;
-			Fresh(typeof(SCGameConfigManager), "_instance");
-			Fresh(typeof(SCGameTimeManager), "_instance");
-			Fresh(typeof(SCUserStateManager), "mInstance");
-			CSceneManager.DeleteInstance();
-			CTimeManager.Instance().DeleteInstance();
-			SCSchemaManager.Instance.mBaseTileMap = null;
-			CGameManagerWrapper.SetScreenSize(CGeometry.CSizeMake(1024, 768));
-			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
-			new GameObject("DeviceManager").AddComponent<SCDeviceManager>();
-			GameObject canvas = new GameObject("Canvas");
-			canvas.AddComponent<Canvas>();
-			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
-			SceneHandler.Instance().mUserInterfaceScene.enabled = false;
-			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", elements =>
+			return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(e => e.GetComponent<CRenderElement>().GetTag() == inTag);
+		}
+
+		static List<SCGameObject> Stoves()
+		{
+			return SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true);
+		}
+
+		// J01: the Android back key closes the dialog on top; sent to the background for more than 3 s and back, the game syncs
+		// the server time again behind the loading screen, which shows a tip of the loading-tips config for the player's level
+		// and its progress, and goes on.
+		[Fact]
+		public void TheBackKeyClosesTheTopDialogAndTheGameResumesBehindTheLoadingScreen()
+		{
+			NewProcess(_ =>
 			{
-				elements.m_StoredRenderElement = Resources.Load<GameObject>("Prefab/RenderElement");
-				elements.m_StoredControlElement = Resources.Load<GameObject>("Prefab/ControlElement");
+				using (Boot(null, Level5Game))
+				{
+					Click(SceneHandler.Instance().mUserInterfaceScene.mSettingButton, 30);
+					Assert.NotNull(Open<SettingsScene>(SceneHandler.SceneType.SettingsScene));
+					PlayerLoop.KeyDown(KeyCode.Escape);
+					PlayerLoop.Run(30);
+					Assert.Null(Open<SettingsScene>(SceneHandler.SceneType.SettingsScene));
+
+					double serverTime = SCGameTimeManager.Instance().GetServerTime();
+					PlayerLoop.Pause(true);
+					Thread.Sleep(3100);
+					PlayerLoop.Pause(false);
+					Assert.Equal(CLocalizationManager.Instance().GetLocalizedStringForKey("LVL_5_10_TIP_0004", string.Empty), Tagged<CTextImageElement>(6958).GetText());
+					CProgressElement progress = Tagged<CProgressElement>(11280);
+					PlayerLoop.Run(3);
+					Assert.True(progress.GetValue() > 0);
+
+					PlayerLoop.RunUntil(() => SCGameTimeManager.Instance().GetServerTime() > serverTime + 3 && SCUserInterfaceManager.Instance().GetGameScene().IsGameLoadingCompleted(), 600);
+					Assert.True(SCGameTimeManager.Instance().GetServerTime() > serverTime + 3);
+					Assert.True(SCUserInterfaceManager.Instance().GetGameScene().IsGameLoadingCompleted());
+					Assert.True(HudUp());
+				}
 			});
-			Player.Program.SceneObject<SCUnityCharacterLoader>("CharacterLoader", loader => loader.mCharactersGO = new List<GameObject> { Resources.Load<GameObject>("Prefab/Characters/m_chef") });
-			SCMainScene main = MainScene(true);
-			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
-			SCUserStateManager.Instance.RemoveAllManagers();
-			new GameObject("Game").AddComponent<Timer>();
-			return main;
 		}
 
-		// The game's timer, ticked each frame as the game's delegate (SCStarChefDelegate.Update) ticks it.
-		class Timer : MonoBehaviour
+		// J01: the server stops while the game loads: the profile it asks for fails again on the retry, and the game shows
+		// that the server gives no answer; with the server back, the player's retry loads the restaurant.
+		[Fact]
+		public void WhenTheServerIsBackTheRetryLoadsTheRestaurant()
 		{
-			void Update()
+			NewProcess(folder =>
 			{
-				CTimeManager.Instance().Update(Time.deltaTime, false);
-			}
+				IDisposable server = Player.Program.Start(folder);
+				PlayerLoop.RunUntil(() => SCGameTimeManager.Instance().IsServerTimeFetchComplete(), 300);
+				server.Dispose();
+				PlayerLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<AlertView1>() != null, 300);
+				AlertView1 alert = UnityEngine.Object.FindObjectOfType<AlertView1>();
+				Assert.Equal(CLocalizationManager.Instance().GetLocalizedStringForKey("NO_SERVER_RESP_TITLE", string.Empty), alert.title);
+				PlayerLoop.Run(60);
+				Assert.False(HudUp());
+
+				using (ServerAt(folder))
+				{
+					Click(alert.m_Button.GetComponent<Button>());
+					PlayerLoop.RunUntil(HudUp, 3000);
+					Assert.True(HudUp());
+					Assert.Single(Stoves());
+				}
+			}, NewFolder());
 		}
 
-		static void Frames(Func<bool> inDone)
-		{
-			PlayerLoop.RunUntil(inDone, 300);
-			Assert.True(inDone());
-		}
-
-		// J02: the server's fingerprint (117) names the configs whose digest differs from the game's copy; only those are
-		// asked for (101), written to the cache and loaded from there with the shipped rest: the catalogue holds the
-		// server's items.
+		// The back key on the restaurant, with no dialog open, asks before quitting; cancelled, the game goes on.
 		[Fact]
-		public void ChangedConfigsAreDownloadedAndLoadedIntoTheCatalogue()
+		public void TheBackKeyOnTheRestaurantAsksBeforeQuitting()
 		{
-			Server();
-			Scene();
-			File.WriteAllBytes(Path.Combine(mConfigs, "virtual_items.gz.bytes"), Gzip("[{'id':1001,'sub_type':1,'dimension':'{1,1}'},{'id':1002,'sub_type':1,'dimension':'{1,1}'}]".Replace('\'', '"')));
-
-			SCGameTimeManager.Instance().FetchServerTime(true);
-			Frames(() => SCGameTimeManager.Instance().IsServerTimeFetchComplete());
-			Assert.True(SCGameConfigManager.Instance().NeedsConfigUpdate());
-
-			SCGameConfigManager.Instance().LoadGameConfig();
-			Frames(() => SCGameConfigManager.Instance().IsGameConfigLoaded());
-			Assert.NotNull(SCGameEntityManager.Instance.GetGameEntity(1002));
-			Assert.False(SCGameConfigManager.Instance().NeedsConfigUpdate());
-			Assert.True(SCGameVariablesConfigManager.Instance().GetGameSaveInterval() > 0);
+			NewProcess(_ =>
+			{
+				using (Boot())
+				{
+					PlayerLoop.KeyDown(KeyCode.Escape);
+					PlayerLoop.Run(10);
+					AlertView2 alert = UnityEngine.Object.FindObjectOfType<AlertView2>();
+					Assert.Equal(CLocalizationManager.Instance().GetLocalizedStringForKey("EXIT_GAME", "Confirm Exit"), alert.title);
+					Click(alert.m_Button1.GetComponent<Button>());
+					Assert.Equal(30, PlayerLoop.Run(30));
+					Assert.Null(UnityEngine.Object.FindObjectOfType<AlertView2>());
+					Assert.True(HudUp());
+				}
+			});
 		}
 
-		// The start of a game as SCMainScene.UpdateMainScene runs it: the server time (117), then the player's profile, which
-		// is followed by the configs and the placing of the restaurant.
-		static void Load()
-		{
-			SCGameTimeManager.Instance().FetchServerTime(true);
-			Frames(() => SCGameTimeManager.Instance().IsServerTimeFetchComplete());
-			SCUserStateManager.Instance.LoadUserStateForPlayer();
-			Frames(() => SCUserStateManager.Instance.IsUserStateLoaded());
-		}
-
-		static int CookingStations()
-		{
-			return SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true).Count;
-		}
-
-		// J03: a new player's restaurant comes from the server (118) and is placed on the map; the game saves it to its
-		// file and to the server (119); on another device (no file) the server's copy (118) places the same restaurant.
+		// J02: the catalogue serves every item that ships; the archive the server lists is downloaded, unpacked and kept in
+		// the asset list. The next boot, the server holding a changed loading-tips config, fetches that config alone and
+		// reads it, and fetches the archive no more.
 		[Fact]
-		public void TheRestaurantIsSavedToTheServerAndLoadsBackOnAnotherDevice()
+		public void OnlyAChangedConfigIsFetchedAndAListedArchiveOnce()
 		{
-			Server();
-			Scene();
-			Load();
-			Assert.Equal(1, CookingStations());
-			SCUserDetailsManager.Instance.AddToCoinsCount(250, false);
-			SCUserStateManager.Instance.SaveUserStateForPlayer(false, true);
-			Frames(() => SCUserStateManager.Instance.IsUserStateSaved());
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				string assets = Path.Combine(folder, "server", "assets");
+				Directory.CreateDirectory(assets);
+				using (ZipArchive archive = ZipFile.Open(Path.Combine(assets, "asset_bundle_1.zip"), ZipArchiveMode.Create))
+				using (StreamWriter entry = new StreamWriter(archive.CreateEntry("assets/bundles/kitchen.txt").Open()))
+				{
+					entry.Write("kitchen");
+				}
+				using (Boot(folder))
+				{
+					string kept = CPathUtilities.GetApplicationDocumentsDirectory() + "/assets/bundles/kitchen.txt";
+					Assert.Equal("kitchen", File.ReadAllText(kept));
+					Assert.True(SCAssetUpdater.Instance().IsDownloadedAsset(Convert.ToHexString(MD5.HashData(File.ReadAllBytes(Path.Combine(assets, "asset_bundle_1.zip")))).ToLowerInvariant()));
+					File.Delete(kept);
 
-			File.Delete(CPathUtilities.GetApplicationDocumentsDirectory() + SCUserStateManager.SC_PROFILE_PATH);
-			Scene();
-			Assert.Equal(0, CookingStations());
-			Load();
-			Assert.Equal(1, CookingStations());
-			Assert.Equal(750, SCUserDetailsManager.Instance.GetCoinsCount());
+					List<object> items = (List<object>)SCUtilities.Deserialize(Gunzip(Path.Combine(Application.resourcesPath, "assets", "config", "virtual_items.gz.bytes")));
+					Assert.All(items, item => Assert.NotNull(SCGameEntityManager.Instance.GetGameEntity(Convert.ToUInt32(((Dictionary<string, object>)item)["id"]))));
+					Assert.False(Directory.Exists(CPathUtilities.GetApplicationLibraryCachesDirectory() + "/assets/config"));
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				Player.Program.Start(folder).Dispose();
+				using (ServerAt(folder, ServerConfigs(folder, "{'lodg_tip_info':[{'tip_key':'GEN_TIP_0004','cat':0}]}")))
+				{
+					PlayerLoop.RunUntil(HudUp, 3000);
+					Assert.True(HudUp());
+					Assert.Equal(new[] { "lodg_tip_info.gz" }, Directory.GetFiles(CPathUtilities.GetApplicationLibraryCachesDirectory() + "/assets/config").Select(Path.GetFileName));
+					Assert.Equal(new[] { "GEN_TIP_0004" }, SCLoadingTipConfigManager.Instance().GetLoadingTipListForCategory(0));
+					Assert.False(File.Exists(CPathUtilities.GetApplicationDocumentsDirectory() + "/assets/bundles/kitchen.txt"));
+				}
+			}, root);
 		}
 
-		// J03: a save the server can't take (it is gone) switches the game to saving on the device, in its file (encrypted,
-		// D3Encoding); the next start finds no server time (117 fails) and starts from that file.
+		// J03: the game of a returning player, loaded from the server (118), is saved to the server (119) by the game's
+		// autosave; a save the server can't take (it stopped) is kept on the device and sent again once the server is back.
+		// A new boot in the same folder starts that game with the same currencies, level and restaurant, under the same
+		// player id.
 		[Fact]
-		public void WithoutTheServerTheGameSavesAndStartsFromItsFile()
+		public void TheGameIsSavedToTheServerAndTheNextBootGoesOnWithIt()
 		{
-			Server();
-			Scene();
-			Load();
-			mServer.Dispose();
-			SCUserDetailsManager.Instance.AddToCoinsCount(100, false);
-			SCUserStateManager.Instance.SaveUserStateForPlayer(false, true);
-			Frames(() => SCGameTimeManager.Instance().IsInLocalSave());
-			Assert.True(SCUserStateManager.Instance.IsUserStateSaved());
-			byte[] saved = File.ReadAllBytes(CPathUtilities.GetApplicationDocumentsDirectory() + SCUserStateManager.SC_PROFILE_PATH);
-			Assert.DoesNotContain("profile_data", Encoding.UTF8.GetString(saved));
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				using (IDisposable server = Boot(folder, Level5Game))
+				{
+					Assert.Equal(750, SCUserDetailsManager.Instance.GetCoinsCount());
+					PlayerLoop.RunUntil(() => ServerSave(folder) != null, 3000);
+					Dictionary<string, object> saved = ServerSave(folder);
+					Assert.Equal(750, Convert.ToInt32(((Dictionary<string, object>)saved["u_details"])["coins"]));
 
-			Scene();
-			Load();
-			Assert.True(SCGameTimeManager.Instance().IsInLocalSave());
-			Assert.Equal(1, CookingStations());
-			Assert.Equal(600, SCUserDetailsManager.Instance.GetCoinsCount());
+					server.Dispose();
+					PlayerLoop.RunUntil(() => SCGameTimeManager.Instance().IsInLocalSave(), 3000);
+					Assert.True(SCGameTimeManager.Instance().IsInLocalSave());
+					using (ServerAt(folder))
+					{
+						PlayerLoop.RunUntil(() => !SCGameTimeManager.Instance().IsInLocalSave(), 3000);
+						Assert.True(Convert.ToDouble(ServerSave(folder)["token"]) > Convert.ToDouble(saved["token"]));
+					}
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					Assert.Equal(PlayerPrefs.GetString("game_id") + ".json", Path.GetFileName(Assert.Single(Directory.GetFiles(Path.Combine(folder, "server"), "*.json"))));
+					Assert.False(SCUserStateManager.Instance.IsFreshGamePlay());
+					Assert.Equal(new[] { 750, 15, 5 }, new[] { SCUserDetailsManager.Instance.GetCoinsCount(), SCUserDetailsManager.Instance.GetCashCount(), (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber() });
+					Assert.Single(Stoves());
+				}
+			}, root);
 		}
 
-		// J03: the game's clock runs on the server's time (117 reply); a fetch made while playing that finds the server's
-		// time moved by more than 150 s against the device's clock flags a clock change, one within 150 s clears it.
+		// A start that finds no server (117 fails) plays the game saved on the device and keeps saving it there.
+		[Fact]
+		public void WithoutTheServerTheGameStartsFromItsFile()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					PlayerLoop.RunUntil(() => File.Exists(CPathUtilities.GetApplicationDocumentsDirectory() + SCUserStateManager.SC_PROFILE_PATH), 600);
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				Player.Program.Start(folder).Dispose();
+				PlayerLoop.RunUntil(HudUp, 3000);
+				Assert.True(HudUp());
+				Assert.True(SCGameTimeManager.Instance().IsInLocalSave());
+				Assert.Equal(500, SCUserDetailsManager.Instance.GetCoinsCount());
+				Assert.Single(Stoves());
+			}, root);
+		}
+
+		// The game's clock runs on the server's time (117); a fetch made while playing that finds the server's time moved by
+		// more than 150 s against the device's clock flags a clock change, one within 150 s clears it.
 		[Fact]
 		public void TheGameClockFollowsTheServerAndCatchesAClockChange()
 		{
-			Server();
-			Scene();
-			SCGameTimeManager time = SCGameTimeManager.Instance();
-			double now = CTimeManager.Instance().GetCurrentTime();
-			time.GameTimeRequestDidComplete(Json<Dictionary<string, object>>("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 3600) + "}}"));
-			Assert.InRange(time.GetCurrentTime() - now, 3590, 3610);
-			Assert.False(time.HasTimeDifference());
+			NewProcess(_ =>
+			{
+				using (Boot())
+				{
+					SCGameTimeManager time = SCGameTimeManager.Instance();
+					double now = CTimeManager.Instance().GetCurrentTime();
+					time.GameTimeRequestDidComplete(Json<Dictionary<string, object>>("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 3600) + "}}"));
+					Assert.InRange(time.GetCurrentTime() - now, 3590, 3610);
+					Assert.False(time.HasTimeDifference());
 
-			time.FetchServerTime(false);
-			time.GameTimeRequestDidComplete(Json<Dictionary<string, object>>("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 4000) + "}}"));
-			Assert.True(time.HasTimeDifference());
-			time.GameTimeRequestDidComplete(Json<Dictionary<string, object>>("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 4050) + "}}"));
-			Assert.False(time.HasTimeDifference());
+					time.FetchServerTime(false);
+					time.GameTimeRequestDidComplete(Json<Dictionary<string, object>>("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 4000) + "}}"));
+					Assert.True(time.HasTimeDifference());
+					time.GameTimeRequestDidComplete(Json<Dictionary<string, object>>("{'message_type':117,'message_data':{'status':301,'server_time':" + (now + 4050) + "}}"));
+					Assert.False(time.HasTimeDifference());
+				}
+			});
 		}
 
-		// J02: the asset list of the server's time reply (117) names an archive (here at a file URL) that the player's level
-		// needs now (force_for_lvl 0); the loading screen's critical update downloads it, checks its md5, unpacks it into
-		// the documents and keeps its md5, so the next start (a fresh updater) needs no update.
-		[Fact]
-		public void AnArchiveTheLevelNeedsIsDownloadedUnpackedAndKept()
+		// The profile_data of the game the server holds for the device's player, once the game has saved it (119).
+		static Dictionary<string, object> ServerSave(string inRoot)
 		{
-			Scene();
-			Directory.CreateDirectory(mConfigs);
-			string zip = Path.Combine(mConfigs, "asset_bundle_1.zip");
-			using (ZipArchive archive = ZipFile.Open(zip, ZipArchiveMode.Create))
-			using (StreamWriter entry = new StreamWriter(archive.CreateEntry("assets/bundles/kitchen.txt").Open()))
-			{
-				entry.Write("kitchen");
-			}
-			string md5 = Convert.ToHexString(MD5.HashData(File.ReadAllBytes(zip))).ToLowerInvariant();
-			Dictionary<string, object> reply = Json<Dictionary<string, object>>("{'asset_infs':[{'asset_name':'asset_bundle_1.zip','asset_url':'" + new Uri(zip).AbsoluteUri +
-				"','md5':'" + md5 + "','can_dwnld':true,'force_for_lvl':0,'required_for_lvl':0,'platforms_infs':[{'platform':2}]}]}");
-			Fresh(typeof(SCAssetUpdater), "mAssetUpdater");
-			SCAssetUpdater assets = SCAssetUpdater.Instance();
-			assets.InitFromJSON(reply);
-			Assert.True(assets.IsCriticalUpdateRequiredForCurrentLevel(0));
+			System.Text.Json.Nodes.JsonObject record = new PlayerStore(Path.Combine(inRoot, "server")).Load(PlayerPrefs.GetString("game_id"));
+			if (record == null || (double)record["token"] == 0) return null;
+			string game = Gunzip(Convert.FromBase64String(Uri.UnescapeDataString((string)record["game_data"])));
+			return (Dictionary<string, object>)((Dictionary<string, object>)SCUtilities.Deserialize(game))["profile_data"];
+		}
 
-			CTimeManager.Instance().PerformSelectorOnObjectAfterDelay(() => assets.UpdateAssetsToGameLevel(0, true), assets, 0f);
-			Frames(() => assets.IsCriticalUpdateInProgress());
-			Frames(() => !assets.IsCriticalUpdateInProgress());
-			Assert.Equal("kitchen", File.ReadAllText(CPathUtilities.GetApplicationDocumentsDirectory() + "/assets/bundles/kitchen.txt"));
-			Fresh(typeof(SCAssetUpdater), "mAssetUpdater");
-			SCAssetUpdater.Instance().InitFromJSON(reply);
-			Assert.False(SCAssetUpdater.Instance().IsCriticalUpdateRequiredForCurrentLevel(0));
+		// A config the game can't read, from the server, stops the boot at the loading error; once the server holds it
+		// right, the player's try again loads the game with it.
+		[Fact]
+		public void AConfigTheGameCantReadStopsTheBootUntilTheServerHoldsItRight()
+		{
+			NewProcess(folder =>
+			{
+				Player.Program.Start(folder).Dispose();
+				using (ServerAt(folder, ServerConfigs(folder, "{'lodg_tip_info':5}")))
+				{
+					PlayerLoop.RunUntil(() => GameObject.FindWithTag("LoadingError") != null, 600);
+					LoadingErrorDialog error = UnityEngine.Object.FindObjectOfType<LoadingErrorDialog>();
+					PlayerLoop.Run(100);
+					Assert.False(HudUp());
+
+					ServerConfigs(folder, "{'lodg_tip_info':[{'tip_key':'GEN_TIP_0004','cat':0}]}");
+					Click(error.mTryAgainControl);
+					PlayerLoop.RunUntil(HudUp, 3000);
+					Assert.True(HudUp());
+					Assert.Null(GameObject.FindWithTag("LoadingError"));
+					Assert.Equal(new[] { "GEN_TIP_0004" }, SCLoadingTipConfigManager.Instance().GetLoadingTipListForCategory(0));
+				}
+			}, NewFolder());
+		}
+
+		static string Gunzip(string inFile)
+		{
+			return Gunzip(File.ReadAllBytes(inFile));
+		}
+
+		static string Gunzip(byte[] inBytes)
+		{
+			using (GZipStream zip = new GZipStream(new MemoryStream(inBytes), CompressionMode.Decompress))
+			using (StreamReader reader = new StreamReader(zip, Encoding.UTF8))
+				return reader.ReadToEnd();
 		}
 	}
 }
