@@ -192,6 +192,12 @@ namespace Neuron
                     int tileSetIdHigh = mTileSetIds[highIdx];
                     CTileSet highTileSetFound = mTileSets[tileSetIdHigh];
 
+                    // A gid from the last tile set's first gid on is that set's.
+                    if (gid >= highTileSetFound.GetFirstGrid())
+                    {
+                        tileSetFound = highTileSetFound;
+                    }
+
                     // Steps both ends inward one index per pass and tests each tile set's range
                     // [first gid, first gid + tile count).
                     while (gid > tileSetFound.GetFirstGrid() && gid < highTileSetFound.GetFirstGrid() && highIdx > 0)

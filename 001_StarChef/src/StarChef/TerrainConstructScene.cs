@@ -477,8 +477,6 @@ namespace StarChef
                     SCAudioManager.SC_PLAY_SFX_REPEAT("cinder_block_sledge_hammer_impact_05_48k");
 
 
-                    // Calls the base close directly, skipping this class's override and its
-                    // SceneHandler close.
                     base.CloseDialog();
                 }
                 else
@@ -537,16 +535,5 @@ namespace StarChef
             mBG.gameObject.SetActive(true);
         }
 
-
-        /// <summary>
-        /// Closes through SceneHandler by dialog id so its record of open dialogs is cleared, then
-        /// runs the base close.
-        /// </summary>
-        public override void CloseDialog()
-        {
-            SceneHandler.Instance().CloseDialogScene(22011);
-
-            base.CloseDialog();
-        }
     }
 }
