@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Linq;
 using Neuron;
 using StarChef;
 using UnityEngine;
@@ -9,213 +9,274 @@ using static Tests.Shared;
 
 namespace Tests
 {
-	// The restaurant world: map view and camera (J05), land expansion (J07), special objects, parking lot and traffic (J15).
-	public class WorldTests : IDisposable
+	// The restaurant world from the start: map view and camera (J05), land expansion (J07), special objects, parking lot
+	// and traffic (J15).
+	public class WorldTests
 	{
-		// The objects a test placed leave the map again, so other tests see none of them.
-		public void Dispose()
+		// A touch at a point of the map (the touches' space, as CEventManager hands them on), in the given phases, a frame
+		// after each; UpdateInputEvents hands on one touch at a time.
+		static void Touch(CPoint inPoint, params CTouchPhase[] inPhases)
 		{
-			SCMainScene main = CSceneManager.Instance().CurrentScene() == null ? null : CSceneManager.Instance().CurrentScene().GetComponent<SCMainScene>();
-			if (main != null && main.GetTileMapScene() != null)
+			CEvent touchEvent = CEventManager.Instance().GetTouchEvent();
+			touchEvent.touchCount = 1;
+			foreach (CTouchPhase phase in inPhases)
 			{
-				SCGameObjectManager.Instance.DeleteInstance();
+				List<CTouch> touches = new List<CTouch> { new CTouch { touchPhase = phase, tapCount = 1, currentPoint = inPoint, previousPoint = inPoint } };
+				if (phase == CTouchPhase.CTouchPhaseBegan) CEventManager.Instance().touchesBegan(touches, touchEvent);
+				else if (phase == CTouchPhase.CTouchPhaseMoved) CEventManager.Instance().touchesMoved(touches, touchEvent);
+				else CEventManager.Instance().touchesEnded(touches, touchEvent);
+				PlayerLoop.Run(1);
 			}
 		}
 
-		const int kMapSize = 180;
-
-		// A 180 x 180 map of 64 x 32 tiles: ground (first gid 1), land plots (5: tile 0 is group 3, tile 1 group 4) and
-		// objects (7); the plot layer covers rows 6 to 9, group 3 on columns 0 to 4, group 4 on 5 to 9. The tile-spec
-		// layer marks no region; an object group layer follows the tile layers.
-		static void WriteMap()
+		// A tap on a map object at the middle of its touch rect, then frames. (Shared.Tap hands the game an event of no
+		// touches, so its touch never ends as a tap.)
+		static void TapOn(SCGameObject inObject, int inFrames = 10)
 		{
-			string dir = Path.Combine(TestRun.Root, "world-tests", "Resources");
-			Directory.CreateDirectory(Path.Combine(dir, "assets", "maps"));
-			using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(dir, "assets", "maps", "restaurant_map.bytes"))))
-			{
-				w.Write(1); w.Write(kMapSize); w.Write(kMapSize); w.Write("isometric"); w.Write(64); w.Write(32);
-				w.Write(4);
-				Layer(w, kMapSize, "Objects", "tilelayer", (x, y) => 0u);
-				Layer(w, kMapSize, "LevelUnlocking", "tilelayer", (x, y) => y < 6 || y > 9 || x > 9 ? 0u : (x < 5 ? 5u : 6u));
-				Layer(w, kMapSize, "TileSpec", "tilelayer", (x, y) => 0u);
-				Layer(w, kMapSize, "Spots", "objectgroup", (x, y) => 7u);
-				w.Write(3);
-				TileSet(w, 1, "ground", null);
-				TileSet(w, 5, "plots", new[] { "3", "4" });
-				TileSet(w, 7, "objects", null);
-			}
-			Application.resourcesPath = dir;
+			CRect rect = inObject.GetRenderElementRef().GetTouchRect();
+			Touch(CGeometry.CPointMake(rect.origin.x + rect.size.width / 2, rect.origin.y + rect.size.height / 2), CTouchPhase.CTouchPhaseBegan, CTouchPhase.CTouchPhaseEnded);
+			PlayerLoop.Run(inFrames);
 		}
 
-		// The game's one scene as SCMainScene.BuildUIFromSchema joins it: the tile-map scene first, then the UI scene (here
-		// without its prefab-wired controls), with the cameras, canvas and element prefab the engine holds; then the map
-		// is loaded and each of its layers gets its element in the scene, as the state loader gives them.
-		static SCTileMapScene Scene()
+		// The touch point of a screen point (origin bottom left), with the camera where it is now.
+		static CPoint AtScreen(float inX, float inY)
 		{
-			PlayerLoop.Reset();
-			WriteMap();
-			SCSchemaManager.Instance.mBaseTileMap = null;
-			CGameManagerWrapper.SetScreenSize(CGeometry.CSizeMake(1024, 768));
-			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
-			GameObject canvas = new GameObject("Canvas");
-			canvas.AddComponent<Canvas>();
-			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
-			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", holder =>
+			Vector3 world = CEventManager.Instance().ScreenToWorldPoint(new Vector3(inX, inY, 0));
+			return CGeometry.CPointMake(world.x, world.y);
+		}
+
+		// The touch point inside a tile: its map position taken back through the map element's frame and scale.
+		static CPoint AtTile(int inX, int inY)
+		{
+			CRenderElement map = SCUserInterfaceManager.Instance().GetGameScene().GetComponent<CRenderElement>();
+			CPoint position = SCUserInterfaceManager.Instance().GetGameScene().GetTileMapInfo().PositionForTileCoord(CGeometry.CPointMake(inX, inY));
+			CRect frame = map.GetFrame();
+			CPoint scale = map.GetScaleValue();
+			CSize half = CGeometry.CSizeMake(CSceneManager.Instance().GetVisibleRect().size.width / 2, CSceneManager.Instance().GetVisibleRect().size.height / 2);
+			Vector3 camera = Camera.main.transform.localPosition;
+			return CGeometry.CPointMake((position.x - half.width + frame.origin.x) * scale.x + half.width + camera.x,
+				(position.y - 8 - half.height + frame.origin.y) * scale.y + half.height + camera.y);
+		}
+
+		static bool TableFitsAt(int inX, int inY)
+		{
+			SCTiledGameEntity table = (SCTiledGameEntity)SCGameEntityManager.Instance.GetGameEntity(3101);
+			SCTileRegions region = SCTileRegions.eSCTileDefault;
+			int blocking = -1;
+			return table.IsTileFree(CGeometry.CPointMake(inX, inY), (int)SCGameObjectLayer.eGameObjectLayerObject, (int)SCGameEntityManager.Instance.GetEntityRegion(table.GetEntityType(), (int)table.GetEntitySubType()), ref region, ref blocking);
+		}
+
+		static string Seconds(double inSecondsAgo)
+		{
+			return ((DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds - inSecondsAgo).ToString(System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		// J05: a touch dragged across the restaurant's floor moves the camera, from the drag's first move on, by the drag
+		// and against it; a pinch zooms the map up to the game's closest zoom and back down to its farthest, no further.
+		[Fact]
+		public void DragPansAndPinchZoomsTheMap()
+		{
+			NewProcess(_ =>
 			{
-				GameObject stored = new GameObject("RenderElement");
-				new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
-				holder.m_StoredRenderElement = stored;
+				using (Boot())
+				{
+					PlayerLoop.Run(60);
+					Touch(AtScreen(512, 384), CTouchPhase.CTouchPhaseBegan);
+					Touch(AtScreen(522, 389), CTouchPhase.CTouchPhaseMoved);
+					Vector3 start = Camera.main.transform.localPosition;
+					Touch(AtScreen(562, 409), CTouchPhase.CTouchPhaseMoved);
+					Touch(AtScreen(592, 424), CTouchPhase.CTouchPhaseMoved);
+					Vector3 moved = Camera.main.transform.localPosition - start;
+					Assert.Equal(-70f, moved.x, 1);
+					Assert.Equal(35f, moved.y, 1);
+					Touch(AtScreen(592, 424), CTouchPhase.CTouchPhaseEnded);
+
+					CRenderElement map = SCUserInterfaceManager.Instance().GetGameScene().GetComponent<CRenderElement>();
+					float zoom = map.GetScaleValue().x;
+					CEventManager.Instance().PinchGestureDetected(CGestureState.CGestureStateBegan, AtScreen(512, 384), 1.2f, 0f);
+					Assert.Equal(zoom * 1.2f, map.GetScaleValue().x, 3);
+					for (int i = 0; i < 30; i++) CEventManager.Instance().PinchGestureDetected(CGestureState.CGestureStateChanged, AtScreen(512, 384), 1.2f, 0f);
+					Assert.InRange(map.GetScaleValue().x, SCTileMapScene.kMidZoomValue, SCTileMapScene.kMaxZoomValue);
+					for (int i = 0; i < 60; i++) CEventManager.Instance().PinchGestureDetected(CGestureState.CGestureStateChanged, AtScreen(512, 384), 0.8f, 0f);
+					CEventManager.Instance().PinchGestureDetected(CGestureState.CGestureStateEnded, AtScreen(512, 384), 1f, 0f);
+					Assert.InRange(map.GetScaleValue().x, SCTileMapScene.kMinBaseZoomValue, SCTileMapScene.kMinZoomValue);
+				}
 			});
-
-			SCTileMapScene tileMapScene = MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>();
-			LayerElements(tileMapScene);
-			SCDeviceProfileManager.Instance.SetCanPlaySound(false);
-			SCGameObjectManager.Instance.DeleteInstance();
-			SCObjectLayerManager.Instance.DeleteInstance();
-			SCTerrainUnlockManager.Instance.DeleteInstance();
-			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
-			return tileMapScene;
 		}
 
-		static Dictionary<string, object> Entity(long inId, long inSubType, string inDimension, params KeyValuePair<string, object>[] inMore)
+		// J07: the plot beside the dining room is for sale from the start; a tap on its board offers it at its price,
+		// buying takes the coins and starts the construction, whose dialog shows the time left; finishing at once takes
+		// cash, the construction ends, and a tap on the board opens the plot: its tiles take a table.
+		[Fact]
+		public void PlotIsBoughtBuiltAndOpened()
 		{
-			Dictionary<string, object> entity = new Dictionary<string, object>
+			NewProcess(_ =>
 			{
-				{ "id", inId }, { "sub_type", inSubType }, { "name", "e" + inId }, { "dimension", inDimension },
-				{ "image_infos", new List<object> { new Dictionary<string, object> { { "image_name", "a.png" }, { "image_size", "{64,32}" } }, new Dictionary<string, object> { { "image_name", "b.png" }, { "image_size", "{64,32}" } } } }
-			};
-			foreach (KeyValuePair<string, object> pair in inMore) entity[pair.Key] = pair.Value;
-			return entity;
+				using (Boot())
+				{
+					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10049).Single();
+					Assert.Equal(4, board.GetTerrainGroupID());
+					TapOn(board);
+					TerrainConstructScene offer = Open<TerrainConstructScene>(22011);
+					Assert.Equal("300", offer.mCoinValue.text);
+					Click(offer.mBuyButton);
+					Assert.Equal(200, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateOne, board.GetObjectState());
+					Assert.Null(Open<TerrainConstructScene>(22011));
+
+					TapOn(board);
+					TerrainConstructingScene building = Open<TerrainConstructingScene>(SceneHandler.SceneType.TerrainConstructingScene);
+					Assert.Matches("^(10m|9m)$", building.mTimeRemainingText.text);
+					Assert.Equal("2", building.mInstantConstructText.text);
+					Click(building.mInstantButton);
+					Assert.Equal(8, SCUserDetailsManager.Instance.GetCashCount());
+					Application.targetFrameRate = 30;
+					PlayerLoop.Run(60);
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateTwo, board.GetObjectState());
+
+					Assert.False(TableFitsAt(113, 135));
+					TapOn(board);
+					Assert.True(SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(4));
+					Assert.True(TableFitsAt(113, 135));
+				}
+			});
 		}
 
-		static List<object> Plots()
+		// J07: with fewer coins than the plot costs, buying it opens the out-of-currency dialog and leaves the plot for
+		// sale and the coins as they were.
+		[Fact]
+		public void TooFewCoinsForThePlotOpenOutOfCurrency()
 		{
-			return new List<object>
+			NewProcess(_ =>
 			{
-				new Dictionary<string, object> { { "terrain_plot_sub_id", 3L }, { "unlock_at_level", 5L }, { "construction_time", 600L }, { "construction_cost", 40L }, { "grid", "{{0,6},{4,9}}" } },
-				new Dictionary<string, object> { { "terrain_plot_sub_id", 4L }, { "unlock_at_level", 12L }, { "unlock_at_star_rating", 3L }, { "threshold_limit", 15L }, { "grid", "{{5,6},{9,9}}" } }
-			};
+				using (Boot(null, "{'u_details':{'level':1,'coins':100,'cash':10},'objects':[]}"))
+				{
+					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10049).Single();
+					TapOn(board);
+					Click(Open<TerrainConstructScene>(22011).mBuyButton);
+					Assert.NotNull(Open<OutOfCurrencyDialog>(28001));
+					Assert.Equal(100, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateZero, board.GetObjectState());
+				}
+			});
 		}
 
-		// J05: jumping to an area pans the camera, tick by tick as the game's delegate drives it, until the tile is in
-		// the middle of the view; the pan's end selector then runs once.
+		// J07: a tap on the ground of a plot that a later level unlocks shows that plot's info.
 		[Fact]
-		public void MovingToATileCentresItInTheView()
+		public void LockedPlotShowsItsInfo()
 		{
-			SCTileMapScene scene = Scene();
-			int ended = 0;
-			scene.MoveToPoint(CGeometry.CPointMake(2, 6), inObj => ended++, false);
-			for (int i = 0; i < 200 && scene.NeedsUpdatePaning(); i++)
+			NewProcess(_ =>
 			{
-				scene.UpdatePaning(1f / 30f);
-			}
-
-			// The map's frame origin follows the camera; the tile's map position plus that origin is the view's centre.
-			CPoint origin = scene.GetComponent<CRenderElement>().GetFrame().origin;
-			CPoint tile = scene.GetTileMapInfo().PositionForTileCoord(CGeometry.CPointMake(2, 6));
-			Assert.Equal(512f, origin.x + tile.x, 2);
-			Assert.Equal(384f, origin.y + tile.y, 2);
-			Assert.False(scene.NeedsUpdatePaning());
-			Assert.Equal(1, ended);
+				using (Boot())
+				{
+					PlayerLoop.Run(60);
+					Touch(AtTile(107, 129), CTouchPhase.CTouchPhaseBegan, CTouchPhase.CTouchPhaseEnded);
+					PlayerLoop.Run(10);
+					TerrainItemInfoScene info = Open<TerrainItemInfoScene>(22001);
+					Assert.Equal(CLocalizationManager.Instance().GetLocalizedStringForKey("PLOT_REST_02"), info.mHeader.text);
+					Assert.False(info.mBuyButton.gameObject.activeSelf);
+				}
+			});
 		}
 
-		// J05: wheel and pinch steps zoom within the scene's range; a step that would leave it is dropped.
+		// J15: the new player's fountain starts earning at once; a tap shows how long its reward takes and how much of
+		// it has come.
 		[Fact]
-		public void ZoomStepsStayWithinTheZoomRange()
+		public void SpecialDecorShowsItsEarning()
 		{
-			SCTileMapScene scene = Scene();
-			CRenderElement map = scene.GetComponent<CRenderElement>();
-			Assert.Equal(SCTileMapScene.kMinZoomValue, map.GetScaleValue().x, 3);
-
-			scene.PinchGestureDetected(CGestureState.CGestureStateBegan, CGeometry.CPointMake(512, 384), 1.5f, 0f);
-			Assert.Equal(0.66f, map.GetScaleValue().x, 3);
-			scene.PinchGestureDetected(CGestureState.CGestureStateChanged, CGeometry.CPointMake(512, 384), 2f, 0f);
-			Assert.Equal(0.66f, map.GetScaleValue().x, 3);
-
-			for (int i = 0; i < 40; i++) scene.ScrollWheelRotated(1f);
-			Assert.InRange(map.GetScaleValue().x, SCTileMapScene.kMidZoomValue, SCTileMapScene.kMaxZoomValue);
-			for (int i = 0; i < 80; i++) scene.ScrollWheelRotated(-1f);
-			Assert.InRange(map.GetScaleValue().x, SCTileMapScene.kMinBaseZoomValue, SCTileMapScene.kMinZoomValue);
-		}
-
-		// J05: the map file keeps its tile layers only; gids find their tile set (flip bit ignored) and tile properties;
-		// tiles and map positions convert both ways.
-		[Fact]
-		public void MapFileKeepsTileLayersAndFindsTileSets()
-		{
-			WriteMap();
-			SCSchemaManager.Instance.mBaseTileMap = null;
-			CTileMap map = SCSchemaManager.Instance.GetBaseTileMap();
-
-			Assert.Equal(new List<string> { "Objects", "LevelUnlocking", "TileSpec" }, map.GetLayerNames());
-			Assert.Equal(kMapSize * 32 / 6, map.GetTileObjectHeight());
-			Assert.Equal("plots", map.GetTileSetForGID(6u).GetTileSetName());
-			Assert.Equal("plots", map.GetTileSetForGID(6u | 0x80000000u).GetTileSetName());
-			Assert.Null(map.GetTileSetForGID(0u));
-			Dictionary<string, string> properties = null;
-			Assert.True(map.GetTilePropertiesForTileCoord(CGeometry.CPointMake(7, 7), "LevelUnlocking", ref properties));
-			Assert.Equal("4", properties["terrainGroupID"]);
-			Assert.False(map.GetTilePropertiesForTileCoord(CGeometry.CPointMake(7, 2), "LevelUnlocking", ref properties));
-			foreach (CPoint tile in new[] { CGeometry.CPointMake(0, 0), CGeometry.CPointMake(179, 0), CGeometry.CPointMake(3, 8) })
+			NewProcess(_ =>
 			{
-				Assert.Equal(tile, map.TileCoordForPosition(map.PositionForTileCoord(tile)));
-			}
+				using (Boot())
+				{
+					SCSpecialDecorativeObject fountain = (SCSpecialDecorativeObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(3200).Single();
+					PlayerLoop.Run(60);
+					Assert.Equal((int)SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateGenerating, fountain.GetSpecialDecorativeGenerationState());
+					TapOn(fountain);
+					SplDecorativeStatusScene status = Open<SplDecorativeStatusScene>(15073);
+					Assert.Matches("^(1h|59m 5.s)$", status.m_Tags.m_TimeRemainingText.text);
+					Assert.Equal("0/5", status.m_Tags.m_CurrencyText.text);
+				}
+			});
 		}
 
-		// J07: at the plot's level a sale board stands in the middle of the plot; buying it starts the construction
-		// timer, which is saved, and the instant finish brings the elapsed time to the full construction time.
+		// J15: a fountain whose reward is ready is collected with a tap; after its last collection before renewal a tap
+		// asks for the renewal, which takes its coins and starts it earning again.
 		[Fact]
-		public void PlotOnSaleIsBoughtAndBuilt()
+		public void SpecialDecorIsCollectedAndRenewed()
 		{
-			SCTileMapScene scene = Scene();
-			SCGameEntityManager.Instance.InitFromJSON(new List<object> { Entity(10049, 8, "{1,1}") });
-			SCTerrainPlotConfigManager.Instance().InitFromJSON(Plots());
-			SCTerrainUnlockManager unlock = SCTerrainUnlockManager.Instance;
-			SCUserDetailsManager.Instance.SetCurrentLevelNumber(5);
-
-			scene.ShowTerrainForSale();
-			List<SCGameObject> boards = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, 8, false);
-			Assert.Single(boards);
-			SCGameObject board = boards[0];
-			Assert.Equal(3, board.GetTerrainGroupID());
-			Assert.Equal(CGeometry.CPointMake(2, 7), board.GetTilePosition());
-			Assert.Equal(SCGameObjectStates.eSCGameObjectStateZero, board.GetObjectState());
-
-			unlock.BeginTerrainUnlocking(board.GetObjectID());
-			board.SetObjectStateStartTime(board.GetObjectStateStartTime() - 300);
-			unlock.UpdateTerrainToUnlock();
-			Assert.Equal(SCGameObjectStates.eSCGameObjectStateOne, board.GetObjectState());
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			unlock.SaveTerrainUnlockInfoToJSONWriter(saved, true, 1.0);
-			Assert.Equal(new[] { (int)board.GetObjectID() }, ((Dictionary<string, object>)saved["terrain_unlock"])["under_construction"]);
-
-			unlock.ConstructTerrainInstantly((int)board.GetObjectID());
-			Assert.Equal(600, SCGameTimeManager.Instance().GetCurrentTime() - board.GetObjectStateStartTime(), 0);
+			NewProcess(_ =>
+			{
+				using (Boot(null, "{'completed_tuts':[10,211,213],'u_details':{'level':1,'coins':500,'cash':10},'objects':[{'o_id':20005,'entity_id':3200,'o_position':[110,135],'spl_dec_gen_stat':3,'spl_dec_gen_cnt':1}]}"))
+				{
+					SCSpecialDecorativeObject fountain = (SCSpecialDecorativeObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(3200).Single();
+					TapOn(fountain);
+					Assert.Equal((int)SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateBuy, fountain.GetSpecialDecorativeGenerationState());
+					TapOn(fountain);
+					SplDecorativeRenewDialog renew = Open<SplDecorativeRenewDialog>(15074);
+					Assert.Equal("50", renew.mRenewValueText.text);
+					Click(renew.mInstantButton);
+					Assert.Equal(450, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal((int)SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateGenerating, fountain.GetSpecialDecorativeGenerationState());
+					Assert.Null(Open<SplDecorativeRenewDialog>(15074));
+				}
+			});
 		}
 
-		// J07: an unlocked plot opens its land, and the unlocked groups are saved and loaded.
+		// J15: the parking lot, full after an hour away, is collected in its dialog for cash; past its cash limit it gets
+		// dirty, and a tap on its board offers the cleaning, which takes its coins and starts the maintenance; a tap on
+		// the maintenance board shows the time left, and finishing at once for cash opens the lot again.
 		[Fact]
-		public void UnlockedPlotOpensItsLandAndIsSaved()
+		public void ParkingLotIsCollectedCleanedAndMaintained()
 		{
-			Scene();
-			SCTerrainUnlockManager unlock = SCTerrainUnlockManager.Instance;
-			CPoint plotTile = CGeometry.CPointMake(2, 7);
+			NewProcess(_ =>
+			{
+				string save = "{'completed_tuts':[10,211,213],'u_details':{'level':1,'coins':500,'cash':10,'prk_lot_inf':{'csh':30}},'terrain_unlock':{'unlocked_terrain':[0,18]},'objects':["
+					+ "{'o_id':20006,'entity_id':11004,'o_position':[87,158],'o_state':1,'t_group_id':18,'cur_slot_level':1,'cur_workin_state':1,'col_start_time':" + Seconds(3600) + ",'last_col_time':" + Seconds(3600) + "}]}";
+				using (Boot(null, save))
+				{
+					SCUserParkingLotInfo lot = SCUserDetailsManager.Instance.GetParkingLotInfo();
+					TapOn(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(11004).Single());
+					SpecialObjectUIScene parking = Open<SpecialObjectUIScene>(SceneHandler.SceneType.SpecialObjectUIScene);
+					Assert.Equal("20/20", parking.m_SuppyFillCountText.text);
+					Click(parking.m_CollectBtn);
+					Assert.Equal(30, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal((int)SCParkingLotState.eSCParkingLotStateDirty, lot.GetState());
+					Click(parking.m_CloseBtn);
 
-			Assert.False(unlock.IsTileCoordUnlocked(plotTile));
-			Assert.True(unlock.IsTileCoordUnlocked(CGeometry.CPointMake(2, 2)));
-			unlock.AddUnlockedTerrainGroupID(3);
-			Assert.True(unlock.IsTileCoordUnlocked(plotTile));
+					TapOn(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171).Single(), 60);
+					ParkingLotDirtyDialog dirty = Open<ParkingLotDirtyDialog>(40001);
+					Assert.Equal("100", dirty.m_PopupCoinAmountText.text);
+					Click(dirty.m_PopupButton);
+					Assert.Equal(400, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal((int)SCParkingLotState.eSCParkingLotStateMaintenance, lot.GetState());
 
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			unlock.SaveTerrainUnlockInfoToJSONWriter(saved, true, 1.0);
-			unlock.DeleteInstance();
-			List<object> groups = new List<object>();
-			foreach (int group in (int[])((Dictionary<string, object>)saved["terrain_unlock"])["unlocked_terrain"]) groups.Add((long)group);
-			unlock.LoadSavedTerrainUnlockInfo(new Dictionary<string, object> { { "terrain_unlock", new Dictionary<string, object> { { "unlocked_terrain", groups } } } });
-			Assert.True(unlock.IsTileCoordUnlocked(plotTile));
-			Assert.False(unlock.IsTileCoordUnlocked(CGeometry.CPointMake(7, 7)));
-			Assert.Equal(4, unlock.GetTerrainGroupID(CGeometry.CPointMake(7, 7)));
+					TapOn(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172).Single(), 60);
+					ParkingLotMaintenanceDialog maintenance = Open<ParkingLotMaintenanceDialog>(40002);
+					Assert.Equal("59m", maintenance.m_TimeRemainingText.text);
+					Assert.Equal("5", maintenance.m_InstantText.text);
+					Click(maintenance.m_InstantButton);
+					Assert.Equal(25, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal((int)SCParkingLotState.eSCParkingLotStateActive, lot.GetState());
+				}
+			});
+		}
+
+		// J15: a car drives in from the road and parks in the new player's lot.
+		[Fact]
+		public void CarDrivesInAndParks()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot())
+				{
+					PlayerLoop.Run(300);
+					SCVehicle car = (SCVehicle)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(13200).Single();
+					Assert.True(car.IsParkOn());
+					Assert.Equal(CGeometry.CPointMake(83, 170), car.GetTilePosition());
+					SCParkingLotObject parking = (SCParkingLotObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(11004).Single();
+					Assert.Equal((int)car.GetObjectID(), parking.GetParkingSlot(0).GetVehicleID());
+				}
+			});
 		}
 
 		// J07: a star requirement takes precedence over the level; the threshold level falls back to the unlock level
@@ -224,7 +285,11 @@ namespace Tests
 		public void PlotRulesPickSaleLevelThresholdAndArea()
 		{
 			SCTerrainPlotConfigManager plots = SCTerrainPlotConfigManager.Instance();
-			plots.InitFromJSON(Plots());
+			plots.InitFromJSON(new List<object>
+			{
+				new Dictionary<string, object> { { "terrain_plot_sub_id", 3L }, { "unlock_at_level", 5L }, { "construction_time", 600L }, { "construction_cost", 40L }, { "grid", "{{0,6},{4,9}}" } },
+				new Dictionary<string, object> { { "terrain_plot_sub_id", 4L }, { "unlock_at_level", 12L }, { "unlock_at_star_rating", 3L }, { "threshold_limit", 15L }, { "grid", "{{5,6},{9,9}}" } }
+			});
 
 			Assert.Empty(plots.GetTerrainPlotToUnlockForCurrentState(12, 0));
 			Assert.Equal(new List<int> { 4 }, plots.GetTerrainPlotToUnlockForCurrentState(1, 3));
@@ -239,112 +304,6 @@ namespace Tests
 
 			Assert.Equal(SCGameObjectLayer.eGameObjectLayerObject, SCGameEntityManager.Instance.GetEntityLayer(SCGameEntityTypes.eSCGameEntityTypeTerrain, (int)SCTerrainSubTypes.eSCTerrainTypeConstructionFenceDecorative));
 			Assert.Equal(SCGameObjectLayer.eGameObjectLayerBase, SCGameEntityManager.Instance.GetEntityLayer(SCGameEntityTypes.eSCGameEntityTypeTerrain, (int)SCTerrainSubTypes.eSCTerrainTypePatch));
-		}
-
-		// J07: a construction fence of the plot is put in the map's object layer.
-		[Fact]
-		public void ConstructionFenceStandsInTheObjectLayer()
-		{
-			SCTileMapScene scene = Scene();
-			SCGameEntityManager.Instance.InitFromJSON(new List<object> { Entity(10200, 29, "{1,1}") });
-			SCGameObject fence = SCGameObjectManager.Instance.GetNewTiledGameObject(CGeometry.CPointMake(1, 6), SCGameEntityTypes.eSCGameEntityTypeTerrain, 10200, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
-
-			Assert.Same(scene.GetTileMapInfo().GetTileMapLayerRenderElement("Objects"), fence.GetRenderElementRef().GetParentElement());
-		}
-
-		// J15: a stage fills with its reward at the rate of its slot level (build time less the slot's reduction) and
-		// stops at the slot's limit.
-		[Fact]
-		public void StageFillsAtItsSlotRateUpToTheLimit()
-		{
-			Scene();
-			Dictionary<string, object> slot = new Dictionary<string, object> { { "initial_capacity", 1L }, { "max_limit", 80L }, { "time_reduction_percent", 20L } };
-			SCGameEntityManager.Instance.InitFromJSON(new List<object>
-			{
-				Entity(11020, (long)SCSpecialSubTypes.eSCSpecialTypeStage, "{2,2}", new KeyValuePair<string, object>("build_time", 100L), new KeyValuePair<string, object>("xp_gained", 50L), new KeyValuePair<string, object>("slot_info", new List<object> { slot }))
-			});
-			SCSpecialObject stage = (SCSpecialObject)SCGameObjectManager.Instance.GetNewTiledGameObject(CGeometry.CPointMake(2, 2), SCGameEntityTypes.eSCGameEntityTypeSpecial, 11020, 0, SCGameObjectStates.eSCGameObjectStateOne, false);
-			stage.SetObjectState(SCGameObjectStates.eSCGameObjectStateOne);
-			stage.SetCurrentSlotLevel(1);
-			stage.Update(0.1f);
-			Assert.Equal(SCSpecialObjectStates.eSCSpecialObjectStateStarted, stage.GetCurrentWorkingState());
-
-			double now = SCGameTimeManager.Instance().GetCurrentTime();
-			stage.SetCollectionStartTime(now - 40);
-			stage.SetLastCollectedTime(now - 40);
-			stage.Update(0.1f);
-			Assert.Equal(40, stage.GetCollectedValueCount());
-			Assert.Equal(SCSpecialObjectStates.eSCSpecialObjectStateHalfDone, stage.GetCurrentWorkingState());
-
-			stage.SetCollectionStartTime(now - 540);
-			stage.SetLastCollectedTime(now - 500);
-			stage.Update(0.1f);
-			Assert.Equal(80, stage.GetCollectedValueCount());
-			Assert.Equal(SCSpecialObjectStates.eSCSpecialObjectStateComplete, stage.GetCurrentWorkingState());
-		}
-
-		// J15: a parking lot whose maintenance time has run out opens again on the next update.
-		[Fact]
-		public void ParkingLotMaintenanceEndsWhenItsTimeIsOver()
-		{
-			Scene();
-			SCGameVariablesConfigManager.Instance().InitFromJSON(new Dictionary<string, object> { { "should_enable_parking_lot_maintenance", true } });
-			SCUserParkingLotInfo lot = SCUserDetailsManager.Instance.GetParkingLotInfo();
-			lot.LoadFromJson(new Dictionary<string, object> { { "s", 2L }, { "m_dur", 60L }, { "m_t", SCGameTimeManager.Instance().GetCurrentTime() - 30 } });
-
-			SCParkingLotManager.Instance.Update(1f);
-			Assert.Equal((int)SCParkingLotState.eSCParkingLotStateMaintenance, lot.GetState());
-			Assert.InRange(lot.GetRemainingMaintenanceTime(), 29, 31);
-			lot.SetMaintenanceStartTime(SCGameTimeManager.Instance().GetCurrentTime() - 61);
-			SCParkingLotManager.Instance.Update(1f);
-			Assert.Equal((int)SCParkingLotState.eSCParkingLotStateActive, lot.GetState());
-		}
-
-		// J15: a dirty lot shows one board of its own, reused on the next load beside a board it did not place, and
-		// removes only its own once it is clean.
-		[Fact]
-		public void DirtyParkingLotKeepsOneBoardOfItsOwn()
-		{
-			Scene();
-			SCGameEntityManager.Instance.InitFromJSON(new List<object> { Entity(10171, 5, "{1,1}") });
-			SCGameVariablesConfigManager.Instance().InitFromJSON(new Dictionary<string, object>());
-			SCUserDetailsManager.Instance.GetParkingLotInfo().LoadFromJson(new Dictionary<string, object> { { "s", 1L } });
-			SCGameObjectManager.Instance.GetNewTiledGameObject(CGeometry.CPointMake(75, 170), SCGameEntityTypes.eSCGameEntityTypeTerrain, 10171, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
-
-			SCParkingLotManager.Instance.Setup();
-			SCParkingLotManager.Instance.Setup();
-			List<SCGameObject> boards = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171);
-			Assert.Equal(2, boards.Count);
-			Assert.Single(boards.FindAll(inBoard => inBoard.ContainsUncleanDishes()));
-
-			SCParkingLotManager.Instance.SetParkingLotState((int)SCParkingLotState.eSCParkingLotStateActive);
-			Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
-		}
-
-		// J15: a car's route joins the lot entry's path to the slot's path that starts where it ends, walked tile by tile.
-		[Fact]
-		public void CarRouteRunsFromTheLotEntryToTheSlot()
-		{
-			SCTrafficDetailsConfigManager.Instance.InitFromJSON(new Dictionary<string, object>
-			{
-				{ "region_details", new List<object>
-					{
-						new Dictionary<string, object> { { "region_number", 40L }, { "max_traffic", 2L }, { "paths", new List<object> { new List<object> { "{0,0}", "{0,3}" } } } },
-						new Dictionary<string, object> { { "region_number", 41L }, { "paths", new List<object> { new List<object> { "{0,3}", "{2,3}" }, new List<object> { "{5,5}", "{6,5}" } } } }
-					}
-				}
-			});
-
-			List<List<CPoint>> routes = SCTrafficManager.Instance.GetCombinedPaths(40, 41);
-			Assert.Single(routes);
-			List<CPoint> tiles = SCTrafficManager.Instance.GetActualPathToTravel(routes[0]);
-			Assert.Equal(CGeometry.CPointMake(2, 3), tiles[tiles.Count - 1]);
-			for (int i = 1; i < tiles.Count; i++)
-			{
-				Assert.InRange(Math.Abs(tiles[i].x - tiles[i - 1].x) + Math.Abs(tiles[i].y - tiles[i - 1].y), 1, 2);
-			}
-			Assert.Empty(SCTrafficManager.Instance.GetCombinedPaths(41, 40));
-			Assert.Empty(SCTrafficManager.Instance.GetCombinedPaths(40, 99));
 		}
 
 		// J15: traffic is counted per region as objects start and end their paths, and never drops below zero.
