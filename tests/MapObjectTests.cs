@@ -1,352 +1,300 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Tests.Shared;
 
 namespace Tests
 {
-	// Placing and redesigning objects on the restaurant grid (SCGameObjectManager, SCObjectLayerManager) and the
-	// message bus that the staff's state machines use (SCMessageDispatcher).
-	public class MapObjectTests : IDisposable
+	// Placing and redesigning the restaurant from the start (the HUD's redesign button, touches on the map, the redesign
+	// controls) and the message bus that the staff's state machines run on (SCMessageDispatcher).
+	public class MapObjectTests
 	{
-		// The objects a test placed leave the map again, so other tests see none of them.
-		public void Dispose()
+		// A returning player past the first tutorials (the name board's among them) at the level that lets tables move
+		// (above 3): the new player's stove, chef, table, chairs and name board, a plant by the table and a tile of a
+		// second floor style.
+		const string Game = "{'completed_tuts':[60,211,213,1002],'u_details':{'level':4,'coins':500,'cash':10,'goodies':20},'objects':[" +
+			"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
+			"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
+			"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
+			"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}," +
+			"{'o_id':20005,'entity_id':10086,'o_position':[84,137]}," +
+			"{'o_id':20006,'entity_id':3150,'o_position':[109,137]}," +
+			"{'o_id':20007,'entity_id':3151,'o_position':[110,135],'base_pattern_id':3001,'special_pattern_id':3151}]}";
+
+		static SCGameObject Object(uint inId)
 		{
-			SCMainScene main = CSceneManager.Instance().CurrentScene() == null ? null : CSceneManager.Instance().CurrentScene().GetComponent<SCMainScene>();
-			if (main != null && main.GetTileMapScene() != null)
-			{
-				SCGameObjectManager.Instance.DeleteInstance();
-			}
+			return SCGameObjectManager.Instance.GetGameObjectFromId(inId);
 		}
 
-		const int kMapSize = 160;
-
-		// A small map in the game's binary tile-map form: the layers the game draws and reads, TileSpec regions of
-		// wall (12, x < 90), kitchen (0, y < 100) and restaurant (1) tiles, and one locked tile (terrain group 7) at (140, 140).
-		static byte[] MapBytes()
+		static int ObjectAt(int inX, int inY)
 		{
-			MemoryStream stream = new MemoryStream();
-			BinaryWriter w = new BinaryWriter(stream);
-			w.Write(1); w.Write(kMapSize); w.Write(kMapSize); w.Write("isometric"); w.Write(64); w.Write(32);
-			string[] layers = { "GroundBase", "Ground", "ObjectBase", "Objects", "TileSpec", "LevelUnlocking" };
-			w.Write(layers.Length);
-			foreach (string layer in layers)
-			{
-				w.Write(layer); w.Write("tilelayer"); w.Write(kMapSize); w.Write(kMapSize); w.Write(0); w.Write(0); w.Write(1.0); w.Write(layer != "TileSpec" && layer != "LevelUnlocking");
-				List<KeyValuePair<int, uint>> tiles = new List<KeyValuePair<int, uint>>();
-				for (int x = 0; x < kMapSize && layer == "TileSpec"; x++)
-				{
-					for (int y = 0; y < kMapSize; y++)
-					{
-						uint region = x < 90 ? 12u : (y < 100 ? 0u : 1u);
-						tiles.Add(new KeyValuePair<int, uint>(y * kMapSize + x, region + 2u));
-					}
-				}
-				if (layer == "LevelUnlocking")
-				{
-					tiles.Add(new KeyValuePair<int, uint>(140 * kMapSize + 140, 42u));
-				}
-				w.Write(tiles.Count);
-				foreach (KeyValuePair<int, uint> tile in tiles)
-				{
-					w.Write(tile.Key); w.Write(tile.Value);
-				}
-			}
-			// Tile sets: the region set sits between two others, as the map's gid search expects.
-			object[][] sets = { new object[] { 1, 64, "first" }, new object[] { 2, 64 * 40, "spec" }, new object[] { 42, 64, "unlock" }, new object[] { 43, 64, "last" } };
-			w.Write(sets.Length);
-			foreach (object[] set in sets)
-			{
-				w.Write((int)set[0]); w.Write((string)set[2] + ".png"); w.Write((int)set[1]); w.Write(32); w.Write(0); w.Write((string)set[2]); w.Write(0); w.Write(64); w.Write(32); w.Write(0);
-				bool unlock = (string)set[2] == "unlock";
-				w.Write(unlock ? 1 : 0);
-				if (unlock)
-				{
-					w.Write("0"); w.Write(1); w.Write("terrainGroupID"); w.Write("7");
-				}
-			}
-			w.Flush();
-			return stream.ToArray();
+			return SCObjectLayerManager.Instance.GetObjectIdForCoordinate(CGeometry.CPointMake(inX, inY), SCGameObjectLayer.eGameObjectLayerObject, (uint)SCGameObjectRegion.eGameObjectRegionAll);
 		}
 
-		static Dictionary<string, object> Entity(int inId, int inSubType, string inDimension, params int[] inRegions)
+		static UserInterfaceScene Hud()
 		{
-			List<object> regions = new List<object>();
-			foreach (int region in inRegions)
-			{
-				regions.Add((long)region);
-			}
-			return new Dictionary<string, object> { { "id", (long)inId }, { "sub_type", (long)inSubType }, { "name", "item" + inId }, { "dimension", inDimension }, { "placement_regions", regions }, { "can_rearrange", true }, { "can_rotate", true }, { "storable", true } };
+			return SceneHandler.Instance().mUserInterfaceScene;
 		}
 
-		// The game's scene as SCStarChefDelegate builds it, the tile map as SCTileMapScene loads it, and the layer
-		// elements as SCUserStateManager maps them; then the managers reset on it.
-		static SCTileMapScene Scene()
+		// The touch point of a tile's position on the map (CRenderElement.GetTransformedPoint reversed).
+		static CPoint TouchPointOfTile(CPoint inTile)
 		{
-			PlayerLoop.Reset();
-			CSceneManager.DeleteInstance();
-			string dir = Path.Combine(Path.GetTempPath(), "mapobjects-" + Guid.NewGuid().ToString("N"), "Resources");
-			Directory.CreateDirectory(Path.Combine(dir, "assets", "maps"));
-			File.WriteAllBytes(Path.Combine(dir, "assets", "maps", "restaurant_map.bytes"), MapBytes());
-			string resources = Application.resourcesPath;
-			Application.resourcesPath = dir;
-			SCSchemaManager.Instance.mBaseTileMap = null;
-			CTileMap map = SCSchemaManager.Instance.GetBaseTileMap();
-			Application.resourcesPath = resources;
-			Directory.Delete(Path.GetDirectoryName(dir), true);
-
-			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-			// The element templates that the inspector gives the animation holder.
-			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", animations =>
-			{
-				animations.m_StoredRenderElement = Template<CRenderElement>();
-				animations.m_StoredControlElement = Template<CControlElement>();
-				// The interface's base layout, whose size it scales by (a phone, as the delegate sets on one).
-				SCSchemaManager.SetSchemaType(SCSchemaType.eSCSchemaTypeIPhone);
-				GameObject layout = Template<CRenderElement>();
-				layout.transform.GetChild(0).GetComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768));
-				animations.m_SchemaiPhoneUIPrefabList.Add(layout);
-				animations.m_SchemaiPhoneUIPrefabNames.Add("main_ui/main_menu");
-			});
-			// The character loader with the character prefab list that the inspector gives it.
-			Player.Program.SceneObject<SCUnityCharacterLoader>("CharacterLoader", loader => loader.mCharactersGO = new List<GameObject> { new GameObject("m_slim_cook") });
-			// The interface half: the scene handler with its interface scene, as the prefab wires them.
-			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
-			GameObject handlerObject = new GameObject("SceneHandler");
-			handlerObject.SetActive(false);
-			handlerObject.AddComponent<Canvas>();
-			UserInterfaceScene interfaceScene = new GameObject("UserInterfaceScene").AddComponent<UserInterfaceScene>();
-			interfaceScene.mRedesignControlElement = new GameObject("RedesignControl").AddComponent<RectTransform>().gameObject;
-			handlerObject.AddComponent<SceneHandler>().mUserInterfaceScene = interfaceScene;
-			handlerObject.SetActive(true);
-			// The tile-map half of SCMainScene.BuildUIFromSchema; its interface half needs the prefabs.
-			SCTileMapScene scene = MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>();
-			map.ClearLayerMapToRenderElement();
-			LayerElements(scene);
-
-			SCGameEntityManager.Instance.InitFromJSON(new List<object>
-			{
-				Entity(1004, 1, "{2,2}", 0), Entity(3002, 2, "{1,1}", 12), Entity(3008, 8, "{1,1}", 1), Entity(3009, 9, "{1,1}", 12),
-				Entity(4001, 1, "{2,2}", 1), Entity(6009, 1, "{1,1}", 0), Entity(6010, 2, "{1,1}", 0)
-			});
-			SCObjectLayerManager.Instance.DeleteInstance();
-			SCTerrainUnlockManager.Instance.DeleteInstance();
-			SCGameObjectManager.Instance.DeleteInstance();
-			SCLineCookManager.Instance.DeleteInstance();
-			SCGameStateManager.Instance.DeleteInstance();
-			// The queue's own reset clears the waiting messages; one empty dispatch moves the fresh ones over to clear them too.
-			SCMessageDispatcher.Instance().SetCanDispatchMessage(true);
-			SCMessageDispatcher.Instance().ClearMessageDispatcherQueue();
-			SCMessageDispatcher.Instance().DispatchDelayedMessages(0f);
-			SCMessageDispatcher.Instance().ClearMessageDispatcherQueue();
-			return scene;
-		}
-
-		[Fact]
-		public void StockedItemIsPlacedAndRearranged()
-		{
-			SCTileMapScene scene = Scene();
-			SCGameObjectManager manager = SCGameObjectManager.Instance;
-			SCGameStateManager.Instance.AddToStock(3008, 1);
-
-			// Placing from the store: the item appears in the area as SCTileMapScene.SceneMoveDone puts it there, and the
-			// player confirms.
-			scene.ChangeTMModeForAddNew(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3008);
-			SCGameObject plant = manager.GetNewTiledGameObject(CGeometry.CPointMake(112, 120), SCGameEntityTypes.eSCGameEntityTypeDecorative, 3008);
-			manager.SetRedesignStateForObject(plant);
-			manager.SetCurrentSelectedGameObject(plant);
-			manager.SetCurrentGameState(SCGameObjectManagerStates.NewObject, SCGameObjectManagerNewObjectType.Rearrange);
-			Assert.True(scene.ConfirmPlaceObject(out SCGameEntityTypes type, out uint entityId, out uint objectId));
-			Assert.Equal(3008u, entityId);
-			Assert.Equal(0, SCGameStateManager.Instance.GetCountInStock(3008));
-			Assert.Equal((int)objectId, SCObjectLayerManager.Instance.GetObjectIdForCoordinate(plant.GetTilePosition(), SCGameObjectLayer.eGameObjectLayerObject, (uint)SCGameObjectRegion.eGameObjectRegionAll));
-
-			// Redesign: a tap selects it and the flip button turns it.
-			scene.StartReordering();
-			manager.SetCurrentSelectedGameObject(manager.SelectAndGetObjectWithID(objectId));
-			scene.FlipGameObject();
-			Assert.True(plant.GetIsObjectFlipped());
-		}
-
-		[Fact]
-		public void TakenTilesAndLockedLandRefuseItems()
-		{
-			Scene();
-			SCGameObjectManager manager = SCGameObjectManager.Instance;
-			Place(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004, 100, 95);
-			Assert.False(manager.PlaceGameObject(manager.GetNewTiledGameObject(CGeometry.CPointMake(101, 95), SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004), true));
-			Assert.False(manager.PlaceGameObject(manager.GetNewTiledGameObject(CGeometry.CPointMake(100, 110), SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004), true));
-
-			SCGameObject plant = manager.GetNewTiledGameObject(CGeometry.CPointMake(140, 140), SCGameEntityTypes.eSCGameEntityTypeDecorative, 3008);
-			Assert.False(manager.PlaceGameObject(plant, true));
-			SCTerrainUnlockManager.Instance.AddUnlockedTerrainGroupID(7);
-			Assert.True(manager.PlaceGameObject(plant, true));
-		}
-
-		[Fact]
-		public void WallDecorHangsOnWallsOnePerRegion()
-		{
-			Scene();
-			for (int x = 84; x <= 85; x++)
-			{
-				for (int y = 99; y <= 100; y++)
-				{
-					Place(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3002, x, y);
-				}
-			}
-			SCGameObjectManager manager = SCGameObjectManager.Instance;
-			Assert.True(manager.GetIsWallExistAtCoordinate(CGeometry.CPointMake(85, 100)));
-			Assert.False(manager.GetIsWallExistAtCoordinate(CGeometry.CPointMake(86, 100)));
-
-			SCGameObject top = manager.GetNewTiledGameObject(CGeometry.CPointMake(85, 100), SCGameEntityTypes.eSCGameEntityTypeDecorative, 3009);
-			Assert.True(manager.PlaceGameObject(top, true));
-			SCGameObject secondTop = manager.GetNewTiledGameObject(CGeometry.CPointMake(85, 100), SCGameEntityTypes.eSCGameEntityTypeDecorative, 3009);
-			Assert.False(manager.PlaceGameObject(secondTop, true));
-		}
-
-		[Fact]
-		public void FarmPlotKeepsItsValuesOverASaveAndReload()
-		{
-			Scene();
-			SCGameObject plot = Place(SCGameEntityTypes.eSCGameEntityTypeFarmItems, 4001, 112, 112);
-			plot.SetCoinsValue(3);
-			plot.SetTime(-40);
-			Dictionary<string, object> save = new Dictionary<string, object>();
-			SCGameObjectManager.Instance.SaveGameObjectsToJSONWriter(save);
-			Dictionary<string, object> profile = (Dictionary<string, object>)SCUtilities.Deserialize(SCUtilities.Serialize(save));
-
-			Scene();
-			SCGameObjectManager.Instance.LoadGameObjectsFromJSONObject(profile);
-
-			SCGameObject loaded = SCGameObjectManager.Instance.GetGameObjectFromId(plot.GetObjectID());
-			Assert.NotNull(loaded);
-			Assert.Equal(4001u, loaded.GetGameEntityRef().GetEntityID());
-			Assert.Equal(CGeometry.CPointMake(112, 112), loaded.GetTilePosition());
-			Assert.Equal(3, loaded.GetCoinsValue());
-			Assert.Equal(-40, loaded.GetTime());
-		}
-
-		static SCGameObject Place(SCGameEntityTypes inType, uint inEntityId, int inX, int inY)
-		{
-			SCGameObject gameObject = SCGameObjectManager.Instance.GetNewTiledGameObject(CGeometry.CPointMake(inX, inY), inType, inEntityId);
-			gameObject.SetIsPurchased();
-			SCGameObjectManager.Instance.PlaceGameObject(gameObject, true);
-			return gameObject;
-		}
-
-		[Fact]
-		public void OneStoveBringsOneMaleLineCook()
-		{
-			Scene();
-			Place(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004, 100, 95).SetObjectState(SCGameObjectStates.eSCGameObjectStateTwo);
-			Place(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004, 110, 95);
-
-			SCGameObjectManager.Instance.CheckAndSpownLinecooks();
-			SCGameObjectManager.Instance.CheckAndSpownLinecooks();
-
-			Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6010));
-			Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6009));
-		}
-
-		static SCCharacterObject LineCook()
-		{
-			Place(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1004, 100, 95).SetObjectState(SCGameObjectStates.eSCGameObjectStateTwo);
-			SCGameObjectManager.Instance.CheckAndSpownLinecooks();
-			SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6010)[0];
-			cook.GetRenderElementRef().SetScaleValue(CGeometry.CPointMake(-1f, 1f));
-			return cook;
-		}
-
-		// The line cook's wait message turns the cook to face the default way (x scale 1).
-		static bool Delivered(SCCharacterObject inCook)
-		{
-			return inCook.GetRenderElementRef().GetScaleValue().x == 1f;
-		}
-
-		[Fact]
-		public void StaffMessagesArriveAfterTheirDelay()
-		{
-			Scene();
-			SCCharacterObject cook = LineCook();
-			SCMessageDispatcher dispatcher = SCMessageDispatcher.Instance();
-
-			dispatcher.DispatchMessage(SCMessagesID.eSCMessageLineCookWait, 0, cook.GetObjectID(), 2.0);
-			dispatcher.DispatchDelayedMessages(0.5f);
-			dispatcher.DispatchDelayedMessages(1.5f);
-			Assert.False(Delivered(cook));
-			dispatcher.DispatchDelayedMessages(0.5f);
-			Assert.True(Delivered(cook));
-		}
-
-		[Fact]
-		public void PausedDispatcherHoldsAllButStrictMessages()
-		{
-			Scene();
-			SCCharacterObject cook = LineCook();
-			SCMessageDispatcher dispatcher = SCMessageDispatcher.Instance();
-
-			dispatcher.DispatchMessage(SCMessagesID.eSCMessageLineCookWait, 0, cook.GetObjectID(), 1.0);
-			dispatcher.DispatchDelayedMessages(0f);
-			dispatcher.SetCanDispatchMessage(false);
-			dispatcher.DispatchMessage(SCMessagesID.eSCMessageLineCookWait, 0, cook.GetObjectID(), 0.0);
-			dispatcher.DispatchDelayedMessages(5f);
-			dispatcher.DispatchDelayedMessages(5f);
-			Assert.False(Delivered(cook));
-
-			dispatcher.DispatchMessage(SCMessagesID.eSCMessageLineCookWait, 0, cook.GetObjectID(), 0.5, null, true);
-			dispatcher.DispatchDelayedMessages(0f);
-			dispatcher.DispatchDelayedMessages(0.5f);
-			Assert.True(Delivered(cook));
-
-			cook.GetRenderElementRef().SetScaleValue(CGeometry.CPointMake(-1f, 1f));
-			dispatcher.SetCanDispatchMessage(true);
-			dispatcher.DispatchDelayedMessages(0.75f);
-			Assert.False(Delivered(cook));
-			dispatcher.DispatchDelayedMessages(0.25f);
-			Assert.True(Delivered(cook));
-		}
-
-		// The screen point that the tile map scene turns into the given tile (CRenderElement.GetTransformedPoint reversed).
-		static CPoint ScreenPointForTile(SCTileMapScene inScene, CPoint inTile)
-		{
-			CRenderElement element = inScene.GetComponent<CRenderElement>();
-			CPoint position = inScene.GetTileMapInfo().PositionForTileCoord(inTile);
+			SCTileMapScene scene = SCGameObjectManager.Instance.GetTileMapScene();
+			CRenderElement element = scene.GetComponent<CRenderElement>();
+			CPoint position = scene.GetTileMapInfo().PositionForTileCoord(inTile);
 			CRect visible = CSceneManager.Instance().GetVisibleRect();
 			float halfWidth = visible.size.width * 0.5f, halfHeight = visible.size.height * 0.5f;
 			return CGeometry.CPointMake((position.x - halfWidth + element.GetFrame().origin.x) * element.GetScaleValue().x + halfWidth,
 				(position.y - halfHeight + element.GetFrame().origin.y) * element.GetScaleValue().y + halfHeight);
 		}
 
-		[Fact]
-		public void RedesignMovesATappedItem()
+		static SCFloorObject FloorAt(int inX, int inY)
 		{
-			SCTileMapScene scene = Scene();
-			SCGameObjectManager manager = SCGameObjectManager.Instance;
-			SCGameObject plant = Place(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3008, 112, 120);
-			CPoint onPlant = ScreenPointForTile(scene, CGeometry.CPointMake(112, 120));
+			return (SCFloorObject)Object((uint)SCObjectLayerManager.Instance.GetObjectIdForCoordinate(CGeometry.CPointMake(inX, inY), SCGameObjectLayer.eGameObjectLayerBase, (uint)SCGameObjectRegion.eGameObjectRegionAll));
+		}
 
-			// Each touch on the item as SCTileMapScene.HandleTouchBeginEvent/HandleTouchEndEvent pass it on.
-			scene.StartReordering();
-			for (int tap = 0; tap < 2; tap++)
+		// A tap on a floor tile a little off its centre towards the tile behind it, where no tile drawn over it lies.
+		static void TapFloor(int inX, int inY)
+		{
+			CRect rect = FloorAt(inX, inY).GetRenderElementRef().GetTouchRect();
+			CPoint tile = TouchPointOfTile(CGeometry.CPointMake(inX, inY)), behind = TouchPointOfTile(CGeometry.CPointMake(inX - 1, inY - 1));
+			TapAt(CGeometry.CPointMake(rect.origin.x + rect.size.width / 2 + (behind.x - tile.x) / 4, rect.origin.y + rect.size.height / 2 + (behind.y - tile.y) / 4));
+		}
+
+		static CPoint Centre(SCGameObject inObject)
+		{
+			CRect rect = inObject.GetRenderElementRef().GetTouchRect();
+			return CGeometry.CPointMake(rect.origin.x + rect.size.width / 2, rect.origin.y + rect.size.height / 2);
+		}
+
+		static void TapAt(CPoint inPoint)
+		{
+			Touch(CTouchPhase.CTouchPhaseBegan, inPoint);
+			Touch(CTouchPhase.CTouchPhaseEnded, inPoint);
+			PlayerLoop.Run(10);
+		}
+
+		// A touch handed to the game's input entry as UpdateInputEvents hands the engine's one touch: its event counts the
+		// one finger down, as GetTouchEvent counts the engine's touches (Shared.Tap's event counts none, so a tap in play
+		// never reaches an object's action).
+		static void Touch(CTouchPhase inPhase, CPoint inPoint)
+		{
+			List<CTouch> touches = new List<CTouch> { new CTouch { touchPhase = inPhase, tapCount = 1, currentPoint = inPoint, previousPoint = inPoint } };
+			CEvent touchEvent = new CEvent { eventType = CEventType.CEventTypeTouches, touchCount = 1 };
+			if (inPhase == CTouchPhase.CTouchPhaseBegan) CEventManager.Instance().touchesBegan(touches, touchEvent);
+			else if (inPhase == CTouchPhase.CTouchPhaseMoved) CEventManager.Instance().touchesMoved(touches, touchEvent);
+			else CEventManager.Instance().touchesEnded(touches, touchEvent);
+			PlayerLoop.Run(1);
+		}
+
+		// A finger put on the object, moved by as much as its tile is from the tile (inX, inY), and lifted.
+		static void Drag(SCGameObject inObject, int inX, int inY)
+		{
+			CPoint from = TouchPointOfTile(inObject.GetTilePosition()), to = TouchPointOfTile(CGeometry.CPointMake(inX, inY));
+			CPoint start = Centre(inObject);
+			CPoint end = CGeometry.CPointMake(start.x + to.x - from.x, start.y + to.y - from.y);
+			Touch(CTouchPhase.CTouchPhaseBegan, start);
+			Touch(CTouchPhase.CTouchPhaseMoved, end);
+			Touch(CTouchPhase.CTouchPhaseEnded, end);
+			PlayerLoop.Run(10);
+		}
+
+		// J06: the redesign button, a tap on the table and a drag to free tiles, the placement's ok and Done: the table and
+		// its chairs stand on the new tiles, the old ones are free, and the next boot finds them there.
+		[Fact]
+		public void RedesignMovesTheTableWithItsChairs()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
 			{
-				manager.SetCurrentSelectedGameObject(manager.SelectAndGetObjectWithID(plant.GetObjectID()));
-				manager.HandleGameObjectTouchBegin(onPlant);
-				if (tap == 0)
+				using (Boot(folder, Game))
 				{
-					manager.GameObjectTouchEndWithID((int)plant.GetObjectID());
-					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateRedesigning, plant.GetObjectDesignState());
-				}
-			}
-			Assert.True(manager.HandleGameObjectTouchMove(ScreenPointForTile(scene, CGeometry.CPointMake(115, 124))));
-			Assert.True(scene.ConfirmPlaceObject(out SCGameEntityTypes type, out uint entityId, out uint objectId));
+					Click(Hud().mRedesignBtn, 30);
+					Assert.Equal(SCGameObjectManagerStates.ReArrange, SCGameObjectManager.Instance.GetGameObjectManagerStates());
+					SCGameObject table = Object(20002);
+					Tap(table);
+					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateRedesigning, table.GetObjectDesignState());
+					Drag(table, 108, 137);
+					Click(Hud().mRedesignControlOk);
+					Click(Hud().mRedesignDone, 30);
 
-			Assert.Equal(CGeometry.CPointMake(115, 124), plant.GetTilePosition());
-			Assert.Equal((int)plant.GetObjectID(), SCObjectLayerManager.Instance.GetObjectIdForCoordinate(CGeometry.CPointMake(115, 124), SCGameObjectLayer.eGameObjectLayerObject, (uint)SCGameObjectRegion.eGameObjectRegionAll));
-			Assert.Equal(0, SCObjectLayerManager.Instance.GetObjectIdForCoordinate(CGeometry.CPointMake(112, 120), SCGameObjectLayer.eGameObjectLayerObject, (uint)SCGameObjectRegion.eGameObjectRegionAll));
+					Assert.Equal(SCGameObjectManagerStates.Idle, SCGameObjectManager.Instance.GetGameObjectManagerStates());
+					Assert.Equal(CGeometry.CPointMake(108, 137), table.GetTilePosition());
+					Assert.Equal(CGeometry.CPointMake(108, 136), Object(20003).GetTilePosition());
+					Assert.Equal(CGeometry.CPointMake(108, 138), Object(20004).GetTilePosition());
+					Assert.Equal(20002, ObjectAt(108, 137));
+					Assert.Equal(0, ObjectAt(106, 136));
+					Assert.Equal(0, ObjectAt(106, 135));
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					Assert.Equal(CGeometry.CPointMake(108, 137), Object(20002).GetTilePosition());
+					Assert.Equal(CGeometry.CPointMake(108, 136), Object(20003).GetTilePosition());
+				}
+			}, root);
+		}
+
+		// J06, the harmless mistake: the table let go on the plant's tile, or in the kitchen outside the dining region, is
+		// refused by the placement's ok and stays picked up; cancel puts it back where it stood.
+		[Fact]
+		public void TableDroppedOnATakenTileOrOutsideItsRegionGoesBack()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game))
+				{
+					Click(Hud().mRedesignBtn, 30);
+					SCGameObject table = Object(20002);
+					Tap(table);
+					foreach (CPoint tile in new[] { CGeometry.CPointMake(109, 137), CGeometry.CPointMake(105, 140) })
+					{
+						Drag(table, (int)tile.x, (int)tile.y);
+						Click(Hud().mRedesignControlOk);
+						Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateRedesigning, table.GetObjectDesignState());
+						Assert.NotEqual(20002, ObjectAt((int)tile.x, (int)tile.y));
+						Click(Hud().mRedesignControlCancel);
+						Assert.Equal(CGeometry.CPointMake(106, 136), table.GetTilePosition());
+						Assert.Equal(20002, ObjectAt(106, 136));
+						Tap(table);
+					}
+				}
+			});
+		}
+
+		// J06: the redesign controls turn the picked plant and put it in storage, off the map.
+		[Fact]
+		public void FlipTurnsAndStoreTakesThePlantOffTheMap()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game))
+				{
+					Click(Hud().mRedesignBtn, 30);
+					SCGameObject plant = Object(20006);
+					Tap(plant);
+					Click(Hud().mRedesignControlFlip);
+					Assert.True(plant.GetIsObjectFlipped());
+					Click(Hud().mRedesignControlStore);
+					Assert.Equal(1, SCGameStateManager.Instance.GetCountInStock(3150));
+					Assert.True(plant.IsMovedToStore());
+					Assert.Equal(0, ObjectAt(109, 137));
+				}
+			});
+		}
+
+		// J06, floors: in redesign a tap on the tile of the second floor style and a tap on another tile, then the
+		// placement's ok, move that style to the other tile, which keeps it after Done; the first tile is plain floor again.
+		[Fact]
+		public void RedesignMovesTheTiledFloorToAnotherTile()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game))
+				{
+					Click(Hud().mRedesignBtn, 30);
+					TapFloor(110, 135);
+					TapFloor(108, 135);
+					Click(Hud().mRedesignControlOk);
+					Click(Hud().mRedesignDone, 30);
+
+					Assert.Equal(3151u, FloorAt(108, 135).GetGameEntityRef().GetEntityID());
+					Assert.True(FloorAt(108, 135).GetIsSpecialObject());
+					Assert.Equal(3001u, FloorAt(110, 135).GetGameEntityRef().GetEntityID());
+					Assert.False(FloorAt(110, 135).GetIsSpecialObject());
+				}
+			});
+		}
+
+		// J06, the name board: a tap opens the rename dialog; a name typed in and cleared leaves its ok refusing; a new
+		// name confirmed is the restaurant's and the next boot has it.
+		[Fact]
+		public void NameBoardRenamesTheRestaurant()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				using (Boot(folder, Game))
+				{
+					string name = SCUserDetailsManager.Instance.GetRestaurantName();
+					TapAt(Centre(Object(20005)));
+					PlayerLoop.Run(20);
+					ChangeRestaurantNameDialog dialog = Open<ChangeRestaurantNameDialog>(SceneHandler.SceneType.ChangeRestaurantNameDialog);
+					InputField input = dialog.GetComponentInChildren<InputField>();
+					Button ok = dialog.m_ChangeName.m_OkBtn.GetComponent<Button>();
+					input.text = "B";
+					input.text = "";
+					Click(ok);
+					Assert.Equal(name, SCUserDetailsManager.Instance.GetRestaurantName());
+					Assert.NotNull(Open<ChangeRestaurantNameDialog>(SceneHandler.SceneType.ChangeRestaurantNameDialog));
+
+					input.text = "Bistro";
+					Click(ok, 30);
+					Assert.Equal("Bistro", SCUserDetailsManager.Instance.GetRestaurantName());
+					Assert.Null(Open<ChangeRestaurantNameDialog>(SceneHandler.SceneType.ChangeRestaurantNameDialog));
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					Assert.Equal("Bistro", SCUserDetailsManager.Instance.GetRestaurantName());
+				}
+			}, root);
+		}
+
+		// J06: the board offer (which the mail box's gift opens) accepted and its placement confirmed puts the new board
+		// where the name board stood, in its place.
+		[Fact]
+		public void BoardOfferPlacesTheNewBoard()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game))
+				{
+					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowRestaurantBoardPlacementScene();
+					PlayerLoop.Run(30);
+					Click(Open<RestaurantBoardPlacementScene>(SceneHandler.SceneType.RestaurantBoardPlacementScene).mYesButton, 60);
+					Click(Hud().mRedesignControlOk, 30);
+
+					List<SCGameObject> boards = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10184);
+					Assert.Single(boards);
+					Assert.Equal(CGeometry.CPointMake(84, 137), boards[0].GetTilePosition());
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10086));
+				}
+			});
+		}
+
+		// J12: the chef's messages go through the dispatcher each frame, a delayed one when its time is up; redesign pauses
+		// the restaurant, which holds a waiting message until Done, when it arrives after the rest of its delay.
+		[Fact]
+		public void RedesignHoldsTheChefsWaitingMessage()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game))
+				{
+					SCGameObject chef = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6001)[0];
+					SCChefState state = (SCChefState)((SCCharacterObject)chef).GetStateMachine().GetCurrentState();
+					PlayerLoop.RunUntil(() => state.GetPresentState() == SCChefStateTypes.eSCChefStateIdle, 300);
+					Assert.Equal(SCChefStateTypes.eSCChefStateIdle, state.GetPresentState());
+
+					// The stove's call to its chef to cook (a started recipe sends it), here a second ahead.
+					SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageChefCook, 20001, chef.GetObjectID(), 1.0);
+					PlayerLoop.Run(15);
+					Click(Hud().mRedesignBtn, 150);
+					Assert.Equal(SCChefStateTypes.eSCChefStateIdle, state.GetPresentState());
+					Click(Hud().mRedesignDone, 10);
+					Assert.Equal(SCChefStateTypes.eSCChefStateIdle, state.GetPresentState());
+					PlayerLoop.Run(10);
+					Assert.NotEqual(SCChefStateTypes.eSCChefStateIdle, state.GetPresentState());
+				}
+			});
 		}
 	}
 }
