@@ -101,12 +101,15 @@ namespace Tests
 			float x = (rect.origin.x + rect.size.width / 2 - camera.x) * Screen.width / size.width;
 			float y = Screen.height - (rect.origin.y + rect.size.height / 2 - camera.y) * Screen.height / size.height;
 			Vector3 world = CEventManager.Instance().ScreenToWorldPoint(new Vector3(x, y, 0));
+			// The event counts the one touch on the screen, as Input.touchCount does on a device.
+			CEvent touchEvent = CEventManager.Instance().GetTouchEvent();
+			touchEvent.touchCount = 1;
 			foreach (CTouchPhase phase in new[] { CTouchPhase.CTouchPhaseBegan, CTouchPhase.CTouchPhaseEnded })
 			{
 				CTouch touch = new CTouch { touchPhase = phase, tapCount = 1, currentPoint = CGeometry.CPointMake(world.x, world.y), previousPoint = CGeometry.CPointMake(world.x, world.y) };
 				List<CTouch> touches = new List<CTouch> { touch };
-				if (phase == CTouchPhase.CTouchPhaseBegan) CEventManager.Instance().touchesBegan(touches, CEventManager.Instance().GetTouchEvent());
-				else CEventManager.Instance().touchesEnded(touches, CEventManager.Instance().GetTouchEvent());
+				if (phase == CTouchPhase.CTouchPhaseBegan) CEventManager.Instance().touchesBegan(touches, touchEvent);
+				else CEventManager.Instance().touchesEnded(touches, touchEvent);
 				PlayerLoop.Run(phase == CTouchPhase.CTouchPhaseBegan ? 1 : inFrames);
 			}
 		}

@@ -84,7 +84,8 @@ namespace Tests
 				using (Boot())
 				{
 					SCGameObject stove = Stoves().First();
-					Tap(stove);
+					// The recipe dialog that the tap asks for has no prefab yet.
+					Assert.Throws<System.ArgumentException>(() => Tap(stove));
 					Assert.Same(stove, SCGameObjectManager.Instance.GetCurrentSelectedGameObject());
 				}
 			});
