@@ -92,7 +92,8 @@ namespace Tests
 		}
 
 		// A touch on the map at the object's screen position, handed to the game's input entry as UpdateInputEvents hands the
-		// engine's touches (began, a frame, ended), then inFrames frames.
+		// engine's touches (began, a frame, ended; the event counts the one touch on the screen; what the game throws is
+		// logged, as the engine logs what a frame's script throws), then inFrames frames.
 		public static void Tap(SCGameObject inObject, int inFrames = 10)
 		{
 			CRect rect = inObject.GetRenderElementRef().GetTouchRect();
@@ -105,8 +106,13 @@ namespace Tests
 			{
 				CTouch touch = new CTouch { touchPhase = phase, tapCount = 1, currentPoint = CGeometry.CPointMake(world.x, world.y), previousPoint = CGeometry.CPointMake(world.x, world.y) };
 				List<CTouch> touches = new List<CTouch> { touch };
-				if (phase == CTouchPhase.CTouchPhaseBegan) CEventManager.Instance().touchesBegan(touches, CEventManager.Instance().GetTouchEvent());
-				else CEventManager.Instance().touchesEnded(touches, CEventManager.Instance().GetTouchEvent());
+				CEvent touchEvent = new CEvent { eventType = CEventType.CEventTypeTouches, touchCount = 1 };
+				try
+				{
+					if (phase == CTouchPhase.CTouchPhaseBegan) CEventManager.Instance().touchesBegan(touches, touchEvent);
+					else CEventManager.Instance().touchesEnded(touches, touchEvent);
+				}
+				catch (Exception e) { Debug.LogException(e); }
 				PlayerLoop.Run(phase == CTouchPhase.CTouchPhaseBegan ? 1 : inFrames);
 			}
 		}

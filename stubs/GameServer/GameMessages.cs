@@ -1,6 +1,7 @@
-// Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, and the
-// registration of in-app purchases, which it accepts only with the store's signature. Status 301 is success and 302
-// failure, as the game reads them; a message the server does not handle fails.
+// Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, the
+// player's new level and star rating (kept with the player), and the registration of in-app purchases, which it accepts
+// only with the store's signature. Status 301 is success and 302 failure, as the game reads them; a message the server
+// does not handle fails.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +16,7 @@ namespace GameServer
 	{
 		const int Success = 301, Failed = 302;
 		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104;
+		const int LevelUp = 160, StarUp = 161;
 
 		// The app's Google Play public key (X.509, base64): the public half of the key the store signs purchases with.
 		const string StorePublicKey = "MIIBIjANBgkqhkiG9w0BAQEFAAOCAQ8AMIIBCgKCAQEAtk9po3/kBeQSdbxZ3He0+1QnUN17xb5e7RRTgWwcV6Px2vP6CTggthGL4viwWtjgyrquxdZbYDAEJ7g1uAJg01tu9u32U8fCm8heyXmZroUtoKZlnqmcJnxI4PyB0wTFjzlyfkTMGR5flo5dB+WvKPP32cRJGw8QOm8M/IdO3r6lMz6U8DjXA2uQftyZhTkMZtpBgYmJHwulD/o6SQqeltMN14I1Cb2Lzo/fsL/tHeeO4jVs3Q/7l+R1+o1hg6HkCwfnWW6U+99edijJsZIMzZDF1cPSdsHoqZxxjTgM7psJ5MOgCm6oZ+HJsiZ9tSfNqWXZ2TiM3JS0iHuy6K33QQIDAQAB";
@@ -63,6 +65,12 @@ namespace GameServer
 					string receipt = (string)data["receipt"] ?? "";
 					if (!SignedByTheStore(receipt, (string)data["signature"] ?? "")) return new JsonObject { ["status"] = Failed };
 					return new JsonObject { ["status"] = Success, ["transaction_id"] = (string)JsonNode.Parse(receipt)["orderId"] };
+				case LevelUp:
+				case StarUp:
+					string key = type == LevelUp ? "level" : "star";
+					if (!m_Players.Exists(id) || data[key] == null) return new JsonObject { ["status"] = Failed };
+					m_Players.Note(id, key, (int)data[key]);
+					return new JsonObject { ["status"] = Success };
 				default:
 					return new JsonObject { ["status"] = Failed };
 			}

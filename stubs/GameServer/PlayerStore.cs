@@ -1,5 +1,6 @@
 // Stand-in for the game's server: its store of players. Each player has an id that the server gives out, and the last
-// game the player saved (the save message's compressed game data), kept as one JSON file per player in a folder.
+// game the player saved (the save message's compressed game data) and what the player reported (level, star rating),
+// kept as one JSON file per player in a folder.
 using System;
 using System.IO;
 using System.Text.Json.Nodes;
@@ -18,7 +19,7 @@ namespace GameServer
 
 		public bool Exists(string id) { return IsId(id) && File.Exists(FileOf(id)); }
 
-		// The saved record of the player: game_data, token and updated_time; null when the player has none.
+		// The saved record of the player: game_data, token, updated_time and what it reported; null when the player has none.
 		public JsonObject Load(string id)
 		{
 			return Exists(id) ? JsonNode.Parse(File.ReadAllText(FileOf(id))) as JsonObject : null;
@@ -35,7 +36,17 @@ namespace GameServer
 		public void Save(string id, string gameData, double token, double time)
 		{
 			if (!IsId(id)) return;
-			var record = new JsonObject { ["game_data"] = gameData, ["token"] = token, ["updated_time"] = time };
+			var record = Load(id) ?? new JsonObject();
+			record["game_data"] = gameData; record["token"] = token; record["updated_time"] = time;
+			File.WriteAllText(FileOf(id), record.ToJsonString());
+		}
+
+		// A value the player reported (its level, say), kept in the player's record.
+		public void Note(string id, string key, int value)
+		{
+			var record = Load(id);
+			if (record == null) return;
+			record[key] = value;
 			File.WriteAllText(FileOf(id), record.ToJsonString());
 		}
 
