@@ -77,6 +77,8 @@ namespace Player
 			{
 				holder.m_StoredRenderElement = Resources.Load<GameObject>("Prefab/RenderElement");
 				holder.m_StoredControlElement = Resources.Load<GameObject>("Prefab/ControlElement");
+				holder.m_PrefabList.Add(Resources.Load<GameObject>("Prefab/Animations/tutorial_arrow_anim"));
+				holder.m_PrefabNames.Add("ui/tutorial_arrow_anim");
 			});
 			SceneObject<StarChef.AnimationManager>("AnimationManager", manager =>
 			{

@@ -1,17 +1,222 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Tests.Shared;
 
 namespace Tests
 {
-	// Levels and star tiers, tutorials and hints, the daily login bonus, collectibles and mystery gifts (J17-J20),
-	// fed with config read from JSON text the way SCGameConfigManager reads its files.
+	// Levels and star tiers, tutorials and hints, the daily login bonus, collectibles and mystery gifts (J17-J20): from the
+	// start on the shipped dialogs and data, then their rules fed with config read from JSON text the way
+	// SCGameConfigManager reads its files.
 	public class ProgressionTests
 	{
 		const double Hour = 3600;
+
+		// ---- From the start ----
+
+		// The saved game of a returning player (its level and details given), with the new player's restaurant (and the
+		// objects given), the first tutorials done and those its level starts, and the tables given.
+		static string SavedGame(string inDetails, string inTables = "[]", string inObjects = "")
+		{
+			return "{'u_details':{" + inDetails + ",'coins':500,'cash':10,'goodies':20}," +
+				"'objects':[{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," + inObjects +
+				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]},{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
+				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]," +
+				"'tables':" + inTables + ",'completed_tuts':[1,8,10,30,35,60,93,116]}";
+		}
+
+		static T Shown<T>(int inTag, int inFrames = 600) where T : DialogScene
+		{
+			PlayerLoop.RunUntil(() => Open<T>(inTag) != null, inFrames);
+			PlayerLoop.Run(30);
+			return Open<T>(inTag);
+		}
+
+		static string Text(string inKey)
+		{
+			return CLocalizationManager.Instance().GetLocalizedStringForKey(inKey);
+		}
+
+		static SCGameObject Table()
+		{
+			return SCGameObjectManager.Instance.GetGameObjectsOfEntityId(3101).First();
+		}
+
+		// J18: a new player's first start runs the first tutorial: its welcome dialog's OK leads to the step that names the
+		// table, whose tap collects what the guests paid, enough for level 2; closing the level-up ends the tutorial. It is
+		// kept: the next start (at level 2) runs the level 2 tutorial instead, and the hint control then suggests the next
+		// action, whose tap shows it.
+		[Fact]
+		public void FirstTutorialRunsOnceThenTheLevelsTutorialAndHints()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					TutorialBigDialog welcome = Shown<TutorialBigDialog>(SceneHandler.SceneType.TutorialBigDialog);
+					Assert.Equal(Text("TUT_WELCOME"), welcome.mDescriptionText.text);
+					Click(welcome.mOkButton, 60);
+					TutorialSmallTopDialog step = Shown<TutorialSmallTopDialog>(SceneHandler.SceneType.TutorialSmallTopDialog);
+					Assert.Equal(Text("TUT_COLLECT_TABLE"), step.mDesc.text);
+					Assert.True(step.mDesc.gameObject.activeInHierarchy);
+					Tap(Table());
+					Click(Shown<LevelUpScene>(SceneHandler.SceneType.LevelUpScene).m_CollectButton, 90);
+					Assert.Equal(2u, SCUserDetailsManager.Instance.GetCurrentLevelNumber());
+					Assert.True(SCTutorialManager.Instance().IsTutorialStepCompleted(10));
+					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					TutorialSmallMiddleDialog levelTwo = Shown<TutorialSmallMiddleDialog>(SceneHandler.SceneType.TutorialSmallMiddleDialog);
+					Assert.Null(Open<TutorialBigDialog>(SceneHandler.SceneType.TutorialBigDialog));
+					Assert.Equal(Text("TUT_LEVEL_2"), levelTwo.mDescriptionText.text);
+					Click(levelTwo.mDoneButton, 30);
+					Assert.True(SCTutorialManager.Instance().IsTutorialStepCompleted(30));
+
+					GameObject hint = SceneHandler.Instance().mUserInterfaceScene.mHintAlertControl;
+					PlayerLoop.RunUntil(() => hint.IsVisible(), 3000);
+					Click(hint.GetComponent<Button>(), 30);
+					Assert.Equal(Text("TUT_HINT_PLACE_STOVE"), Shown<TutorialSmallMiddleDialog>(SceneHandler.SceneType.TutorialSmallMiddleDialog).mDescriptionText.text);
+					Assert.False(hint.IsVisible());
+				}
+			}, root);
+		}
+
+		// J17: the XP button previews what the next level unlocks; the XP of a served table past the level's mark raises the
+		// level: the level-up lists the unlocks and credits the level's coins and cash, the server is told, the level's
+		// star comes with its star-up and the goal dialog lists the next star's goal; the next start is at the new level.
+		[Fact]
+		public void CollectedXpRaisesTheLevelAndTheStar()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				using (Boot(folder, SavedGame("'level':5,'xp':790", "[{'t_id':20002,'t_points':true,'t_xp':20,'t_coins':5}]")))
+				{
+					Click(SceneHandler.Instance().mTopMenu.mXPIndicatorBtn, 30);
+					NextLevelScene preview = Shown<NextLevelScene>(SceneHandler.SceneType.NextLevelScene);
+					Assert.Equal(3, preview.m_UnlockedItemList.GetComponent<ScrollRect>().content.childCount);
+					Click(preview.m_CollectButton, 60);
+					// the player plays on a while at level 5
+					PlayerLoop.Run(600);
+
+					Tap(Table());
+					LevelUpScene levelUp = Shown<LevelUpScene>(SceneHandler.SceneType.LevelUpScene);
+					Assert.Equal(6u, SCUserDetailsManager.Instance.GetCurrentLevelNumber());
+					Assert.Equal(3, levelUp.m_UnlockedItemList.GetComponent<ScrollRect>().content.childCount);
+					Click(levelUp.m_CollectButton, 10);
+					Assert.Equal(12, SCUserDetailsManager.Instance.GetCashCount());
+					StarUpScene starUp = Shown<StarUpScene>(SceneHandler.SceneType.StarUpScene);
+					PlayerLoop.Run(60);
+					Assert.Equal("1", starUp.mStarUpNumText.text);
+					Click(starUp.mBackBGGO.GetComponent<Button>(), 30);
+
+					GameServer.PlayerStore players = new GameServer.PlayerStore(Path.Combine(folder, "server"));
+					System.Text.Json.Nodes.JsonObject record = players.Load(PlayerPrefs.GetString("game_id"));
+					Assert.Equal(6, (int)record["level"]);
+					Assert.Equal(1, (int)record["star"]);
+
+					Click(SceneHandler.Instance().mTopMenu.mStarUpGoalBtn, 30);
+					GoalListItem goal = Shown<StarUpGoalDialog>(SceneHandler.SceneType.StarUpGoalDialog).m_Goal.m_GoalList.GetComponent<ScrollRect>().content.GetChild(0).GetComponent<GoalListItem>();
+					Assert.Equal("1/2", goal.m_CountBottomText.text);
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					Assert.Equal(6u, SCUserDetailsManager.Instance.GetCurrentLevelNumber());
+					Assert.Equal(1u, SCUserDetailsManager.Instance.GetStarRating());
+				}
+			}, root);
+		}
+
+		// J17: a star's goal met (a second stove) shows the goal achieved and gives the next star.
+		[Fact]
+		public void MetStarGoalGivesTheNextStar()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, SavedGame("'level':6,'star':1", "[]", "{'o_id':20005,'entity_id':1001,'o_position':[108,140],'o_state':2},")))
+				{
+					Assert.NotNull(Shown<GoalAchievedDialog>(15037));
+					Assert.Equal(2u, SCUserDetailsManager.Instance.GetStarRating());
+				}
+			});
+		}
+
+		// J17: at the fifth star the star shows its status.
+		[Fact]
+		public void FifthStarShowsItsStatus()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, SavedGame("'level':2,'star':5")))
+				{
+					Click(SceneHandler.Instance().mTopMenu.mStarIndicator.GetComponent<Button>(), 30);
+					Assert.NotNull(Open<StarFiveStatusDialog>(SceneHandler.SceneType.StarFiveStatusDialog));
+				}
+			});
+		}
+
+		// J19: on the next calendar day the login box is on the map; its tap shows the day's bonus, the streak's third day
+		// with the mystery box; the coins are credited once, the day is marked and the box goes; a second tap on another
+		// bonus of the same dialog gives nothing more.
+		[Fact]
+		public void NextDayLoginBoxGivesTheDaysBonusOnce()
+		{
+			NewProcess(_ =>
+			{
+				double yesterday = (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds - 24 * Hour;
+				using (Boot(null, SavedGame("'level':2,'dly_bonus_login_time':" + yesterday + ",'dly_bonus_conse_login_cnt':2,'dly_bonus_credited':1")))
+				{
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdDailyLogin).First());
+					DailyLoginBonusScene bonus = Shown<DailyLoginBonusScene>(15051);
+					Assert.Equal(3, SCUserDetailsManager.Instance.GetDailyBonusConsecutiveLoginCount());
+					Assert.Equal("70", bonus.m_BonusPanel3.GetComponent<DailyLoginBonusPanel>().m_BonusText.text);
+					Assert.True(bonus.m_BonusPanel4.interactable);
+
+					Click(bonus.m_BonusPanel3, 1);
+					Click(bonus.m_BonusPanel2, 60);
+					Assert.Equal(570, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(0, SCUserDetailsManager.Instance.GetPurchasedGoodiesCount());
+					Assert.True(SCUserDetailsManager.Instance.IsDailyBonusCredited());
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdDailyLogin));
+				}
+			});
+		}
+
+		// J20: collecting a served table with a note drops a collectible: the collected dialog shows it, it is counted, and
+		// its coins are credited when the dialog closes.
+		[Fact]
+		public void ServedTableDropsACollectible()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, SavedGame("'level':2", "[{'t_id':20002,'t_points':true,'t_xp':5,'t_coins':5,'t_note':true}]")))
+				{
+					Tap(Table());
+					CollectibleCollectedScene collected = Shown<CollectibleCollectedScene>(SceneHandler.SceneType.CollectibleCollectedScene);
+					Assert.Equal("+20", collected.m_Collectible.m_Count.text);
+					Assert.Equal(1, SCCollectiblesConfigManager.Instance().GetCollectibleCount(SCCollectibleTasks.eSCCollectibleServing));
+					Click(collected.m_Close.GetComponent<Button>(), 300);
+					Assert.Equal(525, SCUserDetailsManager.Instance.GetCoinsCount());
+				}
+			});
+		}
+
+		// ---- Rules ----
 
 		static void Fresh(string inVariables = "{}")
 		{
@@ -72,31 +277,6 @@ namespace Tests
 			Assert.Null(stars.GetStarRatingDetails(3));
 		}
 
-		// J18: the completed steps are saved as the ids each step registers, and come back as completed steps; a
-		// chain whose steps are all done is skipped to its end and leaves no tutorial running.
-		[Fact]
-		public void TutorialProgressIsSavedAndRestored()
-		{
-			Fresh();
-			SCTutorialManager tutorials = SCTutorialManager.Instance();
-			string steps = "[{'t_num':10,'t_next_step':11,'t_register':[10]},{'t_num':11,'t_next_step':12},{'t_num':12,'t_register':[11,12]}]";
-			tutorials.InitFromJSON(Json<List<object>>(steps));
-			tutorials.LoadTutorialsInfoFromJSONObject(Json<Dictionary<string, object>>("{'completed_tuts':[10,11,12]}"));
-			tutorials.ShowTutorialStep(10);
-			Assert.False(tutorials.GetIsTutorialActive());
-
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			tutorials.SaveTutorialInfoToJSONWriter(saved, false, 1);
-			tutorials.InitFromJSON(Json<List<object>>(steps));
-			Assert.False(tutorials.IsTutorialStepCompleted(11));
-			tutorials.LoadTutorialsInfoFromJSONObject((Dictionary<string, object>)SCUtilities.Deserialize(SCUtilities.Serialize(saved)));
-
-			Assert.True(tutorials.IsTutorialStepCompleted(10));
-			Assert.True(tutorials.IsTutorialStepCompleted(11));
-			Assert.True(tutorials.IsTutorialStepCompleted(12));
-			Assert.False(tutorials.IsTutorialStepCompleted(13));
-		}
-
 		// J18: at step 113 of the singer stage tutorial the stage dialog's collect tap goes through and its add-supply
 		// tap is held back.
 		[Fact]
@@ -135,26 +315,7 @@ namespace Tests
 			"'mystry_rwd_infs':[{'day':2,'rwds':[{'lvl':1,'id':7}]},{'day':5,'b_ps':[41],'rwds':[{'lvl':1,'id':7}]}]," +
 			"'mystry_rwd_itm_infs':[{'id':7,'amt':25}],'mystry_b_pck_infs':[{'id':41,'c_type':1}]}";
 
-		// J19: a login on the next day continues the streak; the bonus comes from the level's tier and the day's
-		// mystery reward is rolled and kept for the login box.
-		[Fact]
-		public void NextDayLoginGivesTheTierBonusAndTheDaysMysteryReward()
-		{
-			Fresh();
-			SCDailyLoginConfigManager.Instance.InitFromJSON(Json<Dictionary<string, object>>(LoginConfig));
-			SCUserDetailsManager user = SCUserDetailsManager.Instance;
-			user.SetDailyBonusConsecutiveLoginCount(1);
-
-			user.AddDailyBonusConsecutiveLoginCount();
-			SCLoginBonusManager.Instance.CheckAndGenerateMysteryReward();
-
-			Assert.Equal(10, SCLoginBonusManager.Instance.GetLoginBonusBaseCoinsCount());
-			Assert.Equal(2, SCLoginBonusManager.Instance.GetLoginBonusIncCoinsCount());
-			Assert.Equal(3, SCLoginBonusManager.Instance.GetLoginBonusBaseGoodiesCount());
-			Assert.Equal((int)SCMysteryRewardType.eSCMysteryRewardTypeCash, user.GetMysteryRewardType());
-			Assert.Equal(25, user.GetMysteryRewardItemInfo().GetAmount());
-		}
-			// J19: the streak counts calendar days: the same day, the next day, or a new start after a gap or a clock
+		// J19: the streak counts calendar days: the same day, the next day, or a new start after a gap or a clock
 		// set back.
 		[Theory]
 		[InlineData(1, DailyLogin.SAMEDAY)]

@@ -245,7 +245,7 @@ namespace StarChef
 				// idle animation starts from a clean state.
 				graphicComponent.AnimationState.ClearTracks();
 				graphicComponent.Skeleton.SetSlotsToSetupPose();
-				mMysteryGiftAnim.name = "mysteryBoxAnim";
+				mMysteryGiftAnim.name = "mysteryGiftAnim";
 				GameObject_Ext.AddChild(mMysteryGiftHolder, mMysteryGiftAnim);
 			}
 		}
