@@ -63,7 +63,7 @@ namespace Tests
 				{
 					TopMenu top = SceneHandler.Instance().mTopMenu;
 					Assert.Equal("7", top.mLevelText.text);
-					Assert.Equal("250/1,700", top.mXPText.text);
+					Assert.Equal("250/1,800", top.mXPText.text);
 					Assert.Equal("12,345", top.mCoinText.text);
 					Assert.Equal("67", top.mCashText.text);
 					Assert.Equal("4/25", top.mGoodiesText.text);
