@@ -14,13 +14,15 @@ namespace Tests
 	{
 		// A returning player past the first tutorials (the name board's among them) at the level that lets tables move
 		// (above 3): the new player's stove, chef, table, chairs and name board, a plant by the table and a tile of a
-		// second floor style.
+		// second floor style. The name board's id is of the game's numbering for boards and floors (below the furniture's,
+		// from 20001; clear of the map's floor tiles, numbered from 1001 at each start): numbered among the furniture, it
+		// would hand the plant's id to the next board, the daily login box that a new day brings.
 		const string Game = "{'completed_tuts':[60,211,213,1002],'u_details':{'level':4,'coins':500,'cash':10,'goodies':20},'objects':[" +
 			"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 			"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
 			"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
 			"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}," +
-			"{'o_id':20005,'entity_id':10086,'o_position':[84,137]}," +
+			"{'o_id':10001,'entity_id':10086,'o_position':[84,137]}," +
 			"{'o_id':20006,'entity_id':3150,'o_position':[109,137]}," +
 			"{'o_id':20007,'entity_id':3151,'o_position':[110,135],'base_pattern_id':3001,'special_pattern_id':3151}]}";
 
@@ -78,8 +80,7 @@ namespace Tests
 		}
 
 		// A touch handed to the game's input entry as UpdateInputEvents hands the engine's one touch: its event counts the
-		// one finger down, as GetTouchEvent counts the engine's touches (Shared.Tap's event counts none, so a tap in play
-		// never reaches an object's action).
+		// one finger down, as GetTouchEvent counts the engine's touches.
 		static void Touch(CTouchPhase inPhase, CPoint inPoint)
 		{
 			List<CTouch> touches = new List<CTouch> { new CTouch { touchPhase = inPhase, tapCount = 1, currentPoint = inPoint, previousPoint = inPoint } };
@@ -222,7 +223,7 @@ namespace Tests
 				using (Boot(folder, Game))
 				{
 					string name = SCUserDetailsManager.Instance.GetRestaurantName();
-					TapAt(Centre(Object(20005)));
+					TapAt(Centre(Object(10001)));
 					PlayerLoop.Run(20);
 					ChangeRestaurantNameDialog dialog = Open<ChangeRestaurantNameDialog>(SceneHandler.SceneType.ChangeRestaurantNameDialog);
 					InputField input = dialog.GetComponentInChildren<InputField>();

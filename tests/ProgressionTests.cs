@@ -21,14 +21,15 @@ namespace Tests
 		// ---- From the start ----
 
 		// The saved game of a returning player (its level and details given), with the new player's restaurant (and the
-		// objects given), the first tutorials done and those its level starts, and the tables given.
+		// objects given), the first tutorials done and those its level starts (the restaurant named, as at level 6), and the
+		// tables given.
 		static string SavedGame(string inDetails, string inTables = "[]", string inObjects = "")
 		{
 			return "{'u_details':{" + inDetails + ",'coins':500,'cash':10,'goodies':20}," +
 				"'objects':[{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," + inObjects +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]},{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
 				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]," +
-				"'tables':" + inTables + ",'completed_tuts':[1,8,10,30,35,60,93,116]}";
+				"'tables':" + inTables + ",'completed_tuts':[1,8,10,30,35,60,93,116,1002]}";
 		}
 
 		static T Shown<T>(int inTag, int inFrames = 600) where T : DialogScene

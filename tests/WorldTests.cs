@@ -29,13 +29,25 @@ namespace Tests
 			}
 		}
 
-		// A tap on a map object at the middle of its touch rect, then frames. (Shared.Tap hands the game an event of no
-		// touches, so its touch never ends as a tap.)
+		// A tap on a map object at the middle of its touch rect, then frames.
 		static void TapOn(SCGameObject inObject, int inFrames = 10)
 		{
 			CRect rect = inObject.GetRenderElementRef().GetTouchRect();
 			Touch(CGeometry.CPointMake(rect.origin.x + rect.size.width / 2, rect.origin.y + rect.size.height / 2), CTouchPhase.CTouchPhaseBegan, CTouchPhase.CTouchPhaseEnded);
 			PlayerLoop.Run(inFrames);
+		}
+
+		// A new player's first tutorial as the player takes it: the welcome's OK, a tap on the table that its next step names,
+		// and the level-up that the table's pay brings, collected.
+		static void FirstTutorial()
+		{
+			PlayerLoop.RunUntil(() => Open<TutorialBigDialog>(SceneHandler.SceneType.TutorialBigDialog) != null, 600);
+			PlayerLoop.Run(30);
+			Click(Open<TutorialBigDialog>(SceneHandler.SceneType.TutorialBigDialog).mOkButton, 60);
+			Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(3101).Single());
+			PlayerLoop.RunUntil(() => Open<LevelUpScene>(SceneHandler.SceneType.LevelUpScene) != null, 600);
+			PlayerLoop.Run(30);
+			Click(Open<LevelUpScene>(SceneHandler.SceneType.LevelUpScene).m_CollectButton, 90);
 		}
 
 		// The touch point of a screen point (origin bottom left), with the camera where it is now.
@@ -73,12 +85,13 @@ namespace Tests
 
 		// J05: a touch dragged across the restaurant's floor moves the camera, from the drag's first move on, by the drag
 		// and against it; a pinch zooms the map up to the game's closest zoom and back down to its farthest, no further.
+		// (A player past the first tutorial, whose welcome covers the map and whose table step zooms the camera in.)
 		[Fact]
 		public void DragPansAndPinchZoomsTheMap()
 		{
 			NewProcess(_ =>
 			{
-				using (Boot())
+				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1},'objects':[]}"))
 				{
 					PlayerLoop.Run(60);
 					Touch(AtScreen(512, 384), CTouchPhase.CTouchPhaseBegan);
@@ -104,7 +117,8 @@ namespace Tests
 			});
 		}
 
-		// J07: the plot beside the dining room is for sale from the start; a tap on its board offers it at its price,
+		// J07: the plot beside the dining room is for sale from the start, once the first tutorial is through (the table's
+		// pay and the level 2 coins added); a tap on its board offers it at its price,
 		// buying takes the coins and starts the construction, whose dialog shows the time left; finishing at once takes
 		// cash, the construction ends, and a tap on the board opens the plot: its tiles take a table.
 		[Fact]
@@ -114,13 +128,14 @@ namespace Tests
 			{
 				using (Boot())
 				{
+					FirstTutorial();
 					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10049).Single();
 					Assert.Equal(4, board.GetTerrainGroupID());
 					TapOn(board);
 					TerrainConstructScene offer = Open<TerrainConstructScene>(22011);
 					Assert.Equal("300", offer.mCoinValue.text);
 					Click(offer.mBuyButton);
-					Assert.Equal(200, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(302, SCUserDetailsManager.Instance.GetCoinsCount());
 					Assert.Equal(SCGameObjectStates.eSCGameObjectStateOne, board.GetObjectState());
 					Assert.Null(Open<TerrainConstructScene>(22011));
 
@@ -149,7 +164,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, "{'u_details':{'level':1,'coins':100,'cash':10},'objects':[]}"))
+				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1,'coins':100,'cash':10},'objects':[]}"))
 				{
 					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10049).Single();
 					TapOn(board);
@@ -161,7 +176,8 @@ namespace Tests
 			});
 		}
 
-		// J07: a tap on the ground of a plot that a later level unlocks shows that plot's info.
+		// J07: once the first tutorial is through, a tap on the ground of a plot that a later level unlocks shows that
+		// plot's info.
 		[Fact]
 		public void LockedPlotShowsItsInfo()
 		{
@@ -169,6 +185,7 @@ namespace Tests
 			{
 				using (Boot())
 				{
+					FirstTutorial();
 					PlayerLoop.Run(60);
 					Touch(AtTile(107, 129), CTouchPhase.CTouchPhaseBegan, CTouchPhase.CTouchPhaseEnded);
 					PlayerLoop.Run(10);
@@ -179,14 +196,15 @@ namespace Tests
 			});
 		}
 
-		// J15: the new player's fountain starts earning at once; a tap shows how long its reward takes and how much of
-		// it has come.
+		// J15: the fountain of the new player's restaurant starts earning at once; a tap shows how long its reward takes
+		// and how much of it has come. (A player past the first tutorial, whose steps leave the fountain untappable for the
+		// rest of that session.)
 		[Fact]
 		public void SpecialDecorShowsItsEarning()
 		{
 			NewProcess(_ =>
 			{
-				using (Boot())
+				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1},'objects':[{'o_id':20005,'entity_id':3200,'o_position':[110,135]}]}"))
 				{
 					SCSpecialDecorativeObject fountain = (SCSpecialDecorativeObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(3200).Single();
 					PlayerLoop.Run(60);
@@ -199,8 +217,8 @@ namespace Tests
 			});
 		}
 
-		// J15: a fountain whose reward is ready is collected with a tap; after its last collection before renewal a tap
-		// asks for the renewal, which takes its coins and starts it earning again.
+		// J15: a fountain whose reward is ready is collected with a tap (its collected dialog closed); after its last
+		// collection before renewal a tap asks for the renewal, which takes its coins and starts it earning again.
 		[Fact]
 		public void SpecialDecorIsCollectedAndRenewed()
 		{
@@ -211,6 +229,7 @@ namespace Tests
 					SCSpecialDecorativeObject fountain = (SCSpecialDecorativeObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(3200).Single();
 					TapOn(fountain);
 					Assert.Equal((int)SCSpecialDecorativeObjectStates.eSCSpecialDecorativeObjectStateBuy, fountain.GetSpecialDecorativeGenerationState());
+					Click(Open<CollectibleCollectedScene>(SceneHandler.SceneType.CollectibleCollectedScene).m_Close.GetComponent<UnityEngine.UI.Button>(), 60);
 					TapOn(fountain);
 					SplDecorativeRenewDialog renew = Open<SplDecorativeRenewDialog>(15074);
 					Assert.Equal("50", renew.mRenewValueText.text);
@@ -222,7 +241,8 @@ namespace Tests
 			});
 		}
 
-		// J15: the parking lot, full after an hour away, is collected in its dialog for cash; past its cash limit it gets
+		// J15: the parking lot, full after an hour away, is collected in its dialog for cash, credited as the collected
+		// dialog closes; past its cash limit it gets
 		// dirty, and a tap on its board offers the cleaning, which takes its coins and starts the maintenance; a tap on
 		// the maintenance board shows the time left, and finishing at once for cash opens the lot again.
 		[Fact]
@@ -239,6 +259,7 @@ namespace Tests
 					SpecialObjectUIScene parking = Open<SpecialObjectUIScene>(SceneHandler.SceneType.SpecialObjectUIScene);
 					Assert.Equal("20/20", parking.m_SuppyFillCountText.text);
 					Click(parking.m_CollectBtn);
+					Click(Open<CollectibleCollectedScene>(SceneHandler.SceneType.CollectibleCollectedScene).m_Close.GetComponent<UnityEngine.UI.Button>(), 300);
 					Assert.Equal(30, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal((int)SCParkingLotState.eSCParkingLotStateDirty, lot.GetState());
 					Click(parking.m_CloseBtn);
