@@ -157,6 +157,7 @@ namespace StarChef
 
 				CTimeManager.Instance().Update(passedTime, isDialogVisible);
 				CAnimationManager.Instance().PerformAnimations(passedTime, isDialogVisible);
+				SCDialogManager.Instance.Update(passedTime);
 
 			}
 		}
