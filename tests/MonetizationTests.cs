@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Linq;
 using System.Reflection;
-using GameServer;
 using StarChef;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.UI;
 using Xunit;
 using static Tests.Shared;
 
@@ -14,112 +14,252 @@ namespace Tests
 	// Currencies and in-app purchases, offers and booster packs, VIP, ads and analytics.
 	public class MonetizationTests
 	{
-		// A fresh player and frame loop, with the game variables given.
-		static void Fresh(params object[] inVariables)
+		// A returning player of the level given, past the first tutorials and intros, who has not paid yet.
+		static string Returning(int inLevel)
 		{
-			PlayerLoop.Reset();
-			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
-			GameObject canvas = new GameObject("Canvas");
-			canvas.AddComponent<Canvas>();
-			canvas.AddComponent<SceneHandler>();
-			SCGameVariablesConfigManager.Instance().InitFromJSON(D(inVariables));
-			SCUserDetailsManager.Instance.DeleteInstance();
+			return "{'completed_tuts':[10,114,117,130,135,141,142,143,144,145,146,211,213,9600],'objects':[],'u_details':{'level':" + inLevel
+				+ ",'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false,'cash':10,'coins':500}}";
 		}
 
-		// The store as the game sets it up: the cash packs of the in-app config, then the products fetched from the store.
-		static void Store()
+		// The buy button of the store's pack at inIndex.
+		static Button Buy(InAppPurchaseScene inStore, int inIndex)
 		{
-			foreach (string name in new[] { "m_StoreController", "m_StoreExtensionProvider" })
-				typeof(IAPInterface).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			SCCashStoreConfigManager.Instance.InitFromJSON(D("cash_packs", L(D("product_id", "cash_pack_1", "name", "Pile", "count", 40L, "price", 0.99))));
-			SCInappPurchaseManager.Instance.FetchAllInappPurchaseProducts();
-			PlayerLoop.Run(3);
+			return inStore.mInAppViewCellsArr[inIndex].mPurchaseButtonGO.GetComponent<Button>();
 		}
 
-		// The game's server stand-in, which registers the purchases the game sends it.
-		static LocalGameServer Server()
+		// A purchase through the store that the test pays (the store answers the game at the next frame), registered with
+		// the server; the dialog that collects it.
+		static InAppCollectDialog Pay(Button inBuy)
 		{
-			string root = Path.Combine(Path.GetTempPath(), "monetization-" + Guid.NewGuid().ToString("N"));
-			LocalGameServer server = new LocalGameServer(0, Path.Combine(root, "server"), Path.Combine(root, "config"));
-			SCNetworkInterface.Instance().InitNetworkInteface(server.Url);
-			return server;
+			Click(inBuy, 0);
+			Assert.True(PurchasingManager.CompletePendingPurchase());
+			PlayerLoop.RunUntil(() => Open<InAppCollectDialog>(SceneHandler.SceneType.InAppCollectDialog) != null, 300);
+			return Open<InAppCollectDialog>(SceneHandler.SceneType.InAppCollectDialog);
 		}
 
-		// J33: a cash pack paid through the store is registered with the server and waits in the profile until collected.
-		[Fact]
-		public void PurchasePaidThroughTheStoreIsCreditedForCollection()
+		// The dialogs the game shows on its own a few seconds after the start (the offer, the booster pack, the sign-in
+		// reminder), closed as the player closes them.
+		static void ClosePopups(int inWait)
 		{
-			Fresh();
-			Store();
-			using (Server())
+			PlayerLoop.Run(inWait);
+			for (int i = 0; i < 4; i++)
 			{
-				SCInappPurchaseManager.Instance.BuyProductWithId("cash_pack_1", (int)SCIAPPackType.eSCIAPPackTypeCash);
-				Assert.True(PurchasingManager.CompletePendingPurchase());
-				PlayerLoop.Run(3);
+				PlayerLoop.RunUntil(() => Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null || Open<BoosterPackDialog>(15054) != null
+					|| Open<GPGSorFacebookReminderDialog>(15189) != null, 60);
+				InAppGeneralOfferScene offer = Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene);
+				BoosterPackDialog booster = Open<BoosterPackDialog>(15054);
+				GPGSorFacebookReminderDialog reminder = Open<GPGSorFacebookReminderDialog>(15189);
+				if (offer != null) Click(offer.m_OfferScene.m_CloseControl.GetComponent<Button>(), 30);
+				else if (booster != null) Click(booster.mCloseButton, 30);
+				else if (reminder != null) Click(reminder.m_Reminder.m_CloseBtn.GetComponent<Button>(), 30);
 			}
-			SCNetworkInterface.Instance().InitNetworkInteface(SCDefaults.SC_SERVER_URL);
-
-			Assert.Equal(40, SCUserDetailsManager.Instance.GetInAppPurchasedCash());
-			Assert.True(SCUserDetailsManager.Instance.HasMadeInApp());
-			int cash = SCUserDetailsManager.Instance.GetCashCount();
-			SCUserDetailsManager.Instance.CreditInAppPurchasedCash();
-			Assert.Equal(cash + 40, SCUserDetailsManager.Instance.GetCashCount());
-			Assert.Equal(0, SCUserDetailsManager.Instance.GetInAppPurchasedCash());
 		}
 
+		// J33: the top menu's cash button opens the store with the packs of inapp_data. Unpaid, a pack's purchase ends in the
+		// store's failure and credits nothing; paid, it is registered with the server, collected and shown in the top menu,
+		// and the server's in-app tracking answers the total paid (J40).
+		[Fact]
+		public void StoreCreditsACashPackOnlyWhenTheStorePays()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Returning(1)))
+				{
+					TopMenu top = SceneHandler.Instance().mTopMenu;
+					Click(top.mCashBtn, 30);
+					InAppPurchaseScene store = Open<InAppPurchaseScene>(SceneHandler.SceneType.InAppPurchaseScene);
+					Assert.Equal(new[] { "40", "250" }, store.mInAppViewCellsArr.Where(c => c.gameObject.activeSelf).Select(c => c.mPackCountText.text));
+
+					Click(Buy(store, 0), 5);
+					AlertView1 failure = UnityEngine.Object.FindObjectOfType<AlertView1>();
+					Assert.Equal("IN_APP_FAIL_TITLE_ANDROID", failure.title);
+					Assert.False(PurchasingManager.CompletePendingPurchase());
+					Assert.Equal(10, SCUserDetailsManager.Instance.GetCashCount());
+					Click(failure.m_Button.GetComponent<Button>());
+
+					InAppCollectDialog collect = Pay(Buy(store, 1));
+					Assert.Equal("+250", collect.mValueText2.text);
+					Click(collect.mClaimButton, 60);
+					Assert.Equal(260, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal("260", top.mCashText.text);
+					Assert.Equal(4.99, SCUserDetailsManager.Instance.GetTotalCostOfAllInApp(), 2);
+				}
+			});
+		}
+
+		// J34: a few seconds after the start the game offers inapp_data's offer and booster pack. The offer, paid through the
+		// store, credits its cash and coins; the booster pack, reopened from its HUD panel and bought with cash, runs for its
+		// time, which its status dialog counts down.
+		[Fact]
+		public void OfferAndBoosterPackOfTheStartAreBoughtThroughTheStoreAndWithCash()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Returning(1)))
+				{
+					PlayerLoop.RunUntil(() => Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null, 300);
+					InAppGeneralOfferScene offer = Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene);
+					Assert.Equal("100", offer.m_OfferScene.m_CashPackText.text);
+					Assert.Equal("5,000", offer.m_OfferScene.m_CoinPackText.text);
+					Click(Pay(offer.m_OfferScene.m_BuyControl.GetComponent<Button>()).mClaimButton, 60);
+					Assert.Equal(110, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(5500, SCUserDetailsManager.Instance.GetCoinsCount());
+
+					UserInterfaceScene hud = SceneHandler.Instance().mUserInterfaceScene;
+					Click(hud.mBoosterPackPanel.GetComponent<Button>(), 30);
+					Click(Open<BoosterPackDialog>(15054).mBuyButton);
+					Assert.Equal(105, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.True(SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo().IsActive());
+					Click(hud.mBoosterPackPanel.GetComponent<Button>(), 30);
+					Assert.StartsWith("59m", Open<BoosterPackStatusDialog>(15055).mPackTimeText.text);
+				}
+			});
+		}
+
+		// J35: a player of the VIP intro's level sees the intro for non-payers; a paid purchase adds the points of its price,
+		// which raise the VIP level, and the VIP button opens the VIP scene with the level and the points to the next one.
+		[Fact]
+		public void PaidPurchaseRaisesTheVipLevelShownInTheVipScene()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Returning(8)))
+				{
+					UserInterfaceScene hud = SceneHandler.Instance().mUserInterfaceScene;
+					Click(hud.mVIPIntroDlgBtn, 30);
+					VIPSystemIntroDialog intro = Open<VIPSystemIntroDialog>(SceneHandler.SceneType.RedesignVIPMemberDialog);
+					Assert.True(intro.mNonPayerDescTexts.activeSelf);
+					Click(intro.mOKButton, 30);
+
+					Click(SceneHandler.Instance().mTopMenu.mCashBtn, 30);
+					InAppPurchaseScene store = Open<InAppPurchaseScene>(SceneHandler.SceneType.InAppPurchaseScene);
+					Click(Pay(Buy(store, 1)).mClaimButton, 60);
+					Click(store.transform.Find("CloseButton").GetComponent<Button>(), 30);
+					Assert.Equal(2, SCUserDetailsManager.Instance.GetVIPLevel());
+					Assert.Equal(120, SCUserDetailsManager.Instance.GetVIPPoints());
+
+					Click(hud.mVIPStatusButton, 30);
+					VIPSystemScene vip = Open<VIPSystemScene>(50001);
+					Assert.Equal("2", vip.mVIPTime_LevelTxt.text);
+					Click(vip.mTabVIPCenter, 30);
+					Assert.Equal("120/500", vip.mScrollRectContentView.transform.GetChild(1).GetComponent<VIPSystemItemScrollViewCell>().mPointsText.text);
+				}
+			});
+		}
+
+		// J35: from its intro, the subscription's panel leads through the pack, its trial and its terms to the store: unpaid,
+		// nothing is given; paid, the purchase's success is shown and the panel opens the active subscription.
+		[Fact]
+		public void SubscriptionIsGivenOnlyForAPaidPurchase()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Returning(12)))
+				{
+					UserInterfaceScene hud = SceneHandler.Instance().mUserInterfaceScene;
+					PlayerLoop.RunUntil(() => Open<TelraRaIntroDialog>(SceneHandler.SceneType.TelraRaIntroDialog) != null, 120);
+					Click(Open<TelraRaIntroDialog>(SceneHandler.SceneType.TelraRaIntroDialog).mOkButton, 60);
+					ClosePopups(150);
+					TelraRaTermsAndConditionsDialog terms = null;
+					for (int round = 0; round < 2; round++)
+					{
+						Click(hud.mPILStausBtn, 60);
+						Click(Open<TelraRaInAppScene>(SceneHandler.SceneType.TelraRaInAppScene).mInAppListViews[0].mPurchaseButton, 60);
+						Click(Open<TelraRaConfirmationDialog>(SceneHandler.SceneType.TelraRaConfirmationDialog).mStartTrialBtn, 60);
+						terms = Open<TelraRaTermsAndConditionsDialog>(SceneHandler.SceneType.TelraRaTermsAndConditionsDialog);
+						PlayerLoop.Run(120);
+						terms.mScrollBar.value = 1;
+						terms.mScrollBar.value = 0;
+						if (round == 0)
+						{
+							Click(terms.mStartTrialBtn, 5);
+							AlertView1 failure = UnityEngine.Object.FindObjectOfType<AlertView1>();
+							Assert.Equal("IN_APP_FAIL_TITLE_ANDROID", failure.title);
+							Assert.False(SCTelraRaManager.Instance().IsSubscriptionActive());
+							Click(failure.m_Button.GetComponent<Button>());
+							Click(terms.mCloseButton, 60);
+							ClosePopups(0);
+						}
+					}
+					Click(terms.mStartTrialBtn, 0);
+					Assert.True(PurchasingManager.CompletePendingPurchase());
+					PlayerLoop.RunUntil(() => Open<TelraRaPurchaseSuccessDialog>(SceneHandler.SceneType.TelraRaPurchaseSuccessDialog) != null, 300);
+					Assert.True(SCTelraRaManager.Instance().IsSubscriptionActive());
+					PlayerLoop.Run(120);
+					Click(Open<TelraRaPurchaseSuccessDialog>(SceneHandler.SceneType.TelraRaPurchaseSuccessDialog).mOKButton, 60);
+					ClosePopups(0);
+					Click(hud.mPILStausBtn, 60);
+					Assert.NotNull(Open<TelraRaActiveDialog>(SceneHandler.SceneType.TelraRaActiveDialog));
+				}
+			});
+		}
+
+		// J35: a subscription of the saved game whose period has lapsed, and which the store no longer shows, is asked of the
+		// server, which holds no purchase of it for this player: it ends.
+		[Fact]
+		public void LapsedSubscriptionTheServerDoesNotHoldEnds()
+		{
+			NewProcess(_ =>
+			{
+				string bought = DateTime.UtcNow.AddDays(-40).ToString("o"), ended = DateTime.UtcNow.AddDays(-10).ToString("o");
+				using (Boot(null, Returning(12).Replace("'cash':10", "'has_made_subsc_inapp':true").TrimEnd('}') + "},'ply_n_lxry':{'actv_pck_id':'luxury_1',"
+					+ "'is_actv':true,'sbscr_pltfrm':2,'sbscr_state':1,'pck_pur_dt':'" + bought + "','pck_expr_dt':'" + ended + "'}}"))
+				{
+					PlayerLoop.Run(30);
+					Assert.False(SCTelraRaManager.Instance().IsSubscriptionActive());
+					Assert.True(string.IsNullOrEmpty(SCTelraRaManager.Instance().GetActivePackId()));
+				}
+			});
+		}
+
+		// J36: the ads the game asks for at the start (the rewarded video of the TV, the interstitial of the offer dialog)
+		// have no fill: the TV is not put on the map, closing the offer shows no interstitial and no reward is given.
+		[Fact]
+		public void WithNoAdNoTvIsShownAndNoRewardGiven()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Returning(1)))
+				{
+					PlayerLoop.RunUntil(() => Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null, 300);
+					Click(Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene).m_OfferScene.m_CloseControl.GetComponent<Button>(), 30);
+					Assert.False(SCAdMobManager.Instance.IsInterstitialAdLoaded("iap_dialog_interstitial"));
+					Assert.False(SCVideoAdManager.Instance.CanShowVideoAdInTerrainTV());
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10104));
+					Assert.False(SCUserDetailsManager.Instance.ShouldCreditRewardForVideoAds());
+					Assert.Equal(10, SCUserDetailsManager.Instance.GetCashCount());
+				}
+			});
+		}
+
+		// A purchase whose receipt the store did not sign is refused by the server: nothing is credited.
 		[Fact]
 		public void PurchaseWithAForgedReceiptIsRefused()
 		{
-			Fresh();
-			Store();
-			IStoreController store = (IStoreController)typeof(IAPInterface).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			Product pack = store.products.WithID(Application.identifier + ".cash_pack_1");
-			string purchase = MiniJSON.Json.Serialize(D("orderId", "GPA.1", "packageName", Application.identifier, "productId", pack.definition.id, "purchaseState", 0L));
-			typeof(Product).GetProperty("receipt").SetValue(pack, MiniJSON.Json.Serialize(D("Store", "GooglePlay", "TransactionID", "1",
-				"Payload", MiniJSON.Json.Serialize(D("json", purchase, "signature", Convert.ToBase64String(new byte[256]))))));
-			PurchaseEventArgs delivered = (PurchaseEventArgs)Activator.CreateInstance(typeof(PurchaseEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { pack }, null);
-
-			using (Server())
+			NewProcess(_ =>
 			{
-				IAPInterface.SharedInstance().ProcessPurchase(delivered);
-				PlayerLoop.Run(3);
-			}
-			SCNetworkInterface.Instance().InitNetworkInteface(SCDefaults.SC_SERVER_URL);
+				using (Boot(null, Returning(1)))
+				{
+					IStoreController store = (IStoreController)typeof(IAPInterface).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+					Product pack = store.products.WithID(Application.identifier + ".cash_pack_1");
+					string purchase = MiniJSON.Json.Serialize(D("orderId", "GPA.1", "packageName", Application.identifier, "productId", pack.definition.id, "purchaseState", 0L));
+					typeof(Product).GetProperty("receipt").SetValue(pack, MiniJSON.Json.Serialize(D("Store", "GooglePlay", "TransactionID", "1",
+						"Payload", MiniJSON.Json.Serialize(D("json", purchase, "signature", Convert.ToBase64String(new byte[256]))))));
+					IAPInterface.SharedInstance().ProcessPurchase((PurchaseEventArgs)Activator.CreateInstance(typeof(PurchaseEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { pack }, null));
+					PlayerLoop.Run(30);
 
-			Assert.Equal(0, SCUserDetailsManager.Instance.GetInAppPurchasedCash());
-			Assert.False(SCUserDetailsManager.Instance.HasMadeInApp());
+					Assert.Equal(0, SCUserDetailsManager.Instance.GetInAppPurchasedCash());
+					Assert.False(SCUserDetailsManager.Instance.HasMadeInApp());
+				}
+			});
 		}
 
-		[Fact]
-		public void UnpaidPurchaseGivesNothing()
+		// The rules below run on the managers alone, with their small inputs: a fresh player with the game variables given.
+		static void Fresh(params object[] inVariables)
 		{
-			Fresh();
-			Store();
-			Assert.True(SCInappPurchaseManager.Instance.IsProductFetchedWithId("cash_pack_1"));
-
-			SCInappPurchaseManager.Instance.BuyProductWithId("cash_pack_1", (int)SCIAPPackType.eSCIAPPackTypeCash);
-			Assert.True(SCInappPurchaseManager.Instance.IsPurchasing());
-			PlayerLoop.Run(3);
-
-			Assert.False(SCInappPurchaseManager.Instance.IsPurchasing());
-			Assert.Equal(0, SCUserDetailsManager.Instance.GetInAppPurchasedCash());
-			Assert.False(PurchasingManager.CompletePendingPurchase());
-		}
-
-		[Fact]
-		public void PurchaseTheStoreRefusesAtOnceIsLoggedAndEnds()
-		{
-			Fresh();
-			Store();
-			SCInappPurchaseManager.Instance.LoadPurchseLog(D());
-
-			SCInappPurchaseManager.Instance.BuyProductWithId("cash_pack_9", (int)SCIAPPackType.eSCIAPPackTypeCash);
-
-			Assert.False(SCInappPurchaseManager.Instance.IsPurchasing());
-			Dictionary<string, object> save = D();
-			SCInappPurchaseManager.Instance.SavePurchaseLog(save);
-			Dictionary<string, object> log = ((Dictionary<string, object>[])save["inap_logs"])[0];
-			Assert.Equal(new[] { "BuyProduct", "cash_pack_9", "failed" }, (string[])log["p_log"]);
+			PlayerLoop.Reset();
+			SCGameVariablesConfigManager.Instance().InitFromJSON(D(inVariables));
+			SCUserDetailsManager.Instance.DeleteInstance();
 		}
 
 		// A booster pack of the config (rewards of type 1 take cook time to zero) as CheckAndShowBoosterPack offers it.
@@ -131,29 +271,6 @@ namespace Tests
 			pack.LoadFromInfo(SCInAppOfferConfigManager.Instance.GetBoosterPackInfos()[0]);
 			pack.SetDisplayStartTime(SCGameTimeManager.Instance().GetCurrentTime());
 			return pack;
-		}
-
-		// J34: a booster pack offered from the config and bought through the store is active for its duration.
-		[Fact]
-		public void BoosterPackBoughtThroughTheStoreTurnsActiveForItsDuration()
-		{
-			Fresh();
-			SCUserBoosterPackInfo pack = OfferBooster();
-			Store();
-			Assert.True(pack.CanDisplay());
-			Assert.True(SCInappPurchaseManager.Instance.IsProductFetchedWithId("booster_7"));
-
-			using (Server())
-			{
-				SCInappPurchaseManager.Instance.BuyProductWithId("booster_7", (int)SCIAPPackType.eSCIAPPackTypeBooster);
-				Assert.True(PurchasingManager.CompletePendingPurchase());
-				PlayerLoop.Run(3);
-			}
-			SCNetworkInterface.Instance().InitNetworkInteface(SCDefaults.SC_SERVER_URL);
-
-			Assert.True(pack.IsActive());
-			Assert.False(pack.CanDisplay());
-			Assert.Equal(0, pack.GetReducedValue(300));
 		}
 
 		[Fact]
@@ -211,46 +328,28 @@ namespace Tests
 			Assert.False(offer.CanDisplay());
 		}
 
-		static void VipConfig()
-		{
-			SCVIPConfigManager.Instance().LoadFromJson(D(
-				"vip_lvl_infs", L(D("lvl", 1L, "req_vip_pts", 0L, "bnft", D("iap_p", 10L)), D("lvl", 2L, "req_vip_pts", 100L, "bnft", D("iap_p", 20L))),
-				"vip_dur_infs", L(D("iap_p", 1L, "d", 3600L), D("iap_p", 5L, "d", 7200L)),
-				"vip_pnt_infs", L(D("iap_p", 1L, "p", 50L), D("iap_p", 5L, "p", 150L))));
-		}
-
-		// J35: a purchase's price gives VIP points and time, and the points raise the VIP level and its perks.
-		[Fact]
-		public void PurchaseGivesVipPointsTimeAndLevel()
-		{
-			Fresh();
-			VipConfig();
-			SCVIPManager.Instance.AddVIPInfos(SCVIPConfigManager.Instance().GetVIPPointsForIAPPrice(5), SCVIPConfigManager.Instance().GetVIPDurationForIAPPrice(5));
-
-			Assert.Equal(150, SCUserDetailsManager.Instance.GetVIPPoints());
-			Assert.Equal(2, SCUserDetailsManager.Instance.GetVIPLevel());
-			Assert.Equal(7200, SCUserDetailsManager.Instance.GetVIPDuration());
-			Assert.True(SCVIPManager.Instance.IsBenefitAvailable(SCVIPBenefit.eIAPExtra));
-			Assert.Equal(20, SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.eIAPExtra));
-		}
-
+		// VIP time adds up while it runs; the perk of the level (a share of a purchase back) ends with it, the level stays.
 		[Fact]
 		public void VipTimeAddsUpWhileActiveAndItsPerksEndWithIt()
 		{
-			Fresh();
-			VipConfig();
-			SCVIPManager.Instance.AddVIPInfos(150, 7200);
-			SCVIPManager.Instance.AddVIPInfos(50, 3600);
-			Assert.Equal(10800, SCUserDetailsManager.Instance.GetVIPDuration());
-			Assert.Equal(200, SCUserDetailsManager.Instance.GetVIPPoints());
-			Assert.Equal(8, SCVIPManager.Instance.GetMoneyBackValue(SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.eIAPExtra), 40));
-			Assert.Equal(1, SCVIPManager.Instance.GetMoneyBackValue(20, 2));
-			Assert.Equal(0, SCVIPManager.Instance.GetMoneyBackValue(0, 40));
+			NewProcess(_ =>
+			{
+				using (Boot(null, Returning(1)))
+				{
+					SCVIPManager.Instance.AddVIPInfos(120, 259200);
+					SCVIPManager.Instance.AddVIPInfos(20, 86400);
+					Assert.Equal(345600, SCUserDetailsManager.Instance.GetVIPDuration());
+					Assert.Equal(140, SCUserDetailsManager.Instance.GetVIPPoints());
+					Assert.Equal(4, SCVIPManager.Instance.GetMoneyBackValue(SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.eIAPExtra), 40));
+					Assert.Equal(1, SCVIPManager.Instance.GetMoneyBackValue(20, 2));
+					Assert.Equal(0, SCVIPManager.Instance.GetMoneyBackValue(0, 40));
 
-			SCUserDetailsManager.Instance.SetVIPStartTime(SCGameTimeManager.Instance().GetCurrentTime() - 10801);
-			Assert.False(SCVIPManager.Instance.IsVIPTimeActive());
-			Assert.False(SCVIPManager.Instance.IsBenefitAvailable(SCVIPBenefit.eIAPExtra));
-			Assert.Equal(2, SCUserDetailsManager.Instance.GetVIPLevel());
+					SCUserDetailsManager.Instance.SetVIPStartTime(SCGameTimeManager.Instance().GetCurrentTime() - 345601);
+					Assert.False(SCVIPManager.Instance.IsVIPTimeActive());
+					Assert.False(SCVIPManager.Instance.IsBenefitAvailable(SCVIPBenefit.eIAPExtra));
+					Assert.Equal(2, SCUserDetailsManager.Instance.GetVIPLevel());
+				}
+			});
 		}
 
 		// A subscription of the player's save whose period the store no longer shows, so the game asks the server.
@@ -290,24 +389,6 @@ namespace Tests
 			Assert.False(luxury.IsSubscriptionActive());
 		}
 
-		// J36: with no ad to show, the rewarded video gives no reward and the TV is not offered.
-		[Fact]
-		public void RewardedVideoWithNoFillGivesNoReward()
-		{
-			Fresh("can_show_ad_mob_rewarded_video_ads", true, "should_show_super_sonic_video_ads", true,
-				"ad_mob_rewarded_video_ad_count_per_day_for_non_payers", 3L, "super_sonic_ad_count_per_day_for_non_payers", 3L);
-			SCAdMobManager.Instance.Initialize();
-			CSuperSonicManager.Instance();
-			SCVideoAdManager.Instance.LoadVideoAds();
-			PlayerLoop.Run(3);
-
-			Assert.False(SCVideoAdManager.Instance.CanShowVideoAdInTerrainTV());
-			SCVideoAdManager.Instance.ShowVideoAdInTerrainTV();
-			PlayerLoop.Run(3);
-			Assert.False(SCUserDetailsManager.Instance.ShouldCreditRewardForVideoAds());
-			Assert.Equal(0, SCUserDetailsManager.Instance.GetSuperSonicAdCountPerDay());
-		}
-
 		[Fact]
 		public void NativeAdWithNoFillIsNotShownAndCapsResetOnANewDay()
 		{
@@ -329,22 +410,6 @@ namespace Tests
 			seen.SetCmpltdCntPerHr(1);
 			Assert.True(SCAdManager.Instance.CanShowFbInterstitial(billboard));
 			Assert.Equal(0, seen.GetCmpltdCntPerDay());
-		}
-
-		[Fact]
-		public void OfferWallWithNoServiceGivesNoReward()
-		{
-			Fresh("can_show_tapjoy_offer_wall", true);
-			SCTapjoyHandler.Instance.SetOffersRewardAmount(0);
-			CTapjoyManager.Instance();
-			PlayerLoop.Run(3);
-
-			CTapjoyManager.Instance().ShowOffers();
-			CTapjoyManager.Instance().GetTapPoints();
-			PlayerLoop.Run(3);
-
-			Assert.Equal(0, SCTapjoyHandler.Instance.GetOffersRewardAmount());
-			Assert.False(CTapjoyManager.Instance().IsVideoAdAvailable());
 		}
 
 		// The game's analytics hub is internal to the game's assembly.

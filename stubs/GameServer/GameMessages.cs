@@ -1,6 +1,8 @@
-// Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, and the
-// registration of in-app purchases, which it accepts only with the store's signature. Status 301 is success and 302
-// failure, as the game reads them; a message the server does not handle fails.
+// Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, the
+// registration of in-app purchases, which it accepts only with the store's signature, the total the player paid in the
+// purchases registered here (in-app tracking) and the status of a subscription, active only when the player registered
+// its purchase here. Status 301 is success and 302 failure, as the game reads them; a message the server does not
+// handle fails.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +16,7 @@ namespace GameServer
 	public sealed class GameMessages
 	{
 		const int Success = 301, Failed = 302;
-		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104;
+		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104, IapTracking = 124, SubscriptionStatus = 182;
 
 		// The app's Google Play public key (X.509, base64): the public half of the key the store signs purchases with.
 		const string StorePublicKey = "MIIBIjANBgkqhkiG9w0BAQEFAAOCAQ8AMIIBCgKCAQEAtk9po3/kBeQSdbxZ3He0+1QnUN17xb5e7RRTgWwcV6Px2vP6CTggthGL4viwWtjgyrquxdZbYDAEJ7g1uAJg01tu9u32U8fCm8heyXmZroUtoKZlnqmcJnxI4PyB0wTFjzlyfkTMGR5flo5dB+WvKPP32cRJGw8QOm8M/IdO3r6lMz6U8DjXA2uQftyZhTkMZtpBgYmJHwulD/o6SQqeltMN14I1Cb2Lzo/fsL/tHeeO4jVs3Q/7l+R1+o1hg6HkCwfnWW6U+99edijJsZIMzZDF1cPSdsHoqZxxjTgM7psJ5MOgCm6oZ+HJsiZ9tSfNqWXZ2TiM3JS0iHuy6K33QQIDAQAB";
@@ -62,7 +64,15 @@ namespace GameServer
 				case InappPurchaseRegister:
 					string receipt = (string)data["receipt"] ?? "";
 					if (!SignedByTheStore(receipt, (string)data["signature"] ?? "")) return new JsonObject { ["status"] = Failed };
+					bool subscription = data["is_subscription"] is JsonValue s && s.GetValue<bool>();
+					m_Players.AddPurchase(id, data["us_cost"] is JsonValue c ? c.GetValue<double>() : 0, subscription ? (string)data["productID"] : null);
 					return new JsonObject { ["status"] = Success, ["transaction_id"] = (string)JsonNode.Parse(receipt)["orderId"] };
+				case IapTracking:
+					return new JsonObject { ["status"] = Success, ["total"] = m_Players.PurchaseTotal(id) };
+				case SubscriptionStatus:
+					string product = (string)data["product_id"] ?? "";
+					if (!m_Players.HasSubscription(id, product)) return new JsonObject { ["status"] = Failed };
+					return new JsonObject { ["status"] = Success, ["transaction_details"] = new JsonObject { ["product_id"] = product, ["auto_renew_status"] = true } };
 				default:
 					return new JsonObject { ["status"] = Failed };
 			}

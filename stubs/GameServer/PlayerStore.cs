@@ -1,7 +1,9 @@
-// Stand-in for the game's server: its store of players. Each player has an id that the server gives out, and the last
-// game the player saved (the save message's compressed game data), kept as one JSON file per player in a folder.
+// Stand-in for the game's server: its store of players. Each player has an id that the server gives out, the last game
+// the player saved (the save message's compressed game data) and the purchases the player registered (their total and
+// the subscriptions among them), kept as one JSON file per player in a folder.
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -35,8 +37,36 @@ namespace GameServer
 		public void Save(string id, string gameData, double token, double time)
 		{
 			if (!IsId(id)) return;
-			var record = new JsonObject { ["game_data"] = gameData, ["token"] = token, ["updated_time"] = time };
+			var record = Load(id) ?? new JsonObject();
+			record["game_data"] = gameData;
+			record["token"] = token;
+			record["updated_time"] = time;
 			File.WriteAllText(FileOf(id), record.ToJsonString());
+		}
+
+		// A purchase the player registered: its price in US dollars, and the product when it is a subscription.
+		public void AddPurchase(string id, double cost, string subscription)
+		{
+			var record = Load(id);
+			if (record == null) return;
+			record["iap_total"] = PurchaseTotal(id) + cost;
+			if (subscription != null)
+			{
+				if (!(record["subscriptions"] is JsonArray)) record["subscriptions"] = new JsonArray();
+				record["subscriptions"].AsArray().Add(subscription);
+			}
+			File.WriteAllText(FileOf(id), record.ToJsonString());
+		}
+
+		public double PurchaseTotal(string id)
+		{
+			return Load(id)?["iap_total"] is JsonValue total ? total.GetValue<double>() : 0;
+		}
+
+		public bool HasSubscription(string id, string productId)
+		{
+			var subscriptions = Load(id)?["subscriptions"] as JsonArray;
+			return subscriptions != null && subscriptions.Any(p => string.Equals((string)p, productId, StringComparison.OrdinalIgnoreCase));
 		}
 
 		static bool IsId(string id)

@@ -302,6 +302,7 @@ namespace StarChef
 			InvokeRepeating("CheckNetwork", 0, 5f);
 			SCHelpshiftHandler.Instance();
 			SCAudioManager.Instance.Initialize();
+			SCAdMobManager.Instance.Initialize();
 
 			SCNetworkInterface.Instance().InitNetworkInteface(SCDefaults.SC_SERVER_URL);
 			

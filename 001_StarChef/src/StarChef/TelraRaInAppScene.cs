@@ -125,6 +125,7 @@ namespace StarChef
     {
       base.SetupScene();
       SCInappPurchaseManager.Instance.SetSceneDelegate(this);
+      SCInappPurchaseManager.Instance.FetchInappPurchaseSubscriptionProducts(SCInappPurchaseManager.Instance.GetAllSubscriptionProductIds());
 
       mHeader.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("TELRARA", string.Empty));
 
