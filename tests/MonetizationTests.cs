@@ -87,6 +87,22 @@ namespace Tests
 			});
 		}
 
+		// J33: goodies refill by one for each refill time that passed since the saved game, up to the level's limit, and the
+		// top menu shows them against the limit.
+		[Fact]
+		public void GoodiesRefillForTheTimeAway()
+		{
+			NewProcess(_ =>
+			{
+				double away = (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds - 650;
+				using (Boot(null, Returning(1).Replace("'coins':500", "'goodies':20,'goodies_start_time':" + away.ToString(System.Globalization.CultureInfo.InvariantCulture))))
+				{
+					Assert.Equal(22, SCUserDetailsManager.Instance.GetGoodiesCount());
+					Assert.Equal("22/30", SceneHandler.Instance().mTopMenu.mGoodiesText.text);
+				}
+			});
+		}
+
 		// J34: a few seconds after the start the game offers inapp_data's offer and booster pack. The offer, paid through the
 		// store, credits its cash and coins; the booster pack, reopened from its HUD panel and bought with cash, runs for its
 		// time, which its status dialog counts down.
