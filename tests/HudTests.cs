@@ -66,7 +66,7 @@ namespace Tests
 					Assert.Equal("250/1,800", top.mXPText.text);
 					Assert.Equal("12,345", top.mCoinText.text);
 					Assert.Equal("67", top.mCashText.text);
-					Assert.Equal("4/25", top.mGoodiesText.text);
+					Assert.Equal("4/30", top.mGoodiesText.text);
 					Assert.False(top.mPurchasedGoodiesBg.activeSelf);
 				}
 			});

@@ -1,8 +1,9 @@
 // Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, the
-// player's new level and star rating (kept with the player), and the registration of in-app purchases, which it accepts
-// only with the store's signature. Status 301 is success and 302 failure, as the game reads them; a message the server
-// does not handle fails. The server time answer lists the files of the server's asset folder for download, when the
-// game asks for them.
+// player's new level and star rating (kept with the player), the registration of in-app purchases, which it accepts
+// only with the store's signature, the total the player paid in the purchases registered here (in-app tracking) and the
+// status of a subscription, active only when the player registered its purchase here. Status 301 is success and 302
+// failure, as the game reads them; a message the server does not handle fails. The server time answer lists the files
+// of the server's asset folder for download, when the game asks for them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +17,7 @@ namespace GameServer
 	public sealed class GameMessages
 	{
 		const int Success = 301, Failed = 302;
-		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104;
+		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104, IapTracking = 124, SubscriptionStatus = 182;
 		const int LevelUp = 160, StarUp = 161;
 
 		// The app's Google Play public key (X.509, base64): the public half of the key the store signs purchases with.
@@ -71,6 +72,8 @@ namespace GameServer
 				case InappPurchaseRegister:
 					string receipt = (string)data["receipt"] ?? "";
 					if (!SignedByTheStore(receipt, (string)data["signature"] ?? "")) return new JsonObject { ["status"] = Failed };
+					bool subscription = data["is_subscription"] is JsonValue s && s.GetValue<bool>();
+					m_Players.AddPurchase(id, data["us_cost"] is JsonValue c ? c.GetValue<double>() : 0, subscription ? (string)data["productID"] : null);
 					return new JsonObject { ["status"] = Success, ["transaction_id"] = (string)JsonNode.Parse(receipt)["orderId"] };
 				case LevelUp:
 				case StarUp:
@@ -78,6 +81,12 @@ namespace GameServer
 					if (!m_Players.Exists(id) || data[key] == null) return new JsonObject { ["status"] = Failed };
 					m_Players.Note(id, key, (int)data[key]);
 					return new JsonObject { ["status"] = Success };
+				case IapTracking:
+					return new JsonObject { ["status"] = Success, ["total"] = m_Players.PurchaseTotal(id) };
+				case SubscriptionStatus:
+					string product = (string)data["product_id"] ?? "";
+					if (!m_Players.HasSubscription(id, product)) return new JsonObject { ["status"] = Failed };
+					return new JsonObject { ["status"] = Success, ["transaction_details"] = new JsonObject { ["product_id"] = product, ["auto_renew_status"] = true } };
 				default:
 					return new JsonObject { ["status"] = Failed };
 			}
