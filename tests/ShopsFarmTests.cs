@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Tests.Shared;
 
@@ -10,6 +12,99 @@ namespace Tests
 	// Shops and timed sales, storage, the backyard farm, the Order Now booth and the Fortune Hut.
 	public class ShopsFarmTests
 	{
+		// A returning player at level 1 past the first tutorials, with the new player's restaurant and the given coins.
+		static string Game(int inCoins)
+		{
+			return "{'completed_tuts':[10,135,141,142,143,144,145,146,211,213],'u_details':{'level':1,'xp':0,'coins':" + inCoins + ",'cash':10,'goodies':20},'objects':[" +
+				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
+				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
+				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
+				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]}";
+		}
+
+		static UserInterfaceScene Hud()
+		{
+			return SceneHandler.Instance().mUserInterfaceScene;
+		}
+
+		// A tap on a map object whose touch the game's event counts, as Input.touchCount does while the finger is down.
+		static void TapObject(SCGameObject inObject)
+		{
+			Input.multiTouchEnabled = false;
+			Tap(inObject, 30);
+			Input.multiTouchEnabled = true;
+		}
+
+		// A drag of the object being placed, from its screen position to the given tile, through the game's touch handling.
+		static void Drag(SCGameObject inObject, int inX, int inY)
+		{
+			CRect rect = inObject.GetRenderElementRef().GetTouchRect();
+			CSize size = CGameManagerWrapper.GetScreenSize();
+			Vector3 camera = Camera.main.transform.localPosition;
+			Vector3 from = CEventManager.Instance().ScreenToWorldPoint(new Vector3((rect.origin.x + rect.size.width / 2 - camera.x) * Screen.width / size.width,
+				Screen.height - (rect.origin.y + rect.size.height / 2 - camera.y) * Screen.height / size.height, 0));
+			CTileMap map = SCGameObjectManager.Instance.GetTileMapScene().GetTileMapInfo();
+			CRenderElement mapElement = SCGameObjectManager.Instance.GetTileMapScene().GetComponent<CRenderElement>();
+			// The map point under the finger, and how far a map point moves for 100 points of touch.
+			CPoint start = mapElement.GetTransformedPoint(CGeometry.CPointMake(from.x, from.y), false);
+			CPoint step = mapElement.GetTransformedPoint(CGeometry.CPointMake(from.x + 100, from.y + 100), false);
+			CPoint touched = map.TileCoordForPosition(start), at = inObject.GetPresentTileCoordinate();
+			// The finger ends in the middle of the tile that puts the object on the target tile.
+			CPoint end = map.PositionForTileCoord(CGeometry.CPointMake(inX - at.x + touched.x - 0.5f, inY - at.y + touched.y - 0.5f));
+			CPoint[] points = { CGeometry.CPointMake(from.x, from.y),
+				CGeometry.CPointMake(from.x + (end.x - start.x) * 100 / (step.x - start.x), from.y + (end.y - start.y) * 100 / (step.y - start.y)) };
+			CEvent touchEvent = CEventManager.Instance().GetTouchEvent();
+			touchEvent.touchCount = 1;
+			CEventManager.Instance().touchesBegan(new List<CTouch> { new CTouch { touchPhase = CTouchPhase.CTouchPhaseBegan, tapCount = 1, currentPoint = points[0], previousPoint = points[0] } }, touchEvent);
+			PlayerLoop.Run(1);
+			CEventManager.Instance().touchesMoved(new List<CTouch> { new CTouch { touchPhase = CTouchPhase.CTouchPhaseMoved, tapCount = 1, currentPoint = points[1], previousPoint = points[0] } }, touchEvent);
+			PlayerLoop.Run(1);
+			CEventManager.Instance().touchesEnded(new List<CTouch> { new CTouch { touchPhase = CTouchPhase.CTouchPhaseEnded, tapCount = 1, currentPoint = points[1], previousPoint = points[1] } }, touchEvent);
+			PlayerLoop.Run(10);
+		}
+
+		// The store's appliance list from the HUD; the appliance at the given place of the list is tapped, and the list
+		// turns to it (its animation runs on the clock, so the frames run at the game's pace).
+		static ApplianceScene OpenAppliances(int inItem)
+		{
+			Application.targetFrameRate = 30;
+			Click(Hud().mBottomMenuStoreButton, 60);
+			Click(Hud().mStoreAppliancesButton, 60);
+			ApplianceScene store = Open<ApplianceScene>(15012);
+			Click(store.mCoverFlowElement.GetComponentsInChildren<CoverFlowItem>().First(i => i.GetItemIndex() == inItem).GetComponent<Button>(), 60);
+			Application.targetFrameRate = 0;
+			return store;
+		}
+
+		// J08: the store sells the appliances of the catalogue; the one bought is placed in the kitchen, takes its price and
+		// is delivered after its build time, which the delivery status shows.
+		[Fact]
+		public void ApplianceIsBoughtAndDelivered()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					ApplianceScene store = OpenAppliances(0);
+					Assert.Equal("300", store.mBuyButtonText.text);
+					Click(store.mBuyButton.GetComponent<Button>(), 60);
+					SCGameObject oven = SCGameObjectManager.Instance.GetCurrentSelectedGameObject();
+					Assert.Equal(1400u, oven.GetGameEntityRef().GetEntityID());
+					Drag(oven, 105, 141);
+					Click(Hud().mRedesignControlOk, 30);
+					Assert.Equal(200, SCUserDetailsManager.Instance.GetCoinsCount());
+
+					TapObject(oven);
+					ApplianceDeliveryStatusScene delivery = Open<ApplianceDeliveryStatusScene>(15020);
+					Assert.Matches("^[1-3]s$", delivery.m_SceneTag.m_TimeRemainingText.text);
+					Application.targetFrameRate = 30;
+					PlayerLoop.Run(4 * 30);
+					Assert.NotEqual(SCGameObjectStates.eSCGameObjectStateZero, oven.GetObjectState());
+					Assert.Null(Open<ApplianceDeliveryStatusScene>(15020));
+				}
+			});
+		}
+
 		// A fresh profile (level 1, 1000 coins, 100 cash, 10 goodies) and the given catalogue.
 		static void NewGame(params object[] inEntities)
 		{
@@ -28,6 +123,57 @@ namespace Tests
 			return D("id", inId, "sub_type", inSubType, "build_time", 600L, "harvest_time", 300L, "multiplier", 2L,
 				"states", D("mature_state", 3L, "harvest_state", 5L, "wither_state", 6L), "level_limits", L(D("ln", 1L, "ll", 1L)),
 				"image_infos", L(D("image_name", "apple_seed.png"), D("image_name", "apple.png")));
+		}
+
+		// J08: an appliance the player cannot afford goes on sale at a discount from its sale config, and is bought at the
+		// sale price.
+		[Fact]
+		public void ApplianceOnSaleCostsTheSalePrice()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(4500)))
+				{
+					PlayerLoop.Run(300);
+					Assert.Equal(20, SCSalesManager.Instance.GetOfferPercentForApplianceWithId(1401));
+					ApplianceScene store = OpenAppliances(1);
+					Assert.Equal("4,000", store.mOfferSaleUIOffValText.text);
+					Click(store.mOfferSaleUIBuy.GetComponent<Button>(), 60);
+					Drag(SCGameObjectManager.Instance.GetCurrentSelectedGameObject(), 105, 141);
+					Click(Hud().mRedesignControlOk, 30);
+					Assert.Equal(500, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.False(SCSalesManager.Instance.HasAnyOffersForApplianceWithId(1401));
+				}
+			});
+		}
+
+		// The harmless mistake: an appliance that costs more coins than the player has opens the out-of-currency dialog from
+		// its prefab, offering the missing coins for cash; with too little cash its instant button leads to the in-app store,
+		// and nothing is bought.
+		[Fact]
+		public void TooFewCoinsOpenOutOfCurrency()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					PlayerLoop.Run(300);
+					ApplianceScene store = OpenAppliances(1);
+					Click(store.mOfferSaleUIBuy.GetComponent<Button>(), 60);
+					SCGameObject oven = SCGameObjectManager.Instance.GetCurrentSelectedGameObject();
+					Drag(oven, 105, 141);
+					Click(Hud().mRedesignControlOk, 30);
+
+					OutOfCurrencyDialog dialog = Open<OutOfCurrencyDialog>(28001);
+					Assert.Equal(3500u, dialog.GetCoinsRequired());
+					Assert.Equal(dialog.GetCashRequired().ToString(), dialog.mSpendItemCountText.text);
+					Assert.Equal(35u, dialog.GetCashRequired());
+					Click(dialog.mInstantButton, 30);
+					Assert.Equal(500, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(10, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Same(oven, SCGameObjectManager.Instance.GetCurrentSelectedGameObject());
+				}
+			});
 		}
 
 		[Fact]
