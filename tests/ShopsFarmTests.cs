@@ -12,10 +12,10 @@ namespace Tests
 	// Shops and timed sales, storage, the backyard farm, the Order Now booth and the Fortune Hut.
 	public class ShopsFarmTests
 	{
-		// A returning player at level 1 past the first tutorials, with the new player's restaurant and the given coins.
-		static string Game(int inCoins)
+		// A returning player past the first tutorials, with the new player's restaurant and the given coins and level.
+		static string Game(int inCoins, int inLevel = 1)
 		{
-			return "{'completed_tuts':[10,135,141,142,143,144,145,146,211,213],'u_details':{'level':1,'xp':0,'coins':" + inCoins + ",'cash':10,'goodies':20},'objects':[" +
+			return "{'completed_tuts':[10,135,141,142,143,144,145,146,60,211,213,1002],'u_details':{'level':" + inLevel + ",'xp':0,'coins':" + inCoins + ",'cash':10,'goodies':20},'objects':[" +
 				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
 				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
@@ -63,16 +63,23 @@ namespace Tests
 			PlayerLoop.Run(10);
 		}
 
-		// The store's appliance list from the HUD; the appliance at the given place of the list is tapped, and the list
-		// turns to it (its animation runs on the clock, so the frames run at the game's pace).
-		static ApplianceScene OpenAppliances(int inItem)
+		// A store's cover flow turned, item by item from the first, until the store shows the one wanted (only the neighbours
+		// of the middle item are shown to tap); its animation runs on the clock, so the frames run at the game's pace.
+		static void TurnTo(CoverFlowElement inCoverFlow, Text inName, string inWanted)
 		{
 			Application.targetFrameRate = 30;
+			for (int item = 0; inName.text != inWanted; item++)
+				Click(inCoverFlow.GetComponentsInChildren<CoverFlowItem>(true).First(i => i.GetItemIndex() == item).GetComponent<Button>(), 60);
+			Application.targetFrameRate = 0;
+		}
+
+		// The store's appliance list from the HUD, turned to the appliance of that name.
+		static ApplianceScene OpenAppliances(string inName)
+		{
 			Click(Hud().mBottomMenuStoreButton, 60);
 			Click(Hud().mStoreAppliancesButton, 60);
 			ApplianceScene store = Open<ApplianceScene>(15012);
-			Click(store.mCoverFlowElement.GetComponentsInChildren<CoverFlowItem>().First(i => i.GetItemIndex() == inItem).GetComponent<Button>(), 60);
-			Application.targetFrameRate = 0;
+			TurnTo(store.mCoverFlowElement, store.mNameText, inName);
 			return store;
 		}
 
@@ -85,7 +92,7 @@ namespace Tests
 			{
 				using (Boot(null, Game(500)))
 				{
-					ApplianceScene store = OpenAppliances(0);
+					ApplianceScene store = OpenAppliances("OVEN");
 					Assert.Equal("300", store.mBuyButtonText.text);
 					Click(store.mBuyButton.GetComponent<Button>(), 60);
 					SCGameObject oven = SCGameObjectManager.Instance.GetCurrentSelectedGameObject();
@@ -125,6 +132,51 @@ namespace Tests
 				"image_infos", L(D("image_name", "apple_seed.png"), D("image_name", "apple.png")));
 		}
 
+		// J08: the table store sells the tables of the catalogue (two-seat tables below level 5); the one bought, moved into
+		// the dining room (tables move from level 4), is placed there with its chairs and takes its price.
+		[Fact]
+		public void TableIsBoughtWithItsChairs()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 4)))
+				{
+					Click(Hud().mBottomMenuStoreButton, 60);
+					Click(Hud().mStoreTableSetButton, 60);
+					TableSetScene store = Open<TableSetScene>(15014);
+					Assert.Equal("200", store.mSceneBuyButtonText.text);
+					Click(store.mSceneBuyButton.GetComponent<Button>(), 60);
+					SCGameObject table = SCGameObjectManager.Instance.GetCurrentSelectedGameObject();
+					Assert.Equal(3400u, table.GetGameEntityRef().GetEntityID());
+					Drag(table, 109, 136);
+					Click(Hud().mRedesignControlOk, 30);
+					Assert.Equal(300, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(2, table.GetSubObjects().Count);
+					Assert.Equal(2, SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, 1u, false).Count);
+				}
+			});
+		}
+
+		// J08: the staff store's waiter tab hires the third waiter for its coins, and the waiter comes to the restaurant.
+		[Fact]
+		public void WaiterIsHired()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					Click(Hud().mBottomMenuStoreButton, 60);
+					Click(Hud().mStoreStaffsButton, 60);
+					StaffsScene store = Open<StaffsScene>(15015);
+					Click(store.mTabStaffButton.GetComponent<Button>(), 60);
+					TurnTo(store.mCoverFlowElement, store.mNameText, "THIRD WAITER");
+					Click(store.mBuyButton, 30);
+					Assert.Equal(100, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6025));
+				}
+			});
+		}
+
 		// J08: an appliance the player cannot afford goes on sale at a discount from its sale config, and is bought at the
 		// sale price.
 		[Fact]
@@ -136,7 +188,7 @@ namespace Tests
 				{
 					PlayerLoop.Run(300);
 					Assert.Equal(20, SCSalesManager.Instance.GetOfferPercentForApplianceWithId(1401));
-					ApplianceScene store = OpenAppliances(1);
+					ApplianceScene store = OpenAppliances("GRAND OVEN");
 					Assert.Equal("4,000", store.mOfferSaleUIOffValText.text);
 					Click(store.mOfferSaleUIBuy.GetComponent<Button>(), 60);
 					Drag(SCGameObjectManager.Instance.GetCurrentSelectedGameObject(), 105, 141);
@@ -158,7 +210,7 @@ namespace Tests
 				using (Boot(null, Game(500)))
 				{
 					PlayerLoop.Run(300);
-					ApplianceScene store = OpenAppliances(1);
+					ApplianceScene store = OpenAppliances("GRAND OVEN");
 					Click(store.mOfferSaleUIBuy.GetComponent<Button>(), 60);
 					SCGameObject oven = SCGameObjectManager.Instance.GetCurrentSelectedGameObject();
 					Drag(oven, 105, 141);
