@@ -12,14 +12,15 @@ namespace Tests
 	// Shops and timed sales, storage, the backyard farm, the Order Now booth and the Fortune Hut.
 	public class ShopsFarmTests
 	{
-		// A returning player past the first tutorials, with the new player's restaurant and the given coins and level.
-		static string Game(int inCoins, int inLevel = 1)
+		// A returning player past the first tutorials, with the new player's restaurant and the given coins and level, and
+		// objects of their own.
+		static string Game(int inCoins, int inLevel = 1, string inObjects = "")
 		{
-			return "{'completed_tuts':[10,135,141,142,143,144,145,146,60,211,213,1002],'u_details':{'level':" + inLevel + ",'xp':0,'coins':" + inCoins + ",'cash':10,'goodies':20},'objects':[" +
+			return "{'completed_tuts':[10,35,49,60,135,141,142,143,144,145,146,211,213,1002],'u_details':{'level':" + inLevel + ",'xp':0,'coins':" + inCoins + ",'cash':10,'goodies':20},'objects':[" +
 				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
 				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
-				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]}";
+				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}" + inObjects + "]}";
 		}
 
 		static UserInterfaceScene Hud()
@@ -173,6 +174,69 @@ namespace Tests
 					Click(store.mBuyButton, 30);
 					Assert.Equal(100, SCUserDetailsManager.Instance.GetCoinsCount());
 					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6025));
+				}
+			});
+		}
+
+		// J13: the farm store lists the crops with their price in goodies; the crop chosen is sown on the free soil plot the
+		// player taps, for its price, and the gardener is sent to sow it.
+		[Fact]
+		public void CropIsSownOnAFreePlot()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 1, ",{'o_id':20010,'entity_id':4001,'o_position':[100,70]}")))
+				{
+					Click(Hud().mBottomMenuStoreButton, 60);
+					Click(Hud().mStoreFarmItemButton, 60);
+					BackyardItemsScene store = Open<BackyardItemsScene>(SceneHandler.SceneType.BackyardItemsScene);
+					BackyardItemScrollViewCell tomato = store.GetComponentsInChildren<BackyardItemScrollViewCell>().First(c => c.mItemName.text == "TOMATO_DESC");
+					Assert.Equal("2", tomato.mItemGoodiesCount.text);
+					Click(tomato.mItemBgButton, 60);
+					SCGameObject plot = SCGameObjectManager.Instance.GetGameObjectFromId(20010);
+					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateSelectedForPlacement, plot.GetObjectDesignState());
+					TapObject(plot);
+					Assert.Equal(18, SCUserDetailsManager.Instance.GetGoodiesCount());
+					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateOrderedForPlacement, plot.GetObjectDesignState());
+				}
+			});
+		}
+
+		// J13: a tap on a growing crop's plot shows its time; growing it at once takes the cash its time costs, and the crop
+		// is ripe.
+		[Fact]
+		public void GrowingCropShowsItsTimeAndGrowsAtOnceForCash()
+		{
+			NewProcess(_ =>
+			{
+				string planted = ",{'o_id':20010,'entity_id':4001,'o_position':[100,70],'sub_objects':[20011]}," +
+					"{'o_id':20011,'entity_id':4003,'o_position':[100,70],'o_state':0,'o_state_start':" + (long)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalSeconds + "}";
+				using (Boot(null, Game(500, 1, planted)))
+				{
+					TapObject(SCGameObjectManager.Instance.GetGameObjectFromId(20010));
+					CropStatusScene status = Open<CropStatusScene>(15019);
+					Assert.Matches("^[0-9]+s$", status.m_TimeRemainingText.text);
+					Assert.Equal("1", status.m_InsantGrowText.text);
+					Click(status.m_InsantGrowButton, 30);
+					Assert.Equal(9, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateTwo, SCGameObjectManager.Instance.GetGameObjectFromId(20011).GetObjectState());
+				}
+			});
+		}
+
+		// The HUD's help button shows the first help dialog until the farm tutorial's step 55 is done.
+		[Fact]
+		public void HelpButtonShowsTheHelpDialog()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					Click(Hud().mHelpButton, 30);
+					HelpDialogOne help = Open<HelpDialogOne>(15035);
+					Assert.Equal("1", help.mIndexText1.text);
+					Click(help.mCloseButton, 30);
+					Assert.Null(Open<HelpDialogOne>(15035));
 				}
 			});
 		}
