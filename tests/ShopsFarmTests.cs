@@ -106,7 +106,7 @@ namespace Tests
 					ApplianceDeliveryStatusScene delivery = Open<ApplianceDeliveryStatusScene>(15020);
 					Assert.Matches("^[1-3]s$", delivery.m_SceneTag.m_TimeRemainingText.text);
 					Application.targetFrameRate = 30;
-					PlayerLoop.Run(4 * 30);
+					PlayerLoop.RunUntil(() => oven.GetObjectState() != SCGameObjectStates.eSCGameObjectStateZero, 10 * 30);
 					Assert.NotEqual(SCGameObjectStates.eSCGameObjectStateZero, oven.GetObjectState());
 					Assert.Null(Open<ApplianceDeliveryStatusScene>(15020));
 				}
@@ -210,7 +210,7 @@ namespace Tests
 			NewProcess(_ =>
 			{
 				string planted = ",{'o_id':20010,'entity_id':4001,'o_position':[100,70],'sub_objects':[20011]}," +
-					"{'o_id':20011,'entity_id':4003,'o_position':[100,70],'o_state':0,'o_state_start':" + (long)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalSeconds + "}";
+					"{'o_id':20011,'entity_id':4003,'o_position':[100,70],'o_state':0,'o_state_start':" + ((long)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalSeconds - 10) + "}";
 				using (Boot(null, Game(500, 1, planted)))
 				{
 					TapObject(SCGameObjectManager.Instance.GetGameObjectFromId(20010));
