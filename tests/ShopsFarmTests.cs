@@ -241,6 +241,29 @@ namespace Tests
 			});
 		}
 
+		// J21: the Fortune Hut, unlocked at its level, opens on a tap; playing for cash draws the prize from the hut's config
+		// and takes its price, and a second play before the prize is revealed takes nothing. (The reveal runs on the
+		// currency collection animation and the entity collection dialog.)
+		[Fact]
+		public void FortuneHutDrawsThePrizesForCash()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10118).Single());
+					FortuneHutScene hut = Open<FortuneHutScene>(30007);
+					Click(hut.m_Hut.m_IntroPanelPlayButton.GetComponent<Button>(), 90);
+					Assert.Equal("5", hut.m_ButtonPanel[2].m_CurrencyPanelAmountText.text);
+					Click(hut.m_ButtonPanel[2].m_CurrencyPanelButton.GetComponent<Button>(), 30);
+					Assert.Equal(5, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Single(SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos());
+					Click(hut.m_ButtonPanel[2].m_CurrencyPanelButton.GetComponent<Button>(), 30);
+					Assert.Equal(5, SCUserDetailsManager.Instance.GetCashCount());
+				}
+			});
+		}
+
 		// J08: an appliance the player cannot afford goes on sale at a discount from its sale config, and is bought at the
 		// sale price.
 		[Fact]
