@@ -12,15 +12,16 @@ namespace Tests
 	// Shops and timed sales, storage, the backyard farm, the Order Now booth and the Fortune Hut.
 	public class ShopsFarmTests
 	{
-		// A returning player past the first tutorials, with the new player's restaurant and the given coins and level, and
-		// objects of their own.
-		static string Game(int inCoins, int inLevel = 1, string inObjects = "")
+		// A returning player past the first tutorials, with the new player's restaurant (its stove, table and chairs,
+		// refrigerator and vegetable rack) and the given coins and level; objects, details and profile data of their own.
+		static string Game(int inCoins, int inLevel = 1, string inObjects = "", string inDetails = "", string inProfile = "")
 		{
-			return "{'completed_tuts':[10,35,49,60,93,135,141,142,143,144,145,146,211,212,213,1002],'u_details':{'level':" + inLevel + ",'xp':0,'coins':" + inCoins + ",'cash':10,'goodies':20},'objects':[" +
+			return "{" + inProfile + "'completed_tuts':[10,35,49,60,93,135,141,142,143,144,145,146,211,212,213,1002],'u_details':{'level':" + inLevel + ",'xp':0,'coins':" + inCoins + ",'cash':10,'goodies':20" + inDetails + "},'objects':[" +
 				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
 				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
-				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}" + inObjects + "]}";
+				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}," +
+				"{'o_id':20005,'entity_id':2001,'o_position':[111,140]},{'o_id':20006,'entity_id':2003,'o_position':[111,141]}" + inObjects + "]}";
 		}
 
 		static UserInterfaceScene Hud()
@@ -260,6 +261,55 @@ namespace Tests
 					Assert.Single(SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos());
 					Click(hut.m_ButtonPanel[2].m_CurrencyPanelButton.GetComponent<Button>(), 30);
 					Assert.Equal(5, SCUserDetailsManager.Instance.GetCashCount());
+				}
+			});
+		}
+
+		// J14: when the delivery rider has brought the order, a tap on the call booth shows the ordered crop's three bundles
+		// priced from its sale price; the one bought takes its coins and goes into the vegetable rack, whose collection
+		// panel shows it coming in.
+		[Fact]
+		public void DeliveredOrderIsBoughtIntoStorage()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 1, "", ",'ord_now_state':3,'ord_now_ordered_item':4003")))
+				{
+					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10095).Single());
+					OrderDeliveredScene delivered = Open<OrderDeliveredScene>(SceneHandler.SceneType.OrderDeliveredScene);
+					OrderDeliveredSceneCell bundle = delivered.mOrderDeliveredCellArr[0];
+					int count = int.Parse(bundle.mCountText.text.Substring(1));
+					Assert.Equal((count * 5).ToString(), bundle.mCoinValue.text);
+					Click(bundle.mBuyButton, 1);
+					Assert.NotNull(Open<StorageCollectionScene>(SceneHandler.SceneType.StorageCollectionScene));
+					Assert.Equal(500 - count * 5, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(count, SCGameStateManager.Instance.GetAvailableWoodenCabinetIngredientsCount());
+				}
+			});
+		}
+
+		// J09: a full vegetable rack refuses the delivered bundle; the storage-full dialog, shown when the delivery dialog
+		// closes, opens the rack's storage listing what it holds.
+		[Fact]
+		public void FullStorageRefusesMoreAndShowsWhatItHolds()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 1, "", ",'ord_now_state':3,'ord_now_ordered_item':4003",
+					"'ingredients':[{'ingr_id':4003,'ingr_count':20}],")))
+				{
+					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10095).Single());
+					OrderDeliveredScene delivered = Open<OrderDeliveredScene>(SceneHandler.SceneType.OrderDeliveredScene);
+					Click(delivered.mOrderDeliveredCellArr[0].mBuyButton, 30);
+					Assert.Equal(500, SCUserDetailsManager.Instance.GetCoinsCount());
+					Click(delivered.mBackBGGO.GetComponent<Button>(), 60);
+					StorageFullDialog full = Open<StorageFullDialog>(SceneHandler.SceneType.StorageFullDialog);
+					Click(full.m_Tags.m_OkControl.GetComponent<Button>(), 30);
+					StorageUIScene storage = Open<StorageUIScene>(SceneHandler.SceneType.StorageUIScene);
+					Assert.Equal("20/20", storage.mCapacityValue.text);
+					StoreListItem tomatoes = storage.mStorageWoodenRackScene.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId != 0);
+					Assert.Equal(4003, tomatoes.ItemId);
+					Assert.Equal("20", tomatoes.m_CountText.text);
 				}
 			});
 		}
