@@ -265,6 +265,29 @@ namespace Tests
 			});
 		}
 
+		// J14: a tap on the call booth opens the Order Now dialog; ordering a crop takes the call's cash from order_now_info
+		// and asks the server for the sellers' listings, after whose answer the order's three bundles are ready.
+		[Fact]
+		public void CropIsOrderedFromTheCallBooth()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 1, "", ",'ord_now_state':1")))
+				{
+					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10095).Single());
+					OrderNowScene order = Open<OrderNowScene>(SceneHandler.SceneType.OrderNowScene);
+					Assert.Equal("2", order.mCashValueText.text);
+					Click(order.mOrderNowTabCrop.GetComponent<Button>(), 30);
+					Click(order.mCropsList.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId == 4003).m_Bg, 30);
+					Click(order.mFindControl, 30);
+					Assert.Equal(8, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(4003, SCUserDetailsManager.Instance.GetOrderedItem());
+					PlayerLoop.RunUntil(() => SCOrderNowManager.Instance.GetOrderItemInfoList().Count == 3, 300);
+					Assert.Equal(3, SCOrderNowManager.Instance.GetOrderItemInfoList().Count);
+				}
+			});
+		}
+
 		// J14: when the delivery rider has brought the order, a tap on the call booth shows the ordered crop's three bundles
 		// priced from its sale price; the one bought takes its coins and goes into the vegetable rack, whose collection
 		// panel shows it coming in.

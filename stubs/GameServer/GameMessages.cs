@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, and the
-// registration of in-app purchases, which it accepts only with the store's signature. Status 301 is success and 302
+// registration of in-app purchases, which it accepts only with the store's signature, and the sellers' listings of an
+// item ordered at the Order Now booth (none: no player here lists items for sale). Status 301 is success and 302
 // failure, as the game reads them; a message the server does not handle fails.
 using System;
 using System.Collections.Generic;
@@ -14,7 +15,7 @@ namespace GameServer
 	public sealed class GameMessages
 	{
 		const int Success = 301, Failed = 302;
-		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104;
+		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104, OrderNowGetItem = 150;
 
 		// The app's Google Play public key (X.509, base64): the public half of the key the store signs purchases with.
 		const string StorePublicKey = "MIIBIjANBgkqhkiG9w0BAQEFAAOCAQ8AMIIBCgKCAQEAtk9po3/kBeQSdbxZ3He0+1QnUN17xb5e7RRTgWwcV6Px2vP6CTggthGL4viwWtjgyrquxdZbYDAEJ7g1uAJg01tu9u32U8fCm8heyXmZroUtoKZlnqmcJnxI4PyB0wTFjzlyfkTMGR5flo5dB+WvKPP32cRJGw8QOm8M/IdO3r6lMz6U8DjXA2uQftyZhTkMZtpBgYmJHwulD/o6SQqeltMN14I1Cb2Lzo/fsL/tHeeO4jVs3Q/7l+R1+o1hg6HkCwfnWW6U+99edijJsZIMzZDF1cPSdsHoqZxxjTgM7psJ5MOgCm6oZ+HJsiZ9tSfNqWXZ2TiM3JS0iHuy6K33QQIDAQAB";
@@ -63,6 +64,10 @@ namespace GameServer
 					string receipt = (string)data["receipt"] ?? "";
 					if (!SignedByTheStore(receipt, (string)data["signature"] ?? "")) return new JsonObject { ["status"] = Failed };
 					return new JsonObject { ["status"] = Success, ["transaction_id"] = (string)JsonNode.Parse(receipt)["orderId"] };
+				case OrderNowGetItem:
+					// The sellers' listings of the ordered item: no player of this server lists items for sale, so there are
+					// none, and the game fills the order's bundles itself.
+					return new JsonObject { ["status"] = Success, ["items"] = new JsonArray() };
 				default:
 					return new JsonObject { ["status"] = Failed };
 			}
