@@ -312,7 +312,7 @@ namespace Tests
 		}
 
 		// J09: a full vegetable rack refuses the delivered bundle; the storage-full dialog, shown when the delivery dialog
-		// closes, opens the rack's storage listing what it holds.
+		// closes, opens the rack's storage listing what it holds and its upgrade, which takes its price and raises the limit.
 		[Fact]
 		public void FullStorageRefusesMoreAndShowsWhatItHolds()
 		{
@@ -333,6 +333,13 @@ namespace Tests
 					StoreListItem tomatoes = storage.mStorageWoodenRackScene.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId != 0);
 					Assert.Equal(4003, tomatoes.ItemId);
 					Assert.Equal("20", tomatoes.m_CountText.text);
+
+					// The dialog's button was the rack's upgrade: the nails and planks the player lacks are bought for cash.
+					InstantDialog upgrade = Open<InstantDialog>(28002);
+					Assert.Equal("4", upgrade.mSpendItemCountText.text);
+					Click(upgrade.mInstantButton, 30);
+					Assert.Equal(6, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(40, SCGameStateManager.Instance.GetMaxWoodenCabinetIngredientsCount());
 				}
 			});
 		}
