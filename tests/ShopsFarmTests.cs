@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Tests.Shared;
 
@@ -10,6 +12,109 @@ namespace Tests
 	// Shops and timed sales, storage, the backyard farm, the Order Now booth and the Fortune Hut.
 	public class ShopsFarmTests
 	{
+		// A returning player past the first tutorials, with the new player's restaurant (its stove, table and chairs,
+		// refrigerator and vegetable rack) and the given coins and level; objects, details and profile data of their own.
+		static string Game(int inCoins, int inLevel = 1, string inObjects = "", string inDetails = "", string inProfile = "")
+		{
+			return "{" + inProfile + "'completed_tuts':[10,35,49,60,93,135,141,142,143,144,145,146,211,212,213,1002]," +
+				"'u_details':{'level':" + inLevel + ",'xp':0,'coins':" + inCoins + ",'cash':10,'goodies':20" + inDetails + "},'objects':[" +
+				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
+				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
+				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
+				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}," +
+				"{'o_id':20005,'entity_id':2001,'o_position':[111,140]},{'o_id':20006,'entity_id':2003,'o_position':[111,141]}" + inObjects + "]}";
+		}
+
+		static UserInterfaceScene Hud()
+		{
+			return SceneHandler.Instance().mUserInterfaceScene;
+		}
+
+		// A tap on a map object whose touch the game's event counts, as Input.touchCount does while the finger is down.
+		static void TapObject(SCGameObject inObject)
+		{
+			Input.multiTouchEnabled = false;
+			Tap(inObject, 30);
+			Input.multiTouchEnabled = true;
+		}
+
+		// A drag of the object being placed, from its screen position to the given tile, through the game's touch handling.
+		static void Drag(SCGameObject inObject, int inX, int inY)
+		{
+			CRect rect = inObject.GetRenderElementRef().GetTouchRect();
+			CSize size = CGameManagerWrapper.GetScreenSize();
+			Vector3 camera = Camera.main.transform.localPosition;
+			Vector3 from = CEventManager.Instance().ScreenToWorldPoint(new Vector3((rect.origin.x + rect.size.width / 2 - camera.x) * Screen.width / size.width,
+				Screen.height - (rect.origin.y + rect.size.height / 2 - camera.y) * Screen.height / size.height, 0));
+			CTileMap map = SCGameObjectManager.Instance.GetTileMapScene().GetTileMapInfo();
+			CRenderElement mapElement = SCGameObjectManager.Instance.GetTileMapScene().GetComponent<CRenderElement>();
+			// The map point under the finger, and how far a map point moves for 100 points of touch.
+			CPoint start = mapElement.GetTransformedPoint(CGeometry.CPointMake(from.x, from.y), false);
+			CPoint step = mapElement.GetTransformedPoint(CGeometry.CPointMake(from.x + 100, from.y + 100), false);
+			CPoint touched = map.TileCoordForPosition(start), at = inObject.GetPresentTileCoordinate();
+			// The finger ends in the middle of the tile that puts the object on the target tile.
+			CPoint end = map.PositionForTileCoord(CGeometry.CPointMake(inX - at.x + touched.x - 0.5f, inY - at.y + touched.y - 0.5f));
+			CPoint[] points = { CGeometry.CPointMake(from.x, from.y),
+				CGeometry.CPointMake(from.x + (end.x - start.x) * 100 / (step.x - start.x), from.y + (end.y - start.y) * 100 / (step.y - start.y)) };
+			CEvent touchEvent = CEventManager.Instance().GetTouchEvent();
+			touchEvent.touchCount = 1;
+			CEventManager.Instance().touchesBegan(new List<CTouch> { new CTouch { touchPhase = CTouchPhase.CTouchPhaseBegan, tapCount = 1, currentPoint = points[0], previousPoint = points[0] } }, touchEvent);
+			PlayerLoop.Run(1);
+			CEventManager.Instance().touchesMoved(new List<CTouch> { new CTouch { touchPhase = CTouchPhase.CTouchPhaseMoved, tapCount = 1, currentPoint = points[1], previousPoint = points[0] } }, touchEvent);
+			PlayerLoop.Run(1);
+			CEventManager.Instance().touchesEnded(new List<CTouch> { new CTouch { touchPhase = CTouchPhase.CTouchPhaseEnded, tapCount = 1, currentPoint = points[1], previousPoint = points[1] } }, touchEvent);
+			PlayerLoop.Run(10);
+		}
+
+		// A store's cover flow turned, item by item from the first, until the store shows the one wanted (only the neighbours
+		// of the middle item are shown to tap); its animation runs on the clock, so the frames run at the game's pace.
+		static void TurnTo(CoverFlowElement inCoverFlow, Text inName, string inWanted)
+		{
+			Application.targetFrameRate = 30;
+			for (int item = 0; inName.text != inWanted; item++)
+				Click(inCoverFlow.GetComponentsInChildren<CoverFlowItem>(true).First(i => i.GetItemIndex() == item).GetComponent<Button>(), 60);
+			Application.targetFrameRate = 0;
+		}
+
+		// The store's appliance list from the HUD, turned to the appliance of that name.
+		static ApplianceScene OpenAppliances(string inName)
+		{
+			Click(Hud().mBottomMenuStoreButton, 60);
+			Click(Hud().mStoreAppliancesButton, 60);
+			ApplianceScene store = Open<ApplianceScene>(15012);
+			TurnTo(store.mCoverFlowElement, store.mNameText, inName);
+			return store;
+		}
+
+		// J08: the store sells the appliances of the catalogue; the one bought is placed in the kitchen, takes its price and
+		// is delivered after its build time, which the delivery status shows.
+		[Fact]
+		public void ApplianceIsBoughtAndDelivered()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					ApplianceScene store = OpenAppliances("OVEN");
+					Assert.Equal("300", store.mBuyButtonText.text);
+					Click(store.mBuyButton.GetComponent<Button>(), 60);
+					SCGameObject oven = SCGameObjectManager.Instance.GetCurrentSelectedGameObject();
+					Assert.Equal(1400u, oven.GetGameEntityRef().GetEntityID());
+					Drag(oven, 105, 141);
+					Click(Hud().mRedesignControlOk, 30);
+					Assert.Equal(200, SCUserDetailsManager.Instance.GetCoinsCount());
+
+					TapObject(oven);
+					ApplianceDeliveryStatusScene delivery = Open<ApplianceDeliveryStatusScene>(15020);
+					Assert.Matches("^[1-3]s$", delivery.m_SceneTag.m_TimeRemainingText.text);
+					Application.targetFrameRate = 30;
+					PlayerLoop.RunUntil(() => oven.GetObjectState() != SCGameObjectStates.eSCGameObjectStateZero, 10 * 30);
+					Assert.NotEqual(SCGameObjectStates.eSCGameObjectStateZero, oven.GetObjectState());
+					Assert.Null(Open<ApplianceDeliveryStatusScene>(15020));
+				}
+			});
+		}
+
 		// A fresh profile (level 1, 1000 coins, 100 cash, 10 goodies) and the given catalogue.
 		static void NewGame(params object[] inEntities)
 		{
@@ -28,6 +133,267 @@ namespace Tests
 			return D("id", inId, "sub_type", inSubType, "build_time", 600L, "harvest_time", 300L, "multiplier", 2L,
 				"states", D("mature_state", 3L, "harvest_state", 5L, "wither_state", 6L), "level_limits", L(D("ln", 1L, "ll", 1L)),
 				"image_infos", L(D("image_name", "apple_seed.png"), D("image_name", "apple.png")));
+		}
+
+		// J08: the table store sells the tables of the catalogue (two-seat tables below level 5); the one bought, moved into
+		// the dining room (tables move from level 4), is placed there with its chairs and takes its price.
+		[Fact]
+		public void TableIsBoughtWithItsChairs()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 4)))
+				{
+					Click(Hud().mBottomMenuStoreButton, 60);
+					Click(Hud().mStoreTableSetButton, 60);
+					TableSetScene store = Open<TableSetScene>(15014);
+					Assert.Equal("200", store.mSceneBuyButtonText.text);
+					Click(store.mSceneBuyButton.GetComponent<Button>(), 60);
+					SCGameObject table = SCGameObjectManager.Instance.GetCurrentSelectedGameObject();
+					Assert.Equal(3400u, table.GetGameEntityRef().GetEntityID());
+					Drag(table, 109, 136);
+					Click(Hud().mRedesignControlOk, 30);
+					Assert.Equal(300, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(2, table.GetSubObjects().Count);
+					Assert.Equal(2, SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, 1u, false).Count);
+				}
+			});
+		}
+
+		// J08: the staff store's waiter tab hires the third waiter for its coins, and the waiter comes to the restaurant.
+		[Fact]
+		public void WaiterIsHired()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					Click(Hud().mBottomMenuStoreButton, 60);
+					Click(Hud().mStoreStaffsButton, 60);
+					StaffsScene store = Open<StaffsScene>(15015);
+					Click(store.mTabStaffButton.GetComponent<Button>(), 60);
+					TurnTo(store.mCoverFlowElement, store.mNameText, "THIRD WAITER");
+					Click(store.mBuyButton, 30);
+					Assert.Equal(100, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6025));
+				}
+			});
+		}
+
+		// J13: the farm store lists the crops with their price in goodies; the crop chosen is sown on the free soil plot the
+		// player taps, for its price, and the gardener is sent to sow it.
+		[Fact]
+		public void CropIsSownOnAFreePlot()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 1, ",{'o_id':20010,'entity_id':4001,'o_position':[100,70]}")))
+				{
+					Click(Hud().mBottomMenuStoreButton, 60);
+					Click(Hud().mStoreFarmItemButton, 60);
+					BackyardItemsScene store = Open<BackyardItemsScene>(SceneHandler.SceneType.BackyardItemsScene);
+					BackyardItemScrollViewCell tomato = store.GetComponentsInChildren<BackyardItemScrollViewCell>().First(c => c.mItemName.text == "TOMATO_DESC");
+					Assert.Equal("2", tomato.mItemGoodiesCount.text);
+					Click(tomato.mItemBgButton, 60);
+					SCGameObject plot = SCGameObjectManager.Instance.GetGameObjectFromId(20010);
+					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateSelectedForPlacement, plot.GetObjectDesignState());
+					TapObject(plot);
+					Assert.Equal(18, SCUserDetailsManager.Instance.GetGoodiesCount());
+					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateOrderedForPlacement, plot.GetObjectDesignState());
+				}
+			});
+		}
+
+		// J13: a tap on a growing crop's plot shows its time; growing it at once takes the cash its time costs, and the crop
+		// is ripe.
+		[Fact]
+		public void GrowingCropShowsItsTimeAndGrowsAtOnceForCash()
+		{
+			NewProcess(_ =>
+			{
+				string planted = ",{'o_id':20010,'entity_id':4001,'o_position':[100,70],'sub_objects':[20011]}," +
+					"{'o_id':20011,'entity_id':4003,'o_position':[100,70],'o_state':0,'o_state_start':" + ((long)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalSeconds - 10) + "}";
+				using (Boot(null, Game(500, 1, planted)))
+				{
+					TapObject(SCGameObjectManager.Instance.GetGameObjectFromId(20010));
+					CropStatusScene status = Open<CropStatusScene>(15019);
+					Assert.Matches("^[0-9]+s$", status.m_TimeRemainingText.text);
+					Assert.Equal("1", status.m_InsantGrowText.text);
+					Click(status.m_InsantGrowButton, 30);
+					Assert.Equal(9, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateTwo, SCGameObjectManager.Instance.GetGameObjectFromId(20011).GetObjectState());
+				}
+			});
+		}
+
+		// The HUD's help button shows the first help dialog until the farm tutorial's step 55 is done.
+		[Fact]
+		public void HelpButtonShowsTheHelpDialog()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					Click(Hud().mHelpButton, 30);
+					HelpDialogOne help = Open<HelpDialogOne>(15035);
+					Assert.Equal("1", help.mIndexText1.text);
+					Click(help.mCloseButton, 30);
+					Assert.Null(Open<HelpDialogOne>(15035));
+				}
+			});
+		}
+
+		// J21: the Fortune Hut, unlocked at its level, opens on a tap; playing for cash draws the prize from the hut's config
+		// and takes its price, and a second play before the prize is revealed takes nothing. (The reveal runs on the
+		// currency collection animation and the entity collection dialog.)
+		[Fact]
+		public void FortuneHutDrawsThePrizesForCash()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 5)))
+				{
+					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10118).Single());
+					FortuneHutScene hut = Open<FortuneHutScene>(30007);
+					Click(hut.m_Hut.m_IntroPanelPlayButton.GetComponent<Button>(), 90);
+					Assert.Equal("5", hut.m_ButtonPanel[2].m_CurrencyPanelAmountText.text);
+					Click(hut.m_ButtonPanel[2].m_CurrencyPanelButton.GetComponent<Button>(), 30);
+					Assert.Equal(5, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Single(SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos());
+					Click(hut.m_ButtonPanel[2].m_CurrencyPanelButton.GetComponent<Button>(), 30);
+					Assert.Equal(5, SCUserDetailsManager.Instance.GetCashCount());
+				}
+			});
+		}
+
+		// J14: a tap on the call booth opens the Order Now dialog; ordering a crop takes the call's cash from order_now_info
+		// and asks the server for the sellers' listings, after whose answer the order's three bundles are ready.
+		[Fact]
+		public void CropIsOrderedFromTheCallBooth()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 1, "", ",'ord_now_state':1")))
+				{
+					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10095).Single());
+					OrderNowScene order = Open<OrderNowScene>(SceneHandler.SceneType.OrderNowScene);
+					Assert.Equal("2", order.mCashValueText.text);
+					Click(order.mOrderNowTabCrop.GetComponent<Button>(), 30);
+					Click(order.mCropsList.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId == 4003).m_Bg, 30);
+					Click(order.mFindControl, 30);
+					Assert.Equal(8, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(4003, SCUserDetailsManager.Instance.GetOrderedItem());
+					PlayerLoop.RunUntil(() => SCOrderNowManager.Instance.GetOrderItemInfoList().Count == 3, 300);
+					Assert.Equal(3, SCOrderNowManager.Instance.GetOrderItemInfoList().Count);
+				}
+			});
+		}
+
+		// J14: when the delivery rider has brought the order, a tap on the call booth shows the ordered crop's three bundles
+		// priced from its sale price; the one bought takes its coins and goes into the vegetable rack, whose collection
+		// panel shows it coming in.
+		[Fact]
+		public void DeliveredOrderIsBoughtIntoStorage()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 1, "", ",'ord_now_state':3,'ord_now_ordered_item':4003")))
+				{
+					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10095).Single());
+					OrderDeliveredScene delivered = Open<OrderDeliveredScene>(SceneHandler.SceneType.OrderDeliveredScene);
+					OrderDeliveredSceneCell bundle = delivered.mOrderDeliveredCellArr[0];
+					int count = int.Parse(bundle.mCountText.text.Substring(1));
+					Assert.Equal((count * 5).ToString(), bundle.mCoinValue.text);
+					Click(bundle.mBuyButton, 1);
+					Assert.NotNull(Open<StorageCollectionScene>(SceneHandler.SceneType.StorageCollectionScene));
+					Assert.Equal(500 - count * 5, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(count, SCGameStateManager.Instance.GetAvailableWoodenCabinetIngredientsCount());
+				}
+			});
+		}
+
+		// J09: a full vegetable rack refuses the delivered bundle; the storage-full dialog, shown when the delivery dialog
+		// closes, opens the rack's storage listing what it holds and its upgrade, which takes its price and raises the limit.
+		[Fact]
+		public void FullStorageRefusesMoreAndShowsWhatItHolds()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500, 1, "", ",'ord_now_state':3,'ord_now_ordered_item':4003",
+					"'ingredients':[{'ingr_id':4003,'ingr_count':20}],")))
+				{
+					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10095).Single());
+					OrderDeliveredScene delivered = Open<OrderDeliveredScene>(SceneHandler.SceneType.OrderDeliveredScene);
+					Click(delivered.mOrderDeliveredCellArr[0].mBuyButton, 30);
+					Assert.Equal(500, SCUserDetailsManager.Instance.GetCoinsCount());
+					Click(delivered.mBackBGGO.GetComponent<Button>(), 60);
+					StorageFullDialog full = Open<StorageFullDialog>(SceneHandler.SceneType.StorageFullDialog);
+					Click(full.m_Tags.m_OkControl.GetComponent<Button>(), 30);
+					StorageUIScene storage = Open<StorageUIScene>(SceneHandler.SceneType.StorageUIScene);
+					Assert.Equal("20/20", storage.mCapacityValue.text);
+					StoreListItem tomatoes = storage.mStorageWoodenRackScene.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId != 0);
+					Assert.Equal(4003, tomatoes.ItemId);
+					Assert.Equal("20", tomatoes.m_CountText.text);
+
+					// The dialog's button was the rack's upgrade: the nails and planks the player lacks are bought for cash.
+					InstantDialog upgrade = Open<InstantDialog>(28002);
+					Assert.Equal("4", upgrade.mSpendItemCountText.text);
+					Click(upgrade.mInstantButton, 30);
+					Assert.Equal(6, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(40, SCGameStateManager.Instance.GetMaxWoodenCabinetIngredientsCount());
+				}
+			});
+		}
+
+		// J08: an appliance the player cannot afford goes on sale at a discount from its sale config, and is bought at the
+		// sale price.
+		[Fact]
+		public void ApplianceOnSaleCostsTheSalePrice()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(4500)))
+				{
+					PlayerLoop.Run(300);
+					Assert.Equal(20, SCSalesManager.Instance.GetOfferPercentForApplianceWithId(1401));
+					ApplianceScene store = OpenAppliances("GRAND OVEN");
+					Assert.Equal("4,000", store.mOfferSaleUIOffValText.text);
+					Click(store.mOfferSaleUIBuy.GetComponent<Button>(), 60);
+					Drag(SCGameObjectManager.Instance.GetCurrentSelectedGameObject(), 105, 141);
+					Click(Hud().mRedesignControlOk, 30);
+					Assert.Equal(500, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.False(SCSalesManager.Instance.HasAnyOffersForApplianceWithId(1401));
+				}
+			});
+		}
+
+		// The harmless mistake: an appliance that costs more coins than the player has opens the out-of-currency dialog from
+		// its prefab, offering the missing coins for cash; with too little cash its instant button leads to the in-app store,
+		// and nothing is bought.
+		[Fact]
+		public void TooFewCoinsOpenOutOfCurrency()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					PlayerLoop.Run(300);
+					ApplianceScene store = OpenAppliances("GRAND OVEN");
+					Click(store.mOfferSaleUIBuy.GetComponent<Button>(), 60);
+					SCGameObject oven = SCGameObjectManager.Instance.GetCurrentSelectedGameObject();
+					Drag(oven, 105, 141);
+					Click(Hud().mRedesignControlOk, 30);
+
+					OutOfCurrencyDialog dialog = Open<OutOfCurrencyDialog>(28001);
+					Assert.Equal(3500u, dialog.GetCoinsRequired());
+					Assert.Equal(dialog.GetCashRequired().ToString(), dialog.mSpendItemCountText.text);
+					Assert.Equal(35u, dialog.GetCashRequired());
+					Click(dialog.mInstantButton, 30);
+					Assert.Equal(500, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(10, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Same(oven, SCGameObjectManager.Instance.GetCurrentSelectedGameObject());
+				}
+			});
 		}
 
 		[Fact]
