@@ -13,9 +13,10 @@ namespace Tests
 	// The HUD and its dialogs (J04), notifications and reminders (J37), settings, sound and support (J39), from the start.
 	public class HudTests
 	{
-		// A returning player at level 7 whose tutorials so far are done (the early ones count as done above level 6) and who
-		// holds the star of level 6, with the first restaurant: a stove with its chef and a table with two chairs.
-		const string Level7 = "{'u_details':{'level':7,'star':1,'xp':250,'coins':12345,'cash':67,'goodies':4},'completed_tuts':[135,141,142,143,144,145,146,211,213]," +
+		// A returning player at level 7 whose tutorials so far are done (the early ones count as done above level 6), who
+		// holds the star of level 6 and whose offer of the first level has run out, with the first restaurant: a stove with
+		// its chef and a table with two chairs.
+		const string Level7 = "{'u_details':{'level':7,'star':1,'xp':250,'coins':12345,'cash':67,'goodies':4,'completed_offer_pack':['offer_pack_1']},'completed_tuts':[135,141,142,143,144,145,146,211,212,213]," +
 			"'objects':[{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 			"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]},{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
 			"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]}";
@@ -137,7 +138,7 @@ namespace Tests
 					Assert.Null(SceneHandler.Instance().GetDialogScene(15028));
 					TopMenu top = SceneHandler.Instance().mTopMenu;
 					Assert.Equal("10", top.mGoodiesText.text);
-					Assert.Equal("4/25", top.mPurchasedGoodiesText.text);
+					Assert.Equal("4/30", top.mPurchasedGoodiesText.text);
 					Assert.True(top.mPurchasedGoodiesBg.activeSelf);
 
 					Ui().UpdateUserInterfaceSceneOnEnteringNewLevel();
@@ -148,7 +149,7 @@ namespace Tests
 		}
 
 		// J37: going to the background schedules the reminders of the types left on: the goodies are full when the missing
-		// ones are made (5 of the 25 at 10 minutes each), and the comeback reminder of the player's level; coming back drops
+		// ones are made (10 of the 30 at 5 minutes each), and the comeback reminder of the player's level; coming back drops
 		// them. (Cooking-done and crop-ready reminders come from cooking stations and crops, which the kitchen and farm
 		// parts ship.)
 		[Fact]

@@ -280,6 +280,7 @@ namespace Tests
 			{
 				using (Boot(null, Game))
 				{
+					CloseOfferAndBoosterPack();
 					SCGameObject chef = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6001)[0];
 					SCChefState state = (SCChefState)((SCCharacterObject)chef).GetStateMachine().GetCurrentState();
 					PlayerLoop.RunUntil(() => state.GetPresentState() == SCChefStateTypes.eSCChefStateIdle, 300);

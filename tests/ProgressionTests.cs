@@ -21,15 +21,15 @@ namespace Tests
 		// ---- From the start ----
 
 		// The saved game of a returning player (its level and details given), with the new player's restaurant (and the
-		// objects given), the first tutorials done and those its level starts (the restaurant named, as at level 6), and the
-		// tables given.
+		// objects given), the first tutorials done and those its level starts (the Fortune Hut's, as at level 5; the
+		// restaurant named, as at level 6), and the tables given.
 		static string SavedGame(string inDetails, string inTables = "[]", string inObjects = "")
 		{
 			return "{'u_details':{" + inDetails + ",'coins':500,'cash':10,'goodies':20}," +
 				"'objects':[{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," + inObjects +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]},{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
 				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]," +
-				"'tables':" + inTables + ",'completed_tuts':[1,8,10,30,35,60,93,116,1002]}";
+				"'tables':" + inTables + ",'completed_tuts':[1,8,10,30,35,60,93,116,212,1002]}";
 		}
 
 		static T Shown<T>(int inTag, int inFrames = 600) where T : DialogScene
@@ -108,8 +108,9 @@ namespace Tests
 					NextLevelScene preview = Shown<NextLevelScene>(SceneHandler.SceneType.NextLevelScene);
 					Assert.Equal(3, preview.m_UnlockedItemList.GetComponent<ScrollRect>().content.childCount);
 					Click(preview.m_CollectButton, 60);
-					// the player plays on a while at level 5
+					// the player plays on a while at level 5, closing the offer and the booster pack that come meanwhile
 					PlayerLoop.Run(600);
+					CloseOfferAndBoosterPack();
 
 					Tap(Table());
 					LevelUpScene levelUp = Shown<LevelUpScene>(SceneHandler.SceneType.LevelUpScene);
@@ -198,8 +199,9 @@ namespace Tests
 			});
 		}
 
-		// J20: collecting a served table with a note drops a collectible: the collected dialog shows it, it is counted, and
-		// its coins are credited when the dialog closes.
+		// J20: collecting a served table with a note drops a collectible (while the refrigerator, which every restaurant has,
+		// lacks the parts of its upgrade, one of those): the collected dialog shows it, it is counted, and it is credited to
+		// the player's parts when the dialog closes.
 		[Fact]
 		public void ServedTableDropsACollectible()
 		{
@@ -209,10 +211,11 @@ namespace Tests
 				{
 					Tap(Table());
 					CollectibleCollectedScene collected = Shown<CollectibleCollectedScene>(SceneHandler.SceneType.CollectibleCollectedScene);
-					Assert.Equal("+20", collected.m_Collectible.m_Count.text);
+					Assert.Equal("+1", collected.m_Collectible.m_Count.text);
 					Assert.Equal(1, SCCollectiblesConfigManager.Instance().GetCollectibleCount(SCCollectibleTasks.eSCCollectibleServing));
 					Click(collected.m_Close.GetComponent<Button>(), 300);
-					Assert.Equal(525, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetCountForCollectibleItem(12400) + SCUserDetailsManager.Instance.GetCountForCollectibleItem(12401));
+					Assert.Equal(505, SCUserDetailsManager.Instance.GetCoinsCount());
 				}
 			});
 		}

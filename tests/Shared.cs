@@ -125,6 +125,16 @@ namespace Tests
 			return dialog != null && dialog.gameObject.activeInHierarchy ? dialog : null;
 		}
 
+		// The offer and the booster pack that the game shows a few seconds after the start (once the first tutorial is
+		// through), closed as the player closes them.
+		public static void CloseOfferAndBoosterPack()
+		{
+			PlayerLoop.RunUntil(() => Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null, 300);
+			Click(Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene).m_OfferScene.m_CloseControl.GetComponent<Button>(), 30);
+			PlayerLoop.RunUntil(() => Open<BoosterPackDialog>(15054) != null, 300);
+			Click(Open<BoosterPackDialog>(15054).mCloseButton, 30);
+		}
+
 		// ---- Config, replies, the scene in parts ----
 
 		public static Dictionary<string, object> D(params object[] inPairs)

@@ -95,6 +95,7 @@ namespace Tests
 			{
 				using (Boot(null, Game(500)))
 				{
+					CloseOfferAndBoosterPack();
 					ApplianceScene store = OpenAppliances("OVEN");
 					Assert.Equal("300", store.mBuyButtonText.text);
 					Click(store.mBuyButton.GetComponent<Button>(), 60);
@@ -144,6 +145,7 @@ namespace Tests
 			{
 				using (Boot(null, Game(500, 4)))
 				{
+					CloseOfferAndBoosterPack();
 					Click(Hud().mBottomMenuStoreButton, 60);
 					Click(Hud().mStoreTableSetButton, 60);
 					TableSetScene store = Open<TableSetScene>(15014);
@@ -189,6 +191,7 @@ namespace Tests
 			{
 				using (Boot(null, Game(500, 1, ",{'o_id':20010,'entity_id':4001,'o_position':[100,70]}")))
 				{
+					CloseOfferAndBoosterPack();
 					Click(Hud().mBottomMenuStoreButton, 60);
 					Click(Hud().mStoreFarmItemButton, 60);
 					BackyardItemsScene store = Open<BackyardItemsScene>(SceneHandler.SceneType.BackyardItemsScene);

@@ -38,7 +38,8 @@ namespace Tests
 		}
 
 		// A new player's first tutorial as the player takes it: the welcome's OK, a tap on the table that its next step names,
-		// and the level-up that the table's pay brings, collected.
+		// and the level-up that the table's pay brings, collected; then the offer and the booster pack that the game shows
+		// once the tutorial is through, closed.
 		static void FirstTutorial()
 		{
 			PlayerLoop.RunUntil(() => Open<TutorialBigDialog>(SceneHandler.SceneType.TutorialBigDialog) != null, 600);
@@ -48,6 +49,7 @@ namespace Tests
 			PlayerLoop.RunUntil(() => Open<LevelUpScene>(SceneHandler.SceneType.LevelUpScene) != null, 600);
 			PlayerLoop.Run(30);
 			Click(Open<LevelUpScene>(SceneHandler.SceneType.LevelUpScene).m_CollectButton, 90);
+			CloseOfferAndBoosterPack();
 		}
 
 		// The touch point of a screen point (origin bottom left), with the camera where it is now.
