@@ -157,7 +157,6 @@ namespace StarChef
 
 				CTimeManager.Instance().Update(passedTime, isDialogVisible);
 				CAnimationManager.Instance().PerformAnimations(passedTime, isDialogVisible);
-				SCDialogManager.Instance.Update(passedTime);
 
 			}
 		}
