@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Tests.Shared;
 
@@ -14,6 +16,359 @@ namespace Tests
 	public class KitchenTests : IDisposable
 	{
 		static readonly List<SCGameObject> sPlaced = new List<SCGameObject>();
+
+		// ---- From the start ----
+
+		static SCCookingStationObject TheStove()
+		{
+			return (SCCookingStationObject)SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true).First();
+		}
+
+		// A tap on the stove opens its recipe dialog; frames pass, at the Player's pace, while the recipes slide in (the
+		// slide runs on the game's clock).
+		static RecipeCookScene OpenRecipes(SCCookingStationObject inStove)
+		{
+			Application.targetFrameRate = 30;
+			Tap(inStove);
+			RecipeCookScene scene = Open<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene);
+			PlayerLoop.RunUntil(() => !scene.m_RecipeCookTags.m_RecipeListCoverFlow.GetIsCoverFlowAnimating(), 90);
+			return scene;
+		}
+
+		static uint Stock(uint inIngredientId)
+		{
+			Dictionary<uint, uint> stock = SCGameStateManager.Instance.GetAvailableIngredients();
+			return stock.ContainsKey(inIngredientId) ? stock[inIngredientId] : 0;
+		}
+
+		// The tutorials a player past the first one has done, and those a level 7 player has done.
+		const string FirstTutorialDone = "'completed_tuts':[1,8,10]";
+		const string DoneTutorials = "'completed_tuts':[1,8,10,30,135,141,142,143,144,145,146,211,212,213]";
+
+		// The new player's restaurant (its kitchen and dining room: p08's refrigerator and vegetable rack, whose tall
+		// placeholders stand over the table's touch point, left out) as a returning player's saved game (profile_data, '
+		// for "), with what each test adds. The player has seen the restaurant bundle offer and is being offered the
+		// booster pack since just now (both come up 5 s after the start otherwise, over the restaurant), and a player past
+		// the first star's goal level (5) holds that star, so no star-up greets the start.
+		static string Restaurant(string inMore = "," + FirstTutorialDone, int inLevel = 1, string inObjects = "")
+		{
+			long now = (long)(DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds;
+			return "{'u_details':{'level':" + inLevel + ",'star':" + (inLevel >= 5 ? 1 : 0) + ",'xp':0,'coins':500,'cash':10,'goodies':20," +
+				"'completed_offer_pack':['offer_pack_1'],'booster_pck_inf':{'id':1,'disp_dur':86400,'disp_st_tme':" + now + "}},'objects':[" +
+				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
+				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
+				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
+				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}," +
+				"{'o_id':20700,'entity_id':2002,'o_position':[110,140]},{'o_id':10700,'entity_id':1350,'o_position':[104,140],'o_state':2}" + inObjects + "]" + inMore + "}";
+		}
+
+		// J10, J12: once past the first tutorial, the new player's stove, tapped, lists the recipes the catalogue gives it
+		// (the one of a higher level among them); cooking the first takes the new player's tomatoes from storage and starts
+		// it in slot 0 for its time, and the chef comes to stand at the stove; finishing at once takes cash and the dish is
+		// ready to collect; collecting puts its serving into storage, and as the recipe's first cook it is announced, whose
+		// OK opens the menu book.
+		[Fact]
+		public void NewPlayerCooksAtTheStove()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant(",'ingredients':[{'ingr_id':5350,'ingr_count':4}]," + FirstTutorialDone)))
+				{
+					SCCookingStationObject stove = TheStove();
+					RecipeCookScene scene = OpenRecipes(stove);
+					Assert.Equal(2, scene.m_RecipeCookTags.m_RecipeListCoverFlow.GetComponentsInChildren<CoverFlowItem>().Length);
+					Assert.Equal("TOMATO_SOUP", scene.m_RecipeCookTags.m_RecipeName.text);
+					Assert.Equal(4u, Stock(5350));
+
+					Click(scene.m_RecipeCookDetailsTags.m_CookButton.GetComponent<Button>());
+					SCSlotCookInfo slot = stove.GetSlotCookInfos()[0];
+					Assert.Equal(7350u, slot.mSelectedRecipeID);
+					Assert.Equal(60u, slot.mTotalCookTime);
+					Assert.Equal(2u, Stock(5350));
+
+					Click(scene.m_RecipeCookSceneTags.m_CloseButton.GetComponent<Button>(), 30);
+					Assert.Null(Open<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene));
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateThree, stove.GetObjectState());
+					SCChefState chefState = (SCChefState)stove.GetAssociatedChef().GetStateMachine().GetCurrentState();
+					Assert.Equal(SCChefStateTypes.eSCChefStateWalking, chefState.GetPresentState());
+					PlayerLoop.RunUntil(() => chefState.GetPresentState() == SCChefStateTypes.eSCChefStateIdle, 300);
+					Assert.Equal(SCChefStateTypes.eSCChefStateIdle, chefState.GetPresentState());
+					Assert.Same(stove.GetRenderElementRef(), stove.GetAssociatedChef().GetRenderElementRef().GetParentElement());
+
+					scene = OpenRecipes(stove);
+					Click(scene.m_RecipeCookTags.m_SpeedupButton.GetComponent<Button>());
+					Assert.Equal(9, SCUserDetailsManager.Instance.GetCashCount());
+					PlayerLoop.RunUntil(stove.HasRecipeToCollect, 60);
+					Assert.Equal(SCCookStates.eSCCookStateComplete, slot.mCookState);
+					Assert.True(scene.m_RecipeCookTags.m_CollectButton.activeSelf);
+
+					Click(scene.m_RecipeCookTags.m_CollectButton.GetComponent<Button>(), 30);
+					Assert.Equal(1u, SCGameStateManager.Instance.GetCookedRecipes()[7350]);
+					Assert.Equal(SCCookStates.eSCCookStateIdle, slot.mCookState);
+					NewRecipeCookedScene cooked = Open<NewRecipeCookedScene>(SceneHandler.SceneType.NewRecipeCookedScene);
+					Assert.Equal("TOMATO_SOUP", cooked.m_NewRecipe.m_RecipeNameText.text);
+					Click(cooked.m_NewRecipe.m_OKButton.GetComponent<Button>(), 30);
+					Assert.Null(Open<NewRecipeCookedScene>(SceneHandler.SceneType.NewRecipeCookedScene));
+					Assert.NotNull(Open<MenuViewScene>(SceneHandler.SceneType.MenuViewScene));
+				}
+			});
+		}
+
+		// J10: the menu stand, tapped, opens the menu book at the appetizers, where the recipe cooked before is listed.
+		[Fact]
+		public void MenuBookListsTheCookedRecipes()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant(",'cooked_already':[7350]," + FirstTutorialDone)))
+				{
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdMenuStand).First());
+					MenuViewScene menu = Open<MenuViewScene>(SceneHandler.SceneType.MenuViewScene);
+					PlayerLoop.Run(300);
+					Assert.Contains("TOMATO_SOUP", menu.GetComponentsInChildren<MenuViewRecipeListItem>().Select(item => item.mRecipeNameText.text));
+				}
+			});
+		}
+
+		// J11: with servings in storage, a group of guests comes to the free table and orders; the order wheel opens the
+		// order view with their order, and serving it takes the dishes from storage; the guests eat and leave, a tap on
+		// the table takes their payment, and the waiter clears the table for the next guests.
+		[Fact]
+		public void GuestsAreServedFromStorageAndPay()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant(",'recepies':[{'r_id':7350,'r_count':6}],'cooked_already':[7350]," + FirstTutorialDone)))
+				{
+					Application.targetFrameRate = 30;
+					PlayerLoop.RunUntil(() => Guests().Count > 0, 900);
+					Application.targetFrameRate = 0;
+					PlayerLoop.RunUntil(() => SCOrderManager.Instance.GetPendingOrders().Count > 0, 3000);
+					SCOrder order = SCOrderManager.Instance.GetPendingOrders().Single();
+					SCGameObject table = SCGameObjectManager.Instance.GetGameObjectFromId(order.GetAreaID());
+					Assert.All(Guests(), guest => Assert.Equal(SCCustomerStateTypes.eSCWaitingForFood, ((SCCustomerState)guest.GetStateMachine().GetCurrentState()).GetCustomerStateType()));
+					int dishes = (int)order.GetOrderDetails().Sum(item => item.mCount);
+
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceOrderWheel, false).First());
+					OrderViewScene view = Open<OrderViewScene>(SceneHandler.SceneType.OrderViewScene);
+					Assert.True(view.mOrderServeButtonTag.interactable);
+					Click(view.mOrderServeButtonTag, 60);
+					Assert.Empty(SCOrderManager.Instance.GetPendingOrders());
+					Assert.Equal((uint)(6 - dishes), SCGameStateManager.Instance.GetCookedRecipes()[7350]);
+
+					PlayerLoop.RunUntil(() => Guests().Count == 0, 3000);
+					Assert.True(table.PointsNeedToBeCollected());
+					int coins = SCUserDetailsManager.Instance.GetCoinsCount();
+					Tap(table);
+					Assert.Equal(coins + order.GetCoinPoints(), SCUserDetailsManager.Instance.GetCoinsCount());
+					PlayerLoop.RunUntil(() => !table.ContainsUncleanDishes(), 3000);
+					Assert.Equal(table.GetObjectID(), SCRestaurentManager.Instance.GetFreeTableID());
+				}
+			});
+		}
+
+		// J11: with nothing cooked yet, guests still come, sit and order, and wait for their food: the order wheel shows
+		// their order, which cannot be served from the empty storage.
+		[Fact]
+		public void GuestsOrderAndWaitWhileNothingIsCooked()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant()))
+				{
+					Application.targetFrameRate = 30;
+					PlayerLoop.RunUntil(() => Guests().Count > 0, 900);
+					Application.targetFrameRate = 0;
+					PlayerLoop.RunUntil(() => SCOrderManager.Instance.GetPendingOrders().Count > 0, 3000);
+					Assert.NotEmpty(SCOrderManager.Instance.GetPendingOrders().Single().GetOrderDetails());
+					Assert.All(Guests(), guest => Assert.Equal(SCCustomerStateTypes.eSCWaitingForFood, ((SCCustomerState)guest.GetStateMachine().GetCurrentState()).GetCustomerStateType()));
+
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceOrderWheel, false).First());
+					OrderViewScene view = Open<OrderViewScene>(SceneHandler.SceneType.OrderViewScene);
+					Assert.False(view.mOrderServeButtonTag.interactable);
+					PlayerLoop.Run(300);
+					Assert.Single(SCOrderManager.Instance.GetPendingOrders());
+					Assert.All(Guests(), guest => Assert.Equal(SCCustomerStateTypes.eSCWaitingForFood, ((SCCustomerState)guest.GetStateMachine().GetCurrentState()).GetCustomerStateType()));
+				}
+			});
+		}
+
+		// J12: when guests sit down, a waiter walks from the waiters' spot (the code's (100,82)) tile by tile over free
+		// tiles (the walk-area corridor, then the dining room) to the table's side, takes the order, and walks on to the
+		// order wheel, where the order comes up.
+		[Fact]
+		public void WaiterWalksTileByTileToTakeTheOrder()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant()))
+				{
+					Dictionary<uint, List<CPoint>> walks = new Dictionary<uint, List<CPoint>>();
+					Func<bool> record = () =>
+					{
+						foreach (SCGameObject waiter in SCGameObjectManager.Instance.GetGameObjectsOfEntityType(SCGameEntityTypes.eSCGameEntityTypeActor).Where(actor => actor.GetGameEntityRef().GetEntityID() == 6003))
+						{
+							if (!walks.TryGetValue(waiter.GetObjectID(), out List<CPoint> walk))
+							{
+								walks[waiter.GetObjectID()] = walk = new List<CPoint>();
+							}
+							CPoint at = waiter.GetTilePosition();
+							if (walk.Count == 0 || !CGeometry.CPointEqualToPoint(walk[walk.Count - 1], at))
+							{
+								walk.Add(at);
+							}
+						}
+						return SCOrderManager.Instance.GetPendingOrders().Count > 0;
+					};
+					Application.targetFrameRate = 30;
+					PlayerLoop.RunUntil(() => { record(); return Guests().Count > 0; }, 900);
+					Application.targetFrameRate = 0;
+					PlayerLoop.RunUntil(record, 3000);
+
+					List<CPoint> path = walks.Values.Single(walk => walk.Count > 1);
+					Assert.Equal((100f, 82f), (path[0].x, path[0].y));
+					int atTable = path.FindIndex(tile => tile.x == 107 && tile.y == 136);
+					Assert.True(atTable > 40);
+					Assert.Equal((105f, 141f), (path[path.Count - 1].x, path[path.Count - 1].y));
+					SCTiledGameEntity waiterEntity = (SCTiledGameEntity)SCGameEntityManager.Instance.GetGameEntity(6003);
+					// A walker takes each tile as it sets off for it, from its walk's second step on, so the tile of a walk's
+					// first step is not seen: the steps leaving the waiters' spot and the table's side cover two tiles.
+					for (int i = 1; i < path.Count; i++)
+					{
+						float step = Math.Abs(path[i].x - path[i - 1].x) + Math.Abs(path[i].y - path[i - 1].y);
+						Assert.Equal(i == 1 || i == atTable + 1 ? 2f : 1f, step);
+						Assert.True(waiterEntity.IsAllowedRegion(path[i]));
+					}
+					Assert.Single(SCOrderManager.Instance.GetPendingOrders());
+				}
+			});
+		}
+
+		// J11: guests who ate leave a note now and then (serving collectibles, from level 2 on past its tutorial): a tap on
+		// their table takes their payment and opens the feedback note on the dish they ate, with the collectible it brings
+		// (one of the parts the refrigerator's upgrade needs, as serving collectibles are); its OK credits the table's XP.
+		[Fact]
+		public void GuestsLeaveAFeedbackNote()
+		{
+			NewProcess(_ =>
+			{
+				string table = ",'tables':[{'t_id':20002,'t_points':true,'t_xp':5,'t_coins':12,'t_note':true,'t_or_items':[{'rec_id':7350,'rec_count':1}]}]";
+				using (Boot(null, Restaurant(table + ",'completed_tuts':[1,8,10,30]", 2)))
+				{
+					Tap(SCGameObjectManager.Instance.GetGameObjectFromId(20002));
+					Assert.Equal(512, SCUserDetailsManager.Instance.GetCoinsCount());
+					FeedbackNoteDialog note = Open<FeedbackNoteDialog>(SceneHandler.SceneType.FeedbackNoteDialog);
+					Assert.Contains(note.mFeedbackNoteText.text, new[] { "The tomato soup was lovely!", "Just like my grandmother's tomato soup." });
+					Assert.Equal("+1", note.mCollectibleText.text);
+
+					Click(note.mOkButton, 300);
+					Assert.Equal(512, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(5, SCUserDetailsManager.Instance.GetXpCount());
+					Assert.Null(Open<FeedbackNoteDialog>(SceneHandler.SceneType.FeedbackNoteDialog));
+				}
+			});
+		}
+
+		// J15: the wine counter in the restaurant, tapped, opens its dialog with the dish wine_ctr_info asks for; filling it
+		// takes the dishes from storage and starts the counter on them for their sale price.
+		[Fact]
+		public void WineCounterIsFilledWithDishes()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant(",'recepies':[{'r_id':7350,'r_count':6}]," + FirstTutorialDone, 1, ",{'o_id':20006,'entity_id':11003,'o_position':[111,138]}")))
+				{
+					SCSpecialObject counter = (SCSpecialObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdWineCounter).Single();
+					SCSlotProcessInfo slot = counter.GetSlotProcessInfos()[0];
+					Assert.Equal(7350u, slot.mSelectedNextIngreID);
+					Assert.Equal(3u, slot.mSelectedCountToProcess);
+					Tap(counter);
+					RecipeFillView view = Open<WineCounterUIScene>(SceneHandler.SceneType.StoreWineCounter).GetComponentInChildren<RecipeFillView>();
+					Assert.Equal("/3", view.mNeedText.text);
+
+					Click(view.mAddSupplyBtn, 60);
+					Assert.Equal(3u, SCGameStateManager.Instance.GetCookedRecipes()[7350]);
+					Assert.Equal(7350u, slot.mSelectedIngreID);
+					Assert.True(slot.mProcessStartTime > 0);
+					Assert.Equal(45u, slot.mTotalGainCount);
+				}
+			});
+		}
+
+		static List<SCCharacterObject> Guests()
+		{
+			return SCGameObjectManager.Instance.GetGameObjectsOfEntityType(SCGameEntityTypes.eSCGameEntityTypeCustomer).Cast<SCCharacterObject>().ToList();
+		}
+
+		// J10: past the servings tutorial, a slot's servings are upgraded for the price the dialog shows: the cash is taken
+		// and the slot cooks one serving more.
+		[Fact]
+		public void SlotServingsAreUpgradedForCash()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant("," + DoneTutorials.Replace("]", ",122]"), 7)))
+				{
+					SCCookingStationObject stove = TheStove();
+					RecipeCookScene scene = OpenRecipes(stove);
+					Assert.True(scene.m_RecipeCookDetailsTags.m_UnitCountUpgradeBtn.activeSelf);
+					Click(scene.m_RecipeCookDetailsTags.m_UnitCountUpgradeBtn.GetComponent<Button>());
+					ServingsUpgradeDialog upgrade = Open<ServingsUpgradeDialog>(SceneHandler.SceneType.ServingsUpgradeDialog);
+					Assert.Equal("5", upgrade.m_Upgrade.m_CashText.text);
+					Assert.Equal("x2", upgrade.m_Upgrade.m_ServingsText.text);
+
+					Click(upgrade.m_Upgrade.m_UpgradeBtn.GetComponent<Button>());
+					Assert.Equal(5, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(2u, stove.GetSlotCookInfos()[0].mCurrentCapacity);
+					Assert.Null(Open<ServingsUpgradeDialog>(SceneHandler.SceneType.ServingsUpgradeDialog));
+				}
+			});
+		}
+
+		// J10: a recipe new to the player that opens a cuisine (cuisine_intro_conf) brings up the cuisine's introduction a
+		// while after the restaurant loads, once no tutorial runs (a level 7 player whose tutorials so far are done); once
+		// closed it is not shown again.
+		[Fact]
+		public void NewCuisineIsIntroduced()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant(",'not_cooked_yet':[7351]," + DoneTutorials, 7)))
+				{
+					PlayerLoop.RunUntil(() => Open<CuisineIntroDialog>(SceneHandler.SceneType.CuisineIntroDialog) != null, 600);
+					CuisineIntroDialog intro = Open<CuisineIntroDialog>(SceneHandler.SceneType.CuisineIntroDialog);
+					Assert.True(intro.m_CuisineIntro.m_RecipeImage1.activeSelf);
+					Assert.False(SCUserDetailsManager.Instance.IsCuisinIntroShownForId(1));
+
+					Click(intro.m_CuisineIntro.m_CloseButton.GetComponent<Button>());
+					Assert.True(SCUserDetailsManager.Instance.IsCuisinIntroShownForId(1));
+				}
+			});
+		}
+
+		// J10, the harmless mistake: a recipe whose ingredients are missing is not cooked; the instant dialog offers the
+		// missing tomatoes for cash, and paying cooks it.
+		[Fact]
+		public void MissingIngredientsAreOfferedForCash()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant()))
+				{
+					SCCookingStationObject stove = TheStove();
+					RecipeCookScene scene = OpenRecipes(stove);
+					Click(scene.m_RecipeCookDetailsTags.m_CookButton.GetComponent<Button>());
+					Assert.Equal(0u, stove.GetSlotCookInfos()[0].mSelectedRecipeID);
+					InstantDialog instant = Open<InstantDialog>(28002);
+					Assert.Equal("2", instant.mSpendItemCountText.text);
+
+					Click(instant.mInstantButton);
+					Assert.Equal(8, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(7350u, stove.GetSlotCookInfos()[0].mSelectedRecipeID);
+					Assert.Equal(SCCookStates.eSCCookStateStarted, stove.GetSlotCookInfos()[0].mCookState);
+				}
+			});
+		}
 
 		// The objects a test placed leave the map again, so other tests see none of them.
 		public void Dispose()

@@ -1,4 +1,3 @@
-using System.Linq;
 using StarChef;
 using UnityEngine;
 using Xunit;
@@ -73,22 +72,6 @@ namespace Tests
 		{
 			GameObject music = GameObject.Find("Background Music");
 			return music != null && music.GetComponent<AudioSource>().isPlaying;
-		}
-
-		// A tap on the stove of a player past the first tutorial (whose steps hold the other objects' taps), through the
-		// game's touch handling, selects it.
-		[Fact]
-		public void TapOnTheStoveSelectsIt()
-		{
-			NewProcess(_ =>
-			{
-				using (Boot(null, "{'u_details':{'level':1},'objects':[{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2}],'completed_tuts':[1,8,10]}"))
-				{
-					SCGameObject stove = Stoves().First();
-					Tap(stove);
-					Assert.Same(stove, SCGameObjectManager.Instance.GetCurrentSelectedGameObject());
-				}
-			});
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public class Behaviour : Component
 	{
-		[NonSerialized] internal bool m_Awoken, m_Started, m_OnEnableCalled;
+		[NonSerialized] internal bool m_Awoken, m_Started, m_OnEnableCalled, m_TornDown;
 		bool m_Enabled = true;
 
 		public bool enabled
@@ -58,6 +58,8 @@ namespace UnityEngine
 
 		internal void Teardown()
 		{
+			if (m_TornDown) return;
+			m_TornDown = true;
 			if (m_OnEnableCalled) DisableNow();
 			if (this is MonoBehaviour mb) { mb.StopAllCoroutines(); mb.CancelInvoke(); }
 			if (m_Awoken) CallMessage("OnDestroy");

@@ -156,6 +156,8 @@ namespace UnityEngine
 			if (m_Destroyed) return;
 			if (activeInHierarchy) SleepHierarchy();
 			foreach (var child in m_Transform.m_Children.ToArray()) child.gameObject.DestroyNow();
+			// Every script gets OnDisable and OnDestroy while all the object's components are still on it, as in Unity.
+			foreach (var c in m_Components.ToArray()) if (c is Behaviour b) b.Teardown();
 			foreach (var c in m_Components.ToArray()) if (!(c is Transform)) c.DestroyNow();
 			if (m_Transform.m_Parent != null) m_Transform.m_Parent.m_Children.Remove(m_Transform);
 			m_Transform.m_Destroyed = true;
