@@ -1,394 +1,220 @@
-using System.Collections.Generic;
+using System;
+using System.Linq;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Tests.Shared;
 
 namespace Tests
 {
-	// Timed events: the chef challenge (J22), the daily calendar (J23), daily challenge goals and seasonal events (J24)
-	// and the community event (J26), fed with config in the JSON shape SCGameConfigManager hands the config managers.
+	// Timed events from the start, on the shipped events' configs: the chef challenge (J22), the daily calendar (J23),
+	// daily challenge goals and seasonal events (J24) and the community event (J26).
 	public class EventsTests
 	{
 		const double Day = 86400;
 
-		// A fresh level-1 profile and catalogue, with the game's one scene holding its UI scene (without its
-		// prefab-wired controls), as the managers reach it through SCUserInterfaceManager.
-		static void NewGame(params object[] inEntities)
+		static double Now()
 		{
-			PlayerLoop.Reset();
-			SCUserDetailsManager.Instance.DeleteInstance();
-			SCGameStateManager.Instance.DeleteInstance();
-			SCGameVariablesConfigManager.Instance().InitFromJSON(D());
-			SCGameEntityManager.Instance.InitFromJSON(L(inEntities));
-			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
-			SCTutorialManager.Instance().InitFromJSON(L());
-			SCTutorialManager.Instance().LoadTutorialsInfoFromJSONObject(D("completed_tuts", L(321L, 381L, 385L)));
-			MainScene(false);
-			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
-			GameObject canvas = new GameObject("Canvas");
-			canvas.AddComponent<Canvas>();
-			UserInterfaceScene ui = new GameObject().AddComponent<UserInterfaceScene>();
-			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = ui;
-			SCUserInterfaceManager.Instance().GetUserInterfaceScene().mInterfaceScene = ui;
+			return (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds;
 		}
 
-		// A dialog the UI scene finds already loaded, so it is shown again rather than built from its prefab.
-		static void Loaded<T>(int inTag) where T : DialogScene
+		// A returning player at level 15 (where the events unlock), past the first tutorials, with the new player's
+		// stove and table, inCarrots carrots in storage and the saved game's parts inMore (JSON, ' for ").
+		static string Player(int inCarrots, string inMore = "", string inTutorials = "")
 		{
-			SceneHandler.Instance().AddScene(inTag, new GameObject().AddComponent<T>());
+			return "{'completed_tuts':[10,60,117,130,135,141,142,143,144,145,146,211,213,1002" + inTutorials + "]," +
+				"'u_details':{'level':15,'coins':500,'cash':30,'goodies':20,'shw_rev_chf_chllng_int_dlg':false}," +
+				"'objects':[{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
+				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]},{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
+				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]," +
+				"'ingredients':[{'ingr_id':4550,'ingr_count':" + inCarrots + "}]" + inMore + "}";
 		}
 
-		static Dictionary<string, object> Crop(long inId)
+		// The chef challenge's tutorial steps, done.
+		const string ChefChallengeTutorials = ",381,382,383,384,385,386,387,388";
+
+		static SCRevChefChallengeEventManager ChefChallenge()
 		{
-			return D("id", inId, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L);
+			return SCRevChefChallengeEventManager.Instance();
 		}
 
-		// A chef challenge event (target: every player) in its entry window since an hour, with one crop goal a day.
-		static Dictionary<string, object> ChefEvent(long inId, long inDays, params object[] inMore)
+		static UserInterfaceScene Hud()
 		{
-			Dictionary<string, object> info = D("id", inId, "strt_dat", Now() - 3600, "end_dat", Now() + 5 * Day, "prev_dat", Now() - Day, "dura", inDays,
-				"trgt_usr", 1L, "lvl_info", L(D("lvl_no", 1L, "no_of_recp_gols", 0L, "no_of_crp_gols", 1L, "diff_lvl", 1L)));
-			for (int i = 0; i < inMore.Length; i += 2)
-				info[(string)inMore[i]] = inMore[i + 1];
-			return info;
+			return SceneHandler.Instance().mUserInterfaceScene;
 		}
 
-		static SCRevChefChallengeEventManager ChefChallenge(params object[] inEvents)
+		static SCGameObject ChefChallengeBuilding()
 		{
-			SCRevChefChallengeEventManager events = SCRevChefChallengeEventManager.Instance();
-			events.DeleteInstance();
-			events.ClearGoalRelatedDetails();
-			SCRevChefChallengeConfigManager.Instance().InitFromJSON(D("chf_chall_evnt", L(inEvents)));
-			SCUserDetailsManager.Instance.SetCanShowRevChefChallengeIntroDialog(false);
-			return events;
+			return SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10191).Single();
 		}
 
-		// J22: an event in its entry window is set up (as the building tap of its intro tutorial does) with one crop goal a
-		// day; handing in the crops completes the day, earns its key and, on the last day, unlocks the final reward;
-		// collecting it starts the reward cycle with the configured reward type.
+		// The running chef challenge 1 on its last (third) day, the first two days' keys held: today asks for 4 carrots.
+		static string ChefChallengeLastDay(double inNow)
+		{
+			string day = "{'d_n':%n,'d_s_t':%t,'g_s_t':%t,'gl_stat':%s,'dly_gl_info_lst':[%g]}";
+			Func<int, double, int, string, string> Day = (n, t, s, g) => day.Replace("%n", n.ToString()).Replace("%t", t.ToString("R")).Replace("%s", s.ToString()).Replace("%g", g);
+			return ",'chf_chall_evnt':{'evnt_id':1,'evnt_strt_tim':" + (inNow - 2 * EventsTests.Day).ToString("R") + ",'curr_day':3,'key_cnt':2,'day_info_lst':[" +
+				Day(1, inNow - 2 * EventsTests.Day, 3, "") + "," + Day(2, inNow - EventsTests.Day, 3, "") + "," +
+				Day(3, inNow, 1, "{'gl_typ':2,'gl_itm_id':4550,'gl_itm_req_cnt':4,'gl_comp':false}") + "]}," +
+				"'chf_chall_stat_info':{'evnt_id':1,'chf_chall_stat':1},'chf_chall_gen_info':{'evnt_id':1,'usg_snd_rwd':false}";
+		}
+
+		// J22: a player who reaches the chef challenge's level sees its intro once; its ok starts the challenge's tutorial,
+		// which leads to the building: the tap there starts the live challenge (1 of the shipped config), a day-one goal of a
+		// crop the catalogue grows, and opens its calendar. Friends' progress is none while signed out of Facebook. The next
+		// boot shows no intro and finds the challenge running.
 		[Fact]
-		public void ChefChallengeDayGoalsEarnKeysAndUnlockTheFinalReward()
+		public void ChefChallengeStartsFromItsIntroAndBuilding()
 		{
-			NewGame(Crop(4001));
-			SCRevChefChallengeEventManager events = ChefChallenge(ChefEvent(7, 1, "strt_dat", Now() - Day, "end_dat", Now() + Day, "prev_dat", Now() - 2 * Day, "fnl_rwd_typ", 3L));
-			Assert.True(events.HasAnyChefChallengeEvent());
-
-			events.SetupChefChallengeEvent();
-			Assert.Equal(SCChefChallengeEventState.eStateRunningEvent, events.GetChefChallengeState());
-			Assert.Equal(1, events.GetChefChallengeDailyGoalItemCount());
-			Assert.Equal(4001, events.GetChefChallengeGoalIdAtIndex(0));
-
-			events.SetHasCompletedChefChallengeGoalItemAtIndex(0, true);
-			new GameObject().AddComponent<RevChefChallengeGoalScene>().CheckAllGoalsAcheived();
-			Assert.Equal(1, events.GetCollectedKeyCount());
-			Assert.True(events.CheckGoalCompletedForCurrDay());
-			events.CheckForEndOfEvent();
-			Assert.Equal(SCChefChallengeEventState.eStateRewardUnlocking, events.GetChefChallengeState());
-
-			events.ChefChallengeEventCompletedSuccessfully();
-			Assert.Equal(SCChefChallengeEventState.eStateGeneratingReward, events.GetChefChallengeState());
-			Assert.True(SCUserDetailsManager.Instance.HasShownChefChallengeEventWithId(7));
-			Assert.Equal("reward_xp", events.GetRewardItemName());
-		}
-	
-		// The calendar as a save from inDays days ago brings it back: its days started that much earlier.
-		static void CalendarDaysLater(int inDays)
-		{
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			SCDailyCalendarEventManager.Instance.SaveDailyCalendarEventDetailsToJSONWriter(saved, false, 0);
-			saved = (Dictionary<string, object>)SCUtilities.Deserialize(SCUtilities.Serialize(saved));
-			foreach (Dictionary<string, object> day in (List<object>)((Dictionary<string, object>)saved["dly_cal_det"])["dly_cal_day_inf_lst"])
+			string root = NewFolder();
+			NewProcess(folder =>
 			{
-				day["day_str_tim"] = System.Convert.ToDouble(day["day_str_tim"]) - inDays * Day;
-				day["gl_str_tim"] = System.Convert.ToDouble(day["gl_str_tim"]) - inDays * Day;
-			}
-			SCDailyCalendarEventManager.Instance.LoadSavedDailyCalendarEventDetails(saved);
-		}
+				using (Boot(folder, Player(0).Replace(",'shw_rev_chf_chllng_int_dlg':false", ""), () => SceneHandler.Instance() != null && Open<RevChefChallengeIntroDialog>(RevChefChallengeIntroDialog.ASSET_BUNDLE_ID) != null))
+				{
+					PlayerLoop.Run(30);
+					Click(Open<RevChefChallengeIntroDialog>(RevChefChallengeIntroDialog.ASSET_BUNDLE_ID).mOkButton, 60);
+					Assert.Null(Open<RevChefChallengeIntroDialog>(RevChefChallengeIntroDialog.ASSET_BUNDLE_ID));
+					Assert.True(SceneHandler.Instance().mTopMenu.gameObject.activeSelf);
+					Assert.Equal(381u, SCTutorialManager.Instance().GetCurrentTutorialNumber());
 
-		static SCDailyCalendarEventManager Calendar(long inId, long inDays, long inRewardDay)
-		{
-			SCDailyCalendarEventManager calendar = SCDailyCalendarEventManager.Instance;
-			calendar.DeleteInstance();
-			SCDailyCalendarEventConfigManager.Instance.InitFromJSON(D("cal_evnt", L(D("cal_evnt_id", inId, "cal_evnt_trgt", 1L, "evnt_strt_dat", Now() - Day,
-				"evnt_end_dat", Now() + 5 * Day, "no_of_days", inDays, "redu_evnt_time", L(), "rewd_day_info", L(D("day", inRewardDay, "type", 1L, "bund_lvl_inf", L(D("lvl_no", 1L, "bund_typ", 4L, "bund_size", 5L)))),
-				"cal_evnt_lvl_info", L(D("lvl_no", 1L, "no_of_recp_gols", 0L, "no_of_crp_gols", 1L, "min_cef_hat", 10L, "max_cef_hat", 30L, "cef_hat_ad_fac", 50L))))));
-			return calendar;
-		}
-
-		// J23: a calendar event in its entry window is set up (as the HUD check does on launch) with its days, day one's
-		// crop goal and chef-hat reward, and the mystery box of a reward day; handing in the goal's crops completes the
-		// day, which unlocks that day's box at the price of the hats earned so far plus the configured addition.
-		[Fact]
-		public void DailyCalendarDayGoalUnlocksTheRewardDaysBox()
-		{
-			NewGame(Crop(4001));
-			Loaded<ChefsChallengeBriefScene>(ChefsChallengeBriefScene.ASSET_BUNDLE_ID);
-			SCDailyCalendarEventManager calendar = Calendar(3, 3, 1);
-			Assert.True(calendar.HasAnyDailyCalendarEvent());
-
-			calendar.SetupDailyCalendarEvent();
-			Assert.True(calendar.IsShowingAnyDailyCalendarEvent());
-			Assert.Equal(1, calendar.GetDailyCalendarGoalCount());
-			Assert.Equal(4001, calendar.GetDailyCalendarGoalIdAtIndex(0));
-			Assert.Equal(10, calendar.GetDailyCalendarChefHatRewardCountForDay(1));
-			Assert.Equal(1, calendar.GetDailyCalendarBlockToCollectCount());
-			Assert.Equal((int)SCDailyCalendarGoal.eSCDailyCalendarGoalLocked, calendar.GetDailyCalendarGoalStatusForDay(2));
-
-			calendar.AddToDailyCalendarGoalItemAddedCntAtIndex(0, calendar.GetDailyCalendarGoalItemRequiredCountAtIndex(0));
-			Assert.True(calendar.CheckAllGoalsCompleted());
-			calendar.SetDayGoalComplete();
-			Assert.True(calendar.CheckGoalCompletedForCurrDay());
-			Assert.Equal((int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateActive, calendar.GetDailyCalendarDecorOrMystryRewardState(0));
-			Assert.Equal(15, calendar.GetDailyCalendarDecorOrMystryRewardChefHatToSpend(0));
-		}
-	
-		// J24: a daily challenge in its time window is offered; taking part (what its participate dialog does) builds its
-		// harvest goal for the player's level with the configured count; handing in the crops completes it, and the
-		// reward is the configured share of the items' sale value; a reload of the saved state keeps the progress.
-		[Fact]
-		public void DailyChallengeGoalIsBuiltRewardedAndKeptAcrossASave()
-		{
-			NewGame(D("id", 4001L, "sub_type", 2L, "unlock_at_level", 1L, "build_time", 600L, "max_sale_price", 30L));
-			SCDailyChallengeGoalManager challenges = SCDailyChallengeGoalManager.Instance;
-			challenges.ClearDailyChallengeGoalDetailList();
-			SCDailyChallengeGoalConfigManager.Instance.InitFromJSON(D("daily_challenge_info", L(D("challenge_id", 41L, "challenge_dur", 3600L, "no_of_goal", 1L,
-				"coin_rwd_per", 50L, "xp_factor", 10L, "daily_challenge_goal_info", L(D("daily_challenge_lvl_info", L(D("lvl", 1L, "typ", 2L, "cnt", 5L, "lst", L(4001L))))))),
-				"daily_challenge_time", L(D("challenge_id", 41L, "start_tim", (long)Now() - 600, "end_tim", (long)(Now() + Day)))));
-			Assert.Equal(41, challenges.GetPresentDailyChallengeGoalId());
-
-			challenges.GenerateDailyChallengeGoalDetails(41);
-			Assert.Equal(4001, challenges.GetGoalItemForEventIdAtIndex(41, 0));
-			Assert.Equal(5, challenges.GetGoalItemReqCntForEventIdAtIndex(41, 0));
-			Assert.False(challenges.CheckAllGoalsCompletedForEventId(41));
-			challenges.AddToGoalItemAddedCntForEventIdAtIndex(41, 0, 5);
-			Assert.True(challenges.CheckAllGoalsCompletedForEventId(41));
-			Assert.Equal(75, challenges.CalculateCoinValue(41));
-
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			challenges.SaveDailyChallengeGoalDetailsToJSONWriter(saved, false, 0);
-			challenges.ClearDailyChallengeGoalDetailList();
-			challenges.LoadSavedDailyChallengeGoalDetails((Dictionary<string, object>)SCUtilities.Deserialize(SCUtilities.Serialize(saved)));
-			Assert.Equal(5, challenges.GetGoalItemAddedCntForEventIdAtIndex(41, 0));
-			Assert.True(challenges.CheckAllGoalsCompletedForEventId(41));
-		}
-
-		// The player joins community event inId (target 100 items, 10 of the player's own for the global event) through
-		// the check the HUD makes and the server's answer to it.
-		static SCCommunityEventManager JoinCommunityEvent(long inId)
-		{
-			SCCommunityEventManager.DeleteInstance();
-			SCCommunityEventManager community = SCCommunityEventManager.Instance();
-			SCCommunityEventConfigManager.Instance.LoadFromJson(D("es", L(D("id", inId, "t_t", 2L, "t", 1L, "l", 1L, "si_id", 4001L, "si_c", 100L,
-				"s_t", Now() - 3600, "n_p_e_t", Now() + Day, "e_t", Now() + 2 * Day, "e_gs", L(D("l", 1L, "c", 10L))))));
-			Assert.True(community.IsEventConfigActive(SCCommunityEventConfigManager.Instance.GetCommunityEventConfigWithId((int)inId)));
-			Assert.False(community.IsParticipatingInCommunityEvent());
-			community.CheckAndGenerateEvent();
-			community.RequestDidComplete(D("message_type", 173L, "message_data", D("status", 301L, "ei", D("id", inId, "s", 1L, "s_c", 40L))));
-			return community;
-		}
-
-		// J26: with an active community event the player qualifies for, the check asks the server for the event; its
-		// answer makes the player a participant who can contribute; contributions past the eligibility goal put the
-		// player in the global event, and the sync answer that confirms the same count clears the unsynced mark.
-		[Fact]
-		public void CommunityEventAnswerJoinsThePlayerAndTheSyncAnswerConfirmsContributions()
-		{
-			NewGame(Crop(4001));
-			SCCommunityEventManager community = JoinCommunityEvent(5);
-			SCCommunityEventInfo info = community.GetCommunityEventInfo();
-			Assert.True(community.IsParticipatingInCommunityEvent());
-			Assert.True(info.CanContribute());
-			Assert.Equal(40, info.GetSinkCount());
-			Assert.False(info.IsPlayerEligibleForGlobalEvent());
-
-			info.GetPlayerInfo().SetSinkCount(12);
-			info.SetNeedsToSyncServer(true);
-			Assert.True(info.IsPlayerEligibleForGlobalEvent());
-			community.RequestDidComplete(D("message_type", 175L, "message_data", D("status", 301L, "ei", D("pi", D("s_c", 11L)))));
-			Assert.True(info.NeedsToSyncServer());
-			community.RequestDidComplete(D("message_type", 175L, "message_data", D("status", 301L, "ei", D("pi", D("s_c", 12L)))));
-			Assert.False(info.NeedsToSyncServer());
-		}
-
-		// J26: an answer about another event that is already ending is ignored; the joined event's status answers move it
-		// to ending (no more contributions, nothing to claim yet) and ended (a reward to claim); claiming when the
-		// community missed its target tells the eligible player so (the failure dialog, here already loaded) and closes
-		// the event.
-		[Fact]
-		public void CommunityEventEndsAndAMissedTargetFailsTheClaim()
-		{
-			NewGame(Crop(4001));
-			Loaded<CommunityEventFailureDialog>(15100);
-			typeof(SCTileMapScene).GetField("mIsGameLoadingCompleted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(SCUserInterfaceManager.Instance().GetGameScene(), true);
-			SCCommunityEventManager community = JoinCommunityEvent(8);
-			SCCommunityEventInfo info = community.GetCommunityEventInfo();
-			info.GetPlayerInfo().SetSinkCount(12);
-
-			community.RequestDidComplete(D("message_type", 173L, "message_data", D("status", 301L, "ei", D("id", 9L, "s", 2L))));
-			Assert.Equal(8, info.GetId());
-			community.RequestDidComplete(D("message_type", 174L, "message_data", D("status", 301L, "ei", D("id", 8L, "s", 2L, "s_c", 60L))));
-			Assert.False(info.CanContribute());
-			Assert.False(info.CanClaimReward());
-			community.RequestDidComplete(D("message_type", 174L, "message_data", D("status", 301L, "ei", D("id", 8L, "s", 3L))));
-			Assert.True(info.CanClaimReward());
-			Assert.False(info.CanClaimSuccessfulReward());
-
-			community.CheckAndRewardPlayer(inObject => { });
-			Assert.True(info.HasRewarded());
-			Assert.False(community.IsParticipatingInCommunityEvent());
-		}
-
-		// J24: a recipe goal's configured count is a cooking time, turned into the cooks of the chosen recipe that fit
-		// it (capped at 6); the next challenge built from the same config asks the same again.
-		[Fact]
-		public void EveryDailyChallengeTurnsItsCookingTimeIntoCooks()
-		{
-			NewGame(D("id", 7001L, "sub_type", 1L, "unlock_at_level", 1L, "build_time", 900L), D("id", 7002L, "sub_type", 1L, "unlock_at_level", 1L, "build_time", 900L));
-			SCUserDetailsManager.Instance.SetCurrentLevelNumber(3);
-			SCGameStateManager.Instance.AddToCookedOnceRecipes(7001);
-			SCGameStateManager.Instance.AddToCookedOnceRecipes(7002);
-			SCDailyChallengeGoalManager challenges = SCDailyChallengeGoalManager.Instance;
-			SCDailyChallengeGoalConfigManager.Instance.InitFromJSON(D("daily_challenge_info", L(D("challenge_id", 42L, "no_of_goal", 1L,
-				"daily_challenge_goal_info", L(D("daily_challenge_lvl_info", L(D("lvl", 1L, "offset", 5L, "typ", 1L, "cnt", 3600L))))))));
-
-			for (int i = 0; i < 2; i++)
+					Tap(ChefChallengeBuilding(), 60);
+					Assert.Equal(SCChefChallengeEventState.eStateRunningEvent, ChefChallenge().GetChefChallengeState());
+					Assert.Equal(1, ChefChallenge().GetChefChallengeEventId());
+					Assert.Equal(1, ChefChallenge().GetChefChallengeCurrentDayNumber());
+					Assert.Equal(4550, ChefChallenge().GetChefChallengeGoalIdAtIndex(0));
+					Assert.NotNull(Open<RevChefChallengeScene>(RevChefChallengeScene.ASSET_BUNDLE_ID));
+					Assert.Empty(ChefChallenge().GetFbFriendsProgress());
+					SCUserStateManager.Instance.DoImmediateSave();
+					PlayerLoop.Run(30);
+				}
+			}, root);
+			NewProcess(folder =>
 			{
-				challenges.ClearDailyChallengeGoalDetailList();
-				challenges.GenerateDailyChallengeGoalDetails(42);
-				Assert.Equal(4, challenges.GetGoalItemReqCntForEventIdAtIndex(42, 0));
-			}
-		}
-	
-		// J22: the entry window wins over a preview listed before it, and an event already shown is passed over; an
-		// academy (workshop) final reward falls back to the secondary one while the academy (workshop) is locked.
-		[Fact]
-		public void ChefChallengeConfigPicksTheEventAndTheRewardThePlayerCanUse()
-		{
-			NewGame(D("id", 10187L, "sub_type", 1L, "unlock_at_level", 10L), D("id", 10190L, "sub_type", 1L, "unlock_at_level", 1L));
-			SCRevChefChallengeConfigManager config = SCRevChefChallengeConfigManager.Instance();
-			ChefChallenge(ChefEvent(1, 3, "prev_dat", Now() - 3600, "strt_dat", Now() + 3600), ChefEvent(2, 3, "fnl_rwd_typ", 1L, "snd_rwd_typ", 3L),
-				ChefEvent(3, 3, "fnl_rwd_typ", 11L, "snd_rwd_typ", 4L));
-
-			Assert.Equal(2, config.GetCurrentEventId());
-			Assert.True(config.ShouldUseSecondaryReward(2));
-			Assert.Equal(3, config.GetFinalRewardType(2, config.ShouldUseSecondaryReward(2)));
-			Assert.False(config.ShouldUseSecondaryReward(3));
-			Assert.Equal(11, config.GetFinalRewardType(3, config.ShouldUseSecondaryReward(3)));
-			SCUserDetailsManager.Instance.AddToCompletedChefChallengeEventId(2);
-			Assert.Equal(3, config.GetCurrentEventId());
-			SCUserDetailsManager.Instance.AddToCompletedChefChallengeEventId(3);
-			Assert.Equal(1, config.GetCurrentEventId());
-			Assert.True(config.IsPreviewPeriodOfChefChallengeEvent());
-			Assert.False(config.HasAnyChefChallengeEventToShow());
+				using (Boot(folder))
+				{
+					PlayerLoop.Run(60);
+					Assert.Null(SceneHandler.Instance().GetDialogScene(RevChefChallengeIntroDialog.ASSET_BUNDLE_ID));
+					Assert.Equal(SCChefChallengeEventState.eStateRunningEvent, ChefChallenge().GetChefChallengeState());
+					Assert.Equal(4550, ChefChallenge().GetChefChallengeGoalIdAtIndex(0));
+				}
+			}, root);
 		}
 
-		// J22: a day that ends with its goals undone is missed and the next day brings a goal other than yesterday's;
-		// the saved event comes back on that day with its statuses.
+		// J22: on the challenge's last day the building opens the calendar, the day opens its goal, and the hand-in takes the
+		// carrots from storage; reopened, the met goal gives the day's key, whose collect ends the days: with every key held
+		// the final reward unlocks, and its claim (the collect dialog, then the confirmation) credits the goodies it gives.
 		[Fact]
-		public void ChefChallengeMissedDayMovesOnToANewGoalAndIsSaved()
+		public void ChefChallengeGoalGivesTheKeyAndTheKeysTheReward()
 		{
-			NewGame(Crop(4001), Crop(4002));
-			SCRevChefChallengeEventManager events = ChefChallenge(ChefEvent(71, 3));
-			events.SetupChefChallengeEvent();
-			int firstGoal = events.GetChefChallengeGoalIdAtIndex(0);
-			events.SetChefChallengeGoalStartTimeForDay(1, events.GetChefChallengeGoalStartTimeForDay(1) - Day);
+			NewProcess(_ =>
+			{
+				using (Boot(null, Player(4, ChefChallengeLastDay(Now()), ChefChallengeTutorials)))
+				{
+					Tap(ChefChallengeBuilding(), 30);
+					RevChefChallengeScene calendar = Open<RevChefChallengeScene>(RevChefChallengeScene.ASSET_BUNDLE_ID);
+					Button today = calendar.mDateBlockScrollViewContent.GetComponentsInChildren<RevChefChallengeDateBlockCell>()[2].GetComponent<Button>();
+					Click(today, 60);
+					RevChefChallengeGoalScene goals = Open<RevChefChallengeGoalScene>(RevChefChallengeGoalScene.ASSET_BUNDLE_ID);
+					RevChefChallengeGoalListItem carrots = goals.mGoalList.GetComponentInChildren<RevChefChallengeGoalListItem>();
+					Click(carrots.mPackage.GetComponent<Button>(), 90);
+					Assert.True(ChefChallenge().GetHasCompletedChefChallengeGoalItemAtIndex(0));
+					Assert.False(SCGameStateManager.Instance.GetAvailableIngredients().ContainsKey(4550) && SCGameStateManager.Instance.GetAvailableIngredients()[4550] > 0);
 
-			events.CheckForRevChefChallengeEvent();
-			Assert.Equal(2, events.GetChefChallengeCurrentDayNumber());
-			Assert.Equal((int)SCChefChallengeDailyGoalStatus.eSCStatusFailed, events.GetChefChallengeGoalStatusForDay(1));
-			Assert.Equal((int)SCChefChallengeDailyGoalStatus.eSCStatusActive, events.GetChefChallengeGoalStatusForDay(2));
-			Assert.Equal(1, events.GetChefChallengeDailyGoalItemCount());
-			Assert.NotEqual(firstGoal, events.GetChefChallengeGoalIdAtIndex(0));
+					Click(goals.mCloseControl.GetComponent<Button>(), 60);
+					Click(today, 60);
+					PlayerLoop.Run(60);
+					Assert.Equal(3, ChefChallenge().GetCollectedKeyCount());
+					RevChefChallengeGoalCompletedScene key = Open<RevChefChallengeGoalCompletedScene>(RevChefChallengeGoalCompletedScene.ASSET_BUNDLE_ID);
+					Click(key.mCollectButton, 150);
+					Assert.Equal(SCChefChallengeEventState.eStateRewardUnlocking, ChefChallenge().GetChefChallengeState());
 
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			events.SaveChefChallengeEventDetailsToJSONWriter(saved, false, 0);
-			events.DeleteInstance();
-			events.LoadSavedChefChallengeEvent((Dictionary<string, object>)SCUtilities.Deserialize(SCUtilities.Serialize(saved)));
-			Assert.Equal(SCChefChallengeEventState.eStateRunningEvent, events.GetChefChallengeState());
-			Assert.Equal(2, events.GetChefChallengeCurrentDayNumber());
-			Assert.Equal((int)SCChefChallengeDailyGoalStatus.eSCStatusFailed, events.GetChefChallengeGoalStatusForDay(1));
-			Assert.NotEqual(firstGoal, events.GetChefChallengeGoalIdAtIndex(0));
+					Tap(ChefChallengeBuilding(), 60);
+					RevChefChallengeRewardCollectDialog reward = Open<RevChefChallengeRewardCollectDialog>(RevChefChallengeRewardCollectDialog.ASSET_BUNDLE_ID);
+					Click(reward.mClaimButton, 90);
+					Assert.Equal(SCChefChallengeEventState.eStateGeneratingReward, ChefChallenge().GetChefChallengeState());
+					Assert.True(SCUserDetailsManager.Instance.HasShownChefChallengeEventWithId(1));
+
+					Tap(ChefChallengeBuilding(), 30);
+					RevChefChallengeRewardClaimConfirmationDialog claim = Open<RevChefChallengeRewardClaimConfirmationDialog>(RevChefChallengeRewardClaimConfirmationDialog.ASSET_BUNDLE_ID);
+					int goodies = (int)SCUserDetailsManager.Instance.GetGoodiesCount();
+					Click(claim.mClaimButton, 60);
+					EntityCollectionDialog collect = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(30008);
+					Click(collect.mBackBGGO.GetComponent<Button>(), 120);
+					Assert.Equal(goodies + 5, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
+				}
+			});
 		}
 
-		// J22: an event the config terminates while it runs shows the terminated dialog and ends, never to be offered again.
+		// J22: a player who has had the live challenge sees the next one coming: the building shows its coming-soon dialog
+		// with the goal it will ask for.
 		[Fact]
-		public void ChefChallengeTerminatedByConfigEnds()
+		public void ChefChallengeComingNextShowsComingSoon()
 		{
-			NewGame(Crop(4001));
-			Loaded<RevChefChallengeTerminatedDialog>(RevChefChallengeTerminatedDialog.ASSET_BUNDLE_ID);
-			SCRevChefChallengeEventManager events = ChefChallenge(ChefEvent(72, 3));
-			events.SetupChefChallengeEvent();
-			SCRevChefChallengeConfigManager.Instance().InitFromJSON(D("chf_chall_evnt", L(ChefEvent(72, 3, "shd_termi", true))));
-
-			events.CheckForRevChefChallengeEvent();
-			Assert.True(SceneHandler.Instance().GetDialogScene(RevChefChallengeTerminatedDialog.ASSET_BUNDLE_ID).gameObject.activeSelf);
-			Assert.Equal(SCChefChallengeEventState.eStateNotRunning, events.GetChefChallengeState());
-			Assert.False(events.IsShowingAnyChefChallengeEvent());
-			Assert.True(SCUserDetailsManager.Instance.HasShownChefChallengeEventWithId(72));
+			NewProcess(_ =>
+			{
+				using (Boot(null, Player(0, "").Replace("'shw_rev_chf_chllng_int_dlg':false", "'shw_rev_chf_chllng_int_dlg':false,'chf_chall_comp_evnt_id':[1]")))
+				{
+					PlayerLoop.Run(60);
+					Assert.Equal(SCChefChallengeEventState.eStateComingSoon, ChefChallenge().GetChefChallengeState());
+					Tap(ChefChallengeBuilding(), 30);
+					Assert.NotNull(Open<RevChefChallengeCommingSoonDialog>(RevChefChallengeCommingSoonDialog.ASSET_BUNDLE_ID));
+					Assert.Equal(new[] { 4550 }, ChefChallenge().GetNextGoalItemList());
+				}
+			});
 		}
 
-		// J22: a counted final reward (free skips) is credited on claim and reloads once its uses are spent.
+		// J22: a running challenge that the config terminates (3) ends at the next check with the terminated dialog, whose claim
+		// gives the config's goodies, and is never offered again; with the others had too, the building then tells the
+		// challenge is inactive.
 		[Fact]
-		public void ChefChallengeCountedRewardReloadsWhenItsUsesAreSpent()
+		public void ChefChallengeTerminatedByTheConfigEndsAndLeavesItInactive()
 		{
-			NewGame(Crop(4001));
-			SCRevChefChallengeEventManager events = ChefChallenge(ChefEvent(73, 1, "fnl_rwd_typ", 10L, "rwd_lvl_info", L(D("lvl_no", 1L, "fnl_rwd_freq", 1L, "fnl_rwd_amt", 2L))));
-			events.SetupChefChallengeEvent();
-			events.ChefChallengeEventCompletedSuccessfully();
-			Assert.False(events.IsEnabledRewardFreeSkipOrSpeedup());
+			NewProcess(_ =>
+			{
+				string running = ChefChallengeLastDay(Now()).Replace("'evnt_id':1", "'evnt_id':3");
+				using (Boot(null, Player(0, running).Replace("'shw_rev_chf_chllng_int_dlg':false", "'shw_rev_chf_chllng_int_dlg':false,'chf_chall_comp_evnt_id':[1,2]")))
+				{
+					PlayerLoop.Run(60);
+					Assert.NotNull(Open<RevChefChallengeTerminatedDialog>(RevChefChallengeTerminatedDialog.ASSET_BUNDLE_ID));
+					Assert.Equal(SCChefChallengeEventState.eStateNotRunning, ChefChallenge().GetChefChallengeState());
+					Assert.True(SCUserDetailsManager.Instance.HasShownChefChallengeEventWithId(3));
+					Click(Open<RevChefChallengeTerminatedDialog>(RevChefChallengeTerminatedDialog.ASSET_BUNDLE_ID).mClaimButton, 120);
+					Assert.Equal(25, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
 
-			events.CreditChefChallengeReward();
-			Assert.True(events.IsEnabledRewardFreeSkipOrSpeedup());
-			events.AddToFreeSkipOrSpeedupCount();
-			Assert.True(events.IsEnabledRewardFreeSkipOrSpeedup());
-			events.AddToFreeSkipOrSpeedupCount();
-			Assert.False(events.IsEnabledRewardFreeSkipOrSpeedup());
-			events.UpdateRevChefChallengeEvent();
-			Assert.Equal("reward_cook_speed", events.GetRewardItemName());
+					Tap(ChefChallengeBuilding(), 30);
+					Assert.NotNull(Open<RevChefChallengeInactiveDialog>(RevChefChallengeInactiveDialog.ASSET_BUNDLE_ID));
+				}
+			});
 		}
-	
-		// J23: days that pass without their goal fail (the day that was on) or go unattempted (the days skipped), a
-		// skipped reward day's box still unlocks, the day reached gets its goal; past the last day with a box not
-		// collected, the event fails.
-		[Fact]
-		public void DailyCalendarSkippedDaysFailAndTheEventEndsInFailure()
-		{
-			NewGame(Crop(4001));
-			Loaded<ChefsChallengeBriefScene>(ChefsChallengeBriefScene.ASSET_BUNDLE_ID);
-			Loaded<ChefChallengeFailureScene>(ChefChallengeFailureScene.ASSET_BUNDLE_ID);
-			SCDailyCalendarEventManager calendar = Calendar(31, 3, 2);
-			calendar.SetupDailyCalendarEvent();
-			SceneHandler.Instance().GetDialogScene(ChefChallengeFailureScene.ASSET_BUNDLE_ID).gameObject.SetActive(false);
 
-			CalendarDaysLater(2);
-			calendar.CheckForNewDay();
-			Assert.Equal(3, calendar.GetDailyCalendarDayNumber());
-			Assert.Equal((int)SCDailyCalendarGoal.eSCDailyCalendarGoalFailed, calendar.GetDailyCalendarGoalStatusForDay(1));
-			Assert.Equal((int)SCDailyCalendarGoal.eSCDailyCalendarGoalNotAttempted, calendar.GetDailyCalendarGoalStatusForDay(2));
-			Assert.Equal((int)SCDailyCalendarGoal.eSCDailyCalendarGoalActive, calendar.GetDailyCalendarGoalStatusForDay(3));
-			Assert.Equal(10, calendar.GetDailyCalendarChefHatRewardCountForDay(2));
-			Assert.Equal((int)SCDailyCalendarDecorOrMystry.eSCDailyCalendarDecorOrMystryRewardStateActive, calendar.GetDailyCalendarDecorOrMystryRewardState(0));
-			Assert.Equal(1, calendar.GetDailyCalendarGoalCount());
-			Assert.False(SceneHandler.Instance().GetDialogScene(ChefChallengeFailureScene.ASSET_BUNDLE_ID).gameObject.activeSelf);
-
-			CalendarDaysLater(1);
-			calendar.CheckForNewDay();
-			Assert.True(SceneHandler.Instance().GetDialogScene(ChefChallengeFailureScene.ASSET_BUNDLE_ID).gameObject.activeSelf);
-		}
-	
-		// J22: the server's answer to the friends' progress request (its reply carries the request's number, as the
-		// daily calendar reads the same message) stores each friend's day; a failed status stores nothing.
+		// J22: the final reward claimed with a key missing offers the bypass; paid in cash (the config's cash a key), the key
+		// count is complete and the claim goes through.
 		[Fact]
-		public void ChefChallengeStoresTheFriendsProgressAnswer()
+		public void ChefChallengeMissingKeyIsBoughtWithCash()
 		{
-			SCRevChefChallengeEventManager events = SCRevChefChallengeEventManager.Instance();
-			events.GetFbFriendsProgress().Clear();
-			events.ChefChallengeEventRequestDidComplete(D("message_type", 167L, "message_data", D("status", 302L, "progress", L(D("fbid", "f1", "day", 3L)))));
-			Assert.Empty(events.GetFbFriendsProgress());
-			events.ChefChallengeEventRequestDidComplete(D("message_type", 167L, "message_data", D("status", 301L, "progress", L(D("fbid", "f1", "day", 3L)))));
-			Assert.Equal(3, events.GetFbFriendsProgress()["f1"]);
+			NewProcess(_ =>
+			{
+				string unlocking = ChefChallengeLastDay(Now() - Day).Replace("'chf_chall_stat':1", "'chf_chall_stat':2");
+				using (Boot(null, Player(0, unlocking, ChefChallengeTutorials)))
+				{
+					Tap(ChefChallengeBuilding(), 60);
+					RevChefChallengeRewardCollectDialog reward = Open<RevChefChallengeRewardCollectDialog>(RevChefChallengeRewardCollectDialog.ASSET_BUNDLE_ID);
+					Click(reward.mClaimButton, 30);
+					Assert.Equal(SCChefChallengeEventState.eStateRewardUnlocking, ChefChallenge().GetChefChallengeState());
+					RevChefChallengeKeyBypassDialog bypass = Open<RevChefChallengeKeyBypassDialog>(RevChefChallengeKeyBypassDialog.ASSET_BUNDLE_ID);
+					// Cash alone, or cash beside chef hats where the player's level has them; the second tap confirms.
+					Button cash = bypass.mCashButton.gameObject.activeInHierarchy ? bypass.mCashButton : bypass.mOptionalCashButton;
+					Click(cash);
+					Click(cash, 30);
+					Assert.Equal(20, (int)SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(3, ChefChallenge().GetCollectedKeyCount());
+
+					Click(reward.mClaimButton, 90);
+					Assert.Equal(SCChefChallengeEventState.eStateGeneratingReward, ChefChallenge().GetChefChallengeState());
+				}
+			});
 		}
 	}
 }

@@ -65,8 +65,9 @@ namespace Tests
 		// Boots the game as Player.Program.Boot does, into inRoot (a fresh folder when null), and runs its frames until the
 		// HUD is up; the server stand-in runs until the result is disposed. A returning player (inSavedGame: the
 		// profile_data of a saved game, JSON) is registered on the server with that game, and the device keeps the
-		// player's id, as after an earlier session whose local files are gone.
-		public static IDisposable Boot(string inRoot = null, string inSavedGame = null)
+		// player's id, as after an earlier session whose local files are gone. Where a dialog that the boot brings up holds the
+		// HUD back until it closes, the frames run until inUp instead.
+		public static IDisposable Boot(string inRoot = null, string inSavedGame = null, Func<bool> inUp = null)
 		{
 			inRoot = inRoot ?? NewFolder();
 			IDisposable server = Player.Program.Start(inRoot);
@@ -78,8 +79,9 @@ namespace Tests
 				players.Save(id, game, 0, (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds);
 				PlayerPrefs.SetString("game_id", id);
 			}
-			PlayerLoop.RunUntil(() => SceneHandler.Instance() != null && SceneHandler.Instance().mTopMenu.gameObject.activeSelf, 3000);
-			Assert.True(SceneHandler.Instance().mTopMenu.gameObject.activeSelf, "the HUD is up");
+			inUp = inUp ?? (() => SceneHandler.Instance() != null && SceneHandler.Instance().mTopMenu.gameObject.activeSelf);
+			PlayerLoop.RunUntil(inUp, 3000);
+			Assert.True(inUp(), "the HUD is up");
 			return server;
 		}
 
