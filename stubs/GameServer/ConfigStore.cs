@@ -59,6 +59,15 @@ namespace GameServer
 			return contents;
 		}
 
+		// A config the server holds (its file name), read: the events' times, say.
+		public JsonNode Json(string name)
+		{
+			var bytes = Read(name);
+			if (bytes == null) return null;
+			using (var zip = new System.IO.Compression.GZipStream(new MemoryStream(bytes), System.IO.Compression.CompressionMode.Decompress))
+				return JsonNode.Parse(zip);
+		}
+
 		static Dictionary<string, string> Keys(string language, int deviceType)
 		{
 			var keys = new Dictionary<string, string>();

@@ -1,5 +1,7 @@
-// Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, and the
-// registration of in-app purchases, which it accepts only with the store's signature. Status 301 is success and 302
+// Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, the
+// community event (each player's contributions, kept with the player; the event's state by the times of its config, the
+// total of all players' contributions and the top contributors), and the registration of in-app purchases, which it
+// accepts only with the store's signature. Status 301 is success and 302
 // failure, as the game reads them; a message the server does not handle fails. The server time answer lists the files
 // of the server's asset folder for download, when the game asks for them.
 using System;
@@ -16,6 +18,7 @@ namespace GameServer
 	{
 		const int Success = 301, Failed = 302;
 		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104;
+		const int CommunityEventInfo = 173, CommunityEventStatus = 174, CommunityEventUpdate = 175;
 
 		// The app's Google Play public key (X.509, base64): the public half of the key the store signs purchases with.
 		const string StorePublicKey = "MIIBIjANBgkqhkiG9w0BAQEFAAOCAQ8AMIIBCgKCAQEAtk9po3/kBeQSdbxZ3He0+1QnUN17xb5e7RRTgWwcV6Px2vP6CTggthGL4viwWtjgyrquxdZbYDAEJ7g1uAJg01tu9u32U8fCm8heyXmZroUtoKZlnqmcJnxI4PyB0wTFjzlyfkTMGR5flo5dB+WvKPP32cRJGw8QOm8M/IdO3r6lMz6U8DjXA2uQftyZhTkMZtpBgYmJHwulD/o6SQqeltMN14I1Cb2Lzo/fsL/tHeeO4jVs3Q/7l+R1+o1hg6HkCwfnWW6U+99edijJsZIMzZDF1cPSdsHoqZxxjTgM7psJ5MOgCm6oZ+HJsiZ9tSfNqWXZ2TiM3JS0iHuy6K33QQIDAQAB";
@@ -70,9 +73,53 @@ namespace GameServer
 					string receipt = (string)data["receipt"] ?? "";
 					if (!SignedByTheStore(receipt, (string)data["signature"] ?? "")) return new JsonObject { ["status"] = Failed };
 					return new JsonObject { ["status"] = Success, ["transaction_id"] = (string)JsonNode.Parse(receipt)["orderId"] };
+				case CommunityEventUpdate:
+					if (!m_Players.Exists(id) || data["e_id"] == null) return new JsonObject { ["status"] = Failed };
+					m_Players.Note(id, "com_evt_" + (int)data["e_id"], new JsonObject
+					{
+						["s_c"] = (int)data["s_c"], ["l"] = (int)data["l"], ["is_e_g_e"] = (bool)data["is_e_g_e"],
+						["r_nm_e"] = Uri.UnescapeDataString((string)data["r_nm_e"] ?? ""),
+					});
+					return new JsonObject { ["status"] = Success, ["ei"] = new JsonObject { ["pi"] = new JsonObject { ["s_c"] = (int)data["s_c"] } } };
+				case CommunityEventInfo:
+				case CommunityEventStatus:
+					var communityEvent = data["e_id"] == null ? null : CommunityEvent((int)data["e_id"]);
+					if (communityEvent == null) return new JsonObject { ["status"] = Failed };
+					return new JsonObject { ["status"] = Success, ["ei"] = CommunityEventState(id, communityEvent) };
 				default:
 					return new JsonObject { ["status"] = Failed };
 			}
+		}
+
+		// The community event of the server's config (com_evt_infos) with that id, once it has started.
+		JsonNode CommunityEvent(int eventId)
+		{
+			var events = m_Configs.Json("com_evt_infos")?["es"] as JsonArray ?? new JsonArray();
+			return events.FirstOrDefault(e => (int)e["id"] == eventId && (double)e["s_t"] <= Now());
+		}
+
+		// The event's state by its times (1 open to contributions, 2 ending, 3 ended), the total that the players taking part
+		// in it as a whole have contributed, the top ten of them with their ranks, and the asking player's rank and count.
+		JsonObject CommunityEventState(string id, JsonNode communityEvent)
+		{
+			string key = "com_evt_" + (int)communityEvent["id"];
+			var contributors = m_Players.Ids().Select(p => (id: p, entry: m_Players.Load(p)?[key]))
+				.Where(c => c.entry != null && (bool)c.entry["is_e_g_e"]).OrderByDescending(c => (int)c.entry["s_c"]).ToList();
+			double now = Now();
+			int state = now < (double)communityEvent["n_p_e_t"] ? 1 : now < (double)communityEvent["e_t"] ? 2 : 3;
+			var top = new JsonArray();
+			foreach (var c in contributors.Take(10))
+				top.Add(new JsonObject
+				{
+					["gm_id"] = c.id, ["r_nm_e"] = (string)c.entry["r_nm_e"], ["lvl"] = (int)c.entry["l"], ["s_c"] = (int)c.entry["s_c"], ["r"] = top.Count + 1,
+				});
+			int rank = contributors.FindIndex(c => c.id == id) + 1;
+			var own = m_Players.Load(id)?[key];
+			return new JsonObject
+			{
+				["id"] = (int)communityEvent["id"], ["s"] = state, ["s_c"] = contributors.Sum(c => (int)c.entry["s_c"]), ["lis"] = top,
+				["pi"] = new JsonObject { ["r"] = rank, ["s_c"] = own == null ? 0 : (int)own["s_c"] },
+			};
 		}
 
 		// Each file of the asset folder, with its md5, for download on iOS (1) and Android (2).

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: its store of players. Each player has an id that the server gives out, and the last
 // game the player saved (the save message's compressed game data), kept as one JSON file per player in a folder.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text.Json.Nodes;
 
@@ -18,7 +19,7 @@ namespace GameServer
 
 		public bool Exists(string id) { return IsId(id) && File.Exists(FileOf(id)); }
 
-		// The saved record of the player: game_data, token and updated_time; null when the player has none.
+		// The saved record of the player: game_data, token, updated_time and what it reported; null when the player has none.
 		public JsonObject Load(string id)
 		{
 			return Exists(id) ? JsonNode.Parse(File.ReadAllText(FileOf(id))) as JsonObject : null;
@@ -35,8 +36,24 @@ namespace GameServer
 		public void Save(string id, string gameData, double token, double time)
 		{
 			if (!IsId(id)) return;
-			var record = new JsonObject { ["game_data"] = gameData, ["token"] = token, ["updated_time"] = time };
+			var record = Load(id) ?? new JsonObject();
+			record["game_data"] = gameData; record["token"] = token; record["updated_time"] = time;
 			File.WriteAllText(FileOf(id), record.ToJsonString());
+		}
+
+		// A value the player reported (a contribution, say), kept in the player's record.
+		public void Note(string id, string key, JsonNode value)
+		{
+			var record = Load(id);
+			if (record == null) return;
+			record[key] = value;
+			File.WriteAllText(FileOf(id), record.ToJsonString());
+		}
+
+		// The ids of all the players the server holds.
+		public IEnumerable<string> Ids()
+		{
+			foreach (var file in Directory.GetFiles(m_Folder, "*.json")) yield return Path.GetFileNameWithoutExtension(file);
 		}
 
 		static bool IsId(string id)
