@@ -1,5 +1,6 @@
 // Stand-in for the game's server: its store of players. Each player has an id that the server gives out, and the last
-// game the player saved (the save message's compressed game data), kept as one JSON file per player in a folder.
+// game the player saved (the save message's compressed game data) and what the player reported (level, star rating,
+// community event contributions), kept as one JSON file per player in a folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,7 +42,7 @@ namespace GameServer
 			File.WriteAllText(FileOf(id), record.ToJsonString());
 		}
 
-		// A value the player reported (a contribution, say), kept in the player's record.
+		// A value the player reported (its level, a contribution), kept in the player's record.
 		public void Note(string id, string key, JsonNode value)
 		{
 			var record = Load(id);
