@@ -20,12 +20,14 @@ namespace Tests
 			return (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds;
 		}
 
-		// A returning player at level 15 (where the events unlock), past the first tutorials, with the new player's
-		// stove and table, inCarrots carrots in storage and the saved game's parts inMore (JSON, ' for ").
-		static string Player(int inCarrots, string inMore = "", string inTutorials = "")
+		// A returning player at level inLevel (the chef challenge unlocks at 15, the calendar at 16, daily challenges at 17,
+		// the community event at 18), past the first tutorials, with the new player's stove and table, inCarrots carrots in
+		// storage and the saved game's parts inMore (JSON, ' for "); past 15 the player has had the chef challenges.
+		static string Player(int inCarrots, string inMore = "", string inTutorials = "", int inLevel = 15, string inDetails = "")
 		{
 			return "{'completed_tuts':[10,60,117,130,135,141,142,143,144,145,146,211,213,1002" + inTutorials + "]," +
-				"'u_details':{'level':15,'coins':500,'cash':30,'goodies':20,'shw_rev_chf_chllng_int_dlg':false}," +
+				"'u_details':{'level':" + inLevel + ",'star':2,'coins':500,'cash':30,'goodies':20,'shw_rev_chf_chllng_int_dlg':false,'shw_pil_intro_dlg':false" +
+				(inLevel > 15 ? ",'chf_chall_comp_evnt_id':[1,2]" : "") + inDetails + "}," +
 				"'objects':[{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]},{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
 				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]," +
@@ -103,8 +105,8 @@ namespace Tests
 		}
 
 		// J22: on the challenge's last day the building opens the calendar, the day opens its goal, and the hand-in takes the
-		// carrots from storage; reopened, the met goal gives the day's key, whose collect ends the days: with every key held
-		// the final reward unlocks, and its claim (the collect dialog, then the confirmation) credits the goodies it gives.
+		// carrots from storage; the met goal gives the day's key, whose collect ends the days: with every key held the final
+		// reward unlocks, and its claim (the collect dialog, then the confirmation) credits the goodies it gives.
 		[Fact]
 		public void ChefChallengeGoalGivesTheKeyAndTheKeysTheReward()
 		{
@@ -122,6 +124,7 @@ namespace Tests
 					Assert.True(ChefChallenge().GetHasCompletedChefChallengeGoalItemAtIndex(0));
 					Assert.False(SCGameStateManager.Instance.GetAvailableIngredients().ContainsKey(4550) && SCGameStateManager.Instance.GetAvailableIngredients()[4550] > 0);
 
+					// The goal's reward (the collectible) closes with the goal, the day's met goal gives its key.
 					Click(goals.mCloseControl.GetComponent<Button>(), 60);
 					Click(today, 60);
 					PlayerLoop.Run(60);
@@ -154,7 +157,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Player(0, "").Replace("'shw_rev_chf_chllng_int_dlg':false", "'shw_rev_chf_chllng_int_dlg':false,'chf_chall_comp_evnt_id':[1]")))
+				using (Boot(null, Player(0, inDetails: ",'chf_chall_comp_evnt_id':[1]")))
 				{
 					PlayerLoop.Run(60);
 					Assert.Equal(SCChefChallengeEventState.eStateComingSoon, ChefChallenge().GetChefChallengeState());
@@ -174,7 +177,7 @@ namespace Tests
 			NewProcess(_ =>
 			{
 				string running = ChefChallengeLastDay(Now()).Replace("'evnt_id':1", "'evnt_id':3");
-				using (Boot(null, Player(0, running).Replace("'shw_rev_chf_chllng_int_dlg':false", "'shw_rev_chf_chllng_int_dlg':false,'chf_chall_comp_evnt_id':[1,2]")))
+				using (Boot(null, Player(0, running, inDetails: ",'chf_chall_comp_evnt_id':[1,2]")))
 				{
 					PlayerLoop.Run(60);
 					Assert.NotNull(Open<RevChefChallengeTerminatedDialog>(RevChefChallengeTerminatedDialog.ASSET_BUNDLE_ID));
@@ -215,6 +218,131 @@ namespace Tests
 					Assert.Equal(SCChefChallengeEventState.eStateGeneratingReward, ChefChallenge().GetChefChallengeState());
 				}
 			});
+		}
+
+		// The community event's tutorial steps, done.
+		const string CommunityTutorials = ",321,322,323,324,325,326,327,328,329";
+
+		static SCCommunityEventInfo Community()
+		{
+			return SCCommunityEventManager.Instance().GetCommunityEventInfo();
+		}
+
+		static SCGameObject CommunityTruck()
+		{
+			return SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10180).Single();
+		}
+
+		// Players of the server under inRoot who contributed to community event inEvent (counts of the event as a whole).
+		static void Contributors(string inRoot, int inEvent, params int[] inCounts)
+		{
+			GameServer.PlayerStore players = new GameServer.PlayerStore(System.IO.Path.Combine(inRoot, "server"));
+			foreach (int count in inCounts)
+				players.Note(players.Register(), "com_evt_" + inEvent, System.Text.Json.Nodes.JsonNode.Parse("{\"s_c\":" + count + ",\"l\":18,\"is_e_g_e\":true,\"r_nm_e\":\"\"}"));
+		}
+
+		// J26: at the community event's level the server's answer brings the live event (1): its truck drives in, its intro
+		// (the event's tutorial) is shown, and the truck's tap opens the event; contributing takes the carrots from storage and
+		// sends them to the server, which keeps them with the player. The next boot's answer gives the total of all the
+		// server's players and their ranking.
+		[Fact]
+		public void CommunityEventTruckTakesContributionsForTheServersTotal()
+		{
+			string root = NewFolder();
+			Contributors(root, 1, 30);
+			NewProcess(folder =>
+			{
+				using (Boot(folder, Player(30, inLevel: 18)))
+				{
+					PlayerLoop.RunUntil(() => Open<CommunityEventIntroDialog>(15097) != null, 600);
+					Click(Open<CommunityEventIntroDialog>(15097).transform.Find("Button").GetComponent<Button>(), 60);
+					Assert.Equal(30, Community().GetSinkCount());
+					Tap(CommunityTruck(), 60);
+					CommunityEventDialog community = Open<CommunityEventDialog>(15098);
+					Click(community.m_TopPanel.m_PersonalPanel.m_ContributeButton, 60);
+					Assert.Equal(20, Community().GetPlayerInfo().GetSinkCount());
+					Assert.Equal(10, (int)SCGameStateManager.Instance.GetAvailableIngredients()[4550]);
+					Assert.False(Community().NeedsToSyncServer());
+					SCUserStateManager.Instance.DoImmediateSave();
+					PlayerLoop.Run(30);
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					PlayerLoop.Run(60);
+					Assert.Equal(50, Community().GetSinkCount());
+					Assert.Equal(2, Community().GetPlayerInfo().GetRank());
+					Assert.Equal(new[] { 30, 20 }, Community().GetLeaderboardPlayerInfos().Select(p => p.GetSinkCount()));
+				}
+			}, root);
+		}
+
+		// J26: a contribution that reaches the first personal goal tier (20 carrots) gives its goodies when collected.
+		[Fact]
+		public void CommunityEventPersonalGoalGivesItsReward()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Player(30, ",'ei':{'id':1,'s':1,'s_t':" + (Now() - 3600).ToString("R") + ",'pi':{'s_c':0,'lvl':18}}", CommunityTutorials, 18)))
+				{
+					PlayerLoop.Run(120);
+					Tap(CommunityTruck(), 60);
+					Click(Open<CommunityEventDialog>(15098).m_TopPanel.m_PersonalPanel.m_ContributeButton, 150);
+					EntityCollectionDialog reward = Open<EntityCollectionDialog>(30008);
+					Click(reward.mBackBGGO.GetComponent<Button>(), 60);
+					Assert.Equal(25, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
+				}
+			});
+		}
+
+		// The returning participant of the community event that has ended (2), with 20 carrots given.
+		static string CommunityEventEnded()
+		{
+			return Player(0, ",'ei':{'id':2,'s':1,'s_t':" + (Now() - 20 * Day).ToString("R") + ",'pi':{'s_c':20,'lvl':18}}", CommunityTutorials, 18);
+		}
+
+		// J26: at the end, with the community's target (100) met by the server's players, the truck's event gives its
+		// reward to claim, credited when collected.
+		[Fact]
+		public void CommunityEventMetTargetGivesTheReward()
+		{
+			string root = NewFolder();
+			Contributors(root, 2, 60, 50);
+			NewProcess(folder =>
+			{
+				using (Boot(folder, CommunityEventEnded()))
+				{
+					PlayerLoop.Run(120);
+					Assert.Equal((int)SCCommunityEventState.eSCCommunityEventStateCompleted, Community().GetState());
+					Assert.True(Community().CanClaimSuccessfulReward());
+					Tap(CommunityTruck(), 60);
+					Click(Open<CommunityEventDialog>(15098).m_TopPanel.m_GlobalPanel.m_ClaimButton, 60);
+					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 60);
+					Assert.Equal(40, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
+					Assert.True(Community().HasRewarded());
+				}
+			}, root);
+		}
+
+		// J26: at the end, with the target missed, the truck's tap tells the player so and the event closes.
+		[Fact]
+		public void CommunityEventMissedTargetEndsInFailure()
+		{
+			string root = NewFolder();
+			Contributors(root, 2, 40);
+			NewProcess(folder =>
+			{
+				using (Boot(folder, CommunityEventEnded()))
+				{
+					PlayerLoop.Run(120);
+					Tap(CommunityTruck(), 60);
+					Assert.NotNull(Open<CommunityEventFailureDialog>(15100));
+					Assert.True(Community().HasRewarded());
+					Assert.False(SCCommunityEventManager.Instance().IsParticipatingInCommunityEvent());
+				}
+			}, root);
 		}
 	}
 }
