@@ -22,12 +22,13 @@ namespace Tests
 
 		// A returning player at level inLevel (the chef challenge unlocks at 15, the calendar at 16, daily challenges at 17,
 		// the community event at 18), past the first tutorials, with the new player's stove and table, inCarrots carrots in
-		// storage and the saved game's parts inMore (JSON, ' for "); past 15 the player has had the chef challenges.
+		// storage and the saved game's parts inMore (JSON, ' for "); past 15 the player has had the chef challenges, past 16 the
+		// calendar.
 		static string Player(int inCarrots, string inMore = "", string inTutorials = "", int inLevel = 15, string inDetails = "")
 		{
 			return "{'completed_tuts':[10,60,117,130,135,141,142,143,144,145,146,211,213,1002" + inTutorials + "]," +
 				"'u_details':{'level':" + inLevel + ",'star':2,'coins':500,'cash':30,'goodies':20,'shw_rev_chf_chllng_int_dlg':false,'shw_pil_intro_dlg':false" +
-				(inLevel > 15 ? ",'chf_chall_comp_evnt_id':[1,2]" : "") + inDetails + "}," +
+				(inLevel > 15 ? ",'chf_chall_comp_evnt_id':[1,2]" : "") + (inLevel > 16 ? ",'dly_cal_comp_evnt_id':[1]" : "") + inDetails + "}," +
 				"'objects':[{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]},{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
 				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]," +
@@ -297,6 +298,25 @@ namespace Tests
 			});
 		}
 
+		// J26, the harmless mistake: contributing with no carrots in storage takes nothing and counts nothing; the instant
+		// dialog offers the missing carrots for cash instead.
+		[Fact]
+		public void CommunityEventContributionWithoutCarrotsOffersThemForCash()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Player(0, ",'ei':{'id':1,'s':1,'s_t':" + (Now() - 3600).ToString("R") + ",'pi':{'s_c':0,'lvl':18}}", CommunityTutorials, 18)))
+				{
+					PlayerLoop.Run(120);
+					Tap(CommunityTruck(), 60);
+					Click(Open<CommunityEventDialog>(15098).m_TopPanel.m_PersonalPanel.m_ContributeButton, 30);
+					Assert.NotNull(Open<InstantDialog>(28002));
+					Assert.Equal(0, Community().GetPlayerInfo().GetSinkCount());
+					Assert.Equal(30, (int)SCUserDetailsManager.Instance.GetCashCount());
+				}
+			});
+		}
+
 		// The returning participant of the community event that has ended (2), with 20 carrots given.
 		static string CommunityEventEnded()
 		{
@@ -319,6 +339,7 @@ namespace Tests
 					Assert.True(Community().CanClaimSuccessfulReward());
 					Tap(CommunityTruck(), 60);
 					Click(Open<CommunityEventDialog>(15098).m_TopPanel.m_GlobalPanel.m_ClaimButton, 60);
+					foreach (var d in UnityEngine.Object.FindObjectsOfType<DialogScene>()) Console.WriteLine("DIALOG " + d.GetType().Name + " " + d.gameObject.activeInHierarchy);
 					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 60);
 					Assert.Equal(40, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
 					Assert.True(Community().HasRewarded());
@@ -343,6 +364,75 @@ namespace Tests
 					Assert.False(SCCommunityEventManager.Instance().IsParticipatingInCommunityEvent());
 				}
 			}, root);
+		}
+
+		// The daily calendar's tutorial steps, done.
+		const string CalendarTutorials = ",311,312,313,314,315,316,317";
+
+		static SCDailyCalendarEventManager Calendar()
+		{
+			return SCDailyCalendarEventManager.Instance;
+		}
+
+		// The daily calendar 1 on its day inDay of three, the earlier days with the statuses inEarlier (4 failed, 3 met), its
+		// goal (12 carrots) set inAgo seconds ago; the third day's mystery box is still locked.
+		static string CalendarDay(int inDay, int inEarlier, double inAgo)
+		{
+			double now = Now(), start = now - inAgo - (inDay - 1) * Day;
+			string days = "";
+			for (int d = 1; d <= 3; d++)
+			{
+				double at = d <= inDay ? start + (d - 1) * Day : 0;
+				days += (d > 1 ? "," : "") + "{'day_no':" + d + ",'day_hs_shwn_unlk':true,'day_str_tim':" + at.ToString("R") + ",'gl_str_tim':" + at.ToString("R") +
+					",'gl_stus':" + (d < inDay ? inEarlier : d == inDay ? 1 : 2) + ",'chf_ht_rwd_cnt':10}";
+			}
+			return ",'dly_cal_det':{'dly_cal_evt_det':{'evnt_id':1,'strt_tim':" + start.ToString("R") + ",'evnt_dur':" + inDay + ",'evnt_blk_to_clt_cnt':1,'evnt_blk_cltd_cnt':0," +
+				"'evnt_gl_info_lst':[{'gl_typ':2,'gl_itm_id':4550,'gl_itm_req_cnt':12,'gl_itm_add_cnt':0}]},'dly_cal_day_inf_lst':[" + days + "]," +
+				"'dly_cal_rwd_inf_lst':[{'rwd_indx':0,'rwd_day_no':3,'rwd_typ':1,'rwd_stt':0,'rwd_chf_ht_spnd':0}]}";
+		}
+
+		// J23: the HUD's calendar opens the running calendar; today's day opens its goal, and handing in the carrots meets it:
+		// the day is completed, and its reward (the day's chef hats) is collected from the day's completion scene.
+		[Fact]
+		public void DailyCalendarDayGoalGivesItsChefHats()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Player(30, CalendarDay(1, 0, 600), CalendarTutorials, 16)))
+				{
+					PlayerLoop.Run(60);
+					Click(Hud().mDailyCalendarControl.GetComponent<Button>(), 60);
+					ChefsChallengeScene calendar = Open<ChefsChallengeScene>(ChefsChallengeScene.ASSET_BUNDLE_ID);
+					Button today = calendar.mDateBlockScrollViewContent.GetComponentsInChildren<ChefsChallengeDateBlockCell>()[0].GetComponent<Button>();
+					Click(today, 90);
+					ChefChallengeGoalScene goals = Open<ChefChallengeGoalScene>(ChefChallengeGoalScene.ASSET_BUNDLE_ID);
+					Click(goals.mGoalList.GetComponentInChildren<ChefChallengeGoalListItem>().mContributeButton, 90);
+					Assert.Equal(18, (int)SCGameStateManager.Instance.GetAvailableIngredients()[4550]);
+					Assert.Equal(12, Calendar().GetDailyCalendarGoalItemAddedCountAtIndex(0));
+					// The deduction's popup is another part's (StorageCollectionScene): the goal reopened finds the day met.
+					Click(goals.mCloseControl.GetComponent<Button>(), 120);
+					Click(today, 150);
+					ChefsChallengeGoalCompletedScene done = Open<ChefsChallengeGoalCompletedScene>(ChefsChallengeGoalCompletedScene.ASSET_BUNDLE_ID);
+					Click(done.mGoalCmpltdButton.GetComponent<Button>(), 120);
+					Assert.Equal(10, SCUserDetailsManager.Instance.GetChefHats(1));
+					Assert.True(Calendar().CheckGoalCompletedForCurrDay());
+				}
+			});
+		}
+
+		// J23: the calendar's last day passed without its goal, with the mystery box still locked: the next boot tells the
+		// player the calendar failed.
+		[Fact]
+		public void DailyCalendarMissedShowsItsFailure()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Player(0, CalendarDay(3, 4, 2 * Day), CalendarTutorials, 16)))
+				{
+					PlayerLoop.Run(90);
+					Assert.NotNull(Open<ChefChallengeFailureScene>(ChefChallengeFailureScene.ASSET_BUNDLE_ID));
+				}
+			});
 		}
 	}
 }
