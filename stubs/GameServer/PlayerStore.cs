@@ -1,8 +1,9 @@
 // Stand-in for the game's server: its store of players. Each player has an id that the server gives out, the last game
-// the player saved (the save message's compressed game data), what the player reported (level, star rating) and the
-// purchases the player registered (their total and the subscriptions among them), kept as one JSON file per player in a
-// folder.
+// the player saved (the save message's compressed game data), what the player reported (level, star rating, community
+// event contributions) and the purchases the player registered (their total and the subscriptions among them), kept as
+// one JSON file per player in a folder.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -43,8 +44,8 @@ namespace GameServer
 			File.WriteAllText(FileOf(id), record.ToJsonString());
 		}
 
-		// A value the player reported (its level, say), kept in the player's record.
-		public void Note(string id, string key, int value)
+		// A value the player reported (its level, a contribution), kept in the player's record.
+		public void Note(string id, string key, JsonNode value)
 		{
 			var record = Load(id);
 			if (record == null) return;
@@ -75,6 +76,12 @@ namespace GameServer
 		{
 			var subscriptions = Load(id)?["subscriptions"] as JsonArray;
 			return subscriptions != null && subscriptions.Any(p => string.Equals((string)p, productId, StringComparison.OrdinalIgnoreCase));
+		}
+
+		// The ids of all the players the server holds.
+		public IEnumerable<string> Ids()
+		{
+			foreach (var file in Directory.GetFiles(m_Folder, "*.json")) yield return Path.GetFileNameWithoutExtension(file);
 		}
 
 		static bool IsId(string id)
