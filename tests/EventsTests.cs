@@ -21,13 +21,16 @@ namespace Tests
 		}
 
 		// A returning player at level inLevel (the chef challenge unlocks at 15, the calendar at 16, daily challenges at 17,
-		// the community event at 18), past the first tutorials, with the new player's stove and table, inCarrots carrots in
-		// storage and the saved game's parts inMore (JSON, ' for "); past 15 the player has had the chef challenges, past 16 the
-		// calendar.
+		// the community event at 18), past the first tutorials (the fortune hut's of level 5 among them) and intros (the cuisine
+		// intro of level 7's cheese toast, the academy's and workshop's), whose offer of the first level has run out and who is
+		// being offered the booster pack since just now, with the new player's stove and table, inCarrots carrots in storage and
+		// the saved game's parts inMore (JSON, ' for "); past 15 the player has had the chef challenges, past 16 the calendar.
 		static string Player(int inCarrots, string inMore = "", string inTutorials = "", int inLevel = 15, string inDetails = "")
 		{
-			return "{'completed_tuts':[10,60,117,130,135,141,142,143,144,145,146,211,213,1002" + inTutorials + "]," +
-				"'u_details':{'level':" + inLevel + ",'star':2,'coins':500,'cash':30,'goodies':20,'shw_rev_chf_chllng_int_dlg':false,'shw_pil_intro_dlg':false" +
+			return "{'completed_tuts':[10,60,117,130,135,141,142,143,144,145,146,211,212,213,1002" + inTutorials + "]," +
+				"'u_details':{'level':" + inLevel + ",'star':2,'coins':500,'cash':30,'goodies':20,'shw_rev_chf_chllng_int_dlg':false,'shw_pil_intro_dlg':false," +
+				"'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false,'cuisine_intro_shown_ids':[1],'completed_offer_pack':['offer_pack_1']," +
+				"'booster_pck_inf':{'id':1,'disp_dur':86400,'disp_st_tme':" + (long)Now() + "}" +
 				(inLevel > 15 ? ",'chf_chall_comp_evnt_id':[1,2]" : "") + (inLevel > 16 ? ",'dly_cal_comp_evnt_id':[1]" : "") + inDetails + "}," +
 				"'objects':[{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]},{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
@@ -53,6 +56,15 @@ namespace Tests
 			return SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10191).Single();
 		}
 
+		// Whether the chef challenge's goal inId is a crop of the catalogue unlocked at the player's level (a farm item other
+		// than the soil plot): the challenge picks its crop goals among these at random.
+		static bool IsUnlockedCrop(int inId)
+		{
+			SCGameEntity crop = SCGameEntityManager.Instance.GetGameEntity((uint)inId);
+			return crop != null && crop.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems &&
+				crop.GetEntitySubType() != (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil && crop.GetUnlockLevel() <= (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
+		}
+
 		// The running chef challenge 1 on its last (third) day, the first two days' keys held: today asks for 4 carrots.
 		static string ChefChallengeLastDay(double inNow)
 		{
@@ -67,7 +79,7 @@ namespace Tests
 		// J22: a player who reaches the chef challenge's level sees its intro once; its ok starts the challenge's tutorial,
 		// which leads to the building: the tap there starts the live challenge (1 of the shipped config), a day-one goal of a
 		// crop the catalogue grows, and opens its calendar. Friends' progress is none while signed out of Facebook. The next
-		// boot shows no intro and finds the challenge running.
+		// boot shows no intro and finds the challenge running with the same goal.
 		[Fact]
 		public void ChefChallengeStartsFromItsIntroAndBuilding()
 		{
@@ -86,9 +98,11 @@ namespace Tests
 					Assert.Equal(SCChefChallengeEventState.eStateRunningEvent, ChefChallenge().GetChefChallengeState());
 					Assert.Equal(1, ChefChallenge().GetChefChallengeEventId());
 					Assert.Equal(1, ChefChallenge().GetChefChallengeCurrentDayNumber());
-					Assert.Equal(4550, ChefChallenge().GetChefChallengeGoalIdAtIndex(0));
+					int goal = ChefChallenge().GetChefChallengeGoalIdAtIndex(0);
+					Assert.True(IsUnlockedCrop(goal));
 					Assert.NotNull(Open<RevChefChallengeScene>(RevChefChallengeScene.ASSET_BUNDLE_ID));
 					Assert.Empty(ChefChallenge().GetFbFriendsProgress());
+					System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "goal"), goal.ToString());
 					SCUserStateManager.Instance.DoImmediateSave();
 					PlayerLoop.Run(30);
 				}
@@ -100,7 +114,7 @@ namespace Tests
 					PlayerLoop.Run(60);
 					Assert.Null(SceneHandler.Instance().GetDialogScene(RevChefChallengeIntroDialog.ASSET_BUNDLE_ID));
 					Assert.Equal(SCChefChallengeEventState.eStateRunningEvent, ChefChallenge().GetChefChallengeState());
-					Assert.Equal(4550, ChefChallenge().GetChefChallengeGoalIdAtIndex(0));
+					Assert.Equal(System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "goal")), ChefChallenge().GetChefChallengeGoalIdAtIndex(0).ToString());
 				}
 			}, root);
 		}
@@ -163,8 +177,9 @@ namespace Tests
 					PlayerLoop.Run(60);
 					Assert.Equal(SCChefChallengeEventState.eStateComingSoon, ChefChallenge().GetChefChallengeState());
 					Tap(ChefChallengeBuilding(), 30);
-					Assert.NotNull(Open<RevChefChallengeCommingSoonDialog>(RevChefChallengeCommingSoonDialog.ASSET_BUNDLE_ID));
-					Assert.Equal(new[] { 4550 }, ChefChallenge().GetNextGoalItemList());
+					RevChefChallengeCommingSoonDialog soon = Open<RevChefChallengeCommingSoonDialog>(RevChefChallengeCommingSoonDialog.ASSET_BUNDLE_ID);
+					Assert.True(IsUnlockedCrop(Assert.Single(ChefChallenge().GetNextGoalItemList())));
+					Assert.True(soon.mGoalList[0].activeSelf);
 				}
 			});
 		}
@@ -392,7 +407,8 @@ namespace Tests
 		}
 
 		// J23: the HUD's calendar opens the running calendar; today's day opens its goal, and handing in the carrots meets it:
-		// the day is completed, and its reward (the day's chef hats) is collected from the day's completion scene.
+		// once the hand-in's coins and XP are collected the day's completion scene comes up, whose reward (the day's chef hats)
+		// is collected there.
 		[Fact]
 		public void DailyCalendarDayGoalGivesItsChefHats()
 		{
@@ -409,9 +425,7 @@ namespace Tests
 					Click(goals.mGoalList.GetComponentInChildren<ChefChallengeGoalListItem>().mContributeButton, 90);
 					Assert.Equal(18, (int)SCGameStateManager.Instance.GetAvailableIngredients()[4550]);
 					Assert.Equal(12, Calendar().GetDailyCalendarGoalItemAddedCountAtIndex(0));
-					// The deduction's popup is another part's (StorageCollectionScene): the goal reopened finds the day met.
-					Click(goals.mCloseControl.GetComponent<Button>(), 120);
-					Click(today, 150);
+					Click(SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 150);
 					ChefsChallengeGoalCompletedScene done = Open<ChefsChallengeGoalCompletedScene>(ChefsChallengeGoalCompletedScene.ASSET_BUNDLE_ID);
 					Click(done.mGoalCmpltdButton.GetComponent<Button>(), 120);
 					Assert.Equal(10, SCUserDetailsManager.Instance.GetChefHats(1));

@@ -14,12 +14,12 @@ namespace Tests
 	// Currencies and in-app purchases, offers and booster packs, VIP, ads and analytics.
 	public class MonetizationTests
 	{
-		// A returning player of the level given, past the first tutorials and intros, holding the star its level has given
-		// (the first at level 6), who has not paid yet.
+		// A returning player of the level given, past the first tutorials and intros (from level 7, the cuisine intro of the
+		// cheese toast), holding the star its level has given (the first at level 6), who has not paid yet.
 		static string Returning(int inLevel)
 		{
 			return "{'completed_tuts':[10,114,117,130,135,141,142,143,144,145,146,211,212,213,9600],'objects':[],'u_details':{'level':" + inLevel
-				+ ",'star':" + (inLevel >= 6 ? 1 : 0) + ",'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false,'cash':10,'coins':500}}";
+				+ ",'star':" + (inLevel >= 6 ? 1 : 0) + (inLevel >= 7 ? ",'cuisine_intro_shown_ids':[1]" : "") + ",'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false,'cash':10,'coins':500}}";
 		}
 
 		// The buy button of the store's pack at inIndex.

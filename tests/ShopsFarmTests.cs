@@ -282,7 +282,7 @@ namespace Tests
 					OrderNowScene order = Open<OrderNowScene>(SceneHandler.SceneType.OrderNowScene);
 					Assert.Equal("2", order.mCashValueText.text);
 					Click(order.mOrderNowTabCrop.GetComponent<Button>(), 30);
-					Click(order.mCropsList.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId == 4003).m_Bg, 30);
+					Click(order.mCropsList.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId == 4003), 30);
 					Click(order.mFindControl, 30);
 					Assert.Equal(8, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal(4003, SCUserDetailsManager.Instance.GetOrderedItem());
