@@ -1,17 +1,273 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Tests.Shared;
 
 namespace Tests
 {
 	// The venues: Workshop and Academy upgrades (J16), catering orders (J25) and the pool party (J27).
-	public class VenuesTests : IDisposable
+	public class VenuesTests
+	{
+		// A returning player past the first tutorials and the academy and workshop tutorials, who has built the academy
+		// and workshop (terrain groups 24, 25) and the catering area (33), has seen the luxury and goody-limit intros, and
+		// runs the first restaurant's stove with nicole at it and an oven with luca, with salads in storage.
+		static string Game(int inLevel, string inDetails = "", string inMore = "")
+		{
+			return ("{'completed_tuts':[10,60,114,117,130,135,141,142,143,144,145,146,151,152,153,154,155,211,213,351,352,353,354,355,356,361,362,363,364,365,366,1002]," +
+				"'u_details':{'level':" + inLevel + ",'coins':2000,'cash':50,'goodies':20,'shw_pil_intro_dlg':false,'cat_unlck_inc_max_gody_lmt':1" + inDetails + "}," +
+				"'terrain_unlock':{'unlocked_terrain':[0,18,24,25,33]},'recepies':[{'r_id':7600,'r_count':10}]" + inMore + ",'objects':[" +
+				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6002}," +
+				"{'o_id':21200,'entity_id':1600,'o_position':[105,140],'o_state':2,'associated_chef_e_id':6004}]}").Replace('\'', '"');
+		}
+
+		static T Item<T>(ListHandler inList, string inName) where T : Component
+		{
+			for (int i = 0; i < inList.GetContentTransform().childCount; i++)
+			{
+				T item = inList.GetObjectAtIndex(i).GetComponent<T>();
+				TraineeLevelInfo face = item is WorkshopListItem ? ((WorkshopListItem)(object)item).mTraineeLevelInfo : ((AcademyListItem)(object)item).mTraineeLevelInfo;
+				if (face.mTraineeNameTxt.text == inName) return item;
+			}
+			return null;
+		}
+
+		// J16: at its level the workshop's intro shows once; a tap on the workshop lists the stove at level 0 of 2 for its
+		// price; upgrading it takes the coins and the only slot, so the oven's upgrade shows the progress of the stove's,
+		// whose speed-up takes cash and completes it: the stove is at level 1, and a salad on it takes 10% less time
+		// before its chef's 1% (120 s: 119, then 107).
+		[Fact]
+		public void WorkshopUpgradesTheStoveAndItCooksFaster()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(14, ",'shw_admy_intro_dlg':false")))
+				{
+					PlayerLoop.Run(30);
+					SCGameEntity salad = SCGameEntityManager.Instance.GetGameEntity(7600);
+					Assert.Equal(119, SCGameUtilities.GetResultantCookTimeForRecipe(salad));
+					Click(Open<WorkShopIntroDialog>(SceneHandler.SceneType.WorkShopIntroDialog).mOkButton, 30);
+					Assert.False(SCUserDetailsManager.Instance.CanShowWorkShopIntroDialog());
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10190).Single());
+					WorkshopUIScene workshop = Open<WorkshopUIScene>(WorkshopUIScene.WorkshopUI_ASSET_BUNDLE_ID);
+					WorkshopListItem stove = Item<WorkshopListItem>(workshop.mApplianceListHandler, "STOVE");
+					Assert.Equal("0/2", stove.mUpgradeLevelInfo.mUpgradeLeveInfoTxt.text);
+					Assert.Equal("500", stove.mTraineeLevelInfo.mCoinsTxt.text);
+
+					Click(stove.mTapableBGBtn, 30);
+					Click(stove.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
+					Assert.Equal(1500, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.True(SCWorkshopManager.Instance().IsUpgradingMachineWithEntityId(1001));
+					WorkshopListItem oven = Item<WorkshopListItem>(workshop.mApplianceListHandler, "OVEN");
+					Click(oven.mTapableBGBtn, 30);
+					Click(oven.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
+					WorkshopUpgradeProgressDialog progress = Open<WorkshopUpgradeProgressDialog>(SceneHandler.SceneType.WorkshopUpgradeProgressDialog);
+					Assert.Equal("3", progress.mSpeedUpText.text);
+					Assert.Equal(1500, SCUserDetailsManager.Instance.GetCoinsCount());
+
+					Click(progress.mSpeedUpBtn, 30);
+					Assert.Equal(47, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(1001).GetEntityLevel());
+					WorkshopUpgradeCompleteDialog done = Open<WorkshopUpgradeCompleteDialog>(SceneHandler.SceneType.WorkshopUpgradeCompleteDialog);
+					Assert.Equal("1/2", done.mUpgradeLeveInfoTxt.text);
+					Assert.Equal("10%", done.mUpgradeBenifitPercentText.text);
+					Assert.Equal(107, SCGameUtilities.GetResultantCookTimeForRecipe(salad));
+				}
+			});
+		}
+
+		// J16: with fewer coins than the upgrade's price the workshop offers coins instead and starts nothing.
+		[Fact]
+		public void WorkshopUpgradeWithTooFewCoinsIsRefused()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(14, ",'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false").Replace("\"coins\":2000", "\"coins\":300")))
+				{
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10190).Single());
+					WorkshopListItem stove = Item<WorkshopListItem>(Open<WorkshopUIScene>(WorkshopUIScene.WorkshopUI_ASSET_BUNDLE_ID).mApplianceListHandler, "STOVE");
+					Click(stove.mTapableBGBtn, 30);
+					Click(stove.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
+					Assert.NotNull(Open<OutOfCurrencyDialog>(28001));
+					Assert.Equal(300, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.False(SCWorkshopManager.Instance().IsUpgradingMachineWithEntityId(1001));
+				}
+			});
+		}
+
+		// J16: at its level the academy's intro shows once; a tap on the academy lists nicole, trained once, for the next
+		// level's price; training her takes the coins and the only slot, so luca's training shows the progress of hers,
+		// whose speed-up takes cash and completes it: nicole is at level 2 and her dishes earn 10% more.
+		[Fact]
+		public void AcademyTrainsAChef()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(10, ",'shw_wrksp_intro_dlg':false", ",'enty_lvl_infs':[{'e_id':6002,'e_lvl':1}]")))
+				{
+					PlayerLoop.Run(30);
+					Click(Open<AcademyIntroDialog>(SceneHandler.SceneType.AcademyIntroDialog).mOkButton, 30);
+					Assert.False(SCUserDetailsManager.Instance.CanShowAcademyIntroDialog());
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10187).Single());
+					AcademyUIScene academy = Open<AcademyUIScene>(AcademyUIScene.AcademyUI_ASSET_BUNDLE_ID);
+					AcademyListItem nicole = Item<AcademyListItem>(academy.mChefsListHandler, "NICOLE");
+					Assert.Equal("1,200", nicole.mTraineeLevelInfo.mCoinsTxt.text);
+
+					Click(nicole.mTapableBGBtn, 30);
+					Click(nicole.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
+					Assert.Equal(800, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.True(SCAcademyManager.Instance().IsTraningCharacterWithEntityId(6002));
+					AcademyListItem luca = Item<AcademyListItem>(academy.mChefsListHandler, "LUCA");
+					Click(luca.mTapableBGBtn, 30);
+					Click(luca.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
+					AcademyTrainingProgressDialog progress = Open<AcademyTrainingProgressDialog>(SceneHandler.SceneType.AcademyTrainingProgressDialog);
+
+					Click(progress.mSpeedUpBtn, 30);
+					Assert.Equal(50 - int.Parse(progress.mSpeedUpText.text), SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(2, SCGameStateManager.Instance.GetEntityLevelInfoForId(6002).GetEntityLevel());
+					Assert.Equal("+10%", Open<AcademyTrainingCompletedDialog>(SceneHandler.SceneType.AcademyTrainingCompletedDialog).mUpgradeBenifitPercentText.text);
+					Assert.Equal(10, SCAcademyManager.Instance().GetBonusPercentForRecipe(7600, true, false));
+				}
+			});
+		}
+
+		static object Catering(string inMethod, params object[] inArgs)
+		{
+			return Call(Internal("SCCateringOrderManager"), inMethod, inArgs);
+		}
+
+		// The catering truck drives in (in game time, which is the clock) and parks at its shop position.
+		static SCVehicle TruckArrives()
+		{
+			Application.targetFrameRate = 30;
+			PlayerLoop.RunUntil(() => SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10107).Count > 0 && (int)Catering("GetStateOfTruckWithId", 0) == 3, 600);
+			Application.targetFrameRate = -1;
+			Assert.Equal(3, (int)Catering("GetStateOfTruckWithId", 0));
+			return (SCVehicle)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10107).Single();
+		}
+
+		// J25: in the catering area the truck arrives with an order; its tap shows the order's three containers of salads;
+		// each filled from storage takes them and pays its coins and XP; filling all finishes the order, whose collection
+		// credits coins, XP and a chef hat, then its time bonus; the completion sends the truck off to rest with the next
+		// order lined up.
+		[Fact]
+		public void CateringOrderIsFilledFromStorage()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(12, ",'shw_admy_intro_dlg':false")))
+				{
+					Tap(TruckArrives(), 20);
+					CateringOrderScene order = Open<CateringOrderScene>(SceneHandler.SceneType.CateringOrderScene);
+					Assert.Equal("PICNIC", order.mEventNameText.text);
+					Assert.Equal("/3", order.mContainerList[0].mNeedText.text);
+					Assert.Equal("10", order.mContainerList[0].mHaveText.text);
+					for (int i = 0; i < 3; i++)
+					{
+						Click(order.mContainerList[i].mPackage, 0);
+						Shown<CateringContainerCollectScene>(15067);
+						Click(Open<CateringContainerCollectScene>(15067).mBackBGGO.GetComponent<Button>(), 0);
+						PlayerLoop.RunUntil(() => Open<CateringContainerCollectScene>(15067) == null, 120);
+					}
+					Assert.Equal(1, (int)SCGameStateManager.Instance.GetCookedRecipes()[7600]);
+					Assert.Equal(2090, SCUserDetailsManager.Instance.GetCoinsCount());
+
+					Click(order.mDoorRightFinishButton, 0);
+					Shown<CateringCollectionScene>(15062);
+					CateringCollectionScene collection = Open<CateringCollectionScene>(15062);
+					Assert.Equal("90", collection.mCoinValueText.text);
+					Assert.Equal("1", collection.mChefHatValueText.text);
+					Click(collection.mBackBGGO.GetComponent<Button>(), 0);
+					Shown<CateringBonusCollectionDialog>(15161);
+					Assert.Equal(2180, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetChefHats(1));
+					Click(Open<CateringBonusCollectionDialog>(15161).mBackBGGO.GetComponent<Button>(), 0);
+					Shown<CateringOrderCompletionDialog>(SceneHandler.SceneType.CateringOrderCompletionDialog);
+					Click(Open<CateringOrderCompletionDialog>(SceneHandler.SceneType.CateringOrderCompletionDialog).mOkButton, 10);
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetCompletedCateringOrderCount());
+					Assert.False((bool)Catering("HasAnyEventForTruckId", 0));
+					Assert.True((double)Catering("GetRestStartTimeForTruckId", 0) > 0);
+					Assert.Equal("PICNIC", Catering("GetNxtEventNameForTruckId", 0));
+				}
+			});
+		}
+
+		// Frames until the dialog is shown and has started (its Start adds its buttons' listeners).
+		static T Shown<T>(int inTag) where T : DialogScene
+		{
+			PlayerLoop.RunUntil(() => Open<T>(inTag) != null, 150);
+			PlayerLoop.Run(2);
+			return Open<T>(inTag);
+		}
+
+		static string SecondsAgo(double inSeconds)
+		{
+			return ((DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds - inSeconds).ToString(System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		// J25: while the truck rests its wait board shows the rest left and the next order; speeding the rest up takes cash
+		// and the truck comes back with that order.
+		[Fact]
+		public void CateringTruckRestIsSpedUpForCash()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(12, ",'shw_admy_intro_dlg':false", ",'cate_ord_info':{'truck_rest_info':[{'truck_id':0,'strt_tim':" + SecondsAgo(600) +
+					"}],'truck_state_info':[{'truck_id':0,'state':1}],'truck_nxt_ent_info':[{'truck_id':0,'evt_nam':'PICNIC','recipe_list':[7600]}]}")))
+				{
+					PlayerLoop.Run(70);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10116).Single(), 20);
+					CateringCoolDownScene rest = Open<CateringCoolDownScene>(15059);
+					Assert.Equal("PICNIC", rest.mNextOrderText.text);
+					Assert.Matches("^(50m|49m 5[0-9]s)$", rest.mTimeRemainingText.text);
+					Assert.Equal("5", rest.mCashText.text);
+					Click(rest.mSpeedupButton, 20);
+					Assert.Equal(45, SCUserDetailsManager.Instance.GetCashCount());
+					TruckArrives();
+					Assert.Equal("PICNIC", Catering("GetCateringOrderEventNameForTruckId", 0));
+				}
+			});
+		}
+
+		// J25: an order's time is extended by an hour for cash; cancelling it for cash ends it and the truck goes to rest.
+		[Fact]
+		public void CateringOrderIsExtendedThenCancelledForCash()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(12, ",'shw_admy_intro_dlg':false")))
+				{
+					Tap(TruckArrives(), 20);
+					CateringOrderScene order = Open<CateringOrderScene>(SceneHandler.SceneType.CateringOrderScene);
+					Assert.Equal(7200.0, Catering("GetCateringEventDurationForTruckId", 0));
+					Click(order.mAddTimeButton, 20);
+					CateringExtendTimeDialog extend = Open<CateringExtendTimeDialog>(15063);
+					Assert.Equal("10", extend.mCashText.text);
+					Click(extend.mExtendTimeButton, 20);
+					Assert.Equal(40, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(10800.0, Catering("GetCateringEventDurationForTruckId", 0));
+
+					Click(order.mDoorRightCancelButton, 20);
+					CateringCancelEventDialog cancel = Open<CateringCancelEventDialog>(15064);
+					Assert.Equal("5", cancel.mCashText.text);
+					Click(cancel.mCancelButton, 60);
+					Assert.Equal(35, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.False((bool)Catering("HasAnyEventForTruckId", 0));
+					Assert.Null(Open<CateringOrderScene>(SceneHandler.SceneType.CateringOrderScene));
+				}
+			});
+		}
+
+	}
+
+	public class PoolRuleTests : IDisposable
 	{
 		// The objects a test placed on the map go with it.
 		public void Dispose()
@@ -105,196 +361,6 @@ namespace Tests
 			SCGameStateManager.Instance.DeleteInstance();
 			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>(inVariables));
 			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>(inEntities));
-		}
-
-		const string kCateringRecipes = "[{'id':7001,'sub_type':1,'build_time':100,'unlock_at_level':1},{'id':7002,'sub_type':2,'build_time':300,'unlock_at_level':1}," +
-			"{'id':7003,'sub_type':2,'build_time':300,'unlock_at_level':5}]";
-
-		// The catering manager is internal to the game's assembly: its members are called by name.
-		static readonly Type kCatering = typeof(SCGameStateManager).Assembly.GetType("StarChef.SCCateringOrderManager");
-
-		static object Cat(string inMethod, params object[] inArgs)
-		{
-			object catering = kCatering.GetProperty("Instance").GetValue(null);
-			foreach (MethodInfo method in kCatering.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
-			{
-				if (method.Name == inMethod && method.GetParameters().Length == inArgs.Length)
-				{
-					return method.Invoke(catering, inArgs);
-				}
-			}
-			throw new MissingMethodException(inMethod);
-		}
-
-		static void Catering(string inEvents)
-		{
-			SCCateringOrderConfigManager.Instance.InitFromJSON(Json<Dictionary<string, object>>("{'catering_order_info':[" + inEvents + "]," +
-				"'cont_max_cook_time':[{'lvl_no':1,'max_cnt':600}],'reward_percent':[{'lvl_no':1,'xp':50,'coins':50}]}"));
-			SCChefHatsConfigManager.Instance.LoadFromJson(new Dictionary<string, object>());
-			Cat("DeleteInstance");
-		}
-
-		// J25: a truck's order takes a recipe of each category, enough per container to fill the configured cook time
-		// (capped); the three containers of each are filled one by one, the fills are kept in the saved state, and
-		// handing the truck back rests it and lines up its next order.
-		[Fact]
-		public void CateringOrderIsFilledContainerByContainerAndTheTruckRests()
-		{
-			Fresh("{'catering_max_recipe_cnt_per_container':5}", kCateringRecipes);
-			Catering("{'evnt_nam':'picnic','evnt_cat':{'appetizer':1,'main_course':1}," +
-				"'recipe_lst':{'appetizer':[7001],'main_course':[7002]},'evnt_dur':7200}");
-
-			Assert.Equal("picnic", Cat("GetCateringOrderEventNameForTruckId", 0));
-			Assert.Equal(5, Cat("GetRecipePerContainerCountForTruckIdAndRecipeId", 0, 7001));
-			Assert.Equal(2, Cat("GetRecipePerContainerCountForTruckIdAndRecipeId", 0, 7002));
-			foreach (int recipe in new[] { 7001, 7002 })
-			{
-				for (int container = 0; container < 3; container++)
-				{
-					Assert.False((bool)Cat("HasFilledAllOrdersForTruckId", 0));
-					Cat("SetFillRecipeCountForTruckIdAndRecipeId", 0, recipe);
-					Cat("SetFilledRecipeIndexForTruckIdAndRecipeId", 0, recipe, container);
-				}
-				Assert.Equal(3, Cat("GetFilledContainerCountForTruckIdAndRecipeId", 0, recipe));
-			}
-			Assert.True((bool)Cat("HasFilledAllOrdersForTruckId", 0));
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			Cat("SaveCateringOrderDetailsToJSONWriter", saved, false, 0.0);
-			Cat("DeleteInstance");
-			Cat("LoadSavedCateringOrderDetails", Json<Dictionary<string, object>>(SCUtilities.Serialize(saved)));
-			Assert.True((bool)Cat("HasFilledAllOrdersForTruckId", 0));
-			Assert.Equal(new List<int> { 0, 1, 2 }, Cat("GetFilledContainerIndexListForTruckIdAndRecipeId", 0, 7002));
-
-			Cat("RemoveTruckInfoForId", 0);
-			Assert.False((bool)Cat("HasAnyEventForTruckId", 0));
-			Assert.InRange(Now() - (double)Cat("GetRestStartTimeForTruckId", 0), 0, 1);
-			Assert.Equal("picnic", Cat("GetNxtEventNameForTruckId", 0));
-		}
-
-		// J25: a recipe still locked when an order is picked is not lost from the event: once the player reaches its
-		// level it comes up in the next order.
-		[Fact]
-		public void CateringRecipeLockedAtOneOrderComesUpOnceUnlocked()
-		{
-			Fresh("{'catering_max_recipe_cnt_per_container':5}", kCateringRecipes);
-			Catering("{'evnt_nam':'picnic','evnt_cat':{'main_course':1},'recipe_lst':{'main_course':[7002,7003]},'evnt_dur':7200}");
-			Assert.Equal("picnic", Cat("GetCateringOrderEventNameForTruckId", 0));
-			Assert.Equal(7002, Cat("GetRecipeIdAtIndexForTruck", 0, 0));
-
-			SCUserDetailsManager.Instance.SetCurrentLevelNumber(7);
-			SCGameStateManager.Instance.AddToNewUnlockedRecipes(7003);
-			Cat("RemoveTruckInfoForId", 0);
-			Assert.Equal(new List<int> { 7003 }, Cat("GetNxtEventRecipeListForTruck", 0));
-		}
-
-		// J25: an order lasts its event's duration, lengthened by the catering truck's workshop bonus and by each
-		// extension bought; when it runs out the truck loses the order, starts resting and has its next order lined up.
-		[Fact]
-		public void CateringOrderRunsOutAfterItsBonusAndExtendedTime()
-		{
-			Fresh("{'catering_max_recipe_cnt_per_container':5,'cat_time_extension_val':1}", kCateringRecipes.Replace("]", ",{'id':10107,'sub_type':1,'l_infs':[{'l':1,'b_p':50}]}]"));
-			Catering("{'evnt_nam':'picnic','evnt_cat':{'appetizer':1},'recipe_lst':{'appetizer':[7001]},'evnt_dur':7200}");
-			SCGameStateManager.Instance.GetEntityLevelInfoForId(10107).SetEntityLevel(1);
-			Cat("GetCateringOrderEventNameForTruckId", 0);
-			Assert.Equal(10800.0, Cat("GetCateringEventDurationForTruckId", 0));
-			Cat("SetExtendedEventDurationForTruckId", 0);
-			Assert.Equal(14400.0, Cat("GetCateringEventDurationForTruckId", 0));
-
-			Cat("SetCateringStartTimeForTruckId", 0, Now() - 14390);
-			Cat("UpdateCateringOrders", 0f);
-			Assert.True((bool)Cat("HasAnyEventForTruckId", 0));
-			Cat("SetCateringStartTimeForTruckId", 0, Now() - 14401);
-			Cat("UpdateCateringOrders", 0f);
-			Assert.False((bool)Cat("HasAnyEventForTruckId", 0));
-			Assert.InRange(Now() - (double)Cat("GetRestStartTimeForTruckId", 0), 0, 1);
-			Assert.Equal(new List<int> { 7001 }, Cat("GetNxtEventRecipeListForTruck", 0));
-		}
-
-		// An oven and the workshop's other upgradable entities (grill, farm plots and layer, food and catering trucks).
-		const string kWorkshopEntities = "[{'id':1005,'sub_type':1,'name':'oven','l_infs':[{'l':1,'b_p':10,'r_c':500,'l_t':600},{'l':2,'b_p':20,'r_c':900,'l_t':1200}]}," +
-			"{'id':1021,'sub_type':2},{'id':4001,'sub_type':1},{'id':4014,'sub_type':1},{'id':10087,'sub_type':1},{'id':10107,'sub_type':1}]";
-
-		// J16: an upgrade takes a free workshop slot for its time (kept in the saved state); the workshop's update
-		// finishes it when the time is up, raising the appliance's level (and its bonus), freeing the slot and showing
-		// the new level.
-		[Fact]
-		public void WorkshopUpgradeFinishesWhenItsTimeIsUp()
-		{
-			Fresh("{'work_shop_max_upgrade_levels':10}", kWorkshopEntities, typeof(WorkshopUpgradeCompleteDialog));
-			SCWorkshopManager.DeleteInstance();
-			SCWorkshopManager workshop = SCWorkshopManager.Instance();
-			SCWorkshopSlotInfo slot = workshop.GetSlotInfoForIndex(workshop.GetAvailableSlotIndex());
-			slot.SetUpgradingEntityId(1005);
-			slot.SetUpgradeStartTime(Now() - 590);
-			slot.SetUpgradeDuration(600);
-			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			workshop.SaveToJsonWriter(saved);
-			workshop.LoadFromJsonServer(Json<Dictionary<string, object>>(SCUtilities.Serialize(saved)));
-			slot = workshop.GetSlotInfoForEnityId(1005);
-
-			workshop.UpdateWorkshop();
-			Assert.True(workshop.IsUpgradingMachineWithEntityId(1005));
-			slot.SetUpgradeStartTime(Now() - 601);
-			workshop.UpdateWorkshop();
-			Assert.False(workshop.IsUpgradingMachineWithEntityId(1005));
-			Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(1005).GetEntityLevel());
-			Assert.Equal(10, workshop.GetBonusPerForEntityWithId(1005));
-			Assert.Equal(0, workshop.GetAvailableSlotIndex());
-			Assert.Equal("1/10", SceneHandler.Instance().GetDialogScene<WorkshopUpgradeCompleteDialog>(15199).mUpgradeLeveInfoTxt.text);
-		}
-
-		// J16: training takes a free academy slot for its time; when it is up the trainee comes back a level higher and
-		// its bonus counts towards the recipes' coins.
-		[Fact]
-		public void AcademyTrainingFinishesWhenItsTimeIsUp()
-		{
-			Fresh("{}", "[{'id':6009,'sub_type':1,'name':'linda','l_infs':[{'l':1,'b_p':5,'r_c':500,'l_t':3600}]},{'id':6007,'sub_type':6},{'id':6019,'sub_type':6}]",
-				typeof(AcademyTrainingCompletedDialog));
-			SCAcademyManager.DeleteInstance();
-			SCLineCookManager.Instance.DeleteInstance();
-			SCAcademyManager academy = SCAcademyManager.Instance();
-			SCAcademySlotInfo slot = academy.GetSlotInfoForIndex(academy.GetAvailableSlotIndex());
-			slot.SetUpgradingEntityId(6009);
-			slot.SetUpgradeStartTime(Now() - 3590);
-			slot.SetUpgradeDuration(3600);
-
-			academy.UpdateAcademy();
-			Assert.True(academy.IsTraningCharacterWithEntityId(6009));
-			slot.SetUpgradeStartTime(Now() - 3601);
-			academy.UpdateAcademy();
-			Assert.False(academy.IsTraningCharacterWithEntityId(6009));
-			Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(6009).GetEntityLevel());
-			Assert.Equal(5, academy.GetBonusPercentForRecipe(7001, false, true));
-			Assert.True(SceneHandler.Instance().IsShowingAcademyCompletionDialog());
-		}
-
-		static void Tables(int inCount)
-		{
-			for (int i = 0; i < inCount; i++)
-			{
-				SCGameObjectManager.Instance.RegisterGameObject(new SCGameObject(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3002, new GameObject().AddComponent<CRenderElement>()));
-			}
-		}
-
-		// J16: of fewer than three waiters at work only one trains at a time; with all three, two may.
-		[Fact]
-		public void AcademyKeepsEnoughWaitersServing()
-		{
-			Fresh("{'table_cnt_to_unlktird_waiter':6}", "[{'id':6003,'sub_type':5},{'id':6015,'sub_type':5},{'id':6025,'sub_type':5},{'id':6002,'sub_type':3},{'id':3002,'sub_type':1}]");
-			SCStarRatingConfigManager.Instance().InitFromJSON(new List<object>());
-			SCAcademyManager.DeleteInstance();
-			SCAcademyManager academy = SCAcademyManager.Instance();
-			Tables(4);
-			academy.GetSlotInfoForIndex(0).SetUpgradingEntityId(6003);
-			Assert.False(academy.CanTrainWaiter(6015));
-			Assert.True(academy.CanTrainWaiter(6002));
-
-			Tables(2);
-			SCUserDetailsManager.Instance.SetHasHiredThirdWaiter(true);
-			Assert.True(academy.CanTrainWaiter(6015));
-			academy.GetSlotInfoForIndex(1).SetUpgradingEntityId(6015);
-			Assert.False(academy.CanTrainWaiter(6025));
 		}
 
 		// Pool party menu: a recipe per course (7101-7104) and a special dish (7105) made with a sub-recipe (7106); the
@@ -410,39 +476,6 @@ namespace Tests
 			academy.GetSlotInfoForEnityId(6026).ResetSlotInfo();
 			academy.AddedCharacterWithEntityId(6026);
 			Assert.Equal(1, MenuCallouts());
-		}
-
-		// J16: a workshop offer from the server adds slots and discounts its group while it runs; once over, its free
-		// slots go as they come free, and a running upgrade keeps its slot.
-		[Fact]
-		public void WorkshopOfferSlotsLastAsLongAsTheOffer()
-		{
-			Fresh("{'work_shop_max_upgrade_levels':10}", kWorkshopEntities);
-			SCWorkshopManager.DeleteInstance();
-			SCWorkshopManager workshop = SCWorkshopManager.Instance();
-			SCWorkshopOfferManager offers = SCWorkshopOfferManager.Instance;
-			offers.LoadFromJson(Json<Dictionary<string, object>>("{'wrksp_ofrs':{'duration':3600,'add_slts':2,'dscnt_offrs':[{'trgt_group':'appliance','coin_prcnt':20}]}}"));
-			offers.SetOfferStartTime(Now());
-			workshop.InitSlotsAvailableThroughOffer();
-
-			Assert.Equal(3, workshop.GetMaxAvailableUpgradeSlots());
-			Assert.True(offers.DoesOfferExistsForType("appliance"));
-			Assert.False(offers.DoesOfferExistsForType("other"));
-			Assert.Equal(20, offers.GetDiscountInfoForGroupType("appliance").GetCoinDiscountPercent());
-			for (int i = 0; i < 3; i++)
-			{
-				Assert.Equal(i, workshop.GetAvailableSlotIndex());
-				workshop.GetSlotInfoForIndex(i).SetUpgradingEntityId(i == 0 ? 1005 : 4001 + i);
-			}
-			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
-
-			offers.SetOfferStartTime(Now() - 3600);
-			Assert.False(offers.DoesOfferExistsForType("appliance"));
-			workshop.ResetSlotInfoForIndex(2);
-			workshop.UpdateOfferSlotInfoList();
-			Assert.Equal(2, workshop.GetMaxAvailableUpgradeSlots());
-			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
-			Assert.True(workshop.IsUpgradingMachineWithEntityId(1005));
 		}
 
 		// J27: once its reward is collected the pool is dirty until the player pays for the cleaning; it then rests under

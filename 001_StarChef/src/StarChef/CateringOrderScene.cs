@@ -1314,9 +1314,8 @@ namespace StarChef
                     }
                 }
 
-                // Both the order scene and the info scene are closed by id before the base close,
-                // so the info scene never outlives this dialog.
-                SceneHandler.Instance().CloseDialogScene(SceneHandler.SceneType.CateringOrderScene);
+                // The help alert is closed by id before the base close, so it never outlives this
+                // dialog.
                 SceneHandler.Instance().CloseDialogScene(15061);
 
                 base.CloseDialog();

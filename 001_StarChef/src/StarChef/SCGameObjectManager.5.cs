@@ -285,12 +285,12 @@ namespace StarChef
 						}
 					}
 					// Entities 10187 and 10190 are tied to terrain groups 24 and 25. While the
-					// group is locked, the element and its first grandchild are hidden. This
-					// assumes the parent object exists, because ground layers have none.
+					// group is locked, the element and its first grandchild, if it has one, are
+					// hidden. This assumes the parent object exists, because ground layers have none.
 					if ((gameEntity.GetEntityID() == 10187 && !SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(24)) || (gameEntity.GetEntityID() == 10190 && !SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(25)))
 					{
 						elementForEntity2.SetIsVisible(false);
-						if (elementForEntity2.mParGameObject.transform.GetChild(0) != null && elementForEntity2.mParGameObject.transform.GetChild(0).GetChild(0) != null)
+						if (elementForEntity2.mParGameObject.transform.childCount > 0 && elementForEntity2.mParGameObject.transform.GetChild(0).childCount > 0)
 						{
 							GameObject gameObject2 = elementForEntity2.mParGameObject.transform.GetChild(0).GetChild(0).gameObject;
 							if (gameObject2 != null)
