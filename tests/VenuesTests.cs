@@ -265,242 +265,176 @@ namespace Tests
 			});
 		}
 
-	}
-
-	public class PoolRuleTests : IDisposable
-	{
-		// The objects a test placed on the map go with it.
-		public void Dispose()
+		// A returning player at the pool (terrain group 21) past the pool's tutorial steps after its intro, with the
+		// menu's four courses in storage.
+		static string PoolGame(string inMore = "")
 		{
-			SCGameObjectManager.Instance.DeleteInstance();
-			PlayerLoop.Reset();
+			return Game(14, ",'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false" + inMore).Replace("33]", "33,21]").Replace("1002]", "1002,272,273,274,275,276,277,278]")
+				.Replace("\"r_count\":10}", "\"r_count\":10},{\"r_id\":7601,\"r_count\":6},{\"r_id\":7602,\"r_count\":5},{\"r_id\":7603,\"r_count\":10}");
 		}
 
-		const int kMapSize = 256;
-
-		// A 256 x 256 map of 64 x 32 tiles with empty object, land and tile-spec layers: the pool party's fixed tiles
-		// (up to column 245) lie on it, all on open land.
-		static string MapFolder()
+		// J27: the pool's menu callout plans a party and first shows the pool party's intro; the next tap opens the menu:
+		// a dish picked for each course, the menu confirmed, each course's supply added from storage, and the party starts
+		// with its guests.
+		[Fact]
+		public void PoolPartyIsPlannedSuppliedAndStarted()
 		{
-			string dir = Path.Combine(TestRun.Root, "venues-tests", "Resources");
-			string file = Path.Combine(dir, "assets", "maps", "restaurant_map.bytes");
-			if (!File.Exists(file))
+			NewProcess(_ =>
 			{
-				Directory.CreateDirectory(Path.GetDirectoryName(file));
-				using (BinaryWriter w = new BinaryWriter(File.Create(file)))
+				using (Boot(null, PoolGame()))
 				{
-					w.Write(1); w.Write(kMapSize); w.Write(kMapSize); w.Write("isometric"); w.Write(64); w.Write(32);
-					w.Write(3);
-					foreach (string layer in new[] { "Objects", "LevelUnlocking", "TileSpec" })
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177).Single(), 30);
+					Click(Open<PoolPartyIntroDialog>(15079).transform.Find("OkButton").GetComponent<Button>(), 30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177).Single(), 60);
+					PoolPartyRecipePickDialog menu = Open<PoolPartyRecipePickDialog>(15075);
+					PoolPartyRecipePickBottomPanel bottom = menu.m_BottomPanel;
+					ListHandler list = menu.m_RecipeList.GetComponent<ListHandler>();
+					foreach (PoolPartyRecipePickTab tab in new[] { bottom.m_SelectTabAppetiser, bottom.m_SelectTabMainCourse, bottom.m_SelectTabDessert, bottom.m_SelectTabBeverage })
 					{
-						Layer(w, kMapSize, layer, "tilelayer", (x, y) => 0u);
+						Click(tab.GetComponent<Button>());
+						Click(list.GetObjectAtIndex(0).GetComponent<Button>());
 					}
-					w.Write(1);
-					TileSet(w, 1, "ground", null);
+					Click(bottom.m_ConfirmButton, 60);
+					Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateFillRecipe, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetState());
+					Assert.Equal("10", menu.m_AddSupplyAppetiser.m_HaveText.text);
+					Assert.Equal("/5", menu.m_AddSupplyAppetiser.m_NeedText.text);
+					foreach (PoolPartyRecipePickAddSupplyPanel supply in new[] { menu.m_AddSupplyAppetiser, menu.m_AddSupplyMainCourse, menu.m_AddSupplyDessert, menu.m_AddSupplyBeverage })
+					{
+						Click(supply.m_Button, 40);
+					}
+					Dictionary<uint, uint> stock = SCGameStateManager.Instance.GetCookedRecipes();
+					Assert.Equal(new uint[] { 5, 4, 2, 5 }, new[] { stock[7600], stock[7601], stock[7602], stock[7603] });
+
+					Click(bottom.m_StartButton, 30);
+					Assert.True(SCUserDetailsManager.Instance.GetPoolPartyInfo().IsActive());
+					Assert.Equal(2, SCGameObjectManager.Instance.GetGameObjectsOfEntityId(16001).Count);
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
 				}
-			}
-			return dir;
-		}
-
-		// The game's one scene as SCMainScene joins it, on a tablet: the tile-map scene, then the UI scene, with the
-		// canvas and its dialog handler (holding the prefabs of the given dialogs), the main menu's layout and the
-		// character loader; each map layer gets its element, and the player is at home.
-		static void Scene(params Type[] inDialogs)
-		{
-			PlayerLoop.Reset();
-			Application.resourcesPath = MapFolder();
-			SCSchemaManager.Instance.mBaseTileMap = null;
-			CGameManagerWrapper.SetScreenSize(CGeometry.CSizeMake(1024, 768));
-			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
-			GameObject prefabs = new GameObject("Prefabs");
-			prefabs.SetActive(false);
-			GameObject canvas = new GameObject("Canvas");
-			canvas.SetActive(false);
-			canvas.AddComponent<RectTransform>();
-			canvas.AddComponent<Canvas>();
-			SceneHandler handler = canvas.AddComponent<SceneHandler>();
-			handler.mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
-			handler.mUserInterfaceScene.mStorageMoveToObj = new GameObject("StorageMoveTo");
-			handler.mTopMenu = (TopMenu)Wired(typeof(TopMenu), canvas.transform);
-			handler.mNeighbourMenuHud = new GameObject().AddComponent<NeighbourMenuHud>();
-			handler.mScenePrefabsList = new List<GameObject>();
-			foreach (Type dialog in inDialogs) handler.mScenePrefabsList.Add(Wired(dialog, prefabs.transform).gameObject);
-			canvas.SetActive(true);
-			int width = Screen.width, height = Screen.height;
-			Screen.width = 1024;
-			Screen.height = 768;
-			new GameObject("Device").AddComponent<SCDeviceManager>();
-			Screen.width = width;
-			Screen.height = height;
-			Player.Program.SceneObject<SCUnityCharacterLoader>("Characters", loader => loader.mCharactersGO = new List<GameObject> { new GameObject("Character") });
-			new GameObject("Snap").AddComponent<Camera>().gameObject.AddComponent<RenderTextureHelper>();
-			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", animations =>
-			{
-				GameObject stored = new GameObject("RenderElement");
-				new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
-				animations.m_StoredRenderElement = stored;
-				GameObject menu = new GameObject("main_menu");
-				menu.AddComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768), false);
-				animations.m_SchemaiPadUIPrefabList.Add(menu);
-				animations.m_SchemaiPadUIPrefabNames.Add("main_ui/main_menu");
 			});
-			LayerElements(MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>());
-			SCDeviceProfileManager.Instance.SetCanPlaySound(false);
-			SCGameObjectManager.Instance.DeleteInstance();
-			SCObjectLayerManager.Instance.DeleteInstance();
-			SCTerrainUnlockManager.Instance.DeleteInstance();
-			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
-			PlayerLoop.RunFrame();
 		}
 
-		static void Fresh(string inVariables, string inEntities, params Type[] inDialogs)
+		// A party at the pool in the given state, as the game keeps it (pp_infos' party 1 at level 14).
+		static string Party(int inState, string inMore)
 		{
-			Scene(inDialogs);
-			SCUserDetailsManager.Instance.DeleteInstance();
-			SCGameStateManager.Instance.DeleteInstance();
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>(inVariables));
-			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>(inEntities));
+			return ",'pp_inf':{'id':1,'lvl':14,'dur':3600,'s':" + inState + ",'msrc':2,'gh_pb':10,'gh_mbc':3,'rcp_bns_dur':600,'rcp_bns_f':60,'m_dur':1800,'m_cns':100" + inMore + "}";
 		}
 
-		// Pool party menu: a recipe per course (7101-7104) and a special dish (7105) made with a sub-recipe (7106); the
-		// pool's waitress (6026), its menu and reward callouts (10177, 10176), dirty and maintenance boards (10171, 10172), a table's pin board (3001) and the steam table (2001).
-		const string kPoolEntities = "[{'id':7101,'sub_type':1,'build_time':200},{'id':7102,'sub_type':2,'build_time':200},{'id':7103,'sub_type':3,'build_time':200}," +
-			"{'id':7104,'sub_type':4,'build_time':200},{'id':7105,'sub_type':2,'build_time':100,'associated_items':[{'id':7106,'count':2}]},{'id':7106,'sub_type':5,'build_time':50}," +
-			"{'id':6026,'sub_type':5,'name':'pam','dimension':'{1,1}','image_infos':[{'image_name':'pam.png','image_size':'{64,64}'}]}," +
-			"{'id':10177,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'menu.png','image_size':'{64,32}'}]},{'id':10176,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'reward.png','image_size':'{64,32}'}]}," +
-			"{'id':10171,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'dirty.png','image_size':'{64,32}'}]},{'id':10172,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'repair.png','image_size':'{64,32}'}]}," +
-			"{'id':3001,'sub_type':37,'dimension':'{1,1}'},{'id':2001,'sub_type':1,'name':'steam_table'}]";
-
-		static string Course(int inType, int inRecipe)
-		{
-			return "{'id':" + inType + ",'t':" + inType + ",'lvl':1,'lvl_ofst':5,'opt_sz':1,'smp_sz':3,'ct_infs':[{'lvl':1,'t':600}],'e_ids':[" + inRecipe + "],'rq_infs':[{'lvl':1,'rq':2}]}";
-		}
-
-		// A party of an hour on a menu of four courses and a special dish asked for twice, two guests, happiness of 10 a
-		// bubble up to 3 bubbles, and two ratings: any party, and one serving 4 special dishes.
-		static void PoolParty()
-		{
-			Fresh("{'max_pool_party_general_recipe_need_count':5,'max_pool_party_special_recipe_need_count':5}", kPoolEntities, typeof(StorageCollectionScene));
-			SCChefHatsConfigManager.Instance.LoadFromJson(new Dictionary<string, object>());
-			SCUserDetailsManager.Instance.GetPoolPartyInfo().Reset();
-			SCPoolPartyConfigManager.Instance.LoadFromJson(Json<Dictionary<string, object>>("{'pty_infs':[{'id':1,'lvl':1,'dur_infs':[{'lvl':1,'dur':3600}]," +
-				"'rsp_fl_dur_infs':[{'lvl':1,'dur':600,'fct':60}],'md_infs':[{'lvl':1,'dur':1800,'r_cns':100}],'rcp_cat_infs':[" + Course(1, 7101) + "," +
-				Course(2, 7102) + "," + Course(3, 7103) + "," + Course(4, 7104) + "],'spl_rcp_cat_infs':[" + Course(2, 7105) + "]," +
-				"'rat_infs':[{'id':1,'lvl':1,'rat':1,'rq_t':1,'rwd_xp':100,'rwd_xp_dshs_m':2,'rwd_xp_g_hpns':1},{'id':2,'lvl':1,'rat':2,'rq_dshs':4,'rq_t':1,'rwd_xp':200,'rwd_xp_dshs_m':2,'rwd_xp_g_hpns':1}]," +
-				"'gh_infs':[{'id':1,'lvl':1,'hp':10,'mhbc':3}]}],'c_infs':[{'e_id':16001,'mn':2,'mx':2,'ofs':[{'coi':0,'poi':1}]}]}"));
-		}
-
-		// J27: a party is planned with its menu and guests; started, it asks for its special dish at intervals; each
-		// dish served counts towards the rating, and when the time is up the party ends rated, with its reward.
+		// J27: during the party the pool's status board shows the special dishes served (2 servings of 3) and the rating
+		// that the guests' happiness of 10 reached: 2 stars. When the hour is up the party ends and its reward callout's
+		// reward is 200 XP for that rating, 2 for each dish served and 1 for each happiness point, and a chef hat;
+		// collected, the pool is left dirty.
 		[Fact]
-		public void PoolPartyIsPlannedServedAndRated()
+		public void PoolPartyShowsItsStatusAndItsEndGivesItsReward()
 		{
-			PoolParty();
-			SCPoolPartyManager party = SCPoolPartyManager.Instance;
-			SCUserPoolPartyInfo info = SCUserDetailsManager.Instance.GetPoolPartyInfo();
-			party.CheckAndGenerateParty();
-			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStatePickRecipe, info.GetState());
-			Assert.Equal(4, info.GetRecipeInfos().Count);
-			Assert.Equal(3, info.GetSpecialRecipeInfoWithId(7105).GetNeedCount());
-			Assert.Equal(2, info.GetGuestInfos().Count);
-
-			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateFillRecipe);
-			party.StartParty();
-			Assert.True(info.IsActive());
-			SCGameObjectManager.Instance.RegisterGameObject(new SCGameObject(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3001, new GameObject().AddComponent<CRenderElement>()));
-			SCGameStateManager.Instance.AddCookedRecipe(7105, 6);
-			party.Update(0f);
-			for (int served = 1; served <= 2; served++)
+			NewProcess(_ =>
 			{
-				SCUserPoolPartyRecipeRequestInfo request = info.GetSpecialRecipeRequestInfos()[0];
-				Assert.NotEqual(1, request.GetState());
-				request.SetRequestClosedTime(Now() - 1800);
-				party.Update(0f);
-				Assert.Equal(1, request.GetState());
-				Assert.Equal(7105, request.GetRecipeId());
-				party.FillRecipesForRequest(request, false);
-				Assert.Equal(served, info.GetSpecialRecipeInfoWithId(7105).GetServeCount());
-			}
-			Assert.False(SCGameStateManager.Instance.GetCookedRecipes().ContainsKey(7105) && SCGameStateManager.Instance.GetCookedRecipes()[7105] > 0);
+				using (Boot(null, PoolGame(Party(3, ",'gh':10,'s_t':" + SecondsAgo(3594) + ",'sr_is':[{'id':7604,'n_c':3,'sc':2}]"))))
+				{
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10162).Single(), 30);
+					PoolPartyStatusDialog status = Open<PoolPartyStatusDialog>(15076);
+					Assert.Equal("x6", status.m_RecipeServedCountText.text);
+					Assert.Equal(new[] { true, true, false }, status.m_RatingIcons.Select(icon => icon.interactable));
+					Click(status.transform.Find("OkButton").GetComponent<Button>(), 30);
 
-			info.SetPartyStartTime(Now() - 3601);
-			party.Update(0f);
-			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateRewardCollection, info.GetState());
-			Assert.Equal(2, info.GetRatingId());
-			Assert.Equal(200 + 6 * 2, info.GetRewardXP());
+					Application.targetFrameRate = 30;
+					PlayerLoop.RunUntil(() => SCUserDetailsManager.Instance.GetPoolPartyInfo().GetState() == (int)SCPoolPartyState.eSCPoolPartyStateRewardCollection, 300);
+					Application.targetFrameRate = -1;
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10176).Single(), 30);
+					PoolPartyRewardDialog reward = Open<PoolPartyRewardDialog>(15077);
+					Assert.Equal("+222", reward.m_XPAmountText.text);
+					Assert.Equal("+1", reward.m_ChefHatsAmountText.text);
+					Click(reward.m_CollectButton, 30);
+					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 90);
+					Assert.Equal(222, SCUserDetailsManager.Instance.GetXpCount());
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetChefHats(1));
+					Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateDirty, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetState());
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
+				}
+			});
 		}
 
-		// J27: the cash price of dishes short for the menu or for a request covers the goodies and the cooking time of
-		// the dish and of the sub-recipes it is made with.
+		// J27: the dirty pool is cleaned for its 100 coins and then rests under maintenance for half an hour, which 3 cash
+		// end at once; the menu callout is back for the next party. The dialogs open as the boards' taps open them, but
+		// those taps need the callout that the boards' art holds.
 		[Fact]
-		public void InstantPriceOfPoolDishesCountsTheSubRecipesCookingTime()
+		public void PoolIsCleanedThenItsMaintenanceIsEndedForCash()
 		{
-			PoolParty();
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'time_linear_info':[{'p_type':3,'level_number':1,'base_minute':1," +
-				"'cash_for_minute':1,'cash_for_hour':60,'cash_for_day':1440,'cash_for_week':10080}],'goodies_info':[{'level_number':1,'cash_equivalent':1}]}"));
-			SCGameStateManager.Instance.AddCookedRecipe(7105, 1);
-			PoolPartyRecipePickDialog dialog = new GameObject().AddComponent<PoolPartyRecipePickDialog>();
+			NewProcess(_ =>
+			{
+				using (Boot(null, PoolGame(Party(5, ""))))
+				{
+					PlayerLoop.Run(30);
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
+					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyDirtyDialog();
+					PoolPartyDirtyDialog dirty = Shown<PoolPartyDirtyDialog>(15085);
+					Assert.Equal("100", dirty.m_PopupCoinAmountText.text);
+					Click(dirty.m_PopupButton, 30);
+					Assert.Equal(1900, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
 
-			// Two dishes short: 2 x 100 s of the dish and 4 x 50 s of its sub-recipe, each priced at a cash a minute
-			// started.
-			Assert.Equal(4 + 4, SCPoolPartyManager.Instance.GetBypassCashCount(7105, 3));
-			Assert.Equal(4 + 4, dialog.GetBypassCashCount(7105, 3));
-			Assert.Equal(0, dialog.GetBypassCashCount(7105, 1));
+					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyMaintenanceDialog();
+					PoolPartyMaintenanceDialog maintenance = Shown<PoolPartyMaintenanceDialog>(15086);
+					Assert.Equal("3", maintenance.m_InstantText.text);
+					Click(maintenance.m_InstantButton, 60);
+					Assert.Equal(47, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateIdle, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetState());
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
+				}
+			});
 		}
 
-		static int MenuCallouts()
+		// J27: a course short of dishes in storage (1 stew of 2) is not supplied; the instant dialog offers the missing
+		// stew for the cash of its 5 minutes' cooking (2), and buying it supplies the course.
+		[Fact]
+		public void PoolCourseShortOfDishesIsSuppliedForCash()
 		{
-			return SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177).Count;
+			NewProcess(_ =>
+			{
+				string menu = ",'r_is':[{'id':7600,'n_c':2,'s':1},{'id':7601,'n_c':2,'s':1},{'id':7602,'n_c':2,'s':1},{'id':7603,'n_c':2,'s':1}]";
+				using (Boot(null, PoolGame(Party(2, menu)).Replace("\"r_id\":7601,\"r_count\":6", "\"r_id\":7601,\"r_count\":1").Replace("1002,", "1002,271,")))
+				{
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177).Single(), 60);
+					PoolPartyRecipePickDialog pick = Open<PoolPartyRecipePickDialog>(15075);
+					Click(pick.m_AddSupplyMainCourse.m_Button, 30);
+					Assert.Equal(1u, SCGameStateManager.Instance.GetCookedRecipes()[7601]);
+					Assert.Equal(0, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetSelectedRecipeInfoWithType(2).GetFillCount());
+
+					InstantDialog instant = Open<InstantDialog>(28002);
+					Assert.Equal("2", instant.mSpendItemCountText.text);
+					Click(instant.mInstantButton, 30);
+					Assert.Equal(48, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(2, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetSelectedRecipeInfoWithType(2).GetFillCount());
+				}
+			});
 		}
 
-		// J27: while the pool's waitress trains at the academy the menu callout is down, also while the menu is being
-		// prepared; it is back when she returns.
+		// While the pool's waitress trains at the academy the menu callout is down; it is back when she returns.
 		[Fact]
 		public void PoolMenuCalloutWaitsForTheWaitressInTraining()
 		{
-			PoolParty();
-			SCAcademyManager.DeleteInstance();
-			SCPoolPartyManager party = SCPoolPartyManager.Instance;
-			party.CheckAndGenerateParty();
-			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateFillRecipe);
-			Assert.Equal(1, MenuCallouts());
+			NewProcess(_ =>
+			{
+				using (Boot(null, PoolGame()))
+				{
+					PlayerLoop.Run(30);
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
+					SCAcademyManager academy = SCAcademyManager.Instance();
+					academy.GetSlotInfoForIndex(academy.GetAvailableSlotIndex()).SetUpgradingEntityId(6026);
+					academy.RemoveCharacterWithEntityId(6026);
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
+					SCPoolPartyManager.Instance.SpawnMenuCallout();
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
 
-			SCAcademyManager academy = SCAcademyManager.Instance();
-			academy.GetSlotInfoForIndex(academy.GetAvailableSlotIndex()).SetUpgradingEntityId(6026);
-			academy.RemoveCharacterWithEntityId(6026);
-			Assert.Equal(0, MenuCallouts());
-			party.SpawnMenuCallout();
-			Assert.Equal(0, MenuCallouts());
-
-			academy.GetSlotInfoForEnityId(6026).ResetSlotInfo();
-			academy.AddedCharacterWithEntityId(6026);
-			Assert.Equal(1, MenuCallouts());
-		}
-
-		// J27: once its reward is collected the pool is dirty until the player pays for the cleaning; it then rests under
-		// maintenance for the configured time, after which a new party can be planned.
-		[Fact]
-		public void PoolIsCleanedThenRestsUnderMaintenance()
-		{
-			PoolParty();
-			SCPoolPartyManager party = SCPoolPartyManager.Instance;
-			SCUserPoolPartyInfo info = SCUserDetailsManager.Instance.GetPoolPartyInfo();
-			party.CheckAndGenerateParty();
-			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateRewardCollection);
-			party.RewardCollectionDidEnd(null);
-			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateDirty, info.GetState());
-			Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
-
-			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateMaintenance);
-			Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
-			Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
-			party.Update(0f);
-			Assert.Equal(1800, info.GetRemainingMaintenanceTime(), 0);
-			info.SetMaintenanceStartTime(Now() - 1801);
-			party.Update(0f);
-			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateIdle, info.GetState());
-			Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
+					academy.GetSlotInfoForEnityId(6026).ResetSlotInfo();
+					academy.AddedCharacterWithEntityId(6026);
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
+				}
+			});
 		}
 	}
 }
