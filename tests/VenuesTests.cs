@@ -17,14 +17,18 @@ namespace Tests
 	{
 		// A returning player past the first tutorials and the academy and workshop tutorials, who has built the academy
 		// and workshop (terrain groups 24, 25) and the catering area (33), has seen the luxury and goody-limit intros, and
-		// runs the first restaurant's stove with nicole at it and an oven with luca, with salads in storage.
+		// holds the second star (its goal of two stoves met); at its first restaurant the three stoves and three ovens that
+		// its level allows of each cooking station (nicole at the first stove, luca at the first oven), with salads in
+		// storage.
 		static string Game(int inLevel, string inDetails = "", string inMore = "")
 		{
 			return ("{'completed_tuts':[10,60,114,117,130,135,141,142,143,144,145,146,151,152,153,154,155,211,213,351,352,353,354,355,356,361,362,363,364,365,366,1002]," +
-				"'u_details':{'level':" + inLevel + ",'coins':2000,'cash':50,'goodies':20,'shw_pil_intro_dlg':false,'cat_unlck_inc_max_gody_lmt':1" + inDetails + "}," +
+				"'u_details':{'level':" + inLevel + ",'star':2,'coins':2000,'cash':50,'goodies':20,'shw_pil_intro_dlg':false,'cat_unlck_inc_max_gody_lmt':1" + inDetails + "}," +
 				"'terrain_unlock':{'unlocked_terrain':[0,18,24,25,33]},'recepies':[{'r_id':7600,'r_count':10}]" + inMore + ",'objects':[" +
 				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6002}," +
-				"{'o_id':21200,'entity_id':1600,'o_position':[105,140],'o_state':2,'associated_chef_e_id':6004}]}").Replace('\'', '"');
+				"{'o_id':21200,'entity_id':1600,'o_position':[105,140],'o_state':2,'associated_chef_e_id':6004}," +
+				"{'o_id':21201,'entity_id':1001,'o_position':[108,140],'o_state':2},{'o_id':21202,'entity_id':1001,'o_position':[109,140],'o_state':2}," +
+				"{'o_id':21203,'entity_id':1600,'o_position':[104,140],'o_state':2},{'o_id':21204,'entity_id':1600,'o_position':[106,140],'o_state':2}]}").Replace('\'', '"');
 		}
 
 		static T Item<T>(ListHandler inList, string inName) where T : Component
@@ -64,15 +68,15 @@ namespace Tests
 					Click(stove.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
 					Assert.Equal(1500, SCUserDetailsManager.Instance.GetCoinsCount());
 					Assert.True(SCWorkshopManager.Instance().IsUpgradingMachineWithEntityId(1001));
-					WorkshopListItem oven = Item<WorkshopListItem>(workshop.mApplianceListHandler, "OVEN");
+					WorkshopListItem oven = Item<WorkshopListItem>(workshop.mApplianceListHandler, "BRICK OVEN");
 					Click(oven.mTapableBGBtn, 30);
 					Click(oven.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
 					WorkshopUpgradeProgressDialog progress = Open<WorkshopUpgradeProgressDialog>(SceneHandler.SceneType.WorkshopUpgradeProgressDialog);
-					Assert.Equal("3", progress.mSpeedUpText.text);
+					Assert.Equal("4", progress.mSpeedUpText.text);
 					Assert.Equal(1500, SCUserDetailsManager.Instance.GetCoinsCount());
 
 					Click(progress.mSpeedUpBtn, 30);
-					Assert.Equal(47, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(46, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(1001).GetEntityLevel());
 					WorkshopUpgradeCompleteDialog done = Open<WorkshopUpgradeCompleteDialog>(SceneHandler.SceneType.WorkshopUpgradeCompleteDialog);
 					Assert.Equal("1/2", done.mUpgradeLeveInfoTxt.text);
@@ -249,16 +253,16 @@ namespace Tests
 					Assert.Equal(7200.0, Catering("GetCateringEventDurationForTruckId", 0));
 					Click(order.mAddTimeButton, 20);
 					CateringExtendTimeDialog extend = Open<CateringExtendTimeDialog>(15063);
-					Assert.Equal("10", extend.mCashText.text);
+					Assert.Equal("20", extend.mCashText.text);
 					Click(extend.mExtendTimeButton, 20);
-					Assert.Equal(40, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(30, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal(10800.0, Catering("GetCateringEventDurationForTruckId", 0));
 
 					Click(order.mDoorRightCancelButton, 20);
 					CateringCancelEventDialog cancel = Open<CateringCancelEventDialog>(15064);
 					Assert.Equal("5", cancel.mCashText.text);
 					Click(cancel.mCancelButton, 60);
-					Assert.Equal(35, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(25, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.False((bool)Catering("HasAnyEventForTruckId", 0));
 					Assert.Null(Open<CateringOrderScene>(SceneHandler.SceneType.CateringOrderScene));
 				}
@@ -388,7 +392,7 @@ namespace Tests
 		}
 
 		// J27: a course short of dishes in storage (1 stew of 2) is not supplied; the instant dialog offers the missing
-		// stew for the cash of its 5 minutes' cooking (2), and buying it supplies the course.
+		// stew for the cash of its 5 minutes' cooking (3), and buying it supplies the course.
 		[Fact]
 		public void PoolCourseShortOfDishesIsSuppliedForCash()
 		{
@@ -405,9 +409,9 @@ namespace Tests
 					Assert.Equal(0, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetSelectedRecipeInfoWithType(2).GetFillCount());
 
 					InstantDialog instant = Open<InstantDialog>(28002);
-					Assert.Equal("2", instant.mSpendItemCountText.text);
+					Assert.Equal("3", instant.mSpendItemCountText.text);
 					Click(instant.mInstantButton, 30);
-					Assert.Equal(48, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(47, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal(2, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetSelectedRecipeInfoWithType(2).GetFillCount());
 				}
 			});

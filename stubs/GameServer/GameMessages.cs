@@ -1,5 +1,8 @@
-// Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, and the
-// registration of in-app purchases, which it accepts only with the store's signature. Status 301 is success and 302
+// Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, the
+// player's new level and star rating (kept with the player), the registration of in-app purchases, which it accepts
+// only with the store's signature, the total the player paid in the purchases registered here (in-app tracking), the
+// status of a subscription, active only when the player registered its purchase here, and the sellers' listings of an
+// item ordered at the Order Now booth (none: no player here lists items for sale). Status 301 is success and 302
 // failure, as the game reads them; a message the server does not handle fails. The server time answer lists the files
 // of the server's asset folder for download, when the game asks for them.
 using System;
@@ -15,7 +18,9 @@ namespace GameServer
 	public sealed class GameMessages
 	{
 		const int Success = 301, Failed = 302;
-		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104;
+		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104, IapTracking = 124, SubscriptionStatus = 182;
+		const int LevelUp = 160, StarUp = 161;
+		const int OrderNowGetItem = 150;
 
 		// The app's Google Play public key (X.509, base64): the public half of the key the store signs purchases with.
 		const string StorePublicKey = "MIIBIjANBgkqhkiG9w0BAQEFAAOCAQ8AMIIBCgKCAQEAtk9po3/kBeQSdbxZ3He0+1QnUN17xb5e7RRTgWwcV6Px2vP6CTggthGL4viwWtjgyrquxdZbYDAEJ7g1uAJg01tu9u32U8fCm8heyXmZroUtoKZlnqmcJnxI4PyB0wTFjzlyfkTMGR5flo5dB+WvKPP32cRJGw8QOm8M/IdO3r6lMz6U8DjXA2uQftyZhTkMZtpBgYmJHwulD/o6SQqeltMN14I1Cb2Lzo/fsL/tHeeO4jVs3Q/7l+R1+o1hg6HkCwfnWW6U+99edijJsZIMzZDF1cPSdsHoqZxxjTgM7psJ5MOgCm6oZ+HJsiZ9tSfNqWXZ2TiM3JS0iHuy6K33QQIDAQAB";
@@ -69,7 +74,25 @@ namespace GameServer
 				case InappPurchaseRegister:
 					string receipt = (string)data["receipt"] ?? "";
 					if (!SignedByTheStore(receipt, (string)data["signature"] ?? "")) return new JsonObject { ["status"] = Failed };
+					bool subscription = data["is_subscription"] is JsonValue s && s.GetValue<bool>();
+					m_Players.AddPurchase(id, data["us_cost"] is JsonValue c ? c.GetValue<double>() : 0, subscription ? (string)data["productID"] : null);
 					return new JsonObject { ["status"] = Success, ["transaction_id"] = (string)JsonNode.Parse(receipt)["orderId"] };
+				case LevelUp:
+				case StarUp:
+					string key = type == LevelUp ? "level" : "star";
+					if (!m_Players.Exists(id) || data[key] == null) return new JsonObject { ["status"] = Failed };
+					m_Players.Note(id, key, (int)data[key]);
+					return new JsonObject { ["status"] = Success };
+				case IapTracking:
+					return new JsonObject { ["status"] = Success, ["total"] = m_Players.PurchaseTotal(id) };
+				case SubscriptionStatus:
+					string product = (string)data["product_id"] ?? "";
+					if (!m_Players.HasSubscription(id, product)) return new JsonObject { ["status"] = Failed };
+					return new JsonObject { ["status"] = Success, ["transaction_details"] = new JsonObject { ["product_id"] = product, ["auto_renew_status"] = true } };
+				case OrderNowGetItem:
+					// The sellers' listings of the ordered item: no player of this server lists items for sale, so there are
+					// none, and the game fills the order's bundles itself.
+					return new JsonObject { ["status"] = Success, ["items"] = new JsonArray() };
 				default:
 					return new JsonObject { ["status"] = Failed };
 			}
