@@ -87,29 +87,70 @@ namespace Tests
 			Assert.Equal(1f, new CEaseCircIn().GetTime(1f), 3);
 		}
 
-		// J38: a language picked in the settings (LanguageSelectionDialog.OnListItemClick's calls) extracts that
-		// language's texts and shows them in the game's texts.
-		[Fact]
-		public void PickedLanguageShowsItsTexts()
+		static LanguageSelectionDialog OpenLanguages()
 		{
-			PlayerLoop.Reset();
-			ResourcesWithEnglish();
-			DeleteLanguage("de");
-			new GameObject().AddComponent<SCDeviceManager>();
-			string languageFile = Path.Combine(CPathUtilities.GetApplicationLibraryCachesDirectory(), "assets", "config", "language_de.gz");
-			WriteFile(languageFile, Gzip("[{\"lan\":\"de\",\"localization_texts\":[{\"LANG_HEAD\":\"" + B64("Sprache wählen") + "\"}]}]"));
-			SCTextConfigManager.Instance().InitFromJSON(SCUtilities.Deserialize("[{\"text_id\":\"lang_sel_head\",\"text\":\"LANG_HEAD\"}]") as List<object>);
-			SCUtilities.SetSelectedLanguage("en");
+			Click(SceneHandler.Instance().mUserInterfaceScene.mSettingButton, 30);
+			Click(Open<SettingsScene>(SceneHandler.SceneType.SettingsScene).mLanguageButton, 30);
+			return Open<LanguageSelectionDialog>(SceneHandler.SceneType.LanguageSelectionDialog);
+		}
 
-			SCGameConfigManager.Instance().LoadAndExtractLocalization("de");
-			SCUtilities.SetSelectedLanguage("de");
-			Text header = new GameObject().AddComponent<Text>();
-			SCTextConfigManager.Instance().ApplyTextToTextComponent(header, TextConfigManagerDefs.LANG_SEL_HEAD);
+		static LanguageListItem[] Cells(LanguageSelectionDialog inDialog)
+		{
+			return inDialog.mLanguageList.GetComponent<ScrollRect>().content.GetComponentsInChildren<LanguageListItem>(true);
+		}
 
-			Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
-			Assert.Equal("Sprache wählen", header.text);
-			File.Delete(languageFile);
-			DeleteLanguage("de");
+		// J38: on a device whose language the game does not offer (French) the game starts in English; settings, language,
+		// German: the list closes and the HUD's texts come from the German file; the next boot starts in German, the list's
+		// header in German and German its current language.
+		[Fact]
+		public void PickedLanguageIsShownAndKept()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				Application.systemLanguage = SystemLanguage.French;
+				using (Boot(folder))
+				{
+					Assert.Equal("en", CLocalizationManager.Instance().GetSelectedLanguage());
+					LanguageListItem german = Cells(OpenLanguages())[1];
+					Assert.Equal("Deutsch", german.mNameText.text);
+					Click(german.mPanel, 30);
+
+					Assert.Null(Open<LanguageSelectionDialog>(SceneHandler.SceneType.LanguageSelectionDialog));
+					Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
+					Assert.Equal("Angebot", SceneHandler.Instance().mUserInterfaceScene.mStoreCloseStateOffTag.mStoreStateOffTagText.text);
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
+					LanguageSelectionDialog languages = OpenLanguages();
+					Assert.Equal("Sprache wählen", languages.mHeaderText.text);
+					Assert.False(Cells(languages)[1].mPanel.interactable);
+					Assert.True(Cells(languages)[0].mPanel.interactable);
+				}
+			}, root);
+		}
+
+		// J38: a German device starts a new player's game in German, a language the game offers; tapping German in the list,
+		// the language already in use, changes nothing and the list stays open.
+		[Fact]
+		public void DeviceLanguageStartsTheGameAndTappingItAgainChangesNothing()
+		{
+			NewProcess(_ =>
+			{
+				Application.systemLanguage = SystemLanguage.German;
+				using (Boot())
+				{
+					Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
+					Click(Cells(OpenLanguages())[1].mPanel, 30);
+
+					Assert.NotNull(Open<LanguageSelectionDialog>(SceneHandler.SceneType.LanguageSelectionDialog));
+					Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
+				}
+			});
 		}
 
 		// At launch the config load extracts the kept language's texts, then loads them (SCGameConfigManager).
