@@ -34,6 +34,7 @@ namespace Player
 			string resources = FindResources();
 			var server = new LocalGameServer(0, Path.Combine(root, "server"), Path.Combine(resources, "assets", "config"));
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+			Environment.SetEnvironmentVariable("SEGTAR_SERVER_URL", server.SegTarUrl);
 			SetUpScene(Path.Combine(root, "persistent"), Path.Combine(root, "cache"), resources);
 			return server;
 		}

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
+using System.Text.Json.Nodes;
 using Neuron;
 using SegTar;
 using StarChef;
@@ -537,6 +539,71 @@ namespace Tests
 			Assert.Equal("level_up", (kept[0] as Dictionary<string, object>)["name"]);
 			Assert.Equal(1, Convert.ToInt32(STEUtilities.ReadDictionaryFromFile("sessionuserdata.dat")["session"]));
 			DeleteSegTarFiles();
+		}
+
+		static JsonObject SegTarDevice(string inRoot)
+		{
+			return new GameServer.SegTarMessages(Path.Combine(inRoot, "server", "segtar")).Device(PlayerPrefs.GetString("game_id"));
+		}
+
+		static List<JsonNode> SentOfType(JsonObject inDevice, int inType)
+		{
+			return ((JsonArray)inDevice["sent"]).Where(m => (int)m["type"] == inType).Select(m => m["data"]).ToList();
+		}
+
+		// J40: from the start SegTar reaches the events server the Player points it at: the server gives the device its
+		// token, the player's details (level, currencies) reach it, and so does the session report when the game goes to
+		// the background; the server's answer starts the session count again.
+		[Fact]
+		public void SegTarReachesItsServerFromTheStart()
+		{
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					PlayerLoop.Run(30);
+					SegTarEventsManager segTar = STEAutoSingletonManager<SegTarEventsManager>.Instance;
+					Assert.True(segTar.IsInitialized());
+					Assert.Equal((int)SegTarDevice(folder)["token"], segTar.GetDeviceToken());
+					JsonNode details = SentOfType(SegTarDevice(folder), 107).Single()["details"];
+					Assert.Equal(1, (int)details["l"]);
+					Assert.Equal(SCUserDetailsManager.Instance.GetCoinsCount(), (int)details["Coin"]);
+
+					PlayerLoop.Pause(true);
+					PlayerLoop.Run(10);
+					Assert.Equal(1, (int)SentOfType(SegTarDevice(folder), 140).Single()["session"]);
+					Assert.Equal(0, Convert.ToInt32(STEUtilities.ReadDictionaryFromFile("sessionuserdata.dat")["session"]));
+				}
+			}, NewFolder());
+		}
+
+		// J40: a session report that finds the server stopped is kept, and the next session's report, to the server back,
+		// counts both sessions.
+		[Fact]
+		public void SessionReportThatFailedIsSentAgain()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				using (IDisposable server = Boot(folder))
+				{
+					PlayerLoop.Run(30);
+					server.Dispose();
+					PlayerLoop.Pause(true);
+					PlayerLoop.Run(10);
+					Assert.Empty(SentOfType(SegTarDevice(folder), 140));
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					PlayerLoop.Run(30);
+					PlayerLoop.Pause(true);
+					PlayerLoop.Run(10);
+					Assert.Equal(2, (int)SentOfType(SegTarDevice(folder), 140).Single()["session"]);
+				}
+			}, root);
 		}
 
 		static Dictionary<string, object> SavedActivity()

@@ -1,7 +1,8 @@
 // Stand-in for the game's server, which can't be had: an HTTP server on 127.0.0.1 that takes the game's requests
 // (POST <url>?message_type=N with the form body data=<json>, or encoded=1&data=<URL-escaped base64 of gzip json>) and
 // answers {"message_type": N, "message_data": {...}}, gzip-compressed when the request's common part asks for "gz"; a
-// GET of /assets/<name> answers the file of that name in the server's asset folder (dataFolder/assets).
+// GET of /assets/<name> answers the file of that name in the server's asset folder (dataFolder/assets). SegTar's events
+// server answers in the same form at /segtar (dataFolder/segtar).
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -17,6 +18,7 @@ namespace GameServer
 	{
 		readonly HttpListener m_Listener = new HttpListener();
 		readonly GameMessages m_Messages;
+		readonly SegTarMessages m_SegTar;
 		readonly string m_Assets;
 
 		// Serves at http://127.0.0.1:<port>/game (port 0: a free port); saved games are kept in dataFolder, the configs
@@ -25,6 +27,8 @@ namespace GameServer
 		{
 			if (port == 0) port = FreePort();
 			Url = "http://127.0.0.1:" + port + "/game";
+			SegTarUrl = "http://127.0.0.1:" + port + "/segtar";
+			m_SegTar = new SegTarMessages(Path.Combine(dataFolder, "segtar"));
 			m_Assets = Path.Combine(dataFolder, "assets");
 			m_Messages = new GameMessages(new PlayerStore(dataFolder), new ConfigStore(configFolder), m_Assets, "http://127.0.0.1:" + port + "/assets/");
 			m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -33,6 +37,8 @@ namespace GameServer
 		}
 
 		public string Url { get; }
+
+		public string SegTarUrl { get; }
 
 		public void Dispose()
 		{
@@ -89,7 +95,9 @@ namespace GameServer
 			var request = JsonNode.Parse(json) as JsonObject ?? new JsonObject();
 			var common = request["common"] as JsonObject ?? new JsonObject();
 			var data = request["message_data"] as JsonObject ?? new JsonObject();
-			var reply = new JsonObject { ["message_type"] = type, ["message_data"] = m_Messages.Answer(type, common, data) };
+			var reply = context.Request.Url.AbsolutePath == "/segtar"
+				? new JsonObject { ["message_type"] = type + 100, ["message_data"] = m_SegTar.Answer(type, common, data) }
+				: new JsonObject { ["message_type"] = type, ["message_data"] = m_Messages.Answer(type, common, data) };
 			byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
 			if ((string)common["compression"] == "gz") bytes = Gzip(bytes);
 			context.Response.ContentType = "application/json";

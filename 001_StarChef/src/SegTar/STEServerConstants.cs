@@ -4,8 +4,15 @@ namespace SegTar
 {
     public class STEServerConstants
     {
-        // Production server
-        public const string kSTEServerLiveServer = "https://events-live.example/clientside_php/common.php";
+        // Production server: the setting SEGTAR_SERVER_URL where it is set (the start points it at this machine)
+        public static string kSTEServerLiveServer
+        {
+            get
+            {
+                string url = System.Environment.GetEnvironmentVariable("SEGTAR_SERVER_URL");
+                return string.IsNullOrEmpty(url) ? "https://events-live.example/clientside_php/common.php" : url;
+            }
+        }
         // Stage server for temp stuff
         public const string kSTEServerStageServer = "http://events-stage.example/clientside_php/common.php";
         // Dev Server for testing

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Neuron;
-#if UNITY_IOS
-#elif UNITY_ANDROID
-using UnityEngine.Networking;
-#endif
 
 namespace StarChef
 {

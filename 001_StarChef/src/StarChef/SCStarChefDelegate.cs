@@ -9,9 +9,6 @@ using System;
 using System.Security.Cryptography;
 using System.Runtime.CompilerServices;
 using Neuron;
-#if UNITY_ANDROID
-using Security;
-#endif
 using Facebook.Unity;
 
 namespace StarChef
