@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
+using System.Text.Json.Nodes;
 using Neuron;
 using SegTar;
 using StarChef;
@@ -87,29 +89,70 @@ namespace Tests
 			Assert.Equal(1f, new CEaseCircIn().GetTime(1f), 3);
 		}
 
-		// J38: a language picked in the settings (LanguageSelectionDialog.OnListItemClick's calls) extracts that
-		// language's texts and shows them in the game's texts.
-		[Fact]
-		public void PickedLanguageShowsItsTexts()
+		static LanguageSelectionDialog OpenLanguages()
 		{
-			PlayerLoop.Reset();
-			ResourcesWithEnglish();
-			DeleteLanguage("de");
-			new GameObject().AddComponent<SCDeviceManager>();
-			string languageFile = Path.Combine(CPathUtilities.GetApplicationLibraryCachesDirectory(), "assets", "config", "language_de.gz");
-			WriteFile(languageFile, Gzip("[{\"lan\":\"de\",\"localization_texts\":[{\"LANG_HEAD\":\"" + B64("Sprache wählen") + "\"}]}]"));
-			SCTextConfigManager.Instance().InitFromJSON(SCUtilities.Deserialize("[{\"text_id\":\"lang_sel_head\",\"text\":\"LANG_HEAD\"}]") as List<object>);
-			SCUtilities.SetSelectedLanguage("en");
+			Click(SceneHandler.Instance().mUserInterfaceScene.mSettingButton, 30);
+			Click(Open<SettingsScene>(SceneHandler.SceneType.SettingsScene).mLanguageButton, 30);
+			return Open<LanguageSelectionDialog>(SceneHandler.SceneType.LanguageSelectionDialog);
+		}
 
-			SCGameConfigManager.Instance().LoadAndExtractLocalization("de");
-			SCUtilities.SetSelectedLanguage("de");
-			Text header = new GameObject().AddComponent<Text>();
-			SCTextConfigManager.Instance().ApplyTextToTextComponent(header, TextConfigManagerDefs.LANG_SEL_HEAD);
+		static LanguageListItem[] Cells(LanguageSelectionDialog inDialog)
+		{
+			return inDialog.mLanguageList.GetComponent<ScrollRect>().content.GetComponentsInChildren<LanguageListItem>(true);
+		}
 
-			Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
-			Assert.Equal("Sprache wählen", header.text);
-			File.Delete(languageFile);
-			DeleteLanguage("de");
+		// J38: on a device whose language the game does not offer (French) the game starts in English; settings, language,
+		// German: the list closes and the HUD's texts come from the German file; the next boot starts in German, the list's
+		// header in German and German its current language.
+		[Fact]
+		public void PickedLanguageIsShownAndKept()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				Application.systemLanguage = SystemLanguage.French;
+				using (Boot(folder))
+				{
+					Assert.Equal("en", CLocalizationManager.Instance().GetSelectedLanguage());
+					LanguageListItem german = Cells(OpenLanguages())[1];
+					Assert.Equal("Deutsch", german.mNameText.text);
+					Click(german.mPanel, 30);
+
+					Assert.Null(Open<LanguageSelectionDialog>(SceneHandler.SceneType.LanguageSelectionDialog));
+					Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
+					Assert.Equal("Angebot", SceneHandler.Instance().mUserInterfaceScene.mStoreCloseStateOffTag.mStoreStateOffTagText.text);
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
+					LanguageSelectionDialog languages = OpenLanguages();
+					Assert.Equal("Sprache wählen", languages.mHeaderText.text);
+					Assert.False(Cells(languages)[1].mPanel.interactable);
+					Assert.True(Cells(languages)[0].mPanel.interactable);
+				}
+			}, root);
+		}
+
+		// J38: a German device starts a new player's game in German, a language the game offers; tapping German in the list,
+		// the language already in use, changes nothing and the list stays open.
+		[Fact]
+		public void DeviceLanguageStartsTheGameAndTappingItAgainChangesNothing()
+		{
+			NewProcess(_ =>
+			{
+				Application.systemLanguage = SystemLanguage.German;
+				using (Boot())
+				{
+					Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
+					Click(Cells(OpenLanguages())[1].mPanel, 30);
+
+					Assert.NotNull(Open<LanguageSelectionDialog>(SceneHandler.SceneType.LanguageSelectionDialog));
+					Assert.Equal("de", CLocalizationManager.Instance().GetSelectedLanguage());
+				}
+			});
 		}
 
 		// At launch the config load extracts the kept language's texts, then loads them (SCGameConfigManager).
@@ -496,6 +539,71 @@ namespace Tests
 			Assert.Equal("level_up", (kept[0] as Dictionary<string, object>)["name"]);
 			Assert.Equal(1, Convert.ToInt32(STEUtilities.ReadDictionaryFromFile("sessionuserdata.dat")["session"]));
 			DeleteSegTarFiles();
+		}
+
+		static JsonObject SegTarDevice(string inRoot)
+		{
+			return new GameServer.SegTarMessages(Path.Combine(inRoot, "server", "segtar")).Device(PlayerPrefs.GetString("game_id"));
+		}
+
+		static List<JsonNode> SentOfType(JsonObject inDevice, int inType)
+		{
+			return ((JsonArray)inDevice["sent"]).Where(m => (int)m["type"] == inType).Select(m => m["data"]).ToList();
+		}
+
+		// J40: from the start SegTar reaches the events server the Player points it at: the server gives the device its
+		// token, the player's details (level, currencies) reach it, and so does the session report when the game goes to
+		// the background; the server's answer starts the session count again.
+		[Fact]
+		public void SegTarReachesItsServerFromTheStart()
+		{
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					PlayerLoop.Run(30);
+					SegTarEventsManager segTar = STEAutoSingletonManager<SegTarEventsManager>.Instance;
+					Assert.True(segTar.IsInitialized());
+					Assert.Equal((int)SegTarDevice(folder)["token"], segTar.GetDeviceToken());
+					JsonNode details = SentOfType(SegTarDevice(folder), 107).Single()["details"];
+					Assert.Equal(1, (int)details["l"]);
+					Assert.Equal(SCUserDetailsManager.Instance.GetCoinsCount(), (int)details["Coin"]);
+
+					PlayerLoop.Pause(true);
+					PlayerLoop.Run(10);
+					Assert.Equal(1, (int)SentOfType(SegTarDevice(folder), 140).Single()["session"]);
+					Assert.Equal(0, Convert.ToInt32(STEUtilities.ReadDictionaryFromFile("sessionuserdata.dat")["session"]));
+				}
+			}, NewFolder());
+		}
+
+		// J40: a session report that finds the server stopped is kept, and the next session's report, to the server back,
+		// counts both sessions.
+		[Fact]
+		public void SessionReportThatFailedIsSentAgain()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				using (IDisposable server = Boot(folder))
+				{
+					PlayerLoop.Run(30);
+					server.Dispose();
+					PlayerLoop.Pause(true);
+					PlayerLoop.Run(10);
+					Assert.Empty(SentOfType(SegTarDevice(folder), 140));
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					PlayerLoop.Run(30);
+					PlayerLoop.Pause(true);
+					PlayerLoop.Run(10);
+					Assert.Equal(2, (int)SentOfType(SegTarDevice(folder), 140).Single()["session"]);
+				}
+			}, root);
 		}
 
 		static Dictionary<string, object> SavedActivity()
