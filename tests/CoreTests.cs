@@ -22,7 +22,7 @@ namespace Tests
 	{
 		// A player at level 5 (its loading tips are the config's), the tutorial of that level done, with currencies of its
 		// own, in the new player's restaurant.
-		const string Level5Game = "{'completed_tuts':[93],'u_details':{'level':5,'xp':0,'coins':750,'cash':15,'goodies':7},'objects':[" +
+		const string Level5Game = "{'completed_tuts':[93],'ingredients':[{'ingr_id':5350,'ingr_count':4}],'u_details':{'level':5,'xp':0,'coins':750,'cash':15,'goodies':7},'objects':[" +
 			"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 			"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
 			"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
@@ -199,6 +199,11 @@ namespace Tests
 					PlayerLoop.RunUntil(() => ServerSave(folder) != null, 3000);
 					Dictionary<string, object> saved = ServerSave(folder);
 					Assert.Equal(750, Convert.ToInt32(((Dictionary<string, object>)saved["u_details"])["coins"]));
+					Application.targetFrameRate = 30;
+					Tap(Stoves().Single());
+					RecipeCookScene recipes = Open<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene);
+					PlayerLoop.RunUntil(() => !recipes.m_RecipeCookTags.m_RecipeListCoverFlow.GetIsCoverFlowAnimating(), 90);
+					Click(recipes.m_RecipeCookDetailsTags.m_CookButton.GetComponent<Button>());
 
 					server.Dispose();
 					PlayerLoop.RunUntil(() => SCGameTimeManager.Instance().IsInLocalSave(), 3000);
@@ -217,7 +222,8 @@ namespace Tests
 					Assert.Equal(PlayerPrefs.GetString("game_id") + ".json", Path.GetFileName(Assert.Single(Directory.GetFiles(Path.Combine(folder, "server"), "*.json"))));
 					Assert.False(SCUserStateManager.Instance.IsFreshGamePlay());
 					Assert.Equal(new[] { 750, 15, 5 }, new[] { SCUserDetailsManager.Instance.GetCoinsCount(), SCUserDetailsManager.Instance.GetCashCount(), (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber() });
-					Assert.Single(Stoves());
+					Assert.Equal(7350u, ((SCCookingStationObject)Stoves().Single()).GetSlotCookInfos()[0].mSelectedRecipeID);
+					Assert.Equal(2u, SCGameStateManager.Instance.GetAvailableIngredients()[5350]);
 				}
 			}, root);
 		}

@@ -42,7 +42,7 @@ namespace Tests
 		}
 
 		// The tutorials a player past the first one has done, and those a level 7 player has done.
-		const string FirstTutorialDone = "'completed_tuts':[1,8,10]";
+		const string FirstTutorialDone = "'completed_tuts':[1,8,10,30]";
 		const string DoneTutorials = "'completed_tuts':[1,8,10,30,135,141,142,143,144,145,146,211,212,213]";
 
 		// The new player's restaurant (its kitchen and dining room: p08's refrigerator and vegetable rack, whose tall

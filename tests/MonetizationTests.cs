@@ -18,7 +18,7 @@ namespace Tests
 		// cheese toast), holding the star its level has given (the first at level 6), who has not paid yet.
 		static string Returning(int inLevel)
 		{
-			return "{'completed_tuts':[10,114,117,130,135,141,142,143,144,145,146,211,212,213,9600],'objects':[],'u_details':{'level':" + inLevel
+			return "{'completed_tuts':[10,30,114,117,130,135,141,142,143,144,145,146,211,212,213,9600],'objects':[],'u_details':{'level':" + inLevel
 				+ ",'star':" + (inLevel >= 6 ? 1 : 0) + (inLevel >= 7 ? ",'cuisine_intro_shown_ids':[1]" : "") + ",'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false,'cash':10,'coins':500}}";
 		}
 

@@ -50,9 +50,9 @@ namespace Tests
 		}
 
 		// J18: a new player's first start runs the first tutorial: its welcome dialog's OK leads to the step that names the
-		// table, whose tap collects what the guests paid, enough for level 2; closing the level-up ends the tutorial. It is
-		// kept: the next start (at level 2) runs the level 2 tutorial instead, and the hint control then suggests the next
-		// action, whose tap shows it.
+		// table, whose tap collects what the guests paid, enough for level 2; closing the level-up ends it, and the level 2
+		// tutorial follows, whose done gives the restaurant back to the player: the stove's tap opens its recipes. Both are
+		// kept: the next start shows neither, and the hint control then suggests the next action, whose tap shows it.
 		[Fact]
 		public void FirstTutorialRunsOnceThenTheLevelsTutorialAndHints()
 		{
@@ -71,18 +71,25 @@ namespace Tests
 					Click(Shown<LevelUpScene>(SceneHandler.SceneType.LevelUpScene).m_CollectButton, 90);
 					Assert.Equal(2u, SCUserDetailsManager.Instance.GetCurrentLevelNumber());
 					Assert.True(SCTutorialManager.Instance().IsTutorialStepCompleted(10));
+
+					TutorialSmallMiddleDialog levelTwo = Shown<TutorialSmallMiddleDialog>(SceneHandler.SceneType.TutorialSmallMiddleDialog);
+					Assert.Equal(Text("TUT_LEVEL_2"), levelTwo.mDescriptionText.text);
+					Click(levelTwo.mDoneButton, 30);
+					Assert.True(SCTutorialManager.Instance().IsTutorialStepCompleted(30));
 					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
+					CloseOfferAndBoosterPack();
+					Tap(SCGameObjectManager.Instance.GetGameObjectFromId(20001));
+					Assert.NotNull(Shown<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene));
 				}
 			}, root);
 			NewProcess(folder =>
 			{
 				using (Boot(folder))
 				{
-					TutorialSmallMiddleDialog levelTwo = Shown<TutorialSmallMiddleDialog>(SceneHandler.SceneType.TutorialSmallMiddleDialog);
+					PlayerLoop.Run(150);
 					Assert.Null(Open<TutorialBigDialog>(SceneHandler.SceneType.TutorialBigDialog));
-					Assert.Equal(Text("TUT_LEVEL_2"), levelTwo.mDescriptionText.text);
-					Click(levelTwo.mDoneButton, 30);
-					Assert.True(SCTutorialManager.Instance().IsTutorialStepCompleted(30));
+					Assert.Null(Open<TutorialSmallMiddleDialog>(SceneHandler.SceneType.TutorialSmallMiddleDialog));
+					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
 
 					GameObject hint = SceneHandler.Instance().mUserInterfaceScene.mHintAlertControl;
 					PlayerLoop.RunUntil(() => hint.IsVisible(), 3000);
@@ -216,6 +223,70 @@ namespace Tests
 					Click(collected.m_Close.GetComponent<Button>(), 300);
 					Assert.Equal(1, SCUserDetailsManager.Instance.GetCountForCollectibleItem(12400) + SCUserDetailsManager.Instance.GetCountForCollectibleItem(12401));
 					Assert.Equal(505, SCUserDetailsManager.Instance.GetCoinsCount());
+				}
+			});
+		}
+
+		// The gift boxes and bottles on the map.
+		static IEnumerable<SCGameObject> Gifts()
+		{
+			return new[] { SCTerrainSubTypes.eSCTerrainTypeCollectibleGiftBox, SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox, SCTerrainSubTypes.eSCTerrainTypeCollectibleBottle, SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle }
+				.SelectMany(sub => SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)sub, false));
+		}
+
+		// J20: a level 7 player who took the day's free gift hours ago finds a mystery gift on the road by the restaurant; its
+		// tap shows the mystery box's price, buying it opens it and shows what it held, which is credited (a part the
+		// refrigerator's upgrade lacks). The day's mystery gift is taken: the next start finds none.
+		[Fact]
+		public void MysteryGiftIsBoughtOpenedAndCredited()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				long earlier = (long)((DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds - 3 * Hour);
+				using (Boot(folder, SavedGame("'level':7,'star':1,'completed_offer_pack':['offer_pack_1'],'cuisine_intro_shown_ids':[1],'booster_pck_inf':{'id':1,'disp_dur':86400,'disp_st_tme':" + (earlier + 3 * Hour) + "}," +
+					"'collectibles_counters':[{'task_type':3,'count':1,'first_time':" + earlier + ",'last_time':" + earlier + ",'last_selected_time':" + earlier + "}]")))
+				{
+					SCGameObject gift = Gifts().Single();
+					Assert.Contains(gift.GetGameEntityRef().GetEntitySubType(), new[] { (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryGiftBox, (uint)SCTerrainSubTypes.eSCTerrainTypeCollectibleMysteryBottle });
+					Tap(gift, 30);
+					MysteryGiftCollectScene mystery = Open<MysteryGiftCollectScene>(SceneHandler.SceneType.MysteryGiftCollectScene);
+					Assert.Equal("2", mystery.mCashValue.text);
+					Click(mystery.mBuyButton, 60);
+					Assert.Equal(8, SCUserDetailsManager.Instance.GetCashCount());
+					CollectibleCollectedScene collected = Shown<CollectibleCollectedScene>(SceneHandler.SceneType.CollectibleCollectedScene);
+					Assert.Equal("+1", collected.m_Collectible.m_Count.text);
+					Click(collected.m_Close.GetComponent<Button>(), 300);
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetCountForCollectibleItem(12400) + SCUserDetailsManager.Instance.GetCountForCollectibleItem(12401));
+					Assert.Equal(1, SCCollectiblesConfigManager.Instance().GetMysteryGiftSelectedCount(SCCollectibleTasks.eSCCollectibleDailyLogin));
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (Boot(folder))
+				{
+					Assert.Equal(1, SCCollectiblesConfigManager.Instance().GetMysteryGiftSelectedCount(SCCollectibleTasks.eSCCollectibleDailyLogin));
+					Assert.Empty(Gifts());
+				}
+			}, root);
+		}
+
+		// J20: the festive reward that the configs hold for German players, in its time: the start shows it; its collect
+		// shows what it gives, whose close credits the cash, and the reward is marked claimed.
+		[Fact]
+		public void FestiveRewardIsShownAndCollected()
+		{
+			NewProcess(_ =>
+			{
+				Application.systemLanguage = SystemLanguage.German;
+				using (Boot(null, SavedGame("'level':2")))
+				{
+					SpecialRewardClaimDialog reward = Shown<SpecialRewardClaimDialog>(SpecialRewardClaimDialog.SC_DIALOG_ASSET_BUNDLE_ID);
+					Assert.Equal("+5", reward.m_AmountText.text);
+					Click(reward.m_CollectButton, 60);
+					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 150);
+					Assert.Equal(15, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.True(SCUserDetailsManager.Instance.HasClaimedSpecialReward(1));
 				}
 			});
 		}

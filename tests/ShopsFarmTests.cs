@@ -16,7 +16,7 @@ namespace Tests
 		// refrigerator and vegetable rack) and the given coins and level; objects, details and profile data of their own.
 		static string Game(int inCoins, int inLevel = 1, string inObjects = "", string inDetails = "", string inProfile = "")
 		{
-			return "{" + inProfile + "'completed_tuts':[10,35,49,60,93,135,141,142,143,144,145,146,211,212,213,1002]," +
+			return "{" + inProfile + "'completed_tuts':[10,30,35,49,60,93,135,141,142,143,144,145,146,211,212,213,1002]," +
 				"'u_details':{'level':" + inLevel + ",'xp':0,'coins':" + inCoins + ",'cash':10,'goodies':20" + inDetails + "},'objects':[" +
 				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +

@@ -38,8 +38,8 @@ namespace Tests
 		}
 
 		// A new player's first tutorial as the player takes it: the welcome's OK, a tap on the table that its next step names,
-		// and the level-up that the table's pay brings, collected; then the offer and the booster pack that the game shows
-		// once the tutorial is through, closed.
+		// the level-up that the table's pay brings, collected, and the level 2 tutorial that follows, done; then the offer and
+		// the booster pack that the game shows once the tutorial is through, closed.
 		static void FirstTutorial()
 		{
 			PlayerLoop.RunUntil(() => Open<TutorialBigDialog>(SceneHandler.SceneType.TutorialBigDialog) != null, 600);
@@ -49,6 +49,7 @@ namespace Tests
 			PlayerLoop.RunUntil(() => Open<LevelUpScene>(SceneHandler.SceneType.LevelUpScene) != null, 600);
 			PlayerLoop.Run(30);
 			Click(Open<LevelUpScene>(SceneHandler.SceneType.LevelUpScene).m_CollectButton, 90);
+			Click(Open<TutorialSmallMiddleDialog>(SceneHandler.SceneType.TutorialSmallMiddleDialog).mDoneButton, 30);
 			CloseOfferAndBoosterPack();
 		}
 
@@ -93,7 +94,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1},'objects':[]}"))
+				using (Boot(null, "{'completed_tuts':[1,8,10,30],'u_details':{'level':1},'objects':[]}"))
 				{
 					PlayerLoop.Run(60);
 					Touch(AtScreen(512, 384), CTouchPhase.CTouchPhaseBegan);
@@ -166,7 +167,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1,'coins':100,'cash':10},'objects':[]}"))
+				using (Boot(null, "{'completed_tuts':[1,8,10,30],'u_details':{'level':1,'coins':100,'cash':10},'objects':[]}"))
 				{
 					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10049).Single();
 					TapOn(board);
@@ -206,7 +207,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1},'objects':[{'o_id':20005,'entity_id':3200,'o_position':[110,135]}]}"))
+				using (Boot(null, "{'completed_tuts':[1,8,10,30],'u_details':{'level':1},'objects':[{'o_id':20005,'entity_id':3200,'o_position':[110,135]}]}"))
 				{
 					SCSpecialDecorativeObject fountain = (SCSpecialDecorativeObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(3200).Single();
 					PlayerLoop.Run(60);
@@ -226,7 +227,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, "{'completed_tuts':[10,211,213],'u_details':{'level':1,'coins':500,'cash':10},'objects':[{'o_id':20005,'entity_id':3200,'o_position':[110,135],'spl_dec_gen_stat':3,'spl_dec_gen_cnt':1}]}"))
+				using (Boot(null, "{'completed_tuts':[10,30,211,213],'u_details':{'level':1,'coins':500,'cash':10},'objects':[{'o_id':20005,'entity_id':3200,'o_position':[110,135],'spl_dec_gen_stat':3,'spl_dec_gen_cnt':1}]}"))
 				{
 					SCSpecialDecorativeObject fountain = (SCSpecialDecorativeObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(3200).Single();
 					TapOn(fountain);
@@ -252,7 +253,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				string save = "{'completed_tuts':[10,211,213],'u_details':{'level':1,'coins':500,'cash':10,'prk_lot_inf':{'csh':30}},'terrain_unlock':{'unlocked_terrain':[0,18]},'objects':["
+				string save = "{'completed_tuts':[10,30,211,213],'u_details':{'level':1,'coins':500,'cash':10,'prk_lot_inf':{'csh':30}},'terrain_unlock':{'unlocked_terrain':[0,18]},'objects':["
 					+ "{'o_id':20006,'entity_id':11004,'o_position':[87,158],'o_state':1,'t_group_id':18,'cur_slot_level':1,'cur_workin_state':1,'col_start_time':" + Seconds(3600) + ",'last_col_time':" + Seconds(3600) + "}]}";
 				using (Boot(null, save))
 				{
