@@ -27,12 +27,12 @@ namespace Player
 			using (Start(root)) run();
 		}
 
-		// Starts the game's server stand-in with its folders under root and sets up the scene against it; the server
-		// runs until it is disposed.
-		public static LocalGameServer Start(string root)
+		// Starts the game's server stand-in with its folders under root (its players in serverFolder when given, as
+		// another device's against the same server) and sets up the scene against it; the server runs until it is disposed.
+		public static LocalGameServer Start(string root, string serverFolder = null)
 		{
 			string resources = FindResources();
-			var server = new LocalGameServer(0, Path.Combine(root, "server"), Path.Combine(resources, "assets", "config"));
+			var server = new LocalGameServer(0, serverFolder ?? Path.Combine(root, "server"), Path.Combine(resources, "assets", "config"));
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 			SetUpScene(Path.Combine(root, "persistent"), Path.Combine(root, "cache"), resources);
 			return server;

@@ -65,14 +65,15 @@ namespace Tests
 		// Boots the game as Player.Program.Boot does, into inRoot (a fresh folder when null), and runs its frames until the
 		// HUD is up; the server stand-in runs until the result is disposed. A returning player (inSavedGame: the
 		// profile_data of a saved game, JSON) is registered on the server with that game, and the device keeps the
-		// player's id, as after an earlier session whose local files are gone.
-		public static IDisposable Boot(string inRoot = null, string inSavedGame = null)
+		// player's id, as after an earlier session whose local files are gone. inServer: the server's folder when another
+		// device (another root) plays against the same server.
+		public static IDisposable Boot(string inRoot = null, string inSavedGame = null, string inServer = null)
 		{
 			inRoot = inRoot ?? NewFolder();
-			IDisposable server = Player.Program.Start(inRoot);
+			IDisposable server = Player.Program.Start(inRoot, inServer);
 			if (inSavedGame != null)
 			{
-				GameServer.PlayerStore players = new GameServer.PlayerStore(Path.Combine(inRoot, "server"));
+				GameServer.PlayerStore players = new GameServer.PlayerStore(inServer ?? Path.Combine(inRoot, "server"));
 				string id = players.Register();
 				string game = Uri.EscapeDataString(Convert.ToBase64String(Gzip("{\"profile_data\":" + inSavedGame.Replace('\'', '"') + "}")));
 				players.Save(id, game, 0, (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds);

@@ -16,6 +16,78 @@ namespace Tests
 	// registers with its request, in the form that handler reads.
 	public class SocialTests
 	{
+		// ---- From the start: two players on one server, each device with its own folder under root, the server's in
+		// root/server ----
+
+		// A returning player's saved game: the first tutorials done, the level, the restaurant's name (as the game encodes
+		// it), the new player's stove, chef, table and chairs, and inMore (more keys of the game, ' for ").
+		static string Game(string inName, int inLevel, string inMore = "")
+		{
+			return "{'completed_tuts':[10,60,135,141,142,143,144,145,146,211,213,1002],'u_details':{'level':" + inLevel + ",'coins':500,'cash':10,'goodies':20," +
+				"'rest_name_e':'" + SCUtilities.GetURLEncode(SCUtilities.Base64Encode(inName)) + "'},'objects':[" +
+				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
+				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
+				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
+				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]" + inMore + "}";
+		}
+
+		// The device's boot against the server of root (a returning player when inGame is given).
+		static System.IDisposable BootOn(string inRoot, string inDevice, string inGame = null)
+		{
+			return Boot(Path.Combine(inRoot, inDevice), inGame, Path.Combine(inRoot, "server"));
+		}
+
+		static UserInterfaceScene Hud()
+		{
+			return SceneHandler.Instance().mUserInterfaceScene;
+		}
+
+		// The social button, then a tap on the friend's panel in the Chef Circle, until the friend's restaurant is up with
+		// the neighbour HUD.
+		static void VisitFriend(string inName)
+		{
+			Click(Hud().mSocialButton, 30);
+			ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+			Click(circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == inName).mPanelControl);
+			PlayerLoop.RunUntil(() => SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneFriend && SCUserStateManager.Instance.IsUserStateLoaded() &&
+				SceneHandler.Instance().mNeighbourMenuHud.gameObject.activeInHierarchy, 3000);
+		}
+
+		// J28: Ann plays on the server; Bob's social button opens the Chef Circle listing Matt (the bot) and Ann; a tap on
+		// Ann visits her restaurant with the neighbour HUD; Bob likes it and goes home to his own; visiting again, the
+		// server counts Ann's like and the restaurant shows as liked.
+		[Fact]
+		public void ChefCircleVisitsAndLikesAnotherPlayersRestaurant()
+		{
+			string root = NewFolder();
+			NewProcess(folder => { using (BootOn(folder, "a", Game("Ann", 6))) { } }, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "b", Game("Bob", 6)))
+				{
+					Click(Hud().mSocialButton, 30);
+					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+					Assert.Equal(new[] { "Matt", "Ann" }, circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().Select(i => i.mProfileName.text));
+					Click(circle.mCloseControl);
+
+					VisitFriend("Ann");
+					NeighbourMenuHud neighbour = SceneHandler.Instance().mNeighbourMenuHud;
+					Assert.Equal("Ann", SCUserDetailsManager.Instance.GetRestaurantName());
+					Assert.False(Hud().gameObject.activeInHierarchy);
+					Click(neighbour.mMenuHudLikeButton, 60);
+					Click(neighbour.mMenuHudHomeControl);
+					PlayerLoop.RunUntil(() => SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SceneHandler.Instance().mTopMenu.gameObject.activeSelf, 3000);
+					Assert.Equal("Bob", SCUserDetailsManager.Instance.GetRestaurantName());
+					Assert.False(neighbour.gameObject.activeInHierarchy);
+
+					VisitFriend("Ann");
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetFriendRestaurantLikes());
+					Assert.True(neighbour.mMenuHudLikedIcon.activeSelf);
+					Assert.False(neighbour.mMenuHudLikeButton.gameObject.activeSelf);
+				}
+			}, root);
+		}
+
 		// A fresh level-1 profile, the given game variables and one bot (Matt, "bot1").
 		static void Fresh(string inVariables = "{}")
 		{

@@ -12,7 +12,7 @@ using System.Text.Json.Nodes;
 
 namespace GameServer
 {
-	public sealed class GameMessages
+	public sealed partial class GameMessages
 	{
 		const int Success = 301, Failed = 302;
 		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104;
@@ -35,7 +35,16 @@ namespace GameServer
 
 		static double Now() { return (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds; }
 
-		public JsonObject Answer(int type, JsonObject common, JsonObject data)
+		// The whole reply: the type of the answer (the request's, or the reply's as the game reads it), its data and, for
+		// some messages, lists beside the data.
+		public JsonObject Reply(int type, JsonObject common, JsonObject data)
+		{
+			var reply = new JsonObject { ["message_type"] = type };
+			reply["message_data"] = Answer(type, common, data, reply);
+			return reply;
+		}
+
+		JsonObject Answer(int type, JsonObject common, JsonObject data, JsonObject reply)
 		{
 			string id = (string)common["game_id"] ?? "";
 			string language = (string)common["lan"] ?? "en";
@@ -54,7 +63,7 @@ namespace GameServer
 				case GetGame:
 					var saved = m_Players.Load(id);
 					if (saved != null && saved["game_data"] != null)
-						return new JsonObject { ["status"] = Success, ["game_data"] = (string)saved["game_data"], ["updated_time"] = (double)saved["updated_time"] };
+						return new JsonObject { ["status"] = Success, ["game_data"] = (string)saved["game_data"], ["updated_time"] = (double)saved["updated_time"], ["server_u_details"] = ServerDetails(id) };
 					return new JsonObject { ["status"] = Success, ["new_user"] = 1, ["profile_data"] = NewPlayer() };
 				case SaveGame:
 					double token = data["token"] != null ? (double)data["token"] : 0, now = Now();
@@ -71,7 +80,7 @@ namespace GameServer
 					if (!SignedByTheStore(receipt, (string)data["signature"] ?? "")) return new JsonObject { ["status"] = Failed };
 					return new JsonObject { ["status"] = Success, ["transaction_id"] = (string)JsonNode.Parse(receipt)["orderId"] };
 				default:
-					return new JsonObject { ["status"] = Failed };
+					return Social(type, id, data, reply) ?? new JsonObject { ["status"] = Failed };
 			}
 		}
 

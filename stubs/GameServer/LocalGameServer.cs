@@ -89,7 +89,7 @@ namespace GameServer
 			var request = JsonNode.Parse(json) as JsonObject ?? new JsonObject();
 			var common = request["common"] as JsonObject ?? new JsonObject();
 			var data = request["message_data"] as JsonObject ?? new JsonObject();
-			var reply = new JsonObject { ["message_type"] = type, ["message_data"] = m_Messages.Answer(type, common, data) };
+			var reply = m_Messages.Reply(type, common, data);
 			byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
 			if ((string)common["compression"] == "gz") bytes = Gzip(bytes);
 			context.Response.ContentType = "application/json";

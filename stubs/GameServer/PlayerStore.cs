@@ -1,7 +1,10 @@
 // Stand-in for the game's server: its store of players. Each player has an id that the server gives out, and the last
-// game the player saved (the save message's compressed game data), kept as one JSON file per player in a folder.
+// game the player saved (the save message's compressed game data), kept as one JSON file per player in a folder; beside
+// them, what players send each other (gifts, likes, listings, help requests), one JSON file.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -38,6 +41,30 @@ namespace GameServer
 			var record = new JsonObject { ["game_data"] = gameData, ["token"] = token, ["updated_time"] = time };
 			File.WriteAllText(FileOf(id), record.ToJsonString());
 		}
+
+		// Every player the server holds.
+		public IEnumerable<string> Ids()
+		{
+			return Directory.GetFiles(m_Folder, "*.json").Select(Path.GetFileNameWithoutExtension).Where(IsId).OrderBy(id => id, StringComparer.Ordinal).ToList();
+		}
+
+		// The profile_data of the player's saved game (URL-escaped base64 of gzip JSON); null when there is none.
+		public JsonObject Game(string id)
+		{
+			var data = (string)Load(id)?["game_data"];
+			if (data == null) return null;
+			var json = LocalGameServer.Gunzip(Convert.FromBase64String(Uri.UnescapeDataString(data)));
+			return JsonNode.Parse(json)?["profile_data"] as JsonObject;
+		}
+
+		// What the players sent each other, as the messages keep it (an empty object at first).
+		public JsonObject Social()
+		{
+			string file = Path.Combine(m_Folder, "_social.json");
+			return File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) as JsonObject : new JsonObject();
+		}
+
+		public void SaveSocial(JsonObject social) { File.WriteAllText(Path.Combine(m_Folder, "_social.json"), social.ToJsonString()); }
 
 		static bool IsId(string id)
 		{

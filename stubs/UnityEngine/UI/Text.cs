@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.UI.Text. The text and its settings are kept; a character is taken as half
-// the font size wide to measure it.
+// the font size wide to measure it. A text has the built-in font until another is set, as a text made in the editor has.
 namespace UnityEngine.UI
 {
 	public class Text : MaskableGraphic
@@ -8,7 +8,7 @@ namespace UnityEngine.UI
 
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 
-		public Font font { get; set; }
+		public Font font { get; set; } = Font.s_BuiltinArial;
 
 		public int fontSize { get; set; } = 14;
 
