@@ -41,17 +41,6 @@ namespace Tests
 			return LocalNotifications.SharedInstance().ScheduledNotifications.Select(r => r.Message).ToList();
 		}
 
-		// The URL that the step hands to the engine's Application.OpenURL (which logs it).
-		static string OpenedUrl(Action inStep)
-		{
-			StringWriter log = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(log);
-			try { inStep(); }
-			finally { Console.SetOut(console); }
-			return log.ToString().Split('\n').Select(l => l.TrimEnd('\r')).LastOrDefault(l => l.StartsWith("OpenURL "))?.Substring(8);
-		}
-
 		// J04: the top menu shows the level, the XP toward the level's goal, coins, cash and goodies against their limit as
 		// the saved game holds them.
 		[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 using System.Text;
@@ -113,6 +114,17 @@ namespace Tests
 				else CEventManager.Instance().touchesEnded(touches, touchEvent);
 				PlayerLoop.Run(phase == CTouchPhase.CTouchPhaseBegan ? 1 : inFrames);
 			}
+		}
+
+		// The URL that the step hands to the engine's Application.OpenURL (which logs it).
+		public static string OpenedUrl(Action inStep)
+		{
+			StringWriter log = new StringWriter();
+			TextWriter console = Console.Out;
+			Console.SetOut(log);
+			try { inStep(); }
+			finally { Console.SetOut(console); }
+			return log.ToString().Split('\n').Select(l => l.TrimEnd('\r')).LastOrDefault(l => l.StartsWith("OpenURL "))?.Substring(8);
 		}
 
 		// The dialog open under its tag, shown (null while none is).

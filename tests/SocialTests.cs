@@ -19,12 +19,13 @@ namespace Tests
 		// ---- From the start: two players on one server, each device with its own folder under root, the server's in
 		// root/server ----
 
-		// A returning player's saved game: the first tutorials done, the level, the restaurant's name (as the game encodes
-		// it), the new player's stove, chef, table and chairs, and inMore (more keys of the game, ' for ").
-		static string Game(string inName, int inLevel, string inMore = "")
+		// A returning player's saved game: the first tutorials done, the level, the restaurant's name (in base64, as the game
+		// keeps it), inDetails (more of its u_details), the new player's stove, chef, table and chairs, and inMore (more keys of the
+		// game); ' stands for ".
+		static string Game(string inName, int inLevel, string inDetails = "", string inMore = "")
 		{
-			return "{'completed_tuts':[10,60,135,141,142,143,144,145,146,211,213,1002],'u_details':{'level':" + inLevel + ",'coins':500,'cash':10,'goodies':20," +
-				"'rest_name_e':'" + SCUtilities.GetURLEncode(SCUtilities.Base64Encode(inName)) + "'},'objects':[" +
+			return "{'completed_tuts':[10,60,91,93,114,117,129,130,135,141,142,143,144,145,146,211,213,221,1002],'u_details':{'level':" + inLevel +
+				",'coins':500,'cash':10,'goodies':20,'rest_name_e':'" + SCUtilities.Base64Encode(inName) + "'" + inDetails + "},'objects':[" +
 				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
 				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
@@ -60,10 +61,10 @@ namespace Tests
 		public void ChefCircleVisitsAndLikesAnotherPlayersRestaurant()
 		{
 			string root = NewFolder();
-			NewProcess(folder => { using (BootOn(folder, "a", Game("Ann", 6))) { } }, root);
+			NewProcess(folder => { using (BootOn(folder, "a", Game("Ann", 10))) { } }, root);
 			NewProcess(folder =>
 			{
-				using (BootOn(folder, "b", Game("Bob", 6)))
+				using (BootOn(folder, "b", Game("Bob", 10)))
 				{
 					Click(Hud().mSocialButton, 30);
 					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
@@ -84,6 +85,121 @@ namespace Tests
 					Assert.Equal(1, SCUserDetailsManager.Instance.GetFriendRestaurantLikes());
 					Assert.True(neighbour.mMenuHudLikedIcon.activeSelf);
 					Assert.False(neighbour.mMenuHudLikeButton.gameObject.activeSelf);
+				}
+			}, root);
+		}
+
+		// What the server of root holds besides its players (gifts, help requests, listings, notes), read or changed.
+		static void ServerRecords(string inRoot, System.Action<System.Text.Json.Nodes.JsonObject> inChange)
+		{
+			GameServer.PlayerStore players = new GameServer.PlayerStore(Path.Combine(inRoot, "server"));
+			System.Text.Json.Nodes.JsonObject records = players.Social();
+			inChange(records);
+			players.SaveSocial(records);
+		}
+
+		// J29: Ann sends Bob a gift from the Chef Circle and asks friends to help at her stove; the server holds a note;
+		// Bob's next boot receives the gift: the mailbox lists it, collecting credits its coins and the server has cleared
+		// it; the help tab lists Ann's request and the announcements tab the note.
+		[Fact]
+		public void GiftHelpRequestAndNoteReachTheOtherPlayersMailbox()
+		{
+			string root = NewFolder();
+			NewProcess(folder => { using (BootOn(folder, "b", Game("Bob", 8))) { } }, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a", Game("Ann", 8)))
+				{
+					Click(Hud().mSocialButton, 30);
+					SocialPanelItem bob = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene).mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == "Bob");
+					Click(bob.mSendGiftControl, 30);
+					Assert.True(bob.mDoneImage.gameObject.activeSelf);
+					// What the recipe dialog's ask-friends button sends for the stove's slot (RecipeCookScene ships with p07).
+					SCHelpRequestManager.Instance.DoHelpRequestFor(20001, 0, SCHelpRequestState.eSCHelpRequestStateRequested, 1, SCHelpRequestType.eSCHelpRequestTypeCooking);
+					PlayerLoop.Run(10);
+				}
+			}, root);
+			ServerRecords(root, records => records["notes"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"n_id\":1,\"n_hdr\":\"Spring menu\",\"n_desc\":\"New dishes\",\"n_act\":null,\"n_icon\":null}]"));
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "b"))
+				{
+					int coins = SCUserDetailsManager.Instance.GetCoinsCount();
+					Click(Hud().mNewsLetterButton, 30);
+					MailBoxDialog mail = Open<MailBoxDialog>(30022);
+					SocialPanelItem gift = mail.m_GiftsListObject.GetComponentsInChildren<SocialPanelItem>().Single();
+					Assert.Equal(new[] { "Ann", "x20" }, new[] { gift.mProfileName.text, gift.mCollectGiftControlItemCountText.text });
+					Click(gift.mCollectGiftControl, 60);
+					Assert.Equal(coins + 20, SCUserDetailsManager.Instance.GetCoinsCount());
+					ServerRecords(folder, records => Assert.Empty(records["gifts"].AsArray()));
+
+					Click(mail.m_HelpRequestsTab.m_ButtonBG);
+					SocialPanelItem help = mail.m_HelpRequestsListObject.GetComponentsInChildren<SocialPanelItem>().Single();
+					Assert.Equal("Ann", help.mProfileName.text);
+					Assert.Equal(1, SCFriendInfoManager.Instance.GetFriendHelpReqCountInfoWithUniqueId(SCFriendInfoManager.Instance.GetFriendInfo().Single(f => f.mFriendName == "Ann").mFriendUniqueID).mCookCount);
+
+					Click(mail.m_AnnouncementsTab.m_ButtonBG);
+					MailBoxAnnouncementsListItem note = mail.m_AnnouncementsList.GetComponentsInChildren<MailBoxAnnouncementsListItem>().Single();
+					Assert.Equal(new[] { "Spring menu", "New dishes" }, new[] { note.m_HeaderText.text, note.m_DescriptionText1.text });
+				}
+			}, root);
+		}
+
+		// J30: Facebook is signed out. A returning player whose game asks for the page like sees the like dialog at the
+		// start, which opens the page; the first help request shows the Facebook login alert, whose login the stand-in
+		// cancels.
+		[Fact]
+		public void FacebookLikeAndLoginAlertEndInTheSignedOutStandIn()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 8, ",'shw_fb_lk_dlg_upd':1")))
+				{
+					FBLikeDialog like = Open<FBLikeDialog>(SceneHandler.SceneType.FBLikeDialog);
+					Assert.Equal("https://facebook.example/restaurant.game", OpenedUrl(() => Click(like.mLikeButton)));
+					Assert.Null(Open<FBLikeDialog>(SceneHandler.SceneType.FBLikeDialog));
+
+					SCHelpRequestManager.Instance.DoHelpRequestFor(20001, 0, SCHelpRequestState.eSCHelpRequestStateRequested, 1, SCHelpRequestType.eSCHelpRequestTypeCooking);
+					PlayerLoop.Run(10);
+					FacebookLoginAlertDialog login = Open<FacebookLoginAlertDialog>(15066);
+					Click(login.mLoginControl, 30);
+					Assert.False(SCUserDetailsManager.Instance.GetIsLoggedInToFB());
+					Assert.False(CFacebookHandler.SharedManager().IsSessionOpen());
+					Assert.NotNull(Open<FacebookLoginAlertDialog>(15066));
+					Click(login.mCloseBtn);
+					Assert.Null(Open<FacebookLoginAlertDialog>(15066));
+				}
+			});
+		}
+
+		// J30: a Facebook reward link (the app link the signed-out stand-in never gives, claimed as its handler claims it):
+		// a reward the server gives out while it lasts opens the claim dialog, whose collect credits its cash; an ended
+		// one opens the error dialog and gives nothing.
+		[Fact]
+		public void FacebookRewardLinksEndInTheClaimOrTheErrorDialog()
+		{
+			string root = NewFolder();
+			ServerRecords(root, records => records["fb_rewards"] = System.Text.Json.Nodes.JsonNode.Parse(
+				"[{\"id\":7,\"s_t\":0,\"e_t\":9999999999,\"rwd_itm_infs\":[{\"type\":1,\"amt\":15}]},{\"id\":8,\"s_t\":0,\"e_t\":1,\"rwd_itm_infs\":[{\"type\":1,\"amt\":15}]}]"));
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a", Game("Ann", 8)))
+				{
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
+					SCFacebookHandler.Instance.ClaimFBReward("07");
+					PlayerLoop.Run(30);
+					FBRewardClaimDialog claim = Open<FBRewardClaimDialog>(30001);
+					Assert.Equal("+15", claim.mAmountText.text);
+					Click(claim.mCollectButton, 30);
+					Assert.Equal(cash + 15, SCUserDetailsManager.Instance.GetCashCount());
+
+					SCFacebookHandler.Instance.ClaimFBReward("08");
+					PlayerLoop.Run(30);
+					Assert.Null(Open<FBRewardClaimDialog>(30001));
+					FBRewardErrorDialog error = Open<FBRewardErrorDialog>(40009);
+					Assert.Equal(CLocalizationManager.Instance().GetLocalizedStringForKey("FB_RWD_ERR_EXPD_HEAD", string.Empty), error.mHeaderText.text);
+					Click(error.mOkButton);
+					Assert.Equal(cash + 15, SCUserDetailsManager.Instance.GetCashCount());
 				}
 			}, root);
 		}

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: its store of players. Each player has an id that the server gives out, and the last
 // game the player saved (the save message's compressed game data), kept as one JSON file per player in a folder; beside
-// them, what players send each other (gifts, likes, listings, help requests), one JSON file.
+// them, what players send each other (gifts, likes, listings, help requests), one JSON file (social.records).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -60,11 +60,11 @@ namespace GameServer
 		// What the players sent each other, as the messages keep it (an empty object at first).
 		public JsonObject Social()
 		{
-			string file = Path.Combine(m_Folder, "_social.json");
+			string file = Path.Combine(m_Folder, "social.records");
 			return File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) as JsonObject : new JsonObject();
 		}
 
-		public void SaveSocial(JsonObject social) { File.WriteAllText(Path.Combine(m_Folder, "_social.json"), social.ToJsonString()); }
+		public void SaveSocial(JsonObject social) { File.WriteAllText(Path.Combine(m_Folder, "social.records"), social.ToJsonString()); }
 
 		static bool IsId(string id)
 		{

@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the social messages, answered from what the server holds: its players and their saved
 // games (the friend list is the other players; a visit gets that player's game), and what players sent it (follows,
-// likes, gifts, help requests, chef store listings), kept beside the players. The notes it holds for the mailbox are
-// its records' "notes".
+// likes, gifts, help requests, chef store listings), kept beside the players. The notes it holds for the mailbox and
+// the Facebook reward links it gives out are its records' "notes" and "fb_rewards".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +13,10 @@ namespace GameServer
 	{
 		const int GetFriendList = 109, FriendGame = 115, GetRandomChef = 126, AddFollowers = 128, RemoveFollowees = 152;
 		const int VoteRestaurant = 151, RestaurantLikes = 162;
+		const int RequestItemsToFriends = 111, RequestItemsFromFriends = 112, ClearGiftList = 166, GetNotes = 154;
+		const int HelpGetList = 142, HelpUpdate = 143, HelpCheckStatus = 144, HelpDoHelp = 146;
+		const int FBRewardInfo = 140;
+		const int HelpEmpty = 0, HelpRequested = 1, HelpShared = 2, HelpServed = 3;
 
 		// The answer's data for a social message (its type set in reply as the game reads it), or null for any other.
 		JsonObject Social(int type, string id, JsonObject data, JsonObject reply)
@@ -25,6 +29,7 @@ namespace GameServer
 				case GetFriendList:
 					reply["message_type"] = type + 100;
 					reply["followers"] = new JsonArray(Others(id).Select(other => Friend(social, id, other)).ToArray());
+					reply["help_req_lst"] = new JsonArray(Others(id).Select(other => HelpWanted(social, other)).Where(h => h != null).ToArray());
 					return Ok();
 				case FriendGame:
 					string friend = (string)data["friend_id"] ?? (string)data["unique_id"];
@@ -67,16 +72,137 @@ namespace GameServer
 					answer["rest_lks"] = likers.Count;
 					answer["lkd_plr_infs"] = new JsonArray(likers.Select(l => (JsonNode)new JsonObject
 					{
-						["gm_id"] = l.Key, ["r_nm_e"] = Details(l.Key)?["rest_name_e"]?.DeepClone(),
+						["gm_id"] = l.Key, ["r_nm_e"] = EncodedName(l.Key),
 						["level"] = Details(l.Key)?["level"]?.DeepClone(), ["star"] = Details(l.Key)?["star"]?.DeepClone(),
 					}).ToArray());
 					answer["vtd_gme_infs"] = new JsonArray(Record(social, "likes").Where(l => ((JsonObject)l.Value).ContainsKey(id))
 						.Select(l => (JsonNode)new JsonObject { ["id"] = l.Key }).ToArray());
 					return answer;
+				case RequestItemsToFriends:
+					reply["message_type"] = type + 100;
+					var gifts = Gifts(social);
+					foreach (var to in (data["friends"] as JsonArray ?? new JsonArray()).OfType<JsonObject>())
+					{
+						if (!m_Players.Exists((string)to["id"])) continue;
+						gifts.Add(new JsonObject
+						{
+							["usr_gft_id"] = Guid.NewGuid().ToString("N"), ["from"] = id, ["to"] = (string)to["id"], ["item_state"] = to["item_state"]?.DeepClone(),
+							["type"] = to["type"]?.DeepClone(), ["count"] = to["count"]?.DeepClone(), ["time"] = Now(),
+						});
+					}
+					m_Players.SaveSocial(social);
+					return Ok();
+				case RequestItemsFromFriends:
+					reply["message_type"] = type + 100;
+					reply["items"] = new JsonArray(Gifts(social).OfType<JsonObject>().Where(g => (string)g["to"] == id).Select(g =>
+					{
+						var item = (JsonObject)g.DeepClone();
+						item["unique_id"] = item["from"]?.DeepClone();
+						item["name_e"] = EncodedName((string)g["from"]);
+						item["level"] = Details((string)g["from"])?["level"]?.DeepClone();
+						item["star"] = Details((string)g["from"])?["star"]?.DeepClone();
+						return (JsonNode)item;
+					}).ToArray());
+					answer = Ok();
+					answer["gift_time"] = Now();
+					return answer;
+				case ClearGiftList:
+					double delivered = data["gift_time"] != null ? (double)data["gift_time"] : 0;
+					Gifts(social).RemoveAll(g => (string)g["to"] == id && (double)g["time"] <= delivered);
+					m_Players.SaveSocial(social);
+					return Ok();
+				case GetNotes:
+					answer = Ok();
+					answer["notes"] = social["notes"]?.DeepClone() ?? new JsonArray();
+					return answer;
+				case FBRewardInfo:
+					// A reward link the server holds, which rewards while its time lasts.
+					reply["message_type"] = type + 100;
+					var reward = (social["fb_rewards"] as JsonArray ?? new JsonArray()).OfType<JsonObject>().FirstOrDefault(r => int.TryParse((string)data["rwd_id"], out int rewardId) && (int)r["id"] == rewardId);
+					if (reward == null) return null;
+					var info = (JsonObject)reward.DeepClone();
+					info["can_rwd"] = (double)reward["s_t"] <= Now() && Now() <= (double)reward["e_t"] ? 1 : 0;
+					answer = Ok();
+					answer["rwd_inf"] = info;
+					return answer;
+				case HelpUpdate:
+					var requests = HelpRequests(social, id);
+					var request = requests.OfType<JsonObject>().FirstOrDefault(r => SameRequest(r, data));
+					if ((int)data["req_state"] == HelpEmpty) requests.Remove(request);
+					else
+					{
+						if (request == null) requests.Add(request = new JsonObject { ["m_id"] = Guid.NewGuid().ToString("N"), ["req_time"] = Now() });
+						foreach (var key in new[] { "obj_id", "slot_id", "recp_id", "req_state", "req_type", "end_time" })
+							if (data[key] != null) request[key] = data[key].DeepClone();
+					}
+					m_Players.SaveSocial(social);
+					return Ok();
+				case HelpGetList:
+				case HelpCheckStatus:
+					answer = Ok();
+					answer["help_req_lst"] = HelpRequests(social, (string)data["user_id"] ?? id).DeepClone();
+					return answer;
+				case HelpDoHelp:
+					var helped = HelpRequests(social, (string)data["game_id"] ?? "").OfType<JsonObject>().FirstOrDefault(r => SameRequest(r, data));
+					if (helped == null || (int)helped["req_state"] == HelpServed) return null;
+					helped["req_state"] = HelpServed;
+					helped["helper_id"] = new JsonObject
+					{
+						["u"] = id, ["rn"] = Name(id), ["lvl"] = Details(id)?["level"]?.DeepClone(), ["str"] = Details(id)?["star"]?.DeepClone(),
+					};
+					m_Players.SaveSocial(social);
+					return Ok();
 				default:
 					return null;
 			}
 		}
+
+		static JsonArray Gifts(JsonObject social)
+		{
+			if (!(social["gifts"] is JsonArray gifts)) social["gifts"] = gifts = new JsonArray();
+			return gifts;
+		}
+
+		// The help requests a player has asked for.
+		static JsonArray HelpRequests(JsonObject social, string id)
+		{
+			var help = Record(social, "help");
+			if (!(help[id] is JsonArray requests)) help[id] = requests = new JsonArray();
+			return requests;
+		}
+
+		// The request the message names: by its id when it has one, else by its object, slot and recipe.
+		static bool SameRequest(JsonObject request, JsonObject data)
+		{
+			string mongoId = (string)data["m_id"];
+			if (!string.IsNullOrEmpty(mongoId)) return (string)request["m_id"] == mongoId;
+			return (int)request["obj_id"] == (int)data["obj_id"] && (int)request["slot_id"] == (int)data["slot_id"] &&
+				(int)(request["recp_id"] ?? 0) == (int)(data["recp_id"] ?? 0);
+		}
+
+		// What a player's open help requests ask of friends: how many, of each kind, and the dishes of catering ones; null
+		// when none is open.
+		static JsonObject HelpWanted(JsonObject social, string other)
+		{
+			var open = HelpRequests(social, other).OfType<JsonObject>().Where(r => (int)r["req_state"] == HelpRequested || (int)r["req_state"] == HelpShared).ToList();
+			if (open.Count == 0) return null;
+			Func<int, int> kind = t => open.Count(r => (int)(r["req_type"] ?? 0) == t);
+			return new JsonObject
+			{
+				["unique_id"] = other, ["count"] = open.Count, ["rt_none"] = kind(0), ["rt_water"] = kind(1), ["rt_cook"] = kind(2), ["rt_cate"] = kind(3),
+				["rt_rec_ids"] = new JsonArray(open.Where(r => (int)(r["req_type"] ?? 0) == 3).Select(r => (JsonNode)(int)r["recp_id"]).ToArray()),
+			};
+		}
+
+		// The restaurant name of the player's saved game (kept there in base64), plain and as the messages give names
+		// (URL-escaped base64).
+		string Name(string id)
+		{
+			string encoded = (string)Details(id)?["rest_name_e"];
+			return encoded == null ? "" : System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(encoded));
+		}
+
+		string EncodedName(string id) { return Uri.EscapeDataString((string)Details(id)?["rest_name_e"] ?? ""); }
 
 		static JsonObject Ok() { return new JsonObject { ["status"] = Success }; }
 
@@ -100,7 +226,7 @@ namespace GameServer
 			var details = Details(other);
 			var friend = new JsonObject
 			{
-				["profile"] = new JsonObject { ["unique_id"] = other, ["name_e"] = details?["rest_name_e"]?.DeepClone() },
+				["profile"] = new JsonObject { ["unique_id"] = other, ["name_e"] = EncodedName(other) },
 				["level"] = details?["level"]?.DeepClone(), ["star"] = details?["star"]?.DeepClone(),
 				["f_at_t"] = (double)m_Players.Load(other)["updated_time"],
 			};

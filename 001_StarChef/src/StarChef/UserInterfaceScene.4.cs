@@ -528,6 +528,7 @@ namespace StarChef
                 // registered.
                 if(giftCount > savedGiftCount && level >= 9 && SCTutorialManager.Instance().IsTutorialStepCompleted(129))
                 {
+                    ShowYouHaveAGiftScene();
                 }
             }
         }
