@@ -89,6 +89,68 @@ namespace Tests
 			}, root);
 		}
 
+		// J28: the refer button (from level 6) opens the referral share dialog; sharing asks Branch for a link, which the
+		// stand-in (no service) never gives, so the dialog stays until closed and no reward dialog comes.
+		[Fact]
+		public void ReferralShareEndsInBranchsNoService()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 8)))
+				{
+					Assert.True(Hud().mReferFriendButton.gameObject.activeSelf);
+					Click(Hud().mReferFriendButton, 30);
+					ReferFriendShareDialog share = Open<ReferFriendShareDialog>(4006);
+					Click(share.mReferButton, 30);
+					Assert.NotNull(Open<ReferFriendShareDialog>(4006));
+					Click(share.mCloseButton, 30);
+					Assert.Null(Open<ReferFriendShareDialog>(4006));
+					Assert.False(SCReferralLinkManager.Instance().mIsRewardFetched);
+					Assert.Null(Open<ReferFriendRewardDialog>(4007));
+				}
+			});
+		}
+
+		// J31: Play Games is signed out at the start and the game goes on; sending a gift completes the social butterfly
+		// achievement (gc_achievement_info), whose popup slides in and out; a tap on the chef statue opens the achievements with its
+		// progress; claiming it hands its cash and XP to the reward dialog; the sign-in reminder comes 20 seconds
+		// after the start and its Play Games login ends signed out.
+		[Fact]
+		public void AchievementsAreTrackedShownAndClaimedWhileSignedOut()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 8)))
+				{
+					Assert.False(Social.localUser.authenticated);
+					Click(Hud().mSocialButton, 30);
+					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+					Click(circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == "Matt").mSendGiftControl, 30);
+					GCAcheivementPopupScene popup = Open<GCAcheivementPopupScene>(SceneHandler.SceneType.GCAcheivementPopupScene);
+					Assert.Equal("ACH_SOCIAL_BUTTERFLY", popup.mHeaderText.text);
+					Click(circle.mCloseControl);
+					PlayerLoop.RunUntil(() => Open<GCAcheivementPopupScene>(SceneHandler.SceneType.GCAcheivementPopupScene) == null, 600);
+
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdChefStatue).Single(), 30);
+					AchievementDialog achievements = Open<AchievementDialog>(SceneHandler.SceneType.AchievementDialog);
+					AchievementListItem row = achievements.mAchievementList.GetComponentsInChildren<AchievementListItem>().Single();
+					Assert.Equal("1/1", row.mProgressText.text);
+					Click(row.mClaimButton, 60);
+					// The reward dialog credits the cash (12007) and XP (12010) entities, which the catalogue gains with p06.
+					Assert.True(SceneHandler.Instance().IsEntityCollectionDialogVisible());
+					Click(Object.FindObjectOfType<EntityCollectionDialog>().mBackBGGO.GetComponent<Button>(), 100);
+					Assert.True(SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("the_social_butterfly_i").HasRewarded());
+					Click(achievements.transform.Find("CloseButton").GetComponent<Button>(), 30);
+					Assert.Null(Open<AchievementDialog>(SceneHandler.SceneType.AchievementDialog));
+
+					PlayerLoop.RunUntil(() => Open<GPGSorFacebookReminderDialog>(15189) != null, 900);
+					Click(Open<GPGSorFacebookReminderDialog>(15189).m_Reminder.m_GPGSLoginButton.GetComponent<Button>(), 30);
+					Assert.Null(Open<GPGSorFacebookReminderDialog>(15189));
+					Assert.False(Social.localUser.authenticated);
+				}
+			});
+		}
+
 		// What the server of root holds besides its players (gifts, help requests, listings, notes), read or changed.
 		static void ServerRecords(string inRoot, System.Action<System.Text.Json.Nodes.JsonObject> inChange)
 		{
