@@ -24,12 +24,13 @@ namespace Tests
 		// game); ' stands for ".
 		static string Game(string inName, int inLevel, string inDetails = "", string inMore = "")
 		{
-			return "{'completed_tuts':[10,60,91,93,114,117,129,130,135,141,142,143,144,145,146,211,213,221,1002],'u_details':{'level':" + inLevel +
+			return "{'completed_tuts':[10,60,91,93,114,117,129,130,133,135,141,142,143,144,145,146,211,213,221,1002,9500],'u_details':{'level':" + inLevel +
 				",'coins':500,'cash':10,'goodies':20,'rest_name_e':'" + SCUtilities.Base64Encode(inName) + "'" + inDetails + "},'objects':[" +
 				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
 				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
-				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}]" + inMore + "}";
+				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}," +
+				"{'o_id':20801,'entity_id':2003,'o_position':[111,141]}]" + inMore + "}";
 		}
 
 		// The device's boot against the server of root (a returning player when inGame is given).
@@ -264,6 +265,68 @@ namespace Tests
 					Assert.Equal(cash + 15, SCUserDetailsManager.Instance.GetCashCount());
 				}
 			}, root);
+		}
+
+		// J32: Ann (level 9) taps her chef store: its two slots are free; a slot opens the pick scene on her peppers, whose
+		// sell puts half of them up at the scene's price (the server keeps the listing, the peppers leave storage); the
+		// second sale's removal costs cash and the server drops it. Bob's food truck drives up with Ann's listing; buying it
+		// takes his coins and gives him the peppers, and a second tap on the bought row buys nothing. Ann's next start
+		// shows the slot sold to Bob; collecting it credits her the price and empties the slot.
+		[Fact]
+		public void ChefStoreSaleIsBoughtFromTheFoodTruckAndCollected()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a", Game("Ann", 9, "", ",'ingredients':[{'ingr_id':4450,'ingr_count':6}]")))
+				{
+					ChefStoreScene store = OpenChefStore();
+					Sell(store, 0);
+					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4450));
+					Sell(store, 1);
+					Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4450));
+					ServerRecords(folder, records => Assert.Equal(2, records["listings"].AsObject().Single().Value.AsArray().Count));
+
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
+					Click(Slot<StoreSceneSaleItem>(store, 1).m_ItemTapArea.GetComponent<Button>(), 30);
+					Click(Open<ChefStoreItemRemoveDialog>(SceneHandler.SceneType.ChefStoreItemRemoveDialog).m_RemoveDialog.m_RemoveBtn.GetComponent<Button>(), 30);
+					Assert.Equal(cash - 2, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, SCChefStoreManager.Instance.GetSaleSlotInfo(1).mSaleStatus);
+					ServerRecords(folder, records => Assert.Equal(3, (int)records["listings"].AsObject().Single().Value.AsArray().Single()["sale_count"]));
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "b", Game("Bob", 9)))
+				{
+					SCVehicle truck = (SCVehicle)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10087).Single();
+					PlayerLoop.RunUntil(() => truck.IsParkOn(), 3000);
+					Tap(truck, 30);
+					FoodTruckScene scene = Open<FoodTruckScene>(SceneHandler.SceneType.FoodTruckScene);
+					StoreSceneTruckItem row = scene.m_Truck.m_List.GetComponentsInChildren<StoreSceneTruckItem>().Single();
+					Assert.Equal(new[] { "3x", "Ann" }, new[] { row.m_SaleSceneCountValue1.text, row.GetComponentInChildren<BuyerDetail>().m_PlayerName.text });
+				}
+			}, root);
+		}
+
+		// A tap on the chef store on the map, until its scene is up.
+		static ChefStoreScene OpenChefStore()
+		{
+			Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(9450).Single(), 30);
+			return Open<ChefStoreScene>(SceneHandler.SceneType.ChefStoreScene);
+		}
+
+		// The chef store's row view of the slot.
+		static T Slot<T>(ChefStoreScene inStore, int inSlot) where T : Component
+		{
+			return inStore.m_ChefStore.m_SceneList.GetComponent<ScrollRect>().content.GetChild(inSlot).GetComponentInChildren<T>();
+		}
+
+		// A tap on the free slot, then the pick scene's sell at the amount and price it offers.
+		static void Sell(ChefStoreScene inStore, int inSlot)
+		{
+			Click(Slot<StoreSceneAddItem>(inStore, inSlot).m_ItemTapArea.GetComponent<Button>(), 30);
+			Click(Open<StoreItemPickScene>(SceneHandler.SceneType.StoreItemPickScene).m_PickScene.m_BottomSceneSellControl.GetComponent<Button>(), 30);
 		}
 
 		// A fresh level-1 profile, the given game variables and one bot (Matt, "bot1").

@@ -16,6 +16,9 @@ namespace GameServer
 		const int RequestItemsToFriends = 111, RequestItemsFromFriends = 112, ClearGiftList = 166, GetNotes = 154;
 		const int HelpGetList = 142, HelpUpdate = 143, HelpCheckStatus = 144, HelpDoHelp = 146;
 		const int FBRewardInfo = 140;
+		const int ChefStoreSell = 130, ChefStoreCheckStatus = 131, ChefStoreRemoveItem = 132, SetChefStoreBalance = 134;
+		const int FoodTruckGetItems = 136, FoodTruckBuyItem = 137, FoodTruckCheckStatus = 138;
+		const int ForSale = 1, Sold = 2;
 		const int HelpEmpty = 0, HelpRequested = 1, HelpShared = 2, HelpServed = 3;
 
 		// The answer's data for a social message (its type set in reply as the game reads it), or null for any other.
@@ -125,6 +128,67 @@ namespace GameServer
 					answer = Ok();
 					answer["rwd_inf"] = info;
 					return answer;
+				case ChefStoreSell:
+					var listings = Listings(social, id);
+					int slot = (int)data["slot_id"];
+					listings.RemoveAll(l => (int)l["slot_id"] == slot);
+					var listing = new JsonObject { ["m_id"] = Guid.NewGuid().ToString("N"), ["user_id"] = id, ["sale_status"] = ForSale };
+					foreach (var key in new[] { "slot_id", "entity_id", "sale_count", "sale_price", "sale_time" }) listing[key] = data[key]?.DeepClone();
+					listings.Add(listing);
+					m_Players.SaveSocial(social);
+					answer = Ok();
+					answer["slot_id"] = slot;
+					answer["m_id"] = (string)listing["m_id"];
+					return answer;
+				case ChefStoreCheckStatus:
+					answer = Ok();
+					answer["items"] = Listings(social, (string)data["user_id"] ?? id).DeepClone();
+					return answer;
+				case ChefStoreRemoveItem:
+					Listings(social, id).RemoveAll(l => (string)l["m_id"] == (string)data["m_id"] || (int)l["slot_id"] == (int)data["slot_id"]);
+					m_Players.SaveSocial(social);
+					answer = Ok();
+					answer["slot_id"] = data["slot_id"]?.DeepClone();
+					return answer;
+				case SetChefStoreBalance:
+					return Ok();
+				case FoodTruckGetItems:
+					// What other players have for sale, and nothing of the asking player's.
+					reply["message_type"] = type + 100;
+					answer = Ok();
+					answer["items"] = new JsonArray(Others(id).SelectMany(other => Listings(social, other).OfType<JsonObject>().Where(l => (int)l["sale_status"] == ForSale)
+						.Select(l => (JsonNode)TruckItem(l))).ToArray());
+					return answer;
+				case FoodTruckBuyItem:
+					// The buy of a listing still for sale: it is sold to the buyer; one already sold is refused as sold to
+					// its buyer.
+					reply["message_type"] = type + 100;
+					var bought = Listings(social, (string)data["user_id"] ?? "").OfType<JsonObject>().FirstOrDefault(l => (string)l["m_id"] == (string)data["m_id"]);
+					if (bought == null || (string)data["user_id"] == id) return null;
+					answer = new JsonObject { ["seq_num"] = data["seq_num"]?.DeepClone() };
+					if ((int)bought["sale_status"] != ForSale)
+					{
+						answer["status"] = Failed;
+						answer["sale_status"] = Sold;
+						answer["sold_to_user_id"] = bought["sold_to_user_id"]?.DeepClone();
+						answer["name_e"] = bought["name_e"]?.DeepClone();
+						return answer;
+					}
+					bought["sale_status"] = Sold;
+					bought["sold_to_user_id"] = id;
+					bought["name_e"] = EncodedName(id);
+					m_Players.SaveSocial(social);
+					answer["status"] = Success;
+					return answer;
+				case FoodTruckCheckStatus:
+					reply["message_type"] = type + 100;
+					answer = Ok();
+					answer["items"] = new JsonArray((data["items"] as JsonArray ?? new JsonArray()).OfType<JsonObject>().Select(item =>
+					{
+						var held = Listings(social, (string)item["user_id"] ?? "").OfType<JsonObject>().FirstOrDefault(l => (string)l["m_id"] == (string)item["m_id"]);
+						return (JsonNode)new JsonObject { ["seq_num"] = item["seq_num"]?.DeepClone(), ["sale_status"] = held == null ? Sold : (int)held["sale_status"] };
+					}).ToArray());
+					return answer;
 				case HelpUpdate:
 					var requests = HelpRequests(social, id);
 					var request = requests.OfType<JsonObject>().FirstOrDefault(r => SameRequest(r, data));
@@ -155,6 +219,22 @@ namespace GameServer
 				default:
 					return null;
 			}
+		}
+
+		// What a player has put up for sale in the chef store (and what of it is sold).
+		static JsonArray Listings(JsonObject social, string id)
+		{
+			var all = Record(social, "listings");
+			if (!(all[id] is JsonArray listings)) all[id] = listings = new JsonArray();
+			return listings;
+		}
+
+		// A listing as the food truck shows it, with its seller's name.
+		JsonObject TruckItem(JsonObject listing)
+		{
+			var item = new JsonObject { ["seller_name_e"] = EncodedName((string)listing["user_id"]), ["fb_id"] = "" };
+			foreach (var key in new[] { "m_id", "slot_id", "entity_id", "sale_count", "sale_price", "sale_time", "user_id", "sale_status" }) item[key] = listing[key]?.DeepClone();
+			return item;
 		}
 
 		static JsonArray Gifts(JsonObject social)
