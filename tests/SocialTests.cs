@@ -24,7 +24,7 @@ namespace Tests
 		// game); ' stands for ".
 		static string Game(string inName, int inLevel, string inDetails = "", string inMore = "")
 		{
-			return "{'completed_tuts':[10,60,91,93,114,117,129,130,133,135,141,142,143,144,145,146,211,213,221,1002,9500],'u_details':{'level':" + inLevel +
+			return "{'completed_tuts':[10,60,91,93,114,117,129,130,133,135,141,142,143,144,145,146,211,212,213,221,1002,9500],'u_details':{'level':" + inLevel + ",'star':1" +
 				",'coins':500,'cash':10,'goodies':20,'rest_name_e':'" + SCUtilities.Base64Encode(inName) + "'" + inDetails + "},'objects':[" +
 				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
@@ -136,15 +136,25 @@ namespace Tests
 					AchievementDialog achievements = Open<AchievementDialog>(SceneHandler.SceneType.AchievementDialog);
 					AchievementListItem row = achievements.mAchievementList.GetComponentsInChildren<AchievementListItem>().Single();
 					Assert.Equal("1/1", row.mProgressText.text);
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
 					Click(row.mClaimButton, 60);
-					// The reward dialog credits the cash (12007) and XP (12010) entities, which the catalogue gains with p06.
 					Assert.True(SceneHandler.Instance().IsEntityCollectionDialogVisible());
 					Click(Object.FindObjectOfType<EntityCollectionDialog>().mBackBGGO.GetComponent<Button>(), 100);
+					Assert.Equal(cash + 5, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.True(SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("the_social_butterfly_i").HasRewarded());
 					Click(achievements.transform.Find("CloseButton").GetComponent<Button>(), 30);
 					Assert.Null(Open<AchievementDialog>(SceneHandler.SceneType.AchievementDialog));
 
-					PlayerLoop.RunUntil(() => Open<GPGSorFacebookReminderDialog>(15189) != null, 900);
+					// The start's offer and booster pack (p10) come first; the player closes them.
+					for (int i = 0; i < 3 && Open<GPGSorFacebookReminderDialog>(15189) == null; i++)
+					{
+						PlayerLoop.RunUntil(() => Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null || Open<BoosterPackDialog>(15054) != null ||
+							Open<GPGSorFacebookReminderDialog>(15189) != null, 900);
+						if (Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null)
+							Click(Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene).m_OfferScene.m_CloseControl.GetComponent<Button>(), 30);
+						else if (Open<BoosterPackDialog>(15054) != null)
+							Click(Open<BoosterPackDialog>(15054).mCloseButton, 30);
+					}
 					Click(Open<GPGSorFacebookReminderDialog>(15189).m_Reminder.m_GPGSLoginButton.GetComponent<Button>(), 30);
 					Assert.Null(Open<GPGSorFacebookReminderDialog>(15189));
 					Assert.False(Social.localUser.authenticated);
@@ -278,13 +288,13 @@ namespace Tests
 			string root = NewFolder();
 			NewProcess(folder =>
 			{
-				using (BootOn(folder, "a", Game("Ann", 9, "", ",'ingredients':[{'ingr_id':4450,'ingr_count':6}]")))
+				using (BootOn(folder, "a", Game("Ann", 9, "", ",'ingredients':[{'ingr_id':4003,'ingr_count':6}]")))
 				{
 					ChefStoreScene store = OpenChefStore();
 					Sell(store, 0);
-					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4450));
+					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
 					Sell(store, 1);
-					Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4450));
+					Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
 					ServerRecords(folder, records => Assert.Equal(2, records["listings"].AsObject().Single().Value.AsArray().Count));
 
 					int cash = SCUserDetailsManager.Instance.GetCashCount();

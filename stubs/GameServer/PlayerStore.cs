@@ -1,6 +1,8 @@
-// Stand-in for the game's server: its store of players. Each player has an id that the server gives out, and the last
-// game the player saved (the save message's compressed game data), kept as one JSON file per player in a folder; beside
-// them, what players send each other (gifts, likes, listings, help requests), one JSON file (social.records).
+// Stand-in for the game's server: its store of players. Each player has an id that the server gives out, the last game
+// the player saved (the save message's compressed game data), what the player reported (level, star rating) and the
+// purchases the player registered (their total and the subscriptions among them), kept as one JSON file per player in a
+// folder; beside them, what players send each other (gifts, likes, listings, help requests), one JSON file
+// (social.records).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +23,7 @@ namespace GameServer
 
 		public bool Exists(string id) { return IsId(id) && File.Exists(FileOf(id)); }
 
-		// The saved record of the player: game_data, token and updated_time; null when the player has none.
+		// The saved record of the player: game_data, token, updated_time and what it reported; null when the player has none.
 		public JsonObject Load(string id)
 		{
 			return Exists(id) ? JsonNode.Parse(File.ReadAllText(FileOf(id))) as JsonObject : null;
@@ -38,7 +40,8 @@ namespace GameServer
 		public void Save(string id, string gameData, double token, double time)
 		{
 			if (!IsId(id)) return;
-			var record = new JsonObject { ["game_data"] = gameData, ["token"] = token, ["updated_time"] = time };
+			var record = Load(id) ?? new JsonObject();
+			record["game_data"] = gameData; record["token"] = token; record["updated_time"] = time;
 			File.WriteAllText(FileOf(id), record.ToJsonString());
 		}
 
@@ -65,6 +68,40 @@ namespace GameServer
 		}
 
 		public void SaveSocial(JsonObject social) { File.WriteAllText(Path.Combine(m_Folder, "social.records"), social.ToJsonString()); }
+
+		// A value the player reported (its level, say), kept in the player's record.
+		public void Note(string id, string key, int value)
+		{
+			var record = Load(id);
+			if (record == null) return;
+			record[key] = value;
+			File.WriteAllText(FileOf(id), record.ToJsonString());
+		}
+
+		// A purchase the player registered: its price in US dollars, and the product when it is a subscription.
+		public void AddPurchase(string id, double cost, string subscription)
+		{
+			var record = Load(id);
+			if (record == null) return;
+			record["iap_total"] = PurchaseTotal(id) + cost;
+			if (subscription != null)
+			{
+				if (!(record["subscriptions"] is JsonArray)) record["subscriptions"] = new JsonArray();
+				record["subscriptions"].AsArray().Add(subscription);
+			}
+			File.WriteAllText(FileOf(id), record.ToJsonString());
+		}
+
+		public double PurchaseTotal(string id)
+		{
+			return Load(id)?["iap_total"] is JsonValue total ? total.GetValue<double>() : 0;
+		}
+
+		public bool HasSubscription(string id, string productId)
+		{
+			var subscriptions = Load(id)?["subscriptions"] as JsonArray;
+			return subscriptions != null && subscriptions.Any(p => string.Equals((string)p, productId, StringComparison.OrdinalIgnoreCase));
+		}
 
 		static bool IsId(string id)
 		{

@@ -157,6 +157,7 @@ namespace StarChef
 
 				CTimeManager.Instance().Update(passedTime, isDialogVisible);
 				CAnimationManager.Instance().PerformAnimations(passedTime, isDialogVisible);
+				SCDialogManager.Instance.Update(passedTime);
 
 			}
 		}
@@ -302,6 +303,7 @@ namespace StarChef
 			SCHelpshiftHandler.Instance();
 			SCBackKeyController.SharedInstance();
 			SCAudioManager.Instance.Initialize();
+			SCAdMobManager.Instance.Initialize();
 
 			SCNetworkInterface.Instance().InitNetworkInteface(SCDefaults.SC_SERVER_URL);
 			
