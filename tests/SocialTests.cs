@@ -315,6 +315,25 @@ namespace Tests
 					FoodTruckScene scene = Open<FoodTruckScene>(SceneHandler.SceneType.FoodTruckScene);
 					StoreSceneTruckItem row = scene.m_Truck.m_List.GetComponentsInChildren<StoreSceneTruckItem>().Single();
 					Assert.Equal(new[] { "3x", "Ann" }, new[] { row.m_SaleSceneCountValue1.text, row.GetComponentInChildren<BuyerDetail>().m_PlayerName.text });
+					int price = int.Parse(row.m_SaleSceneCoinValue.text), coins = SCUserDetailsManager.Instance.GetCoinsCount();
+					Click(row.m_ItemTapArea.GetComponent<Button>(), 30);
+					Assert.Equal(coins - price, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
+					Click(scene.m_Truck.m_List.GetComponentsInChildren<StoreSceneSoldItem>().Single().GetComponent<Button>(), 30);
+					Assert.Equal(coins - price, SCUserDetailsManager.Instance.GetCoinsCount());
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a"))
+				{
+					ChefStoreScene store = OpenChefStore();
+					SCChefStoreSlotInfo sold = SCChefStoreManager.Instance.GetSaleSlotInfo(0);
+					Assert.Equal("Bob", sold.mPurchasedUserName);
+					int coins = SCUserDetailsManager.Instance.GetCoinsCount() + sold.mSalePrice;
+					Click(Slot<StoreSceneSoldItem>(store, 0).GetComponent<Button>(), 30);
+					Assert.Equal(coins, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, SCChefStoreManager.Instance.GetSaleSlotInfo(0).mSaleStatus);
 				}
 			}, root);
 		}
