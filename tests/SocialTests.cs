@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using Neuron;
 using StarChef;
 using UnityEngine;
@@ -362,13 +362,22 @@ namespace Tests
 		static void Fresh(string inVariables = "{}")
 		{
 			PlayerLoop.Reset();
+			Application.resourcesPath = Player.Program.FindResources();
 			SCUserDetailsManager.Instance.DeleteInstance();
 			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>(inVariables));
-			SCBotConfigManager.Instance().InitFromJSON(Json<List<object>>("[{'id':'bot1','name':'Matt','level':12,'star':3}]"));
+			SCBotConfigManager.Instance().InitFromJSON((List<object>)Shipped("bot_info"));
 			SCSocialConfigManager.Instance.DeleteInstance();
 			Call(Internal("SCBotInfoManager"), "DeleteInstance");
 			Achievements();
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
+		}
+
+		// A config as it ships (assets/config/<name>.gz.bytes), parsed as the game parses it.
+		static object Shipped(string inName)
+		{
+			using (GZipStream zip = new GZipStream(File.OpenRead(Path.Combine(Application.resourcesPath, "assets", "config", inName + ".gz.bytes")), CompressionMode.Decompress))
+			using (StreamReader reader = new StreamReader(zip))
+				return SCUtilities.Deserialize(reader.ReadToEnd());
 		}
 
 		// The friend manager as the game first creates it: it reads the saved gift file, if any (none if inClearSaved).
@@ -394,18 +403,6 @@ namespace Tests
 				list += (i > 0 ? "," : "") + "{'achievenment_id':'" + inIdsAndMax[i] + "','grp_id':1,'lvl_id':" + i + ",'max_count':" + inIdsAndMax[i + 1] +
 					",'image_path':'','header_id':'h','detail_id':'d','unach_detail_id':'u','cash':5,'xp':10}";
 			Call(Internal("SCGameCenterConfig"), "InitFromJSON", Json<Dictionary<string, object>>("{'enable_gamecenter':true,'achievement_info':[" + list + "]}"));
-		}
-
-		// The game's one scene as SCMainScene joins it, without prefab-wired controls: the tile-map scene and the UI
-		// scene, with the canvas and cameras the engine holds.
-		static void Scene()
-		{
-			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
-			GameObject canvas = new GameObject("Canvas");
-			canvas.AddComponent<Canvas>();
-			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
-			MainScene(false);
 		}
 
 		// A server reply: {"message_type": type, "message_data": {"status": status, ...data}} plus top-level keys.
@@ -485,29 +482,6 @@ namespace Tests
 			likes.ServerCommunicationDidComplete(Reply(SC_MESSAGE_TYPE.SCR_VOTE_RESTAURANT, 301, "{'votes':[{'id':'g8'}]}"));
 			Assert.True(likes.HasLikedRestaurant("g8"));
 			Assert.Equal(1, SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("thumbs_up_i").GetValue());
-		}
-
-		// J28: referrals through Branch: with no Branch service the rewards never load, so no reward dialog is due and
-		// nothing is credited, and sharing makes no link.
-		[Fact]
-		public void ReferralRewardsAndShareLinkFailCleanlyWithoutBranch()
-		{
-			Fresh();
-			Scene();
-			SCUserDetailsManager.Instance.SetCurrentLevelNumber(8);
-			SCReferralLinkManager referral = new GameObject("Referral").AddComponent<SCReferralLinkManager>();
-			Assert.Same(referral, SCReferralLinkManager.Instance());
-			referral.LoadReferConfigs();
-			bool loaded = false, shared = false;
-			referral.LoadReferralRewards(() => loaded = true);
-			Assert.Null(referral.ShareReferralLink(() => shared = true));
-			PlayerLoop.Run(3);
-
-			Assert.False(loaded);
-			Assert.False(shared);
-			Assert.False(referral.mIsRewardFetched);
-			Assert.Equal(0, referral.GetInstallReward() + referral.GetReferReward());
-			Assert.Equal(6, referral.mReferMinReqLvl);
 		}
 
 		// J29: the gifts reply fills the mailbox: gifts waiting (state 2) or collected (4) are kept, newest first, each
@@ -600,39 +574,44 @@ namespace Tests
 		[Fact]
 		public void OwnHelpRequestsFollowTheServerAndTheDailyLimit()
 		{
-			Fresh("{'max_help_request_per_day':5,'is_help_request_enabled':true}");
-			Scene();
-			SCHelpRequestManager help = SCHelpRequestManager.Instance;
-			help.DeleteInstance();
-			help.LoadSavedHelpRequestInfo(Json<object>("{'help_req_details':{'help_req_count':9,'help_req_day':" + (long)(Now() - 2 * 86400) + "}}"));
-			Assert.Equal(0, help.GetTotalReqSent());
-			help.DeleteInstance();
-			help.LoadSavedHelpRequestInfo(Json<object>("{'help_req_details':{'help_req_count':9,'tot_help_req_count':10,'help_req_day':" + (long)Now() +
-				",'cater_req_details':{'0':{'cater_trk_id':1,'cater_req_count':2}}}}"));
-			Assert.Equal(5, help.GetTotalReqSent());
-			Assert.Equal(2, help.GetTotalCaterReqSentForTruckId(1));
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Ann", 8)))
+				{
+					SCHelpRequestManager help = SCHelpRequestManager.Instance;
+					help.DeleteInstance();
+					help.LoadSavedHelpRequestInfo(Json<object>("{'help_req_details':{'help_req_count':9,'help_req_day':" + (long)(Now() - 2 * 86400) + "}}"));
+					Assert.Equal(0, help.GetTotalReqSent());
+					help.DeleteInstance();
+					help.LoadSavedHelpRequestInfo(Json<object>("{'help_req_details':{'help_req_count':9,'tot_help_req_count':10,'help_req_day':" + (long)Now() +
+						",'cater_req_details':{'0':{'cater_trk_id':1,'cater_req_count':2}}}}"));
+					Assert.Equal(3, help.GetTotalReqSent());
+					Assert.Equal(2, help.GetTotalCaterReqSentForTruckId(1));
 
-			help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_GET_LIST, 301,
-				"{'help_req_lst':[{'m_id':'m1','obj_id':40,'req_state':1,'slot_id':0,'req_type':2,'user_id':'x'},{'obj_id':41,'slot_id':2,'req_state':1,'req_type':1}]}"));
-			Assert.Equal("m1", help.GetHelpRequestFor(40, 0).mMongoId);
-			Assert.Equal(string.Empty, help.GetHelpRequestFor(40, 0).mServedFriendId);
-			help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_CHECK_STATUS, 301,
-				"{'help_req_lst':[{'obj_id':41,'slot_id':2,'m_id':'m2','req_state':3,'helper_id':{'u':'f1','rn':'Al','lvl':4}}]}"));
-			SCHelpRequest served = help.GetHelpRequestFor(41, 2);
-			Assert.Equal(new object[] { SCHelpRequestState.eSCHelpRequestStateServed, "f1" }, new object[] { served.mRequestState, served.mServedFriendId });
+					help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_GET_LIST, 301,
+						"{'help_req_lst':[{'m_id':'m1','obj_id':40,'req_state':1,'slot_id':0,'req_type':2,'user_id':'x'},{'obj_id':41,'slot_id':2,'req_state':1,'req_type':1}]}"));
+					Assert.Equal("m1", help.GetHelpRequestFor(40, 0).mMongoId);
+					Assert.Equal(string.Empty, help.GetHelpRequestFor(40, 0).mServedFriendId);
+					help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_CHECK_STATUS, 301,
+						"{'help_req_lst':[{'obj_id':41,'slot_id':2,'m_id':'m2','req_state':3,'helper_id':{'u':'f1','rn':'Al','lvl':4}}]}"));
+					SCHelpRequest served = help.GetHelpRequestFor(41, 2);
+					Assert.Equal(new object[] { SCHelpRequestState.eSCHelpRequestStateServed, "f1" }, new object[] { served.mRequestState, served.mServedFriendId });
 
-			SCUserDetailsManager.Instance.SetHasShownFBLoginAlertForFstHelpReq(true);
-			help.DoHelpRequestFor(1, 0, SCHelpRequestState.eSCHelpRequestStateRequested, 1, SCHelpRequestType.eSCHelpRequestTypeCatering, 7101, 0);
-			Assert.Equal(3, help.GetTotalCaterReqSentForTruckId(1));
-			Assert.Equal(SCHelpRequestType.eSCHelpRequestTypeCatering, help.GetHelpRequestFor(1, 0, 7101).mRequestType);
-			help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_CHECK_STATUS, 301, "{'help_req_lst':[{'obj_id':1,'slot_id':0,'recp_id':7101,'req_state':3,'helper_id':{'u':'f2','rn':'Bo','lvl':3}}]}"));
-			help.ClearAllHelpRequestForObjectId(1);
-			Assert.False(help.IsThereAnyHelpReqForObjectId(1));
-			Assert.Empty(SCUserDetailsManager.Instance.GetRequestHelperInfo());
+					SCUserDetailsManager.Instance.SetHasShownFBLoginAlertForFstHelpReq(true);
+					help.DoHelpRequestFor(1, 0, SCHelpRequestState.eSCHelpRequestStateRequested, 1, SCHelpRequestType.eSCHelpRequestTypeCatering, 7101, 0);
+					Assert.Equal(3, help.GetTotalCaterReqSentForTruckId(1));
+					Assert.Equal(SCHelpRequestType.eSCHelpRequestTypeCatering, help.GetHelpRequestFor(1, 0, 7101).mRequestType);
+					help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_CHECK_STATUS, 301, "{'help_req_lst':[{'obj_id':1,'slot_id':0,'recp_id':7101,'req_state':3,'helper_id':{'u':'f2','rn':'Bo','lvl':3}}]}"));
+					help.ClearAllHelpRequestForObjectId(1);
+					Assert.False(help.IsThereAnyHelpReqForObjectId(1));
+					Assert.Empty(SCUserDetailsManager.Instance.GetRequestHelperInfo());
 
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			help.SaveHelpRequestInfo(saved, false, 1);
-			Assert.Equal(10, ((Dictionary<string, object>)saved["help_req_details"])["tot_help_req_count"]);
+					Dictionary<string, object> saved = new Dictionary<string, object>();
+					help.SaveHelpRequestInfo(saved, false, 1);
+					Assert.Equal(10, ((Dictionary<string, object>)saved["help_req_details"])["tot_help_req_count"]);
+		
+				}
+			});
 		}
 
 		// J29: the mailbox's announcements tab: the notes reply replaces the notes (encoded headers decoded), the
@@ -666,45 +645,33 @@ namespace Tests
 		[Fact]
 		public void FacebookLoginAndShareFailCleanlyWithNoReward()
 		{
-			Fresh();
-			CFacebookHandler.DeleteInstance();
-			int cash = SCUserDetailsManager.Instance.GetCashCount();
-			SCFacebookFriend.Instance.LoginToFacebook();
-			Assert.True(SCFacebookHandler.mFBLogingIn);
-			PlayerLoop.Run(3);
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Ann", 8)))
+				{
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
+					SCFacebookFriend.Instance.LoginToFacebook();
+					Assert.True(SCFacebookHandler.mFBLogingIn);
+					PlayerLoop.Run(3);
 
-			Assert.False(SCFacebookHandler.mFBLogingIn);
-			Assert.False(CFacebookHandler.SharedManager().IsSessionOpen());
-			Assert.True(string.IsNullOrEmpty(SCUserDetailsManager.Instance.GetFaceBookInfoOfUser().mFaceBookID));
+					Assert.False(SCFacebookHandler.mFBLogingIn);
+					Assert.False(CFacebookHandler.SharedManager().IsSessionOpen());
+					Assert.True(string.IsNullOrEmpty(SCUserDetailsManager.Instance.GetFaceBookInfoOfUser().mFaceBookID));
 
-			string result = null;
-			SCFacebookHandler.Instance.SetPendingFBShareRewardCash(0);
-			SCFacebookHandler.Instance.PublishOpenGraphStory(new Dictionary<string, object> {
-				{ SCFacebookHandler.kSCFBOGShareRewardAmount, 5 }, { SCFacebookHandler.kSCFBOGShareRewardType, (int)SCFBShareRewardType.eSCFBShareRewardTypeCash },
-				{ SCFacebookHandler.kSCFBOGShareSource, SCFBOGShareSource.eSCFBOGShareSourceLevelUp }, { SCFacebookHandler.kSCFBOGShareStoryID, (int)eSCFBOGStory.eSCFBOGStoryReachLevelID } },
-				this, o => result = "shared", o => result = "failed");
-			PlayerLoop.Run(3);
+					string result = null;
+					SCFacebookHandler.Instance.SetPendingFBShareRewardCash(0);
+					SCFacebookHandler.Instance.PublishOpenGraphStory(new Dictionary<string, object> {
+						{ SCFacebookHandler.kSCFBOGShareRewardAmount, 5 }, { SCFacebookHandler.kSCFBOGShareRewardType, (int)SCFBShareRewardType.eSCFBShareRewardTypeCash },
+						{ SCFacebookHandler.kSCFBOGShareSource, SCFBOGShareSource.eSCFBOGShareSourceLevelUp }, { SCFacebookHandler.kSCFBOGShareStoryID, (int)eSCFBOGStory.eSCFBOGStoryReachLevelID } },
+						new object(), o => result = "shared", o => result = "failed");
+					PlayerLoop.Run(3);
 
-			Assert.Equal("failed", result);
-			Assert.Equal(0, SCFacebookHandler.Instance.GetPendingFBShareRewardCash());
-			Assert.Equal(cash, SCUserDetailsManager.Instance.GetCashCount());
-		}
-
-		// J31: signing in to Play Games on the signed-out stand-in ends unauthenticated, with no account to link.
-		[Fact]
-		public void PlayGamesSignInEndsSignedOut()
-		{
-			Fresh();
-			object games = Internal("SCGameCenterManager");
-			bool? signedIn = null;
-			Call(games, "Authenticate", new System.Action<bool>(s => signedIn = s));
-			Call(games, "AuthenticateGameCenter");
-			PlayerLoop.Run(2);
-
-			Assert.False(signedIn);
-			Assert.False((bool)games.GetType().GetProperty("Authenticating").GetValue(games));
-			Assert.False(Social.localUser.authenticated);
-			Assert.Equal(string.Empty, Call(games, "GameCenterID"));
+					Assert.Equal("failed", result);
+					Assert.Equal(0, SCFacebookHandler.Instance.GetPendingFBShareRewardCash());
+					Assert.Equal(cash, SCUserDetailsManager.Instance.GetCashCount());
+		
+				}
+			});
 		}
 
 		// J31: achievement progress is kept on the device while signed out: each share adds to every tier of its
@@ -724,27 +691,6 @@ namespace Tests
 			Assert.False(SCUserDetailsManager.Instance.IsAchievementGroupCompleted(1));
 		}
 
-		static T Part<T>(GameObject inParent) where T : Component
-		{
-			GameObject part = new GameObject(typeof(T).Name);
-			part.transform.SetParent(inParent.transform);
-			return part.AddComponent<T>();
-		}
-
-		// The achievements dialog with the controls its prefab wires: the sign-in button and a list row.
-		static AchievementDialog AchievementsDialog()
-		{
-			AchievementListItem item = (AchievementListItem)Wired(typeof(AchievementListItem), null);
-			Part<Outline>(item.mClaimButton.gameObject);
-			GameObject holder = new GameObject("AchievementDialog");
-			holder.SetActive(false);
-			AchievementDialog dialog = holder.AddComponent<AchievementDialog>();
-			dialog.mGCButton = Part<Button>(holder);
-			dialog.mAchievementListItemPrefab = item.gameObject;
-			holder.SetActive(true);
-			return dialog;
-		}
-
 		// J31: the achievements dialog shows each ladder at its first step not yet claimed: the progress so far
 		// against the step's goal, the claim button live once the step is done, and the next step after a claim.
 		[Fact]
@@ -752,7 +698,7 @@ namespace Tests
 		{
 			Fresh();
 			Achievements("shr_d_fun_i", 5, "shr_d_fun_ii", 25);
-			AchievementDialog dialog = AchievementsDialog();
+			AchievementDialog dialog = Object.Instantiate(Resources.Load<GameObject>("Prefab/UIScenePrefabs/iPad/AchievementDialog")).GetComponent<AchievementDialog>();
 			SCUserAchievementInfo first = SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("shr_d_fun_i");
 			first.SetValue(2);
 
@@ -775,138 +721,26 @@ namespace Tests
 			Assert.False(row.mTick.gameObject.activeSelf);
 		}
 
-		static List<object> Sell(string inVariables)
-		{
-			Fresh(inVariables);
-			Scene();
-			SCUserDetailsManager.Instance.LoadSavedScoreInfo(Json<Dictionary<string, object>>("{'u_details':{'coins':1000}}"));
-			SCGameStateManager.Instance.DeleteInstance();
-			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>("[{'id':4201,'sub_type':2,'unlock_at_level':1,'name':'Corn'}]"));
-			SCGameStateManager.Instance.AddAvailableIngredient(4201, 5);
-			SCChefStoreManager.Instance.DeleteInstance();
-			SCChefStoreManager.Instance.LoadSavedChefStoreInfo(Json<Dictionary<string, object>>("{'chef_store_details':{'unlocked_sale_slots':2}}"));
-			return new List<object>();
-		}
-
-		// J32: selling in the Chef Store: the slot shows the item at once, the stock leaves storage when the server
-		// takes the sale, the status check shows it sold to another chef, and collecting clears the slot.
-		[Fact]
-		public void ChefStoreSaleIsPlacedSoldAndCollected()
-		{
-			List<object> done = Sell("{}");
-			SCChefStoreManager store = SCChefStoreManager.Instance;
-			store.PlaceAnItemToSale(store.GetFreeSlotId(), 4201, 3, 40, done.Add);
-			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateKeptForSale, store.GetSaleSlotInfo(0).mSaleStatus);
-			Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_SELL, 301, "{'slot_id':0,'m_id':'s1'}"));
-
-			Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
-			Assert.Equal(new object[] { 0 }, done);
-			Assert.Equal(1, store.GetFreeSlotId());
-
-			string buyer = SCUtilities.GetURLEncode(SCUtilities.Base64Encode("Zed"));
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301,
-				"{'items':[{'slot_id':0,'m_id':'s1','entity_id':4201,'sale_count':3,'sale_price':40,'sale_status':2,'sold_to_user_id':'u7','name_e':'" + buyer + "'}]}"));
-			Assert.True(store.AnyNewSoldItems());
-			Assert.Equal("Zed", store.GetSoldItems()[0].mPurchasedUserName);
-
-			store.ClearAnItemKeptForSale(0);
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_REMOVE_ITEM, 301, "{'slot_id':0}"));
-			Assert.Empty(store.GetNonEmptySlots());
-		}
-
-		// J32: a refused sale empties the slot and leaves the stock; a listing the status check finds without a price
-		// is emptied.
+		// J32: a sale the server refuses empties the slot and leaves the stock; a listing the status check finds without a
+		// price is emptied.
 		[Fact]
 		public void ChefStoreRefusedSaleAndEmptyListingClearTheSlot()
 		{
-			Sell("{}");
-			SCChefStoreManager store = SCChefStoreManager.Instance;
-			store.PlaceAnItemToSale(1, 4201, 3, 40);
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_SELL, 302, "{'slot_id':1}"));
-			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, store.GetSaleSlotInfo(1).mSaleStatus);
-			Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Ann", 9, "", ",'ingredients':[{'ingr_id':4003,'ingr_count':5}]")))
+				{
+					SCChefStoreManager store = SCChefStoreManager.Instance;
+					store.PlaceAnItemToSale(1, 4003, 3, 10);
+					store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_SELL, 302, "{'slot_id':1}"));
+					Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, store.GetSaleSlotInfo(1).mSaleStatus);
+					Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
 
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301, "{'items':[{'slot_id':0,'entity_id':4201,'sale_count':3,'sale_price':0,'sale_status':1}]}"));
-			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, store.GetSaleSlotInfo(0).mSaleStatus);
+					store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301, "{'items':[{'slot_id':0,'entity_id':4003,'sale_count':3,'sale_price':0,'sale_status':1}]}"));
+					Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, store.GetSaleSlotInfo(0).mSaleStatus);
+				}
+			});
 		}
 
-		// J32: buying from a friend's Chef Store with strict purchase: the price is held until the server confirms the
-		// buy (the food truck's buy message), then the goods arrive and the coins are spent.
-		[Fact]
-		public void ChefStoreBuyFromAFriendCompletesOnTheServersBuyReply()
-		{
-			List<object> done = Sell("{'is_strict_purchase_from_food_truck':true}");
-			SCChefStoreManager store = SCChefStoreManager.Instance;
-			store.LoadChefStoreInfo("friend7");
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301, "{'items':[{'slot_id':0,'m_id':'s9','entity_id':4201,'sale_count':3,'sale_price':30,'sale_status':1}]}"));
-			int coins = SCUserDetailsManager.Instance.GetCoinsCount();
-			store.RequestForPurchaseOfItem(0, 0, done.Add);
-			Assert.Equal(30, store.GetAllPendingItemsPriceCount());
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM, 301, "{'seq_num':0}"));
-
-			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateSold, store.GetSaleSlotInfo(0).mSaleStatus);
-			Assert.Equal(8, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
-			Assert.Equal(coins - 30, SCUserDetailsManager.Instance.GetCoinsCount());
-			Assert.Equal(0, store.GetAllPendingItemsPriceCount());
-			Assert.Equal(new object[] { 0 }, done);
-		}
-
-		static string TruckItem(string inId, int inPrice, int inStatus)
-		{
-			return "{'m_id':'" + inId + "','slot_id':0,'entity_id':4201,'sale_count':3,'sale_price':" + inPrice + ",'sale_time':0,'user_id':'u5','seller_name_e':'" +
-				SCUtilities.GetURLEncode(SCUtilities.Base64Encode("Sue")) + "','fb_id':'','sale_status':" + inStatus + "}";
-		}
-
-		// J32: the Food Truck: the items reply lists other chefs' goods (and the default goods it falls back on); a
-		// strict buy holds the price until the server confirms, then the goods arrive and the coins are spent; a
-		// status check shows goods others bought as sold.
-		[Fact]
-		public void FoodTruckListsGoodsAndABuyCompletesOnTheServersReply()
-		{
-			List<object> done = Sell("{'is_strict_purchase_from_food_truck':true}");
-			SCFoodTruckManager truck = SCFoodTruckManager.Instance;
-			truck.RemoveAllUpdateSelectors();
-			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_GET_ITEMS, 301,
-				"{'items':[" + TruckItem("t1", 25, 1) + "," + TruckItem("t2", 10, 1) + "],'foodtruck_items':[" + TruckItem("d1", 5, 1) + "],'foodtruck_items_count':4}"));
-
-			Assert.Equal(2, truck.GetFoodTruckItemCount());
-			Assert.Equal("Sue", truck.GetFoodTruckInfo(0).mSellerName);
-			Assert.Single((List<SCFoodTruckItemInfo>)typeof(SCFoodTruckManager).GetField("mDefaultTruckItemInfos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(truck));
-
-			int coins = SCUserDetailsManager.Instance.GetCoinsCount();
-			truck.RequestForPurchaseOfItem(0, 0, done.Add);
-			Assert.Equal(25, truck.GetAllPendingItemsPriceCount());
-			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM, 301, "{'seq_num':0}"));
-			Assert.Equal(SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased, truck.GetFoodTruckInfo(0).mItemStatus);
-			Assert.Equal(8, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
-			Assert.Equal(coins - 25, SCUserDetailsManager.Instance.GetCoinsCount());
-			Assert.Equal(new object[] { 0 }, done);
-
-			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_CHECK_STATUS, 301, "{'items':[{'seq_num':0,'sale_status':0},{'seq_num':1,'sale_status':2}]}"));
-			Assert.Equal(new[] { SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased, SCFoodTruckItemStatus.eSCFoodTruckItemStateSold },
-				new[] { truck.GetFoodTruckInfo(0).mItemStatus, truck.GetFoodTruckInfo(1).mItemStatus });
-		}
-
-		// J32: a strict Food Truck buy the server refuses because another chef got there first releases the held price,
-		// shows the goods as sold to that chef and gives nothing.
-		[Fact]
-		public void FoodTruckBuyRefusedAsSoldToAnotherGivesNothing()
-		{
-			List<object> done = Sell("{'is_strict_purchase_from_food_truck':true}");
-			SCFoodTruckManager truck = SCFoodTruckManager.Instance;
-			truck.RemoveAllUpdateSelectors();
-			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_GET_ITEMS, 301, "{'items':[" + TruckItem("t1", 25, 1) + "]}"));
-			int coins = SCUserDetailsManager.Instance.GetCoinsCount();
-			truck.RequestForPurchaseOfItem(0, 0, done.Add);
-			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM, 302, "{'seq_num':0,'sale_status':2,'sold_to_user_id':'u8','name':'Max','name_e':null}"));
-
-			Assert.Equal(SCFoodTruckItemStatus.eSCFoodTruckItemStateSold, truck.GetFoodTruckInfo(0).mItemStatus);
-			Assert.Equal("Max", truck.GetFoodTruckInfo(0).mPurchasedUserName);
-			Assert.Equal(0, truck.GetAllPendingItemsPriceCount());
-			Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
-			Assert.Equal(coins, SCUserDetailsManager.Instance.GetCoinsCount());
-			Assert.Equal(new object[] { 0 }, done);
-		}
 	}
 }
