@@ -145,15 +145,17 @@ namespace Tests
 					Click(achievements.transform.Find("CloseButton").GetComponent<Button>(), 30);
 					Assert.Null(Open<AchievementDialog>(SceneHandler.SceneType.AchievementDialog));
 
-					// The start's offer and booster pack (p10) come first; the player closes them.
-					for (int i = 0; i < 3 && Open<GPGSorFacebookReminderDialog>(15189) == null; i++)
+					// The start's offer and booster pack (p10) and the cuisine's introduction (p07) come first; the player closes them.
+					for (int i = 0; i < 4 && Open<GPGSorFacebookReminderDialog>(15189) == null; i++)
 					{
 						PlayerLoop.RunUntil(() => Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null || Open<BoosterPackDialog>(15054) != null ||
-							Open<GPGSorFacebookReminderDialog>(15189) != null, 900);
+							Open<CuisineIntroDialog>(SceneHandler.SceneType.CuisineIntroDialog) != null || Open<GPGSorFacebookReminderDialog>(15189) != null, 900);
 						if (Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null)
 							Click(Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene).m_OfferScene.m_CloseControl.GetComponent<Button>(), 30);
 						else if (Open<BoosterPackDialog>(15054) != null)
 							Click(Open<BoosterPackDialog>(15054).mCloseButton, 30);
+						else if (Open<CuisineIntroDialog>(SceneHandler.SceneType.CuisineIntroDialog) != null)
+							Click(Open<CuisineIntroDialog>(SceneHandler.SceneType.CuisineIntroDialog).m_CuisineIntro.m_CloseButton.GetComponent<Button>(), 30);
 					}
 					Click(Open<GPGSorFacebookReminderDialog>(15189).m_Reminder.m_GPGSLoginButton.GetComponent<Button>(), 30);
 					Assert.Null(Open<GPGSorFacebookReminderDialog>(15189));
@@ -362,7 +364,6 @@ namespace Tests
 		static void Fresh(string inVariables = "{}")
 		{
 			PlayerLoop.Reset();
-			Application.resourcesPath = Player.Program.FindResources();
 			SCUserDetailsManager.Instance.DeleteInstance();
 			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>(inVariables));
 			SCBotConfigManager.Instance().InitFromJSON((List<object>)Shipped("bot_info"));
@@ -375,7 +376,7 @@ namespace Tests
 		// A config as it ships (assets/config/<name>.gz.bytes), parsed as the game parses it.
 		static object Shipped(string inName)
 		{
-			using (GZipStream zip = new GZipStream(File.OpenRead(Path.Combine(Application.resourcesPath, "assets", "config", inName + ".gz.bytes")), CompressionMode.Decompress))
+			using (GZipStream zip = new GZipStream(File.OpenRead(Path.Combine(Player.Program.FindResources(), "assets", "config", inName + ".gz.bytes")), CompressionMode.Decompress))
 			using (StreamReader reader = new StreamReader(zip))
 				return SCUtilities.Deserialize(reader.ReadToEnd());
 		}
@@ -696,29 +697,35 @@ namespace Tests
 		[Fact]
 		public void AchievementRowShowsTheLaddersCurrentStep()
 		{
-			Fresh();
-			Achievements("shr_d_fun_i", 5, "shr_d_fun_ii", 25);
-			AchievementDialog dialog = Object.Instantiate(Resources.Load<GameObject>("Prefab/UIScenePrefabs/iPad/AchievementDialog")).GetComponent<AchievementDialog>();
-			SCUserAchievementInfo first = SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("shr_d_fun_i");
-			first.SetValue(2);
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 8)))
+				{
+					Achievements("shr_d_fun_i", 5, "shr_d_fun_ii", 25);
+					AchievementDialog dialog = Object.Instantiate(Resources.Load<GameObject>("Prefab/UIScenePrefabs/iPad/AchievementDialog")).GetComponent<AchievementDialog>();
+					SCUserAchievementInfo first = SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("shr_d_fun_i");
+					first.SetValue(2);
 
-			AchievementListItem row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
-			Assert.Equal("shr_d_fun_i", row.mAchievementInfo.GetId());
-			Assert.Equal("2/5", row.mProgressText.text);
-			Assert.Equal(0.4f, row.mProgressBar.fillAmount, 3);
-			Assert.False(row.mClaimButton.interactable);
+					AchievementListItem row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
+					Assert.Equal("shr_d_fun_i", row.mAchievementInfo.GetId());
+					Assert.Equal("2/5", row.mProgressText.text);
+					Assert.Equal(0.4f, row.mProgressBar.fillAmount, 3);
+					Assert.False(row.mClaimButton.interactable);
 
-			first.SetValue(7);
-			row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
-			Assert.True(row.mClaimButton.interactable);
-			Assert.Equal(1f, row.mProgressBar.fillAmount);
-			Assert.False(row.mProgressText.gameObject.activeSelf);
+					first.SetValue(7);
+					row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
+					Assert.True(row.mClaimButton.interactable);
+					Assert.Equal(1f, row.mProgressBar.fillAmount);
+					Assert.False(row.mProgressText.gameObject.activeSelf);
 
-			first.SetRewarded(true);
-			row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
-			Assert.Equal("shr_d_fun_ii", row.mAchievementInfo.GetId());
-			Assert.Equal("0/25", row.mProgressText.text);
-			Assert.False(row.mTick.gameObject.activeSelf);
+					first.SetRewarded(true);
+					row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
+					Assert.Equal("shr_d_fun_ii", row.mAchievementInfo.GetId());
+					Assert.Equal("0/25", row.mProgressText.text);
+					Assert.False(row.mTick.gameObject.activeSelf);
+		
+				}
+			});
 		}
 
 		// J32: a sale the server refuses empties the slot and leaves the stock; a listing the status check finds without a
