@@ -36,7 +36,7 @@ namespace Tests
 		// The device's boot against the server of root (a returning player when inGame is given).
 		static System.IDisposable BootOn(string inRoot, string inDevice, string inGame = null)
 		{
-			return Boot(Path.Combine(inRoot, inDevice), inGame, Path.Combine(inRoot, "server"));
+			return Boot(Path.Combine(inRoot, inDevice), inGame, inServer: Path.Combine(inRoot, "server"));
 		}
 
 		static UserInterfaceScene Hud()

@@ -1,10 +1,12 @@
 // Stand-in for the game's server: the answers to the messages that the game sends while it starts and saves, the
-// player's new level and star rating (kept with the player), the registration of in-app purchases, which it accepts
-// only with the store's signature, the total the player paid in the purchases registered here (in-app tracking), the
-// status of a subscription, active only when the player registered its purchase here, and the sellers' listings of an
-// item ordered at the Order Now booth (none: no player here lists items for sale). Status 301 is success and 302
-// failure, as the game reads them; a message the server does not handle fails. The server time answer lists the files
-// of the server's asset folder for download, when the game asks for them.
+// player's new level and star rating (kept with the player), the community event (each player's contributions, kept with
+// the player; the event's state by the times of its config, the total of all players' contributions and the top
+// contributors), the registration of in-app purchases, which it accepts only with the store's signature, the total the
+// player paid in the purchases registered here (in-app tracking), the status of a subscription, active only when the
+// player registered its purchase here, and the sellers' listings of an item ordered at the Order Now booth (none: no
+// player here lists items for sale). Status 301 is success and 302 failure, as the game reads them; a message the
+// server does not handle fails. The server time answer lists the files of the server's asset folder for download, when
+// the game asks for them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +22,7 @@ namespace GameServer
 		const int Success = 301, Failed = 302;
 		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104, IapTracking = 124, SubscriptionStatus = 182;
 		const int LevelUp = 160, StarUp = 161;
+		const int CommunityEventInfo = 173, CommunityEventStatus = 174, CommunityEventUpdate = 175;
 		const int OrderNowGetItem = 150;
 
 		// The app's Google Play public key (X.509, base64): the public half of the key the store signs purchases with.
@@ -102,9 +105,53 @@ namespace GameServer
 					// The sellers' listings of the ordered item: no player of this server lists items for sale, so there are
 					// none, and the game fills the order's bundles itself.
 					return new JsonObject { ["status"] = Success, ["items"] = new JsonArray() };
+				case CommunityEventUpdate:
+					if (!m_Players.Exists(id) || data["e_id"] == null) return new JsonObject { ["status"] = Failed };
+					m_Players.Note(id, "com_evt_" + (int)data["e_id"], new JsonObject
+					{
+						["s_c"] = (int)data["s_c"], ["l"] = (int)data["l"], ["is_e_g_e"] = (bool)data["is_e_g_e"],
+						["r_nm_e"] = Uri.UnescapeDataString((string)data["r_nm_e"] ?? ""),
+					});
+					return new JsonObject { ["status"] = Success, ["ei"] = new JsonObject { ["pi"] = new JsonObject { ["s_c"] = (int)data["s_c"] } } };
+				case CommunityEventInfo:
+				case CommunityEventStatus:
+					var communityEvent = data["e_id"] == null ? null : CommunityEvent((int)data["e_id"]);
+					if (communityEvent == null) return new JsonObject { ["status"] = Failed };
+					return new JsonObject { ["status"] = Success, ["ei"] = CommunityEventState(id, communityEvent) };
 				default:
 					return Social(type, id, data, reply) ?? new JsonObject { ["status"] = Failed };
 			}
+		}
+
+		// The community event of the server's config (com_evt_infos) with that id, once it has started.
+		JsonNode CommunityEvent(int eventId)
+		{
+			var events = m_Configs.Json("com_evt_infos")?["es"] as JsonArray ?? new JsonArray();
+			return events.FirstOrDefault(e => (int)e["id"] == eventId && (double)e["s_t"] <= Now());
+		}
+
+		// The event's state by its times (1 open to contributions, 2 ending, 3 ended), the total that the players taking part
+		// in it as a whole have contributed, the top ten of them with their ranks, and the asking player's rank and count.
+		JsonObject CommunityEventState(string id, JsonNode communityEvent)
+		{
+			string key = "com_evt_" + (int)communityEvent["id"];
+			var contributors = m_Players.Ids().Select(p => (id: p, entry: m_Players.Load(p)?[key]))
+				.Where(c => c.entry != null && (bool)c.entry["is_e_g_e"]).OrderByDescending(c => (int)c.entry["s_c"]).ToList();
+			double now = Now();
+			int state = now < (double)communityEvent["n_p_e_t"] ? 1 : now < (double)communityEvent["e_t"] ? 2 : 3;
+			var top = new JsonArray();
+			foreach (var c in contributors.Take(10))
+				top.Add(new JsonObject
+				{
+					["gm_id"] = c.id, ["r_nm_e"] = (string)c.entry["r_nm_e"], ["lvl"] = (int)c.entry["l"], ["s_c"] = (int)c.entry["s_c"], ["r"] = top.Count + 1,
+				});
+			int rank = contributors.FindIndex(c => c.id == id) + 1;
+			var own = m_Players.Load(id)?[key];
+			return new JsonObject
+			{
+				["id"] = (int)communityEvent["id"], ["s"] = state, ["s_c"] = contributors.Sum(c => (int)c.entry["s_c"]), ["lis"] = top,
+				["pi"] = new JsonObject { ["r"] = rank, ["s_c"] = own == null ? 0 : (int)own["s_c"] },
+			};
 		}
 
 		// Each file of the asset folder, with its md5, for download on iOS (1) and Android (2).

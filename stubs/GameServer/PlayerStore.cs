@@ -1,8 +1,8 @@
 // Stand-in for the game's server: its store of players. Each player has an id that the server gives out, the last game
-// the player saved (the save message's compressed game data), what the player reported (level, star rating) and the
-// purchases the player registered (their total and the subscriptions among them), kept as one JSON file per player in a
-// folder; beside them, what players send each other (gifts, likes, listings, help requests), one JSON file
-// (social.records).
+// the player saved (the save message's compressed game data), what the player reported (level, star rating, community
+// event contributions) and the purchases the player registered (their total and the subscriptions among them), kept as
+// one JSON file per player in a folder; beside them, what players send each other (gifts, likes, listings, help
+// requests), one JSON file (social.records).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,8 +69,8 @@ namespace GameServer
 
 		public void SaveSocial(JsonObject social) { File.WriteAllText(Path.Combine(m_Folder, "social.records"), social.ToJsonString()); }
 
-		// A value the player reported (its level, say), kept in the player's record.
-		public void Note(string id, string key, int value)
+		// A value the player reported (its level, a contribution), kept in the player's record.
+		public void Note(string id, string key, JsonNode value)
 		{
 			var record = Load(id);
 			if (record == null) return;
