@@ -164,6 +164,19 @@ namespace Tests
 			});
 		}
 
+		// A tap on the stove, its first recipe cooked (the recipes slide in on the game's clock, at the Player's pace),
+		// then the recipe dialog's button that asks friends for help.
+		static void AskHelpAtTheStove()
+		{
+			Application.targetFrameRate = 30;
+			Tap(SCGameObjectManager.Instance.GetGameObjectFromId(20001), 30);
+			PlayerLoop.RunUntil(() => Open<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene) != null, 300);
+			RecipeCookScene scene = Open<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene);
+			PlayerLoop.RunUntil(() => !scene.m_RecipeCookTags.m_RecipeListCoverFlow.GetIsCoverFlowAnimating(), 90);
+			Click(scene.m_RecipeCookDetailsTags.m_CookButton.GetComponent<Button>(), 30);
+			Click(scene.m_RecipeCookSceneTags.m_HelpRequestBtn.GetComponent<Button>(), 30);
+		}
+
 		// What the server of root holds besides its players (gifts, help requests, listings, notes), read or changed.
 		static void ServerRecords(string inRoot, System.Action<System.Text.Json.Nodes.JsonObject> inChange)
 		{
@@ -183,15 +196,16 @@ namespace Tests
 			NewProcess(folder => { using (BootOn(folder, "b", Game("Bob", 8))) { } }, root);
 			NewProcess(folder =>
 			{
-				using (BootOn(folder, "a", Game("Ann", 8)))
+				using (BootOn(folder, "a", Game("Ann", 8, "", ",'ingredients':[{'ingr_id':5350,'ingr_count':4}]")))
 				{
 					Click(Hud().mSocialButton, 30);
-					SocialPanelItem bob = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene).mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == "Bob");
+					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+					SocialPanelItem bob = circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == "Bob");
 					Click(bob.mSendGiftControl, 30);
 					Assert.True(bob.mDoneImage.gameObject.activeSelf);
-					// What the recipe dialog's ask-friends button sends for the stove's slot (RecipeCookScene ships with p07).
-					SCHelpRequestManager.Instance.DoHelpRequestFor(20001, 0, SCHelpRequestState.eSCHelpRequestStateRequested, 1, SCHelpRequestType.eSCHelpRequestTypeCooking);
-					PlayerLoop.Run(10);
+					Click(circle.mCloseControl, 30);
+					PlayerLoop.RunUntil(() => Open<GCAcheivementPopupScene>(SceneHandler.SceneType.GCAcheivementPopupScene) == null, 600);
+					AskHelpAtTheStove();
 				}
 			}, root);
 			ServerRecords(root, records => records["notes"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"n_id\":1,\"n_hdr\":\"Spring menu\",\"n_desc\":\"New dishes\",\"n_act\":null,\"n_icon\":null}]"));
@@ -234,6 +248,8 @@ namespace Tests
 					Assert.Equal("https://facebook.example/restaurant.game", OpenedUrl(() => Click(like.mLikeButton)));
 					Assert.Null(Open<FBLikeDialog>(SceneHandler.SceneType.FBLikeDialog));
 
+					// What the recipe dialog's ask-friends button sends (after the like dialog the camera settles away from the
+					// stove, beyond a tap).
 					SCHelpRequestManager.Instance.DoHelpRequestFor(20001, 0, SCHelpRequestState.eSCHelpRequestStateRequested, 1, SCHelpRequestType.eSCHelpRequestTypeCooking);
 					PlayerLoop.Run(10);
 					FacebookLoginAlertDialog login = Open<FacebookLoginAlertDialog>(15066);
