@@ -186,9 +186,10 @@ namespace Tests
 			players.SaveSocial(records);
 		}
 
-		// J29: Ann sends Bob a gift from the Chef Circle and asks friends to help at her stove; the server holds a note;
-		// Bob's next boot receives the gift: the mailbox lists it, collecting credits its coins and the server has cleared
-		// it; the help tab lists Ann's request and the announcements tab the note.
+		// J29: Ann sends Bob a gift from the Chef Circle and, cooking at her stove, asks friends to help; the server holds a
+		// note; Bob's next boot receives the gift: the mailbox lists it, collecting credits its coins and the server has
+		// cleared it; the announcements tab lists the note and the help tab Ann's request, whose tap visits her restaurant,
+		// where his tap on her stove helps; Ann's next start has the request served by Bob.
 		[Fact]
 		public void GiftHelpRequestAndNoteReachTheOtherPlayersMailbox()
 		{
@@ -222,14 +223,28 @@ namespace Tests
 					Assert.Equal(coins + 20, SCUserDetailsManager.Instance.GetCoinsCount());
 					ServerRecords(folder, records => Assert.Empty(records["gifts"].AsArray()));
 
+					Click(mail.m_AnnouncementsTab.m_ButtonBG);
+					MailBoxAnnouncementsListItem note = mail.m_AnnouncementsList.GetComponentsInChildren<MailBoxAnnouncementsListItem>().Single();
+					Assert.Equal(new[] { "Spring menu", "New dishes" }, new[] { note.m_HeaderText.text, note.m_DescriptionText1.text });
+
 					Click(mail.m_HelpRequestsTab.m_ButtonBG);
 					SocialPanelItem help = mail.m_HelpRequestsListObject.GetComponentsInChildren<SocialPanelItem>().Single();
 					Assert.Equal("Ann", help.mProfileName.text);
 					Assert.Equal(1, SCFriendInfoManager.Instance.GetFriendHelpReqCountInfoWithUniqueId(SCFriendInfoManager.Instance.GetFriendInfo().Single(f => f.mFriendName == "Ann").mFriendUniqueID).mCookCount);
-
-					Click(mail.m_AnnouncementsTab.m_ButtonBG);
-					MailBoxAnnouncementsListItem note = mail.m_AnnouncementsList.GetComponentsInChildren<MailBoxAnnouncementsListItem>().Single();
-					Assert.Equal(new[] { "Spring menu", "New dishes" }, new[] { note.m_HeaderText.text, note.m_DescriptionText1.text });
+					Click(help.mPanelControl);
+					PlayerLoop.RunUntil(() => SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneFriend && SCUserStateManager.Instance.IsUserStateLoaded() &&
+						SceneHandler.Instance().mNeighbourMenuHud.gameObject.activeInHierarchy, 3000);
+					Tap(SCGameObjectManager.Instance.GetGameObjectFromId(20001), 30);
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a"))
+				{
+					PlayerLoop.RunUntil(() => SCHelpRequestManager.Instance.GetHelpRequestFor(20001, 0)?.mRequestState == SCHelpRequestState.eSCHelpRequestStateServed, 600);
+					SCHelpRequest request = SCHelpRequestManager.Instance.GetHelpRequestFor(20001, 0);
+					Assert.Equal(SCHelpRequestState.eSCHelpRequestStateServed, request.mRequestState);
+					Assert.Equal(SCFriendInfoManager.Instance.GetFriendInfo().Single(f => f.mFriendName == "Bob").mFriendUniqueID, request.mServedFriendId);
 				}
 			}, root);
 		}
