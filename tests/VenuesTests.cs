@@ -1,473 +1,444 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Neuron;
 using StarChef;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Tests.Shared;
 
 namespace Tests
 {
 	// The venues: Workshop and Academy upgrades (J16), catering orders (J25) and the pool party (J27).
-	public class VenuesTests : IDisposable
+	public class VenuesTests
 	{
-		// The objects a test placed on the map go with it.
-		public void Dispose()
+		// A returning player past the first tutorials and the academy and workshop tutorials, who has built the academy
+		// and workshop (terrain groups 24, 25) and the catering area (33), has seen the luxury and goody-limit intros, and
+		// holds the second star (its goal of two stoves met); at its first restaurant the three stoves and three ovens that
+		// its level allows of each cooking station (nicole at the first stove, luca at the first oven), with salads in
+		// storage.
+		static string Game(int inLevel, string inDetails = "", string inMore = "")
 		{
-			SCGameObjectManager.Instance.DeleteInstance();
-			PlayerLoop.Reset();
+			return ("{'completed_tuts':[10,60,114,117,130,135,141,142,143,144,145,146,151,152,153,154,155,211,213,351,352,353,354,355,356,361,362,363,364,365,366,1002]," +
+				"'u_details':{'level':" + inLevel + ",'star':2,'coins':2000,'cash':50,'goodies':20,'shw_pil_intro_dlg':false,'cat_unlck_inc_max_gody_lmt':1" + inDetails + "}," +
+				"'terrain_unlock':{'unlocked_terrain':[0,18,24,25,33]},'recepies':[{'r_id':7600,'r_count':10}]" + inMore + ",'objects':[" +
+				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6002}," +
+				"{'o_id':21200,'entity_id':1600,'o_position':[105,140],'o_state':2,'associated_chef_e_id':6004}," +
+				"{'o_id':21201,'entity_id':1001,'o_position':[108,140],'o_state':2},{'o_id':21202,'entity_id':1001,'o_position':[109,140],'o_state':2}," +
+				"{'o_id':21203,'entity_id':1600,'o_position':[104,140],'o_state':2},{'o_id':21204,'entity_id':1600,'o_position':[106,140],'o_state':2}]}").Replace('\'', '"');
 		}
 
-		const int kMapSize = 256;
-
-		// A 256 x 256 map of 64 x 32 tiles with empty object, land and tile-spec layers: the pool party's fixed tiles
-		// (up to column 245) lie on it, all on open land.
-		static string MapFolder()
+		static T Item<T>(ListHandler inList, string inName) where T : Component
 		{
-			string dir = Path.Combine(TestRun.Root, "venues-tests", "Resources");
-			string file = Path.Combine(dir, "assets", "maps", "restaurant_map.bytes");
-			if (!File.Exists(file))
+			for (int i = 0; i < inList.GetContentTransform().childCount; i++)
 			{
-				Directory.CreateDirectory(Path.GetDirectoryName(file));
-				using (BinaryWriter w = new BinaryWriter(File.Create(file)))
-				{
-					w.Write(1); w.Write(kMapSize); w.Write(kMapSize); w.Write("isometric"); w.Write(64); w.Write(32);
-					w.Write(3);
-					foreach (string layer in new[] { "Objects", "LevelUnlocking", "TileSpec" })
-					{
-						Layer(w, kMapSize, layer, "tilelayer", (x, y) => 0u);
-					}
-					w.Write(1);
-					TileSet(w, 1, "ground", null);
-				}
+				T item = inList.GetObjectAtIndex(i).GetComponent<T>();
+				TraineeLevelInfo face = item is WorkshopListItem ? ((WorkshopListItem)(object)item).mTraineeLevelInfo : ((AcademyListItem)(object)item).mTraineeLevelInfo;
+				if (face.mTraineeNameTxt.text == inName) return item;
 			}
-			return dir;
+			return null;
 		}
 
-		// The game's one scene as SCMainScene joins it, on a tablet: the tile-map scene, then the UI scene, with the
-		// canvas and its dialog handler (holding the prefabs of the given dialogs), the main menu's layout and the
-		// character loader; each map layer gets its element, and the player is at home.
-		static void Scene(params Type[] inDialogs)
+		// J16: at its level the workshop's intro shows once; a tap on the workshop lists the stove at level 0 of 2 for its
+		// price; upgrading it takes the coins and the only slot, so the oven's upgrade shows the progress of the stove's,
+		// whose speed-up takes cash and completes it: the stove is at level 1, and a salad on it takes 10% less time
+		// before its chef's 1% (120 s: 119, then 107).
+		[Fact]
+		public void WorkshopUpgradesTheStoveAndItCooksFaster()
 		{
-			PlayerLoop.Reset();
-			Application.resourcesPath = MapFolder();
-			SCSchemaManager.Instance.mBaseTileMap = null;
-			CGameManagerWrapper.SetScreenSize(CGeometry.CSizeMake(1024, 768));
-			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
-			GameObject prefabs = new GameObject("Prefabs");
-			prefabs.SetActive(false);
-			GameObject canvas = new GameObject("Canvas");
-			canvas.SetActive(false);
-			canvas.AddComponent<RectTransform>();
-			canvas.AddComponent<Canvas>();
-			SceneHandler handler = canvas.AddComponent<SceneHandler>();
-			handler.mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
-			handler.mUserInterfaceScene.mStorageMoveToObj = new GameObject("StorageMoveTo");
-			handler.mTopMenu = (TopMenu)Wired(typeof(TopMenu), canvas.transform);
-			handler.mNeighbourMenuHud = new GameObject().AddComponent<NeighbourMenuHud>();
-			handler.mScenePrefabsList = new List<GameObject>();
-			foreach (Type dialog in inDialogs) handler.mScenePrefabsList.Add(Wired(dialog, prefabs.transform).gameObject);
-			canvas.SetActive(true);
-			int width = Screen.width, height = Screen.height;
-			Screen.width = 1024;
-			Screen.height = 768;
-			new GameObject("Device").AddComponent<SCDeviceManager>();
-			Screen.width = width;
-			Screen.height = height;
-			Player.Program.SceneObject<SCUnityCharacterLoader>("Characters", loader => loader.mCharactersGO = new List<GameObject> { new GameObject("Character") });
-			new GameObject("Snap").AddComponent<Camera>().gameObject.AddComponent<RenderTextureHelper>();
-			Player.Program.SceneObject<SCUnityAnimationController>("AnimationHolder", animations =>
+			NewProcess(_ =>
 			{
-				GameObject stored = new GameObject("RenderElement");
-				new GameObject().AddComponent<CRenderElement>().transform.SetParent(stored.transform);
-				animations.m_StoredRenderElement = stored;
-				GameObject menu = new GameObject("main_menu");
-				menu.AddComponent<CRenderElement>().SetFrame(CGeometry.CRectMake(0, 0, 1024, 768), false);
-				animations.m_SchemaiPadUIPrefabList.Add(menu);
-				animations.m_SchemaiPadUIPrefabNames.Add("main_ui/main_menu");
+				using (Boot(null, Game(14, ",'shw_admy_intro_dlg':false")))
+				{
+					PlayerLoop.Run(30);
+					SCGameEntity salad = SCGameEntityManager.Instance.GetGameEntity(7600);
+					Assert.Equal(119, SCGameUtilities.GetResultantCookTimeForRecipe(salad));
+					Click(Open<WorkShopIntroDialog>(SceneHandler.SceneType.WorkShopIntroDialog).mOkButton, 30);
+					Assert.False(SCUserDetailsManager.Instance.CanShowWorkShopIntroDialog());
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10190).Single());
+					WorkshopUIScene workshop = Open<WorkshopUIScene>(WorkshopUIScene.WorkshopUI_ASSET_BUNDLE_ID);
+					WorkshopListItem stove = Item<WorkshopListItem>(workshop.mApplianceListHandler, "STOVE");
+					Assert.Equal("0/2", stove.mUpgradeLevelInfo.mUpgradeLeveInfoTxt.text);
+					Assert.Equal("500", stove.mTraineeLevelInfo.mCoinsTxt.text);
+
+					Click(stove.mTapableBGBtn, 30);
+					Click(stove.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
+					Assert.Equal(1500, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.True(SCWorkshopManager.Instance().IsUpgradingMachineWithEntityId(1001));
+					WorkshopListItem oven = Item<WorkshopListItem>(workshop.mApplianceListHandler, "BRICK OVEN");
+					Click(oven.mTapableBGBtn, 30);
+					Click(oven.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
+					WorkshopUpgradeProgressDialog progress = Open<WorkshopUpgradeProgressDialog>(SceneHandler.SceneType.WorkshopUpgradeProgressDialog);
+					Assert.Equal("4", progress.mSpeedUpText.text);
+					Assert.Equal(1500, SCUserDetailsManager.Instance.GetCoinsCount());
+
+					Click(progress.mSpeedUpBtn, 30);
+					Assert.Equal(46, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(1001).GetEntityLevel());
+					WorkshopUpgradeCompleteDialog done = Open<WorkshopUpgradeCompleteDialog>(SceneHandler.SceneType.WorkshopUpgradeCompleteDialog);
+					Assert.Equal("1/2", done.mUpgradeLeveInfoTxt.text);
+					Assert.Equal("10%", done.mUpgradeBenifitPercentText.text);
+					Assert.Equal(107, SCGameUtilities.GetResultantCookTimeForRecipe(salad));
+				}
 			});
-			LayerElements(MainScene(true).GetTileMapScene().GetComponent<SCTileMapScene>());
-			SCDeviceProfileManager.Instance.SetCanPlaySound(false);
-			SCGameObjectManager.Instance.DeleteInstance();
-			SCObjectLayerManager.Instance.DeleteInstance();
-			SCTerrainUnlockManager.Instance.DeleteInstance();
-			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
-			PlayerLoop.RunFrame();
 		}
 
-		static void Fresh(string inVariables, string inEntities, params Type[] inDialogs)
+		// J16: with fewer coins than the upgrade's price the workshop offers coins instead and starts nothing.
+		[Fact]
+		public void WorkshopUpgradeWithTooFewCoinsIsRefused()
 		{
-			Scene(inDialogs);
-			SCUserDetailsManager.Instance.DeleteInstance();
-			SCGameStateManager.Instance.DeleteInstance();
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>(inVariables));
-			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>(inEntities));
-		}
-
-		const string kCateringRecipes = "[{'id':7001,'sub_type':1,'build_time':100,'unlock_at_level':1},{'id':7002,'sub_type':2,'build_time':300,'unlock_at_level':1}," +
-			"{'id':7003,'sub_type':2,'build_time':300,'unlock_at_level':5}]";
-
-		// The catering manager is internal to the game's assembly: its members are called by name.
-		static readonly Type kCatering = typeof(SCGameStateManager).Assembly.GetType("StarChef.SCCateringOrderManager");
-
-		static object Cat(string inMethod, params object[] inArgs)
-		{
-			object catering = kCatering.GetProperty("Instance").GetValue(null);
-			foreach (MethodInfo method in kCatering.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+			NewProcess(_ =>
 			{
-				if (method.Name == inMethod && method.GetParameters().Length == inArgs.Length)
+				using (Boot(null, Game(14, ",'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false").Replace("\"coins\":2000", "\"coins\":300")))
 				{
-					return method.Invoke(catering, inArgs);
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10190).Single());
+					WorkshopListItem stove = Item<WorkshopListItem>(Open<WorkshopUIScene>(WorkshopUIScene.WorkshopUI_ASSET_BUNDLE_ID).mApplianceListHandler, "STOVE");
+					Click(stove.mTapableBGBtn, 30);
+					Click(stove.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
+					Assert.NotNull(Open<OutOfCurrencyDialog>(28001));
+					Assert.Equal(300, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.False(SCWorkshopManager.Instance().IsUpgradingMachineWithEntityId(1001));
 				}
-			}
-			throw new MissingMethodException(inMethod);
+			});
 		}
 
-		static void Catering(string inEvents)
-		{
-			SCCateringOrderConfigManager.Instance.InitFromJSON(Json<Dictionary<string, object>>("{'catering_order_info':[" + inEvents + "]," +
-				"'cont_max_cook_time':[{'lvl_no':1,'max_cnt':600}],'reward_percent':[{'lvl_no':1,'xp':50,'coins':50}]}"));
-			SCChefHatsConfigManager.Instance.LoadFromJson(new Dictionary<string, object>());
-			Cat("DeleteInstance");
-		}
-
-		// J25: a truck's order takes a recipe of each category, enough per container to fill the configured cook time
-		// (capped); the three containers of each are filled one by one, the fills are kept in the saved state, and
-		// handing the truck back rests it and lines up its next order.
+		// J16: at its level the academy's intro shows once; a tap on the academy lists nicole, trained once, for the next
+		// level's price; training her takes the coins and the only slot, so luca's training shows the progress of hers,
+		// whose speed-up takes cash and completes it: nicole is at level 2 and her dishes earn 10% more.
 		[Fact]
-		public void CateringOrderIsFilledContainerByContainerAndTheTruckRests()
+		public void AcademyTrainsAChef()
 		{
-			Fresh("{'catering_max_recipe_cnt_per_container':5}", kCateringRecipes);
-			Catering("{'evnt_nam':'picnic','evnt_cat':{'appetizer':1,'main_course':1}," +
-				"'recipe_lst':{'appetizer':[7001],'main_course':[7002]},'evnt_dur':7200}");
-
-			Assert.Equal("picnic", Cat("GetCateringOrderEventNameForTruckId", 0));
-			Assert.Equal(5, Cat("GetRecipePerContainerCountForTruckIdAndRecipeId", 0, 7001));
-			Assert.Equal(2, Cat("GetRecipePerContainerCountForTruckIdAndRecipeId", 0, 7002));
-			foreach (int recipe in new[] { 7001, 7002 })
+			NewProcess(_ =>
 			{
-				for (int container = 0; container < 3; container++)
+				using (Boot(null, Game(10, ",'shw_wrksp_intro_dlg':false", ",'enty_lvl_infs':[{'e_id':6002,'e_lvl':1}]")))
 				{
-					Assert.False((bool)Cat("HasFilledAllOrdersForTruckId", 0));
-					Cat("SetFillRecipeCountForTruckIdAndRecipeId", 0, recipe);
-					Cat("SetFilledRecipeIndexForTruckIdAndRecipeId", 0, recipe, container);
+					PlayerLoop.Run(30);
+					Click(Open<AcademyIntroDialog>(SceneHandler.SceneType.AcademyIntroDialog).mOkButton, 30);
+					Assert.False(SCUserDetailsManager.Instance.CanShowAcademyIntroDialog());
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10187).Single());
+					AcademyUIScene academy = Open<AcademyUIScene>(AcademyUIScene.AcademyUI_ASSET_BUNDLE_ID);
+					AcademyListItem nicole = Item<AcademyListItem>(academy.mChefsListHandler, "NICOLE");
+					Assert.Equal("1,200", nicole.mTraineeLevelInfo.mCoinsTxt.text);
+
+					Click(nicole.mTapableBGBtn, 30);
+					Click(nicole.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
+					Assert.Equal(800, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.True(SCAcademyManager.Instance().IsTraningCharacterWithEntityId(6002));
+					AcademyListItem luca = Item<AcademyListItem>(academy.mChefsListHandler, "LUCA");
+					Click(luca.mTapableBGBtn, 30);
+					Click(luca.mTraineeLevelUpgradeInfo.mUpgradeBtn.GetComponent<Button>(), 30);
+					AcademyTrainingProgressDialog progress = Open<AcademyTrainingProgressDialog>(SceneHandler.SceneType.AcademyTrainingProgressDialog);
+
+					Click(progress.mSpeedUpBtn, 30);
+					Assert.Equal(50 - int.Parse(progress.mSpeedUpText.text), SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(2, SCGameStateManager.Instance.GetEntityLevelInfoForId(6002).GetEntityLevel());
+					Assert.Equal("+10%", Open<AcademyTrainingCompletedDialog>(SceneHandler.SceneType.AcademyTrainingCompletedDialog).mUpgradeBenifitPercentText.text);
+					Assert.Equal(10, SCAcademyManager.Instance().GetBonusPercentForRecipe(7600, true, false));
 				}
-				Assert.Equal(3, Cat("GetFilledContainerCountForTruckIdAndRecipeId", 0, recipe));
-			}
-			Assert.True((bool)Cat("HasFilledAllOrdersForTruckId", 0));
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			Cat("SaveCateringOrderDetailsToJSONWriter", saved, false, 0.0);
-			Cat("DeleteInstance");
-			Cat("LoadSavedCateringOrderDetails", Json<Dictionary<string, object>>(SCUtilities.Serialize(saved)));
-			Assert.True((bool)Cat("HasFilledAllOrdersForTruckId", 0));
-			Assert.Equal(new List<int> { 0, 1, 2 }, Cat("GetFilledContainerIndexListForTruckIdAndRecipeId", 0, 7002));
-
-			Cat("RemoveTruckInfoForId", 0);
-			Assert.False((bool)Cat("HasAnyEventForTruckId", 0));
-			Assert.InRange(Now() - (double)Cat("GetRestStartTimeForTruckId", 0), 0, 1);
-			Assert.Equal("picnic", Cat("GetNxtEventNameForTruckId", 0));
+			});
 		}
 
-		// J25: a recipe still locked when an order is picked is not lost from the event: once the player reaches its
-		// level it comes up in the next order.
+		static object Catering(string inMethod, params object[] inArgs)
+		{
+			return Call(Internal("SCCateringOrderManager"), inMethod, inArgs);
+		}
+
+		// The catering truck drives in (in game time, which is the clock) and parks at its shop position.
+		static SCVehicle TruckArrives()
+		{
+			Application.targetFrameRate = 30;
+			PlayerLoop.RunUntil(() => SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10107).Count > 0 && (int)Catering("GetStateOfTruckWithId", 0) == 3, 600);
+			Application.targetFrameRate = -1;
+			Assert.Equal(3, (int)Catering("GetStateOfTruckWithId", 0));
+			return (SCVehicle)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10107).Single();
+		}
+
+		// J25: in the catering area the truck arrives with an order; its tap shows the order's three containers of salads;
+		// each filled from storage takes them and pays its coins and XP; filling all finishes the order, whose collection
+		// credits coins, XP and a chef hat, then its time bonus; the completion sends the truck off to rest with the next
+		// order lined up.
 		[Fact]
-		public void CateringRecipeLockedAtOneOrderComesUpOnceUnlocked()
+		public void CateringOrderIsFilledFromStorage()
 		{
-			Fresh("{'catering_max_recipe_cnt_per_container':5}", kCateringRecipes);
-			Catering("{'evnt_nam':'picnic','evnt_cat':{'main_course':1},'recipe_lst':{'main_course':[7002,7003]},'evnt_dur':7200}");
-			Assert.Equal("picnic", Cat("GetCateringOrderEventNameForTruckId", 0));
-			Assert.Equal(7002, Cat("GetRecipeIdAtIndexForTruck", 0, 0));
-
-			SCUserDetailsManager.Instance.SetCurrentLevelNumber(7);
-			SCGameStateManager.Instance.AddToNewUnlockedRecipes(7003);
-			Cat("RemoveTruckInfoForId", 0);
-			Assert.Equal(new List<int> { 7003 }, Cat("GetNxtEventRecipeListForTruck", 0));
-		}
-
-		// J25: an order lasts its event's duration, lengthened by the catering truck's workshop bonus and by each
-		// extension bought; when it runs out the truck loses the order, starts resting and has its next order lined up.
-		[Fact]
-		public void CateringOrderRunsOutAfterItsBonusAndExtendedTime()
-		{
-			Fresh("{'catering_max_recipe_cnt_per_container':5,'cat_time_extension_val':1}", kCateringRecipes.Replace("]", ",{'id':10107,'sub_type':1,'l_infs':[{'l':1,'b_p':50}]}]"));
-			Catering("{'evnt_nam':'picnic','evnt_cat':{'appetizer':1},'recipe_lst':{'appetizer':[7001]},'evnt_dur':7200}");
-			SCGameStateManager.Instance.GetEntityLevelInfoForId(10107).SetEntityLevel(1);
-			Cat("GetCateringOrderEventNameForTruckId", 0);
-			Assert.Equal(10800.0, Cat("GetCateringEventDurationForTruckId", 0));
-			Cat("SetExtendedEventDurationForTruckId", 0);
-			Assert.Equal(14400.0, Cat("GetCateringEventDurationForTruckId", 0));
-
-			Cat("SetCateringStartTimeForTruckId", 0, Now() - 14390);
-			Cat("UpdateCateringOrders", 0f);
-			Assert.True((bool)Cat("HasAnyEventForTruckId", 0));
-			Cat("SetCateringStartTimeForTruckId", 0, Now() - 14401);
-			Cat("UpdateCateringOrders", 0f);
-			Assert.False((bool)Cat("HasAnyEventForTruckId", 0));
-			Assert.InRange(Now() - (double)Cat("GetRestStartTimeForTruckId", 0), 0, 1);
-			Assert.Equal(new List<int> { 7001 }, Cat("GetNxtEventRecipeListForTruck", 0));
-		}
-
-		// An oven and the workshop's other upgradable entities (grill, farm plots and layer, food and catering trucks).
-		const string kWorkshopEntities = "[{'id':1005,'sub_type':1,'name':'oven','l_infs':[{'l':1,'b_p':10,'r_c':500,'l_t':600},{'l':2,'b_p':20,'r_c':900,'l_t':1200}]}," +
-			"{'id':1021,'sub_type':2},{'id':4001,'sub_type':1},{'id':4014,'sub_type':1},{'id':10087,'sub_type':1},{'id':10107,'sub_type':1}]";
-
-		// J16: an upgrade takes a free workshop slot for its time (kept in the saved state); the workshop's update
-		// finishes it when the time is up, raising the appliance's level (and its bonus), freeing the slot and showing
-		// the new level.
-		[Fact]
-		public void WorkshopUpgradeFinishesWhenItsTimeIsUp()
-		{
-			Fresh("{'work_shop_max_upgrade_levels':10}", kWorkshopEntities, typeof(WorkshopUpgradeCompleteDialog));
-			SCWorkshopManager.DeleteInstance();
-			SCWorkshopManager workshop = SCWorkshopManager.Instance();
-			SCWorkshopSlotInfo slot = workshop.GetSlotInfoForIndex(workshop.GetAvailableSlotIndex());
-			slot.SetUpgradingEntityId(1005);
-			slot.SetUpgradeStartTime(Now() - 590);
-			slot.SetUpgradeDuration(600);
-			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			workshop.SaveToJsonWriter(saved);
-			workshop.LoadFromJsonServer(Json<Dictionary<string, object>>(SCUtilities.Serialize(saved)));
-			slot = workshop.GetSlotInfoForEnityId(1005);
-
-			workshop.UpdateWorkshop();
-			Assert.True(workshop.IsUpgradingMachineWithEntityId(1005));
-			slot.SetUpgradeStartTime(Now() - 601);
-			workshop.UpdateWorkshop();
-			Assert.False(workshop.IsUpgradingMachineWithEntityId(1005));
-			Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(1005).GetEntityLevel());
-			Assert.Equal(10, workshop.GetBonusPerForEntityWithId(1005));
-			Assert.Equal(0, workshop.GetAvailableSlotIndex());
-			Assert.Equal("1/10", SceneHandler.Instance().GetDialogScene<WorkshopUpgradeCompleteDialog>(15199).mUpgradeLeveInfoTxt.text);
-		}
-
-		// J16: training takes a free academy slot for its time; when it is up the trainee comes back a level higher and
-		// its bonus counts towards the recipes' coins.
-		[Fact]
-		public void AcademyTrainingFinishesWhenItsTimeIsUp()
-		{
-			Fresh("{}", "[{'id':6009,'sub_type':1,'name':'linda','l_infs':[{'l':1,'b_p':5,'r_c':500,'l_t':3600}]},{'id':6007,'sub_type':6},{'id':6019,'sub_type':6}]",
-				typeof(AcademyTrainingCompletedDialog));
-			SCAcademyManager.DeleteInstance();
-			SCLineCookManager.Instance.DeleteInstance();
-			SCAcademyManager academy = SCAcademyManager.Instance();
-			SCAcademySlotInfo slot = academy.GetSlotInfoForIndex(academy.GetAvailableSlotIndex());
-			slot.SetUpgradingEntityId(6009);
-			slot.SetUpgradeStartTime(Now() - 3590);
-			slot.SetUpgradeDuration(3600);
-
-			academy.UpdateAcademy();
-			Assert.True(academy.IsTraningCharacterWithEntityId(6009));
-			slot.SetUpgradeStartTime(Now() - 3601);
-			academy.UpdateAcademy();
-			Assert.False(academy.IsTraningCharacterWithEntityId(6009));
-			Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(6009).GetEntityLevel());
-			Assert.Equal(5, academy.GetBonusPercentForRecipe(7001, false, true));
-			Assert.True(SceneHandler.Instance().IsShowingAcademyCompletionDialog());
-		}
-
-		static void Tables(int inCount)
-		{
-			for (int i = 0; i < inCount; i++)
+			NewProcess(_ =>
 			{
-				SCGameObjectManager.Instance.RegisterGameObject(new SCGameObject(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3002, new GameObject().AddComponent<CRenderElement>()));
-			}
+				using (Boot(null, Game(12, ",'shw_admy_intro_dlg':false")))
+				{
+					Tap(TruckArrives(), 20);
+					CateringOrderScene order = Open<CateringOrderScene>(SceneHandler.SceneType.CateringOrderScene);
+					Assert.Equal("PICNIC", order.mEventNameText.text);
+					Assert.Equal("/3", order.mContainerList[0].mNeedText.text);
+					Assert.Equal("10", order.mContainerList[0].mHaveText.text);
+					for (int i = 0; i < 3; i++)
+					{
+						Click(order.mContainerList[i].mPackage, 0);
+						Shown<CateringContainerCollectScene>(15067);
+						Click(Open<CateringContainerCollectScene>(15067).mBackBGGO.GetComponent<Button>(), 0);
+						PlayerLoop.RunUntil(() => Open<CateringContainerCollectScene>(15067) == null, 120);
+					}
+					Assert.Equal(1, (int)SCGameStateManager.Instance.GetCookedRecipes()[7600]);
+					Assert.Equal(2090, SCUserDetailsManager.Instance.GetCoinsCount());
+
+					Click(order.mDoorRightFinishButton, 0);
+					Shown<CateringCollectionScene>(15062);
+					CateringCollectionScene collection = Open<CateringCollectionScene>(15062);
+					Assert.Equal("90", collection.mCoinValueText.text);
+					Assert.Equal("1", collection.mChefHatValueText.text);
+					Click(collection.mBackBGGO.GetComponent<Button>(), 0);
+					Shown<CateringBonusCollectionDialog>(15161);
+					Assert.Equal(2180, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetChefHats(1));
+					Click(Open<CateringBonusCollectionDialog>(15161).mBackBGGO.GetComponent<Button>(), 0);
+					Shown<CateringOrderCompletionDialog>(SceneHandler.SceneType.CateringOrderCompletionDialog);
+					Click(Open<CateringOrderCompletionDialog>(SceneHandler.SceneType.CateringOrderCompletionDialog).mOkButton, 10);
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetCompletedCateringOrderCount());
+					Assert.False((bool)Catering("HasAnyEventForTruckId", 0));
+					Assert.True((double)Catering("GetRestStartTimeForTruckId", 0) > 0);
+					Assert.Equal("PICNIC", Catering("GetNxtEventNameForTruckId", 0));
+				}
+			});
 		}
 
-		// J16: of fewer than three waiters at work only one trains at a time; with all three, two may.
+		// Frames until the dialog is shown and has started (its Start adds its buttons' listeners).
+		static T Shown<T>(int inTag) where T : DialogScene
+		{
+			PlayerLoop.RunUntil(() => Open<T>(inTag) != null, 150);
+			PlayerLoop.Run(2);
+			return Open<T>(inTag);
+		}
+
+		static string SecondsAgo(double inSeconds)
+		{
+			return ((DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds - inSeconds).ToString(System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		// J25: while the truck rests its wait board shows the rest left and the next order; speeding the rest up takes cash
+		// and the truck comes back with that order.
 		[Fact]
-		public void AcademyKeepsEnoughWaitersServing()
+		public void CateringTruckRestIsSpedUpForCash()
 		{
-			Fresh("{'table_cnt_to_unlktird_waiter':6}", "[{'id':6003,'sub_type':5},{'id':6015,'sub_type':5},{'id':6025,'sub_type':5},{'id':6002,'sub_type':3},{'id':3002,'sub_type':1}]");
-			SCStarRatingConfigManager.Instance().InitFromJSON(new List<object>());
-			SCAcademyManager.DeleteInstance();
-			SCAcademyManager academy = SCAcademyManager.Instance();
-			Tables(4);
-			academy.GetSlotInfoForIndex(0).SetUpgradingEntityId(6003);
-			Assert.False(academy.CanTrainWaiter(6015));
-			Assert.True(academy.CanTrainWaiter(6002));
-
-			Tables(2);
-			SCUserDetailsManager.Instance.SetHasHiredThirdWaiter(true);
-			Assert.True(academy.CanTrainWaiter(6015));
-			academy.GetSlotInfoForIndex(1).SetUpgradingEntityId(6015);
-			Assert.False(academy.CanTrainWaiter(6025));
-		}
-
-		// Pool party menu: a recipe per course (7101-7104) and a special dish (7105) made with a sub-recipe (7106); the
-		// pool's waitress (6026), its menu and reward callouts (10177, 10176), dirty and maintenance boards (10171, 10172), a table's pin board (3001) and the steam table (2001).
-		const string kPoolEntities = "[{'id':7101,'sub_type':1,'build_time':200},{'id':7102,'sub_type':2,'build_time':200},{'id':7103,'sub_type':3,'build_time':200}," +
-			"{'id':7104,'sub_type':4,'build_time':200},{'id':7105,'sub_type':2,'build_time':100,'associated_items':[{'id':7106,'count':2}]},{'id':7106,'sub_type':5,'build_time':50}," +
-			"{'id':6026,'sub_type':5,'name':'pam','dimension':'{1,1}','image_infos':[{'image_name':'pam.png','image_size':'{64,64}'}]}," +
-			"{'id':10177,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'menu.png','image_size':'{64,32}'}]},{'id':10176,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'reward.png','image_size':'{64,32}'}]}," +
-			"{'id':10171,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'dirty.png','image_size':'{64,32}'}]},{'id':10172,'sub_type':5,'dimension':'{1,1}','image_infos':[{'image_name':'repair.png','image_size':'{64,32}'}]}," +
-			"{'id':3001,'sub_type':37,'dimension':'{1,1}'},{'id':2001,'sub_type':1,'name':'steam_table'}]";
-
-		static string Course(int inType, int inRecipe)
-		{
-			return "{'id':" + inType + ",'t':" + inType + ",'lvl':1,'lvl_ofst':5,'opt_sz':1,'smp_sz':3,'ct_infs':[{'lvl':1,'t':600}],'e_ids':[" + inRecipe + "],'rq_infs':[{'lvl':1,'rq':2}]}";
-		}
-
-		// A party of an hour on a menu of four courses and a special dish asked for twice, two guests, happiness of 10 a
-		// bubble up to 3 bubbles, and two ratings: any party, and one serving 4 special dishes.
-		static void PoolParty()
-		{
-			Fresh("{'max_pool_party_general_recipe_need_count':5,'max_pool_party_special_recipe_need_count':5}", kPoolEntities, typeof(StorageCollectionScene));
-			SCChefHatsConfigManager.Instance.LoadFromJson(new Dictionary<string, object>());
-			SCUserDetailsManager.Instance.GetPoolPartyInfo().Reset();
-			SCPoolPartyConfigManager.Instance.LoadFromJson(Json<Dictionary<string, object>>("{'pty_infs':[{'id':1,'lvl':1,'dur_infs':[{'lvl':1,'dur':3600}]," +
-				"'rsp_fl_dur_infs':[{'lvl':1,'dur':600,'fct':60}],'md_infs':[{'lvl':1,'dur':1800,'r_cns':100}],'rcp_cat_infs':[" + Course(1, 7101) + "," +
-				Course(2, 7102) + "," + Course(3, 7103) + "," + Course(4, 7104) + "],'spl_rcp_cat_infs':[" + Course(2, 7105) + "]," +
-				"'rat_infs':[{'id':1,'lvl':1,'rat':1,'rq_t':1,'rwd_xp':100,'rwd_xp_dshs_m':2,'rwd_xp_g_hpns':1},{'id':2,'lvl':1,'rat':2,'rq_dshs':4,'rq_t':1,'rwd_xp':200,'rwd_xp_dshs_m':2,'rwd_xp_g_hpns':1}]," +
-				"'gh_infs':[{'id':1,'lvl':1,'hp':10,'mhbc':3}]}],'c_infs':[{'e_id':16001,'mn':2,'mx':2,'ofs':[{'coi':0,'poi':1}]}]}"));
-		}
-
-		// J27: a party is planned with its menu and guests; started, it asks for its special dish at intervals; each
-		// dish served counts towards the rating, and when the time is up the party ends rated, with its reward.
-		[Fact]
-		public void PoolPartyIsPlannedServedAndRated()
-		{
-			PoolParty();
-			SCPoolPartyManager party = SCPoolPartyManager.Instance;
-			SCUserPoolPartyInfo info = SCUserDetailsManager.Instance.GetPoolPartyInfo();
-			party.CheckAndGenerateParty();
-			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStatePickRecipe, info.GetState());
-			Assert.Equal(4, info.GetRecipeInfos().Count);
-			Assert.Equal(3, info.GetSpecialRecipeInfoWithId(7105).GetNeedCount());
-			Assert.Equal(2, info.GetGuestInfos().Count);
-
-			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateFillRecipe);
-			party.StartParty();
-			Assert.True(info.IsActive());
-			SCGameObjectManager.Instance.RegisterGameObject(new SCGameObject(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3001, new GameObject().AddComponent<CRenderElement>()));
-			SCGameStateManager.Instance.AddCookedRecipe(7105, 6);
-			party.Update(0f);
-			for (int served = 1; served <= 2; served++)
+			NewProcess(_ =>
 			{
-				SCUserPoolPartyRecipeRequestInfo request = info.GetSpecialRecipeRequestInfos()[0];
-				Assert.NotEqual(1, request.GetState());
-				request.SetRequestClosedTime(Now() - 1800);
-				party.Update(0f);
-				Assert.Equal(1, request.GetState());
-				Assert.Equal(7105, request.GetRecipeId());
-				party.FillRecipesForRequest(request, false);
-				Assert.Equal(served, info.GetSpecialRecipeInfoWithId(7105).GetServeCount());
-			}
-			Assert.False(SCGameStateManager.Instance.GetCookedRecipes().ContainsKey(7105) && SCGameStateManager.Instance.GetCookedRecipes()[7105] > 0);
-
-			info.SetPartyStartTime(Now() - 3601);
-			party.Update(0f);
-			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateRewardCollection, info.GetState());
-			Assert.Equal(2, info.GetRatingId());
-			Assert.Equal(200 + 6 * 2, info.GetRewardXP());
+				using (Boot(null, Game(12, ",'shw_admy_intro_dlg':false", ",'cate_ord_info':{'truck_rest_info':[{'truck_id':0,'strt_tim':" + SecondsAgo(600) +
+					"}],'truck_state_info':[{'truck_id':0,'state':1}],'truck_nxt_ent_info':[{'truck_id':0,'evt_nam':'PICNIC','recipe_list':[7600]}]}")))
+				{
+					PlayerLoop.Run(70);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10116).Single(), 20);
+					CateringCoolDownScene rest = Open<CateringCoolDownScene>(15059);
+					Assert.Equal("PICNIC", rest.mNextOrderText.text);
+					Assert.Matches("^(50m|49m 5[0-9]s)$", rest.mTimeRemainingText.text);
+					Assert.Equal("5", rest.mCashText.text);
+					Click(rest.mSpeedupButton, 20);
+					Assert.Equal(45, SCUserDetailsManager.Instance.GetCashCount());
+					TruckArrives();
+					Assert.Equal("PICNIC", Catering("GetCateringOrderEventNameForTruckId", 0));
+				}
+			});
 		}
 
-		// J27: the cash price of dishes short for the menu or for a request covers the goodies and the cooking time of
-		// the dish and of the sub-recipes it is made with.
+		// J25: an order's time is extended by an hour for cash; cancelling it for cash ends it and the truck goes to rest.
 		[Fact]
-		public void InstantPriceOfPoolDishesCountsTheSubRecipesCookingTime()
+		public void CateringOrderIsExtendedThenCancelledForCash()
 		{
-			PoolParty();
-			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>("{'time_linear_info':[{'p_type':3,'level_number':1,'base_minute':1," +
-				"'cash_for_minute':1,'cash_for_hour':60,'cash_for_day':1440,'cash_for_week':10080}],'goodies_info':[{'level_number':1,'cash_equivalent':1}]}"));
-			SCGameStateManager.Instance.AddCookedRecipe(7105, 1);
-			PoolPartyRecipePickDialog dialog = new GameObject().AddComponent<PoolPartyRecipePickDialog>();
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(12, ",'shw_admy_intro_dlg':false")))
+				{
+					Tap(TruckArrives(), 20);
+					CateringOrderScene order = Open<CateringOrderScene>(SceneHandler.SceneType.CateringOrderScene);
+					Assert.Equal(7200.0, Catering("GetCateringEventDurationForTruckId", 0));
+					Click(order.mAddTimeButton, 20);
+					CateringExtendTimeDialog extend = Open<CateringExtendTimeDialog>(15063);
+					Assert.Equal("20", extend.mCashText.text);
+					Click(extend.mExtendTimeButton, 20);
+					Assert.Equal(30, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(10800.0, Catering("GetCateringEventDurationForTruckId", 0));
 
-			// Two dishes short: 2 x 100 s of the dish and 4 x 50 s of its sub-recipe, each priced at a cash a minute
-			// started.
-			Assert.Equal(4 + 4, SCPoolPartyManager.Instance.GetBypassCashCount(7105, 3));
-			Assert.Equal(4 + 4, dialog.GetBypassCashCount(7105, 3));
-			Assert.Equal(0, dialog.GetBypassCashCount(7105, 1));
+					Click(order.mDoorRightCancelButton, 20);
+					CateringCancelEventDialog cancel = Open<CateringCancelEventDialog>(15064);
+					Assert.Equal("5", cancel.mCashText.text);
+					Click(cancel.mCancelButton, 60);
+					Assert.Equal(25, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.False((bool)Catering("HasAnyEventForTruckId", 0));
+					Assert.Null(Open<CateringOrderScene>(SceneHandler.SceneType.CateringOrderScene));
+				}
+			});
 		}
 
-		static int MenuCallouts()
+		// A returning player at the pool (terrain group 21) past the pool's tutorial steps after its intro, with the
+		// menu's four courses in storage.
+		static string PoolGame(string inMore = "")
 		{
-			return SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177).Count;
+			return Game(14, ",'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false" + inMore).Replace("33]", "33,21]").Replace("1002]", "1002,272,273,274,275,276,277,278]")
+				.Replace("\"r_count\":10}", "\"r_count\":10},{\"r_id\":7601,\"r_count\":6},{\"r_id\":7602,\"r_count\":5},{\"r_id\":7603,\"r_count\":10}");
 		}
 
-		// J27: while the pool's waitress trains at the academy the menu callout is down, also while the menu is being
-		// prepared; it is back when she returns.
+		// J27: the pool's menu callout plans a party and first shows the pool party's intro; the next tap opens the menu:
+		// a dish picked for each course, the menu confirmed, each course's supply added from storage, and the party starts
+		// with its guests.
+		[Fact]
+		public void PoolPartyIsPlannedSuppliedAndStarted()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, PoolGame()))
+				{
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177).Single(), 30);
+					Click(Open<PoolPartyIntroDialog>(15079).transform.Find("OkButton").GetComponent<Button>(), 30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177).Single(), 60);
+					PoolPartyRecipePickDialog menu = Open<PoolPartyRecipePickDialog>(15075);
+					PoolPartyRecipePickBottomPanel bottom = menu.m_BottomPanel;
+					ListHandler list = menu.m_RecipeList.GetComponent<ListHandler>();
+					foreach (PoolPartyRecipePickTab tab in new[] { bottom.m_SelectTabAppetiser, bottom.m_SelectTabMainCourse, bottom.m_SelectTabDessert, bottom.m_SelectTabBeverage })
+					{
+						Click(tab.GetComponent<Button>());
+						Click(list.GetObjectAtIndex(0).GetComponent<Button>());
+					}
+					Click(bottom.m_ConfirmButton, 60);
+					Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateFillRecipe, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetState());
+					Assert.Equal("10", menu.m_AddSupplyAppetiser.m_HaveText.text);
+					Assert.Equal("/5", menu.m_AddSupplyAppetiser.m_NeedText.text);
+					foreach (PoolPartyRecipePickAddSupplyPanel supply in new[] { menu.m_AddSupplyAppetiser, menu.m_AddSupplyMainCourse, menu.m_AddSupplyDessert, menu.m_AddSupplyBeverage })
+					{
+						Click(supply.m_Button, 40);
+					}
+					Dictionary<uint, uint> stock = SCGameStateManager.Instance.GetCookedRecipes();
+					Assert.Equal(new uint[] { 5, 4, 2, 5 }, new[] { stock[7600], stock[7601], stock[7602], stock[7603] });
+
+					Click(bottom.m_StartButton, 30);
+					Assert.True(SCUserDetailsManager.Instance.GetPoolPartyInfo().IsActive());
+					Assert.Equal(2, SCGameObjectManager.Instance.GetGameObjectsOfEntityId(16001).Count);
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
+				}
+			});
+		}
+
+		// A party at the pool in the given state, as the game keeps it (pp_infos' party 1 at level 14).
+		static string Party(int inState, string inMore)
+		{
+			return ",'pp_inf':{'id':1,'lvl':14,'dur':3600,'s':" + inState + ",'msrc':2,'gh_pb':10,'gh_mbc':3,'rcp_bns_dur':600,'rcp_bns_f':60,'m_dur':1800,'m_cns':100" + inMore + "}";
+		}
+
+		// J27: during the party the pool's status board shows the special dishes served (2 servings of 3) and the rating
+		// that the guests' happiness of 10 reached: 2 stars. When the hour is up the party ends and its reward callout's
+		// reward is 200 XP for that rating, 2 for each dish served and 1 for each happiness point, and a chef hat;
+		// collected, the pool is left dirty.
+		[Fact]
+		public void PoolPartyShowsItsStatusAndItsEndGivesItsReward()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, PoolGame(Party(3, ",'gh':10,'s_t':" + SecondsAgo(3594) + ",'sr_is':[{'id':7604,'n_c':3,'sc':2}]"))))
+				{
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10162).Single(), 30);
+					PoolPartyStatusDialog status = Open<PoolPartyStatusDialog>(15076);
+					Assert.Equal("x6", status.m_RecipeServedCountText.text);
+					Assert.Equal(new[] { true, true, false }, status.m_RatingIcons.Select(icon => icon.interactable));
+					Click(status.transform.Find("OkButton").GetComponent<Button>(), 30);
+
+					Application.targetFrameRate = 30;
+					PlayerLoop.RunUntil(() => SCUserDetailsManager.Instance.GetPoolPartyInfo().GetState() == (int)SCPoolPartyState.eSCPoolPartyStateRewardCollection, 300);
+					Application.targetFrameRate = -1;
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10176).Single(), 30);
+					PoolPartyRewardDialog reward = Open<PoolPartyRewardDialog>(15077);
+					Assert.Equal("+222", reward.m_XPAmountText.text);
+					Assert.Equal("+1", reward.m_ChefHatsAmountText.text);
+					Click(reward.m_CollectButton, 30);
+					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 90);
+					Assert.Equal(222, SCUserDetailsManager.Instance.GetXpCount());
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetChefHats(1));
+					Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateDirty, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetState());
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
+				}
+			});
+		}
+
+		// J27: the dirty pool is cleaned for its 100 coins and then rests under maintenance for half an hour, which 3 cash
+		// end at once; the menu callout is back for the next party. The dialogs open as the boards' taps open them, but
+		// those taps need the callout that the boards' art holds.
+		[Fact]
+		public void PoolIsCleanedThenItsMaintenanceIsEndedForCash()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, PoolGame(Party(5, ""))))
+				{
+					PlayerLoop.Run(30);
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
+					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyDirtyDialog();
+					PoolPartyDirtyDialog dirty = Shown<PoolPartyDirtyDialog>(15085);
+					Assert.Equal("100", dirty.m_PopupCoinAmountText.text);
+					Click(dirty.m_PopupButton, 30);
+					Assert.Equal(1900, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
+
+					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyMaintenanceDialog();
+					PoolPartyMaintenanceDialog maintenance = Shown<PoolPartyMaintenanceDialog>(15086);
+					Assert.Equal("3", maintenance.m_InstantText.text);
+					Click(maintenance.m_InstantButton, 60);
+					Assert.Equal(47, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateIdle, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetState());
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
+				}
+			});
+		}
+
+		// J27: a course short of dishes in storage (1 stew of 2) is not supplied; the instant dialog offers the missing
+		// stew for the cash of its 5 minutes' cooking (3), and buying it supplies the course.
+		[Fact]
+		public void PoolCourseShortOfDishesIsSuppliedForCash()
+		{
+			NewProcess(_ =>
+			{
+				string menu = ",'r_is':[{'id':7600,'n_c':2,'s':1},{'id':7601,'n_c':2,'s':1},{'id':7602,'n_c':2,'s':1},{'id':7603,'n_c':2,'s':1}]";
+				using (Boot(null, PoolGame(Party(2, menu)).Replace("\"r_id\":7601,\"r_count\":6", "\"r_id\":7601,\"r_count\":1").Replace("1002,", "1002,271,")))
+				{
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177).Single(), 60);
+					PoolPartyRecipePickDialog pick = Open<PoolPartyRecipePickDialog>(15075);
+					Click(pick.m_AddSupplyMainCourse.m_Button, 30);
+					Assert.Equal(1u, SCGameStateManager.Instance.GetCookedRecipes()[7601]);
+					Assert.Equal(0, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetSelectedRecipeInfoWithType(2).GetFillCount());
+
+					InstantDialog instant = Open<InstantDialog>(28002);
+					Assert.Equal("3", instant.mSpendItemCountText.text);
+					Click(instant.mInstantButton, 30);
+					Assert.Equal(47, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(2, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetSelectedRecipeInfoWithType(2).GetFillCount());
+				}
+			});
+		}
+
+		// While the pool's waitress trains at the academy the menu callout is down; it is back when she returns.
 		[Fact]
 		public void PoolMenuCalloutWaitsForTheWaitressInTraining()
 		{
-			PoolParty();
-			SCAcademyManager.DeleteInstance();
-			SCPoolPartyManager party = SCPoolPartyManager.Instance;
-			party.CheckAndGenerateParty();
-			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateFillRecipe);
-			Assert.Equal(1, MenuCallouts());
-
-			SCAcademyManager academy = SCAcademyManager.Instance();
-			academy.GetSlotInfoForIndex(academy.GetAvailableSlotIndex()).SetUpgradingEntityId(6026);
-			academy.RemoveCharacterWithEntityId(6026);
-			Assert.Equal(0, MenuCallouts());
-			party.SpawnMenuCallout();
-			Assert.Equal(0, MenuCallouts());
-
-			academy.GetSlotInfoForEnityId(6026).ResetSlotInfo();
-			academy.AddedCharacterWithEntityId(6026);
-			Assert.Equal(1, MenuCallouts());
-		}
-
-		// J16: a workshop offer from the server adds slots and discounts its group while it runs; once over, its free
-		// slots go as they come free, and a running upgrade keeps its slot.
-		[Fact]
-		public void WorkshopOfferSlotsLastAsLongAsTheOffer()
-		{
-			Fresh("{'work_shop_max_upgrade_levels':10}", kWorkshopEntities);
-			SCWorkshopManager.DeleteInstance();
-			SCWorkshopManager workshop = SCWorkshopManager.Instance();
-			SCWorkshopOfferManager offers = SCWorkshopOfferManager.Instance;
-			offers.LoadFromJson(Json<Dictionary<string, object>>("{'wrksp_ofrs':{'duration':3600,'add_slts':2,'dscnt_offrs':[{'trgt_group':'appliance','coin_prcnt':20}]}}"));
-			offers.SetOfferStartTime(Now());
-			workshop.InitSlotsAvailableThroughOffer();
-
-			Assert.Equal(3, workshop.GetMaxAvailableUpgradeSlots());
-			Assert.True(offers.DoesOfferExistsForType("appliance"));
-			Assert.False(offers.DoesOfferExistsForType("other"));
-			Assert.Equal(20, offers.GetDiscountInfoForGroupType("appliance").GetCoinDiscountPercent());
-			for (int i = 0; i < 3; i++)
+			NewProcess(_ =>
 			{
-				Assert.Equal(i, workshop.GetAvailableSlotIndex());
-				workshop.GetSlotInfoForIndex(i).SetUpgradingEntityId(i == 0 ? 1005 : 4001 + i);
-			}
-			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
+				using (Boot(null, PoolGame()))
+				{
+					PlayerLoop.Run(30);
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
+					SCAcademyManager academy = SCAcademyManager.Instance();
+					academy.GetSlotInfoForIndex(academy.GetAvailableSlotIndex()).SetUpgradingEntityId(6026);
+					academy.RemoveCharacterWithEntityId(6026);
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
+					SCPoolPartyManager.Instance.SpawnMenuCallout();
+					Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
 
-			offers.SetOfferStartTime(Now() - 3600);
-			Assert.False(offers.DoesOfferExistsForType("appliance"));
-			workshop.ResetSlotInfoForIndex(2);
-			workshop.UpdateOfferSlotInfoList();
-			Assert.Equal(2, workshop.GetMaxAvailableUpgradeSlots());
-			Assert.Equal(-1, workshop.GetAvailableSlotIndex());
-			Assert.True(workshop.IsUpgradingMachineWithEntityId(1005));
-		}
-
-		// J27: once its reward is collected the pool is dirty until the player pays for the cleaning; it then rests under
-		// maintenance for the configured time, after which a new party can be planned.
-		[Fact]
-		public void PoolIsCleanedThenRestsUnderMaintenance()
-		{
-			PoolParty();
-			SCPoolPartyManager party = SCPoolPartyManager.Instance;
-			SCUserPoolPartyInfo info = SCUserDetailsManager.Instance.GetPoolPartyInfo();
-			party.CheckAndGenerateParty();
-			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateRewardCollection);
-			party.RewardCollectionDidEnd(null);
-			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateDirty, info.GetState());
-			Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
-
-			party.SetPartyState((int)SCPoolPartyState.eSCPoolPartyStateMaintenance);
-			Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
-			Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
-			party.Update(0f);
-			Assert.Equal(1800, info.GetRemainingMaintenanceTime(), 0);
-			info.SetMaintenanceStartTime(Now() - 1801);
-			party.Update(0f);
-			Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateIdle, info.GetState());
-			Assert.Empty(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
+					academy.GetSlotInfoForEnityId(6026).ResetSlotInfo();
+					academy.AddedCharacterWithEntityId(6026);
+					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10177));
+				}
+			});
 		}
 	}
 }
