@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 using System.Text;
@@ -66,14 +67,15 @@ namespace Tests
 		// HUD is up; the server stand-in runs until the result is disposed. A returning player (inSavedGame: the
 		// profile_data of a saved game, JSON) is registered on the server with that game, and the device keeps the
 		// player's id, as after an earlier session whose local files are gone. Where a dialog that the boot brings up holds the
-		// HUD back until it closes, the frames run until inUp instead.
-		public static IDisposable Boot(string inRoot = null, string inSavedGame = null, Func<bool> inUp = null)
+		// HUD back until it closes, the frames run until inUp instead. inServer: the server's folder when another device
+		// (another root) plays against the same server.
+		public static IDisposable Boot(string inRoot = null, string inSavedGame = null, Func<bool> inUp = null, string inServer = null)
 		{
 			inRoot = inRoot ?? NewFolder();
-			IDisposable server = Player.Program.Start(inRoot);
+			IDisposable server = Player.Program.Start(inRoot, inServer);
 			if (inSavedGame != null)
 			{
-				GameServer.PlayerStore players = new GameServer.PlayerStore(Path.Combine(inRoot, "server"));
+				GameServer.PlayerStore players = new GameServer.PlayerStore(inServer ?? Path.Combine(inRoot, "server"));
 				string id = players.Register();
 				string game = Uri.EscapeDataString(Convert.ToBase64String(Gzip("{\"profile_data\":" + inSavedGame.Replace('\'', '"') + "}")));
 				players.Save(id, game, 0, (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds);
@@ -118,6 +120,17 @@ namespace Tests
 				catch (Exception e) { Debug.LogException(e); }
 				PlayerLoop.Run(phase == CTouchPhase.CTouchPhaseBegan ? 1 : inFrames);
 			}
+		}
+
+		// The URL that the step hands to the engine's Application.OpenURL (which logs it).
+		public static string OpenedUrl(Action inStep)
+		{
+			StringWriter log = new StringWriter();
+			TextWriter console = Console.Out;
+			Console.SetOut(log);
+			try { inStep(); }
+			finally { Console.SetOut(console); }
+			return log.ToString().Split('\n').Select(l => l.TrimEnd('\r')).LastOrDefault(l => l.StartsWith("OpenURL "))?.Substring(8);
 		}
 
 		// The dialog open under its tag, shown (null while none is).

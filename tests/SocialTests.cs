@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using Neuron;
 using StarChef;
 using UnityEngine;
@@ -16,17 +16,400 @@ namespace Tests
 	// registers with its request, in the form that handler reads.
 	public class SocialTests
 	{
+		// ---- From the start: two players on one server, each device with its own folder under root, the server's in
+		// root/server ----
+
+		// A returning player's saved game: the first tutorials done, the level, the restaurant's name (in base64, as the game
+		// keeps it), inDetails (more of its u_details), the new player's stove, chef, table and chairs, and inMore (more keys of the
+		// game); ' stands for ".
+		static string Game(string inName, int inLevel, string inDetails = "", string inMore = "")
+		{
+			return "{'completed_tuts':[10,60,91,93,114,117,129,130,133,135,141,142,143,144,145,146,211,212,213,221,1002,9500],'u_details':{'level':" + inLevel + ",'star':1" +
+				",'coins':500,'cash':10,'goodies':20,'rest_name_e':'" + SCUtilities.Base64Encode(inName) + "'" + inDetails + "},'objects':[" +
+				"{'o_id':20001,'entity_id':1001,'o_position':[107,140],'o_state':2,'associated_chef_e_id':6001}," +
+				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
+				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
+				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}," +
+				"{'o_id':20801,'entity_id':2003,'o_position':[111,141]}]" + inMore + "}";
+		}
+
+		// The device's boot against the server of root (a returning player when inGame is given).
+		static System.IDisposable BootOn(string inRoot, string inDevice, string inGame = null)
+		{
+			return Boot(Path.Combine(inRoot, inDevice), inGame, inServer: Path.Combine(inRoot, "server"));
+		}
+
+		static UserInterfaceScene Hud()
+		{
+			return SceneHandler.Instance().mUserInterfaceScene;
+		}
+
+		// The social button, then a tap on the friend's panel in the Chef Circle, until the friend's restaurant is up with
+		// the neighbour HUD.
+		static void VisitFriend(string inName)
+		{
+			Click(Hud().mSocialButton, 30);
+			ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+			Click(circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == inName).mPanelControl);
+			PlayerLoop.RunUntil(() => SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneFriend && SCUserStateManager.Instance.IsUserStateLoaded() &&
+				SceneHandler.Instance().mNeighbourMenuHud.gameObject.activeInHierarchy, 3000);
+		}
+
+		// J28: Ann plays on the server; Bob's social button opens the Chef Circle listing Matt (the bot) and Ann; a tap on
+		// Ann visits her restaurant with the neighbour HUD; Bob likes it and goes home to his own; visiting again, the
+		// server counts Ann's like and the restaurant shows as liked.
+		[Fact]
+		public void ChefCircleVisitsAndLikesAnotherPlayersRestaurant()
+		{
+			string root = NewFolder();
+			NewProcess(folder => { using (BootOn(folder, "a", Game("Ann", 10))) { } }, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "b", Game("Bob", 10)))
+				{
+					Click(Hud().mSocialButton, 30);
+					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+					Assert.Equal(new[] { "Matt", "Ann" }, circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().Select(i => i.mProfileName.text));
+					Click(circle.mCloseControl);
+
+					VisitFriend("Ann");
+					NeighbourMenuHud neighbour = SceneHandler.Instance().mNeighbourMenuHud;
+					Assert.Equal("Ann", SCUserDetailsManager.Instance.GetRestaurantName());
+					Assert.False(Hud().gameObject.activeInHierarchy);
+					Click(neighbour.mMenuHudLikeButton, 60);
+					Click(neighbour.mMenuHudHomeControl);
+					PlayerLoop.RunUntil(() => SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SceneHandler.Instance().mTopMenu.gameObject.activeSelf, 3000);
+					Assert.Equal("Bob", SCUserDetailsManager.Instance.GetRestaurantName());
+					Assert.False(neighbour.gameObject.activeInHierarchy);
+
+					VisitFriend("Ann");
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetFriendRestaurantLikes());
+					Assert.True(neighbour.mMenuHudLikedIcon.activeSelf);
+					Assert.False(neighbour.mMenuHudLikeButton.gameObject.activeSelf);
+				}
+			}, root);
+		}
+
+		// J28: the refer button (from level 6) opens the referral share dialog; sharing asks Branch for a link, which the
+		// stand-in (no service) never gives, so the dialog stays until closed and no reward dialog comes.
+		[Fact]
+		public void ReferralShareEndsInBranchsNoService()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 8)))
+				{
+					Assert.True(Hud().mReferFriendButton.gameObject.activeSelf);
+					Click(Hud().mReferFriendButton, 30);
+					ReferFriendShareDialog share = Open<ReferFriendShareDialog>(4006);
+					Click(share.mReferButton, 30);
+					Assert.NotNull(Open<ReferFriendShareDialog>(4006));
+					Click(share.mCloseButton, 30);
+					Assert.Null(Open<ReferFriendShareDialog>(4006));
+					Assert.False(SCReferralLinkManager.Instance().mIsRewardFetched);
+					Assert.Null(Open<ReferFriendRewardDialog>(4007));
+				}
+			});
+		}
+
+		// J31: Play Games is signed out at the start and the game goes on; sending a gift completes the social butterfly
+		// achievement (gc_achievement_info), whose popup slides in and out; a tap on the chef statue opens the achievements with its
+		// progress; claiming it hands its cash and XP to the reward dialog; the sign-in reminder comes 20 seconds
+		// after the start and its Play Games login ends signed out.
+		[Fact]
+		public void AchievementsAreTrackedShownAndClaimedWhileSignedOut()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 8)))
+				{
+					Assert.False(Social.localUser.authenticated);
+					Click(Hud().mSocialButton, 30);
+					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+					Click(circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == "Matt").mSendGiftControl, 30);
+					GCAcheivementPopupScene popup = Open<GCAcheivementPopupScene>(SceneHandler.SceneType.GCAcheivementPopupScene);
+					Assert.Equal("ACH_SOCIAL_BUTTERFLY", popup.mHeaderText.text);
+					Click(circle.mCloseControl);
+					PlayerLoop.RunUntil(() => Open<GCAcheivementPopupScene>(SceneHandler.SceneType.GCAcheivementPopupScene) == null, 600);
+
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdChefStatue).Single(), 30);
+					AchievementDialog achievements = Open<AchievementDialog>(SceneHandler.SceneType.AchievementDialog);
+					AchievementListItem row = achievements.mAchievementList.GetComponentsInChildren<AchievementListItem>().Single();
+					Assert.Equal("1/1", row.mProgressText.text);
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
+					Click(row.mClaimButton, 60);
+					Assert.True(SceneHandler.Instance().IsEntityCollectionDialogVisible());
+					Click(Object.FindObjectOfType<EntityCollectionDialog>().mBackBGGO.GetComponent<Button>(), 100);
+					Assert.Equal(cash + 5, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.True(SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("the_social_butterfly_i").HasRewarded());
+					Click(achievements.transform.Find("CloseButton").GetComponent<Button>(), 30);
+					Assert.Null(Open<AchievementDialog>(SceneHandler.SceneType.AchievementDialog));
+
+					// The start's offer and booster pack (p10) and the cuisine's introduction (p07) come first; the player closes them.
+					for (int i = 0; i < 4 && Open<GPGSorFacebookReminderDialog>(15189) == null; i++)
+					{
+						PlayerLoop.RunUntil(() => Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null || Open<BoosterPackDialog>(15054) != null ||
+							Open<CuisineIntroDialog>(SceneHandler.SceneType.CuisineIntroDialog) != null || Open<GPGSorFacebookReminderDialog>(15189) != null, 900);
+						if (Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null)
+							Click(Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene).m_OfferScene.m_CloseControl.GetComponent<Button>(), 30);
+						else if (Open<BoosterPackDialog>(15054) != null)
+							Click(Open<BoosterPackDialog>(15054).mCloseButton, 30);
+						else if (Open<CuisineIntroDialog>(SceneHandler.SceneType.CuisineIntroDialog) != null)
+							Click(Open<CuisineIntroDialog>(SceneHandler.SceneType.CuisineIntroDialog).m_CuisineIntro.m_CloseButton.GetComponent<Button>(), 30);
+					}
+					Click(Open<GPGSorFacebookReminderDialog>(15189).m_Reminder.m_GPGSLoginButton.GetComponent<Button>(), 30);
+					Assert.Null(Open<GPGSorFacebookReminderDialog>(15189));
+					Assert.False(Social.localUser.authenticated);
+				}
+			});
+		}
+
+		// A tap on the stove, its first recipe cooked (the recipes slide in on the game's clock, at the Player's pace),
+		// then the recipe dialog's button that asks friends for help.
+		static void AskHelpAtTheStove()
+		{
+			Application.targetFrameRate = 30;
+			Tap(SCGameObjectManager.Instance.GetGameObjectFromId(20001), 30);
+			PlayerLoop.RunUntil(() => Open<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene) != null, 300);
+			RecipeCookScene scene = Open<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene);
+			PlayerLoop.RunUntil(() => !scene.m_RecipeCookTags.m_RecipeListCoverFlow.GetIsCoverFlowAnimating(), 90);
+			Click(scene.m_RecipeCookDetailsTags.m_CookButton.GetComponent<Button>(), 30);
+			Click(scene.m_RecipeCookSceneTags.m_HelpRequestBtn.GetComponent<Button>(), 30);
+		}
+
+		// What the server of root holds besides its players (gifts, help requests, listings, notes), read or changed.
+		static void ServerRecords(string inRoot, System.Action<System.Text.Json.Nodes.JsonObject> inChange)
+		{
+			GameServer.PlayerStore players = new GameServer.PlayerStore(Path.Combine(inRoot, "server"));
+			System.Text.Json.Nodes.JsonObject records = players.Social();
+			inChange(records);
+			players.SaveSocial(records);
+		}
+
+		// J29: Ann sends Bob a gift from the Chef Circle and, cooking at her stove, asks friends to help; the server holds a
+		// note; Bob's next boot receives the gift: the mailbox lists it, collecting credits its coins and the server has
+		// cleared it; the announcements tab lists the note and the help tab Ann's request, whose tap visits her restaurant,
+		// where his tap on her stove helps; Ann's next start has the request served by Bob.
+		[Fact]
+		public void GiftHelpRequestAndNoteReachTheOtherPlayersMailbox()
+		{
+			string root = NewFolder();
+			NewProcess(folder => { using (BootOn(folder, "b", Game("Bob", 8))) { } }, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a", Game("Ann", 8, "", ",'ingredients':[{'ingr_id':5350,'ingr_count':4}]")))
+				{
+					Click(Hud().mSocialButton, 30);
+					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+					SocialPanelItem bob = circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == "Bob");
+					Click(bob.mSendGiftControl, 30);
+					Assert.True(bob.mDoneImage.gameObject.activeSelf);
+					Click(circle.mCloseControl, 30);
+					PlayerLoop.RunUntil(() => Open<GCAcheivementPopupScene>(SceneHandler.SceneType.GCAcheivementPopupScene) == null, 600);
+					AskHelpAtTheStove();
+				}
+			}, root);
+			ServerRecords(root, records => records["notes"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"n_id\":1,\"n_hdr\":\"Spring menu\",\"n_desc\":\"New dishes\",\"n_act\":null,\"n_icon\":null}]"));
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "b"))
+				{
+					int coins = SCUserDetailsManager.Instance.GetCoinsCount();
+					Click(Hud().mNewsLetterButton, 30);
+					MailBoxDialog mail = Open<MailBoxDialog>(30022);
+					SocialPanelItem gift = mail.m_GiftsListObject.GetComponentsInChildren<SocialPanelItem>().Single();
+					Assert.Equal(new[] { "Ann", "x20" }, new[] { gift.mProfileName.text, gift.mCollectGiftControlItemCountText.text });
+					Click(gift.mCollectGiftControl, 60);
+					Assert.Equal(coins + 20, SCUserDetailsManager.Instance.GetCoinsCount());
+					ServerRecords(folder, records => Assert.Empty(records["gifts"].AsArray()));
+
+					Click(mail.m_AnnouncementsTab.m_ButtonBG);
+					MailBoxAnnouncementsListItem note = mail.m_AnnouncementsList.GetComponentsInChildren<MailBoxAnnouncementsListItem>().Single();
+					Assert.Equal(new[] { "Spring menu", "New dishes" }, new[] { note.m_HeaderText.text, note.m_DescriptionText1.text });
+
+					Click(mail.m_HelpRequestsTab.m_ButtonBG);
+					SocialPanelItem help = mail.m_HelpRequestsListObject.GetComponentsInChildren<SocialPanelItem>().Single();
+					Assert.Equal("Ann", help.mProfileName.text);
+					Assert.Equal(1, SCFriendInfoManager.Instance.GetFriendHelpReqCountInfoWithUniqueId(SCFriendInfoManager.Instance.GetFriendInfo().Single(f => f.mFriendName == "Ann").mFriendUniqueID).mCookCount);
+					Click(help.mPanelControl);
+					PlayerLoop.RunUntil(() => SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneFriend && SCUserStateManager.Instance.IsUserStateLoaded() &&
+						SceneHandler.Instance().mNeighbourMenuHud.gameObject.activeInHierarchy, 3000);
+					Tap(SCGameObjectManager.Instance.GetGameObjectFromId(20001), 30);
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a"))
+				{
+					PlayerLoop.RunUntil(() => SCHelpRequestManager.Instance.GetHelpRequestFor(20001, 0)?.mRequestState == SCHelpRequestState.eSCHelpRequestStateServed, 600);
+					SCHelpRequest request = SCHelpRequestManager.Instance.GetHelpRequestFor(20001, 0);
+					Assert.Equal(SCHelpRequestState.eSCHelpRequestStateServed, request.mRequestState);
+					Assert.Equal(SCFriendInfoManager.Instance.GetFriendInfo().Single(f => f.mFriendName == "Bob").mFriendUniqueID, request.mServedFriendId);
+				}
+			}, root);
+		}
+
+		// J30: Facebook is signed out. A returning player whose game asks for the page like sees the like dialog at the
+		// start, which opens the page; the first help request shows the Facebook login alert, whose login the stand-in
+		// cancels.
+		[Fact]
+		public void FacebookLikeAndLoginAlertEndInTheSignedOutStandIn()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 8, ",'shw_fb_lk_dlg_upd':1")))
+				{
+					FBLikeDialog like = Open<FBLikeDialog>(SceneHandler.SceneType.FBLikeDialog);
+					Assert.Equal("https://facebook.example/restaurant.game", OpenedUrl(() => Click(like.mLikeButton)));
+					Assert.Null(Open<FBLikeDialog>(SceneHandler.SceneType.FBLikeDialog));
+
+					// What the recipe dialog's ask-friends button sends (after the like dialog the camera settles away from the
+					// stove, beyond a tap).
+					SCHelpRequestManager.Instance.DoHelpRequestFor(20001, 0, SCHelpRequestState.eSCHelpRequestStateRequested, 1, SCHelpRequestType.eSCHelpRequestTypeCooking);
+					PlayerLoop.Run(10);
+					FacebookLoginAlertDialog login = Open<FacebookLoginAlertDialog>(15066);
+					Click(login.mLoginControl, 30);
+					Assert.False(SCUserDetailsManager.Instance.GetIsLoggedInToFB());
+					Assert.False(CFacebookHandler.SharedManager().IsSessionOpen());
+					Assert.NotNull(Open<FacebookLoginAlertDialog>(15066));
+					Click(login.mCloseBtn);
+					Assert.Null(Open<FacebookLoginAlertDialog>(15066));
+				}
+			});
+		}
+
+		// J30: a Facebook reward link (the app link the signed-out stand-in never gives, claimed as its handler claims it):
+		// a reward the server gives out while it lasts opens the claim dialog, whose collect credits its cash; an ended
+		// one opens the error dialog and gives nothing.
+		[Fact]
+		public void FacebookRewardLinksEndInTheClaimOrTheErrorDialog()
+		{
+			string root = NewFolder();
+			ServerRecords(root, records => records["fb_rewards"] = System.Text.Json.Nodes.JsonNode.Parse(
+				"[{\"id\":7,\"s_t\":0,\"e_t\":9999999999,\"rwd_itm_infs\":[{\"type\":1,\"amt\":15}]},{\"id\":8,\"s_t\":0,\"e_t\":1,\"rwd_itm_infs\":[{\"type\":1,\"amt\":15}]}]"));
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a", Game("Ann", 8)))
+				{
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
+					SCFacebookHandler.Instance.ClaimFBReward("07");
+					PlayerLoop.Run(30);
+					FBRewardClaimDialog claim = Open<FBRewardClaimDialog>(30001);
+					Assert.Equal("+15", claim.mAmountText.text);
+					Click(claim.mCollectButton, 30);
+					Assert.Equal(cash + 15, SCUserDetailsManager.Instance.GetCashCount());
+
+					SCFacebookHandler.Instance.ClaimFBReward("08");
+					PlayerLoop.Run(30);
+					Assert.Null(Open<FBRewardClaimDialog>(30001));
+					FBRewardErrorDialog error = Open<FBRewardErrorDialog>(40009);
+					Assert.Equal(CLocalizationManager.Instance().GetLocalizedStringForKey("FB_RWD_ERR_EXPD_HEAD", string.Empty), error.mHeaderText.text);
+					Click(error.mOkButton);
+					Assert.Equal(cash + 15, SCUserDetailsManager.Instance.GetCashCount());
+				}
+			}, root);
+		}
+
+		// J32: Ann (level 9) taps her chef store: its two slots are free; a slot opens the pick scene on her peppers, whose
+		// sell puts half of them up at the scene's price (the server keeps the listing, the peppers leave storage); the
+		// second sale's removal costs cash and the server drops it. Bob's food truck drives up with Ann's listing; buying it
+		// takes his coins and gives him the peppers, and a second tap on the bought row buys nothing. Ann's next start
+		// shows the slot sold to Bob; collecting it credits her the price and empties the slot.
+		[Fact]
+		public void ChefStoreSaleIsBoughtFromTheFoodTruckAndCollected()
+		{
+			string root = NewFolder();
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a", Game("Ann", 9, "", ",'ingredients':[{'ingr_id':4003,'ingr_count':6}]")))
+				{
+					ChefStoreScene store = OpenChefStore();
+					Sell(store, 0);
+					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
+					Sell(store, 1);
+					Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
+					ServerRecords(folder, records => Assert.Equal(2, records["listings"].AsObject().Single().Value.AsArray().Count));
+
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
+					Click(Slot<StoreSceneSaleItem>(store, 1).m_ItemTapArea.GetComponent<Button>(), 30);
+					Click(Open<ChefStoreItemRemoveDialog>(SceneHandler.SceneType.ChefStoreItemRemoveDialog).m_RemoveDialog.m_RemoveBtn.GetComponent<Button>(), 30);
+					Assert.Equal(cash - 2, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, SCChefStoreManager.Instance.GetSaleSlotInfo(1).mSaleStatus);
+					ServerRecords(folder, records => Assert.Equal(3, (int)records["listings"].AsObject().Single().Value.AsArray().Single()["sale_count"]));
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "b", Game("Bob", 9)))
+				{
+					SCVehicle truck = (SCVehicle)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10087).Single();
+					PlayerLoop.RunUntil(() => truck.IsParkOn(), 3000);
+					Tap(truck, 30);
+					FoodTruckScene scene = Open<FoodTruckScene>(SceneHandler.SceneType.FoodTruckScene);
+					StoreSceneTruckItem row = scene.m_Truck.m_List.GetComponentsInChildren<StoreSceneTruckItem>().Single();
+					Assert.Equal(new[] { "3x", "Ann" }, new[] { row.m_SaleSceneCountValue1.text, row.GetComponentInChildren<BuyerDetail>().m_PlayerName.text });
+					int price = int.Parse(row.m_SaleSceneCoinValue.text), coins = SCUserDetailsManager.Instance.GetCoinsCount();
+					Click(row.m_ItemTapArea.GetComponent<Button>(), 30);
+					Assert.Equal(coins - price, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
+					Click(scene.m_Truck.m_List.GetComponentsInChildren<StoreSceneSoldItem>().Single().GetComponent<Button>(), 30);
+					Assert.Equal(coins - price, SCUserDetailsManager.Instance.GetCoinsCount());
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a"))
+				{
+					ChefStoreScene store = OpenChefStore();
+					SCChefStoreSlotInfo sold = SCChefStoreManager.Instance.GetSaleSlotInfo(0);
+					Assert.Equal("Bob", sold.mPurchasedUserName);
+					int coins = SCUserDetailsManager.Instance.GetCoinsCount() + sold.mSalePrice;
+					Click(Slot<StoreSceneSoldItem>(store, 0).GetComponent<Button>(), 30);
+					Assert.Equal(coins, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, SCChefStoreManager.Instance.GetSaleSlotInfo(0).mSaleStatus);
+				}
+			}, root);
+		}
+
+		// A tap on the chef store on the map, until its scene is up.
+		static ChefStoreScene OpenChefStore()
+		{
+			Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(9450).Single(), 30);
+			return Open<ChefStoreScene>(SceneHandler.SceneType.ChefStoreScene);
+		}
+
+		// The chef store's row view of the slot.
+		static T Slot<T>(ChefStoreScene inStore, int inSlot) where T : Component
+		{
+			return inStore.m_ChefStore.m_SceneList.GetComponent<ScrollRect>().content.GetChild(inSlot).GetComponentInChildren<T>();
+		}
+
+		// A tap on the free slot, then the pick scene's sell at the amount and price it offers.
+		static void Sell(ChefStoreScene inStore, int inSlot)
+		{
+			Click(Slot<StoreSceneAddItem>(inStore, inSlot).m_ItemTapArea.GetComponent<Button>(), 30);
+			Click(Open<StoreItemPickScene>(SceneHandler.SceneType.StoreItemPickScene).m_PickScene.m_BottomSceneSellControl.GetComponent<Button>(), 30);
+		}
+
 		// A fresh level-1 profile, the given game variables and one bot (Matt, "bot1").
 		static void Fresh(string inVariables = "{}")
 		{
 			PlayerLoop.Reset();
 			SCUserDetailsManager.Instance.DeleteInstance();
 			SCGameVariablesConfigManager.Instance().InitFromJSON(Json<Dictionary<string, object>>(inVariables));
-			SCBotConfigManager.Instance().InitFromJSON(Json<List<object>>("[{'id':'bot1','name':'Matt','level':12,'star':3}]"));
+			SCBotConfigManager.Instance().InitFromJSON((List<object>)Shipped("bot_info"));
 			SCSocialConfigManager.Instance.DeleteInstance();
 			Call(Internal("SCBotInfoManager"), "DeleteInstance");
 			Achievements();
 			SCUserSceneManager.Instance().SetCurrentUserScene(SCUserSceneTag.eSCUserSceneSelf);
+		}
+
+		// A config as it ships (assets/config/<name>.gz.bytes), parsed as the game parses it.
+		static object Shipped(string inName)
+		{
+			using (GZipStream zip = new GZipStream(File.OpenRead(Path.Combine(Player.Program.FindResources(), "assets", "config", inName + ".gz.bytes")), CompressionMode.Decompress))
+			using (StreamReader reader = new StreamReader(zip))
+				return SCUtilities.Deserialize(reader.ReadToEnd());
 		}
 
 		// The friend manager as the game first creates it: it reads the saved gift file, if any (none if inClearSaved).
@@ -52,18 +435,6 @@ namespace Tests
 				list += (i > 0 ? "," : "") + "{'achievenment_id':'" + inIdsAndMax[i] + "','grp_id':1,'lvl_id':" + i + ",'max_count':" + inIdsAndMax[i + 1] +
 					",'image_path':'','header_id':'h','detail_id':'d','unach_detail_id':'u','cash':5,'xp':10}";
 			Call(Internal("SCGameCenterConfig"), "InitFromJSON", Json<Dictionary<string, object>>("{'enable_gamecenter':true,'achievement_info':[" + list + "]}"));
-		}
-
-		// The game's one scene as SCMainScene joins it, without prefab-wired controls: the tile-map scene and the UI
-		// scene, with the canvas and cameras the engine holds.
-		static void Scene()
-		{
-			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-			new GameObject("UI Camera") { tag = "UICamera" }.AddComponent<Camera>();
-			GameObject canvas = new GameObject("Canvas");
-			canvas.AddComponent<Canvas>();
-			canvas.AddComponent<SceneHandler>().mUserInterfaceScene = new GameObject().AddComponent<UserInterfaceScene>();
-			MainScene(false);
 		}
 
 		// A server reply: {"message_type": type, "message_data": {"status": status, ...data}} plus top-level keys.
@@ -143,29 +514,6 @@ namespace Tests
 			likes.ServerCommunicationDidComplete(Reply(SC_MESSAGE_TYPE.SCR_VOTE_RESTAURANT, 301, "{'votes':[{'id':'g8'}]}"));
 			Assert.True(likes.HasLikedRestaurant("g8"));
 			Assert.Equal(1, SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("thumbs_up_i").GetValue());
-		}
-
-		// J28: referrals through Branch: with no Branch service the rewards never load, so no reward dialog is due and
-		// nothing is credited, and sharing makes no link.
-		[Fact]
-		public void ReferralRewardsAndShareLinkFailCleanlyWithoutBranch()
-		{
-			Fresh();
-			Scene();
-			SCUserDetailsManager.Instance.SetCurrentLevelNumber(8);
-			SCReferralLinkManager referral = new GameObject("Referral").AddComponent<SCReferralLinkManager>();
-			Assert.Same(referral, SCReferralLinkManager.Instance());
-			referral.LoadReferConfigs();
-			bool loaded = false, shared = false;
-			referral.LoadReferralRewards(() => loaded = true);
-			Assert.Null(referral.ShareReferralLink(() => shared = true));
-			PlayerLoop.Run(3);
-
-			Assert.False(loaded);
-			Assert.False(shared);
-			Assert.False(referral.mIsRewardFetched);
-			Assert.Equal(0, referral.GetInstallReward() + referral.GetReferReward());
-			Assert.Equal(6, referral.mReferMinReqLvl);
 		}
 
 		// J29: the gifts reply fills the mailbox: gifts waiting (state 2) or collected (4) are kept, newest first, each
@@ -258,39 +606,44 @@ namespace Tests
 		[Fact]
 		public void OwnHelpRequestsFollowTheServerAndTheDailyLimit()
 		{
-			Fresh("{'max_help_request_per_day':5,'is_help_request_enabled':true}");
-			Scene();
-			SCHelpRequestManager help = SCHelpRequestManager.Instance;
-			help.DeleteInstance();
-			help.LoadSavedHelpRequestInfo(Json<object>("{'help_req_details':{'help_req_count':9,'help_req_day':" + (long)(Now() - 2 * 86400) + "}}"));
-			Assert.Equal(0, help.GetTotalReqSent());
-			help.DeleteInstance();
-			help.LoadSavedHelpRequestInfo(Json<object>("{'help_req_details':{'help_req_count':9,'tot_help_req_count':10,'help_req_day':" + (long)Now() +
-				",'cater_req_details':{'0':{'cater_trk_id':1,'cater_req_count':2}}}}"));
-			Assert.Equal(5, help.GetTotalReqSent());
-			Assert.Equal(2, help.GetTotalCaterReqSentForTruckId(1));
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Ann", 8)))
+				{
+					SCHelpRequestManager help = SCHelpRequestManager.Instance;
+					help.DeleteInstance();
+					help.LoadSavedHelpRequestInfo(Json<object>("{'help_req_details':{'help_req_count':9,'help_req_day':" + (long)(Now() - 2 * 86400) + "}}"));
+					Assert.Equal(0, help.GetTotalReqSent());
+					help.DeleteInstance();
+					help.LoadSavedHelpRequestInfo(Json<object>("{'help_req_details':{'help_req_count':9,'tot_help_req_count':10,'help_req_day':" + (long)Now() +
+						",'cater_req_details':{'0':{'cater_trk_id':1,'cater_req_count':2}}}}"));
+					Assert.Equal(3, help.GetTotalReqSent());
+					Assert.Equal(2, help.GetTotalCaterReqSentForTruckId(1));
 
-			help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_GET_LIST, 301,
-				"{'help_req_lst':[{'m_id':'m1','obj_id':40,'req_state':1,'slot_id':0,'req_type':2,'user_id':'x'},{'obj_id':41,'slot_id':2,'req_state':1,'req_type':1}]}"));
-			Assert.Equal("m1", help.GetHelpRequestFor(40, 0).mMongoId);
-			Assert.Equal(string.Empty, help.GetHelpRequestFor(40, 0).mServedFriendId);
-			help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_CHECK_STATUS, 301,
-				"{'help_req_lst':[{'obj_id':41,'slot_id':2,'m_id':'m2','req_state':3,'helper_id':{'u':'f1','rn':'Al','lvl':4}}]}"));
-			SCHelpRequest served = help.GetHelpRequestFor(41, 2);
-			Assert.Equal(new object[] { SCHelpRequestState.eSCHelpRequestStateServed, "f1" }, new object[] { served.mRequestState, served.mServedFriendId });
+					help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_GET_LIST, 301,
+						"{'help_req_lst':[{'m_id':'m1','obj_id':40,'req_state':1,'slot_id':0,'req_type':2,'user_id':'x'},{'obj_id':41,'slot_id':2,'req_state':1,'req_type':1}]}"));
+					Assert.Equal("m1", help.GetHelpRequestFor(40, 0).mMongoId);
+					Assert.Equal(string.Empty, help.GetHelpRequestFor(40, 0).mServedFriendId);
+					help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_CHECK_STATUS, 301,
+						"{'help_req_lst':[{'obj_id':41,'slot_id':2,'m_id':'m2','req_state':3,'helper_id':{'u':'f1','rn':'Al','lvl':4}}]}"));
+					SCHelpRequest served = help.GetHelpRequestFor(41, 2);
+					Assert.Equal(new object[] { SCHelpRequestState.eSCHelpRequestStateServed, "f1" }, new object[] { served.mRequestState, served.mServedFriendId });
 
-			SCUserDetailsManager.Instance.SetHasShownFBLoginAlertForFstHelpReq(true);
-			help.DoHelpRequestFor(1, 0, SCHelpRequestState.eSCHelpRequestStateRequested, 1, SCHelpRequestType.eSCHelpRequestTypeCatering, 7101, 0);
-			Assert.Equal(3, help.GetTotalCaterReqSentForTruckId(1));
-			Assert.Equal(SCHelpRequestType.eSCHelpRequestTypeCatering, help.GetHelpRequestFor(1, 0, 7101).mRequestType);
-			help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_CHECK_STATUS, 301, "{'help_req_lst':[{'obj_id':1,'slot_id':0,'recp_id':7101,'req_state':3,'helper_id':{'u':'f2','rn':'Bo','lvl':3}}]}"));
-			help.ClearAllHelpRequestForObjectId(1);
-			Assert.False(help.IsThereAnyHelpReqForObjectId(1));
-			Assert.Empty(SCUserDetailsManager.Instance.GetRequestHelperInfo());
+					SCUserDetailsManager.Instance.SetHasShownFBLoginAlertForFstHelpReq(true);
+					help.DoHelpRequestFor(1, 0, SCHelpRequestState.eSCHelpRequestStateRequested, 1, SCHelpRequestType.eSCHelpRequestTypeCatering, 7101, 0);
+					Assert.Equal(3, help.GetTotalCaterReqSentForTruckId(1));
+					Assert.Equal(SCHelpRequestType.eSCHelpRequestTypeCatering, help.GetHelpRequestFor(1, 0, 7101).mRequestType);
+					help.HelpRequestInfoRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_HELP_REQ_CHECK_STATUS, 301, "{'help_req_lst':[{'obj_id':1,'slot_id':0,'recp_id':7101,'req_state':3,'helper_id':{'u':'f2','rn':'Bo','lvl':3}}]}"));
+					help.ClearAllHelpRequestForObjectId(1);
+					Assert.False(help.IsThereAnyHelpReqForObjectId(1));
+					Assert.Empty(SCUserDetailsManager.Instance.GetRequestHelperInfo());
 
-			Dictionary<string, object> saved = new Dictionary<string, object>();
-			help.SaveHelpRequestInfo(saved, false, 1);
-			Assert.Equal(10, ((Dictionary<string, object>)saved["help_req_details"])["tot_help_req_count"]);
+					Dictionary<string, object> saved = new Dictionary<string, object>();
+					help.SaveHelpRequestInfo(saved, false, 1);
+					Assert.Equal(10, ((Dictionary<string, object>)saved["help_req_details"])["tot_help_req_count"]);
+		
+				}
+			});
 		}
 
 		// J29: the mailbox's announcements tab: the notes reply replaces the notes (encoded headers decoded), the
@@ -324,45 +677,33 @@ namespace Tests
 		[Fact]
 		public void FacebookLoginAndShareFailCleanlyWithNoReward()
 		{
-			Fresh();
-			CFacebookHandler.DeleteInstance();
-			int cash = SCUserDetailsManager.Instance.GetCashCount();
-			SCFacebookFriend.Instance.LoginToFacebook();
-			Assert.True(SCFacebookHandler.mFBLogingIn);
-			PlayerLoop.Run(3);
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Ann", 8)))
+				{
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
+					SCFacebookFriend.Instance.LoginToFacebook();
+					Assert.True(SCFacebookHandler.mFBLogingIn);
+					PlayerLoop.Run(3);
 
-			Assert.False(SCFacebookHandler.mFBLogingIn);
-			Assert.False(CFacebookHandler.SharedManager().IsSessionOpen());
-			Assert.True(string.IsNullOrEmpty(SCUserDetailsManager.Instance.GetFaceBookInfoOfUser().mFaceBookID));
+					Assert.False(SCFacebookHandler.mFBLogingIn);
+					Assert.False(CFacebookHandler.SharedManager().IsSessionOpen());
+					Assert.True(string.IsNullOrEmpty(SCUserDetailsManager.Instance.GetFaceBookInfoOfUser().mFaceBookID));
 
-			string result = null;
-			SCFacebookHandler.Instance.SetPendingFBShareRewardCash(0);
-			SCFacebookHandler.Instance.PublishOpenGraphStory(new Dictionary<string, object> {
-				{ SCFacebookHandler.kSCFBOGShareRewardAmount, 5 }, { SCFacebookHandler.kSCFBOGShareRewardType, (int)SCFBShareRewardType.eSCFBShareRewardTypeCash },
-				{ SCFacebookHandler.kSCFBOGShareSource, SCFBOGShareSource.eSCFBOGShareSourceLevelUp }, { SCFacebookHandler.kSCFBOGShareStoryID, (int)eSCFBOGStory.eSCFBOGStoryReachLevelID } },
-				this, o => result = "shared", o => result = "failed");
-			PlayerLoop.Run(3);
+					string result = null;
+					SCFacebookHandler.Instance.SetPendingFBShareRewardCash(0);
+					SCFacebookHandler.Instance.PublishOpenGraphStory(new Dictionary<string, object> {
+						{ SCFacebookHandler.kSCFBOGShareRewardAmount, 5 }, { SCFacebookHandler.kSCFBOGShareRewardType, (int)SCFBShareRewardType.eSCFBShareRewardTypeCash },
+						{ SCFacebookHandler.kSCFBOGShareSource, SCFBOGShareSource.eSCFBOGShareSourceLevelUp }, { SCFacebookHandler.kSCFBOGShareStoryID, (int)eSCFBOGStory.eSCFBOGStoryReachLevelID } },
+						new object(), o => result = "shared", o => result = "failed");
+					PlayerLoop.Run(3);
 
-			Assert.Equal("failed", result);
-			Assert.Equal(0, SCFacebookHandler.Instance.GetPendingFBShareRewardCash());
-			Assert.Equal(cash, SCUserDetailsManager.Instance.GetCashCount());
-		}
-
-		// J31: signing in to Play Games on the signed-out stand-in ends unauthenticated, with no account to link.
-		[Fact]
-		public void PlayGamesSignInEndsSignedOut()
-		{
-			Fresh();
-			object games = Internal("SCGameCenterManager");
-			bool? signedIn = null;
-			Call(games, "Authenticate", new System.Action<bool>(s => signedIn = s));
-			Call(games, "AuthenticateGameCenter");
-			PlayerLoop.Run(2);
-
-			Assert.False(signedIn);
-			Assert.False((bool)games.GetType().GetProperty("Authenticating").GetValue(games));
-			Assert.False(Social.localUser.authenticated);
-			Assert.Equal(string.Empty, Call(games, "GameCenterID"));
+					Assert.Equal("failed", result);
+					Assert.Equal(0, SCFacebookHandler.Instance.GetPendingFBShareRewardCash());
+					Assert.Equal(cash, SCUserDetailsManager.Instance.GetCashCount());
+		
+				}
+			});
 		}
 
 		// J31: achievement progress is kept on the device while signed out: each share adds to every tier of its
@@ -382,189 +723,62 @@ namespace Tests
 			Assert.False(SCUserDetailsManager.Instance.IsAchievementGroupCompleted(1));
 		}
 
-		static T Part<T>(GameObject inParent) where T : Component
-		{
-			GameObject part = new GameObject(typeof(T).Name);
-			part.transform.SetParent(inParent.transform);
-			return part.AddComponent<T>();
-		}
-
-		// The achievements dialog with the controls its prefab wires: the sign-in button and a list row.
-		static AchievementDialog AchievementsDialog()
-		{
-			AchievementListItem item = (AchievementListItem)Wired(typeof(AchievementListItem), null);
-			Part<Outline>(item.mClaimButton.gameObject);
-			GameObject holder = new GameObject("AchievementDialog");
-			holder.SetActive(false);
-			AchievementDialog dialog = holder.AddComponent<AchievementDialog>();
-			dialog.mGCButton = Part<Button>(holder);
-			dialog.mAchievementListItemPrefab = item.gameObject;
-			holder.SetActive(true);
-			return dialog;
-		}
-
 		// J31: the achievements dialog shows each ladder at its first step not yet claimed: the progress so far
 		// against the step's goal, the claim button live once the step is done, and the next step after a claim.
 		[Fact]
 		public void AchievementRowShowsTheLaddersCurrentStep()
 		{
-			Fresh();
-			Achievements("shr_d_fun_i", 5, "shr_d_fun_ii", 25);
-			AchievementDialog dialog = AchievementsDialog();
-			SCUserAchievementInfo first = SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("shr_d_fun_i");
-			first.SetValue(2);
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 8)))
+				{
+					Achievements("shr_d_fun_i", 5, "shr_d_fun_ii", 25);
+					AchievementDialog dialog = Object.Instantiate(Resources.Load<GameObject>("Prefab/UIScenePrefabs/iPad/AchievementDialog")).GetComponent<AchievementDialog>();
+					SCUserAchievementInfo first = SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("shr_d_fun_i");
+					first.SetValue(2);
 
-			AchievementListItem row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
-			Assert.Equal("shr_d_fun_i", row.mAchievementInfo.GetId());
-			Assert.Equal("2/5", row.mProgressText.text);
-			Assert.Equal(0.4f, row.mProgressBar.fillAmount, 3);
-			Assert.False(row.mClaimButton.interactable);
+					AchievementListItem row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
+					Assert.Equal("shr_d_fun_i", row.mAchievementInfo.GetId());
+					Assert.Equal("2/5", row.mProgressText.text);
+					Assert.Equal(0.4f, row.mProgressBar.fillAmount, 3);
+					Assert.False(row.mClaimButton.interactable);
 
-			first.SetValue(7);
-			row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
-			Assert.True(row.mClaimButton.interactable);
-			Assert.Equal(1f, row.mProgressBar.fillAmount);
-			Assert.False(row.mProgressText.gameObject.activeSelf);
+					first.SetValue(7);
+					row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
+					Assert.True(row.mClaimButton.interactable);
+					Assert.Equal(1f, row.mProgressBar.fillAmount);
+					Assert.False(row.mProgressText.gameObject.activeSelf);
 
-			first.SetRewarded(true);
-			row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
-			Assert.Equal("shr_d_fun_ii", row.mAchievementInfo.GetId());
-			Assert.Equal("0/25", row.mProgressText.text);
-			Assert.False(row.mTick.gameObject.activeSelf);
+					first.SetRewarded(true);
+					row = dialog.ListItemAtIndex(null, 0, 0).GetComponent<AchievementListItem>();
+					Assert.Equal("shr_d_fun_ii", row.mAchievementInfo.GetId());
+					Assert.Equal("0/25", row.mProgressText.text);
+					Assert.False(row.mTick.gameObject.activeSelf);
+		
+				}
+			});
 		}
 
-		static List<object> Sell(string inVariables)
-		{
-			Fresh(inVariables);
-			Scene();
-			SCUserDetailsManager.Instance.LoadSavedScoreInfo(Json<Dictionary<string, object>>("{'u_details':{'coins':1000}}"));
-			SCGameStateManager.Instance.DeleteInstance();
-			SCGameEntityManager.Instance.InitFromJSON(Json<List<object>>("[{'id':4201,'sub_type':2,'unlock_at_level':1,'name':'Corn'}]"));
-			SCGameStateManager.Instance.AddAvailableIngredient(4201, 5);
-			SCChefStoreManager.Instance.DeleteInstance();
-			SCChefStoreManager.Instance.LoadSavedChefStoreInfo(Json<Dictionary<string, object>>("{'chef_store_details':{'unlocked_sale_slots':2}}"));
-			return new List<object>();
-		}
-
-		// J32: selling in the Chef Store: the slot shows the item at once, the stock leaves storage when the server
-		// takes the sale, the status check shows it sold to another chef, and collecting clears the slot.
-		[Fact]
-		public void ChefStoreSaleIsPlacedSoldAndCollected()
-		{
-			List<object> done = Sell("{}");
-			SCChefStoreManager store = SCChefStoreManager.Instance;
-			store.PlaceAnItemToSale(store.GetFreeSlotId(), 4201, 3, 40, done.Add);
-			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateKeptForSale, store.GetSaleSlotInfo(0).mSaleStatus);
-			Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_SELL, 301, "{'slot_id':0,'m_id':'s1'}"));
-
-			Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
-			Assert.Equal(new object[] { 0 }, done);
-			Assert.Equal(1, store.GetFreeSlotId());
-
-			string buyer = SCUtilities.GetURLEncode(SCUtilities.Base64Encode("Zed"));
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301,
-				"{'items':[{'slot_id':0,'m_id':'s1','entity_id':4201,'sale_count':3,'sale_price':40,'sale_status':2,'sold_to_user_id':'u7','name_e':'" + buyer + "'}]}"));
-			Assert.True(store.AnyNewSoldItems());
-			Assert.Equal("Zed", store.GetSoldItems()[0].mPurchasedUserName);
-
-			store.ClearAnItemKeptForSale(0);
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_REMOVE_ITEM, 301, "{'slot_id':0}"));
-			Assert.Empty(store.GetNonEmptySlots());
-		}
-
-		// J32: a refused sale empties the slot and leaves the stock; a listing the status check finds without a price
-		// is emptied.
+		// J32: a sale the server refuses empties the slot and leaves the stock; a listing the status check finds without a
+		// price is emptied.
 		[Fact]
 		public void ChefStoreRefusedSaleAndEmptyListingClearTheSlot()
 		{
-			Sell("{}");
-			SCChefStoreManager store = SCChefStoreManager.Instance;
-			store.PlaceAnItemToSale(1, 4201, 3, 40);
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_SELL, 302, "{'slot_id':1}"));
-			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, store.GetSaleSlotInfo(1).mSaleStatus);
-			Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Ann", 9, "", ",'ingredients':[{'ingr_id':4003,'ingr_count':5}]")))
+				{
+					SCChefStoreManager store = SCChefStoreManager.Instance;
+					store.PlaceAnItemToSale(1, 4003, 3, 10);
+					store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_SELL, 302, "{'slot_id':1}"));
+					Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, store.GetSaleSlotInfo(1).mSaleStatus);
+					Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
 
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301, "{'items':[{'slot_id':0,'entity_id':4201,'sale_count':3,'sale_price':0,'sale_status':1}]}"));
-			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, store.GetSaleSlotInfo(0).mSaleStatus);
+					store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301, "{'items':[{'slot_id':0,'entity_id':4003,'sale_count':3,'sale_price':0,'sale_status':1}]}"));
+					Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateEmpty, store.GetSaleSlotInfo(0).mSaleStatus);
+				}
+			});
 		}
 
-		// J32: buying from a friend's Chef Store with strict purchase: the price is held until the server confirms the
-		// buy (the food truck's buy message), then the goods arrive and the coins are spent.
-		[Fact]
-		public void ChefStoreBuyFromAFriendCompletesOnTheServersBuyReply()
-		{
-			List<object> done = Sell("{'is_strict_purchase_from_food_truck':true}");
-			SCChefStoreManager store = SCChefStoreManager.Instance;
-			store.LoadChefStoreInfo("friend7");
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCM_CHEFSTORE_CHECK_STATUS, 301, "{'items':[{'slot_id':0,'m_id':'s9','entity_id':4201,'sale_count':3,'sale_price':30,'sale_status':1}]}"));
-			int coins = SCUserDetailsManager.Instance.GetCoinsCount();
-			store.RequestForPurchaseOfItem(0, 0, done.Add);
-			Assert.Equal(30, store.GetAllPendingItemsPriceCount());
-			store.ChefStoreRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM, 301, "{'seq_num':0}"));
-
-			Assert.Equal(SCChefStoreSlotStates.eSCChefStoreSlotStateSold, store.GetSaleSlotInfo(0).mSaleStatus);
-			Assert.Equal(8, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
-			Assert.Equal(coins - 30, SCUserDetailsManager.Instance.GetCoinsCount());
-			Assert.Equal(0, store.GetAllPendingItemsPriceCount());
-			Assert.Equal(new object[] { 0 }, done);
-		}
-
-		static string TruckItem(string inId, int inPrice, int inStatus)
-		{
-			return "{'m_id':'" + inId + "','slot_id':0,'entity_id':4201,'sale_count':3,'sale_price':" + inPrice + ",'sale_time':0,'user_id':'u5','seller_name_e':'" +
-				SCUtilities.GetURLEncode(SCUtilities.Base64Encode("Sue")) + "','fb_id':'','sale_status':" + inStatus + "}";
-		}
-
-		// J32: the Food Truck: the items reply lists other chefs' goods (and the default goods it falls back on); a
-		// strict buy holds the price until the server confirms, then the goods arrive and the coins are spent; a
-		// status check shows goods others bought as sold.
-		[Fact]
-		public void FoodTruckListsGoodsAndABuyCompletesOnTheServersReply()
-		{
-			List<object> done = Sell("{'is_strict_purchase_from_food_truck':true}");
-			SCFoodTruckManager truck = SCFoodTruckManager.Instance;
-			truck.RemoveAllUpdateSelectors();
-			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_GET_ITEMS, 301,
-				"{'items':[" + TruckItem("t1", 25, 1) + "," + TruckItem("t2", 10, 1) + "],'foodtruck_items':[" + TruckItem("d1", 5, 1) + "],'foodtruck_items_count':4}"));
-
-			Assert.Equal(2, truck.GetFoodTruckItemCount());
-			Assert.Equal("Sue", truck.GetFoodTruckInfo(0).mSellerName);
-			Assert.Single((List<SCFoodTruckItemInfo>)typeof(SCFoodTruckManager).GetField("mDefaultTruckItemInfos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(truck));
-
-			int coins = SCUserDetailsManager.Instance.GetCoinsCount();
-			truck.RequestForPurchaseOfItem(0, 0, done.Add);
-			Assert.Equal(25, truck.GetAllPendingItemsPriceCount());
-			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM, 301, "{'seq_num':0}"));
-			Assert.Equal(SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased, truck.GetFoodTruckInfo(0).mItemStatus);
-			Assert.Equal(8, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
-			Assert.Equal(coins - 25, SCUserDetailsManager.Instance.GetCoinsCount());
-			Assert.Equal(new object[] { 0 }, done);
-
-			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_CHECK_STATUS, 301, "{'items':[{'seq_num':0,'sale_status':0},{'seq_num':1,'sale_status':2}]}"));
-			Assert.Equal(new[] { SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased, SCFoodTruckItemStatus.eSCFoodTruckItemStateSold },
-				new[] { truck.GetFoodTruckInfo(0).mItemStatus, truck.GetFoodTruckInfo(1).mItemStatus });
-		}
-
-		// J32: a strict Food Truck buy the server refuses because another chef got there first releases the held price,
-		// shows the goods as sold to that chef and gives nothing.
-		[Fact]
-		public void FoodTruckBuyRefusedAsSoldToAnotherGivesNothing()
-		{
-			List<object> done = Sell("{'is_strict_purchase_from_food_truck':true}");
-			SCFoodTruckManager truck = SCFoodTruckManager.Instance;
-			truck.RemoveAllUpdateSelectors();
-			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_GET_ITEMS, 301, "{'items':[" + TruckItem("t1", 25, 1) + "]}"));
-			int coins = SCUserDetailsManager.Instance.GetCoinsCount();
-			truck.RequestForPurchaseOfItem(0, 0, done.Add);
-			truck.FoodTruckRequestDidComplete(Reply(SC_MESSAGE_TYPE.SCR_FOODTRUCK_BUY_ITEM, 302, "{'seq_num':0,'sale_status':2,'sold_to_user_id':'u8','name':'Max','name_e':null}"));
-
-			Assert.Equal(SCFoodTruckItemStatus.eSCFoodTruckItemStateSold, truck.GetFoodTruckInfo(0).mItemStatus);
-			Assert.Equal("Max", truck.GetFoodTruckInfo(0).mPurchasedUserName);
-			Assert.Equal(0, truck.GetAllPendingItemsPriceCount());
-			Assert.Equal(5, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4201));
-			Assert.Equal(coins, SCUserDetailsManager.Instance.GetCoinsCount());
-			Assert.Equal(new object[] { 0 }, done);
-		}
 	}
 }

@@ -17,7 +17,7 @@ using System.Text.Json.Nodes;
 
 namespace GameServer
 {
-	public sealed class GameMessages
+	public sealed partial class GameMessages
 	{
 		const int Success = 301, Failed = 302;
 		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104, IapTracking = 124, SubscriptionStatus = 182;
@@ -43,7 +43,16 @@ namespace GameServer
 
 		static double Now() { return (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds; }
 
-		public JsonObject Answer(int type, JsonObject common, JsonObject data)
+		// The whole reply: the type of the answer (the request's, or the reply's as the game reads it), its data and, for
+		// some messages, lists beside the data.
+		public JsonObject Reply(int type, JsonObject common, JsonObject data)
+		{
+			var reply = new JsonObject { ["message_type"] = type };
+			reply["message_data"] = Answer(type, common, data, reply);
+			return reply;
+		}
+
+		JsonObject Answer(int type, JsonObject common, JsonObject data, JsonObject reply)
 		{
 			string id = (string)common["game_id"] ?? "";
 			string language = (string)common["lan"] ?? "en";
@@ -62,7 +71,7 @@ namespace GameServer
 				case GetGame:
 					var saved = m_Players.Load(id);
 					if (saved != null && saved["game_data"] != null)
-						return new JsonObject { ["status"] = Success, ["game_data"] = (string)saved["game_data"], ["updated_time"] = (double)saved["updated_time"] };
+						return new JsonObject { ["status"] = Success, ["game_data"] = (string)saved["game_data"], ["updated_time"] = (double)saved["updated_time"], ["server_u_details"] = ServerDetails(id) };
 					return new JsonObject { ["status"] = Success, ["new_user"] = 1, ["profile_data"] = NewPlayer() };
 				case SaveGame:
 					double token = data["token"] != null ? (double)data["token"] : 0, now = Now();
@@ -110,7 +119,7 @@ namespace GameServer
 					if (communityEvent == null) return new JsonObject { ["status"] = Failed };
 					return new JsonObject { ["status"] = Success, ["ei"] = CommunityEventState(id, communityEvent) };
 				default:
-					return new JsonObject { ["status"] = Failed };
+					return Social(type, id, data, reply) ?? new JsonObject { ["status"] = Failed };
 			}
 		}
 
