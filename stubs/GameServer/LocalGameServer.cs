@@ -97,7 +97,7 @@ namespace GameServer
 			var data = request["message_data"] as JsonObject ?? new JsonObject();
 			var reply = context.Request.Url.AbsolutePath == "/segtar"
 				? new JsonObject { ["message_type"] = type + 100, ["message_data"] = m_SegTar.Answer(type, common, data) }
-				: new JsonObject { ["message_type"] = type, ["message_data"] = m_Messages.Answer(type, common, data) };
+				: m_Messages.Reply(type, common, data);
 			byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
 			if ((string)common["compression"] == "gz") bytes = Gzip(bytes);
 			context.Response.ContentType = "application/json";

@@ -1,7 +1,8 @@
 // Stand-in for the game's server: its store of players. Each player has an id that the server gives out, the last game
 // the player saved (the save message's compressed game data), what the player reported (level, star rating, community
 // event contributions) and the purchases the player registered (their total and the subscriptions among them), kept as
-// one JSON file per player in a folder.
+// one JSON file per player in a folder; beside them, what players send each other (gifts, likes, listings, help
+// requests), one JSON file (social.records).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,6 +45,30 @@ namespace GameServer
 			File.WriteAllText(FileOf(id), record.ToJsonString());
 		}
 
+		// Every player the server holds.
+		public IEnumerable<string> Ids()
+		{
+			return Directory.GetFiles(m_Folder, "*.json").Select(Path.GetFileNameWithoutExtension).Where(IsId).OrderBy(id => id, StringComparer.Ordinal).ToList();
+		}
+
+		// The profile_data of the player's saved game (URL-escaped base64 of gzip JSON); null when there is none.
+		public JsonObject Game(string id)
+		{
+			var data = (string)Load(id)?["game_data"];
+			if (data == null) return null;
+			var json = LocalGameServer.Gunzip(Convert.FromBase64String(Uri.UnescapeDataString(data)));
+			return JsonNode.Parse(json)?["profile_data"] as JsonObject;
+		}
+
+		// What the players sent each other, as the messages keep it (an empty object at first).
+		public JsonObject Social()
+		{
+			string file = Path.Combine(m_Folder, "social.records");
+			return File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) as JsonObject : new JsonObject();
+		}
+
+		public void SaveSocial(JsonObject social) { File.WriteAllText(Path.Combine(m_Folder, "social.records"), social.ToJsonString()); }
+
 		// A value the player reported (its level, a contribution), kept in the player's record.
 		public void Note(string id, string key, JsonNode value)
 		{
@@ -76,12 +101,6 @@ namespace GameServer
 		{
 			var subscriptions = Load(id)?["subscriptions"] as JsonArray;
 			return subscriptions != null && subscriptions.Any(p => string.Equals((string)p, productId, StringComparison.OrdinalIgnoreCase));
-		}
-
-		// The ids of all the players the server holds.
-		public IEnumerable<string> Ids()
-		{
-			foreach (var file in Directory.GetFiles(m_Folder, "*.json")) yield return Path.GetFileNameWithoutExtension(file);
 		}
 
 		static bool IsId(string id)
