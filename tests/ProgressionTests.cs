@@ -51,8 +51,9 @@ namespace Tests
 
 		// J18: a new player's first start runs the first tutorial: its welcome dialog's OK leads to the step that names the
 		// table, whose tap collects what the guests paid, enough for level 2; closing the level-up ends it, and the level 2
-		// tutorial follows, whose done gives the restaurant back to the player: the stove's tap opens its recipes. Both are
-		// kept: the next start shows neither, and the hint control then suggests the next action, whose tap shows it.
+		// tutorial follows: the star goals' introduction (the gardener on show), whose ok gives the restaurant back to the
+		// player: the stove's tap opens its recipes. Both are kept: the next start shows neither, and the hint control then
+		// suggests the next action, whose tap shows it.
 		[Fact]
 		public void FirstTutorialRunsOnceThenTheLevelsTutorialAndHints()
 		{
@@ -72,10 +73,11 @@ namespace Tests
 					Assert.Equal(2u, SCUserDetailsManager.Instance.GetCurrentLevelNumber());
 					Assert.True(SCTutorialManager.Instance().IsTutorialStepCompleted(10));
 
-					TutorialSmallMiddleDialog levelTwo = Shown<TutorialSmallMiddleDialog>(SceneHandler.SceneType.TutorialSmallMiddleDialog);
-					Assert.Equal(Text("TUT_LEVEL_2"), levelTwo.mDescriptionText.text);
-					Click(levelTwo.mDoneButton, 30);
+					TutorialGoalDialog levelTwo = Shown<TutorialGoalDialog>(SceneHandler.SceneType.TutorialGoalDialog);
+					Assert.True(levelTwo.mDispObjectOneItem1.transform.childCount > 0);
+					Click(levelTwo.mOkButton, 60);
 					Assert.True(SCTutorialManager.Instance().IsTutorialStepCompleted(30));
+					Assert.True(SCUserDetailsManager.Instance.GetIsStarZeroGoalIntroduced());
 					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
 					CloseOfferAndBoosterPack();
 					Tap(SCGameObjectManager.Instance.GetGameObjectFromId(20001));
@@ -88,7 +90,7 @@ namespace Tests
 				{
 					PlayerLoop.Run(150);
 					Assert.Null(Open<TutorialBigDialog>(SceneHandler.SceneType.TutorialBigDialog));
-					Assert.Null(Open<TutorialSmallMiddleDialog>(SceneHandler.SceneType.TutorialSmallMiddleDialog));
+					Assert.Null(Open<TutorialGoalDialog>(SceneHandler.SceneType.TutorialGoalDialog));
 					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
 
 					GameObject hint = SceneHandler.Instance().mUserInterfaceScene.mHintAlertControl;

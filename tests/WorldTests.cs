@@ -38,7 +38,7 @@ namespace Tests
 		}
 
 		// A new player's first tutorial as the player takes it: the welcome's OK, a tap on the table that its next step names,
-		// the level-up that the table's pay brings, collected, and the level 2 tutorial that follows, done; then the offer and
+		// the level-up that the table's pay brings, collected, and the level 2 tutorial that follows (the star goals), done; then the offer and
 		// the booster pack that the game shows once the tutorial is through, closed.
 		static void FirstTutorial()
 		{
@@ -49,7 +49,7 @@ namespace Tests
 			PlayerLoop.RunUntil(() => Open<LevelUpScene>(SceneHandler.SceneType.LevelUpScene) != null, 600);
 			PlayerLoop.Run(30);
 			Click(Open<LevelUpScene>(SceneHandler.SceneType.LevelUpScene).m_CollectButton, 90);
-			Click(Open<TutorialSmallMiddleDialog>(SceneHandler.SceneType.TutorialSmallMiddleDialog).mDoneButton, 30);
+			Click(Open<TutorialGoalDialog>(SceneHandler.SceneType.TutorialGoalDialog).mOkButton, 60);
 			CloseOfferAndBoosterPack();
 		}
 
