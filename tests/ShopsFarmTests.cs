@@ -162,6 +162,34 @@ namespace Tests
 			});
 		}
 
+		// J08: the decor store lists the catalogue's decor by area and kind; the restaurant's floor decor holds the flower pot,
+		// which is bought, moved into the dining room and placed there for its coins.
+		[Fact]
+		public void DecorIsBoughtAndPlaced()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					CloseOfferAndBoosterPack();
+					Click(Hud().mBottomMenuStoreButton, 60);
+					Click(Hud().mStoreDecorativesButton, 60);
+					DecorativesScene store = Open<DecorativesScene>(15016);
+					Click(store.mFloorDecorButton.GetComponent<Button>(), 60);
+					Assert.Equal("FLOWER POT", store.mNameText.text);
+					Assert.Equal("150", store.mBuyButtonText.text);
+					Click(store.mBuyButton.GetComponent<Button>(), 60);
+					SCGameObject pot = SCGameObjectManager.Instance.GetCurrentSelectedGameObject();
+					Assert.Equal(3401u, pot.GetGameEntityRef().GetEntityID());
+					Drag(pot, 108, 138);
+					Click(Hud().mRedesignControlOk, 30);
+					Assert.Equal(350, SCUserDetailsManager.Instance.GetCoinsCount());
+					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateIdle, pot.GetObjectDesignState());
+					Assert.True(CGeometry.CPointEqualToPoint(CGeometry.CPointMake(108, 138), pot.GetTilePosition()));
+				}
+			});
+		}
+
 		// J08: the staff store's waiter tab hires the third waiter for its coins, and the waiter comes to the restaurant.
 		[Fact]
 		public void WaiterIsHired()
@@ -182,27 +210,88 @@ namespace Tests
 			});
 		}
 
-		// J13: the farm store lists the crops with their price in goodies; the crop chosen is sown on the free soil plot the
-		// player taps, for its price, and the gardener is sent to sow it.
+		// The parking lot's land, where the gardeners live and the backyard farm lies, is unlocked as a new player's is.
+		const string Farm = "'terrain_unlock':{'unlocked_terrain':[0,18]},";
+
+		static long SecondsAgo(int inSeconds)
+		{
+			return (long)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalSeconds - inSeconds;
+		}
+
+		static SCCharacterObject Gardener()
+		{
+			return (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectFromId(SCGardenerManager.Instance.GetFreeGardner(0));
+		}
+
+		// J13: the gardener spawned at the start walks from his tile to the free plot that the player sows from the farm store
+		// (the crop's goodies taken) and sows it; a crop sown earlier is ripe after its time, the gardener harvests it on a
+		// tap, and a tap on its basket collects the tomatoes into the vegetable rack.
 		[Fact]
-		public void CropIsSownOnAFreePlot()
+		public void GardenerSowsAndHarvestsIntoStorage()
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Game(500, 1, ",{'o_id':20010,'entity_id':4001,'o_position':[100,70]}")))
+				string plots = ",{'o_id':20810,'entity_id':4001,'o_position':[77,171]},{'o_id':20811,'entity_id':4001,'o_position':[80,171],'sub_objects':[20812]}," +
+					"{'o_id':20812,'entity_id':4003,'o_position':[80,171],'o_state_start':" + SecondsAgo(120) + "}";
+				using (Boot(null, Game(500, 1, plots, "", Farm)))
 				{
 					CloseOfferAndBoosterPack();
+					Assert.Equal(6007u, Gardener().GetGameEntityRef().GetEntityID());
 					Click(Hud().mBottomMenuStoreButton, 60);
 					Click(Hud().mStoreFarmItemButton, 60);
 					BackyardItemsScene store = Open<BackyardItemsScene>(SceneHandler.SceneType.BackyardItemsScene);
 					BackyardItemScrollViewCell tomato = store.GetComponentsInChildren<BackyardItemScrollViewCell>().First(c => c.mItemName.text == "TOMATO_DESC");
 					Assert.Equal("2", tomato.mItemGoodiesCount.text);
 					Click(tomato.mItemBgButton, 60);
-					SCGameObject plot = SCGameObjectManager.Instance.GetGameObjectFromId(20010);
+					SCGameObject plot = SCGameObjectManager.Instance.GetGameObjectFromId(20810);
 					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateSelectedForPlacement, plot.GetObjectDesignState());
 					TapObject(plot);
 					Assert.Equal(18, SCUserDetailsManager.Instance.GetGoodiesCount());
-					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateOrderedForPlacement, plot.GetObjectDesignState());
+					PlayerLoop.RunUntil(() => plot.GetSubObjects().Count == 1, 300);
+					Assert.Equal(4003u, SCGameObjectManager.Instance.GetGameObjectFromId(plot.GetSubObjects()[0]).GetGameEntityRef().GetEntityID());
+					Assert.True(CGeometry.CPointEqualToPoint(CGeometry.CPointMake(76, 169), Gardener().GetTilePosition()));
+
+					SCGameObject ripe = SCGameObjectManager.Instance.GetGameObjectFromId(20811);
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateTwo, SCGameObjectManager.Instance.GetGameObjectFromId(20812).GetObjectState());
+					TapObject(ripe);
+					PlayerLoop.RunUntil(() => ripe.GetObjectDesignState() == SCGameObjectDesignStates.eSCGameObjectStateCollectProduct, 300);
+					Assert.True(CGeometry.CPointEqualToPoint(CGeometry.CPointMake(79, 169), Gardener().GetTilePosition()));
+					Assert.Empty(ripe.GetSubObjects());
+					TapObject(ripe);
+					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableCount(4003));
+					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableWoodenCabinetIngredientsCount());
+				}
+			});
+		}
+
+		// J13: an apple tree that has given its last apples withers; a tap on it opens the watering dialog, each can costs the
+		// tree's price in goodies and sends the gardener to water it, and the fourth can brings the tree back to bearing.
+		[Fact]
+		public void WitheredTreeIsWateredBackToBearing()
+		{
+			NewProcess(_ =>
+			{
+				string tree = ",{'o_id':20813,'entity_id':4400,'o_position':[77,175],'o_prod_count':2,'o_state_start':" + SecondsAgo(2000) + "}";
+				using (Boot(null, Game(500, 1, tree, "", Farm)))
+				{
+					CloseOfferAndBoosterPack();
+					SCGameObject apple = SCGameObjectManager.Instance.GetGameObjectFromId(20813);
+					TapObject(apple);
+					PlayerLoop.RunUntil(() => apple.GetObjectState() == SCGameObjectStates.eSCGameObjectStateSix, 300);
+					PlayerLoop.Run(120);
+					TapObject(apple);
+					AddWaterScene water = Open<AddWaterScene>(SceneHandler.SceneType.AddWaterScene);
+					Assert.Equal("1", water.m_WaterScene.m_AddSupplyText.text);
+					for (int can = 1; can <= 3; can++)
+					{
+						Click(water.m_WaterScene.m_AddSupplyBg.GetComponent<Button>(), 30);
+						Assert.Equal(can, apple.GetWateringCount());
+					}
+					Assert.True(CGeometry.CPointEqualToPoint(CGeometry.CPointMake(76, 173), Gardener().GetTilePosition()));
+					Click(water.m_WaterScene.m_AddSupplyBg.GetComponent<Button>(), 30);
+					Assert.Equal(16, SCUserDetailsManager.Instance.GetGoodiesCount());
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateThree, apple.GetObjectState());
+					Assert.Null(Open<AddWaterScene>(SceneHandler.SceneType.AddWaterScene));
 				}
 			});
 		}
@@ -247,8 +336,8 @@ namespace Tests
 		}
 
 		// J21: the Fortune Hut, unlocked at its level, opens on a tap; playing for cash draws the prize from the hut's config
-		// and takes its price, and a second play before the prize is revealed takes nothing. (The reveal runs on the
-		// currency collection animation and the entity collection dialog.)
+		// and takes its price, and a second play before the prize is revealed takes nothing; the bowl tapped after the
+		// shuffle reveals the prize in the entity collection dialog, whose close credits it.
 		[Fact]
 		public void FortuneHutDrawsThePrizesForCash()
 		{
@@ -265,19 +354,31 @@ namespace Tests
 					Assert.Single(SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos());
 					Click(hut.m_ButtonPanel[2].m_CurrencyPanelButton.GetComponent<Button>(), 30);
 					Assert.Equal(5, SCUserDetailsManager.Instance.GetCashCount());
+					SCRewardItemInfo prize = SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos().Single();
+					PlayerLoop.RunUntil(() => hut.m_Hut.m_BowlTap01.interactable, 600);
+					Click(hut.m_Hut.m_BowlTap01, 30);
+					PlayerLoop.RunUntil(() => Open<EntityCollectionDialog>(30008) != null, 600);
+					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 90);
+					if (prize.GetId() == 4003)
+						Assert.Equal(prize.GetAmount(), SCGameStateManager.Instance.GetAvailableCount(4003));
+					else
+						Assert.Equal(500 + prize.GetAmount(), SCUserDetailsManager.Instance.GetCoinsCount());
 				}
 			});
 		}
 
 		// J14: a tap on the call booth opens the Order Now dialog; ordering a crop takes the call's cash from order_now_info
-		// and asks the server for the sellers' listings, after whose answer the order's three bundles are ready.
+		// and asks the server for the sellers' listings, after whose answer the order's three bundles are ready and the
+		// delivery rider rides to the booth; a tap on the booth then shows the bundles priced from the crop's sale price, and
+		// the one bought takes its coins and goes into the vegetable rack, whose collection panel shows it coming in.
 		[Fact]
-		public void CropIsOrderedFromTheCallBooth()
+		public void CropIsOrderedAndDeliveredIntoStorage()
 		{
 			NewProcess(_ =>
 			{
 				using (Boot(null, Game(500, 1, "", ",'ord_now_state':1")))
 				{
+					CloseOfferAndBoosterPack();
 					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10095).Single());
 					OrderNowScene order = Open<OrderNowScene>(SceneHandler.SceneType.OrderNowScene);
 					Assert.Equal("2", order.mCashValueText.text);
@@ -286,22 +387,12 @@ namespace Tests
 					Click(order.mFindControl, 30);
 					Assert.Equal(8, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal(4003, SCUserDetailsManager.Instance.GetOrderedItem());
-					PlayerLoop.RunUntil(() => SCOrderNowManager.Instance.GetOrderItemInfoList().Count == 3, 300);
 					Assert.Equal(3, SCOrderNowManager.Instance.GetOrderItemInfoList().Count);
-				}
-			});
-		}
-
-		// J14: when the delivery rider has brought the order, a tap on the call booth shows the ordered crop's three bundles
-		// priced from its sale price; the one bought takes its coins and goes into the vegetable rack, whose collection
-		// panel shows it coming in.
-		[Fact]
-		public void DeliveredOrderIsBoughtIntoStorage()
-		{
-			NewProcess(_ =>
-			{
-				using (Boot(null, Game(500, 1, "", ",'ord_now_state':3,'ord_now_ordered_item':4003")))
-				{
+					// The rider's ride runs on the clock, so the frames run at the game's pace.
+					Application.targetFrameRate = 30;
+					PlayerLoop.RunUntil(() => SCUserDetailsManager.Instance.GetOrderNowState() == 3, 600);
+					PlayerLoop.Run(30);
+					Application.targetFrameRate = 0;
 					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10095).Single());
 					OrderDeliveredScene delivered = Open<OrderDeliveredScene>(SceneHandler.SceneType.OrderDeliveredScene);
 					OrderDeliveredSceneCell bundle = delivered.mOrderDeliveredCellArr[0];
@@ -311,6 +402,54 @@ namespace Tests
 					Assert.NotNull(Open<StorageCollectionScene>(SceneHandler.SceneType.StorageCollectionScene));
 					Assert.Equal(500 - count * 5, SCUserDetailsManager.Instance.GetCoinsCount());
 					Assert.Equal(count, SCGameStateManager.Instance.GetAvailableWoodenCabinetIngredientsCount());
+				}
+			});
+		}
+
+		// J08: a tap on the dairy store beside the restaurant opens the ingredient store on its dairy tab; the cheese bought
+		// takes its goodies and goes into the refrigerator.
+		[Fact]
+		public void IngredientIsBoughtIntoTheFridge()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(500)))
+				{
+					CloseOfferAndBoosterPack();
+					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(9400).Single());
+					IngredientsScene store = Open<IngredientsScene>(SceneHandler.SceneType.IngredientsScene);
+					Assert.Equal("CHEESE", store.mNameText.text);
+					Assert.Equal("2", store.mBuyBtnText.text);
+					Click(store.mCoinButton, 30);
+					Assert.Equal(18, SCUserDetailsManager.Instance.GetGoodiesCount());
+					Assert.Equal(1, SCGameStateManager.Instance.GetAvailableCount(5351));
+					Assert.Equal(1, SCGameStateManager.Instance.GetAvailableRefrigeratorIngredientsCount());
+				}
+			});
+		}
+
+		// J09: a tap on the refrigerator (the vegetable rack moved out of its way), already at its largest, opens its storage
+		// listing the cheese it holds; the remove panel takes out half of it.
+		[Fact]
+		public void ItemIsRemovedFromTheFridge()
+		{
+			NewProcess(_ =>
+			{
+				string game = Game(500, 1, "", "", "'ingredients':[{'ingr_id':5351,'ingr_count':6}],").Replace("[111,140]}", "[111,140],'curr_capacity':40}").Replace("[111,141]", "[109,141]");
+				using (Boot(null, game))
+				{
+					CloseOfferAndBoosterPack();
+					TapObject(SCGameObjectManager.Instance.GetGameObjectFromId(20005));
+					StorageUIScene storage = Open<StorageUIScene>(SceneHandler.SceneType.StorageUIScene);
+					StoreRefrigeratorScene shelves = storage.mStorageRefrigeratorScene.GetComponent<StoreRefrigeratorScene>();
+					StoreListItem cheese = shelves.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId != 0);
+					Assert.Equal(5351, cheese.ItemId);
+					Assert.Equal("6", cheese.m_CountText.text);
+					Click(shelves.m_EmptyButton, 30);
+					Assert.Equal(3, shelves.m_ItemRemovePanel.m_CounterElement.GetCount());
+					Click(shelves.m_ItemRemovePanel.m_RemoveButton, 30);
+					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableCount(5351));
+					Assert.Equal("3", cheese.m_CountText.text);
 				}
 			});
 		}

@@ -3,8 +3,7 @@
 // the player; the event's state by the times of its config, the total of all players' contributions and the top
 // contributors), the registration of in-app purchases, which it accepts only with the store's signature, the total the
 // player paid in the purchases registered here (in-app tracking), the status of a subscription, active only when the
-// player registered its purchase here, and the sellers' listings of an item ordered at the Order Now booth (none: no
-// player here lists items for sale). Status 301 is success and 302 failure, as the game reads them; a message the
+// player registered its purchase here. Status 301 is success and 302 failure, as the game reads them; a message the
 // server does not handle fails. The server time answer lists the files of the server's asset folder for download, when
 // the game asks for them.
 using System;
@@ -23,7 +22,6 @@ namespace GameServer
 		const int ServerTime = 117, GetGame = 118, SaveGame = 119, GameSettings = 101, PlayerType = 180, InappPurchaseRegister = 104, IapTracking = 124, SubscriptionStatus = 182;
 		const int LevelUp = 160, StarUp = 161;
 		const int CommunityEventInfo = 173, CommunityEventStatus = 174, CommunityEventUpdate = 175;
-		const int OrderNowGetItem = 150;
 
 		// The app's Google Play public key (X.509, base64): the public half of the key the store signs purchases with.
 		const string StorePublicKey = "MIIBIjANBgkqhkiG9w0BAQEFAAOCAQ8AMIIBCgKCAQEAtk9po3/kBeQSdbxZ3He0+1QnUN17xb5e7RRTgWwcV6Px2vP6CTggthGL4viwWtjgyrquxdZbYDAEJ7g1uAJg01tu9u32U8fCm8heyXmZroUtoKZlnqmcJnxI4PyB0wTFjzlyfkTMGR5flo5dB+WvKPP32cRJGw8QOm8M/IdO3r6lMz6U8DjXA2uQftyZhTkMZtpBgYmJHwulD/o6SQqeltMN14I1Cb2Lzo/fsL/tHeeO4jVs3Q/7l+R1+o1hg6HkCwfnWW6U+99edijJsZIMzZDF1cPSdsHoqZxxjTgM7psJ5MOgCm6oZ+HJsiZ9tSfNqWXZ2TiM3JS0iHuy6K33QQIDAQAB";
@@ -92,10 +90,6 @@ namespace GameServer
 					string product = (string)data["product_id"] ?? "";
 					if (!m_Players.HasSubscription(id, product)) return new JsonObject { ["status"] = Failed };
 					return new JsonObject { ["status"] = Success, ["transaction_details"] = new JsonObject { ["product_id"] = product, ["auto_renew_status"] = true } };
-				case OrderNowGetItem:
-					// The sellers' listings of the ordered item: no player of this server lists items for sale, so there are
-					// none, and the game fills the order's bundles itself.
-					return new JsonObject { ["status"] = Success, ["items"] = new JsonArray() };
 				case CommunityEventUpdate:
 					if (!m_Players.Exists(id) || data["e_id"] == null) return new JsonObject { ["status"] = Failed };
 					m_Players.Note(id, "com_evt_" + (int)data["e_id"], new JsonObject
