@@ -406,6 +406,39 @@ namespace Tests
 			});
 		}
 
+		// J14: the order is answered from what the server holds: another player's chef store listing of the ordered crop
+		// comes first among the order's bundles, with its seller, count and price, and the game fills the other two.
+		[Fact]
+		public void OrderedCropComesFromAnotherPlayersListing()
+		{
+			NewProcess(root =>
+			{
+				GameServer.PlayerStore players = new GameServer.PlayerStore(System.IO.Path.Combine(root, "server"));
+				string ann = players.Register();
+				players.Save(ann, System.Uri.EscapeDataString(System.Convert.ToBase64String(Gzip("{\"profile_data\":{\"u_details\":{\"level\":3,\"rest_name_e\":\"" +
+					SCUtilities.Base64Encode("Ann") + "\"}}}"))), 0, SecondsAgo(0));
+				System.Text.Json.Nodes.JsonObject records = players.Social();
+				records["listings"] = System.Text.Json.Nodes.JsonNode.Parse(("{'" + ann + "':[{'m_id':'a1','user_id':'" + ann + "','sale_status':1,'slot_id':0,'entity_id':4003,'sale_count':4,'sale_price':12}]}").Replace('\'', '"'));
+				players.SaveSocial(records);
+				using (Boot(root, Game(500, 1, "", ",'ord_now_state':1")))
+				{
+					CloseOfferAndBoosterPack();
+					TapObject(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10095).Single());
+					OrderNowScene order = Open<OrderNowScene>(SceneHandler.SceneType.OrderNowScene);
+					Click(order.mOrderNowTabCrop.GetComponent<Button>(), 30);
+					Click(order.mCropsList.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId == 4003), 30);
+					Click(order.mFindControl, 30);
+					List<SCOrderNowItemInfo> bundles = SCOrderNowManager.Instance.GetOrderItemInfoList();
+					Assert.Equal(3, bundles.Count);
+					Assert.Equal(ann, bundles[0].mSellerId);
+					Assert.Equal("Ann", bundles[0].mSellerName);
+					Assert.Equal(4, bundles[0].mSaleCount);
+					Assert.Equal(12, bundles[0].mSalePrice);
+					Assert.Equal("", bundles[1].mSellerId ?? "");
+				}
+			}, NewFolder());
+		}
+
 		// J08: a tap on the dairy store beside the restaurant opens the ingredient store on its dairy tab; the cheese bought
 		// takes its goodies and goes into the refrigerator.
 		[Fact]
