@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the social messages, answered from what the server holds: its players and their saved
 // games (the friend list is the other players; a visit gets that player's game), and what players sent it (follows,
-// likes, gifts, help requests, chef store listings), kept beside the players. The notes it holds for the mailbox and
-// the Facebook reward links it gives out are its records' "notes" and "fb_rewards".
+// likes, gifts, help requests, chef store listings, which the food truck and the Order Now booth offer), kept beside
+// the players. The notes it holds for the mailbox and the Facebook reward links it gives out are its records' "notes"
+// and "fb_rewards".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +19,7 @@ namespace GameServer
 		const int FBRewardInfo = 140;
 		const int ChefStoreSell = 130, ChefStoreCheckStatus = 131, ChefStoreRemoveItem = 132, SetChefStoreBalance = 134;
 		const int FoodTruckGetItems = 136, FoodTruckBuyItem = 137, FoodTruckCheckStatus = 138;
+		const int OrderNowGetItem = 150;
 		const int ForSale = 1, Sold = 2;
 		const int HelpEmpty = 0, HelpRequested = 1, HelpShared = 2, HelpServed = 3;
 
@@ -188,6 +190,15 @@ namespace GameServer
 						var held = Listings(social, (string)item["user_id"] ?? "").OfType<JsonObject>().FirstOrDefault(l => (string)l["m_id"] == (string)item["m_id"]);
 						return (JsonNode)new JsonObject { ["seq_num"] = item["seq_num"]?.DeepClone(), ["sale_status"] = held == null ? Sold : (int)held["sale_status"] };
 					}).ToArray());
+					return answer;
+				case OrderNowGetItem:
+					// The other players' listings of the ordered item for sale, as many as the booth has bundles; with none
+					// the order fails, and the game fills the order's bundles itself.
+					var offered = Others(id).SelectMany(other => Listings(social, other).OfType<JsonObject>())
+						.Where(l => (int)l["sale_status"] == ForSale && (int)l["entity_id"] == (int?)data["item"]).Take(3).Select(l => (JsonNode)TruckItem(l)).ToArray();
+					if (offered.Length == 0) return null;
+					answer = Ok();
+					answer["items"] = new JsonArray(offered);
 					return answer;
 				case HelpUpdate:
 					var requests = HelpRequests(social, id);
