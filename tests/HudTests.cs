@@ -62,8 +62,8 @@ namespace Tests
 			});
 		}
 
-		// J04: the store button slides the store menu open in place of itself; its close button slides it shut. (The
-		// store menu's buttons open the shops' dialogs, which the shops part ships.)
+		// J04: the store button slides the store menu open in place of itself; its close button slides it shut; each of
+		// the menu's buttons opens its store dialog.
 		[Fact]
 		public void StoreButtonOpensTheStoreMenu()
 		{
@@ -80,6 +80,18 @@ namespace Tests
 					Click(Ui().mBottomMenuCloseButton, 60);
 					Assert.True(Ui().mBottomMenuStoreButton.gameObject.activeSelf);
 					Assert.False(Ui().mBottomMenuCloseButton.gameObject.activeSelf);
+
+					var stores = new (Button, int)[] { (Ui().mStoreAppliancesButton, 15012), (Ui().mStoreFarmItemButton, SceneHandler.SceneType.BackyardItemsScene),
+						(Ui().mStoreTableSetButton, 15014), (Ui().mStoreStaffsButton, 15015), (Ui().mStoreDecorativesButton, 15016) };
+					foreach ((Button button, int tag) in stores)
+					{
+						Click(Ui().mBottomMenuStoreButton, 60);
+						Click(button, 60);
+						DialogScene store = SceneHandler.Instance().GetDialogScene(tag);
+						Assert.True(store != null && store.gameObject.activeInHierarchy, button.name);
+						store.CloseDialog();
+						PlayerLoop.Run(60);
+					}
 				}
 			});
 		}
