@@ -269,6 +269,33 @@ namespace Tests
 			});
 		}
 
+		// J11: the staff store's waiter tab offers speedy service for chef hats (the catalogue's currency item of sub-type 5);
+		// buying it takes the hats, gives the waiters its servings and shows SpeedyServiceActive, which OK closes.
+		[Fact]
+		public void SpeedyServiceIsBoughtWithChefHats()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant("," + DoneTutorials, 7).Replace("'goodies':20,", "'goodies':20,'chf_hat_infs':[{'id':1,'cnt':25}],")))
+				{
+					UserInterfaceScene hud = SceneHandler.Instance().mUserInterfaceScene;
+					Click(hud.mBottomMenuStoreButton, 60);
+					Click(hud.mStoreStaffsButton, 60);
+					StaffsScene store = Open<StaffsScene>(15015);
+					Click(store.mTabStaffButton.GetComponent<Button>(), 60);
+					Assert.Equal("SPEEDY_SERVICE", store.mNameText.text);
+					Assert.Equal("10", store.mSpeedUpHatText.text);
+
+					Click(store.mSpeedUpButton, 60);
+					Assert.Equal(15, SCUserDetailsManager.Instance.GetChefHats(1));
+					Assert.Equal(10, SCUserDetailsManager.Instance.GetSpeedyServiceCount());
+					SpeedyServiceActive active = Open<SpeedyServiceActive>(SceneHandler.SceneType.SpeedyServiceActive);
+					Click(active.mOkButton, 30);
+					Assert.Null(Open<SpeedyServiceActive>(SceneHandler.SceneType.SpeedyServiceActive));
+				}
+			});
+		}
+
 		// J15: the wine counter in the restaurant, tapped, opens its dialog with the dish wine_ctr_info asks for; filling it
 		// takes the dishes from storage and starts the counter on them for their sale price.
 		[Fact]
