@@ -322,6 +322,31 @@ namespace Tests
 			});
 		}
 
+		// J15: the counter's fruit barrel asks for the crop wine_ctr_info lists; filling it takes the crops from storage and
+		// starts the barrel on them for their sale price.
+		[Fact]
+		public void WineCounterIsFilledWithFruit()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant(",'ingredients':[{'ingr_id':4003,'ingr_count':5}]," + FirstTutorialDone, 1, ",{'o_id':20006,'entity_id':11003,'o_position':[111,138]}")))
+				{
+					SCSpecialObject counter = (SCSpecialObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdWineCounter).Single();
+					SCSlotProcessInfo barrel = counter.GetSlotProcessInfos()[1];
+					Assert.Equal(4003u, barrel.mSelectedNextIngreID);
+					Tap(counter);
+					FruitFillView view = Open<WineCounterUIScene>(SceneHandler.SceneType.StoreWineCounter).GetComponentInChildren<FruitFillView>();
+					Assert.Equal("/3", view.mNeedText.text);
+
+					Click(view.mAddSupplyBtn, 60);
+					Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
+					Assert.Equal(4003u, barrel.mSelectedIngreID);
+					Assert.True(barrel.mProcessStartTime > 0);
+					Assert.Equal(15u, barrel.mTotalGainCount);
+				}
+			});
+		}
+
 		static List<SCCharacterObject> Guests()
 		{
 			return SCGameObjectManager.Instance.GetGameObjectsOfEntityType(SCGameEntityTypes.eSCGameEntityTypeCustomer).Cast<SCCharacterObject>().ToList();
