@@ -434,6 +434,41 @@ namespace Tests
 			});
 		}
 
+		// J23: on the calendar's last day, the mystery box's last lock opens for the chef hats it asks (the save's hats are the
+		// player's); the calendar's completion gives the box's cash, and its share ends, signed out of Facebook, in the
+		// sign-in's cancel, the dialog closed.
+		[Fact]
+		public void DailyCalendarMysteryBoxOpensForChefHats()
+		{
+			NewProcess(_ =>
+			{
+				string rewards = "'dly_cal_rwd_inf_lst':[{'rwd_indx':0,'rwd_day_no':2,'rwd_typ':1,'rwd_stt':2,'rwd_chf_ht_spnd':12},{'rwd_indx':1,'rwd_day_no':3,'rwd_typ':1,'rwd_stt':1,'rwd_chf_ht_spnd':12}]";
+				string calendar = CalendarDay(3, 3, 600).Replace("'gl_itm_add_cnt':0", "'gl_itm_add_cnt':12").Replace("'evnt_blk_to_clt_cnt':1,", "'evnt_blk_to_clt_cnt':2,")
+					.Replace("'gl_stus':1", "'gl_stus':3");
+				calendar = calendar.Substring(0, calendar.IndexOf("'dly_cal_rwd_inf_lst'")) + rewards + "}";
+				using (Boot(null, Player(30, calendar, CalendarTutorials, 16, ",'chf_hat_infs':[{'id':1,'cnt':20}]")))
+				{
+					Assert.Equal(20, SCUserDetailsManager.Instance.GetChefHats(1));
+					PlayerLoop.Run(60);
+					Click(Hud().mDailyCalendarControl.GetComponent<Button>(), 60);
+					ChefsChallengeScene scene = Open<ChefsChallengeScene>(ChefsChallengeScene.ASSET_BUNDLE_ID);
+					Assert.Equal("12", scene.mKeyButtonButtons[2].mSncAmtText.text);
+					Click(scene.mKeyButtonButtons[2].mKeyButton.GetComponent<Button>(), 10);
+					Click(UnityEngine.Object.FindObjectOfType<AlertView2>().m_Button2.GetComponent<Button>(), 200);
+					Assert.Equal(8, SCUserDetailsManager.Instance.GetChefHats(1));
+
+					ChefChallengeCompletedDialog done = Open<ChefChallengeCompletedDialog>(ChefChallengeCompletedDialog.ASSET_BUNDLE_ID);
+					PlayerLoop.Run(30);
+					Click(done.mCollectButton, 60);
+					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 120);
+					Assert.Equal(35, SCUserDetailsManager.Instance.GetCashCount());
+					ChefChallengeShareYourSuccess share = Open<ChefChallengeShareYourSuccess>(ChefChallengeShareYourSuccess.ASSET_BUNDLE_ID);
+					Click(share.mShareButton, 60);
+					Assert.Null(Open<ChefChallengeShareYourSuccess>(ChefChallengeShareYourSuccess.ASSET_BUNDLE_ID));
+				}
+			});
+		}
+
 		// J23: the calendar's last day passed without its goal, with the mystery box still locked: the next boot tells the
 		// player the calendar failed.
 		[Fact]
