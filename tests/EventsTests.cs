@@ -354,7 +354,6 @@ namespace Tests
 					Assert.True(Community().CanClaimSuccessfulReward());
 					Tap(CommunityTruck(), 60);
 					Click(Open<CommunityEventDialog>(15098).m_TopPanel.m_GlobalPanel.m_ClaimButton, 60);
-					foreach (var d in UnityEngine.Object.FindObjectsOfType<DialogScene>()) Console.WriteLine("DIALOG " + d.GetType().Name + " " + d.gameObject.activeInHierarchy);
 					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 60);
 					Assert.Equal(40, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
 					Assert.True(Community().HasRewarded());
@@ -362,7 +361,8 @@ namespace Tests
 			}, root);
 		}
 
-		// J26: at the end, with the target missed, the truck's tap tells the player so and the event closes.
+		// J26: at the end, with the target missed, the truck's tap tells the player so and the event closes: the community
+		// board stands in the truck's place again, and its tap tells the player of the next event.
 		[Fact]
 		public void CommunityEventMissedTargetEndsInFailure()
 		{
@@ -377,6 +377,13 @@ namespace Tests
 					Assert.NotNull(Open<CommunityEventFailureDialog>(15100));
 					Assert.True(Community().HasRewarded());
 					Assert.False(SCCommunityEventManager.Instance().IsParticipatingInCommunityEvent());
+
+					Click(Open<CommunityEventFailureDialog>(15100).transform.Find("Button").GetComponent<Button>(), 60);
+					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10179).Single();
+					Assert.True(board.GetRenderElementRef().IsVisible());
+					Tap(board, 60);
+					Click(Open<CommunityEventStatusDialog>(15102).transform.Find("Button").GetComponent<Button>(), 60);
+					Assert.Null(Open<CommunityEventStatusDialog>(15102));
 				}
 			}, root);
 		}
