@@ -360,9 +360,8 @@ namespace Tests
 			});
 		}
 
-		// J27: the dirty pool is cleaned for its 100 coins and then rests under maintenance for half an hour, which 3 cash
-		// end at once; the menu callout is back for the next party. The dialogs open as the boards' taps open them, but
-		// those taps need the callout that the boards' art holds.
+		// J27: the dirty pool's board, tapped, offers the cleaning for its 100 coins; the pool then rests under maintenance for
+		// half an hour, which 3 cash end at once from the maintenance board's tap; the menu callout is back for the next party.
 		[Fact]
 		public void PoolIsCleanedThenItsMaintenanceIsEndedForCash()
 		{
@@ -371,15 +370,14 @@ namespace Tests
 				using (Boot(null, PoolGame(Party(5, ""))))
 				{
 					PlayerLoop.Run(30);
-					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
-					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyDirtyDialog();
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171).Single(), 30);
 					PoolPartyDirtyDialog dirty = Shown<PoolPartyDirtyDialog>(15085);
 					Assert.Equal("100", dirty.m_PopupCoinAmountText.text);
 					Click(dirty.m_PopupButton, 30);
 					Assert.Equal(1900, SCUserDetailsManager.Instance.GetCoinsCount());
 					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172));
 
-					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowPoolPartyMaintenanceDialog();
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10172).Single(), 30);
 					PoolPartyMaintenanceDialog maintenance = Shown<PoolPartyMaintenanceDialog>(15086);
 					Assert.Equal("3", maintenance.m_InstantText.text);
 					Click(maintenance.m_InstantButton, 60);
