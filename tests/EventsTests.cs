@@ -354,7 +354,6 @@ namespace Tests
 					Assert.True(Community().CanClaimSuccessfulReward());
 					Tap(CommunityTruck(), 60);
 					Click(Open<CommunityEventDialog>(15098).m_TopPanel.m_GlobalPanel.m_ClaimButton, 60);
-					foreach (var d in UnityEngine.Object.FindObjectsOfType<DialogScene>()) Console.WriteLine("DIALOG " + d.GetType().Name + " " + d.gameObject.activeInHierarchy);
 					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 60);
 					Assert.Equal(40, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
 					Assert.True(Community().HasRewarded());
@@ -362,7 +361,8 @@ namespace Tests
 			}, root);
 		}
 
-		// J26: at the end, with the target missed, the truck's tap tells the player so and the event closes.
+		// J26: at the end, with the target missed, the truck's tap tells the player so and the event closes: the community
+		// board stands in the truck's place again, and its tap tells the player of the next event.
 		[Fact]
 		public void CommunityEventMissedTargetEndsInFailure()
 		{
@@ -377,6 +377,13 @@ namespace Tests
 					Assert.NotNull(Open<CommunityEventFailureDialog>(15100));
 					Assert.True(Community().HasRewarded());
 					Assert.False(SCCommunityEventManager.Instance().IsParticipatingInCommunityEvent());
+
+					Click(Open<CommunityEventFailureDialog>(15100).transform.Find("Button").GetComponent<Button>(), 60);
+					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10179).Single();
+					Assert.True(board.GetRenderElementRef().IsVisible());
+					Tap(board, 60);
+					Click(Open<CommunityEventStatusDialog>(15102).transform.Find("Button").GetComponent<Button>(), 60);
+					Assert.Null(Open<CommunityEventStatusDialog>(15102));
 				}
 			}, root);
 		}
@@ -430,6 +437,41 @@ namespace Tests
 					Click(done.mGoalCmpltdButton.GetComponent<Button>(), 120);
 					Assert.Equal(10, SCUserDetailsManager.Instance.GetChefHats(1));
 					Assert.True(Calendar().CheckGoalCompletedForCurrDay());
+				}
+			});
+		}
+
+		// J23: on the calendar's last day, the mystery box's last lock opens for the chef hats it asks (the save's hats are the
+		// player's); the calendar's completion gives the box's cash, and its share ends, signed out of Facebook, in the
+		// sign-in's cancel, the dialog closed.
+		[Fact]
+		public void DailyCalendarMysteryBoxOpensForChefHats()
+		{
+			NewProcess(_ =>
+			{
+				string rewards = "'dly_cal_rwd_inf_lst':[{'rwd_indx':0,'rwd_day_no':2,'rwd_typ':1,'rwd_stt':2,'rwd_chf_ht_spnd':12},{'rwd_indx':1,'rwd_day_no':3,'rwd_typ':1,'rwd_stt':1,'rwd_chf_ht_spnd':12}]";
+				string calendar = CalendarDay(3, 3, 600).Replace("'gl_itm_add_cnt':0", "'gl_itm_add_cnt':12").Replace("'evnt_blk_to_clt_cnt':1,", "'evnt_blk_to_clt_cnt':2,")
+					.Replace("'gl_stus':1", "'gl_stus':3");
+				calendar = calendar.Substring(0, calendar.IndexOf("'dly_cal_rwd_inf_lst'")) + rewards + "}";
+				using (Boot(null, Player(30, calendar, CalendarTutorials, 16, ",'chf_hat_infs':[{'id':1,'cnt':20}]")))
+				{
+					Assert.Equal(20, SCUserDetailsManager.Instance.GetChefHats(1));
+					PlayerLoop.Run(60);
+					Click(Hud().mDailyCalendarControl.GetComponent<Button>(), 60);
+					ChefsChallengeScene scene = Open<ChefsChallengeScene>(ChefsChallengeScene.ASSET_BUNDLE_ID);
+					Assert.Equal("12", scene.mKeyButtonButtons[2].mSncAmtText.text);
+					Click(scene.mKeyButtonButtons[2].mKeyButton.GetComponent<Button>(), 10);
+					Click(UnityEngine.Object.FindObjectOfType<AlertView2>().m_Button2.GetComponent<Button>(), 200);
+					Assert.Equal(8, SCUserDetailsManager.Instance.GetChefHats(1));
+
+					ChefChallengeCompletedDialog done = Open<ChefChallengeCompletedDialog>(ChefChallengeCompletedDialog.ASSET_BUNDLE_ID);
+					PlayerLoop.Run(30);
+					Click(done.mCollectButton, 60);
+					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 120);
+					Assert.Equal(35, SCUserDetailsManager.Instance.GetCashCount());
+					ChefChallengeShareYourSuccess share = Open<ChefChallengeShareYourSuccess>(ChefChallengeShareYourSuccess.ASSET_BUNDLE_ID);
+					Click(share.mShareButton, 60);
+					Assert.Null(Open<ChefChallengeShareYourSuccess>(ChefChallengeShareYourSuccess.ASSET_BUNDLE_ID));
 				}
 			});
 		}
