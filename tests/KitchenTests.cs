@@ -269,6 +269,33 @@ namespace Tests
 			});
 		}
 
+		// J11: the staff store's waiter tab offers speedy service for chef hats (the catalogue's currency item of sub-type 5);
+		// buying it takes the hats, gives the waiters its servings and shows SpeedyServiceActive, which OK closes.
+		[Fact]
+		public void SpeedyServiceIsBoughtWithChefHats()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant("," + DoneTutorials, 7).Replace("'goodies':20,", "'goodies':20,'chf_hat_infs':[{'id':1,'cnt':25}],")))
+				{
+					UserInterfaceScene hud = SceneHandler.Instance().mUserInterfaceScene;
+					Click(hud.mBottomMenuStoreButton, 60);
+					Click(hud.mStoreStaffsButton, 60);
+					StaffsScene store = Open<StaffsScene>(15015);
+					Click(store.mTabStaffButton.GetComponent<Button>(), 60);
+					Assert.Equal("SPEEDY_SERVICE", store.mNameText.text);
+					Assert.Equal("10", store.mSpeedUpHatText.text);
+
+					Click(store.mSpeedUpButton, 60);
+					Assert.Equal(15, SCUserDetailsManager.Instance.GetChefHats(1));
+					Assert.Equal(10, SCUserDetailsManager.Instance.GetSpeedyServiceCount());
+					SpeedyServiceActive active = Open<SpeedyServiceActive>(SceneHandler.SceneType.SpeedyServiceActive);
+					Click(active.mOkButton, 30);
+					Assert.Null(Open<SpeedyServiceActive>(SceneHandler.SceneType.SpeedyServiceActive));
+				}
+			});
+		}
+
 		// J15: the wine counter in the restaurant, tapped, opens its dialog with the dish wine_ctr_info asks for; filling it
 		// takes the dishes from storage and starts the counter on them for their sale price.
 		[Fact]
@@ -291,6 +318,31 @@ namespace Tests
 					Assert.Equal(7350u, slot.mSelectedIngreID);
 					Assert.True(slot.mProcessStartTime > 0);
 					Assert.Equal(45u, slot.mTotalGainCount);
+				}
+			});
+		}
+
+		// J15: the counter's fruit barrel asks for the crop wine_ctr_info lists; filling it takes the crops from storage and
+		// starts the barrel on them for their sale price.
+		[Fact]
+		public void WineCounterIsFilledWithFruit()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant(",'ingredients':[{'ingr_id':4003,'ingr_count':5}]," + FirstTutorialDone, 1, ",{'o_id':20006,'entity_id':11003,'o_position':[111,138]}")))
+				{
+					SCSpecialObject counter = (SCSpecialObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdWineCounter).Single();
+					SCSlotProcessInfo barrel = counter.GetSlotProcessInfos()[1];
+					Assert.Equal(4003u, barrel.mSelectedNextIngreID);
+					Tap(counter);
+					FruitFillView view = Open<WineCounterUIScene>(SceneHandler.SceneType.StoreWineCounter).GetComponentInChildren<FruitFillView>();
+					Assert.Equal("/3", view.mNeedText.text);
+
+					Click(view.mAddSupplyBtn, 60);
+					Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
+					Assert.Equal(4003u, barrel.mSelectedIngreID);
+					Assert.True(barrel.mProcessStartTime > 0);
+					Assert.Equal(15u, barrel.mTotalGainCount);
 				}
 			});
 		}
