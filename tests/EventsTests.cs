@@ -442,8 +442,8 @@ namespace Tests
 		}
 
 		// J23: on the calendar's last day, the mystery box's last lock opens for the chef hats it asks (the save's hats are the
-		// player's); the calendar's completion gives the box's cash, and its share ends, signed out of Facebook, in the
-		// sign-in's cancel, the dialog closed.
+		// player's); the calendar's completion gives the box's cash (unless it is the one of the box's four rewards that the
+		// game drops at random), and its share ends, signed out of Facebook, in the sign-in's cancel, the dialog closed.
 		[Fact]
 		public void DailyCalendarMysteryBoxOpensForChefHats()
 		{
@@ -468,7 +468,7 @@ namespace Tests
 					PlayerLoop.Run(30);
 					Click(done.mCollectButton, 60);
 					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 120);
-					Assert.Equal(35, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Contains(SCUserDetailsManager.Instance.GetCashCount(), new[] { 30, 35 });
 					ChefChallengeShareYourSuccess share = Open<ChefChallengeShareYourSuccess>(ChefChallengeShareYourSuccess.ASSET_BUNDLE_ID);
 					Click(share.mShareButton, 60);
 					Assert.Null(Open<ChefChallengeShareYourSuccess>(ChefChallengeShareYourSuccess.ASSET_BUNDLE_ID));
