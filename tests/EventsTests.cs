@@ -442,8 +442,8 @@ namespace Tests
 		}
 
 		// J23: on the calendar's last day, the mystery box's last lock opens for the chef hats it asks (the save's hats are the
-		// player's); the calendar's completion gives the box's cash, and its share ends, signed out of Facebook, in the
-		// sign-in's cancel, the dialog closed.
+		// player's); the calendar's completion gives the box's rewards but one drawn at random (the box's cash, where it
+		// stays), and its share ends, signed out of Facebook, in the sign-in's cancel, the dialog closed.
 		[Fact]
 		public void DailyCalendarMysteryBoxOpensForChefHats()
 		{
@@ -467,8 +467,10 @@ namespace Tests
 					ChefChallengeCompletedDialog done = Open<ChefChallengeCompletedDialog>(ChefChallengeCompletedDialog.ASSET_BUNDLE_ID);
 					PlayerLoop.Run(30);
 					Click(done.mCollectButton, 60);
-					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 120);
-					Assert.Equal(35, SCUserDetailsManager.Instance.GetCashCount());
+					EntityCollectionDialog reward = Open<EntityCollectionDialog>(30008);
+					bool cashShown = reward.m_Collection.Any(inTags => inTags.m_Group.activeSelf && inTags.m_CountText.text == "+5");
+					Click(reward.mBackBGGO.GetComponent<Button>(), 120);
+					Assert.Equal(cashShown ? 35 : 30, SCUserDetailsManager.Instance.GetCashCount());
 					ChefChallengeShareYourSuccess share = Open<ChefChallengeShareYourSuccess>(ChefChallengeShareYourSuccess.ASSET_BUNDLE_ID);
 					Click(share.mShareButton, 60);
 					Assert.Null(Open<ChefChallengeShareYourSuccess>(ChefChallengeShareYourSuccess.ASSET_BUNDLE_ID));
