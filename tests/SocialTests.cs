@@ -310,6 +310,40 @@ namespace Tests
 			}, root);
 		}
 
+		// J30: the level-up to the share level offers the level-up share with its cash; sharing the shipped level story
+		// asks the signed-out Facebook stand-in for a login, which it cancels: the dialog closes, the share's failure is
+		// shown and no cash is given.
+		[Fact]
+		public void LevelUpShareEndsInTheSignedOutStandIn()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 7, ",'xp':1790,'cuisine_intro_shown_ids':[1]", ",'tables':[{'t_id':20002,'t_points':true,'t_xp':20,'t_coins':5}]")))
+				{
+					for (int i = 0; i < 6; i++)
+					{
+						PlayerLoop.Run(100);
+						if (Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null)
+							Click(Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene).m_OfferScene.m_CloseControl.GetComponent<Button>(), 30);
+						if (Open<BoosterPackDialog>(15054) != null) Click(Open<BoosterPackDialog>(15054).mCloseButton, 30);
+						if (Open<GPGSorFacebookReminderDialog>(15189) != null) Click(Open<GPGSorFacebookReminderDialog>(15189).m_Reminder.m_CloseBtn.GetComponent<Button>(), 30);
+					}
+					Tap(SCGameObjectManager.Instance.GetGameObjectFromId(20002));
+					PlayerLoop.RunUntil(() => Open<LevelUpScene>(SceneHandler.SceneType.LevelUpScene) != null, 600);
+					PlayerLoop.Run(30);
+					Click(Open<LevelUpScene>(SceneHandler.SceneType.LevelUpScene).m_CollectButton, 120);
+					FBLevelUpShareDialog share = Open<FBLevelUpShareDialog>(SceneHandler.SceneType.FacebookLevelUpDialog);
+					Assert.StartsWith("+1 ", share.mfbShareDialog.mGetRewardDesc.text);
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
+					Click(share.mfbShareDialog.mShareButton, 30);
+					Assert.Equal("FB_SHR_FAIL_HEAD", Object.FindObjectOfType<AlertView2>().title);
+					Assert.False(CFacebookHandler.SharedManager().IsSessionOpen());
+					Assert.Null(Open<FBLevelUpShareDialog>(SceneHandler.SceneType.FacebookLevelUpDialog));
+					Assert.Equal(cash, SCUserDetailsManager.Instance.GetCashCount());
+				}
+			});
+		}
+
 		// J32: Ann (level 9) taps her chef store: its two slots are free; a slot opens the pick scene on her peppers, whose
 		// sell puts half of them up at the scene's price (the server keeps the listing, the peppers leave storage); the
 		// second sale's removal costs cash and the server drops it. Bob's food truck drives up with Ann's listing; buying it
