@@ -249,6 +249,26 @@ namespace Tests
 			});
 		}
 
+		// J36: a player whose saved game shows the cross-promotion button (past its level) taps it: the promotion opens, and
+		// its visit opens the promoted game's store page, closes and hides the button.
+		[Fact]
+		public void CrossPromotionButtonOpensThePromotedGamesStorePage()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Returning(8).Replace("'cash':10", "'cash':10,'shw_remy_cross_promo_btn':true")))
+				{
+					UserInterfaceScene hud = SceneHandler.Instance().mUserInterfaceScene;
+					Assert.True(hud.mRemyCrossPromoBtn.gameObject.activeInHierarchy);
+					Click(hud.mRemyCrossPromoBtn, 30);
+					RemyCrossPromotionDialog promotion = Open<RemyCrossPromotionDialog>((int)SceneHandler.SceneType.RemyCrossPromotionDialog);
+					Assert.Equal(SCGameVariablesConfigManager.Instance().GetRemyPlayStoreLink(), OpenedUrl(() => Click(promotion.mDownLoadNowBtn, 30)));
+					Assert.Null(Open<RemyCrossPromotionDialog>((int)SceneHandler.SceneType.RemyCrossPromotionDialog));
+					Assert.False(hud.mRemyCrossPromoBtn.gameObject.activeInHierarchy);
+				}
+			});
+		}
+
 		// A purchase whose receipt the store did not sign is refused by the server: nothing is credited.
 		[Fact]
 		public void PurchaseWithAForgedReceiptIsRefused()
