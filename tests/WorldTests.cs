@@ -160,18 +160,21 @@ namespace Tests
 		}
 
 		// J07: with fewer coins than the plot costs, buying it opens the out-of-currency dialog and leaves the plot for
-		// sale and the coins as they were.
+		// sale and the coins as they were; with too little cash for the coins missing, its cash button leads to the
+		// store (J33).
 		[Fact]
 		public void TooFewCoinsForThePlotOpenOutOfCurrency()
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1,'coins':100,'cash':10},'objects':[]}"))
+				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1,'coins':100,'cash':1},'objects':[]}"))
 				{
 					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10049).Single();
 					TapOn(board);
 					Click(Open<TerrainConstructScene>(22011).mBuyButton);
-					Assert.NotNull(Open<OutOfCurrencyDialog>(28001));
+					Click(Open<OutOfCurrencyDialog>(28001).mInstantButton, 30);
+					Assert.NotNull(Open<InAppPurchaseScene>(SceneHandler.SceneType.InAppPurchaseScene));
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal(100, SCUserDetailsManager.Instance.GetCoinsCount());
 					Assert.Equal(SCGameObjectStates.eSCGameObjectStateZero, board.GetObjectState());
 				}
