@@ -249,13 +249,14 @@ namespace Tests
 		// J15: the parking lot, full after an hour away, is collected in its dialog for cash, credited as the collected
 		// dialog closes; past its cash limit it gets
 		// dirty, and a tap on its board offers the cleaning, which takes its coins and starts the maintenance; a tap on
-		// the maintenance board shows the time left, and finishing at once for cash opens the lot again.
+		// the maintenance board shows the time left, and finishing at once for cash opens the lot again; the player's VIP
+		// level gives a share of that cash back (J35).
 		[Fact]
 		public void ParkingLotIsCollectedCleanedAndMaintained()
 		{
 			NewProcess(_ =>
 			{
-				string save = "{'completed_tuts':[10,211,213],'u_details':{'level':1,'coins':500,'cash':10,'prk_lot_inf':{'csh':30}},'terrain_unlock':{'unlocked_terrain':[0,18]},'objects':["
+				string save = "{'completed_tuts':[10,211,213],'u_details':{'level':1,'coins':500,'cash':10,'prk_lot_inf':{'csh':30},'vip_lvl':2,'vip_pts':120,'vip_hs_iap_calc':true,'vip_st':" + Seconds(60) + ",'vip_dur':86400},'terrain_unlock':{'unlocked_terrain':[0,18]},'objects':["
 					+ "{'o_id':20006,'entity_id':11004,'o_position':[87,158],'o_state':1,'t_group_id':18,'cur_slot_level':1,'cur_workin_state':1,'col_start_time':" + Seconds(3600) + ",'last_col_time':" + Seconds(3600) + "}]}";
 				using (Boot(null, save))
 				{
@@ -283,6 +284,10 @@ namespace Tests
 					Click(maintenance.m_InstantButton);
 					Assert.Equal(25, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal((int)SCParkingLotState.eSCParkingLotStateActive, lot.GetState());
+					VIPMoneyBackDialog moneyBack = Open<VIPMoneyBackDialog>(SceneHandler.SceneType.VIPMoneyBackDialog);
+					Assert.Equal("+1", moneyBack.mMoneyBackValue.text);
+					Click(moneyBack.mCloseButton.GetComponent<UnityEngine.UI.Button>(), 300);
+					Assert.Equal(26, SCUserDetailsManager.Instance.GetCashCount());
 				}
 			});
 		}
