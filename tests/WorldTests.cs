@@ -181,6 +181,25 @@ namespace Tests
 			});
 		}
 
+		// J07: a plot whose construction began longer ago than its time (by the server's clock) is built at the start, and
+		// a tap on its board opens it: its tiles take a table.
+		[Fact]
+		public void PlotBuiltWhileAwayIsOpened()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1},'terrain_unlock':{'unlocked_terrain':[0],'under_construction':[20008]},"
+					+ "'objects':[{'o_id':20008,'entity_id':10049,'o_position':[115,137],'o_state':1,'t_group_id':4,'o_state_start':" + Seconds(700) + "}]}"))
+				{
+					PlayerLoop.Run(60);
+					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10049).Single();
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateTwo, board.GetObjectState());
+					TapOn(board);
+					Assert.True(TableFitsAt(113, 135));
+				}
+			});
+		}
+
 		// J07: once the first tutorial is through, a tap on the ground of a plot that a later level unlocks shows that
 		// plot's info.
 		[Fact]
