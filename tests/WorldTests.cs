@@ -160,20 +160,42 @@ namespace Tests
 		}
 
 		// J07: with fewer coins than the plot costs, buying it opens the out-of-currency dialog and leaves the plot for
-		// sale and the coins as they were.
+		// sale and the coins as they were; with too little cash for the coins missing, its cash button leads to the
+		// store (J33).
 		[Fact]
 		public void TooFewCoinsForThePlotOpenOutOfCurrency()
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1,'coins':100,'cash':10},'objects':[]}"))
+				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1,'coins':100,'cash':1},'objects':[]}"))
 				{
 					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10049).Single();
 					TapOn(board);
 					Click(Open<TerrainConstructScene>(22011).mBuyButton);
-					Assert.NotNull(Open<OutOfCurrencyDialog>(28001));
+					Click(Open<OutOfCurrencyDialog>(28001).mInstantButton, 30);
+					Assert.NotNull(Open<InAppPurchaseScene>(SceneHandler.SceneType.InAppPurchaseScene));
+					Assert.Equal(1, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal(100, SCUserDetailsManager.Instance.GetCoinsCount());
 					Assert.Equal(SCGameObjectStates.eSCGameObjectStateZero, board.GetObjectState());
+				}
+			});
+		}
+
+		// J07: a plot whose construction began longer ago than its time (by the server's clock) is built at the start, and
+		// a tap on its board opens it: its tiles take a table.
+		[Fact]
+		public void PlotBuiltWhileAwayIsOpened()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, "{'completed_tuts':[1,8,10],'u_details':{'level':1},'terrain_unlock':{'unlocked_terrain':[0],'under_construction':[20008]},"
+					+ "'objects':[{'o_id':20008,'entity_id':10049,'o_position':[115,137],'o_state':1,'t_group_id':4,'o_state_start':" + Seconds(700) + "}]}"))
+				{
+					PlayerLoop.Run(60);
+					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10049).Single();
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateTwo, board.GetObjectState());
+					TapOn(board);
+					Assert.True(TableFitsAt(113, 135));
 				}
 			});
 		}
@@ -246,13 +268,14 @@ namespace Tests
 		// J15: the parking lot, full after an hour away, is collected in its dialog for cash, credited as the collected
 		// dialog closes; past its cash limit it gets
 		// dirty, and a tap on its board offers the cleaning, which takes its coins and starts the maintenance; a tap on
-		// the maintenance board shows the time left, and finishing at once for cash opens the lot again.
+		// the maintenance board shows the time left, and finishing at once for cash opens the lot again; the player's VIP
+		// level gives a share of that cash back (J35).
 		[Fact]
 		public void ParkingLotIsCollectedCleanedAndMaintained()
 		{
 			NewProcess(_ =>
 			{
-				string save = "{'completed_tuts':[10,211,213],'u_details':{'level':1,'coins':500,'cash':10,'prk_lot_inf':{'csh':30}},'terrain_unlock':{'unlocked_terrain':[0,18]},'objects':["
+				string save = "{'completed_tuts':[10,211,213],'u_details':{'level':1,'coins':500,'cash':10,'prk_lot_inf':{'csh':30},'vip_lvl':2,'vip_pts':120,'vip_hs_iap_calc':true,'vip_st':" + Seconds(60) + ",'vip_dur':86400},'terrain_unlock':{'unlocked_terrain':[0,18]},'objects':["
 					+ "{'o_id':20006,'entity_id':11004,'o_position':[87,158],'o_state':1,'t_group_id':18,'cur_slot_level':1,'cur_workin_state':1,'col_start_time':" + Seconds(3600) + ",'last_col_time':" + Seconds(3600) + "}]}";
 				using (Boot(null, save))
 				{
@@ -280,6 +303,10 @@ namespace Tests
 					Click(maintenance.m_InstantButton);
 					Assert.Equal(25, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal((int)SCParkingLotState.eSCParkingLotStateActive, lot.GetState());
+					VIPMoneyBackDialog moneyBack = Open<VIPMoneyBackDialog>(SceneHandler.SceneType.VIPMoneyBackDialog);
+					Assert.Equal("+1", moneyBack.mMoneyBackValue.text);
+					Click(moneyBack.mCloseButton.GetComponent<UnityEngine.UI.Button>(), 300);
+					Assert.Equal(26, SCUserDetailsManager.Instance.GetCashCount());
 				}
 			});
 		}
