@@ -249,6 +249,33 @@ namespace Tests
 			}, root);
 		}
 
+		// J29: Ann sends Bob (level 9, past the chef store's first tutorial step) a gift; Bob's next start, from the game he
+		// saved, tells him of it with the gift notice, whose ok opens the Chef Circle.
+		[Fact]
+		public void GiftReceivedShowsTheGiftNoticeAtTheNextStart()
+		{
+			string root = NewFolder();
+			NewProcess(folder => { using (BootOn(folder, "b", Game("Bob", 9))) { } }, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a", Game("Ann", 9)))
+				{
+					Click(Hud().mSocialButton, 30);
+					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+					Click(circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == "Bob").mSendGiftControl, 30);
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "b"))
+				{
+					PlayerLoop.RunUntil(() => Open<YouHaveAGiftDialog>(15032) != null, 900);
+					Click(Open<YouHaveAGiftDialog>(15032).mOkButton, 30);
+					Assert.NotNull(Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene));
+				}
+			}, root);
+		}
+
 		// J30: Facebook is signed out. A returning player whose game asks for the page like sees the like dialog at the
 		// start, which opens the page; the first help request shows the Facebook login alert, whose login the stand-in
 		// cancels.
