@@ -371,6 +371,30 @@ namespace Tests
 			});
 		}
 
+		// J30: at the share level, a star's goal met (a second stove) gives the next star; closing the star-up offers the
+		// star-up share with its cash, whose share asks the signed-out Facebook stand-in, which cancels: no cash is given.
+		[Fact]
+		public void StarUpShareEndsInTheSignedOutStandIn()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 8, ",'cuisine_intro_shown_ids':[1]").Replace("{'o_id':20801", "{'o_id':20901,'entity_id':1001,'o_position':[108,140],'o_state':2},{'o_id':20801")))
+				{
+					PlayerLoop.RunUntil(() => Open<StarUpScene>(SceneHandler.SceneType.StarUpScene) != null, 600);
+					PlayerLoop.Run(90);
+					Assert.Equal(2u, SCUserDetailsManager.Instance.GetStarRating());
+					Click(Open<StarUpScene>(SceneHandler.SceneType.StarUpScene).mBackBGGO.GetComponent<Button>(), 30);
+					FBStarUpShareDialog share = Open<FBStarUpShareDialog>(SceneHandler.SceneType.FBStarUpShareDialog);
+					Assert.StartsWith("+1 ", share.mfbShareDialog.mGetRewardDesc.text);
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
+					Click(share.mfbShareDialog.mShareButton, 30);
+					Assert.Equal("FB_SHR_FAIL_HEAD", Object.FindObjectOfType<AlertView2>().title);
+					Assert.Null(Open<FBStarUpShareDialog>(SceneHandler.SceneType.FBStarUpShareDialog));
+					Assert.Equal(cash, SCUserDetailsManager.Instance.GetCashCount());
+				}
+			});
+		}
+
 		// J32: Ann (level 9) taps her chef store: its two slots are free; a slot opens the pick scene on her peppers, whose
 		// sell puts half of them up at the scene's price (the server keeps the listing, the peppers leave storage); the
 		// second sale's removal costs cash and the server drops it. Bob's food truck drives up with Ann's listing; buying it
