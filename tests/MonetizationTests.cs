@@ -299,6 +299,28 @@ namespace Tests
 			SCUserDetailsManager.Instance.DeleteInstance();
 		}
 
+		// J34: on the sixth day in a row the daily login's mystery bonus is a booster pack: its tap starts the pack, which
+		// BoosterPackCollectDialog shows with its boost.
+		[Fact]
+		public void DailyLoginMysteryBoosterPackIsCollected()
+		{
+			NewProcess(_ =>
+			{
+				double yesterday = (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds - 24 * 3600;
+				using (Boot(null, Returning(2).Replace("'coins':500", "'coins':500,'dly_bonus_login_time':" + yesterday + ",'dly_bonus_conse_login_cnt':5,'dly_bonus_credited':1")))
+				{
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdDailyLogin).First());
+					DailyLoginBonusScene bonus = Open<DailyLoginBonusScene>(15051);
+					Click(bonus.m_BonusPanel4, 30);
+					BoosterPackCollectDialog collect = Open<BoosterPackCollectDialog>(15068);
+					Assert.Equal("50%", collect.mBoostPercentText.text);
+					Assert.True(SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo().IsActive());
+					Assert.True(SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo().IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime));
+				}
+			});
+		}
+
 		// A booster pack of the config (rewards of type 1 take cook time to zero) as CheckAndShowBoosterPack offers it.
 		static SCUserBoosterPackInfo OfferBooster()
 		{
