@@ -321,6 +321,32 @@ namespace Tests
 			});
 		}
 
+		// J33: a player short of goodies buying cheese in the dairy store gets OutOfGoodiesDialog, which offers the missing
+		// goodies for cash; paying (tapped twice, to confirm) buys the cheese with them.
+		[Fact]
+		public void TooFewGoodiesForAnIngredientOpenOutOfGoodies()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Returning(1).Replace("'coins':500", "'coins':500,'goodies':1")))
+				{
+					CloseOfferAndBoosterPack();
+					Input.multiTouchEnabled = false;
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(9400).Single(), 30);
+					Input.multiTouchEnabled = true;
+					Click(Open<IngredientsScene>(SceneHandler.SceneType.IngredientsScene).mCoinButton, 30);
+					OutOfGoodiesDialog dialog = Open<OutOfGoodiesDialog>(28001);
+					Assert.Equal("1", dialog.mReqItemCount.text);
+					Assert.Equal(0, SCGameStateManager.Instance.GetAvailableCount(5351));
+					Click(dialog.mInstantButton);
+					Click(dialog.mInstantButton, 30);
+					Assert.Equal(1, SCGameStateManager.Instance.GetAvailableCount(5351));
+					Assert.Equal(0, SCUserDetailsManager.Instance.GetGoodiesCount());
+					Assert.Equal(9, SCUserDetailsManager.Instance.GetCashCount());
+				}
+			});
+		}
+
 		// A booster pack of the config (rewards of type 1 take cook time to zero) as CheckAndShowBoosterPack offers it.
 		static SCUserBoosterPackInfo OfferBooster()
 		{
