@@ -299,6 +299,54 @@ namespace Tests
 			SCUserDetailsManager.Instance.DeleteInstance();
 		}
 
+		// J34: on the sixth day in a row the daily login's mystery bonus is a booster pack: its tap starts the pack, which
+		// BoosterPackCollectDialog shows with its boost.
+		[Fact]
+		public void DailyLoginMysteryBoosterPackIsCollected()
+		{
+			NewProcess(_ =>
+			{
+				double yesterday = (DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds - 24 * 3600;
+				using (Boot(null, Returning(2).Replace("'coins':500", "'coins':500,'dly_bonus_login_time':" + yesterday + ",'dly_bonus_conse_login_cnt':5,'dly_bonus_credited':1")))
+				{
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdDailyLogin).First());
+					DailyLoginBonusScene bonus = Open<DailyLoginBonusScene>(15051);
+					Click(bonus.m_BonusPanel4, 30);
+					BoosterPackCollectDialog collect = Open<BoosterPackCollectDialog>(15068);
+					Assert.Equal("50%", collect.mBoostPercentText.text);
+					Assert.True(SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo().IsActive());
+					Assert.True(SCUserDetailsManager.Instance.GetCurrentBoosterPackInfo().IsOfType((int)SCBoosterPackType.eSCBoosterPackTypeCookTime));
+				}
+			});
+		}
+
+		// J33: a player short of goodies buying cheese in the dairy store gets OutOfGoodiesDialog, which offers the missing
+		// goodies for cash; paying (tapped twice, to confirm) buys the cheese with them.
+		[Fact]
+		public void TooFewGoodiesForAnIngredientOpenOutOfGoodies()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Returning(1).Replace("'coins':500", "'coins':500,'goodies':1")))
+				{
+					CloseOfferAndBoosterPack();
+					Input.multiTouchEnabled = false;
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(9400).Single(), 30);
+					Input.multiTouchEnabled = true;
+					Click(Open<IngredientsScene>(SceneHandler.SceneType.IngredientsScene).mCoinButton, 30);
+					OutOfGoodiesDialog dialog = Open<OutOfGoodiesDialog>(28001);
+					Assert.Equal("1", dialog.mReqItemCount.text);
+					Assert.Equal(0, SCGameStateManager.Instance.GetAvailableCount(5351));
+					Click(dialog.mInstantButton);
+					Click(dialog.mInstantButton, 30);
+					Assert.Equal(1, SCGameStateManager.Instance.GetAvailableCount(5351));
+					Assert.Equal(0, SCUserDetailsManager.Instance.GetGoodiesCount());
+					Assert.Equal(9, SCUserDetailsManager.Instance.GetCashCount());
+				}
+			});
+		}
+
 		// A booster pack of the config (rewards of type 1 take cook time to zero) as CheckAndShowBoosterPack offers it.
 		static SCUserBoosterPackInfo OfferBooster()
 		{

@@ -249,6 +249,33 @@ namespace Tests
 			}, root);
 		}
 
+		// J29: Ann sends Bob (level 9, past the chef store's first tutorial step) a gift; Bob's next start, from the game he
+		// saved, tells him of it with the gift notice, whose ok opens the Chef Circle.
+		[Fact]
+		public void GiftReceivedShowsTheGiftNoticeAtTheNextStart()
+		{
+			string root = NewFolder();
+			NewProcess(folder => { using (BootOn(folder, "b", Game("Bob", 9))) { } }, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a", Game("Ann", 9)))
+				{
+					Click(Hud().mSocialButton, 30);
+					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+					Click(circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == "Bob").mSendGiftControl, 30);
+				}
+			}, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "b"))
+				{
+					PlayerLoop.RunUntil(() => Open<YouHaveAGiftDialog>(15032) != null, 900);
+					Click(Open<YouHaveAGiftDialog>(15032).mOkButton, 30);
+					Assert.NotNull(Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene));
+				}
+			}, root);
+		}
+
 		// J30: Facebook is signed out. A returning player whose game asks for the page like sees the like dialog at the
 		// start, which opens the page; the first help request shows the Facebook login alert, whose login the stand-in
 		// cancels.
@@ -339,6 +366,30 @@ namespace Tests
 					Assert.Equal("FB_SHR_FAIL_HEAD", Object.FindObjectOfType<AlertView2>().title);
 					Assert.False(CFacebookHandler.SharedManager().IsSessionOpen());
 					Assert.Null(Open<FBLevelUpShareDialog>(SceneHandler.SceneType.FacebookLevelUpDialog));
+					Assert.Equal(cash, SCUserDetailsManager.Instance.GetCashCount());
+				}
+			});
+		}
+
+		// J30: at the share level, a star's goal met (a second stove) gives the next star; closing the star-up offers the
+		// star-up share with its cash, whose share asks the signed-out Facebook stand-in, which cancels: no cash is given.
+		[Fact]
+		public void StarUpShareEndsInTheSignedOutStandIn()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game("Cy", 8, ",'cuisine_intro_shown_ids':[1]").Replace("{'o_id':20801", "{'o_id':20901,'entity_id':1001,'o_position':[108,140],'o_state':2},{'o_id':20801")))
+				{
+					PlayerLoop.RunUntil(() => Open<StarUpScene>(SceneHandler.SceneType.StarUpScene) != null, 600);
+					PlayerLoop.Run(90);
+					Assert.Equal(2u, SCUserDetailsManager.Instance.GetStarRating());
+					Click(Open<StarUpScene>(SceneHandler.SceneType.StarUpScene).mBackBGGO.GetComponent<Button>(), 30);
+					FBStarUpShareDialog share = Open<FBStarUpShareDialog>(SceneHandler.SceneType.FBStarUpShareDialog);
+					Assert.StartsWith("+1 ", share.mfbShareDialog.mGetRewardDesc.text);
+					int cash = SCUserDetailsManager.Instance.GetCashCount();
+					Click(share.mfbShareDialog.mShareButton, 30);
+					Assert.Equal("FB_SHR_FAIL_HEAD", Object.FindObjectOfType<AlertView2>().title);
+					Assert.Null(Open<FBStarUpShareDialog>(SceneHandler.SceneType.FBStarUpShareDialog));
 					Assert.Equal(cash, SCUserDetailsManager.Instance.GetCashCount());
 				}
 			});
