@@ -82,7 +82,7 @@ namespace Tests
 
 					Click(scene.m_RecipeCookDetailsTags.m_CookButton.GetComponent<Button>());
 					SCSlotCookInfo slot = stove.GetSlotCookInfos()[0];
-					Assert.Equal(7350u, slot.mSelectedRecipeID);
+					Assert.Equal(7001u, slot.mSelectedRecipeID);
 					Assert.Equal(60u, slot.mTotalCookTime);
 					Assert.Equal(2u, Stock(5350));
 
@@ -103,7 +103,7 @@ namespace Tests
 					Assert.True(scene.m_RecipeCookTags.m_CollectButton.activeSelf);
 
 					Click(scene.m_RecipeCookTags.m_CollectButton.GetComponent<Button>(), 30);
-					Assert.Equal(1u, SCGameStateManager.Instance.GetCookedRecipes()[7350]);
+					Assert.Equal(1u, SCGameStateManager.Instance.GetCookedRecipes()[7001]);
 					Assert.Equal(SCCookStates.eSCCookStateIdle, slot.mCookState);
 					NewRecipeCookedScene cooked = Open<NewRecipeCookedScene>(SceneHandler.SceneType.NewRecipeCookedScene);
 					Assert.Equal("TOMATO_SOUP", cooked.m_NewRecipe.m_RecipeNameText.text);
@@ -120,7 +120,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Restaurant(",'cooked_already':[7350]," + FirstTutorialDone)))
+				using (Boot(null, Restaurant(",'cooked_already':[7001]," + FirstTutorialDone)))
 				{
 					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdMenuStand).First());
 					MenuViewScene menu = Open<MenuViewScene>(SceneHandler.SceneType.MenuViewScene);
@@ -138,7 +138,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Restaurant(",'recepies':[{'r_id':7350,'r_count':6}],'cooked_already':[7350]," + FirstTutorialDone)))
+				using (Boot(null, Restaurant(",'recepies':[{'r_id':7001,'r_count':6}],'cooked_already':[7001]," + FirstTutorialDone)))
 				{
 					Application.targetFrameRate = 30;
 					PlayerLoop.RunUntil(() => Guests().Count > 0, 900);
@@ -154,7 +154,7 @@ namespace Tests
 					Assert.True(view.mOrderServeButtonTag.interactable);
 					Click(view.mOrderServeButtonTag, 60);
 					Assert.Empty(SCOrderManager.Instance.GetPendingOrders());
-					Assert.Equal((uint)(6 - dishes), SCGameStateManager.Instance.GetCookedRecipes()[7350]);
+					Assert.Equal((uint)(6 - dishes), SCGameStateManager.Instance.GetCookedRecipes()[7001]);
 
 					PlayerLoop.RunUntil(() => Guests().Count == 0, 3000);
 					Assert.True(table.PointsNeedToBeCollected());
@@ -252,7 +252,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				string table = ",'tables':[{'t_id':20002,'t_points':true,'t_xp':5,'t_coins':12,'t_note':true,'t_or_items':[{'rec_id':7350,'rec_count':1}]}]";
+				string table = ",'tables':[{'t_id':20002,'t_points':true,'t_xp':5,'t_coins':12,'t_note':true,'t_or_items':[{'rec_id':7001,'rec_count':1}]}]";
 				using (Boot(null, Restaurant(table + ",'completed_tuts':[1,8,10,30]", 2)))
 				{
 					Tap(SCGameObjectManager.Instance.GetGameObjectFromId(20002));
@@ -303,19 +303,19 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Restaurant(",'recepies':[{'r_id':7350,'r_count':6}]," + FirstTutorialDone, 1, ",{'o_id':20006,'entity_id':11003,'o_position':[111,138]}")))
+				using (Boot(null, Restaurant(",'recepies':[{'r_id':7001,'r_count':6}]," + FirstTutorialDone, 1, ",{'o_id':20006,'entity_id':11003,'o_position':[111,138]}")))
 				{
 					SCSpecialObject counter = (SCSpecialObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint)SCGameEntityId.eSCGameEntityIdWineCounter).Single();
 					SCSlotProcessInfo slot = counter.GetSlotProcessInfos()[0];
-					Assert.Equal(7350u, slot.mSelectedNextIngreID);
+					Assert.Equal(7001u, slot.mSelectedNextIngreID);
 					Assert.Equal(3u, slot.mSelectedCountToProcess);
 					Tap(counter);
 					RecipeFillView view = Open<WineCounterUIScene>(SceneHandler.SceneType.StoreWineCounter).GetComponentInChildren<RecipeFillView>();
 					Assert.Equal("/3", view.mNeedText.text);
 
 					Click(view.mAddSupplyBtn, 60);
-					Assert.Equal(3u, SCGameStateManager.Instance.GetCookedRecipes()[7350]);
-					Assert.Equal(7350u, slot.mSelectedIngreID);
+					Assert.Equal(3u, SCGameStateManager.Instance.GetCookedRecipes()[7001]);
+					Assert.Equal(7001u, slot.mSelectedIngreID);
 					Assert.True(slot.mProcessStartTime > 0);
 					Assert.Equal(45u, slot.mTotalGainCount);
 				}
@@ -416,7 +416,7 @@ namespace Tests
 
 					Click(instant.mInstantButton);
 					Assert.Equal(8, SCUserDetailsManager.Instance.GetCashCount());
-					Assert.Equal(7350u, stove.GetSlotCookInfos()[0].mSelectedRecipeID);
+					Assert.Equal(7001u, stove.GetSlotCookInfos()[0].mSelectedRecipeID);
 					Assert.Equal(SCCookStates.eSCCookStateStarted, stove.GetSlotCookInfos()[0].mCookState);
 				}
 			});
