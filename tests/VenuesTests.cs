@@ -360,6 +360,27 @@ namespace Tests
 			});
 		}
 
+		// J27: the status board's first dialog starts the pool's tutorial step 277; its OK closes it and opens the pool
+		// party's info, which shows the tomato soup's icon.
+		[Fact]
+		public void PoolPartyStatusFirstLeadsToItsInfo()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, PoolGame(Party(3, ",'s_t':" + SecondsAgo(60))).Replace("276,277,", "276,")))
+				{
+					PlayerLoop.Run(30);
+					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10162).Single(), 30);
+					PoolPartyStatusDialog status = Open<PoolPartyStatusDialog>(15076);
+					Assert.Equal(277u, SCTutorialManager.Instance().GetCurrentTutorialNumber());
+					Click(status.transform.Find("OkButton").GetComponent<Button>(), 30);
+					Assert.True(SCTutorialManager.Instance().IsTutorialStepCompleted(277));
+					Assert.False(status.gameObject.activeSelf);
+					Assert.NotNull(Open<PoolPartyInfoDialog>(15078).m_RecipeCalloutIcon.sprite);
+				}
+			});
+		}
+
 		// J27: the dirty pool's board, tapped, offers the cleaning for its 100 coins; the pool then rests under maintenance for
 		// half an hour, which 3 cash end at once from the maintenance board's tap; the menu callout is back for the next party.
 		[Fact]
