@@ -222,7 +222,7 @@ namespace Tests
 					Assert.Equal(PlayerPrefs.GetString("game_id") + ".json", Path.GetFileName(Assert.Single(Directory.GetFiles(Path.Combine(folder, "server"), "*.json"))));
 					Assert.False(SCUserStateManager.Instance.IsFreshGamePlay());
 					Assert.Equal(new[] { 750, 15, 5 }, new[] { SCUserDetailsManager.Instance.GetCoinsCount(), SCUserDetailsManager.Instance.GetCashCount(), (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber() });
-					Assert.Equal(7350u, ((SCCookingStationObject)Stoves().Single()).GetSlotCookInfos()[0].mSelectedRecipeID);
+					Assert.Equal(7001u, ((SCCookingStationObject)Stoves().Single()).GetSlotCookInfos()[0].mSelectedRecipeID);
 					Assert.Equal(2u, SCGameStateManager.Instance.GetAvailableIngredients()[5350]);
 				}
 			}, root);
