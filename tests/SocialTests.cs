@@ -90,6 +90,31 @@ namespace Tests
 			}, root);
 		}
 
+		// J28: the server holds Bob's like of Ann's restaurant; Ann's likes are fetched while she visits Bob, and back home the
+		// Chef Circle's admirers tab (where the game shows her restaurant's likes) lists Bob at his level, and Matt (the bot) after him.
+		[Fact]
+		public void AdmirersTabListsTheLikesTheServerHolds()
+		{
+			string root = NewFolder();
+			NewProcess(folder => { using (BootOn(folder, "b", Game("Bob", 8))) { } }, root);
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "a", Game("Ann", 8)))
+				{
+					string ann = SCUserStateManager.Instance.GetGameId();
+					ServerRecords(folder, records => records["likes"] = new System.Text.Json.Nodes.JsonObject { [ann] = new System.Text.Json.Nodes.JsonObject {
+						[new GameServer.PlayerStore(Path.Combine(folder, "server")).Ids().Single(id => id != ann)] = Now() } });
+					VisitFriend("Bob");
+					Click(SceneHandler.Instance().mNeighbourMenuHud.mMenuHudHomeControl);
+					PlayerLoop.RunUntil(() => SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SceneHandler.Instance().mTopMenu.gameObject.activeSelf, 3000);
+					Click(Hud().mSocialButton, 30);
+					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+					Click(circle.mTabAdmirers.GetComponent<Toggle>(), 30);
+					Assert.Equal(new[] { "Bob 8", "Matt 12" }, circle.mAdmirersListObject.GetComponentsInChildren<SocialPanelItem>().Select(i => i.mProfileName.text + " " + i.mProfileLevel.text));
+				}
+			}, root);
+		}
+
 		// J28: the refer button (from level 6) opens the referral share dialog; sharing asks Branch for a link, which the
 		// stand-in (no service) never gives, so the dialog stays until closed and no reward dialog comes.
 		[Fact]

@@ -78,7 +78,7 @@ namespace GameServer
 					answer["lkd_plr_infs"] = new JsonArray(likers.Select(l => (JsonNode)new JsonObject
 					{
 						["gm_id"] = l.Key, ["r_nm_e"] = EncodedName(l.Key),
-						["level"] = Details(l.Key)?["level"]?.DeepClone(), ["star"] = Details(l.Key)?["star"]?.DeepClone(),
+						["lvl"] = Details(l.Key)?["level"]?.DeepClone(), ["str"] = Details(l.Key)?["star"]?.DeepClone(),
 					}).ToArray());
 					answer["vtd_gme_infs"] = new JsonArray(Record(social, "likes").Where(l => ((JsonObject)l.Value).ContainsKey(id))
 						.Select(l => (JsonNode)new JsonObject { ["id"] = l.Key }).ToArray());
