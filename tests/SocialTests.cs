@@ -115,6 +115,33 @@ namespace Tests
 			}, root);
 		}
 
+		// J28: Ann joins the server after Bob's Chef Circle has his friend list; visiting a random chef brings him to her, new
+		// to him, and his add-friend tap makes her a follower: the server records it and his next friend list holds her.
+		[Fact]
+		public void RandomChefAddedAsAFollowerIsInTheNextFriendList()
+		{
+			NewProcess(folder =>
+			{
+				using (BootOn(folder, "b", Game("Bob", 8)))
+				{
+					string bob = SCUserStateManager.Instance.GetGameId();
+					Click(Hud().mSocialButton, 30);
+					GameServer.PlayerStore players = new GameServer.PlayerStore(Path.Combine(folder, "server"));
+					string ann = players.Register();
+					players.Save(ann, System.Uri.EscapeDataString(System.Convert.ToBase64String(Gzip("{\"profile_data\":" + Game("Ann", 8).Replace('\'', '"') + "}"))), 0, Now());
+					Click(Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene).mVisitRandomChefControl);
+					NeighbourMenuHud neighbour = SceneHandler.Instance().mNeighbourMenuHud;
+					PlayerLoop.RunUntil(() => SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneFriend && SCUserStateManager.Instance.IsUserStateLoaded() && neighbour.gameObject.activeInHierarchy, 3000);
+					Assert.Equal("Ann", SCUserDetailsManager.Instance.GetRestaurantName());
+					Assert.True(neighbour.mMenuHudFriendAdd.gameObject.activeSelf);
+					Click(neighbour.mMenuHudFriendAdd, 60);
+					ServerRecords(folder, records => Assert.NotNull(records["follows"][bob][ann]));
+					PlayerLoop.RunUntil(() => SCFriendInfoManager.Instance.GetFriendInfoWithUniqueId(ann)?.mFriendAddedTime > 0, 600);
+					Assert.True(SCFriendInfoManager.Instance.GetFriendInfoWithUniqueId(ann).mFriendAddedTime > 0);
+				}
+			}, NewFolder());
+		}
+
 		// J28: the refer button (from level 6) opens the referral share dialog; sharing asks Branch for a link, which the
 		// stand-in (no service) never gives, so the dialog stays until closed and no reward dialog comes.
 		[Fact]

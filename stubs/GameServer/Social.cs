@@ -41,6 +41,7 @@ namespace GameServer
 					if (friend == null || m_Players.Game(friend) == null) return null;
 					return Visit(friend, Ok());
 				case GetRandomChef:
+					reply["message_type"] = type + 100;
 					var chefs = Others(id).ToList();
 					if (chefs.Count == 0) return null;
 					string chef = chefs[new Random().Next(chefs.Count)];
