@@ -41,6 +41,7 @@ namespace GameServer
 					if (friend == null || m_Players.Game(friend) == null) return null;
 					return Visit(friend, Ok());
 				case GetRandomChef:
+					reply["message_type"] = type + 100;
 					var chefs = Others(id).ToList();
 					if (chefs.Count == 0) return null;
 					string chef = chefs[new Random().Next(chefs.Count)];
@@ -78,7 +79,7 @@ namespace GameServer
 					answer["lkd_plr_infs"] = new JsonArray(likers.Select(l => (JsonNode)new JsonObject
 					{
 						["gm_id"] = l.Key, ["r_nm_e"] = EncodedName(l.Key),
-						["level"] = Details(l.Key)?["level"]?.DeepClone(), ["star"] = Details(l.Key)?["star"]?.DeepClone(),
+						["lvl"] = Details(l.Key)?["level"]?.DeepClone(), ["str"] = Details(l.Key)?["star"]?.DeepClone(),
 					}).ToArray());
 					answer["vtd_gme_infs"] = new JsonArray(Record(social, "likes").Where(l => ((JsonObject)l.Value).ContainsKey(id))
 						.Select(l => (JsonNode)new JsonObject { ["id"] = l.Key }).ToArray());
