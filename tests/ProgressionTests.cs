@@ -104,7 +104,8 @@ namespace Tests
 
 		// J17: the XP button previews what the next level unlocks; the XP of a served table past the level's mark raises the
 		// level: the level-up lists the unlocks and credits the level's coins and cash, the server is told, the level's
-		// star comes with its star-up and the goal dialog lists the next star's goal; the next start is at the new level.
+		// star comes with its star-up and the goal dialog lists the next star's goal; the next start is at the new level,
+		// with the tutorials done (the fortune hut's, which the save keeps as tutorial_data registers it).
 		[Fact]
 		public void CollectedXpRaisesTheLevelAndTheStar()
 		{
@@ -148,6 +149,7 @@ namespace Tests
 				{
 					Assert.Equal(6u, SCUserDetailsManager.Instance.GetCurrentLevelNumber());
 					Assert.Equal(1u, SCUserDetailsManager.Instance.GetStarRating());
+					Assert.True(SCTutorialManager.Instance().IsTutorialStepCompleted(212));
 				}
 			}, root);
 		}
