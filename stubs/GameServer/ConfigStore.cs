@@ -63,9 +63,7 @@ namespace GameServer
 		public JsonNode Json(string name)
 		{
 			var bytes = Read(name);
-			if (bytes == null) return null;
-			using (var zip = new System.IO.Compression.GZipStream(new MemoryStream(bytes), System.IO.Compression.CompressionMode.Decompress))
-				return JsonNode.Parse(zip);
+			return bytes == null ? null : JsonNode.Parse(LocalGameServer.Gunzip(bytes));
 		}
 
 		static Dictionary<string, string> Keys(string language, int deviceType)

@@ -83,7 +83,7 @@ namespace GameServer
 		{
 			var record = Load(id);
 			if (record == null) return;
-			record["iap_total"] = PurchaseTotal(id) + cost;
+			record["iap_total"] = (record["iap_total"] is JsonValue total ? total.GetValue<double>() : 0) + cost;
 			if (subscription != null)
 			{
 				if (!(record["subscriptions"] is JsonArray)) record["subscriptions"] = new JsonArray();
@@ -103,7 +103,7 @@ namespace GameServer
 			return subscriptions != null && subscriptions.Any(p => string.Equals((string)p, productId, StringComparison.OrdinalIgnoreCase));
 		}
 
-		static bool IsId(string id)
+		internal static bool IsId(string id)
 		{
 			if (string.IsNullOrEmpty(id) || id.Length > 64) return false;
 			foreach (char c in id) if (!char.IsLetterOrDigit(c)) return false;

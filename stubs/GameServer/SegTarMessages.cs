@@ -26,7 +26,7 @@ namespace GameServer
 		public JsonObject Answer(int type, JsonObject common, JsonObject data)
 		{
 			string device = (string)common["device_id"] ?? "";
-			if (!IsId(device)) return new JsonObject { ["status"] = Failed };
+			if (!PlayerStore.IsId(device)) return new JsonObject { ["status"] = Failed };
 			var record = Device(device) ?? new JsonObject { ["token"] = Directory.GetFiles(m_Folder).Length + 1, ["sent"] = new JsonArray() };
 			switch (type)
 			{
@@ -50,16 +50,9 @@ namespace GameServer
 		public JsonObject Device(string device)
 		{
 			string file = Path.Combine(m_Folder, device + ".json");
-			return IsId(device) && File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) as JsonObject : null;
+			return PlayerStore.IsId(device) && File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) as JsonObject : null;
 		}
 
 		void Save(string device, JsonObject record) { File.WriteAllText(Path.Combine(m_Folder, device + ".json"), record.ToJsonString()); }
-
-		static bool IsId(string id)
-		{
-			if (string.IsNullOrEmpty(id) || id.Length > 64) return false;
-			foreach (char c in id) if (!char.IsLetterOrDigit(c)) return false;
-			return true;
-		}
 	}
 }
