@@ -100,7 +100,13 @@ namespace Tests
 		// logged, as the engine logs what a frame's script throws), then inFrames frames.
 		public static void Tap(SCGameObject inObject, int inFrames = 10)
 		{
-			CRect rect = inObject.GetRenderElementRef().GetTouchRect();
+			Tap(inObject.GetRenderElementRef(), inFrames);
+		}
+
+		// The same touch at the screen position of an element on the map (a part of an object, as a callout's button).
+		public static void Tap(CRenderElement inElement, int inFrames = 10)
+		{
+			CRect rect = inElement.GetTouchRect();
 			CSize size = CGameManagerWrapper.GetScreenSize();
 			Vector3 camera = Camera.main.transform.localPosition;
 			float x = (rect.origin.x + rect.size.width / 2 - camera.x) * Screen.width / size.width;

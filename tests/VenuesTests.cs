@@ -436,6 +436,33 @@ namespace Tests
 			});
 		}
 
+		// J27: half an hour after the last request was served, a guest's next request shows on the pool's pin board; a tap
+		// opens it and its button serves the 2 skewers it asks for from storage, counted as served. The guests' happiness
+		// bubble, due as well, shows on its tile (traffic region 27).
+		[Fact]
+		public void PoolPartyGuestRequestIsServedAndHappinessBubbleShows()
+		{
+			NewProcess(_ =>
+			{
+				string party = Party(3, ",'s_t':" + SecondsAgo(2400) + ",'sr_is':[{'id':7604,'n_c':2}],'srr_infs':[{'id':1,'s':2,'rc_t':" + SecondsAgo(1800) +
+					"}],'ghb_infs':[{'id':0,'s':2,'rct':" + SecondsAgo(1200) + "}]");
+				using (Boot(null, PoolGame(party).Replace("{\"r_id\":7603,", "{\"r_id\":7604,\"r_count\":3},{\"r_id\":7603,")))
+				{
+					PlayerLoop.Run(30);
+					SCGameObject board = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(3500).Single();
+					CRenderElement request = board.GetOutputSubElements("popup_r")[0], popup = board.GetOutputSubElements("popup")[0];
+					Assert.True(request.IsVisible());
+					Tap(board, 30);
+					Assert.True(popup.IsVisible());
+					Tap(popup.ChildWithTag(12512), 30);
+					Assert.Equal(1u, SCGameStateManager.Instance.GetCookedRecipes()[7604]);
+					Assert.Equal(2, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetServedSpecialRecipesCount());
+					Assert.False(request.IsVisible() || popup.IsVisible());
+					Assert.Equal(168f, SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10170).Single().GetTilePosition().y);
+				}
+			});
+		}
+
 		// While the pool's waitress trains at the academy the menu callout is down; it is back when she returns.
 		[Fact]
 		public void PoolMenuCalloutWaitsForTheWaitressInTraining()
