@@ -78,9 +78,12 @@ namespace Player
 			{
 				holder.m_StoredRenderElement = Resources.Load<GameObject>("Prefab/RenderElement");
 				holder.m_StoredControlElement = Resources.Load<GameObject>("Prefab/ControlElement");
-				holder.m_PrefabList.Add(Resources.Load<GameObject>("Prefab/Animations/tutorial_arrow_anim"));
-				holder.m_PrefabNames.Add("ui/tutorial_arrow_anim");
-				foreach (string schema in new[] { "terrain/dirty_board", "terrain/maintenance_board", "terrain/pool_pin_board", "terrain/pool_recipe_callout", "terrain/recipe_request_callout" })
+				foreach (string animation in new[] { "ui/tutorial_arrow_anim", "ui/music_speed_note_anim", "terrain/pool_speaker_jump_anim" })
+				{
+					holder.m_PrefabList.Add(Resources.Load<GameObject>("Prefab/Animations/" + Path.GetFileName(animation)));
+					holder.m_PrefabNames.Add(animation);
+				}
+				foreach (string schema in new[] { "terrain/dirty_board", "terrain/maintenance_board", "terrain/pool_pin_board", "terrain/pool_recipe_callout", "terrain/recipe_request_callout", "terrain/pool_stage", "terrain/pool_status_board" })
 				{
 					holder.m_SchemaPrefabList.Add(Resources.Load<GameObject>("assets/schemas_u/" + schema));
 					holder.m_SchemaPrefabNames.Add(schema);

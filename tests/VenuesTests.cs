@@ -438,9 +438,11 @@ namespace Tests
 
 		// J27: half an hour after the last request was served, a guest's next request shows on the pool's pin board; a tap
 		// opens it and its button serves the 2 skewers it asks for from storage, counted as served. The guests' happiness
-		// bubble, due as well, shows on its tile (traffic region 27).
+		// bubble, due as well, shows on its tile (traffic region 27); with the pool's stage in view, a tap on the bubble
+		// plays the stage's music notes, whose end adds the bubble's 10 happiness, and the status board's icon shows the
+		// first happiness level, with nothing thrown.
 		[Fact]
-		public void PoolPartyGuestRequestIsServedAndHappinessBubbleShows()
+		public void PoolPartyGuestRequestIsServedAndHappinessBubbleRaisesTheHappiness()
 		{
 			NewProcess(_ =>
 			{
@@ -458,7 +460,17 @@ namespace Tests
 					Assert.Equal(1u, SCGameStateManager.Instance.GetCookedRecipes()[7604]);
 					Assert.Equal(2, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetServedSpecialRecipesCount());
 					Assert.False(request.IsVisible() || popup.IsVisible());
-					Assert.Equal(168f, SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10170).Single().GetTilePosition().y);
+					SCGameObject bubble = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10170).Single();
+					Assert.Equal(168f, bubble.GetTilePosition().y);
+					// Once the storage panel of the served dishes has gone, the player looks at the stage (the camera brought
+					// there as the game brings it to an object).
+					PlayerLoop.RunUntil(() => Open<StorageCollectionScene>(SceneHandler.SceneType.StorageCollectionScene) == null, 300);
+					SCUserInterfaceManager.Instance().GetGameScene().MoveToPoint(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10173).Single().GetTilePosition());
+					PlayerLoop.Run(30);
+					string log = Logged(() => Tap(bubble, 90));
+					Assert.Equal(10, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetGuestHappiness());
+					Assert.EndsWith("party_happiness_icon_001.png", SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10162).Single().GetRenderElementRef().ChildWithTag(11331).GetGraphics()[0]);
+					Assert.DoesNotContain("Exception", log);
 				}
 			});
 		}
