@@ -100,7 +100,13 @@ namespace Tests
 		// logged, as the engine logs what a frame's script throws), then inFrames frames.
 		public static void Tap(SCGameObject inObject, int inFrames = 10)
 		{
-			CRect rect = inObject.GetRenderElementRef().GetTouchRect();
+			Tap(inObject.GetRenderElementRef(), inFrames);
+		}
+
+		// The same touch at the screen position of an element on the map (a part of an object, as a callout's button).
+		public static void Tap(CRenderElement inElement, int inFrames = 10)
+		{
+			CRect rect = inElement.GetTouchRect();
 			CSize size = CGameManagerWrapper.GetScreenSize();
 			Vector3 camera = Camera.main.transform.localPosition;
 			float x = (rect.origin.x + rect.size.width / 2 - camera.x) * Screen.width / size.width;
@@ -122,15 +128,21 @@ namespace Tests
 			}
 		}
 
-		// The URL that the step hands to the engine's Application.OpenURL (which logs it).
-		public static string OpenedUrl(Action inStep)
+		// What the game logs during the step (the engine's log, as the Player prints it).
+		public static string Logged(Action inStep)
 		{
 			StringWriter log = new StringWriter();
 			TextWriter console = Console.Out;
 			Console.SetOut(log);
 			try { inStep(); }
 			finally { Console.SetOut(console); }
-			return log.ToString().Split('\n').Select(l => l.TrimEnd('\r')).LastOrDefault(l => l.StartsWith("OpenURL "))?.Substring(8);
+			return log.ToString();
+		}
+
+		// The URL that the step hands to the engine's Application.OpenURL (which logs it).
+		public static string OpenedUrl(Action inStep)
+		{
+			return Logged(inStep).Split('\n').Select(l => l.TrimEnd('\r')).LastOrDefault(l => l.StartsWith("OpenURL "))?.Substring(8);
 		}
 
 		// The dialog open under its tag, shown (null while none is).
