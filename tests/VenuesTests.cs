@@ -86,6 +86,28 @@ namespace Tests
 			});
 		}
 
+		// J16: the bulk grow's upgrade, whose time ran out while the player was away, completes at the start: the bulk grow is
+		// at level 1, its completion shows, and the game that the server holds (a game with a table, as the save asks) keeps
+		// the level, the freed slot and the upgrade's end time.
+		[Fact]
+		public void WorkshopUpgradeDoneWhileAwayIsSaved()
+		{
+			NewProcess(root =>
+			{
+				using (Boot(root, Game(14, ",'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false", ",'fac_slt_info':[{'u_e_id':4014,'u_dur':1800,'u_st':" + SecondsAgo(1900) + "}]")
+					.Replace("\"objects\":[", "\"objects\":[{\"o_id\":20002,\"entity_id\":3101,\"o_position\":[106,136]},")))
+				{
+					PlayerLoop.RunUntil(() => Open<WorkshopUpgradeCompleteDialog>(SceneHandler.SceneType.WorkshopUpgradeCompleteDialog) != null, 300);
+					Assert.Equal(1, SCGameStateManager.Instance.GetEntityLevelInfoForId(4014).GetEntityLevel());
+					Func<System.Text.Json.Nodes.JsonObject> saved = () => new GameServer.PlayerStore(Path.Combine(root, "server")).Game(PlayerPrefs.GetString("game_id"));
+					PlayerLoop.RunUntil(() => saved()["enty_lvl_infs"] != null, 3000);
+					Assert.Contains(saved()["enty_lvl_infs"].AsArray(), info => (int)info["e_id"] == 4014 && (int)info["e_lvl"] == 1);
+					Assert.Equal(0, (int)saved()["fac_slt_info"][0]["u_e_id"]);
+					Assert.True((double)saved()["u_details"]["ent_upgrd_ed_tm"] > 0);
+				}
+			}, NewFolder());
+		}
+
 		// J16: with fewer coins than the upgrade's price the workshop offers coins instead and starts nothing.
 		[Fact]
 		public void WorkshopUpgradeWithTooFewCoinsIsRefused()
