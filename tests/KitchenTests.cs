@@ -244,6 +244,31 @@ namespace Tests
 			});
 		}
 
+		// J12: the line cook comes with the first stove, at level 1; once the stove cooks, he takes it as his station, walks
+		// to the refrigerator, and brings what he fetched to the stove's side, where he stands by.
+		[Fact]
+		public void LineCookFetchesFromTheRefrigeratorForTheCookingStove()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Restaurant(",'ingredients':[{'ingr_id':5350,'ingr_count':4}]," + FirstTutorialDone, 1, ",{'o_id':20005,'entity_id':2001,'o_position':[111,140]}")))
+				{
+					SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6010).Single();
+					Func<int, int, bool> at = (x, y) => CGeometry.CPointEqualToPoint(CGeometry.CPointMake(x, y), cook.GetTilePosition());
+					SCCookingStationObject stove = TheStove();
+					RecipeCookScene scene = OpenRecipes(stove);
+					Click(scene.m_RecipeCookDetailsTags.m_CookButton.GetComponent<Button>());
+					Click(scene.m_RecipeCookSceneTags.m_CloseButton.GetComponent<Button>(), 30);
+					Application.targetFrameRate = 0;
+					PlayerLoop.RunUntil(() => at(112, 141), 900);
+					Assert.Same(cook, stove.GetAssociatedLineCook());
+					PlayerLoop.RunUntil(() => at(106, 138) && cook.GetCurrentExpression() == "idle0", 1200);
+					Assert.True(at(106, 138));
+					Assert.True(stove.IsCooking());
+				}
+			});
+		}
+
 		// J11: guests who ate leave a note now and then (serving collectibles, from level 2 on past its tutorial): a tap on
 		// their table takes their payment and opens the feedback note on the dish they ate, with the collectible it brings
 		// (one of the parts the refrigerator's upgrade needs, as serving collectibles are); its OK credits the table's XP.
