@@ -80,7 +80,7 @@ namespace Player
 				holder.m_StoredControlElement = Resources.Load<GameObject>("Prefab/ControlElement");
 				holder.m_PrefabList.Add(Resources.Load<GameObject>("Prefab/Animations/tutorial_arrow_anim"));
 				holder.m_PrefabNames.Add("ui/tutorial_arrow_anim");
-				foreach (string schema in new[] { "terrain/dirty_board", "terrain/maintenance_board" })
+				foreach (string schema in new[] { "terrain/dirty_board", "terrain/maintenance_board", "appliances/chopping_table" })
 				{
 					holder.m_SchemaPrefabList.Add(Resources.Load<GameObject>("assets/schemas_u/" + schema));
 					holder.m_SchemaPrefabNames.Add(schema);

@@ -59,7 +59,8 @@ namespace Tests
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
 				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
 				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}," +
-				"{'o_id':20700,'entity_id':2002,'o_position':[110,140]},{'o_id':10700,'entity_id':1350,'o_position':[104,140],'o_state':2}" + inObjects + "]" + inMore + "}";
+				"{'o_id':20700,'entity_id':2002,'o_position':[110,140]},{'o_id':20802,'entity_id':1009,'o_position':[106,141]}," +
+				"{'o_id':10700,'entity_id':1350,'o_position':[104,140],'o_state':2}" + inObjects + "]" + inMore + "}";
 		}
 
 		// J10, J12: once past the first tutorial, the new player's stove, tapped, lists the recipes the catalogue gives it
@@ -265,6 +266,47 @@ namespace Tests
 					PlayerLoop.RunUntil(() => at(106, 138) && cook.GetCurrentExpression() == "idle0", 1200);
 					Assert.True(at(106, 138));
 					Assert.True(stove.IsCooking());
+				}
+			});
+		}
+
+		// J12: Linda, the other line cook, comes with the second stove (level 2); while both stoves cook she takes one, goes
+		// to the chopping table and chops there, her figure moved into its place (her own spot hidden), and once the cutting is
+		// done she comes back from the table with the plate and stands by at her stove's side; nothing throws on the way. (The
+		// refrigerator stands where Sam fetches from it, so he is away while she takes a stove: a line cook takes any free
+		// cooking stove, a second one too.)
+		[Fact]
+		public void LineCookChopsAtTheChoppingTable()
+		{
+			NewProcess(_ =>
+			{
+				string cooking = "'o_state':3,'appl_cook_info':[{'slot_capacity':1,'slot_recipe_id':7001,'slot_sel_count':1,'slot_start_time':" + (long)(DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds + ",'slot_tot_time':600,'slot_cook_state':1,'slot_unlocked':1}]";
+				using (Boot(null, Restaurant("," + FirstTutorialDone, 2, ",{'o_id':20005,'entity_id':1001,'o_position':[108,140]," + cooking + "},{'o_id':20800,'entity_id':2001,'o_position':[109,140]}").Replace("'o_state':2,'associated_chef_e_id'", cooking + ",'associated_chef_e_id'")))
+				{
+					SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6009).Single();
+					Func<CPoint, bool> at = tile => CGeometry.CPointEqualToPoint(tile, cook.GetTilePosition());
+					CRenderElement figure = cook.GetRenderElementRef().ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG);
+					SCGameObject table = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(1009).Single();
+					CRenderElement place = table.GetRenderElementRef().ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG).ChildWithTag(1);
+					Application.targetFrameRate = 0;
+					string log = Logged(() =>
+					{
+						PlayerLoop.RunUntil(() => figure.GetParentElement() == place, 1800);
+						Assert.Same(place, figure.GetParentElement());
+						Assert.True(at(CGeometry.CPointMake(106, 140)));
+						Assert.Equal("chop", cook.GetCurrentExpression());
+						Assert.False(cook.GetRenderElementRef().IsVisible());
+
+						PlayerLoop.RunUntil(() => figure.GetParentElement() != place, 600);
+						Assert.Same(cook.GetRenderElementRef(), figure.GetParentElement());
+						Assert.True(cook.GetRenderElementRef().IsVisible());
+						Assert.Equal("walk_with_plate", cook.GetCurrentExpression());
+						SCGameObject stove = SCGameObjectManager.Instance.GetGameObjectFromId(cook.GetTableID());
+						CPoint side = CGeometry.CPointMake(stove.GetTilePosition().x - 1, stove.GetTilePosition().y - 2);
+						PlayerLoop.RunUntil(() => at(side) && cook.GetCurrentExpression() == "idle0", 900);
+						Assert.True(at(side));
+					});
+					Assert.DoesNotContain("Exception", log);
 				}
 			});
 		}
