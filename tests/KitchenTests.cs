@@ -63,6 +63,12 @@ namespace Tests
 				"{'o_id':10700,'entity_id':1350,'o_position':[104,140],'o_state':2}" + inObjects + "]" + inMore + "}";
 		}
 
+		// A stove's state in a saved game while it cooks the tomato soup, started just now for ten minutes.
+		static string Cooking()
+		{
+			return "'o_state':3,'appl_cook_info':[{'slot_capacity':1,'slot_recipe_id':7001,'slot_sel_count':1,'slot_start_time':" + (long)(DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds + ",'slot_tot_time':600,'slot_cook_state':1,'slot_unlocked':1}]";
+		}
+
 		// J10, J12: once past the first tutorial, the new player's stove, tapped, lists the recipes the catalogue gives it
 		// (the one of a higher level among them); cooking the first takes the new player's tomatoes from storage and starts
 		// it in slot 0 for its time, and the chef comes to stand at the stove; finishing at once takes cash and the dish is
@@ -245,23 +251,21 @@ namespace Tests
 			});
 		}
 
-		// J12: the line cook comes with the first stove, at level 1; once the stove cooks, he takes it as his station, walks
+		// J12: the line cook comes with the first stove, at level 1; while the stove cooks, he takes it as his station, walks
 		// to the refrigerator, and brings what he fetched to the stove's side, where he stands by.
 		[Fact]
 		public void LineCookFetchesFromTheRefrigeratorForTheCookingStove()
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Restaurant(",'ingredients':[{'ingr_id':5350,'ingr_count':4}]," + FirstTutorialDone, 1, ",{'o_id':20005,'entity_id':2001,'o_position':[111,140]}")))
+				using (Boot(null, Restaurant("," + FirstTutorialDone, 1, ",{'o_id':20800,'entity_id':2001,'o_position':[109,140]}").Replace("'o_state':2,'associated_chef_e_id'", Cooking() + ",'associated_chef_e_id'")))
 				{
 					SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6010).Single();
 					Func<int, int, bool> at = (x, y) => CGeometry.CPointEqualToPoint(CGeometry.CPointMake(x, y), cook.GetTilePosition());
 					SCCookingStationObject stove = TheStove();
-					RecipeCookScene scene = OpenRecipes(stove);
-					Click(scene.m_RecipeCookDetailsTags.m_CookButton.GetComponent<Button>());
-					Click(scene.m_RecipeCookSceneTags.m_CloseButton.GetComponent<Button>(), 30);
 					Application.targetFrameRate = 0;
-					PlayerLoop.RunUntil(() => at(112, 141), 900);
+					PlayerLoop.RunUntil(() => at(110, 141), 900);
+					Assert.True(at(110, 141));
 					Assert.Same(cook, stove.GetAssociatedLineCook());
 					PlayerLoop.RunUntil(() => at(106, 138) && cook.GetCurrentExpression() == "idle0", 1200);
 					Assert.True(at(106, 138));
@@ -272,16 +276,15 @@ namespace Tests
 
 		// J12: Linda, the other line cook, comes with the second stove (level 2); while both stoves cook she takes one, goes
 		// to the chopping table and chops there, her figure moved into its place (her own spot hidden), and once the cutting is
-		// done she comes back from the table with the plate and stands by at her stove's side; nothing throws on the way. (The
-		// refrigerator stands where Sam fetches from it, so he is away while she takes a stove: a line cook takes any free
-		// cooking stove, a second one too.)
+		// done she comes back from the table with the plate and stands by at her stove's side; the table, tapped, lists its
+		// recipe; nothing throws on the way. (The refrigerator stands where Sam fetches from it, so he is away while she
+		// takes a stove: a line cook takes any free cooking stove, a second one too.)
 		[Fact]
 		public void LineCookChopsAtTheChoppingTable()
 		{
 			NewProcess(_ =>
 			{
-				string cooking = "'o_state':3,'appl_cook_info':[{'slot_capacity':1,'slot_recipe_id':7001,'slot_sel_count':1,'slot_start_time':" + (long)(DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds + ",'slot_tot_time':600,'slot_cook_state':1,'slot_unlocked':1}]";
-				using (Boot(null, Restaurant("," + FirstTutorialDone, 2, ",{'o_id':20005,'entity_id':1001,'o_position':[108,140]," + cooking + "},{'o_id':20800,'entity_id':2001,'o_position':[109,140]}").Replace("'o_state':2,'associated_chef_e_id'", cooking + ",'associated_chef_e_id'")))
+				using (Boot(null, Restaurant("," + FirstTutorialDone, 2, ",{'o_id':20005,'entity_id':1001,'o_position':[108,140]," + Cooking() + "},{'o_id':20800,'entity_id':2001,'o_position':[109,140]}").Replace("'o_state':2,'associated_chef_e_id'", Cooking() + ",'associated_chef_e_id'")))
 				{
 					SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6009).Single();
 					Func<CPoint, bool> at = tile => CGeometry.CPointEqualToPoint(tile, cook.GetTilePosition());
@@ -305,6 +308,10 @@ namespace Tests
 						CPoint side = CGeometry.CPointMake(stove.GetTilePosition().x - 1, stove.GetTilePosition().y - 2);
 						PlayerLoop.RunUntil(() => at(side) && cook.GetCurrentExpression() == "idle0", 900);
 						Assert.True(at(side));
+
+						// The table, tapped, lists its recipe as a stove does.
+						Tap(table, 30);
+						Assert.Equal("CHEESE_TOAST", Open<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene).m_RecipeCookTags.m_RecipeName.text);
 					});
 					Assert.DoesNotContain("Exception", log);
 				}
