@@ -83,7 +83,7 @@ namespace Player
 					holder.m_PrefabList.Add(Resources.Load<GameObject>("Prefab/Animations/" + Path.GetFileName(animation)));
 					holder.m_PrefabNames.Add(animation);
 				}
-				foreach (string schema in new[] { "terrain/dirty_board", "terrain/maintenance_board", "terrain/pool_pin_board", "terrain/pool_recipe_callout", "terrain/recipe_request_callout", "terrain/pool_stage", "terrain/pool_status_board" })
+				foreach (string schema in new[] { "terrain/dirty_board", "terrain/maintenance_board", "terrain/pool_pin_board", "terrain/pool_recipe_callout", "terrain/recipe_request_callout", "terrain/pool_stage", "terrain/pool_status_board", "appliances/chopping_table" })
 				{
 					holder.m_SchemaPrefabList.Add(Resources.Load<GameObject>("assets/schemas_u/" + schema));
 					holder.m_SchemaPrefabNames.Add(schema);

@@ -128,7 +128,7 @@ namespace Tests
 			}
 		}
 
-		// What the game logs during the step (the engine's log, as the Player prints it).
+		// What the game logs during the step (the engine logs there what a frame's script throws, "Exception: ...").
 		public static string Logged(Action inStep)
 		{
 			StringWriter log = new StringWriter();
