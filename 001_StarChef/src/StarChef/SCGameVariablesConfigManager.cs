@@ -901,12 +901,12 @@ namespace StarChef
 
 		public int GetGameModeNightEndTime()
 		{
-			return GetIntValue("game_mode_night_end_time", 0);
+			return GetIntValue("game_mode_night_end_time", -1);
 		}
 
 		public int GetGameModeNightStartTime()
 		{
-			return GetIntValue("game_mode_night_start_time", 0);
+			return GetIntValue("game_mode_night_start_time", -1);
 		}
 
 		public int GetGameSaveInterval()
