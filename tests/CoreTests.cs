@@ -276,7 +276,7 @@ namespace Tests
 		}
 
 		// The profile_data of the game the server holds for the device's player, once the game has saved it (119).
-		static Dictionary<string, object> ServerSave(string inRoot)
+		internal static Dictionary<string, object> ServerSave(string inRoot)
 		{
 			System.Text.Json.Nodes.JsonObject record = new PlayerStore(Path.Combine(inRoot, "server")).Load(PlayerPrefs.GetString("game_id"));
 			if (record == null || (double)record["token"] == 0) return null;

@@ -167,6 +167,51 @@ namespace Tests
 			});
 		}
 
+		// J11, J17: past the first levels an order pays from level_data's order fields for the player's level. A returning
+		// player at level 10 (its tutorials and the academy's intro done; the level's new recipes in storage, so none is
+		// forced into an order as new) gets an order of the recipes it has cooked, worth XP and coins within the level's
+		// ranges; once the sign-in reminder is closed, served and collected (the XP with the guest's note when one comes) it
+		// pays them, nothing throws, and the game saves the paid coins to the server.
+		[Fact]
+		public void OrderAtLevelTenPaysFromTheLevelsData()
+		{
+			NewProcess(folder =>
+			{
+				string newRecipes = string.Concat(new[] { 7600, 7601, 7602, 7603, 7604 }.Select(id => ",{'r_id':" + id + ",'r_count':1}"));
+				using (Boot(folder, Restaurant(",'recepies':[{'r_id':7001,'r_count':6},{'r_id':7351,'r_count':6}" + newRecipes + "],'cooked_already':[7001,7351]," + DoneTutorials.Replace("]", ",60,114,117,130,1002]"), 10).Replace("'goodies':20,", "'goodies':20,'shw_admy_intro_dlg':false,")))
+				{
+					string log = Logged(() =>
+					{
+						Application.targetFrameRate = 30;
+						PlayerLoop.RunUntil(() => Open<GPGSorFacebookReminderDialog>(15189) != null, 900);
+						Click(Open<GPGSorFacebookReminderDialog>(15189).m_Reminder.m_CloseBtn.GetComponent<Button>(), 30);
+						PlayerLoop.RunUntil(() => Guests().Count > 0, 900);
+						Application.targetFrameRate = 0;
+						PlayerLoop.RunUntil(() => SCOrderManager.Instance.GetPendingOrders().Count > 0, 3000);
+						SCOrder order = SCOrderManager.Instance.GetPendingOrders().Single();
+						SCGameLevel level = SCGameLevelConfigManager.Instance().GetDetailsOfLevel(10);
+						Assert.All(order.GetOrderDetails(), dish => Assert.Contains((int)dish.mRecipeID, new[] { 7001, 7351 }));
+						Assert.InRange(order.GetXpPoints(), level.GetMinXPPerOrder(), (int)Math.Ceiling((double)level.GetGoalXP() / level.GetMinOrders()) - 1);
+						Assert.InRange(order.GetCoinPoints(), level.GetMinCoinsPerOrder(), (int)Math.Ceiling((double)level.GetMaxCoins() / level.GetMinOrders()) - 1);
+
+						Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceOrderWheel, false).First());
+						Click(Open<OrderViewScene>(SceneHandler.SceneType.OrderViewScene).mOrderServeButtonTag, 60);
+						SCGameObject table = SCGameObjectManager.Instance.GetGameObjectFromId(order.GetAreaID());
+						PlayerLoop.RunUntil(table.PointsNeedToBeCollected, 3000);
+						int coins = SCUserDetailsManager.Instance.GetCoinsCount() + order.GetCoinPoints(), xp = SCUserDetailsManager.Instance.GetXpCount() + order.GetXpPoints();
+						Tap(table, 30);
+						FeedbackNoteDialog note = Open<FeedbackNoteDialog>(SceneHandler.SceneType.FeedbackNoteDialog);
+						if (note != null) Click(note.mOkButton, 300);
+						Assert.Equal((coins, xp), (SCUserDetailsManager.Instance.GetCoinsCount(), SCUserDetailsManager.Instance.GetXpCount()));
+						Func<int> savedCoins = () => Convert.ToInt32(((Dictionary<string, object>)CoreTests.ServerSave(folder)?["u_details"])?["coins"]);
+						PlayerLoop.RunUntil(() => savedCoins() == coins, 3000);
+						Assert.Equal(coins, savedCoins());
+					});
+					Assert.DoesNotContain("Exception:", log);
+				}
+			}, NewFolder());
+		}
+
 		// J11: with nothing cooked yet, guests still come, sit and order, and wait for their food: the order wheel shows
 		// their order, which cannot be served from the empty storage.
 		[Fact]

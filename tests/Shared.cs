@@ -122,15 +122,21 @@ namespace Tests
 			}
 		}
 
-		// The URL that the step hands to the engine's Application.OpenURL (which logs it).
-		public static string OpenedUrl(Action inStep)
+		// What the game logs (to the console, as the engine's Debug does) while the step runs.
+		public static string Logged(Action inStep)
 		{
 			StringWriter log = new StringWriter();
 			TextWriter console = Console.Out;
 			Console.SetOut(log);
 			try { inStep(); }
 			finally { Console.SetOut(console); }
-			return log.ToString().Split('\n').Select(l => l.TrimEnd('\r')).LastOrDefault(l => l.StartsWith("OpenURL "))?.Substring(8);
+			return log.ToString();
+		}
+
+		// The URL that the step hands to the engine's Application.OpenURL (which logs it).
+		public static string OpenedUrl(Action inStep)
+		{
+			return Logged(inStep).Split('\n').Select(l => l.TrimEnd('\r')).LastOrDefault(l => l.StartsWith("OpenURL "))?.Substring(8);
 		}
 
 		// The dialog open under its tag, shown (null while none is).

@@ -86,6 +86,29 @@ namespace Tests
 			return ((DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds - inSecondsAgo).ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 
+		// The restaurant's night look follows the device's clock: config_variables' night window (seconds of the day, 22:00 to
+		// 06:00, wrapping past midnight) holds the time the game reads, or night mode is off, as the map's look loaded with
+		// the restaurant; with no window in the config there is no night.
+		[Fact]
+		public void NightModeFollowsTheClock()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot())
+				{
+					SCGameVariablesConfigManager variables = SCGameVariablesConfigManager.Instance();
+					Assert.Equal((79200, 21600), (variables.GetGameModeNightStartTime(), variables.GetGameModeNightEndTime()));
+					int now = (int)DateTime.Now.TimeOfDay.TotalSeconds;
+					bool night = now >= 79200 || now <= 21600;
+					Assert.Equal(night, SCGameStateManager.Instance.IsGameModeNightActive());
+					Assert.Equal(night, SCGameObjectManager.Instance.CanSwitchToNightMode());
+
+					variables.InitFromJSON(D());
+					Assert.False(SCGameStateManager.Instance.IsGameModeNightActive());
+				}
+			});
+		}
+
 		// J05: a touch dragged across the restaurant's floor moves the camera, from the drag's first move on, by the drag
 		// and against it; a pinch zooms the map up to the game's closest zoom and back down to its farthest, no further.
 		// (A player past the first tutorial, whose welcome covers the map and whose table step zooms the camera in.)
