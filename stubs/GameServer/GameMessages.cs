@@ -23,7 +23,8 @@ namespace GameServer
 		const int LevelUp = 160, StarUp = 161;
 		const int CommunityEventInfo = 173, CommunityEventStatus = 174, CommunityEventUpdate = 175;
 
-		// The app's Google Play public key (X.509, base64): the public half of the key the store signs purchases with.
+		// The public half (X.509, base64) of the store stand-in's own key pair: the store signs purchases with the private
+		// half (CrossPlatformValidator's StoreSigningKey).
 		const string StorePublicKey = "MIIBIjANBgkqhkiG9w0BAQEFAAOCAQ8AMIIBCgKCAQEAtk9po3/kBeQSdbxZ3He0+1QnUN17xb5e7RRTgWwcV6Px2vP6CTggthGL4viwWtjgyrquxdZbYDAEJ7g1uAJg01tu9u32U8fCm8heyXmZroUtoKZlnqmcJnxI4PyB0wTFjzlyfkTMGR5flo5dB+WvKPP32cRJGw8QOm8M/IdO3r6lMz6U8DjXA2uQftyZhTkMZtpBgYmJHwulD/o6SQqeltMN14I1Cb2Lzo/fsL/tHeeO4jVs3Q/7l+R1+o1hg6HkCwfnWW6U+99edijJsZIMzZDF1cPSdsHoqZxxjTgM7psJ5MOgCm6oZ+HJsiZ9tSfNqWXZ2TiM3JS0iHuy6K33QQIDAQAB";
 
 		readonly PlayerStore m_Players;

@@ -17,7 +17,7 @@ namespace GameServer
 		const int RequestItemsToFriends = 111, RequestItemsFromFriends = 112, ClearGiftList = 166, GetNotes = 154;
 		const int HelpGetList = 142, HelpUpdate = 143, HelpCheckStatus = 144, HelpDoHelp = 146;
 		const int FBRewardInfo = 140;
-		const int ChefStoreSell = 130, ChefStoreCheckStatus = 131, ChefStoreRemoveItem = 132, SetChefStoreBalance = 134;
+		const int ChefStoreSell = 130, ChefStoreCheckStatus = 131, ChefStoreRemoveItem = 132;
 		const int FoodTruckGetItems = 136, FoodTruckBuyItem = 137, FoodTruckCheckStatus = 138;
 		const int OrderNowGetItem = 150;
 		const int ForSale = 1, Sold = 2;
@@ -153,8 +153,6 @@ namespace GameServer
 					answer = Ok();
 					answer["slot_id"] = data["slot_id"]?.DeepClone();
 					return answer;
-				case SetChefStoreBalance:
-					return Ok();
 				case FoodTruckGetItems:
 					// What other players have for sale, and nothing of the asking player's.
 					reply["message_type"] = type + 100;
