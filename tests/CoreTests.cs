@@ -16,8 +16,8 @@ using static Tests.Shared;
 
 namespace Tests
 {
-	// The game's core (p02) from the start: loading and the app's life (J01), the configs, the catalogue and the
-	// downloadable assets (J02), the player's save on the device and the server (J03), against the server stand-in.
+	// The game's core from the start: loading and the app's life, the configs, the catalogue and the downloadable
+	// assets, the player's save on the device and the server, against the server stand-in.
 	public class CoreTests
 	{
 		// A player at level 5 (its loading tips are the config's), the tutorial of that level done, with currencies of its
@@ -62,7 +62,7 @@ namespace Tests
 			return SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true);
 		}
 
-		// J01: the Android back key closes the dialog on top; sent to the background for more than 3 s and back, the game syncs
+		// The Android back key closes the dialog on top; sent to the background for more than 3 s and back, the game syncs
 		// the server time again behind the loading screen, which shows a tip of the loading-tips config for the player's level
 		// and its progress, and goes on.
 		[Fact]
@@ -95,7 +95,7 @@ namespace Tests
 			});
 		}
 
-		// J01: the server stops while the game loads: the profile it asks for fails again on the retry, and the game shows
+		// The server stops while the game loads: the profile it asks for fails again on the retry, and the game shows
 		// that the server gives no answer; with the server back, the player's retry loads the restaurant.
 		[Fact]
 		public void WhenTheServerIsBackTheRetryLoadsTheRestaurant()
@@ -141,7 +141,7 @@ namespace Tests
 			});
 		}
 
-		// J02: the catalogue serves every item that ships; the archive the server lists is downloaded, unpacked and kept in
+		// The catalogue serves every item that ships; the archive the server lists is downloaded, unpacked and kept in
 		// the asset list. The next boot, the server holding a changed loading-tips config, fetches that config alone and
 		// reads it, and fetches the archive no more.
 		[Fact]
@@ -183,7 +183,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J03: the game of a returning player, loaded from the server (118), is saved to the server (119) by the game's
+		// The game of a returning player, loaded from the server (118), is saved to the server (119) by the game's
 		// autosave; a save the server can't take (it stopped) is kept on the device and sent again once the server is back.
 		// A new boot in the same folder starts that game with the same currencies, level and restaurant, under the same
 		// player id.

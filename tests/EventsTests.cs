@@ -9,8 +9,8 @@ using static Tests.Shared;
 
 namespace Tests
 {
-	// Timed events from the start, on the shipped events' configs: the chef challenge (J22), the daily calendar (J23),
-	// daily challenge goals and seasonal events (J24) and the community event (J26).
+	// Timed events from the start, on the shipped events' configs: the chef challenge, the daily calendar, daily
+	// challenge goals and seasonal events and the community event.
 	public class EventsTests
 	{
 		const double Day = 86400;
@@ -76,7 +76,7 @@ namespace Tests
 				"'chf_chall_stat_info':{'evnt_id':1,'chf_chall_stat':1},'chf_chall_gen_info':{'evnt_id':1,'usg_snd_rwd':false}";
 		}
 
-		// J22: a player who reaches the chef challenge's level sees its intro once; its ok starts the challenge's tutorial,
+		// A player who reaches the chef challenge's level sees its intro once; its ok starts the challenge's tutorial,
 		// which leads to the building: the tap there starts the live challenge (1 of the shipped config), a day-one goal of a
 		// crop the catalogue grows, and opens its calendar. Friends' progress is none while signed out of Facebook. The next
 		// boot shows no intro and finds the challenge running with the same goal.
@@ -119,7 +119,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J22: on the challenge's last day the building opens the calendar, the day opens its goal, and the hand-in takes the
+		// On the challenge's last day the building opens the calendar, the day opens its goal, and the hand-in takes the
 		// carrots from storage; the met goal gives the day's key, whose collect ends the days: with every key held the final
 		// reward unlocks, and its claim (the collect dialog, then the confirmation) credits the goodies it gives.
 		[Fact]
@@ -165,7 +165,7 @@ namespace Tests
 			});
 		}
 
-		// J22: a player who has had the live challenge sees the next one coming: the building shows its coming-soon dialog
+		// A player who has had the live challenge sees the next one coming: the building shows its coming-soon dialog
 		// with the goal it will ask for.
 		[Fact]
 		public void ChefChallengeComingNextShowsComingSoon()
@@ -184,7 +184,7 @@ namespace Tests
 			});
 		}
 
-		// J22: a running challenge that the config terminates (3) ends at the next check with the terminated dialog, whose claim
+		// A running challenge that the config terminates (3) ends at the next check with the terminated dialog, whose claim
 		// gives the config's goodies, and is never offered again; with the others had too, the building then tells the
 		// challenge is inactive.
 		[Fact]
@@ -208,7 +208,7 @@ namespace Tests
 			});
 		}
 
-		// J22: the final reward claimed with a key missing offers the bypass; paid in cash (the config's cash a key), the key
+		// The final reward claimed with a key missing offers the bypass; paid in cash (the config's cash a key), the key
 		// count is complete and the claim goes through.
 		[Fact]
 		public void ChefChallengeMissingKeyIsBoughtWithCash()
@@ -257,7 +257,7 @@ namespace Tests
 				players.Note(players.Register(), "com_evt_" + inEvent, System.Text.Json.Nodes.JsonNode.Parse("{\"s_c\":" + count + ",\"l\":18,\"is_e_g_e\":true,\"r_nm_e\":\"\"}"));
 		}
 
-		// J26: at the community event's level the server's answer brings the live event (1): its truck drives in, its intro
+		// At the community event's level the server's answer brings the live event (1): its truck drives in, its intro
 		// (the event's tutorial) is shown, and the truck's tap opens the event; contributing takes the carrots from storage and
 		// sends them to the server, which keeps them with the player. The next boot's answer gives the total of all the
 		// server's players and their ranking.
@@ -295,7 +295,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J26: a contribution that reaches the first personal goal tier (20 carrots) gives its goodies when collected.
+		// A contribution that reaches the first personal goal tier (20 carrots) gives its goodies when collected.
 		[Fact]
 		public void CommunityEventPersonalGoalGivesItsReward()
 		{
@@ -313,7 +313,7 @@ namespace Tests
 			});
 		}
 
-		// J26, the harmless mistake: contributing with no carrots in storage takes nothing and counts nothing; the instant
+		// The harmless mistake: contributing with no carrots in storage takes nothing and counts nothing; the instant
 		// dialog offers the missing carrots for cash instead.
 		[Fact]
 		public void CommunityEventContributionWithoutCarrotsOffersThemForCash()
@@ -338,7 +338,7 @@ namespace Tests
 			return Player(0, ",'ei':{'id':2,'s':1,'s_t':" + (Now() - 20 * Day).ToString("R") + ",'pi':{'s_c':20,'lvl':18}}", CommunityTutorials, 18);
 		}
 
-		// J26: at the end, with the community's target (100) met by the server's players, the truck's event gives its
+		// At the end, with the community's target (100) met by the server's players, the truck's event gives its
 		// reward to claim, credited when collected.
 		[Fact]
 		public void CommunityEventMetTargetGivesTheReward()
@@ -361,7 +361,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J26: at the end, with the target missed, the truck's tap tells the player so and the event closes: the community
+		// At the end, with the target missed, the truck's tap tells the player so and the event closes: the community
 		// board stands in the truck's place again, and its tap tells the player of the next event.
 		[Fact]
 		public void CommunityEventMissedTargetEndsInFailure()
@@ -413,7 +413,7 @@ namespace Tests
 				"'dly_cal_rwd_inf_lst':[{'rwd_indx':0,'rwd_day_no':3,'rwd_typ':1,'rwd_stt':0,'rwd_chf_ht_spnd':0}]}";
 		}
 
-		// J23: the HUD's calendar opens the running calendar; today's day opens its goal, and handing in the carrots meets it:
+		// The HUD's calendar opens the running calendar; today's day opens its goal, and handing in the carrots meets it:
 		// once the hand-in's coins and XP are collected the day's completion scene comes up, whose reward (the day's chef hats)
 		// is collected there.
 		[Fact]
@@ -441,7 +441,7 @@ namespace Tests
 			});
 		}
 
-		// J23: on the calendar's last day, the mystery box's last lock opens for the chef hats it asks (the save's hats are the
+		// On the calendar's last day, the mystery box's last lock opens for the chef hats it asks (the save's hats are the
 		// player's); the calendar's completion gives the box's rewards but one drawn at random (the box's cash, where it
 		// stays), and its share ends, signed out of Facebook, in the sign-in's cancel, the dialog closed.
 		[Fact]
@@ -478,7 +478,7 @@ namespace Tests
 			});
 		}
 
-		// J23: the calendar's last day passed without its goal, with the mystery box still locked: the next boot tells the
+		// The calendar's last day passed without its goal, with the mystery box still locked: the next boot tells the
 		// player the calendar failed.
 		[Fact]
 		public void DailyCalendarMissedShowsItsFailure()

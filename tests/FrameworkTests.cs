@@ -30,7 +30,7 @@ namespace Tests
 		}
 	}
 
-	// The Neuron framework under every job, localization (J38) and the SegTar managers (J40).
+	// The Neuron framework the game runs on, localization and the SegTar managers.
 	public class FrameworkTests : IDisposable
 	{
 		readonly string mResources = Application.resourcesPath;
@@ -101,7 +101,7 @@ namespace Tests
 			return inDialog.mLanguageList.GetComponent<ScrollRect>().content.GetComponentsInChildren<LanguageListItem>(true);
 		}
 
-		// J38: on a device whose language the game does not offer (French) the game starts in English; settings, language,
+		// On a device whose language the game does not offer (French) the game starts in English; settings, language,
 		// German: the list closes and the HUD's texts come from the German file; the next boot starts in German, the list's
 		// header in German and German its current language.
 		[Fact]
@@ -136,7 +136,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J38: a German device starts a new player's game in German, a language the game offers; tapping German in the list,
+		// A German device starts a new player's game in German, a language the game offers; tapping German in the list,
 		// the language already in use, changes nothing and the list stays open.
 		[Fact]
 		public void DeviceLanguageStartsTheGameAndTappingItAgainChangesNothing()
@@ -267,7 +267,8 @@ namespace Tests
 			Assert.Same(scene, scenes.SceneNamed("FirstScene"));
 		}
 
-		// The test: delay, duration and end callback, once, through the animation manager.
+		// An animation waits its delay, then runs its duration, calling its start and end callbacks once each, through the
+		// animation manager.
 		[Fact]
 		public void AnimationWaitsItsDelayRunsItsDurationAndEndsOnce()
 		{
@@ -511,7 +512,7 @@ namespace Tests
 			}
 		}
 
-		// J40: SegTar events made while offline are batched, kept on disk when the game goes to the background
+		// SegTar events made while offline are batched, kept on disk when the game goes to the background
 		// and read back at the next launch.
 		[Fact]
 		public void OfflineSegTarEventsAreKeptForTheNextLaunch()
@@ -551,7 +552,7 @@ namespace Tests
 			return ((JsonArray)inDevice["sent"]).Where(m => (int)m["type"] == inType).Select(m => m["data"]).ToList();
 		}
 
-		// J40: from the start SegTar reaches the events server the Player points it at: the server gives the device its
+		// From the start SegTar reaches the events server the Player points it at: the server gives the device its
 		// token, the player's details (level, currencies) reach it, and so does the session report when the game goes to
 		// the background; the server's answer starts the session count again.
 		[Fact]
@@ -577,7 +578,7 @@ namespace Tests
 			}, NewFolder());
 		}
 
-		// J40: a session report that finds the server stopped is kept, and the next session's report, to the server back,
+		// A session report that finds the server stopped is kept, and the next session's report, to the server back,
 		// counts both sessions.
 		[Fact]
 		public void SessionReportThatFailedIsSentAgain()
@@ -614,7 +615,7 @@ namespace Tests
 			}
 		}
 
-		// J40: the learning data (activity counts, session hours) is saved with BinaryFormatter and loaded back.
+		// The learning data (activity counts, session hours) is saved with BinaryFormatter and loaded back.
 		[Fact]
 		public void LearningDataIsSavedAndLoadedBack()
 		{

@@ -10,7 +10,7 @@ using static Tests.Shared;
 
 namespace Tests
 {
-	// The HUD and its dialogs (J04), notifications and reminders (J37), settings, sound and support (J39), from the start.
+	// The HUD and its dialogs, notifications and reminders, settings, sound and support, from the start.
 	public class HudTests
 	{
 		// A returning player at level 7 whose tutorials so far are done (the early ones count as done above level 6), who
@@ -42,7 +42,7 @@ namespace Tests
 			return LocalNotifications.SharedInstance().ScheduledNotifications.Select(r => r.Message).ToList();
 		}
 
-		// J04: the top menu shows the level, the XP toward the level's goal, coins, cash and goodies against their limit as
+		// The top menu shows the level, the XP toward the level's goal, coins, cash and goodies against their limit as
 		// the saved game holds them.
 		[Fact]
 		public void TopMenuShowsTheSavedGame()
@@ -62,7 +62,7 @@ namespace Tests
 			});
 		}
 
-		// J04: the store button slides the store menu open in place of itself; its close button slides it shut; each of
+		// The store button slides the store menu open in place of itself; its close button slides it shut; each of
 		// the menu's buttons opens its store dialog.
 		[Fact]
 		public void StoreButtonOpensTheStoreMenu()
@@ -96,7 +96,7 @@ namespace Tests
 			});
 		}
 
-		// J04: the rating prompt that entering its level asks for (the HUD's part of a level-up, which the level-up dialog's
+		// The rating prompt that entering its level asks for (the HUD's part of a level-up, which the level-up dialog's
 		// close runs) waits in the queue while the settings dialog is open, and comes up once that is closed by its button.
 		[Fact]
 		public void QueuedDialogComesUpWhenTheOpenOneIsClosed()
@@ -120,7 +120,7 @@ namespace Tests
 			});
 		}
 
-		// J39, J04: at the rating level the prompt comes; rating opens the store's page and pays the configured goodies,
+		// At the rating level the prompt comes; rating opens the store's page and pays the configured goodies,
 		// which the top menu shows as purchased goodies beside the generated ones; entering the level again does not ask.
 		[Fact]
 		public void RatingOpensTheStorePageAndPaysGoodiesOnce()
@@ -149,7 +149,7 @@ namespace Tests
 			});
 		}
 
-		// J37: going to the background schedules the reminders of the types left on: the goodies are full when the missing
+		// Going to the background schedules the reminders of the types left on: the goodies are full when the missing
 		// ones are made (10 of the 30 at 5 minutes each), and the comeback reminder of the player's level; coming back drops
 		// them. (Cooking-done and crop-ready reminders come from cooking stations and crops, which the kitchen and farm
 		// parts ship.)
@@ -172,7 +172,7 @@ namespace Tests
 			});
 		}
 
-		// J37: in settings' notifications list a tap on the comeback row turns that type off; it is not scheduled, and the
+		// In settings' notifications list a tap on the comeback row turns that type off; it is not scheduled, and the
 		// next boot still has it off.
 		[Fact]
 		public void ReminderTypeTurnedOffInSettingsStaysOff()
@@ -205,7 +205,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J37: back from the background, a player who may place a second table and has reached the level where that becomes
+		// Back from the background, a player who may place a second table and has reached the level where that becomes
 		// due is reminded of it once; its OK button closes it and marks it shown.
 		[Fact]
 		public void TableReminderComesOnReturnFromTheBackground()
@@ -228,7 +228,7 @@ namespace Tests
 			});
 		}
 
-		// J39: settings open the advanced settings (the double-tap and hint switches, a tap turns hints off), the about box
+		// Settings open the advanced settings (the double-tap and hint switches, a tap turns hints off), the about box
 		// (the game's version) and the server list (four servers, the development one ticked); picking a server keeps it
 		// and quits, and the next boot shows it ticked.
 		[Fact]
@@ -273,7 +273,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J39: the talk-to-us button opens a mail to support with the player's details for the mail app.
+		// The talk-to-us button opens a mail to support with the player's details for the mail app.
 		[Fact]
 		public void TalkToUsOpensTheSupportMail()
 		{
@@ -289,7 +289,7 @@ namespace Tests
 			});
 		}
 
-		// J39: with the support pages switched on in the config, unread support messages reported by the support service
+		// With the support pages switched on in the config, unread support messages reported by the support service
 		// show as a count on the talk-to-us button; tapping it stops the music, opens the support pages and clears the count.
 		[Fact]
 		public void SupportPagesTakeTheUnreadCount()
@@ -311,7 +311,7 @@ namespace Tests
 			});
 		}
 
-		// J39: where the config asks for consent, the launch shows the consent dialog until the player accepts; closing it
+		// Where the config asks for consent, the launch shows the consent dialog until the player accepts; closing it
 		// leaves consent off, accepting records it with the player's saved game.
 		[Fact]
 		public void ConsentDialogRecordsTheAnswer()
@@ -344,7 +344,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J04: the drop-down notice that other features show (a gift sent, say) slides in and closes itself after its hold.
+		// The drop-down notice that other features show (a gift sent, say) slides in and closes itself after its hold.
 		[Fact]
 		public void DropDownNoticeClosesItself()
 		{
@@ -361,7 +361,7 @@ namespace Tests
 			});
 		}
 
-		// J04: the reward dialog that other features open shows a single reward in its middle slot; a tap beside it closes
+		// The reward dialog that other features open shows a single reward in its middle slot; a tap beside it closes
 		// it and credits the reward (a table goes to the storage).
 		[Fact]
 		public void RewardDialogCreditsItsRewardOnClose()

@@ -10,9 +10,10 @@ using static Tests.Shared;
 
 namespace Tests
 {
-	// The kitchen: cooking in a station's slots (J10), tables, orders and diners (J11), and the staff's message-driven
-	// state machines with their task queues (J12). Entities come in through SCGameEntityManager.InitFromJSON, as the
-	// game loads virtual_items; objects are registered with SCGameObjectManager as the map loader does.
+	// The kitchen from the start: cooking in a station's slots, tables, orders and diners, and the staff's message-driven
+	// state machines with their task queues; then the rules of cooking times, orders and free tables, on entities that
+	// come in through SCGameEntityManager.InitFromJSON, as the game loads virtual_items, and objects registered with
+	// SCGameObjectManager as the map loader does.
 	public class KitchenTests : IDisposable
 	{
 		static readonly List<SCGameObject> sPlaced = new List<SCGameObject>();
@@ -45,7 +46,7 @@ namespace Tests
 		const string FirstTutorialDone = "'completed_tuts':[1,8,10,30]";
 		const string DoneTutorials = "'completed_tuts':[1,8,10,30,135,141,142,143,144,145,146,211,212,213]";
 
-		// The new player's restaurant (its kitchen and dining room: p08's refrigerator and vegetable rack, whose tall
+		// The new player's restaurant (its kitchen and dining room: the refrigerator and vegetable rack, whose tall
 		// placeholders stand over the table's touch point, left out) as a returning player's saved game (profile_data, '
 		// for "), with what each test adds. The player has seen the restaurant bundle offer and is being offered the
 		// booster pack since just now (both come up 5 s after the start otherwise, over the restaurant), and a player past
@@ -69,7 +70,7 @@ namespace Tests
 			return "'o_state':3,'appl_cook_info':[{'slot_capacity':1,'slot_recipe_id':7001,'slot_sel_count':1,'slot_start_time':" + (long)(DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds + ",'slot_tot_time':600,'slot_cook_state':1,'slot_unlocked':1}]";
 		}
 
-		// J10, J12: once past the first tutorial, the new player's stove, tapped, lists the recipes the catalogue gives it
+		// Once past the first tutorial, the new player's stove, tapped, lists the recipes the catalogue gives it
 		// (the one of a higher level among them); cooking the first takes the new player's tomatoes from storage and starts
 		// it in slot 0 for its time, and the chef comes to stand at the stove; finishing at once takes cash and the dish is
 		// ready to collect; collecting puts its serving into storage, and as the recipe's first cook it is announced, whose
@@ -121,7 +122,7 @@ namespace Tests
 			});
 		}
 
-		// J10: the menu stand, tapped, opens the menu book at the appetizers, where the recipe cooked before is listed.
+		// The menu stand, tapped, opens the menu book at the appetizers, where the recipe cooked before is listed.
 		[Fact]
 		public void MenuBookListsTheCookedRecipes()
 		{
@@ -137,7 +138,7 @@ namespace Tests
 			});
 		}
 
-		// J11: with servings in storage, a group of guests comes to the free table and orders; the order wheel opens the
+		// With servings in storage, a group of guests comes to the free table and orders; the order wheel opens the
 		// order view with their order, and serving it takes the dishes from storage; the guests eat and leave, a tap on
 		// the table takes their payment, and the waiter clears the table for the next guests.
 		[Fact]
@@ -174,7 +175,7 @@ namespace Tests
 			});
 		}
 
-		// J11, J17: past the first levels an order pays from level_data's order fields for the player's level. A returning
+		// Past the first levels an order pays from level_data's order fields for the player's level. A returning
 		// player at level 10 (its tutorials and the academy's intro done; the level's new recipes in storage, so none is
 		// forced into an order as new) gets an order of the recipes it has cooked, worth XP and coins within the level's
 		// ranges; once the sign-in reminder is closed, served and collected (the XP with the guest's note when one comes) it
@@ -219,7 +220,7 @@ namespace Tests
 			}, NewFolder());
 		}
 
-		// J11: with nothing cooked yet, guests still come, sit and order, and wait for their food: the order wheel shows
+		// With nothing cooked yet, guests still come, sit and order, and wait for their food: the order wheel shows
 		// their order, which cannot be served from the empty storage.
 		[Fact]
 		public void GuestsOrderAndWaitWhileNothingIsCooked()
@@ -245,7 +246,7 @@ namespace Tests
 			});
 		}
 
-		// J12: when guests sit down, a waiter walks from the waiters' spot (the code's (100,82)) tile by tile over free
+		// When guests sit down, a waiter walks from the waiters' spot (the code's (100,82)) tile by tile over free
 		// tiles (the walk-area corridor, then the dining room) to the table's side, takes the order, and walks on to the
 		// order wheel, where the order comes up.
 		[Fact]
@@ -296,7 +297,7 @@ namespace Tests
 			});
 		}
 
-		// J12: the line cook comes with the first stove, at level 1; while the stove cooks, he takes it as his station, walks
+		// The line cook comes with the first stove, at level 1; while the stove cooks, he takes it as his station, walks
 		// to the refrigerator, and brings what he fetched to the stove's side, where he stands by.
 		[Fact]
 		public void LineCookFetchesFromTheRefrigeratorForTheCookingStove()
@@ -319,7 +320,7 @@ namespace Tests
 			});
 		}
 
-		// J12: Linda, the other line cook, comes with the second stove (level 2); while both stoves cook she takes one, goes
+		// Linda, the other line cook, comes with the second stove (level 2); while both stoves cook she takes one, goes
 		// to the chopping table and chops there, her figure moved into its place (her own spot hidden), and once the cutting is
 		// done she comes back from the table with the plate and stands by at her stove's side; the table, tapped, lists its
 		// recipe; nothing throws on the way. (The refrigerator stands where Sam fetches from it, so he is away while she
@@ -363,7 +364,7 @@ namespace Tests
 			});
 		}
 
-		// J11: guests who ate leave a note now and then (serving collectibles, from level 2 on past its tutorial): a tap on
+		// Guests who ate leave a note now and then (serving collectibles, from level 2 on past its tutorial): a tap on
 		// their table takes their payment and opens the feedback note on the dish they ate, with the collectible it brings
 		// (one of the parts the refrigerator's upgrade needs, as serving collectibles are); its OK credits the table's XP.
 		[Fact]
@@ -388,7 +389,7 @@ namespace Tests
 			});
 		}
 
-		// J11: the staff store's waiter tab offers speedy service for chef hats (the catalogue's currency item of sub-type 5);
+		// The staff store's waiter tab offers speedy service for chef hats (the catalogue's currency item of sub-type 5);
 		// buying it takes the hats, gives the waiters its servings and shows SpeedyServiceActive, which OK closes.
 		[Fact]
 		public void SpeedyServiceIsBoughtWithChefHats()
@@ -415,7 +416,7 @@ namespace Tests
 			});
 		}
 
-		// J15: the wine counter in the restaurant, tapped, opens its dialog with the dish wine_ctr_info asks for; filling it
+		// The wine counter in the restaurant, tapped, opens its dialog with the dish wine_ctr_info asks for; filling it
 		// takes the dishes from storage and starts the counter on them for their sale price.
 		[Fact]
 		public void WineCounterIsFilledWithDishes()
@@ -441,7 +442,7 @@ namespace Tests
 			});
 		}
 
-		// J15: the counter's fruit barrel asks for the crop wine_ctr_info lists; filling it takes the crops from storage and
+		// The counter's fruit barrel asks for the crop wine_ctr_info lists; filling it takes the crops from storage and
 		// starts the barrel on them for their sale price.
 		[Fact]
 		public void WineCounterIsFilledWithFruit()
@@ -471,7 +472,7 @@ namespace Tests
 			return SCGameObjectManager.Instance.GetGameObjectsOfEntityType(SCGameEntityTypes.eSCGameEntityTypeCustomer).Cast<SCCharacterObject>().ToList();
 		}
 
-		// J10: past the servings tutorial, a slot's servings are upgraded for the price the dialog shows: the cash is taken
+		// Past the servings tutorial, a slot's servings are upgraded for the price the dialog shows: the cash is taken
 		// and the slot cooks one serving more.
 		[Fact]
 		public void SlotServingsAreUpgradedForCash()
@@ -496,7 +497,7 @@ namespace Tests
 			});
 		}
 
-		// J10: a recipe new to the player that opens a cuisine (cuisine_intro_conf) brings up the cuisine's introduction a
+		// A recipe new to the player that opens a cuisine (cuisine_intro_conf) brings up the cuisine's introduction a
 		// while after the restaurant loads, once no tutorial runs (a level 7 player whose tutorials so far are done); once
 		// closed it is not shown again.
 		[Fact]
@@ -517,7 +518,7 @@ namespace Tests
 			});
 		}
 
-		// J10, the harmless mistake: a recipe whose ingredients are missing is not cooked; the instant dialog offers the
+		// The harmless mistake: a recipe whose ingredients are missing is not cooked; the instant dialog offers the
 		// missing tomatoes for cash, and paying cooks it.
 		[Fact]
 		public void MissingIngredientsAreOfferedForCash()
@@ -557,7 +558,7 @@ namespace Tests
 		}
 
 		// A stove (slot 0 open from level 1, serving 1 to 3; slot 1 from level 9), the desirable list, a table with its
-		// waiter spot, a chair, a diner, a waiter, and whatever the test adds.
+		// waiter spot, and whatever the test adds.
 		static void LoadWorld(params object[] inExtraEntities)
 		{
 			PlayerLoop.Reset();
@@ -566,10 +567,7 @@ namespace Tests
 					D("initial_capacity", 1L, "max_capacity", 3L, "unlock_level", 1L, "time_reduction_percent", 20L, "cook_time_percent", 10L),
 					D("initial_capacity", 1L, "unlock_level", 9L))),
 				D("id", 1021L, "sub_type", 5L),
-				D("id", 3001L, "sub_type", 1L, "character_pos", "{1,0}"),
-				D("id", 3002L, "sub_type", 6L),
-				D("id", 6001L, "sub_type", 5L),
-				D("id", 8001L, "sub_type", 1L));
+				D("id", 3001L, "sub_type", 1L, "character_pos", "{1,0}"));
 			entities.AddRange(inExtraEntities);
 			SCGameEntityManager.Instance.InitFromJSON(entities);
 			SCGameVariablesConfigManager.Instance().InitFromJSON(D("recently_cooked_recipe_level_selection_percent", 25L));
@@ -580,12 +578,6 @@ namespace Tests
 			SCGameStateManager.Instance.DeleteInstance();
 			SCOrderManager.Instance.DeleteInstance();
 			SCRestaurentManager.Instance.DeleteInstance();
-			SCWaiterManager.Instance.DeleteInstance();
-			SCMessageDispatcher.Instance().ClearMessageDispatcherQueue();
-			if (SCUnityCharacterLoader.Instance == null)
-			{
-				Player.Program.SceneObject<SCUnityCharacterLoader>("CharacterLoader", loader => loader.mCharactersGO = new List<GameObject> { new GameObject() });
-			}
 		}
 
 		static T Place<T>(T inObject) where T : SCGameObject
@@ -607,74 +599,11 @@ namespace Tests
 			return table;
 		}
 
-		static SCCharacterObject Character(SCGameEntityTypes inType, uint inEntityId, SCState inState)
-		{
-			SCCharacterObject character = Place(new SCCharacterObject(inType, inEntityId, Element()));
-			SCStateMachine machine = new SCStateMachine();
-			machine.SetCurrentState(inState);
-			character.SetStateMachine(machine);
-			return character;
-		}
-
-		static SCCharacterObject Diner(SCGameObject inTable)
-		{
-			SCCharacterObject diner = Character(SCGameEntityTypes.eSCGameEntityTypeCustomer, 8001, new SCCustomerState());
-			SCGameObject chair = Place(new SCGameObject(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3002, Element()));
-			diner.SetTableID(inTable.GetObjectID());
-			diner.SetChairID(chair.GetObjectID());
-			inTable.AddCustomerToArea(diner.GetObjectID());
-			return diner;
-		}
-
-		static SCCustomerStateTypes StateOf(SCCharacterObject inDiner)
-		{
-			return ((SCCustomerState)inDiner.GetStateMachine().GetCurrentState()).GetCustomerStateType();
-		}
-
-		// Two frames of the message bus, the second after the given seconds: what was sent before arrives once its delay
-		// has passed.
-		static void Deliver(float inSeconds = 0)
-		{
-			SCMessageDispatcher.Instance().DispatchDelayedMessages(0);
-			SCMessageDispatcher.Instance().DispatchDelayedMessages(inSeconds);
-		}
-
 		static SCCookingStationObject Stove()
 		{
 			SCCookingStationObject stove = Place(new SCCookingStationObject(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1001, Element()));
 			stove.SetObjectState(SCGameObjectStates.eSCGameObjectStateTwo);
 			return stove;
-		}
-
-		// Time passes for a cooking slot: its start lies that many seconds further back.
-		static void Wait(SCSlotCookInfo inSlot, double inSeconds)
-		{
-			inSlot.mCookStartTime -= inSeconds;
-		}
-
-		[Fact]
-		public void RecipeCooksInItsSlotUntilReadyToCollect()
-		{
-			LoadWorld(Recipe(7001, 60));
-			SCCookingStationObject stove = Stove();
-			SCSlotCookInfo slot = stove.GetSlotCookInfos()[0];
-
-			stove.SetSelectedItemToCook(0, 7001, 1);
-			stove.Update(0);
-			Assert.Equal(SCCookStates.eSCCookStateStarted, slot.mCookState);
-			Assert.Equal(60u, slot.mTotalCookTime);
-			Assert.True(stove.IsCooking());
-
-			Wait(slot, 35);
-			stove.Update(0);
-			Assert.Equal(SCCookStates.eSCCookStateHalfDone, slot.mCookState);
-			Assert.False(stove.HasRecipeToCollect());
-
-			Wait(slot, 30);
-			stove.Update(0);
-			Assert.Equal(SCCookStates.eSCCookStateComplete, slot.mCookState);
-			Assert.True(stove.HasRecipeToCollect());
-			Assert.False(stove.GetSlotCookInfos()[1].mIsUnlocked);
 		}
 
 		[Fact]
@@ -695,29 +624,8 @@ namespace Tests
 			// A busy slot keeps its running cook.
 			stove.SetSelectedItemToCook(0, 7001, 1);
 			Assert.Equal(117u, slot.mTotalCookTime);
-		}
-
-		[Fact]
-		public void TableOrderIsReadyWhenItsDishesAreCooked()
-		{
-			LoadWorld(Recipe(7001, 60));
-			SCGameStateManager.Instance.LoadStates(D("cooked_already", L(7001L)));
-			SCGameObject table = Table(99);
-
-			SCOrder order = SCOrderManager.Instance.GenerateOrderForTable(table.GetObjectID());
-			SCOrderManager.Instance.AddOrderToPendingList(order);
-			List<SCDeliverableItem> dishes = order.GetOrderDetails();
-			Assert.Single(dishes);
-			Assert.Equal(7001u, dishes[0].mRecipeID);
-			Assert.False(SCOrderManager.Instance.IsOrderReady(0));
-
-			SCGameStateManager.Instance.AddCookedRecipe(7001, (int)dishes[0].mCount);
-			Assert.True(SCOrderManager.Instance.IsOrderReady(0));
-
-			Assert.True(SCOrderManager.Instance.RemoveOrderOfTable(table.GetObjectID()));
-			Assert.Empty(SCOrderManager.Instance.GetPendingOrders());
-			Assert.Equal(0, SCOrderManager.Instance.AlreadyOrderedCount(7001, true));
-			Assert.Equal(1, SCOrderManager.Instance.AlreadyOrderedCount(7001));
+			// The second slot opens at its level (9) only.
+			Assert.False(stove.GetSlotCookInfos()[1].mIsUnlocked);
 		}
 
 		[Fact]
@@ -799,51 +707,6 @@ namespace Tests
 			free.ReserveForCustomer();
 			Assert.Equal(0u, SCRestaurentManager.Instance.GetFreeTableID());
 			Assert.Equal(3, SCRestaurentManager.Instance.GetRegisteredRestaurantTables());
-		}
-
-		[Fact]
-		public void DinerWaitsEatsAndIsHappy()
-		{
-			LoadWorld();
-			SCCharacterObject diner = Diner(Table());
-
-			SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageOrderReceived, 1, diner.GetObjectID(), 0);
-			Deliver();
-			Assert.Equal(SCCustomerStateTypes.eSCWaitingForFood, StateOf(diner));
-
-			SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageOrderServed, 1, diner.GetObjectID(), 0);
-			Deliver();
-			Assert.Equal(SCCustomerStateTypes.eSCEatingFood, StateOf(diner));
-			Deliver(9);
-			Assert.Equal(SCCustomerStateTypes.eSCEatingFood, StateOf(diner));
-			Deliver(1);
-			Assert.Equal(SCCustomerStateTypes.eSCHappyAfterEating, StateOf(diner));
-		}
-
-		[Fact]
-		public void WaiterWalksToTheTableAndTakesTheOrder()
-		{
-			LoadWorld();
-			SCGameObject table = Table();
-			SCCharacterObject diner = Diner(table);
-			SCCharacterObject waiter = Character(SCGameEntityTypes.eSCGameEntityTypeActor, 6001, new SCWaiterState());
-			waiter.SetTilePosition(CGeometry.CPointMake(11, 10));
-			SCWaiterState state = (SCWaiterState)waiter.GetStateMachine().GetCurrentState();
-
-			SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageAttendTable, table.GetObjectID(), waiter.GetObjectID(), 0);
-			Deliver();
-			Assert.Equal(2u, state.GetTaskCount());
-			waiter.Update(0);
-			waiter.Update(0);
-			Assert.Equal(1u, state.GetTaskCount());
-			Assert.IsType<SCCollectOrderTask>(state.GetTasks()[0]);
-
-			Deliver(1.7f);
-			Deliver();
-			Deliver();
-			Assert.True(state.HasAttentedTable((int)table.GetObjectID()));
-			Assert.Equal(table.GetObjectID(), state.GetAttendingTableID());
-			Assert.Equal(SCCustomerStateTypes.eSCWaitingForFood, StateOf(diner));
 		}
 	}
 }

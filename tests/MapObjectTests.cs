@@ -103,7 +103,7 @@ namespace Tests
 			PlayerLoop.Run(10);
 		}
 
-		// J06: the redesign button, a tap on the table and a drag to free tiles, the placement's ok and Done: the table and
+		// The redesign button, a tap on the table and a drag to free tiles, the placement's ok and Done: the table and
 		// its chairs stand on the new tiles, the old ones are free, and the next boot finds them there.
 		[Fact]
 		public void RedesignMovesTheTableWithItsChairs()
@@ -141,7 +141,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J06, the harmless mistake: the table let go on the plant's tile, or in the kitchen outside the dining region, is
+		// The harmless mistake: the table let go on the plant's tile, or in the kitchen outside the dining region, is
 		// refused by the placement's ok and stays picked up; cancel puts it back where it stood.
 		[Fact]
 		public void TableDroppedOnATakenTileOrOutsideItsRegionGoesBack()
@@ -168,7 +168,7 @@ namespace Tests
 			});
 		}
 
-		// J06: the redesign controls turn the picked plant and put it in storage, off the map.
+		// The redesign controls turn the picked plant and put it in storage, off the map.
 		[Fact]
 		public void FlipTurnsAndStoreTakesThePlantOffTheMap()
 		{
@@ -189,7 +189,7 @@ namespace Tests
 			});
 		}
 
-		// J06, floors: in redesign a tap on the tile of the second floor style and a tap on another tile, then the
+		// Floors: in redesign a tap on the tile of the second floor style and a tap on another tile, then the
 		// placement's ok, move that style to the other tile, which keeps it after Done; the first tile is plain floor again.
 		[Fact]
 		public void RedesignMovesTheTiledFloorToAnotherTile()
@@ -212,7 +212,7 @@ namespace Tests
 			});
 		}
 
-		// J06, the name board: a tap opens the rename dialog; a name typed in and cleared leaves its ok refusing; a new
+		// The name board: a tap opens the rename dialog; a name typed in and cleared leaves its ok refusing; a new
 		// name confirmed is the restaurant's and the next boot has it.
 		[Fact]
 		public void NameBoardRenamesTheRestaurant()
@@ -249,7 +249,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J06: the board offer (which the mail box's gift opens) accepted and its placement confirmed puts the new board
+		// The board offer (which the mail box's gift opens) accepted and its placement confirmed puts the new board
 		// where the name board stood, in its place.
 		[Fact]
 		public void BoardOfferPlacesTheNewBoard()
@@ -271,7 +271,7 @@ namespace Tests
 			});
 		}
 
-		// J12: the chef's messages go through the dispatcher each frame, a delayed one when its time is up; redesign pauses
+		// The chef's messages go through the dispatcher each frame, a delayed one when its time is up; redesign pauses
 		// the restaurant, which holds a waiting message until Done, when it arrives after the rest of its delay.
 		[Fact]
 		public void RedesignHoldsTheChefsWaitingMessage()

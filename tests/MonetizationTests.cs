@@ -56,9 +56,9 @@ namespace Tests
 			}
 		}
 
-		// J33: the top menu's cash button opens the store with the packs of inapp_data. Unpaid, a pack's purchase ends in the
+		// The top menu's cash button opens the store with the packs of inapp_data. Unpaid, a pack's purchase ends in the
 		// store's failure and credits nothing; paid, it is registered with the server, collected and shown in the top menu,
-		// and the server's in-app tracking answers the total paid (J40).
+		// and the server's in-app tracking answers the total paid.
 		[Fact]
 		public void StoreCreditsACashPackOnlyWhenTheStorePays()
 		{
@@ -88,7 +88,7 @@ namespace Tests
 			});
 		}
 
-		// J33: goodies refill by one for each refill time that passed since the saved game, up to the level's limit, and the
+		// Goodies refill by one for each refill time that passed since the saved game, up to the level's limit, and the
 		// top menu shows them against the limit.
 		[Fact]
 		public void GoodiesRefillForTheTimeAway()
@@ -104,7 +104,7 @@ namespace Tests
 			});
 		}
 
-		// J34: a few seconds after the start the game offers inapp_data's offer and booster pack. The offer, paid through the
+		// A few seconds after the start the game offers inapp_data's offer and booster pack. The offer, paid through the
 		// store, credits its cash and coins; the booster pack, reopened from its HUD panel and bought with cash, runs for its
 		// time, which its status dialog counts down.
 		[Fact]
@@ -133,7 +133,7 @@ namespace Tests
 			});
 		}
 
-		// J35: a player of the VIP intro's level sees the intro for non-payers; a paid purchase adds the points of its price,
+		// A player of the VIP intro's level sees the intro for non-payers; a paid purchase adds the points of its price,
 		// which raise the VIP level, and the VIP button opens the VIP scene with the level and the points to the next one.
 		[Fact]
 		public void PaidPurchaseRaisesTheVipLevelShownInTheVipScene()
@@ -164,7 +164,7 @@ namespace Tests
 			});
 		}
 
-		// J35: from its intro, the subscription's panel leads through the pack, its trial and its terms to the store: unpaid,
+		// From its intro, the subscription's panel leads through the pack, its trial and its terms to the store: unpaid,
 		// nothing is given; paid, the purchase's success is shown and the panel opens the active subscription.
 		[Fact]
 		public void SubscriptionIsGivenOnlyForAPaidPurchase()
@@ -211,7 +211,7 @@ namespace Tests
 			});
 		}
 
-		// J35: a subscription of the saved game whose period has lapsed, and which the store no longer shows, is asked of the
+		// A subscription of the saved game whose period has lapsed, and which the store no longer shows, is asked of the
 		// server, which holds no purchase of it for this player: it ends.
 		[Fact]
 		public void LapsedSubscriptionTheServerDoesNotHoldEnds()
@@ -229,7 +229,7 @@ namespace Tests
 			});
 		}
 
-		// J36: the ads the game asks for at the start (the rewarded video of the TV, the interstitial of the offer dialog)
+		// The ads the game asks for at the start (the rewarded video of the TV, the interstitial of the offer dialog)
 		// have no fill: the TV is not put on the map, closing the offer shows no interstitial and no reward is given.
 		[Fact]
 		public void WithNoAdNoTvIsShownAndNoRewardGiven()
@@ -249,7 +249,7 @@ namespace Tests
 			});
 		}
 
-		// J36: a player whose saved game shows the cross-promotion button (past its level) taps it: the promotion opens, and
+		// A player whose saved game shows the cross-promotion button (past its level) taps it: the promotion opens, and
 		// its visit opens the promoted game's store page, closes and hides the button.
 		[Fact]
 		public void CrossPromotionButtonOpensThePromotedGamesStorePage()
@@ -299,7 +299,7 @@ namespace Tests
 			SCUserDetailsManager.Instance.DeleteInstance();
 		}
 
-		// J34: on the sixth day in a row the daily login's mystery bonus is a booster pack: its tap starts the pack, which
+		// On the sixth day in a row the daily login's mystery bonus is a booster pack: its tap starts the pack, which
 		// BoosterPackCollectDialog shows with its boost.
 		[Fact]
 		public void DailyLoginMysteryBoosterPackIsCollected()
@@ -321,7 +321,7 @@ namespace Tests
 			});
 		}
 
-		// J33: a player short of goodies buying cheese in the dairy store gets OutOfGoodiesDialog, which offers the missing
+		// A player short of goodies buying cheese in the dairy store gets OutOfGoodiesDialog, which offers the missing
 		// goodies for cash; paying (tapped twice, to confirm) buys the cheese with them.
 		[Fact]
 		public void TooFewGoodiesForAnIngredientOpenOutOfGoodies()
@@ -503,7 +503,7 @@ namespace Tests
 			return Call(Internal("SCEventManager"), inMethod, inArgs);
 		}
 
-		// J40: game actions become analytics events; those over the daily limit are summed until the next send.
+		// Game actions become analytics events; those over the daily limit are summed until the next send.
 		[Fact]
 		public void AdInteractionsAreSummedWhileTheDailyLimitHoldsThemBack()
 		{

@@ -11,7 +11,7 @@ using static Tests.Shared;
 
 namespace Tests
 {
-	// Levels and star tiers, tutorials and hints, the daily login bonus, collectibles and mystery gifts (J17-J20): from the
+	// Levels and star tiers, tutorials and hints, the daily login bonus, collectibles and mystery gifts: from the
 	// start on the shipped dialogs and data, then their rules fed with config read from JSON text the way
 	// SCGameConfigManager reads its files.
 	public class ProgressionTests
@@ -49,7 +49,7 @@ namespace Tests
 			return SCGameObjectManager.Instance.GetGameObjectsOfEntityId(3101).First();
 		}
 
-		// J18: a new player's first start runs the first tutorial: its welcome dialog's OK leads to the step that names the
+		// A new player's first start runs the first tutorial: its welcome dialog's OK leads to the step that names the
 		// table, whose tap collects what the guests paid, enough for level 2; closing the level-up ends it, and the level 2
 		// tutorial follows: the star goals' introduction (the gardener on show), whose ok gives the restaurant back to the
 		// player: the stove's tap opens its recipes. Both are kept: the next start shows neither, and the hint control then
@@ -102,7 +102,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J17: the XP button previews what the next level unlocks; the XP of a served table past the level's mark raises the
+		// The XP button previews what the next level unlocks; the XP of a served table past the level's mark raises the
 		// level: the level-up lists the unlocks and credits the level's coins and cash, the server is told, the level's
 		// star comes with its star-up and the goal dialog lists the next star's goal; the next start is at the new level,
 		// with the tutorials done (the fortune hut's, which the save keeps as tutorial_data registers it).
@@ -154,7 +154,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J17: a star's goal met (a second stove) shows the goal achieved and gives the next star.
+		// A star's goal met (a second stove) shows the goal achieved and gives the next star.
 		[Fact]
 		public void MetStarGoalGivesTheNextStar()
 		{
@@ -168,7 +168,7 @@ namespace Tests
 			});
 		}
 
-		// J17: at the fifth star the star shows its status.
+		// At the fifth star the star shows its status.
 		[Fact]
 		public void FifthStarShowsItsStatus()
 		{
@@ -182,7 +182,7 @@ namespace Tests
 			});
 		}
 
-		// J19: on the next calendar day the login box is on the map; its tap shows the day's bonus, the streak's third day
+		// On the next calendar day the login box is on the map; its tap shows the day's bonus, the streak's third day
 		// with the mystery box; the coins are credited once, the day is marked and the box goes; a second tap on another
 		// bonus of the same dialog gives nothing more.
 		[Fact]
@@ -210,7 +210,7 @@ namespace Tests
 			});
 		}
 
-		// J20: collecting a served table with a note drops a collectible (while the refrigerator, which every restaurant has,
+		// Collecting a served table with a note drops a collectible (while the refrigerator, which every restaurant has,
 		// lacks the parts of its upgrade, one of those): the collected dialog shows it, it is counted, and it is credited to
 		// the player's parts when the dialog closes.
 		[Fact]
@@ -238,7 +238,7 @@ namespace Tests
 				.SelectMany(sub => SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeTerrain, (uint)sub, false));
 		}
 
-		// J20: a level 7 player who took the day's free gift hours ago finds a mystery gift on the road by the restaurant; its
+		// A level 7 player who took the day's free gift hours ago finds a mystery gift on the road by the restaurant; its
 		// tap shows the mystery box's price, buying it opens it and shows what it held, which is credited (a part the
 		// refrigerator's upgrade lacks). The day's mystery gift is taken: the next start finds none.
 		[Fact]
@@ -275,7 +275,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J20: the festive reward that the configs hold for German players, in its time: the start shows it; its collect
+		// The festive reward that the configs hold for German players, in its time: the start shows it; its collect
 		// shows what it gives, whose close credits the cash, and the reward is marked claimed.
 		[Fact]
 		public void FestiveRewardIsShownAndCollected()
@@ -309,7 +309,7 @@ namespace Tests
 			return (List<uint>)inScene.GetType().GetField("mUnlockedItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(inScene);
 		}
 
-		// J17: the level-up dialog lists what the reached level unlocks, and the next-level preview lists the same
+		// The level-up dialog lists what the reached level unlocks, and the next-level preview lists the same
 		// for the level to come: garden-tier recipes already on the board, seasonal recipes and garden decor drop out.
 		[Fact]
 		public void LevelUpListAndNextLevelPreviewShowTheSameNewItems()
@@ -331,7 +331,7 @@ namespace Tests
 			Assert.Equal(new List<uint> { 7001 }, UnlockedList(preview));
 		}
 
-		// J17: star tiers carry the level goal, the décor they unlock and the placement caps, whose lists come as
+		// Star tiers carry the level goal, the décor they unlock and the placement caps, whose lists come as
 		// [entity id, count] pairs of JSON numbers.
 		[Fact]
 		public void StarTiersLoadTheirGoalsUnlocksAndPlacementCaps()
@@ -356,7 +356,7 @@ namespace Tests
 			Assert.Null(stars.GetStarRatingDetails(3));
 		}
 
-		// J18: at step 113 of the singer stage tutorial the stage dialog's collect tap goes through and its add-supply
+		// At step 113 of the singer stage tutorial the stage dialog's collect tap goes through and its add-supply
 		// tap is held back.
 		[Fact]
 		public void StageTutorialStepLetsOnlyTheCollectTapThrough()
@@ -371,7 +371,7 @@ namespace Tests
 			Assert.True(supplyHeld);
 		}
 
-		// J18: hints need the config switch, the player's setting and the unlock level; the wait comes from the
+		// Hints need the config switch, the player's setting and the unlock level; the wait comes from the
 		// last level threshold reached.
 		[Fact]
 		public void HintsFollowTheirSwitchesAndTheLevelsSpawnTime()
@@ -394,7 +394,7 @@ namespace Tests
 			"'mystry_rwd_infs':[{'day':2,'rwds':[{'lvl':1,'id':7}]},{'day':5,'b_ps':[41],'rwds':[{'lvl':1,'id':7}]}]," +
 			"'mystry_rwd_itm_infs':[{'id':7,'amt':25}],'mystry_b_pck_infs':[{'id':41,'c_type':1}]}";
 
-		// J19: the streak counts calendar days: the same day, the next day, or a new start after a gap or a clock
+		// The streak counts calendar days: the same day, the next day, or a new start after a gap or a clock
 		// set back.
 		[Theory]
 		[InlineData(1, DailyLogin.SAMEDAY)]
@@ -407,7 +407,7 @@ namespace Tests
 			Assert.Equal((int)inStatus, SCLoginBonusManager.Instance.CheckLoginDayStatus(noon, noon + inHoursLater * Hour));
 		}
 
-		// J19: a day that offers a booster pack gets the pack; the last configured day comes back every interval of
+		// A day that offers a booster pack gets the pack; the last configured day comes back every interval of
 		// days, and a day with no offer has no mystery reward.
 		[Fact]
 		public void MysteryRewardFollowsTheDaysOffer()
@@ -445,7 +445,7 @@ namespace Tests
 		const string GiftBoxes = "{'mstry_gft_box_infs':[{'gft_count':0,'restaurant':1,'gft_min_lvl':1,'gft_max_lvl':99,'gft_rewards':[{'r_type':2,'r_min_val':60,'r_max_val':70}]}," +
 			"{'gft_count':1,'restaurant':1,'gft_min_lvl':1,'gft_max_lvl':99,'gft_rewards':[{'r_type':1,'r_min_val':4,'r_max_val':4}]}]}";
 
-		// J20: a login gift is free while the level's daily count lasts; once it is collected the next one is a
+		// A login gift is free while the level's daily count lasts; once it is collected the next one is a
 		// mystery box, offered when the box wait has passed.
 		[Fact]
 		public void LoginGiftIsFreeFirstThenAMysteryBox()
@@ -470,7 +470,7 @@ namespace Tests
 			Assert.False(collectibles.IsGiftFree(SCCollectibleTasks.eSCCollectibleDailyLogin));
 		}
 
-		// J20: a mystery box pays from the box the player has reached; a reward the box does not list falls back to
+		// A mystery box pays from the box the player has reached; a reward the box does not list falls back to
 		// the default amount.
 		[Fact]
 		public void MysteryBoxPaysFromTheBoxReached()
@@ -488,7 +488,7 @@ namespace Tests
 			Assert.Equal(2, SCMysteryGiftBoxConfigManager.Instance.GetMaximumMysteryGiftCount(0));
 		}
 
-		// J20: reward draws steer towards items drawn less than their share, a sure item wins at once, and every
+		// Reward draws steer towards items drawn less than their share, a sure item wins at once, and every
 		// draw is counted in the player's group.
 		[Fact]
 		public void RewardDrawsKeepToTheirShares()

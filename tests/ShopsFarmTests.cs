@@ -86,7 +86,7 @@ namespace Tests
 			return store;
 		}
 
-		// J08: the store sells the appliances of the catalogue; the one bought is placed in the kitchen, takes its price and
+		// The store sells the appliances of the catalogue; the one bought is placed in the kitchen, takes its price and
 		// is delivered after its build time, which the delivery status shows.
 		[Fact]
 		public void ApplianceIsBoughtAndDelivered()
@@ -136,7 +136,7 @@ namespace Tests
 				"image_infos", L(D("image_name", "apple_seed.png"), D("image_name", "apple.png")));
 		}
 
-		// J08: the table store sells the tables of the catalogue (two-seat tables below level 5); the one bought, moved into
+		// The table store sells the tables of the catalogue (two-seat tables below level 5); the one bought, moved into
 		// the dining room (tables move from level 4), is placed there with its chairs and takes its price.
 		[Fact]
 		public void TableIsBoughtWithItsChairs()
@@ -162,7 +162,7 @@ namespace Tests
 			});
 		}
 
-		// J08: the decor store lists the catalogue's decor by area and kind; the restaurant's floor decor holds the flower pot,
+		// The decor store lists the catalogue's decor by area and kind; the restaurant's floor decor holds the flower pot,
 		// which is bought, moved into the dining room and placed there for its coins.
 		[Fact]
 		public void DecorIsBoughtAndPlaced()
@@ -190,7 +190,7 @@ namespace Tests
 			});
 		}
 
-		// J08: the staff store's waiter tab hires the third waiter for its coins, and the waiter comes to the restaurant.
+		// The staff store's waiter tab hires the third waiter for its coins, and the waiter comes to the restaurant.
 		[Fact]
 		public void WaiterIsHired()
 		{
@@ -223,7 +223,7 @@ namespace Tests
 			return (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectFromId(SCGardenerManager.Instance.GetFreeGardner(0));
 		}
 
-		// J13: the gardener spawned at the start walks from his tile to the free plot that the player sows from the farm store
+		// The gardener spawned at the start walks from his tile to the free plot that the player sows from the farm store
 		// (the crop's goodies taken) and sows it; a crop sown earlier is ripe after its time, the gardener harvests it on a
 		// tap, and a tap on its basket collects the tomatoes into the vegetable rack.
 		[Fact]
@@ -264,7 +264,7 @@ namespace Tests
 			});
 		}
 
-		// J13: an apple tree that has given its last apples withers; a tap on it opens the watering dialog, each can costs the
+		// An apple tree that has given its last apples withers; a tap on it opens the watering dialog, each can costs the
 		// tree's price in goodies and sends the gardener to water it, and the fourth can brings the tree back to bearing.
 		[Fact]
 		public void WitheredTreeIsWateredBackToBearing()
@@ -296,7 +296,7 @@ namespace Tests
 			});
 		}
 
-		// J13: a tap on a growing crop's plot shows its time; growing it at once takes the cash its time costs, and the crop
+		// A tap on a growing crop's plot shows its time; growing it at once takes the cash its time costs, and the crop
 		// is ripe.
 		[Fact]
 		public void GrowingCropShowsItsTimeAndGrowsAtOnceForCash()
@@ -335,9 +335,10 @@ namespace Tests
 			});
 		}
 
-		// J21: the Fortune Hut, unlocked at its level, opens on a tap; playing for cash draws the prize from the hut's config
-		// and takes its price, and a second play before the prize is revealed takes nothing; the bowl tapped after the
-		// shuffle reveals the prize in the entity collection dialog, whose close credits it.
+		// The Fortune Hut, unlocked at its level, opens on a tap; playing for cash draws the prize from the hut's config
+		// (in its bundle's size: three tomatoes or 100 coins) and takes its price, and a second play before the prize is
+		// revealed takes nothing; the bowl tapped after the shuffle reveals the prize in the entity collection dialog,
+		// whose close credits it.
 		[Fact]
 		public void FortuneHutDrawsThePrizesForCash()
 		{
@@ -355,6 +356,7 @@ namespace Tests
 					Click(hut.m_ButtonPanel[2].m_CurrencyPanelButton.GetComponent<Button>(), 30);
 					Assert.Equal(5, SCUserDetailsManager.Instance.GetCashCount());
 					SCRewardItemInfo prize = SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos().Single();
+					Assert.Equal(prize.GetId() == 4003 ? 3 : 100, prize.GetAmount());
 					PlayerLoop.RunUntil(() => hut.m_Hut.m_BowlTap01.interactable, 600);
 					Click(hut.m_Hut.m_BowlTap01, 30);
 					PlayerLoop.RunUntil(() => Open<EntityCollectionDialog>(30008) != null, 600);
@@ -367,7 +369,7 @@ namespace Tests
 			});
 		}
 
-		// J14: a tap on the call booth opens the Order Now dialog; ordering a crop takes the call's cash from order_now_info
+		// A tap on the call booth opens the Order Now dialog; ordering a crop takes the call's cash from order_now_info
 		// and asks the server for the sellers' listings, after whose answer the order's three bundles are ready and the
 		// delivery rider rides to the booth; a tap on the booth then shows the bundles priced from the crop's sale price, and
 		// the one bought takes its coins and goes into the vegetable rack, whose collection panel shows it coming in.
@@ -406,7 +408,7 @@ namespace Tests
 			});
 		}
 
-		// J14: the order is answered from what the server holds: another player's chef store listing of the ordered crop
+		// The order is answered from what the server holds: another player's chef store listing of the ordered crop
 		// comes first among the order's bundles, with its seller, count and price, and the game fills the other two.
 		[Fact]
 		public void OrderedCropComesFromAnotherPlayersListing()
@@ -439,7 +441,7 @@ namespace Tests
 			}, NewFolder());
 		}
 
-		// J08: a tap on the dairy store beside the restaurant opens the ingredient store on its dairy tab; the cheese bought
+		// A tap on the dairy store beside the restaurant opens the ingredient store on its dairy tab; the cheese bought
 		// takes its goodies and goes into the refrigerator.
 		[Fact]
 		public void IngredientIsBoughtIntoTheFridge()
@@ -461,7 +463,7 @@ namespace Tests
 			});
 		}
 
-		// J09: a tap on the refrigerator (the vegetable rack moved out of its way), already at its largest, opens its storage
+		// A tap on the refrigerator (the vegetable rack moved out of its way), already at its largest, opens its storage
 		// listing the cheese it holds; the remove panel takes out half of it.
 		[Fact]
 		public void ItemIsRemovedFromTheFridge()
@@ -487,7 +489,7 @@ namespace Tests
 			});
 		}
 
-		// J09: a full vegetable rack refuses the delivered bundle; the storage-full dialog, shown when the delivery dialog
+		// A full vegetable rack refuses the delivered bundle; the storage-full dialog, shown when the delivery dialog
 		// closes, opens the rack's storage listing what it holds and its upgrade, which takes its price and raises the limit.
 		[Fact]
 		public void FullStorageRefusesMoreAndShowsWhatItHolds()
@@ -520,7 +522,7 @@ namespace Tests
 			});
 		}
 
-		// J08: an appliance the player cannot afford goes on sale at a discount from its sale config, and is bought at the
+		// An appliance the player cannot afford goes on sale at a discount from its sale config, and is bought at the
 		// sale price.
 		[Fact]
 		public void ApplianceOnSaleCostsTheSalePrice()
@@ -701,24 +703,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void OrderNowOffersThreeBundlesPricedFromTheOrderedItem()
-		{
-			NewGame(D("id", 4101L, "sub_type", 2L, "max_sale_price", 5L));
-			SCUserDetailsManager.Instance.SetOrderedItem(4101);
-			SCOrderNowManager booth = SCOrderNowManager.Instance;
-			booth.RemoveOrderItemInfo();
-
-			booth.FillEmptySlots();
-
-			List<SCOrderNowItemInfo> bundles = booth.GetOrderItemInfoList();
-			Assert.Equal(3, bundles.Count);
-			Assert.InRange(bundles[0].mSaleCount, 1, 3);
-			Assert.InRange(bundles[1].mSaleCount, 4, 7);
-			Assert.InRange(bundles[2].mSaleCount, 8, 10);
-			Assert.All(bundles, b => Assert.Equal(b.mSaleCount * 5, b.mSalePrice));
-		}
-
-		[Fact]
 		public void OrderNowBundlesSurviveASaveAndTopUpToThree()
 		{
 			NewGame(D("id", 4101L, "sub_type", 2L, "max_sale_price", 5L));
@@ -769,21 +753,6 @@ namespace Tests
 				"c_is", L(D("id", 100L, "e_id", 15001L, "amt", 10L, "m_amt", 20L, "amt_inc", 5L, "p", 2L, "r_c", 1L)),
 				"ri_p_infs", L(D("id", 10L, "it_c_infs", L(D("c", 2L, "its", L(2L)))))));
 			SCFortuneHutManager.Instance.CheckAndGenerateRewards(1);
-		}
-
-		[Fact]
-		public void FortuneHutDrawRevealsASizedPrize()
-		{
-			LoadFortuneHut();
-			Assert.Equal(5, SCUserDetailsManager.Instance.GetFortuneHutRewardId());
-			Assert.Equal(2, SCUserDetailsManager.Instance.GetFortuneHutRewardItemInfos().Count);
-
-			SCFortuneHutManager.Instance.SelectRandomRewardItems(SCFortuneHutConfigManager.Instance.GetCurrencyInfoWithId(100));
-
-			List<SCRewardItemInfo> selected = SCUserDetailsManager.Instance.GetSelectedFortuneHutRewardItemInfos();
-			Assert.Single(selected);
-			Assert.Equal(3, selected[0].GetAmount());
-			Assert.Contains(selected[0].GetId(), new[] { 7001, 7002 });
 		}
 
 		[Fact]

@@ -12,7 +12,7 @@ using static Tests.Shared;
 namespace Tests
 {
 	// Friends and the Chef Circle, likes and referrals, gifts, help requests and the mailbox, Facebook, Play Games and
-	// achievements, the Chef Store and the Food Truck (J28-J32). Server replies are handed to the handler each manager
+	// achievements, the Chef Store and the Food Truck. Server replies are handed to the handler each manager
 	// registers with its request, in the form that handler reads.
 	public class SocialTests
 	{
@@ -55,7 +55,7 @@ namespace Tests
 				SceneHandler.Instance().mNeighbourMenuHud.gameObject.activeInHierarchy, 3000);
 		}
 
-		// J28: Ann plays on the server; Bob's social button opens the Chef Circle listing Matt (the bot) and Ann; a tap on
+		// Ann plays on the server; Bob's social button opens the Chef Circle listing Matt (the bot) and Ann; a tap on
 		// Ann visits her restaurant with the neighbour HUD; Bob likes it and goes home to his own; visiting again, the
 		// server counts Ann's like and the restaurant shows as liked.
 		[Fact]
@@ -90,7 +90,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J28: the server holds Bob's like of Ann's restaurant; Ann's likes are fetched while she visits Bob, and back home the
+		// The server holds Bob's like of Ann's restaurant; Ann's likes are fetched while she visits Bob, and back home the
 		// Chef Circle's admirers tab (where the game shows her restaurant's likes) lists Bob at his level, and Matt (the bot) after him.
 		[Fact]
 		public void AdmirersTabListsTheLikesTheServerHolds()
@@ -115,7 +115,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J28: Ann joins the server after Bob's Chef Circle has his friend list; visiting a random chef brings him to her, new
+		// Ann joins the server after Bob's Chef Circle has his friend list; visiting a random chef brings him to her, new
 		// to him, and his add-friend tap makes her a follower: the server records it and his next friend list holds her.
 		[Fact]
 		public void RandomChefAddedAsAFollowerIsInTheNextFriendList()
@@ -142,7 +142,7 @@ namespace Tests
 			}, NewFolder());
 		}
 
-		// J28: the refer button (from level 6) opens the referral share dialog; sharing asks Branch for a link, which the
+		// The refer button (from level 6) opens the referral share dialog; sharing asks Branch for a link, which the
 		// stand-in (no service) never gives, so the dialog stays until closed and no reward dialog comes.
 		[Fact]
 		public void ReferralShareEndsInBranchsNoService()
@@ -164,7 +164,7 @@ namespace Tests
 			});
 		}
 
-		// J31: Play Games is signed out at the start and the game goes on; sending a gift completes the social butterfly
+		// Play Games is signed out at the start and the game goes on; sending a gift completes the social butterfly
 		// achievement (gc_achievement_info), whose popup slides in and out; a tap on the chef statue opens the achievements with its
 		// progress; claiming it hands its cash and XP to the reward dialog; the sign-in reminder comes 20 seconds
 		// after the start and its Play Games login ends signed out.
@@ -197,7 +197,7 @@ namespace Tests
 					Click(achievements.transform.Find("CloseButton").GetComponent<Button>(), 30);
 					Assert.Null(Open<AchievementDialog>(SceneHandler.SceneType.AchievementDialog));
 
-					// The start's offer and booster pack (p10) and the cuisine's introduction (p07) come first; the player closes them.
+					// The start's offer and booster pack and the cuisine's introduction come first; the player closes them.
 					for (int i = 0; i < 4 && Open<GPGSorFacebookReminderDialog>(15189) == null; i++)
 					{
 						PlayerLoop.RunUntil(() => Open<InAppGeneralOfferScene>(SceneHandler.SceneType.InAppGeneralOfferScene) != null || Open<BoosterPackDialog>(15054) != null ||
@@ -238,7 +238,7 @@ namespace Tests
 			players.SaveSocial(records);
 		}
 
-		// J29: Ann sends Bob a gift from the Chef Circle and, cooking at her stove, asks friends to help; the server holds a
+		// Ann sends Bob a gift from the Chef Circle and, cooking at her stove, asks friends to help; the server holds a
 		// note; Bob's next boot receives the gift: the mailbox lists it, collecting credits its coins and the server has
 		// cleared it; the announcements tab lists the note and the help tab Ann's request, whose tap visits her restaurant,
 		// where his tap on her stove helps; Ann's next start has the request served by Bob.
@@ -301,7 +301,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J29: Ann sends Bob (level 9, past the chef store's first tutorial step) a gift; Bob's next start, from the game he
+		// Ann sends Bob (level 9, past the chef store's first tutorial step) a gift; Bob's next start, from the game he
 		// saved, tells him of it with the gift notice, whose ok opens the Chef Circle.
 		[Fact]
 		public void GiftReceivedShowsTheGiftNoticeAtTheNextStart()
@@ -328,7 +328,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J30: Facebook is signed out. A returning player whose game asks for the page like sees the like dialog at the
+		// Facebook is signed out. A returning player whose game asks for the page like sees the like dialog at the
 		// start, which opens the page; the first help request shows the Facebook login alert, whose login the stand-in
 		// cancels.
 		[Fact]
@@ -357,7 +357,7 @@ namespace Tests
 			});
 		}
 
-		// J30: a Facebook reward link (the app link the signed-out stand-in never gives, claimed as its handler claims it):
+		// A Facebook reward link (the app link the signed-out stand-in never gives, claimed as its handler claims it):
 		// a reward the server gives out while it lasts opens the claim dialog, whose collect credits its cash; an ended
 		// one opens the error dialog and gives nothing.
 		[Fact]
@@ -389,7 +389,7 @@ namespace Tests
 			}, root);
 		}
 
-		// J30: the level-up to the share level offers the level-up share with its cash; sharing the shipped level story
+		// The level-up to the share level offers the level-up share with its cash; sharing the shipped level story
 		// asks the signed-out Facebook stand-in for a login, which it cancels: the dialog closes, the share's failure is
 		// shown and no cash is given.
 		[Fact]
@@ -423,7 +423,7 @@ namespace Tests
 			});
 		}
 
-		// J30: at the share level, a star's goal met (a second stove) gives the next star; closing the star-up offers the
+		// At the share level, a star's goal met (a second stove) gives the next star; closing the star-up offers the
 		// star-up share with its cash, whose share asks the signed-out Facebook stand-in, which cancels: no cash is given.
 		[Fact]
 		public void StarUpShareEndsInTheSignedOutStandIn()
@@ -447,7 +447,7 @@ namespace Tests
 			});
 		}
 
-		// J32: Ann (level 9) taps her chef store: its two slots are free; a slot opens the pick scene on her peppers, whose
+		// Ann (level 9) taps her chef store: its two slots are free; a slot opens the pick scene on her peppers, whose
 		// sell puts half of them up at the scene's price (the server keeps the listing, the peppers leave storage); the
 		// second sale's removal costs cash and the server drops it. Bob's food truck drives up with Ann's listing; buying it
 		// takes his coins and gives him the peppers, and a second tap on the bought row buys nothing. Ann's next start
@@ -585,7 +585,7 @@ namespace Tests
 			return reply;
 		}
 
-		// J28: the friend list reply builds the Chef Circle: bots first, then recent gift senders, active and other
+		// The friend list reply builds the Chef Circle: bots first, then recent gift senders, active and other
 		// followers; Facebook friends stay out while no Facebook session is open, but count as Facebook friends.
 		[Fact]
 		public void FriendListReplyBuildsTheChefCircleInItsOrder()
@@ -606,7 +606,7 @@ namespace Tests
 			Assert.False(friends.IsFetchingFriendInfos());
 		}
 
-		// J28: friends' help requests: Matt's tutorial request comes first at the tutorial level; a catering-only
+		// Friends' help requests: Matt's tutorial request comes first at the tutorial level; a catering-only
 		// request counts only if the player has unlocked one of its dishes; requests list cook, water, then the rest,
 		// and one served to its end drops out.
 		[Fact]
@@ -628,7 +628,7 @@ namespace Tests
 			Assert.Equal(2, friends.GetRequestReceivedCount());
 		}
 
-		// J28: the likes reply lists who liked the restaurant (padded with bots while short), the restaurants voted
+		// The likes reply lists who liked the restaurant (padded with bots while short), the restaurants voted
 		// today and the visitor counts; a vote records the restaurant and counts towards the thumbs-up achievement; a
 		// failed refresh waits a minute.
 		[Fact]
@@ -653,7 +653,7 @@ namespace Tests
 			Assert.Equal(1, SCUserDetailsManager.Instance.GetUserAchievementInfoWithId("thumbs_up_i").GetValue());
 		}
 
-		// J29: the gifts reply fills the mailbox: gifts waiting (state 2) or collected (4) are kept, newest first, each
+		// The gifts reply fills the mailbox: gifts waiting (state 2) or collected (4) are kept, newest first, each
 		// with its reward drawn once (a helper's thank-you is chef credits by level, a follower's the default
 		// ingredient); they are saved, read back by the next start, collected, then cleared.
 		[Fact]
@@ -681,7 +681,7 @@ namespace Tests
 			Assert.Equal(new[] { "g1" }, friends.GetFriendRequestAndGiftInfo().Select(g => g.mUserGiftID));
 		}
 
-		// J29: saved gifts past their lifetime are dropped when the game reads them back.
+		// Saved gifts past their lifetime are dropped when the game reads them back.
 		[Fact]
 		public void SavedGiftsPastTheirLifetimeAreDroppedOnLoad()
 		{
@@ -696,7 +696,7 @@ namespace Tests
 			Assert.Equal(0, NewFriendManager().GetGiftReceivedCount());
 		}
 
-		// J29: what a gift gives: a follower's gift is drawn from the first random-gift tier that covers the player's
+		// What a gift gives: a follower's gift is drawn from the first random-gift tier that covers the player's
 		// level; a Facebook friend's gives a chef hat, at most one per cool-down, and then cash.
 		[Fact]
 		public void GiftRewardsFollowTheLevelTierAndTheChefHatCoolDown()
@@ -717,7 +717,7 @@ namespace Tests
 			Assert.Equal(new[] { 1, 7 }, new[] { user.GetSocialRandomGiftInfo("g3").GetGiftType(), user.GetSocialRandomGiftInfo("g3").GetAmount() });
 		}
 
-		// J29: a gift Matt the bot sent (as saved with the profile) waits in the mailbox under his name until it is
+		// A gift Matt the bot sent (as saved with the profile) waits in the mailbox under his name until it is
 		// accepted, then shows as collected.
 		[Fact]
 		public void BotGiftWaitsInTheMailboxUntilAccepted()
@@ -736,7 +736,7 @@ namespace Tests
 			Assert.Equal(4, friends.GetFriendRequestAndGiftInfo().Single().mPostState);
 		}
 
-		// J29: the player's own help requests: the saved counts come back (a new day restarts the daily count, which
+		// The player's own help requests: the saved counts come back (a new day restarts the daily count, which
 		// the daily limit caps); the server list replaces the local one and status checks mark them served by a
 		// helper; a catering request made now counts for its truck and keeps its type, so when served and cleared it
 		// is left to the catering thank-you list.
@@ -783,7 +783,7 @@ namespace Tests
 			});
 		}
 
-		// J29: the mailbox's announcements tab: the notes reply replaces the notes (encoded headers decoded), the
+		// The mailbox's announcements tab: the notes reply replaces the notes (encoded headers decoded), the
 		// newest note with an action counts as unread until read, and the last read note is saved and read back.
 		[Fact]
 		public void NotesReplyFillsTheAnnouncementsAndTheLastReadNoteIsSaved()
@@ -808,7 +808,7 @@ namespace Tests
 			Assert.Equal(3, news.GetLastReadNewsId());
 		}
 
-		// J30: logging in to Facebook on the signed-out stand-in fails cleanly: the login ends, no session opens, no
+		// Logging in to Facebook on the signed-out stand-in fails cleanly: the login ends, no session opens, no
 		// Facebook profile is stored and no cash is given; a story share first tries to log in and ends in the
 		// share's failure, with no share reward pending.
 		[Fact]
@@ -843,7 +843,7 @@ namespace Tests
 			});
 		}
 
-		// J31: achievement progress is kept on the device while signed out: each share adds to every tier of its
+		// Achievement progress is kept on the device while signed out: each share adds to every tier of its
 		// ladder; a count of zero adds nothing.
 		[Fact]
 		public void AchievementProgressAddsUpWhileSignedOut()
@@ -860,7 +860,7 @@ namespace Tests
 			Assert.False(SCUserDetailsManager.Instance.IsAchievementGroupCompleted(1));
 		}
 
-		// J31: the achievements dialog shows each ladder at its first step not yet claimed: the progress so far
+		// The achievements dialog shows each ladder at its first step not yet claimed: the progress so far
 		// against the step's goal, the claim button live once the step is done, and the next step after a claim.
 		[Fact]
 		public void AchievementRowShowsTheLaddersCurrentStep()
@@ -896,7 +896,7 @@ namespace Tests
 			});
 		}
 
-		// J32: a sale the server refuses empties the slot and leaves the stock; a listing the status check finds without a
+		// A sale the server refuses empties the slot and leaves the stock; a listing the status check finds without a
 		// price is emptied.
 		[Fact]
 		public void ChefStoreRefusedSaleAndEmptyListingClearTheSlot()

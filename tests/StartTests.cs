@@ -29,7 +29,7 @@ namespace Tests
 			return SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeAppliance, (uint)SCApplianceSubTypes.eSCApplianceCookingStation, true);
 		}
 
-		// J39: the HUD's settings button opens the settings dialog from its prefab; its music and sound switches, tapped,
+		// The HUD's settings button opens the settings dialog from its prefab; its music and sound switches, tapped,
 		// turn the game's music and sound off (the playing music stops), and the next boot starts with both off; switched on
 		// there, the music starts.
 		[Fact]

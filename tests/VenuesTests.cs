@@ -12,7 +12,7 @@ using static Tests.Shared;
 
 namespace Tests
 {
-	// The venues: Workshop and Academy upgrades (J16), catering orders (J25) and the pool party (J27).
+	// The venues: Workshop and Academy upgrades, catering orders and the pool party.
 	public class VenuesTests
 	{
 		// A returning player past the first tutorials and the academy and workshop tutorials, who has built the academy
@@ -42,7 +42,7 @@ namespace Tests
 			return null;
 		}
 
-		// J16: at its level the workshop's intro shows once; a tap on the workshop lists the stove at level 0 of 2 for its
+		// At its level the workshop's intro shows once; a tap on the workshop lists the stove at level 0 of 2 for its
 		// price; upgrading it takes the coins and the only slot, so the oven's upgrade shows the progress of the stove's,
 		// whose speed-up takes cash and completes it: the stove is at level 1, and a salad on it takes 10% less time
 		// before its chef's 1% (120 s: 119, then 107).
@@ -86,7 +86,7 @@ namespace Tests
 			});
 		}
 
-		// J16: the bulk grow's upgrade, whose time ran out while the player was away, completes at the start: the bulk grow is
+		// The bulk grow's upgrade, whose time ran out while the player was away, completes at the start: the bulk grow is
 		// at level 1, its completion shows, and the game that the server holds (a game with a table, as the save asks) keeps
 		// the level, the freed slot and the upgrade's end time.
 		[Fact]
@@ -108,7 +108,7 @@ namespace Tests
 			}, NewFolder());
 		}
 
-		// J16: with fewer coins than the upgrade's price the workshop offers coins instead and starts nothing.
+		// With fewer coins than the upgrade's price the workshop offers coins instead and starts nothing.
 		[Fact]
 		public void WorkshopUpgradeWithTooFewCoinsIsRefused()
 		{
@@ -128,7 +128,7 @@ namespace Tests
 			});
 		}
 
-		// J16: at its level the academy's intro shows once; a tap on the academy lists nicole, trained once, for the next
+		// At its level the academy's intro shows once; a tap on the academy lists nicole, trained once, for the next
 		// level's price; training her takes the coins and the only slot, so luca's training shows the progress of hers,
 		// whose speed-up takes cash and completes it: nicole is at level 2 and her dishes earn 10% more.
 		[Fact]
@@ -179,7 +179,7 @@ namespace Tests
 			return (SCVehicle)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10107).Single();
 		}
 
-		// J25: in the catering area the truck arrives with an order; its tap shows the order's three containers of salads;
+		// In the catering area the truck arrives with an order; its tap shows the order's three containers of salads;
 		// each filled from storage takes them and pays its coins and XP; filling all finishes the order, whose collection
 		// credits coins, XP and a chef hat, then its time bonus; the completion sends the truck off to rest with the next
 		// order lined up.
@@ -238,7 +238,7 @@ namespace Tests
 			return ((DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds - inSeconds).ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 
-		// J25: while the truck rests its wait board shows the rest left and the next order; speeding the rest up takes cash
+		// While the truck rests its wait board shows the rest left and the next order; speeding the rest up takes cash
 		// and the truck comes back with that order.
 		[Fact]
 		public void CateringTruckRestIsSpedUpForCash()
@@ -262,7 +262,7 @@ namespace Tests
 			});
 		}
 
-		// J25: an order's time is extended by an hour for cash; cancelling it for cash ends it and the truck goes to rest.
+		// An order's time is extended by an hour for cash; cancelling it for cash ends it and the truck goes to rest.
 		[Fact]
 		public void CateringOrderIsExtendedThenCancelledForCash()
 		{
@@ -299,7 +299,7 @@ namespace Tests
 				.Replace("\"r_count\":10}", "\"r_count\":10},{\"r_id\":7601,\"r_count\":6},{\"r_id\":7602,\"r_count\":5},{\"r_id\":7603,\"r_count\":10}");
 		}
 
-		// J27: the pool's menu callout plans a party and first shows the pool party's intro; the next tap opens the menu:
+		// The pool's menu callout plans a party and first shows the pool party's intro; the next tap opens the menu:
 		// a dish picked for each course, the menu confirmed, each course's supply added from storage, and the party starts
 		// with its guests.
 		[Fact]
@@ -346,7 +346,7 @@ namespace Tests
 			return ",'pp_inf':{'id':1,'lvl':14,'dur':3600,'s':" + inState + ",'msrc':2,'gh_pb':10,'gh_mbc':3,'rcp_bns_dur':600,'rcp_bns_f':60,'m_dur':1800,'m_cns':100" + inMore + "}";
 		}
 
-		// J27: during the party the pool's status board shows the special dishes served (2 servings of 3) and the rating
+		// During the party the pool's status board shows the special dishes served (2 servings of 3) and the rating
 		// that the guests' happiness of 10 reached: 2 stars. When the hour is up the party ends and its reward callout's
 		// reward is 200 XP for that rating, 2 for each dish served and 1 for each happiness point, and a chef hat;
 		// collected, the pool is left dirty.
@@ -382,7 +382,7 @@ namespace Tests
 			});
 		}
 
-		// J27: the status board's first dialog starts the pool's tutorial step 277; its OK closes it and opens the pool
+		// The status board's first dialog starts the pool's tutorial step 277; its OK closes it and opens the pool
 		// party's info, which shows the tomato soup's icon.
 		[Fact]
 		public void PoolPartyStatusFirstLeadsToItsInfo()
@@ -403,7 +403,7 @@ namespace Tests
 			});
 		}
 
-		// J27: the dirty pool's board, tapped, offers the cleaning for its 100 coins; the pool then rests under maintenance for
+		// The dirty pool's board, tapped, offers the cleaning for its 100 coins; the pool then rests under maintenance for
 		// half an hour, which 3 cash end at once from the maintenance board's tap; the menu callout is back for the next party.
 		[Fact]
 		public void PoolIsCleanedThenItsMaintenanceIsEndedForCash()
@@ -432,7 +432,7 @@ namespace Tests
 			});
 		}
 
-		// J27: a course short of dishes in storage (1 stew of 2) is not supplied; the instant dialog offers the missing
+		// A course short of dishes in storage (1 stew of 2) is not supplied; the instant dialog offers the missing
 		// stew for the cash of its 5 minutes' cooking (3), and buying it supplies the course.
 		[Fact]
 		public void PoolCourseShortOfDishesIsSuppliedForCash()
@@ -458,7 +458,7 @@ namespace Tests
 			});
 		}
 
-		// J27: half an hour after the last request was served, a guest's next request shows on the pool's pin board; a tap
+		// Half an hour after the last request was served, a guest's next request shows on the pool's pin board; a tap
 		// opens it and its button serves the 2 skewers it asks for from storage, counted as served. The guests' happiness
 		// bubble, due as well, shows on its tile (traffic region 27); with the pool's stage in view, a tap on the bubble
 		// plays the stage's music notes, whose end adds the bubble's 10 happiness, and the status board's icon shows the

@@ -9,8 +9,8 @@ using static Tests.Shared;
 
 namespace Tests
 {
-	// The restaurant world from the start: map view and camera (J05), land expansion (J07), special objects, parking lot
-	// and traffic (J15).
+	// The restaurant world from the start: map view and camera, land expansion, special objects, parking lot and
+	// traffic.
 	public class WorldTests
 	{
 		// A touch at a point of the map (the touches' space, as CEventManager hands them on), in the given phases, a frame
@@ -109,7 +109,7 @@ namespace Tests
 			});
 		}
 
-		// J05: a touch dragged across the restaurant's floor moves the camera, from the drag's first move on, by the drag
+		// A touch dragged across the restaurant's floor moves the camera, from the drag's first move on, by the drag
 		// and against it; a pinch zooms the map up to the game's closest zoom and back down to its farthest, no further.
 		// (A player past the first tutorial, whose welcome covers the map and whose table step zooms the camera in.)
 		[Fact]
@@ -143,7 +143,7 @@ namespace Tests
 			});
 		}
 
-		// J07: the plot beside the dining room is for sale from the start, once the first tutorial is through (the table's
+		// The plot beside the dining room is for sale from the start, once the first tutorial is through (the table's
 		// pay and the level 2 coins added); a tap on its board offers it at its price,
 		// buying takes the coins and starts the construction, whose dialog shows the time left; finishing at once takes
 		// cash, the construction ends, and a tap on the board opens the plot: its tiles take a table.
@@ -183,9 +183,9 @@ namespace Tests
 			});
 		}
 
-		// J07: with fewer coins than the plot costs, buying it opens the out-of-currency dialog and leaves the plot for
+		// With fewer coins than the plot costs, buying it opens the out-of-currency dialog and leaves the plot for
 		// sale and the coins as they were; with too little cash for the coins missing, its cash button leads to the
-		// store (J33).
+		// store.
 		[Fact]
 		public void TooFewCoinsForThePlotOpenOutOfCurrency()
 		{
@@ -205,7 +205,7 @@ namespace Tests
 			});
 		}
 
-		// J07: a plot whose construction began longer ago than its time (by the server's clock) is built at the start, and
+		// A plot whose construction began longer ago than its time (by the server's clock) is built at the start, and
 		// a tap on its board opens it: its tiles take a table.
 		[Fact]
 		public void PlotBuiltWhileAwayIsOpened()
@@ -224,7 +224,7 @@ namespace Tests
 			});
 		}
 
-		// J07: once the first tutorial is through, a tap on the ground of a plot that a later level unlocks shows that
+		// Once the first tutorial is through, a tap on the ground of a plot that a later level unlocks shows that
 		// plot's info.
 		[Fact]
 		public void LockedPlotShowsItsInfo()
@@ -244,7 +244,7 @@ namespace Tests
 			});
 		}
 
-		// J15: the fountain of the new player's restaurant starts earning at once; a tap shows how long its reward takes
+		// The fountain of the new player's restaurant starts earning at once; a tap shows how long its reward takes
 		// and how much of it has come. (A player past the first tutorial, whose steps leave the fountain untappable for the
 		// rest of that session.)
 		[Fact]
@@ -265,7 +265,7 @@ namespace Tests
 			});
 		}
 
-		// J15: a fountain whose reward is ready is collected with a tap (its collected dialog closed); after its last
+		// A fountain whose reward is ready is collected with a tap (its collected dialog closed); after its last
 		// collection before renewal a tap asks for the renewal, which takes its coins and starts it earning again.
 		[Fact]
 		public void SpecialDecorIsCollectedAndRenewed()
@@ -289,11 +289,11 @@ namespace Tests
 			});
 		}
 
-		// J15: the parking lot, full after an hour away, is collected in its dialog for cash, credited as the collected
+		// The parking lot, full after an hour away, is collected in its dialog for cash, credited as the collected
 		// dialog closes; past its cash limit it gets
 		// dirty, and a tap on its board offers the cleaning, which takes its coins and starts the maintenance; a tap on
 		// the maintenance board shows the time left, and finishing at once for cash opens the lot again; the player's VIP
-		// level gives a share of that cash back (J35).
+		// level gives a share of that cash back.
 		[Fact]
 		public void ParkingLotIsCollectedCleanedAndMaintained()
 		{
@@ -335,7 +335,7 @@ namespace Tests
 			});
 		}
 
-		// J15: a car drives in from the road and parks in the new player's lot.
+		// A car drives in from the road and parks in the new player's lot.
 		[Fact]
 		public void CarDrivesInAndParks()
 		{
@@ -353,7 +353,7 @@ namespace Tests
 			});
 		}
 
-		// J07: a star requirement takes precedence over the level; the threshold level falls back to the unlock level
+		// A star requirement takes precedence over the level; the threshold level falls back to the unlock level
 		// plus 2 a started ten levels; a plot's grid holds its far corner; the construction fences stand on the object layer.
 		[Fact]
 		public void PlotRulesPickSaleLevelThresholdAndArea()
@@ -380,7 +380,7 @@ namespace Tests
 			Assert.Equal(SCGameObjectLayer.eGameObjectLayerBase, SCGameEntityManager.Instance.GetEntityLayer(SCGameEntityTypes.eSCGameEntityTypeTerrain, (int)SCTerrainSubTypes.eSCTerrainTypePatch));
 		}
 
-		// J15: traffic is counted per region as objects start and end their paths, and never drops below zero.
+		// Traffic is counted per region as objects start and end their paths, and never drops below zero.
 		[Fact]
 		public void TrafficCountsPerRegionStayAtOrAboveZero()
 		{
