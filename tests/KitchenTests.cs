@@ -350,10 +350,10 @@ namespace Tests
 						Assert.Same(cook.GetRenderElementRef(), figure.GetParentElement());
 						Assert.True(cook.GetRenderElementRef().IsVisible());
 						Assert.Equal("walk_with_plate", cook.GetCurrentExpression());
-						SCGameObject stove = SCGameObjectManager.Instance.GetGameObjectFromId(cook.GetTableID());
-						CPoint side = CGeometry.CPointMake(stove.GetTilePosition().x - 1, stove.GetTilePosition().y - 2);
-						PlayerLoop.RunUntil(() => at(side) && cook.GetCurrentExpression() == "idle0", 900);
-						Assert.True(at(side));
+						// Her stove's side, or a free stove's when an idle moment cleared her stove on the way.
+						CPoint[] sides = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(1001).Select(stove => CGeometry.CPointMake(stove.GetTilePosition().x - 1, stove.GetTilePosition().y - 2)).ToArray();
+						PlayerLoop.RunUntil(() => sides.Any(at) && cook.GetCurrentExpression() == "idle0", 900);
+						Assert.True(sides.Any(at));
 
 						// The table, tapped, lists its recipe as a stove does.
 						Tap(table, 30);
