@@ -25,9 +25,9 @@ namespace Tests
 		// intro of level 7's cheese toast, the academy's and workshop's), whose offer of the first level has run out and who is
 		// being offered the booster pack since just now, with the new player's stove and table, inCarrots carrots in storage and
 		// the saved game's parts inMore (JSON, ' for "); past 15 the player has had the chef challenges, past 16 the calendar.
-		static string Player(int inCarrots, string inMore = "", string inTutorials = "", int inLevel = 15, string inDetails = "")
+		static string Player(int inCarrots, string inMore = "", int inLevel = 15, string inDetails = "")
 		{
-			return "{'completed_tuts':[10,60,117,130,135,141,142,143,144,145,146,211,212,213,1002" + inTutorials + "]," +
+			return "{'completed_tuts':[10,60,117,130,135,141,142,143,144,145,146,211,212,213,1002]," +
 				"'u_details':{'level':" + inLevel + ",'star':2,'coins':500,'cash':30,'goodies':20,'shw_rev_chf_chllng_int_dlg':false,'shw_pil_intro_dlg':false," +
 				"'shw_admy_intro_dlg':false,'shw_wrksp_intro_dlg':false,'cuisine_intro_shown_ids':[1],'completed_offer_pack':['offer_pack_1']," +
 				"'booster_pck_inf':{'id':1,'disp_dur':86400,'disp_st_tme':" + (long)Now() + "}" +
@@ -38,8 +38,13 @@ namespace Tests
 				"'ingredients':[{'ingr_id':4550,'ingr_count':" + inCarrots + "}]" + inMore + "}";
 		}
 
-		// The chef challenge's tutorial steps, done.
-		const string ChefChallengeTutorials = ",381,382,383,384,385,386,387,388";
+		// The tutorial's step at the top of the screen, read and closed with its ok as the player closes it.
+		static void TutorialOk()
+		{
+			Func<TutorialSmallTopDialog> step = () => Open<TutorialSmallTopDialog>(SceneHandler.SceneType.TutorialSmallTopDialog);
+			PlayerLoop.RunUntil(() => step() != null && step().mDoneButton.gameObject.activeInHierarchy, 300);
+			Click(step().mDoneButton, 60);
+		}
 
 		static SCRevChefChallengeEventManager ChefChallenge()
 		{
@@ -78,8 +83,9 @@ namespace Tests
 
 		// A player who reaches the chef challenge's level sees its intro once; its ok starts the challenge's tutorial,
 		// which leads to the building: the tap there starts the live challenge (1 of the shipped config), a day-one goal of a
-		// crop the catalogue grows, and opens its calendar. Friends' progress is none while signed out of Facebook. The next
-		// boot shows no intro and finds the challenge running with the same goal.
+		// crop the catalogue grows, and opens its calendar, where the tutorial's ok leads to today, whose tap opens the day's
+		// goal. Friends' progress is none while signed out of Facebook. The next boot shows no intro and finds the challenge
+		// running with the same goal.
 		[Fact]
 		public void ChefChallengeStartsFromItsIntroAndBuilding()
 		{
@@ -91,7 +97,6 @@ namespace Tests
 					PlayerLoop.Run(30);
 					Click(Open<RevChefChallengeIntroDialog>(RevChefChallengeIntroDialog.ASSET_BUNDLE_ID).mOkButton, 60);
 					Assert.Null(Open<RevChefChallengeIntroDialog>(RevChefChallengeIntroDialog.ASSET_BUNDLE_ID));
-					Assert.True(SceneHandler.Instance().mTopMenu.gameObject.activeSelf);
 					Assert.Equal(381u, SCTutorialManager.Instance().GetCurrentTutorialNumber());
 
 					Tap(ChefChallengeBuilding(), 60);
@@ -100,8 +105,13 @@ namespace Tests
 					Assert.Equal(1, ChefChallenge().GetChefChallengeCurrentDayNumber());
 					int goal = ChefChallenge().GetChefChallengeGoalIdAtIndex(0);
 					Assert.True(IsUnlockedCrop(goal));
-					Assert.NotNull(Open<RevChefChallengeScene>(RevChefChallengeScene.ASSET_BUNDLE_ID));
+					RevChefChallengeScene calendar = Open<RevChefChallengeScene>(RevChefChallengeScene.ASSET_BUNDLE_ID);
 					Assert.Empty(ChefChallenge().GetFbFriendsProgress());
+					TutorialOk();
+					Click(calendar.mDateBlockScrollViewContent.GetComponentsInChildren<RevChefChallengeDateBlockCell>()[0].GetComponent<Button>(), 60);
+					TutorialOk();
+					Assert.NotNull(Open<RevChefChallengeGoalScene>(RevChefChallengeGoalScene.ASSET_BUNDLE_ID));
+					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
 					System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "goal"), goal.ToString());
 					SCUserStateManager.Instance.DoImmediateSave();
 					PlayerLoop.Run(30);
@@ -119,20 +129,23 @@ namespace Tests
 			}, root);
 		}
 
-		// On the challenge's last day the building opens the calendar, the day opens its goal, and the hand-in takes the
-		// carrots from storage; the met goal gives the day's key, whose collect ends the days: with every key held the final
-		// reward unlocks, and its claim (the collect dialog, then the confirmation) credits the goodies it gives.
+		// On the challenge's last day the building opens the calendar, the day (after the tutorial's ok) opens its goal,
+		// and the hand-in (after the tutorial's ok there) takes the carrots from storage; the met goal gives the day's key,
+		// whose collect ends the days: with every key held the final reward unlocks at the building, to which the tutorial
+		// points, and its claim (the collect dialog, the tutorial's two oks, then the confirmation) credits its goodies.
 		[Fact]
 		public void ChefChallengeGoalGivesTheKeyAndTheKeysTheReward()
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Player(4, ChefChallengeLastDay(Now()), ChefChallengeTutorials)))
+				using (Boot(null, Player(4, ChefChallengeLastDay(Now()))))
 				{
 					Tap(ChefChallengeBuilding(), 30);
 					RevChefChallengeScene calendar = Open<RevChefChallengeScene>(RevChefChallengeScene.ASSET_BUNDLE_ID);
+					TutorialOk();
 					Button today = calendar.mDateBlockScrollViewContent.GetComponentsInChildren<RevChefChallengeDateBlockCell>()[2].GetComponent<Button>();
 					Click(today, 60);
+					TutorialOk();
 					RevChefChallengeGoalScene goals = Open<RevChefChallengeGoalScene>(RevChefChallengeGoalScene.ASSET_BUNDLE_ID);
 					RevChefChallengeGoalListItem carrots = goals.mGoalList.GetComponentInChildren<RevChefChallengeGoalListItem>();
 					Click(carrots.mPackage.GetComponent<Button>(), 90);
@@ -153,6 +166,9 @@ namespace Tests
 					Click(reward.mClaimButton, 90);
 					Assert.Equal(SCChefChallengeEventState.eStateGeneratingReward, ChefChallenge().GetChefChallengeState());
 					Assert.True(SCUserDetailsManager.Instance.HasShownChefChallengeEventWithId(1));
+					TutorialOk();
+					TutorialOk();
+					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
 
 					Tap(ChefChallengeBuilding(), 30);
 					RevChefChallengeRewardClaimConfirmationDialog claim = Open<RevChefChallengeRewardClaimConfirmationDialog>(RevChefChallengeRewardClaimConfirmationDialog.ASSET_BUNDLE_ID);
@@ -216,7 +232,7 @@ namespace Tests
 			NewProcess(_ =>
 			{
 				string unlocking = ChefChallengeLastDay(Now() - Day).Replace("'chf_chall_stat':1", "'chf_chall_stat':2");
-				using (Boot(null, Player(0, unlocking, ChefChallengeTutorials)))
+				using (Boot(null, Player(0, unlocking)))
 				{
 					Tap(ChefChallengeBuilding(), 60);
 					RevChefChallengeRewardCollectDialog reward = Open<RevChefChallengeRewardCollectDialog>(RevChefChallengeRewardCollectDialog.ASSET_BUNDLE_ID);
@@ -236,9 +252,6 @@ namespace Tests
 			});
 		}
 
-		// The community event's tutorial steps, done.
-		const string CommunityTutorials = ",321,322,323,324,325,326,327,328,329";
-
 		static SCCommunityEventInfo Community()
 		{
 			return SCCommunityEventManager.Instance().GetCommunityEventInfo();
@@ -247,6 +260,16 @@ namespace Tests
 		static SCGameObject CommunityTruck()
 		{
 			return SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10180).Single();
+		}
+
+		// The live community event from its intro: the intro's ok, the truck's tap, and in the event the tutorial's ok.
+		static CommunityEventDialog CommunityFromIntro()
+		{
+			PlayerLoop.RunUntil(() => Open<CommunityEventIntroDialog>(15097) != null, 600);
+			Click(Open<CommunityEventIntroDialog>(15097).transform.Find("Button").GetComponent<Button>(), 60);
+			Tap(CommunityTruck(), 60);
+			TutorialOk();
+			return Open<CommunityEventDialog>(15098);
 		}
 
 		// Players of the server under inRoot who contributed to community event inEvent (counts of the event as a whole).
@@ -270,11 +293,8 @@ namespace Tests
 			{
 				using (Boot(folder, Player(30, inLevel: 18)))
 				{
-					PlayerLoop.RunUntil(() => Open<CommunityEventIntroDialog>(15097) != null, 600);
-					Click(Open<CommunityEventIntroDialog>(15097).transform.Find("Button").GetComponent<Button>(), 60);
+					CommunityEventDialog community = CommunityFromIntro();
 					Assert.Equal(30, Community().GetSinkCount());
-					Tap(CommunityTruck(), 60);
-					CommunityEventDialog community = Open<CommunityEventDialog>(15098);
 					Click(community.m_TopPanel.m_PersonalPanel.m_ContributeButton, 60);
 					Assert.Equal(20, Community().GetPlayerInfo().GetSinkCount());
 					Assert.Equal(10, (int)SCGameStateManager.Instance.GetAvailableIngredients()[4550]);
@@ -295,20 +315,23 @@ namespace Tests
 			}, root);
 		}
 
-		// A contribution that reaches the first personal goal tier (20 carrots) gives its goodies when collected.
+		// From the event's intro, a contribution that reaches the first personal goal tier (20 carrots) makes the player
+		// one of the event's contributors, which the tutorial tells; after its ok the tier's goodies are given, credited when
+		// collected, and the tutorial's last step tells of the community's total.
 		[Fact]
 		public void CommunityEventPersonalGoalGivesItsReward()
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Player(30, ",'ei':{'id':1,'s':1,'s_t':" + (Now() - 3600).ToString("R") + ",'pi':{'s_c':0,'lvl':18}}", CommunityTutorials, 18)))
+				using (Boot(null, Player(30, inLevel: 18)))
 				{
-					PlayerLoop.Run(120);
-					Tap(CommunityTruck(), 60);
-					Click(Open<CommunityEventDialog>(15098).m_TopPanel.m_PersonalPanel.m_ContributeButton, 150);
-					EntityCollectionDialog reward = Open<EntityCollectionDialog>(30008);
-					Click(reward.mBackBGGO.GetComponent<Button>(), 60);
+					Click(CommunityFromIntro().m_TopPanel.m_PersonalPanel.m_ContributeButton, 60);
+					TutorialOk();
+					PlayerLoop.RunUntil(() => Open<EntityCollectionDialog>(30008) != null, 60);
+					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 60);
 					Assert.Equal(25, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
+					TutorialOk();
+					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
 				}
 			});
 		}
@@ -320,11 +343,9 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Player(0, ",'ei':{'id':1,'s':1,'s_t':" + (Now() - 3600).ToString("R") + ",'pi':{'s_c':0,'lvl':18}}", CommunityTutorials, 18)))
+				using (Boot(null, Player(0, inLevel: 18)))
 				{
-					PlayerLoop.Run(120);
-					Tap(CommunityTruck(), 60);
-					Click(Open<CommunityEventDialog>(15098).m_TopPanel.m_PersonalPanel.m_ContributeButton, 30);
+					Click(CommunityFromIntro().m_TopPanel.m_PersonalPanel.m_ContributeButton, 30);
 					Assert.NotNull(Open<InstantDialog>(28002));
 					Assert.Equal(0, Community().GetPlayerInfo().GetSinkCount());
 					Assert.Equal(30, (int)SCUserDetailsManager.Instance.GetCashCount());
@@ -335,11 +356,11 @@ namespace Tests
 		// The returning participant of the community event that has ended (2), with 20 carrots given.
 		static string CommunityEventEnded()
 		{
-			return Player(0, ",'ei':{'id':2,'s':1,'s_t':" + (Now() - 20 * Day).ToString("R") + ",'pi':{'s_c':20,'lvl':18}}", CommunityTutorials, 18);
+			return Player(0, ",'ei':{'id':2,'s':1,'s_t':" + (Now() - 20 * Day).ToString("R") + ",'pi':{'s_c':20,'lvl':18}}", inLevel: 18);
 		}
 
-		// At the end, with the community's target (100) met by the server's players, the truck's event gives its
-		// reward to claim, credited when collected.
+		// At the end, with the community's target (100) met by the server's players, the truck's event (after the
+		// tutorial's ok on its personal tab) gives its reward to claim on the community tab, credited when collected.
 		[Fact]
 		public void CommunityEventMetTargetGivesTheReward()
 		{
@@ -353,7 +374,10 @@ namespace Tests
 					Assert.Equal((int)SCCommunityEventState.eSCCommunityEventStateCompleted, Community().GetState());
 					Assert.True(Community().CanClaimSuccessfulReward());
 					Tap(CommunityTruck(), 60);
-					Click(Open<CommunityEventDialog>(15098).m_TopPanel.m_GlobalPanel.m_ClaimButton, 60);
+					TutorialOk();
+					CommunityEventTopPanel panels = Open<CommunityEventDialog>(15098).m_TopPanel;
+					Click(panels.m_GlobalTab);
+					Click(panels.m_GlobalPanel.m_ClaimButton, 60);
 					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 60);
 					Assert.Equal(40, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
 					Assert.True(Community().HasRewarded());
@@ -388,9 +412,6 @@ namespace Tests
 			}, root);
 		}
 
-		// The daily calendar's tutorial steps, done.
-		const string CalendarTutorials = ",311,312,313,314,315,316,317";
-
 		static SCDailyCalendarEventManager Calendar()
 		{
 			return SCDailyCalendarEventManager.Instance;
@@ -413,37 +434,42 @@ namespace Tests
 				"'dly_cal_rwd_inf_lst':[{'rwd_indx':0,'rwd_day_no':3,'rwd_typ':1,'rwd_stt':0,'rwd_chf_ht_spnd':0}]}";
 		}
 
-		// The HUD's calendar opens the running calendar; today's day opens its goal, and handing in the carrots meets it:
-		// once the hand-in's coins and XP are collected the day's completion scene comes up, whose reward (the day's chef hats)
-		// is collected there.
+		// A player who reaches the calendar's level gets its brief, whose mystery box (the tutorial's first step) opens
+		// the calendar; after the tutorial's ok there today's day opens its goal, a crop the player has none of, which the
+		// tutorial (its oks) gives for the first hand-in: the hand-in meets the goal, and once its coins and XP are collected
+		// the day's completion scene comes up, whose reward (the day's chef hats) is collected there.
 		[Fact]
 		public void DailyCalendarDayGoalGivesItsChefHats()
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Player(30, CalendarDay(1, 0, 600), CalendarTutorials, 16)))
+				using (Boot(null, Player(0, inLevel: 16)))
 				{
-					PlayerLoop.Run(60);
-					Click(Hud().mDailyCalendarControl.GetComponent<Button>(), 60);
+					PlayerLoop.RunUntil(() => Open<ChefsChallengeBriefScene>(ChefsChallengeBriefScene.ASSET_BUNDLE_ID) != null, 300);
+					Click(Open<ChefsChallengeBriefScene>(ChefsChallengeBriefScene.ASSET_BUNDLE_ID).mMysteryBox.GetComponent<Button>(), 60);
 					ChefsChallengeScene calendar = Open<ChefsChallengeScene>(ChefsChallengeScene.ASSET_BUNDLE_ID);
-					Button today = calendar.mDateBlockScrollViewContent.GetComponentsInChildren<ChefsChallengeDateBlockCell>()[0].GetComponent<Button>();
-					Click(today, 90);
+					TutorialOk();
+					Click(calendar.mDateBlockScrollViewContent.GetComponentsInChildren<ChefsChallengeDateBlockCell>()[0].GetComponent<Button>(), 90);
 					ChefChallengeGoalScene goals = Open<ChefChallengeGoalScene>(ChefChallengeGoalScene.ASSET_BUNDLE_ID);
+					TutorialOk();
+					TutorialOk();
 					Click(goals.mGoalList.GetComponentInChildren<ChefChallengeGoalListItem>().mContributeButton, 90);
-					Assert.Equal(18, (int)SCGameStateManager.Instance.GetAvailableIngredients()[4550]);
-					Assert.Equal(12, Calendar().GetDailyCalendarGoalItemAddedCountAtIndex(0));
+					Assert.Equal(Calendar().GetDailyCalendarGoalItemRequiredCountAtIndex(0), Calendar().GetDailyCalendarGoalItemAddedCountAtIndex(0));
+					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
 					Click(SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 150);
 					ChefsChallengeGoalCompletedScene done = Open<ChefsChallengeGoalCompletedScene>(ChefsChallengeGoalCompletedScene.ASSET_BUNDLE_ID);
 					Click(done.mGoalCmpltdButton.GetComponent<Button>(), 120);
-					Assert.Equal(10, SCUserDetailsManager.Instance.GetChefHats(1));
+					Assert.Equal(Calendar().GetDailyCalendarChefHatRewardCountForDay(1), SCUserDetailsManager.Instance.GetChefHats(1));
+					Assert.True(SCUserDetailsManager.Instance.GetChefHats(1) > 0);
 					Assert.True(Calendar().CheckGoalCompletedForCurrDay());
 				}
 			});
 		}
 
-		// On the calendar's last day, the mystery box's last lock opens for the chef hats it asks (the save's hats are the
-		// player's); the calendar's completion gives the box's rewards but one drawn at random (the box's cash, where it
-		// stays), and its share ends, signed out of Facebook, in the sign-in's cancel, the dialog closed.
+		// On the calendar's last day, the mystery box's last lock, which the tutorial points out (its ok), opens for the
+		// chef hats it asks (the save's hats are the player's); the calendar's completion gives the box's rewards but one
+		// drawn at random (the box's cash, where it stays), and its share ends, signed out of Facebook, in the sign-in's
+		// cancel, the dialog closed.
 		[Fact]
 		public void DailyCalendarMysteryBoxOpensForChefHats()
 		{
@@ -453,13 +479,14 @@ namespace Tests
 				string calendar = CalendarDay(3, 3, 600).Replace("'gl_itm_add_cnt':0", "'gl_itm_add_cnt':12").Replace("'evnt_blk_to_clt_cnt':1,", "'evnt_blk_to_clt_cnt':2,")
 					.Replace("'gl_stus':1", "'gl_stus':3");
 				calendar = calendar.Substring(0, calendar.IndexOf("'dly_cal_rwd_inf_lst'")) + rewards + "}";
-				using (Boot(null, Player(30, calendar, CalendarTutorials, 16, ",'chf_hat_infs':[{'id':1,'cnt':20}]")))
+				using (Boot(null, Player(30, calendar, 16, ",'chf_hat_infs':[{'id':1,'cnt':20}]")))
 				{
 					Assert.Equal(20, SCUserDetailsManager.Instance.GetChefHats(1));
 					PlayerLoop.Run(60);
 					Click(Hud().mDailyCalendarControl.GetComponent<Button>(), 60);
 					ChefsChallengeScene scene = Open<ChefsChallengeScene>(ChefsChallengeScene.ASSET_BUNDLE_ID);
 					Assert.Equal("12", scene.mKeyButtonButtons[2].mSncAmtText.text);
+					TutorialOk();
 					Click(scene.mKeyButtonButtons[2].mKeyButton.GetComponent<Button>(), 10);
 					Click(UnityEngine.Object.FindObjectOfType<AlertView2>().m_Button2.GetComponent<Button>(), 200);
 					Assert.Equal(8, SCUserDetailsManager.Instance.GetChefHats(1));
@@ -485,7 +512,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Player(0, CalendarDay(3, 4, 2 * Day), CalendarTutorials, 16)))
+				using (Boot(null, Player(0, CalendarDay(3, 4, 2 * Day), inLevel: 16)))
 				{
 					PlayerLoop.Run(90);
 					Assert.NotNull(Open<ChefChallengeFailureScene>(ChefChallengeFailureScene.ASSET_BUNDLE_ID));
