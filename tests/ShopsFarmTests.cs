@@ -223,43 +223,49 @@ namespace Tests
 			return (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectFromId(SCGardenerManager.Instance.GetFreeGardner(0));
 		}
 
-		// The gardener spawned at the start walks from his tile to the free plot that the player sows from the farm store
-		// (the crop's goodies taken) and sows it; a crop sown earlier is ripe after its time, the gardener harvests it on a
-		// tap, and a tap on its basket collects the tomatoes into the vegetable rack.
+		// The gardener spawned at the start walks from his tile to the free plot that the player sows with carrots from
+		// the farm store (the crop's goodies taken) and sows it; a tap on the growing crop's plot shows its time, growing it
+		// at once takes the cash its time costs and the carrots are ripe; the gardener harvests them on a tap, and a tap on
+		// the basket collects them into the vegetable rack, as many as the carrot's capacity factor.
 		[Fact]
-		public void GardenerSowsAndHarvestsIntoStorage()
+		public void GardenerSowsGrowsAtOnceAndHarvestsIntoStorage()
 		{
 			NewProcess(_ =>
 			{
-				string plots = ",{'o_id':20810,'entity_id':4001,'o_position':[77,171]},{'o_id':20811,'entity_id':4001,'o_position':[80,171],'sub_objects':[20812]}," +
-					"{'o_id':20812,'entity_id':4003,'o_position':[80,171],'o_state_start':" + SecondsAgo(120) + "}";
-				using (Boot(null, Game(500, 1, plots, "", Farm)))
+				string plots = ",{'o_id':20810,'entity_id':4001,'o_position':[77,171]}";
+				using (Boot(null, Game(500, 1, plots, "", Farm).Replace("'cash':10", "'cash':30")))
 				{
 					CloseOfferAndBoosterPack();
 					Assert.Equal(6007u, Gardener().GetGameEntityRef().GetEntityID());
 					Click(Hud().mBottomMenuStoreButton, 60);
 					Click(Hud().mStoreFarmItemButton, 60);
 					BackyardItemsScene store = Open<BackyardItemsScene>(SceneHandler.SceneType.BackyardItemsScene);
-					BackyardItemScrollViewCell tomato = store.GetComponentsInChildren<BackyardItemScrollViewCell>().First(c => c.mItemName.text == "TOMATO_DESC");
-					Assert.Equal("2", tomato.mItemGoodiesCount.text);
-					Click(tomato.mItemBgButton, 60);
+					BackyardItemScrollViewCell carrot = store.GetComponentsInChildren<BackyardItemScrollViewCell>().First(c => c.mItemName.text == "CARROT_DESC");
+					Assert.Equal("1", carrot.mItemGoodiesCount.text);
+					Click(carrot.mItemBgButton, 60);
 					SCGameObject plot = SCGameObjectManager.Instance.GetGameObjectFromId(20810);
 					Assert.Equal(SCGameObjectDesignStates.eSCGameObjectStateSelectedForPlacement, plot.GetObjectDesignState());
 					TapObject(plot);
-					Assert.Equal(18, SCUserDetailsManager.Instance.GetGoodiesCount());
+					Assert.Equal(19, SCUserDetailsManager.Instance.GetGoodiesCount());
 					PlayerLoop.RunUntil(() => plot.GetSubObjects().Count == 1, 300);
-					Assert.Equal(4003u, SCGameObjectManager.Instance.GetGameObjectFromId(plot.GetSubObjects()[0]).GetGameEntityRef().GetEntityID());
+					SCGameObject crop = SCGameObjectManager.Instance.GetGameObjectFromId(plot.GetSubObjects()[0]);
+					Assert.Equal(4550u, crop.GetGameEntityRef().GetEntityID());
 					Assert.True(CGeometry.CPointEqualToPoint(CGeometry.CPointMake(76, 169), Gardener().GetTilePosition()));
 
-					SCGameObject ripe = SCGameObjectManager.Instance.GetGameObjectFromId(20811);
-					Assert.Equal(SCGameObjectStates.eSCGameObjectStateTwo, SCGameObjectManager.Instance.GetGameObjectFromId(20812).GetObjectState());
-					TapObject(ripe);
-					PlayerLoop.RunUntil(() => ripe.GetObjectDesignState() == SCGameObjectDesignStates.eSCGameObjectStateCollectProduct, 300);
-					Assert.True(CGeometry.CPointEqualToPoint(CGeometry.CPointMake(79, 169), Gardener().GetTilePosition()));
-					Assert.Empty(ripe.GetSubObjects());
-					TapObject(ripe);
-					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableCount(4003));
-					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableWoodenCabinetIngredientsCount());
+					TapObject(plot);
+					CropStatusScene status = Open<CropStatusScene>(15019);
+					Assert.Matches("^[0-9]+m$", status.m_TimeRemainingText.text);
+					Assert.Equal("11", status.m_InsantGrowText.text);
+					Click(status.m_InsantGrowButton, 30);
+					Assert.Equal(19, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(SCGameObjectStates.eSCGameObjectStateTwo, crop.GetObjectState());
+
+					TapObject(plot);
+					PlayerLoop.RunUntil(() => plot.GetObjectDesignState() == SCGameObjectDesignStates.eSCGameObjectStateCollectProduct, 300);
+					Assert.Empty(plot.GetSubObjects());
+					TapObject(plot);
+					Assert.Equal(4, SCGameStateManager.Instance.GetAvailableCount(4550));
+					Assert.Equal(4, SCGameStateManager.Instance.GetAvailableWoodenCabinetIngredientsCount());
 				}
 			});
 		}
@@ -292,28 +298,6 @@ namespace Tests
 					Assert.Equal(16, SCUserDetailsManager.Instance.GetGoodiesCount());
 					Assert.Equal(SCGameObjectStates.eSCGameObjectStateThree, apple.GetObjectState());
 					Assert.Null(Open<AddWaterScene>(SceneHandler.SceneType.AddWaterScene));
-				}
-			});
-		}
-
-		// A tap on a growing crop's plot shows its time; growing it at once takes the cash its time costs, and the crop
-		// is ripe.
-		[Fact]
-		public void GrowingCropShowsItsTimeAndGrowsAtOnceForCash()
-		{
-			NewProcess(_ =>
-			{
-				string planted = ",{'o_id':20010,'entity_id':4001,'o_position':[100,70],'sub_objects':[20011]}," +
-					"{'o_id':20011,'entity_id':4003,'o_position':[100,70],'o_state':0,'o_state_start':" + ((long)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalSeconds - 10) + "}";
-				using (Boot(null, Game(500, 1, planted)))
-				{
-					TapObject(SCGameObjectManager.Instance.GetGameObjectFromId(20010));
-					CropStatusScene status = Open<CropStatusScene>(15019);
-					Assert.Matches("^[0-9]+s$", status.m_TimeRemainingText.text);
-					Assert.Equal("1", status.m_InsantGrowText.text);
-					Click(status.m_InsantGrowButton, 30);
-					Assert.Equal(9, SCUserDetailsManager.Instance.GetCashCount());
-					Assert.Equal(SCGameObjectStates.eSCGameObjectStateTwo, SCGameObjectManager.Instance.GetGameObjectFromId(20011).GetObjectState());
 				}
 			});
 		}
@@ -463,20 +447,30 @@ namespace Tests
 			});
 		}
 
-		// A tap on the refrigerator (the vegetable rack moved out of its way), already at its largest, opens its storage
-		// listing the cheese it holds; the remove panel takes out half of it.
+		// A tap on the refrigerator (the vegetable rack moved out of its way) opens its storage; its upgrade button buys
+		// the nails and planks the player lacks for cash and raises the fridge to its largest. Opened again, the storage lists
+		// the cheese it holds, and the remove panel takes out half of it.
 		[Fact]
-		public void ItemIsRemovedFromTheFridge()
+		public void FridgeIsUpgradedFromItsViewAndAnItemRemoved()
 		{
 			NewProcess(_ =>
 			{
-				string game = Game(500, 1, "", "", "'ingredients':[{'ingr_id':5351,'ingr_count':6}],").Replace("[111,140]}", "[111,140],'curr_capacity':40}").Replace("[111,141]", "[109,141]");
+				string game = Game(500, 1, "", "", "'ingredients':[{'ingr_id':5351,'ingr_count':6}],").Replace("[111,141]", "[109,141]");
 				using (Boot(null, game))
 				{
 					CloseOfferAndBoosterPack();
 					TapObject(SCGameObjectManager.Instance.GetGameObjectFromId(20005));
 					StorageUIScene storage = Open<StorageUIScene>(SceneHandler.SceneType.StorageUIScene);
 					StoreRefrigeratorScene shelves = storage.mStorageRefrigeratorScene.GetComponent<StoreRefrigeratorScene>();
+					Click(shelves.m_UpgradeButton, 30);
+					Click(Open<InstantDialog>(28002).mInstantButton, 30);
+					Assert.Equal(6, SCUserDetailsManager.Instance.GetCashCount());
+					Assert.Equal(40, SCGameStateManager.Instance.GetMaxRefrigeratorIngredientsCount());
+					Assert.False(shelves.m_UpgradeButton.gameObject.activeSelf);
+
+					Click(storage.mCloseControl, 30);
+					TapObject(SCGameObjectManager.Instance.GetGameObjectFromId(20005));
+					shelves = Open<StorageUIScene>(SceneHandler.SceneType.StorageUIScene).mStorageRefrigeratorScene.GetComponent<StoreRefrigeratorScene>();
 					StoreListItem cheese = shelves.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId != 0);
 					Assert.Equal(5351, cheese.ItemId);
 					Assert.Equal("6", cheese.m_CountText.text);

@@ -238,10 +238,11 @@ namespace Tests
 			players.SaveSocial(records);
 		}
 
-		// Ann sends Bob a gift from the Chef Circle and, cooking at her stove, asks friends to help; the server holds a
-		// note; Bob's next boot receives the gift: the mailbox lists it, collecting credits its coins and the server has
-		// cleared it; the announcements tab lists the note and the help tab Ann's request, whose tap visits her restaurant,
-		// where his tap on her stove helps; Ann's next start has the request served by Bob.
+		// Ann sends Bob a gift from the Chef Circle (opened again, the circle offers her no second gift to him that day)
+		// and, cooking at her stove, asks friends to help; the server holds a note; Bob's next boot receives the one gift: the
+		// mailbox lists it, collecting credits its coins and the server has cleared it; the announcements tab lists the note
+		// and the help tab Ann's request, whose tap visits her restaurant, where his tap on her stove helps; Ann's next start
+		// has the request served by Bob.
 		[Fact]
 		public void GiftHelpRequestAndNoteReachTheOtherPlayersMailbox()
 		{
@@ -256,6 +257,10 @@ namespace Tests
 					SocialPanelItem bob = circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == "Bob");
 					Click(bob.mSendGiftControl, 30);
 					Assert.True(bob.mDoneImage.gameObject.activeSelf);
+					Click(circle.mCloseControl, 30);
+					Click(Hud().mSocialButton, 30);
+					circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
+					Assert.False(circle.mFriendsListObject.GetComponentsInChildren<SocialPanelItem>().First(i => i.mProfileName.text == "Bob").mSendGiftControl.gameObject.activeSelf);
 					Click(circle.mCloseControl, 30);
 					PlayerLoop.RunUntil(() => Open<GCAcheivementPopupScene>(SceneHandler.SceneType.GCAcheivementPopupScene) == null, 600);
 					AskHelpAtTheStove();
@@ -447,24 +452,25 @@ namespace Tests
 			});
 		}
 
-		// Ann (level 9) taps her chef store: its two slots are free; a slot opens the pick scene on her peppers, whose
-		// sell puts half of them up at the scene's price (the server keeps the listing, the peppers leave storage); the
-		// second sale's removal costs cash and the server drops it. Bob's food truck drives up with Ann's listing; buying it
-		// takes his coins and gives him the peppers, and a second tap on the bought row buys nothing. Ann's next start
-		// shows the slot sold to Bob; collecting it credits her the price and empties the slot.
+		// Ann (level 9) taps her chef store: its two slots are free; a slot opens the pick scene on its first row, her
+		// carrots, whose sell puts half of them up at half their full price (the server keeps the listing, the carrots leave
+		// storage); the second sale's removal costs cash and the server drops it. Bob's food truck drives up with Ann's
+		// listing, 3 carrots for 6 coins; buying it takes his coins and gives him the carrots, and a second tap on the bought
+		// row buys nothing. Ann's next start shows the slot sold to Bob; collecting it credits her the price and empties the
+		// slot.
 		[Fact]
 		public void ChefStoreSaleIsBoughtFromTheFoodTruckAndCollected()
 		{
 			string root = NewFolder();
 			NewProcess(folder =>
 			{
-				using (BootOn(folder, "a", Game("Ann", 9, "", ",'ingredients':[{'ingr_id':4003,'ingr_count':6}]")))
+				using (BootOn(folder, "a", Game("Ann", 9, "", ",'ingredients':[{'ingr_id':4550,'ingr_count':6}]")))
 				{
 					ChefStoreScene store = OpenChefStore();
 					Sell(store, 0);
-					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
+					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4550));
 					Sell(store, 1);
-					Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
+					Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4550));
 					ServerRecords(folder, records => Assert.Equal(2, records["listings"].AsObject().Single().Value.AsArray().Count));
 
 					int cash = SCUserDetailsManager.Instance.GetCashCount();
@@ -484,11 +490,11 @@ namespace Tests
 					Tap(truck, 30);
 					FoodTruckScene scene = Open<FoodTruckScene>(SceneHandler.SceneType.FoodTruckScene);
 					StoreSceneTruckItem row = scene.m_Truck.m_List.GetComponentsInChildren<StoreSceneTruckItem>().Single();
-					Assert.Equal(new[] { "3x", "Ann" }, new[] { row.m_SaleSceneCountValue1.text, row.GetComponentInChildren<BuyerDetail>().m_PlayerName.text });
+					Assert.Equal(new[] { "3x", "6", "Ann" }, new[] { row.m_SaleSceneCountValue1.text, row.m_SaleSceneCoinValue.text, row.GetComponentInChildren<BuyerDetail>().m_PlayerName.text });
 					int price = int.Parse(row.m_SaleSceneCoinValue.text), coins = SCUserDetailsManager.Instance.GetCoinsCount();
 					Click(row.m_ItemTapArea.GetComponent<Button>(), 30);
 					Assert.Equal(coins - price, SCUserDetailsManager.Instance.GetCoinsCount());
-					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4003));
+					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4550));
 					Click(scene.m_Truck.m_List.GetComponentsInChildren<StoreSceneSoldItem>().Single().GetComponent<Button>(), 30);
 					Assert.Equal(coins - price, SCUserDetailsManager.Instance.GetCoinsCount());
 				}
