@@ -449,13 +449,13 @@ namespace Tests
 
 		// A tap on the refrigerator (the vegetable rack moved out of its way) opens its storage; its upgrade button buys
 		// the nails and planks the player lacks for cash and raises the fridge to its largest. Opened again, the storage lists
-		// the cheese it holds, and the remove panel takes out half of it.
+		// the cheese it holds, and the remove panel takes out half of it; its steam table tab lists the soups cooked.
 		[Fact]
 		public void FridgeIsUpgradedFromItsViewAndAnItemRemoved()
 		{
 			NewProcess(_ =>
 			{
-				string game = Game(500, 1, "", "", "'ingredients':[{'ingr_id':5351,'ingr_count':6}],").Replace("[111,141]", "[109,141]");
+				string game = Game(500, 1, "", "", "'ingredients':[{'ingr_id':5351,'ingr_count':6}],'recepies':[{'r_id':7001,'r_count':2}],").Replace("[111,141]", "[109,141]");
 				using (Boot(null, game))
 				{
 					CloseOfferAndBoosterPack();
@@ -470,7 +470,8 @@ namespace Tests
 
 					Click(storage.mCloseControl, 30);
 					TapObject(SCGameObjectManager.Instance.GetGameObjectFromId(20005));
-					shelves = Open<StorageUIScene>(SceneHandler.SceneType.StorageUIScene).mStorageRefrigeratorScene.GetComponent<StoreRefrigeratorScene>();
+					storage = Open<StorageUIScene>(SceneHandler.SceneType.StorageUIScene);
+					shelves = storage.mStorageRefrigeratorScene.GetComponent<StoreRefrigeratorScene>();
 					StoreListItem cheese = shelves.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId != 0);
 					Assert.Equal(5351, cheese.ItemId);
 					Assert.Equal("6", cheese.m_CountText.text);
@@ -479,6 +480,8 @@ namespace Tests
 					Click(shelves.m_ItemRemovePanel.m_RemoveButton, 30);
 					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableCount(5351));
 					Assert.Equal("3", cheese.m_CountText.text);
+					Click(storage.mStorageTabSteamTable.GetComponent<Button>(), 30);
+					Assert.Equal("2", storage.mStorageSteamTableScene.GetComponentsInChildren<StoreListItem>().Single(i => i.ItemId == 7001).m_CountText.text);
 				}
 			});
 		}

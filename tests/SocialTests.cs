@@ -452,25 +452,25 @@ namespace Tests
 			});
 		}
 
-		// Ann (level 9) taps her chef store: its two slots are free; a slot opens the pick scene on its first row, her
-		// carrots, whose sell puts half of them up at half their full price (the server keeps the listing, the carrots leave
-		// storage); the second sale's removal costs cash and the server drops it. Bob's food truck drives up with Ann's
-		// listing, 3 carrots for 6 coins; buying it takes his coins and gives him the carrots, and a second tap on the bought
-		// row buys nothing. Ann's next start shows the slot sold to Bob; collecting it credits her the price and empties the
-		// slot.
+		// Ann (level 9) taps her chef store: its two slots are free; a slot opens the pick scene on its dishes, whose first
+		// row, her soups, sells half of them at half their full price (the server keeps the listing, the soups leave
+		// storage); the other slot's pick scene, on its vegetable tab, sells half her carrots so; that sale's removal costs
+		// cash and the server drops it. Bob's food truck drives up with Ann's listing, 3 soups for 22 coins; buying it takes
+		// his coins and gives him the soups, and a second tap on the bought row buys nothing. Ann's next start shows the
+		// slot sold to Bob; collecting it credits her the price and empties the slot.
 		[Fact]
 		public void ChefStoreSaleIsBoughtFromTheFoodTruckAndCollected()
 		{
 			string root = NewFolder();
 			NewProcess(folder =>
 			{
-				using (BootOn(folder, "a", Game("Ann", 9, "", ",'ingredients':[{'ingr_id':4550,'ingr_count':6}]")))
+				using (BootOn(folder, "a", Game("Ann", 9, "", ",'ingredients':[{'ingr_id':4550,'ingr_count':6}],'recepies':[{'r_id':7001,'r_count':6}]")))
 				{
 					ChefStoreScene store = OpenChefStore();
 					Sell(store, 0);
+					Assert.Equal(3u, SCGameStateManager.Instance.GetCookedRecipes()[7001]);
+					Sell(store, 1, true);
 					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4550));
-					Sell(store, 1);
-					Assert.Equal(2, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4550));
 					ServerRecords(folder, records => Assert.Equal(2, records["listings"].AsObject().Single().Value.AsArray().Count));
 
 					int cash = SCUserDetailsManager.Instance.GetCashCount();
@@ -490,11 +490,11 @@ namespace Tests
 					Tap(truck, 30);
 					FoodTruckScene scene = Open<FoodTruckScene>(SceneHandler.SceneType.FoodTruckScene);
 					StoreSceneTruckItem row = scene.m_Truck.m_List.GetComponentsInChildren<StoreSceneTruckItem>().Single();
-					Assert.Equal(new[] { "3x", "6", "Ann" }, new[] { row.m_SaleSceneCountValue1.text, row.m_SaleSceneCoinValue.text, row.GetComponentInChildren<BuyerDetail>().m_PlayerName.text });
+					Assert.Equal(new[] { "3x", "22", "Ann" }, new[] { row.m_SaleSceneCountValue1.text, row.m_SaleSceneCoinValue.text, row.GetComponentInChildren<BuyerDetail>().m_PlayerName.text });
 					int price = int.Parse(row.m_SaleSceneCoinValue.text), coins = SCUserDetailsManager.Instance.GetCoinsCount();
 					Click(row.m_ItemTapArea.GetComponent<Button>(), 30);
 					Assert.Equal(coins - price, SCUserDetailsManager.Instance.GetCoinsCount());
-					Assert.Equal(3, SCGameStateManager.Instance.GetAvailableIngredientCountForIngredient(4550));
+					Assert.Equal(3u, SCGameStateManager.Instance.GetCookedRecipes()[7001]);
 					Click(scene.m_Truck.m_List.GetComponentsInChildren<StoreSceneSoldItem>().Single().GetComponent<Button>(), 30);
 					Assert.Equal(coins - price, SCUserDetailsManager.Instance.GetCoinsCount());
 				}
@@ -527,11 +527,14 @@ namespace Tests
 			return inStore.m_ChefStore.m_SceneList.GetComponent<ScrollRect>().content.GetChild(inSlot).GetComponentInChildren<T>();
 		}
 
-		// A tap on the free slot, then the pick scene's sell at the amount and price it offers.
-		static void Sell(ChefStoreScene inStore, int inSlot)
+		// A tap on the free slot (then on the pick scene's vegetable tab if inVegetables), then the pick scene's sell at the
+		// amount and price it offers.
+		static void Sell(ChefStoreScene inStore, int inSlot, bool inVegetables = false)
 		{
 			Click(Slot<StoreSceneAddItem>(inStore, inSlot).m_ItemTapArea.GetComponent<Button>(), 30);
-			Click(Open<StoreItemPickScene>(SceneHandler.SceneType.StoreItemPickScene).m_PickScene.m_BottomSceneSellControl.GetComponent<Button>(), 30);
+			StoreItemPickScene pick = Open<StoreItemPickScene>(SceneHandler.SceneType.StoreItemPickScene);
+			if (inVegetables) Click(pick.m_PickScene.m_TopSceneVegRackTab.GetComponent<Button>());
+			Click(pick.m_PickScene.m_BottomSceneSellControl.GetComponent<Button>(), 30);
 		}
 
 		// A fresh level-1 profile, the given game variables and one bot (Matt, "bot1").
