@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Neuron;
 using StarChef;
 using UnityEngine;
@@ -61,13 +62,13 @@ namespace Tests
 			return SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10191).Single();
 		}
 
-		// Whether the chef challenge's goal inId is a crop of the catalogue unlocked at the player's level (a farm item other
-		// than the soil plot): the challenge picks its crop goals among these at random.
+		// Whether the chef challenge's goal inId is a crop of the catalogue unlocked at the player's level, one that is sown
+		// on a plot or planted (a farm item of a crop kind, not a soil or the workshop's bulk grow).
 		static bool IsUnlockedCrop(int inId)
 		{
 			SCGameEntity crop = SCGameEntityManager.Instance.GetGameEntity((uint)inId);
 			return crop != null && crop.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeFarmItems &&
-				crop.GetEntitySubType() != (uint)SCFarmItemSubTypes.eSCFarmItemTypeSoil && crop.GetUnlockLevel() <= (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
+				crop.GetEntitySubType() >= (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropDwarf && crop.GetUnlockLevel() <= (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 		}
 
 		// The running chef challenge 1 on its last (third) day, the first two days' keys held: today asks for 4 carrots.
@@ -105,6 +106,9 @@ namespace Tests
 					Assert.Equal(1, ChefChallenge().GetChefChallengeCurrentDayNumber());
 					int goal = ChefChallenge().GetChefChallengeGoalIdAtIndex(0);
 					Assert.True(IsUnlockedCrop(goal));
+					// Not by chance: every crop that any of the challenge's draws can take (its widest list) is one.
+					object crops = typeof(SCRevChefChallengeEventManager).GetMethod("GetAllCropList", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ChefChallenge(), null);
+					Assert.All((System.Collections.Generic.List<int>)crops, crop => Assert.True(IsUnlockedCrop(crop), crop + " is no crop"));
 					RevChefChallengeScene calendar = Open<RevChefChallengeScene>(RevChefChallengeScene.ASSET_BUNDLE_ID);
 					Assert.Empty(ChefChallenge().GetFbFriendsProgress());
 					TutorialOk();

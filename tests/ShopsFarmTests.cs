@@ -224,7 +224,7 @@ namespace Tests
 		}
 
 		// The gardener spawned at the start walks from his tile to the free plot that the player sows with carrots from
-		// the farm store (the crop's goodies taken) and sows it; a tap on the growing crop's plot shows its time, growing it
+		// the farm store (whose crops tab sells the soil plot, tomatoes and carrots; the crop's goodies taken) and sows it; a tap on the growing crop's plot shows its time, growing it
 		// at once takes the cash its time costs and the carrots are ripe; the gardener harvests them on a tap, and a tap on
 		// the basket collects them into the vegetable rack, as many as the carrot's capacity factor.
 		[Fact]
@@ -240,6 +240,7 @@ namespace Tests
 					Click(Hud().mBottomMenuStoreButton, 60);
 					Click(Hud().mStoreFarmItemButton, 60);
 					BackyardItemsScene store = Open<BackyardItemsScene>(SceneHandler.SceneType.BackyardItemsScene);
+					Assert.Equal(new[] { "SOIL_PLOT_DESC", "TOMATO_DESC", "CARROT_DESC" }, store.GetComponentsInChildren<BackyardItemScrollViewCell>().Where(c => c.mItemElements.activeSelf).Select(c => c.mItemName.text));
 					BackyardItemScrollViewCell carrot = store.GetComponentsInChildren<BackyardItemScrollViewCell>().First(c => c.mItemName.text == "CARROT_DESC");
 					Assert.Equal("1", carrot.mItemGoodiesCount.text);
 					Click(carrot.mItemBgButton, 60);

@@ -182,6 +182,8 @@ namespace StarChef
 					spicesList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeCropMedium);
 					mCoverFlowItems.AddRange(spicesList);
 					spicesList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (int)SCFarmItemSubTypes.eSCFarmItemTypeSoil);
+					// The soil layer (bulk grow) is upgraded in the workshop, not sold here.
+					spicesList.Remove(SCGameEntityManager.Instance.GetGameEntity((uint)SCGameEntityId.eSCGameEntityIdSoilLayer));
 					
 					SortCoverFlowItems();
 					// Vegetables are inserted after sorting, so they always lead the crops tab in
