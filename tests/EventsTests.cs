@@ -282,23 +282,37 @@ namespace Tests
 
 		// At the community event's level the server's answer brings the live event (1): its truck drives in, its intro
 		// (the event's tutorial) is shown, and the truck's tap opens the event; contributing takes the carrots from storage and
-		// sends them to the server, which keeps them with the player. The next boot's answer gives the total of all the
-		// server's players and their ranking.
+		// sends them to the server, which keeps them with the player. With another player's 15 carrots on the server, a
+		// contribution that reaches the first personal goal tier (20 carrots) makes the player one of the event's
+		// contributors, which the tutorial tells; after its ok the tier's goodies are given, credited when collected, and the
+		// tutorial's last step tells of the community's total; nothing throws. The next boot's answer gives the total of all
+		// the server's players and their ranking; the parked truck's tap opens the event, whose leaderboard has a row for
+		// each contributor with their count.
 		[Fact]
 		public void CommunityEventTruckTakesContributionsForTheServersTotal()
 		{
 			string root = NewFolder();
-			Contributors(root, 1, 30);
+			Contributors(root, 1, 15);
 			NewProcess(folder =>
 			{
-				using (Boot(folder, Player(30, inLevel: 18)))
+				using (Boot(folder, Player(45, inLevel: 18)))
 				{
 					CommunityEventDialog community = CommunityFromIntro();
-					Assert.Equal(30, Community().GetSinkCount());
-					Click(community.m_TopPanel.m_PersonalPanel.m_ContributeButton, 60);
-					Assert.Equal(20, Community().GetPlayerInfo().GetSinkCount());
-					Assert.Equal(10, (int)SCGameStateManager.Instance.GetAvailableIngredients()[4550]);
-					Assert.False(Community().NeedsToSyncServer());
+					Assert.Equal(15, Community().GetSinkCount());
+					string log = Logged(() =>
+					{
+						Click(community.m_TopPanel.m_PersonalPanel.m_ContributeButton, 60);
+						Assert.Equal(20, Community().GetPlayerInfo().GetSinkCount());
+						Assert.Equal(25, (int)SCGameStateManager.Instance.GetAvailableIngredients()[4550]);
+						Assert.False(Community().NeedsToSyncServer());
+						TutorialOk();
+						PlayerLoop.RunUntil(() => Open<EntityCollectionDialog>(30008) != null, 60);
+						Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 60);
+						Assert.Equal(25, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
+						TutorialOk();
+					});
+					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
+					Assert.DoesNotContain("Exception", log);
 					SCUserStateManager.Instance.DoImmediateSave();
 					PlayerLoop.Run(30);
 				}
@@ -308,32 +322,15 @@ namespace Tests
 				using (Boot(folder))
 				{
 					PlayerLoop.Run(60);
-					Assert.Equal(50, Community().GetSinkCount());
-					Assert.Equal(2, Community().GetPlayerInfo().GetRank());
-					Assert.Equal(new[] { 30, 20 }, Community().GetLeaderboardPlayerInfos().Select(p => p.GetSinkCount()));
+					Assert.Equal(35, Community().GetSinkCount());
+					Assert.Equal(1, Community().GetPlayerInfo().GetRank());
+					PlayerLoop.RunUntil(() => SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10180).OfType<SCVehicle>().Any(truck => truck.IsParkOn()), 1200);
+					Tap(CommunityTruck(), 60);
+					CommunityEventDialog community = Open<CommunityEventDialog>(15098);
+					Click(community.m_TopPanel.m_GlobalTab);
+					Assert.Equal(new[] { "20", "15" }, community.m_BottomPanel.m_GlobalList.GetComponentsInChildren<CommunityEventContributorPanel>().Select(p => p.m_ContributionCountText.text));
 				}
 			}, root);
-		}
-
-		// From the event's intro, a contribution that reaches the first personal goal tier (20 carrots) makes the player
-		// one of the event's contributors, which the tutorial tells; after its ok the tier's goodies are given, credited when
-		// collected, and the tutorial's last step tells of the community's total.
-		[Fact]
-		public void CommunityEventPersonalGoalGivesItsReward()
-		{
-			NewProcess(_ =>
-			{
-				using (Boot(null, Player(30, inLevel: 18)))
-				{
-					Click(CommunityFromIntro().m_TopPanel.m_PersonalPanel.m_ContributeButton, 60);
-					TutorialOk();
-					PlayerLoop.RunUntil(() => Open<EntityCollectionDialog>(30008) != null, 60);
-					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 60);
-					Assert.Equal(25, (int)SCUserDetailsManager.Instance.GetGoodiesCount());
-					TutorialOk();
-					Assert.False(SCTutorialManager.Instance().GetIsTutorialActive());
-				}
-			});
 		}
 
 		// The harmless mistake: contributing with no carrots in storage takes nothing and counts nothing; the instant
