@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Neuron;
 using StarChef;
@@ -46,8 +47,7 @@ namespace Tests
 		const string FirstTutorialDone = "'completed_tuts':[1,8,10,30]";
 		const string DoneTutorials = "'completed_tuts':[1,8,10,30,135,141,142,143,144,145,146,211,212,213]";
 
-		// The new player's restaurant (its kitchen and dining room: the refrigerator and vegetable rack, whose tall
-		// placeholders stand over the table's touch point, left out) as a returning player's saved game (profile_data, '
+		// The new player's restaurant (its kitchen and dining room) as a returning player's saved game (profile_data, '
 		// for "), with what each test adds. The player has seen the restaurant bundle offer and is being offered the
 		// booster pack since just now (both come up 5 s after the start otherwise, over the restaurant), and a player past
 		// the first star's goal level (5) holds that star, so no star-up greets the start.
@@ -60,8 +60,16 @@ namespace Tests
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
 				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
 				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}," +
+				"{'o_id':20800,'entity_id':2001,'o_position':[109,140]},{'o_id':20801,'entity_id':2003,'o_position':[108,140]}," +
 				"{'o_id':20700,'entity_id':2002,'o_position':[110,140]},{'o_id':20802,'entity_id':1009,'o_position':[106,141]}," +
 				"{'o_id':10700,'entity_id':1350,'o_position':[104,140],'o_state':2}" + inObjects + "]" + inMore + "}";
+		}
+
+		// The new player's restaurant as the server stand-in hands it out.
+		static string NewPlayer()
+		{
+			using (StreamReader reader = new StreamReader(typeof(GameServer.PlayerStore).Assembly.GetManifestResourceStream("GameServer.NewPlayer.json")))
+				return reader.ReadToEnd();
 		}
 
 		// A stove's state in a saved game while it cooks the tomato soup, started just now for ten minutes.
@@ -304,7 +312,8 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Restaurant("," + FirstTutorialDone, 1, ",{'o_id':20800,'entity_id':2001,'o_position':[109,140]}").Replace("'o_state':2,'associated_chef_e_id'", Cooking() + ",'associated_chef_e_id'")))
+				string game = NewPlayer().Replace("\"o_state\": 2, \"associated_chef_e_id\"", Cooking() + ", \"associated_chef_e_id\"");
+				using (Boot(null, "{" + FirstTutorialDone + "," + game.Substring(game.IndexOf('{') + 1)))
 				{
 					SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6010).Single();
 					Func<int, int, bool> at = (x, y) => CGeometry.CPointEqualToPoint(CGeometry.CPointMake(x, y), cook.GetTilePosition());
@@ -330,7 +339,7 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				using (Boot(null, Restaurant("," + FirstTutorialDone, 2, ",{'o_id':20005,'entity_id':1001,'o_position':[108,140]," + Cooking() + "},{'o_id':20800,'entity_id':2001,'o_position':[109,140]}").Replace("'o_state':2,'associated_chef_e_id'", Cooking() + ",'associated_chef_e_id'")))
+				using (Boot(null, Restaurant("," + FirstTutorialDone, 2, ",{'o_id':20005,'entity_id':1001,'o_position':[111,140]," + Cooking() + "}").Replace("'o_state':2,'associated_chef_e_id'", Cooking() + ",'associated_chef_e_id'")))
 				{
 					SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6009).Single();
 					Func<CPoint, bool> at = tile => CGeometry.CPointEqualToPoint(tile, cook.GetTilePosition());

@@ -22,7 +22,7 @@ namespace Tests
 				"{'o_id':20002,'entity_id':3101,'o_position':[106,136],'sub_objects':[20003,20004]}," +
 				"{'o_id':20003,'entity_id':3201,'o_position':[106,135],'index_of_so':0}," +
 				"{'o_id':20004,'entity_id':3201,'o_position':[106,137],'index_of_so':1,'is_object_flipped':1}," +
-				"{'o_id':20005,'entity_id':2001,'o_position':[111,140]},{'o_id':20006,'entity_id':2003,'o_position':[111,141]}" + inObjects + "]}";
+				"{'o_id':20005,'entity_id':2001,'o_position':[109,140]},{'o_id':20006,'entity_id':2003,'o_position':[108,140]}" + inObjects + "]}";
 		}
 
 		static UserInterfaceScene Hud()
@@ -447,15 +447,15 @@ namespace Tests
 			});
 		}
 
-		// A tap on the refrigerator (the vegetable rack moved out of its way) opens its storage; its upgrade button buys
-		// the nails and planks the player lacks for cash and raises the fridge to its largest. Opened again, the storage lists
-		// the cheese it holds, and the remove panel takes out half of it; its steam table tab lists the soups cooked.
+		// A tap on the refrigerator opens its storage; its upgrade button buys the nails and planks the player lacks for cash
+		// and raises the fridge to its largest. Opened again, the storage lists the cheese it holds, and the remove panel takes
+		// out half of it; its steam table tab lists the soups cooked.
 		[Fact]
 		public void FridgeIsUpgradedFromItsViewAndAnItemRemoved()
 		{
 			NewProcess(_ =>
 			{
-				string game = Game(500, 1, "", "", "'ingredients':[{'ingr_id':5351,'ingr_count':6}],'recepies':[{'r_id':7001,'r_count':2}],").Replace("[111,141]", "[109,141]");
+				string game = Game(500, 1, "", "", "'ingredients':[{'ingr_id':5351,'ingr_count':6}],'recepies':[{'r_id':7001,'r_count':2}],");
 				using (Boot(null, game))
 				{
 					CloseOfferAndBoosterPack();
