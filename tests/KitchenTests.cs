@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Neuron;
 using StarChef;
@@ -63,13 +62,6 @@ namespace Tests
 				"{'o_id':20800,'entity_id':2001,'o_position':[109,140]},{'o_id':20801,'entity_id':2003,'o_position':[108,140]}," +
 				"{'o_id':20700,'entity_id':2002,'o_position':[110,140]},{'o_id':20802,'entity_id':1009,'o_position':[106,141]}," +
 				"{'o_id':10700,'entity_id':1350,'o_position':[104,140],'o_state':2}" + inObjects + "]" + inMore + "}";
-		}
-
-		// The new player's restaurant as the server stand-in hands it out.
-		static string NewPlayer()
-		{
-			using (StreamReader reader = new StreamReader(typeof(GameServer.PlayerStore).Assembly.GetManifestResourceStream("GameServer.NewPlayer.json")))
-				return reader.ReadToEnd();
 		}
 
 		// A stove's state in a saved game while it cooks the tomato soup, started just now for ten minutes.
@@ -312,7 +304,8 @@ namespace Tests
 		{
 			NewProcess(_ =>
 			{
-				string game = NewPlayer().Replace("\"o_state\": 2, \"associated_chef_e_id\"", Cooking() + ", \"associated_chef_e_id\"");
+				// The new player's restaurant as the server stand-in hands it out, its stove cooking.
+				string game = GameServer.GameMessages.NewPlayer().ToJsonString().Replace("\"o_state\":2,\"associated_chef_e_id\"", Cooking() + ",\"associated_chef_e_id\"");
 				using (Boot(null, "{" + FirstTutorialDone + "," + game.Substring(game.IndexOf('{') + 1)))
 				{
 					SCCharacterObject cook = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectsOfEntityId(6010).Single();

@@ -184,7 +184,7 @@ namespace GameServer
 		}
 
 		// The restaurant of a player who has saved nothing yet.
-		static JsonNode NewPlayer()
+		public static JsonNode NewPlayer()
 		{
 			using (var stream = typeof(GameMessages).Assembly.GetManifestResourceStream("GameServer.NewPlayer.json"))
 			using (var reader = new StreamReader(stream))
