@@ -94,10 +94,9 @@ namespace Neuron
 				AnimatorStateInfo animStateInfo = this.m_AnimatorComponent.GetCurrentAnimatorStateInfo(0);
 				if (animStateInfo.normalizedTime > 0f)
 				{
-					uint curFramePerSec = (uint)(animStateInfo.length / animStateInfo.normalizedTime);
-					// The division is integer before the cast, e.g. 45 / 30 gives a speed of 1,
-					// not 1.5.
-					this.m_AnimatorComponent.speed = (float)(inRate / curFramePerSec);
+					float curFramePerSec = animStateInfo.length / animStateInfo.normalizedTime;
+					// The division is done in floats, e.g. 45 / 30 gives a speed of 1.5.
+					this.m_AnimatorComponent.speed = inRate / curFramePerSec;
 				}
 			}
 		}
@@ -147,6 +146,7 @@ namespace Neuron
 					} 
 					else if (this.m_HasChanges) 
 					{
+						this.m_AnimatorComponent.enabled = true;
 						this.m_AnimatorComponent.cullingMode = AnimatorCullingMode.AlwaysAnimate;
 						this.m_AnimatorComponent.updateMode = AnimatorUpdateMode.Normal;
 						this.m_HasChanges = false;
