@@ -157,10 +157,10 @@ namespace Neuron
 						{
 							string lBundlePath = CAssetBundleManager.Instance.GetDownloadedAssetBundlePath(lAssetInfo.mContentName);
 							// The existence check uses the persistent data path. The MD5 is
-							// computed from the relative kBundlePath path.
+							// computed from the same persistent data path.
 							if(!System.IO.File.Exists(lBundlePath) ||
 								(!string.IsNullOrEmpty(lAssetInfo.mContentMD5) &&
-							    lAssetInfo.mContentMD5 != SCUtilities.GetMD5DigestForFileAtPath(System.IO.Path.Combine(kBundlePath, lAssetInfo.mContentName))))
+							    lAssetInfo.mContentMD5 != SCUtilities.GetMD5DigestForFileAtPath(lBundlePath)))
 							{
 								SCAssetUpdater.Instance().RemoveDownloadedAsset(lAssetInfo.mAssetMD5);
 								needSaving = true;
