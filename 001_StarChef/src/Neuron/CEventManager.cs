@@ -75,9 +75,10 @@ namespace Neuron
 					cTouch.timeInterval = touch.deltaTime;
 					Vector3 curTouchPosition = ScreenToWorldPoint(touch.position);
 					cTouch.currentPoint = CGeometry.CPointMake(curTouchPosition.x, curTouchPosition.y);
-					// The previous point adds raw screen pixels to converted world coordinates,
-					// with the y axis already flipped.
-					cTouch.previousPoint = CGeometry.CPointMake(curTouchPosition.x + touch.deltaPosition.x, curTouchPosition.y + touch.deltaPosition.y);
+					// The previous point is the screen position before this frame's movement,
+					// converted the same way as the current point.
+					Vector3 prevTouchPosition = ScreenToWorldPoint(touch.position - touch.deltaPosition);
+					cTouch.previousPoint = CGeometry.CPointMake(prevTouchPosition.x, prevTouchPosition.y);
 					resultSet.Add(cTouch);
 				}
 			}
