@@ -716,6 +716,13 @@ namespace Neuron
 						element.UpdatePosition();
 						if(isVisible && !shouldCalcLower)
 						{
+							// Earlier items may also be visible, so the scan runs again from the first item.
+							if(index == start && start > 0)
+							{
+								start = 0;
+								index = -1;
+								continue;
+							}
 							shouldCalcLower = true;
 							mVisibilityCheckLowerIndex = index;
 						}
@@ -742,6 +749,12 @@ namespace Neuron
 								break;
 							}
 						}
+					}
+					// Nothing visible from start onward, so the visible range lies before it.
+					if(!shouldCalcLower && index == elements.Count - 1 && start > 0)
+					{
+						start = 0;
+						index = -1;
 					}
 				}
 				
