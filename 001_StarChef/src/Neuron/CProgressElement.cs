@@ -296,9 +296,8 @@ namespace Neuron
 
                 if( tex != null )
                 {
-                    // Texture height is pre-scaled by the fill height, so the vertical rect
-                    // fraction is applied twice.
-                    CRect origTexFrame = CGeometry.CRectMake(0, 0, tex.width, tex.height*mProgressRect.size.height);
+                    // Full texture size; the rect fraction is applied once below.
+                    CRect origTexFrame = CGeometry.CRectMake(0, 0, tex.width, tex.height);
                     renderElement.SetTex( CGeometry.CRectMake(origTexFrame.origin.x + origTexFrame.size.width * mProgressRect.origin.x, origTexFrame.origin.y + origTexFrame.size.height * mProgressRect.origin.y, origTexFrame.size.width * mProgressRect.size.width, origTexFrame.size.height * mProgressRect.size.height));
                 }
 
