@@ -1337,6 +1337,7 @@ public void SetRotationAngle(float inAngle)
     if(!CGeometry.FloatEquals (inAngle , m_RotationAngle))
     {
         m_RotationAngle = inAngle;
+        mAnyChanges |= Changes.Scale;
         SetIsDirty(true);
     }
 }
@@ -2252,6 +2253,7 @@ public void CreateTextures()
         {
             if (mIsSprite)
             {
+                mSprites.Clear();
                 for (int i=0;i<m_Graphics.Count;i++)
                 {
                     UnityEngine.Sprite sprite = null;
@@ -2268,6 +2270,7 @@ public void CreateTextures()
             }
             else
             {
+                mTextures.Clear();
                 for (int i=0;i<m_Graphics.Count;i++ )
                 {
                     Texture2D tempTexture = null;
