@@ -235,12 +235,11 @@ namespace Neuron
 				}
 				else
 				{
-					//Always Set mMaterialKey = string.Empty after failing a load
-					if(mMaterialKey != null && mMaterialKey.Equals(string.Empty) == false)
+					//Keep a caller's mMaterialKey to name the material; it is set to string.Empty below after failing a load
+					if(mMaterialKey == null)
 					{
-						shouldAddMaterial = false;
+						mMaterialKey = string.Empty;
 					}
-					mMaterialKey = string.Empty;
 					
 					int endIndex = inFileName.LastIndexOf('.');
 					
@@ -362,7 +361,11 @@ namespace Neuron
 						resourceName = mMaterialKey;
 					
 				 	AddMaterialForTexture(retTexture, resourceName);
-				}			
+				}
+				else
+				{
+					mMaterialKey = string.Empty;
+				}
 			}
 			
 			return retTexture;
