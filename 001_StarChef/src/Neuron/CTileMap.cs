@@ -175,7 +175,7 @@ namespace Neuron
             CTileSet tileSetFound = null;
 
             //remove the flip bits
-            uint gid = inGid & 0x7FFFFFFFu;
+            uint gid = inGid & 0x1FFFFFFFu;
 
             if (mTileSets.Count > 0 && gid > 0)
             {
@@ -428,7 +428,7 @@ namespace Neuron
             // Bit 31 mirrors the texture: the rect origin moves to the tile's right edge and its
             // width is negated.
             bool inFlipVertically = (inTileID & ((uint)1 << 31)) == ((uint)1 << 31);
-            uint gid = inTileID & 0x7FFFFFFFu;
+            uint gid = inTileID & 0x1FFFFFFFu;
 
             CTileSet tileSet = GetTileSetForGID(gid);
             if (gid > 0)

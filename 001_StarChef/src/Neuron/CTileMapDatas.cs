@@ -322,9 +322,9 @@ public class CTileSet
   public int GetTileIndexForGID(uint inGid)
   {
     int index = -1;
-    // Clears only the top bit of the gid before subtracting firstgid. A gid below firstgid returns
+    // Clears the three top flip flag bits of the gid before subtracting firstgid. A gid below firstgid returns
     // -1.
-    uint tempVal = inGid & 0x7FFFFFFFu;
+    uint tempVal = inGid & 0x1FFFFFFFu;
     if (tempVal >= mFirstGrid)
     {
       index = (int)(tempVal - mFirstGrid);
@@ -382,15 +382,15 @@ public class CTileSet
       inJsonValue.TryGetValue(CTileMapKeys.kTileMapTileSetTilePropertiesKey, out jsonObj);
       if (jsonObj != null)
       {
-          // The cast needs the parser to produce exactly this nested dictionary type; any other
+          // The cast needs the parser to produce object-valued dictionaries; any other
           // shape gives null and the foreach throws.
-          Dictionary<string, Dictionary<string, object>> tilePropertiesDict = jsonObj as Dictionary<string, Dictionary<string, object>>;
-          foreach (KeyValuePair<string, Dictionary<string, object>> pair in tilePropertiesDict)
+          Dictionary<string, object> tilePropertiesDict = jsonObj as Dictionary<string, object>;
+          foreach (KeyValuePair<string, object> pair in tilePropertiesDict)
           {
               Dictionary<string,string> tProperties = new Dictionary<string,string>();
               // Keys are tile indices relative to firstgid, written as strings in the JSON.
               int index = Convert.ToInt32(pair.Key);
-              Dictionary<string, object> vals = pair.Value;
+              Dictionary<string, object> vals = pair.Value as Dictionary<string, object>;
               foreach(KeyValuePair<string,object> pv in vals)
               {
                   tProperties.Add(pv.Key,pv.Value as string);
