@@ -56,6 +56,10 @@ namespace Neuron
             CTileMap newTileMap = null;
             string path = CPathUtilities.GetEffectivePathForPath(inString);
             byte[] byteData = ReadTileMap(path);
+            if (byteData == null)
+            {
+                return null;
+            }
             if (newTileMap == null)
             {
                 newTileMap = new CTileMap();
@@ -198,10 +202,10 @@ namespace Neuron
                         {
 
                             //create a tile object if necessary
-                            CControlElement tileElement = new GameObject().AddComponent<CControlElement>();
                             uint idx = mapLayer.mTileData[y * inTileMap.mWidth + x];
                             if (idx > 0)
                             {
+                                CControlElement tileElement = new GameObject().AddComponent<CControlElement>();
                                 inTileMap.PrepareRenderElement(tileElement.renderElement, mapLayer, idx, x, y, inImagePath);
                                 tileElement.AddTarget(new CControlElement.TouchHandler(inScene.HandleTouchBeginEvent), CTouchEventType.CTouchBegin);
                                 tileElement.AddTarget(new CControlElement.TouchHandler(inScene.HandleTouchEndEvent), CTouchEventType.CTouchEnd);
@@ -229,7 +233,7 @@ namespace Neuron
                     inRenderLayer.AddChild(inElement);
                 }
 
-                inElement.SetZOrder((int)(inTileIndex.x + inTileIndex.y + inTileIndex.x));
+                inElement.SetZOrder((int)(inTileIndex.x + inTileIndex.y));
             }
         }
 
