@@ -155,7 +155,7 @@ namespace StarChef
             if (inEntityType == SCGameEntityTypes.eSCGameEntityTypeRecipe)
             {
                 FillRecipeForElement(objImage, inEntityId,
-                    SCCookStates.eSCCookStateComplete, true);
+                    SCCookStates.eSCCookStateComplete, true, callBk);
             }
             else if (((inEntityType != SCGameEntityTypes.eSCGameEntityTypeDecorative &&
                        inEntityType != SCGameEntityTypes.eSCGameEntityTypeIngredients &&
@@ -206,6 +206,11 @@ namespace StarChef
                         texture2D = outTexObj;
                         inCloningSourceElement.RemoveAllChilds(false);
                         inCloningSourceElement.RemoveAllAnimations();
+                        if (texture2D == null)
+                        {
+                            inCloningSourceElement.Release();
+                            return;
+                        }
                         UnityEngine.Rect rect = new UnityEngine.Rect(0f, 0f,
                             (float)texture2D.width, (float)texture2D.height);
                         // Coroutine results use 100 pixels per unit, while cached textures at line
@@ -237,6 +242,10 @@ namespace StarChef
                         texture2D, rect2, new UnityEngine.Vector2(0.5f, 0.5f), 70f);
                     objImage.color = UnityEngine.Color.white;
                     inCloningSourceElement.Release();
+                    if (callBk != null)
+                    {
+                        callBk(texture2D);
+                    }
                 }
             }
             else
