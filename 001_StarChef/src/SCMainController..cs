@@ -26,6 +26,7 @@ public class SCMainController : MonoBehaviour
     private static SCMainController mainController = null;
     private string currentSceneName;
     private string nextSceneName;
+    private string loadingSceneName;
     private AsyncOperation resourceUnloadTask = null;
     private AsyncOperation sceneLoadTask = null;
     private SceneState sceneState = SceneState.Reset;
@@ -121,7 +122,8 @@ public class SCMainController : MonoBehaviour
 
     private void UpdateScenePreload()
     {
-        sceneLoadTask = SceneManager.LoadSceneAsync(nextSceneName);
+        loadingSceneName = nextSceneName;
+        sceneLoadTask = SceneManager.LoadSceneAsync(loadingSceneName);
 
         sceneState = SceneState.Load;
     }
@@ -146,7 +148,7 @@ public class SCMainController : MonoBehaviour
     {
         // Setting the current name only after the load finishes keeps Run from starting the same
         // switch again.
-        currentSceneName = nextSceneName;
+        currentSceneName = loadingSceneName;
 
         sceneState = SceneState.Ready;
     }
