@@ -323,7 +323,7 @@ public class SCSpineCharacterObject : MonoBehaviour
 
             // The flip is toggled rather than set, so it stays correct only if every facing change
             // passes through here exactly once.
-            if (mIsFlipBack)
+            if (mIsFlipBack && isCurrentReverse != mIsCurrAnimReverse)
             {
                 mSkeletonAnim.Skeleton.FlipX = !mSkeletonAnim.Skeleton.FlipX;
             }
