@@ -35,13 +35,12 @@ namespace SegTar
 
 		#region Private Methods ----------------------------------------------------
         /// <summary>
-        /// Comparing through a class-constrained generic uses reference equality, which bypasses
-        /// UnityEngine.Object's overloaded equality, so a destroyed but still referenced component
-        /// does not compare equal to null here.
+        /// Comparing through UnityEngine.Object's overloaded equality, so a destroyed but still
+        /// referenced component compares equal to null here.
         /// </summary>
         private static bool Compare<T>(T x, T y) where T : class
         {
-            return x == y;
+            return (x as UnityEngine.Object) == (y as UnityEngine.Object);
         }
 		public static void InitInstance(bool shouldInitManager)
 		{
