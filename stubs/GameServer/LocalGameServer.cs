@@ -1,5 +1,5 @@
 // Stand-in for the game's server, which can't be had: an HTTP server on 127.0.0.1 that takes the game's requests
-// (POST <url>?message_type=N with the form body data=<json>, or encoded=1&data=<URL-escaped base64 of gzip json>) and
+// (POST <url>?message_type=N with the form body data=<URL-escaped json>, or encoded=1&data=<URL-escaped base64 of gzip json>) and
 // answers {"message_type": N, "message_data": {...}}, gzip-compressed when the request's common part asks for "gz"; a
 // GET of /assets/<name> answers the file of that name in the server's asset folder (dataFolder/assets). SegTar's events
 // server answers in the same form at /segtar (dataFolder/segtar).
@@ -89,7 +89,7 @@ namespace GameServer
 			if (body.StartsWith("encoded=1&data=", StringComparison.Ordinal))
 				json = Gunzip(Convert.FromBase64String(Uri.UnescapeDataString(body.Substring(15).Replace('+', ' '))));
 			else if (body.StartsWith("data=", StringComparison.Ordinal))
-				json = body.Substring(5);
+				json = Uri.UnescapeDataString(body.Substring(5).Replace('+', ' '));
 			else
 				json = "{}";
 			var request = JsonNode.Parse(json) as JsonObject ?? new JsonObject();

@@ -134,9 +134,9 @@ namespace SegTar
             }
             else
             { 
-            // The plain JSON is sent without URL escaping, so characters such as '&' or '+' inside
-            // values change how the form body is parsed.
-            dataparams = dataparams + "=" + jsonMessage;
+            // The plain JSON is URL-escaped so that characters such as '&' or '+' inside values
+            // do not change how the form body is parsed.
+            dataparams = dataparams + "=" + WWW.EscapeURL(jsonMessage);
             }
             
 
