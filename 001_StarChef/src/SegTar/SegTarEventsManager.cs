@@ -217,9 +217,9 @@ namespace SegTar {
 			if (IsBlockedEvent (inEvent.eventName)) {
 				return STEResult.InvalidEvent;
 			}
-			// Triggered events go out at once only when online. Otherwise they join the batch,
-			// which is saved on pause or quit and sent once the batch reaches the flush count.
-			if (IsTriggeredEvent (inEvent.eventName) && Application.internetReachability != NetworkReachability.NotReachable) {
+			// Triggered events go out at once only when online after init. Otherwise they join the
+			// batch, which is saved on pause or quit and sent once the batch reaches the flush count.
+			if (mIsSDKInitialzed && IsTriggeredEvent (inEvent.eventName) && Application.internetReachability != NetworkReachability.NotReachable) {
 				AddEventToList (inEvent, true);
 				// FlushEvents empties the list right after posting, so a failed triggered send is
 				// not queued again.
@@ -941,7 +941,7 @@ namespace SegTar {
 			// the default of 4.
 			int l_eventCount = mBatchedEvents.Count + mIAPBatchedEvents.Count ;
 
-			if (Application.internetReachability != NetworkReachability.NotReachable) {
+			if (mIsSDKInitialzed && Application.internetReachability != NetworkReachability.NotReachable) {
 				if (l_eventCount >= mSendEventFlushCount || inIsForced) {
 					FlushEvents (false);
 					FlushIAPEvents (false);
