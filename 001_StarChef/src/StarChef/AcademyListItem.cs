@@ -159,6 +159,8 @@ namespace StarChef {
 			
 			mOfferGroupType = ((AcademyUIScene)mDelegate).GetGroupTypeForTab(mListItemTabName);
 			
+			mNeedToShoweRemTime = false;
+			
 			// The order matters: the level face sets mHasCompletedTraining and
 			// mListEntityLevelUpgradeInfo, which the upgrade face reads.
 			UpdateTraineeLevelInfo(listItemGameEnity, entityLevelInfo, slotInfo, isEntityUnlocked);
@@ -373,7 +375,7 @@ namespace StarChef {
 						mTraineeLevelInfo.mTraineeImg.transform.localPosition = new Vector3(pos.x, 0.0f, pos.z);
 						
 						// Once set, Update keeps the countdown ticking and FlipAcademyListItem
-						// refuses to flip to the upgrade face. No code in this class clears it.
+						// refuses to flip to the upgrade face. UpdateUI clears it before each refresh.
 						mNeedToShoweRemTime = true;
 						
 						if(mTraineeLevelInfo.mProfilePicAnimGO != null)

@@ -123,6 +123,7 @@ namespace StarChef
       SCEntityLevelInfo infoForId = SCGameStateManager.Instance.GetEntityLevelInfoForId(this.mItemGameEnityID);
       SCWorkshopSlotInfo workshopSlotInfo = SCWorkshopManager.Instance().GetSlotInfoForEnityId(this.mItemGameEnityID);
       this.mOfferGroupType = ((WorkshopUIScene) this.mDelegate).GetGroupTypeForTab(this.mListItemTabName);
+      this.mNeedToShoweRemTime = false;
       this.UpdateProfileName(scGameEntity);
       // This must run before UpdateTraineeLevelUpgradeInfo. It sets the next-level upgrade entry,
       // the chef-hat flag and the completion flag that the back face reads.
