@@ -33,9 +33,8 @@ namespace StarChef
         int mCashRequired;
         int mSelectedApplianceObjectID;
         /// <summary>
-        /// Set by the first tap when a confirming second tap is needed. It is cleared only when the
-        /// second tap goes through, so one tap followed by closing and reopening this same instance
-        /// still counts as armed.
+        /// Set by the first tap when a confirming second tap is needed. It is cleared when the
+        /// second tap goes through and when SetupScene prepares the dialog again.
         /// </summary>
         bool mHasTappedOnce;
 
@@ -59,6 +58,7 @@ namespace StarChef
         public void SetupScene( int inApplianceObjectID )
         {
             mSelectedApplianceObjectID  =   inApplianceObjectID;
+            mHasTappedOnce              =   false;
 
             SCGameObject gameObject = SCGameObjectManager.Instance.GetGameObjectFromId( (uint)mSelectedApplianceObjectID );
 
