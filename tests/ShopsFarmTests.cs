@@ -520,8 +520,8 @@ namespace Tests
 			});
 		}
 
-		// An appliance the player cannot afford goes on sale at a discount from its sale config, and is bought at the
-		// sale price.
+		// An appliance the player cannot afford goes on sale at a discount from its sale config, whose buy button stands
+		// in place of the normal one, and is bought at the sale price.
 		[Fact]
 		public void ApplianceOnSaleCostsTheSalePrice()
 		{
@@ -533,6 +533,7 @@ namespace Tests
 					Assert.Equal(20, SCSalesManager.Instance.GetOfferPercentForApplianceWithId(1401));
 					ApplianceScene store = OpenAppliances("GRAND OVEN");
 					Assert.Equal("4,000", store.mOfferSaleUIOffValText.text);
+					Assert.False(store.mBuyButton.activeSelf);
 					Click(store.mOfferSaleUIBuy.GetComponent<Button>(), 60);
 					Drag(SCGameObjectManager.Instance.GetCurrentSelectedGameObject(), 105, 141);
 					Click(Hud().mRedesignControlOk, 30);

@@ -134,7 +134,6 @@ public class ApplianceScene : DialogScene, CCoverFlowDelegate
 
 	~ApplianceScene()
 	{
-		SCAdManager.Instance.HideBannerAd (SCBannerAdConfigId.eSCBannerAdConfigIdAppliance);
 	}
 	
     override public void SetupScene()
@@ -718,7 +717,7 @@ public class ApplianceScene : DialogScene, CCoverFlowDelegate
             }
             else
             {
-                mBuyButton.SetActive(true);
+                mBuyButton.SetActive(!SCSalesManager.Instance.HasAnyOffersForApplianceWithId((int)entity.GetEntityID()));
                 mBoughtButton.SetActive(false);
 
                 Button buyButton = mBuyButton.GetComponent<Button>();
