@@ -203,7 +203,7 @@ namespace StarChef
             
             www.LoadImageIntoTexture(texture);
 
-            if (texture)
+            if (texture && string.IsNullOrEmpty(www.error))
             {
                 mIconTexture = texture;
                 
@@ -229,7 +229,7 @@ namespace StarChef
             
             www.LoadImageIntoTexture(texture);
 
-            if (texture)
+            if (texture && string.IsNullOrEmpty(www.error))
             {
                 mCoverTexture = texture;
                 
