@@ -273,6 +273,7 @@ namespace StarChef
 		public bool HasDeclinedPermission(string inPermission)
 		{
 			bool hasDeclined = true;
+			if( AccessToken.CurrentAccessToken != null && AccessToken.CurrentAccessToken.Permissions != null )
 			foreach(string permission in AccessToken.CurrentAccessToken.Permissions)
 			{
 				if( inPermission == permission )
