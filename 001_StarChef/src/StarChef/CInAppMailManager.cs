@@ -116,8 +116,8 @@ namespace StarChef
       string inMessage = CLocalizationManager.Instance().GetLocalizedStringForKey 
                                                       ("INVITE_FRIEND_EMAIL_HTML_BODY", string.Empty);
       // Encode this In Oder to Work URL
-      subject   = Uri.EscapeUriString(subject);
-      inMessage = Uri.EscapeUriString(inMessage);
+      subject   = Uri.EscapeDataString(subject);
+      inMessage = Uri.EscapeDataString(inMessage);
 
       // Empty recipient leaves the "To" field blank so the player picks the friend in the mail
       // app.
