@@ -76,6 +76,7 @@ namespace StarChef
         private bool mCanSelectRecipeOrContainer;
         private bool mIsDoorClosed;
         private int mExtendTimeCount;
+        private bool mHasRemovedTruckInfo;
 
         public bool canSelectRecipeOrContainer
         {
@@ -110,7 +111,7 @@ namespace StarChef
             double timeLeft = 0;
 
             // A start time of zero or less leaves timeLeft at 0. That takes the else branch, so
-            // RemoveTruckInfo is called every frame while the event is unstarted or has ended.
+            // RemoveTruckInfo is called once while the event is unstarted or has ended.
             if(startTimeOfEvent > 0)
             {
                 // Remaining seconds are the duration minus the time elapsed since the start. For
@@ -132,10 +133,17 @@ namespace StarChef
             }
             else
             {
-                // This runs on every frame that has no time left, not just once. RemoveTruckInfo
-                // closes the dialog, which stops further frames only if the close is not blocked
-                // by the guards in CloseDialog.
-                RemoveTruckInfo();
+                // The truck info is removed only once. RemoveTruckInfo closes the dialog; if the
+                // close is blocked by the guards in CloseDialog, it is tried again on later frames.
+                if (mHasRemovedTruckInfo == false)
+                {
+                    mHasRemovedTruckInfo = true;
+                    RemoveTruckInfo();
+                }
+                else if (mIsDoorClosed == false)
+                {
+                    CloseDialog();
+                }
             }
         }
         public override void OnDestroy()
