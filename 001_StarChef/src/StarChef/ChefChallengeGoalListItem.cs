@@ -696,7 +696,10 @@ namespace StarChef {
                     // it.
                     mItemImage.gameObject.SetColor(SCDefaults.SC_CLEAR_COLOR);
 
-                    mDelegate.GetComponent<ChefChallengeGoalScene>().LoadEntityImageToElement(station, mItemImage, false, string.Empty);
+                    if (station != null)
+                    {
+                        mDelegate.GetComponent<ChefChallengeGoalScene>().LoadEntityImageToElement(station, mItemImage, false, string.Empty);
+                    }
                 }
 
                 if (mItemInfoDescTwo != null)
@@ -709,7 +712,7 @@ namespace StarChef {
                         mItemInfoDescTwo.fontSize = 16;
                     }
 
-                    mItemInfoDescTwo.SetText(SCUtilities.GetShortStringForTime(recipe.GetBuildTime(), false));
+                    mItemInfoDescTwo.SetText(recipe != null ? SCUtilities.GetShortStringForTime(recipe.GetBuildTime(), false) : string.Empty);
                 }
             }
         }
