@@ -46,9 +46,8 @@ namespace StarChef
 
             AnimationManager.Instance().LoadAnimationForElement(mStarGlowAnim, "ui/star_glow_anim");
 
-            // An entity id of 0 falls back to farm item 4003 for display, but
-            // OnCollectButtonTapped looks the item up again with mEntityId, so in that case no
-            // crop is credited.
+            // An entity id of 0 falls back to farm item 4003 for display, and
+            // OnCollectButtonTapped uses the same fallback when it looks the item up again.
             mEntityId = SCDailyCalendarEventConfigManager.Instance.GetBundleEntityTypeForDay(SCDailyCalendarEventManager.Instance.GetDailyCalendarEventId(), SCDailyCalendarEventManager.Instance.GetDailyCalendarDayNumber());
             SCGameEntity gameEntity = null;
             if (mEntityId != 0)
@@ -103,12 +102,11 @@ namespace StarChef
             // is spent.
             if (currentChefHats >= mChefHatsToSpend && mCropCount > 0)
             {
-                // Hats are spent before the entity lookup, so the spend still happens even when
-                // the lookup comes back null.
-                SCUserDetailsManager.Instance.SpendChefHats(1, mChefHatsToSpend);
-                SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity(SCGameEntityTypes.eSCGameEntityTypeFarmItems, (uint)mEntityId);
+                // Hats are spent only when the entity lookup returns an item.
+                SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity(SCGameEntityTypes.eSCGameEntityTypeFarmItems, mEntityId != 0 ? (uint)mEntityId : 4003);
                 if (gameEntity != null)
                 {
+                    SCUserDetailsManager.Instance.SpendChefHats(1, mChefHatsToSpend);
                     SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowStorageCollectionUI(gameEntity, Vector3.zero, mCropCount, false);
                     SCGameStateManager.Instance.AddAvailableIngredient(gameEntity.GetEntityID(), mCropCount);
                     SCEventManager.Instance.SendChefHatSinkEvent(4, mChefHatsToSpend, (int)SCChefHatsType.eSCChefHatsStandardId, 0, string.Empty);
