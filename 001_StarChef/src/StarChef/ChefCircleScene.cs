@@ -548,6 +548,7 @@ public class ChefCircleScene : DialogScene, LoopScrollRectDelegate, SCFacebookFr
         RemoveAnimFromProfilePicOnTabChange();
 
         Toggle toggle = inGameObject.GetComponent<Toggle>();
+        toggle.interactable = !toggle.isOn;
         // Toggles in a group fire for both the old tab turning off and the new one turning on.
         // Only the one turning on is handled.
         if (toggle.isOn == false) { return; }

@@ -495,6 +495,7 @@ namespace StarChef
 
 		public void OnTabTapped(GameObject inGameObject)
 		{
+			inGameObject.GetComponent<Toggle>().interactable = !inGameObject.GetComponent<Toggle>().isOn;
 			if(inGameObject.GetComponent<Toggle>().isOn)
 			{
 				SCAudioManager.SC_PLAY_SFX("tap");
