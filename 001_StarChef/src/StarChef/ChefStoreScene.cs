@@ -629,6 +629,10 @@ namespace StarChef
             {
                 // Content child index equals slot ID, because real slots are the first children.
                 GameObject inItem = m_ChefStore.m_SceneList.GetComponent<ScrollRect>().content.GetChild(_selectedSlotIdOfOutOfCurrency).gameObject;
+                if (inItem.transform.childCount == 1)
+                {
+                    inItem = inItem.transform.GetChild(0).gameObject;
+                }
                 KeptForSaleSlotTapped(inItem, _selectedSlotIdOfOutOfCurrency, inCoinCredited);
                 _selectedSlotIdOfOutOfCurrency = -1;
             }
