@@ -267,6 +267,7 @@ namespace StarChef
 				
 				RectTransform mDateBlockSize = mDateBlockScrollView.gameObject.GetComponent<RectTransform> ();
 				mDateBlockSize.sizeDelta = new Vector2 (mDateBlockSize.sizeDelta.x, CELL_BOARD_SIZE_HIEGHT);
+				mDateBlockScrollView.enabled = true;
 			
 				// The list is rebuilt after the height change so the rows fill the taller
 				// viewport.
