@@ -338,7 +338,8 @@ namespace Tests
 		}
 
 		// The harmless mistake: contributing with no carrots in storage takes nothing and counts nothing; the instant
-		// dialog offers the missing carrots for cash instead.
+		// dialog offers the missing carrots for cash instead. Before it the event shows its last panel, the eligibility
+		// target, with the arrow that leads to it.
 		[Fact]
 		public void CommunityEventContributionWithoutCarrotsOffersThemForCash()
 		{
@@ -346,7 +347,10 @@ namespace Tests
 			{
 				using (Boot(null, Player(0, inLevel: 18)))
 				{
-					Click(CommunityFromIntro().m_TopPanel.m_PersonalPanel.m_ContributeButton, 30);
+					CommunityEventPersonalPanel panel = CommunityFromIntro().m_TopPanel.m_PersonalPanel;
+					Assert.True(panel.m_GoalRewardPanels[3].gameObject.activeSelf);
+					Assert.True(panel.m_ArrowElements[2].gameObject.activeSelf);
+					Click(panel.m_ContributeButton, 30);
 					Assert.NotNull(Open<InstantDialog>(28002));
 					Assert.Equal(0, Community().GetPlayerInfo().GetSinkCount());
 					Assert.Equal(30, (int)SCUserDetailsManager.Instance.GetCashCount());

@@ -72,7 +72,7 @@ namespace StarChef
 			// The positions are captured only once, while they still hold their layout values.
 			// Later setups may already have moved these texts, and re-reading them then would bake
 			// in the shifted offsets.
-			if (m_RemainingTimeHeaderTextPos.Equals(Vector3.zero))
+			if (m_RemainingTimeHeaderTextPos.Equals(Vector2.zero))
 			{
 				m_RemainingTimeHeaderTextPos = m_TopPanel.m_PersonalPanel.m_RemainingTimeHeaderText.GetComponent<RectTransform>().localPosition;
 			}
@@ -420,7 +420,7 @@ namespace StarChef
 				
 				// Arrow i-1 sits between panel i-1 and panel i. It is hidden first and re-shown by
 				// the branches that need it.
-				if (i > 0 && (i < panel.m_ArrowElements.Length))
+				if (i > 0 && (i - 1 < panel.m_ArrowElements.Length))
 				{
 					arrowElement = panel.m_ArrowElements[i-1].gameObject;
 					GameObject_Ext.SetIsVisible(arrowElement, false);
