@@ -81,15 +81,6 @@ namespace StarChef
 			SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdFarmItems);
 			base.OnDestroy();
 		}
-
-		/// <summary>
-		/// The finalizer hides the banner as a fallback. It runs on the GC thread at an
-		/// unpredictable time, after OnDestroy has normally already hidden it.
-		/// </summary>
-		~BackyardItemsScene()
-		{
-			SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdFarmItems);
-		}
 		
 		public override void SetupScene()
 		{

@@ -100,11 +100,6 @@ public class ChefCircleScene : DialogScene, LoopScrollRectDelegate, SCFacebookFr
         CanCloseDialogForOutsideTap = true;
     }
 
-    ~ChefCircleScene()
-    {
-        SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdChefCircle);
-    }
-
     void Start()
 	{
 		mInviteFriendControl.onClick.AddListener( () => { HandleButtonAction(10047); } );

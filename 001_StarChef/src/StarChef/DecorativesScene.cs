@@ -258,11 +258,6 @@ namespace StarChef
 			base.OnDestroy();
 		}
 
-		~DecorativesScene()
-		{
-			SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdDecor);
-		}
-
 		public override void SetupScene()
 		{
 			base.SetupScene();

@@ -239,11 +239,6 @@ namespace StarChef
             base.OnDestroy();
         }
 
-        ~IngredientsScene()
-        {
-            SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdSupermarket);
-        }
-
         public override void SetupScene()
         {
             base.SetupScene();

@@ -76,11 +76,6 @@ namespace StarChef
 			base.OnDestroy();
 		}
 
-        ~MailBoxDialog()
-        {
-            SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdGifts);
-        }
-
         // Use this for initialization
         void Start()
         {

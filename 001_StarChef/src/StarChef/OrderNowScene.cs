@@ -158,13 +158,6 @@ namespace StarChef
 			}
 		}
 
-
-		~OrderNowScene ()
-		{
-			// The finalizer runs on the garbage collector thread at an unpredictable time; the
-			// hide calls in OnDestroy and CloseDialog are the ones that run on the main thread.
-			SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdJoeService);
-		}
 		
 		void Start ()
 		{

@@ -100,11 +100,6 @@ namespace StarChef
 			SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdStaffs);
 			base.OnDestroy ();
 		}
-		
-		~StaffsScene()
-		{
-			SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdStaffs);
-		}
 
 		#region Setup Scene
 		public override void SetupScene()

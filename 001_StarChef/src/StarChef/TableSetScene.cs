@@ -166,11 +166,6 @@ namespace StarChef
 
 			base.OnDestroy();
 		}
-		
-		~TableSetScene()
-		{
-			SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdTableSet);
-		}
 
 		#endregion
 
