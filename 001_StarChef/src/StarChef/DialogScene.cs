@@ -332,7 +332,10 @@ namespace StarChef
 					
 					bgImage.color								= lColor;
 					
-					mBackBGGO.GetComponent<UnityEngine.UI.Button>().interactable	= mCanCloseDialogForOutsideTap;
+					if (mBackBGGO.GetComponent<UnityEngine.UI.Button>() != null)
+					{
+						mBackBGGO.GetComponent<UnityEngine.UI.Button>().interactable	= mCanCloseDialogForOutsideTap;
+					}
 				}
 			}
 		}
