@@ -120,7 +120,7 @@ namespace StarChef
 				{
 					lAlignment = TextAlignment.Right;
 				}
-				bool _Shadow    = ((gameObject.GetComponent<Shadow>() != null) ? true : false);
+				bool _Shadow    = ((lShadow != null) ? true : false);
 				bool _Bold      = (m_SourceText.fontStyle == FontStyle.Bold);
 
 				// The old sprite is destroyed before a new one is filled, so each rebuild frees
