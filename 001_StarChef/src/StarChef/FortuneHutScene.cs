@@ -69,12 +69,11 @@ namespace StarChef
 
 
         /// <summary>
-        /// The finalizer also hides the banner, as a fallback for when the scene is collected
-        /// without OnDestroy running.
+        /// The banner is hidden in OnDestroy and CloseDialog on the main thread, so the finalizer
+        /// touches no engine state.
         /// </summary>
         ~FortuneHutScene()
         {
-			SCAdManager.Instance.HideBannerAd(SCBannerAdConfigId.eSCBannerAdConfigIdFortuneHut);
         }
 
         public override void SetupScene()
@@ -483,12 +482,12 @@ namespace StarChef
                 if (SCUserDetailsManager.Instance.IsFortuneHutWaitingToCollectReward())
                 {
                     // When rewards are still waiting to be collected, the character is placed one
-                    // panel width left of its origin. This setter uses world position, while the
-                    // origin was taken from localPosition.
+                    // panel width left of its origin. The origin was taken from localPosition, so
+                    // it is applied through localPosition as well.
                     float characterXOffset = m_Hut.m_Character.GetComponent<RectTransform>().rect.width;
                     Vector3 newPos = _characterPanelOrigin;
                     newPos.x -= characterXOffset;
-                    m_Hut.m_Character.transform.position = newPos;
+                    m_Hut.m_Character.transform.localPosition = newPos;
 
                     // Character idle
                     PlayCharacterAnim(kSCFortuneGuyIdleAnim1, CharacterIdleAnimationDidEnd);
