@@ -40,8 +40,8 @@ namespace StarChef
 		// private 
 		private void Initialize()
 		{
-			// Resets the game-service level to 0 on every SetupScene, so a level passed to
-			// SetGCLevelNumber before SetupScene is overwritten and the description shows 0.
+			// Resets the game-service level to 0; SetupScene keeps a level passed to
+			// SetGCLevelNumber across this call.
 			mGCLevelNumber = 0;
 		}
 		
@@ -56,7 +56,9 @@ namespace StarChef
 			base.SetupScene();
 
 			// Cosmetic: Get labels from text file.
+			int lGCLevelNumber = mGCLevelNumber;
 			Initialize();
+			mGCLevelNumber = lGCLevelNumber;
 
 			// Text style comes from the config key and the localized string is applied afterwards,
 			// so the string wins over any text the config sets.
