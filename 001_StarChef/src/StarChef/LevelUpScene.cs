@@ -514,7 +514,7 @@ namespace StarChef
 		}
 
 		/// <summary>
-		/// Returns only 1 or 0, never a negative value, for the list sort. Lower-priority entities
+		/// Returns 1, -1 or 0 for the list sort. Lower-priority entities
 		/// are placed after higher ones.
 		/// </summary>
 		int SCLevelUpSceneSort(uint entityId1, uint entityId2)
@@ -530,6 +530,10 @@ namespace StarChef
 			if (priority1 < priority2)
 			{
 				result = 1;
+			}
+			else if (priority1 > priority2)
+			{
+				result = -1;
 			}
 			return result;
 		}

@@ -656,7 +656,7 @@ namespace StarChef
 
     /// <summary>
     /// Higher priority comes first, since 1 is returned when the first entity's priority is lower.
-    /// Equal priorities, or a first entity with higher priority, both return 0.
+    /// Equal priorities return 0, and a first entity with higher priority returns -1.
     /// </summary>
     private int SCLevelUpSceneSort( uint entityId1, uint entityId2 )
     {
@@ -672,6 +672,10 @@ namespace StarChef
       if( prioirtyValue1 < prioirtyValue2 )
       {
         inResult = 1;
+      }
+      else if( prioirtyValue1 > prioirtyValue2 )
+      {
+        inResult = -1;
       }
       
       return inResult;
