@@ -209,7 +209,7 @@ namespace StarChef
 					else if (m_ScrollRect.vertical)
 					{
 
-						m_ScrollRect.verticalNormalizedPosition = 0;
+						m_ScrollRect.verticalNormalizedPosition = 1;
                         if (gridGroup != null)
                         {
                             gridGroup.constraint = GridLayoutGroup.Constraint.FixedColumnCount;
