@@ -227,6 +227,12 @@ namespace StarChef
 			// odd.
 			int lJumpCounter = 0;
 			float lLeftPageMax = kSCMenuSceneLeftPageMaxItems;
+			// With a native ad, FillPage puts 4 items on left pages and 5 on right pages, an
+			// average of 4.5 per page.
+			SCNativeAdInfo lMenuNativeAdInfo = SCAdConfigManager.Instance.GetNativeAdInfoWithId(26);
+			if(lMenuNativeAdInfo != null && CFacebookHandler.SharedManager().GetNativeAdWithPlacementID(lMenuNativeAdInfo.GetPlacementId()) != null){
+				lLeftPageMax = 4.5f;
+			}//End if
 			// Appetizers begin at index 3, the first left page after the cover.
 			mMenuAppetizerPage = mMenuFrontPage + 3;
 			var lItemList = SCGameStateManager.Instance.GetCookedAppetizerRecipe();
