@@ -16,7 +16,7 @@ namespace StarChef
 		private List<string> m_ImagePaths;
 
 		/// <summary>
-		/// Never set to true, so GetImagePaths rebuilds the name list from m_Images on every call.
+		/// Set to true by SetImagePaths; until then GetImagePaths rebuilds the name list from m_Images on every call.
 		/// </summary>
 		private bool isImitialized = false;
 		private void Awake()
@@ -110,6 +110,7 @@ namespace StarChef
 		public void SetImagePaths(List<string> inImagePaths)
 		{
 			m_ImagePaths = inImagePaths;
+			isImitialized = true;
 		}
 
 		public List<string> GetImagePaths()
