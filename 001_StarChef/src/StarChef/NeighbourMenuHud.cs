@@ -527,6 +527,9 @@ namespace StarChef
 		public void ShowRanFrdMaxLimitTextAnimation()
 		{
 			mRandFrndMaxText.gameObject.SetActive(true);
+			Color maxTextClr = mRandFrndMaxText.color;
+			maxTextClr.a = 1.0f;
+			mRandFrndMaxText.color = maxTextClr;
 			// The text starts at the panel's position and slides over 2 s back to its stored Y.
 			// After that it fades out and hides.
 			Vector3 pos = mMenuHudPanel.transform.localPosition;
