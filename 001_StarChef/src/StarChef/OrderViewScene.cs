@@ -44,6 +44,7 @@ namespace StarChef
 
         private bool mShouldShowControls;
         private bool mIsInitialized;
+        private UnityAction mNativeAdTapAction;
         /* User Interface Components End */
 
         /* Class Methods Start */
@@ -491,11 +492,15 @@ namespace StarChef
                                                     adView.NativeAdType = 1;
 
                                                     // Add tap action click on Ad...
-                                                    adView.m_FBNativeAdTapArea.GetComponent<Button>().onClick.AddListener(() =>
+                                                    Button tapButton = adView.m_FBNativeAdTapArea.GetComponent<Button>();
+                                                    if (mNativeAdTapAction != null)
+                                                        tapButton.onClick.RemoveListener(mNativeAdTapAction);
+                                                    mNativeAdTapAction = () =>
                                                     {
                                                         if (SCAdManager.Instance.CanShowNativeAd(fpNativeAdInfo))
                                                             SCAdManager.Instance.ShowNativeAdView(fpNativeAdInfo);
-                                                    });
+                                                    };
+                                                    tapButton.onClick.AddListener(mNativeAdTapAction);
                                                 }
                                             }
 
