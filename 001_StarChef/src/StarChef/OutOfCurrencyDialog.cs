@@ -252,8 +252,8 @@ namespace StarChef
 			mSelector 		= inSelector;
 			mCloseSelector = inCloseSelector;
 
-			// For cash and chef hats, mCashRequired is not set here and keeps its earlier value, 0
-			// after Awake.
+			// For cash and chef hats, mCashRequired is not set here, so the instant button is
+			// turned off for them.
 			if(mCurrencyToShow == SCCurrencyType.eSCCurrencyCoins)
 			{
 				mHeader.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("NOT_ENOUGH_COINS"));
@@ -268,6 +268,9 @@ namespace StarChef
 				mReqItemCount.SetText(string.Format("{0:n0}",inCount));
 				mCashRequired = SCGameVariablesConfigManager.Instance().GetEquivalentCashForGoodies(inCount);
 				mSpendItemCountText.SetText(string.Format("{0:n0}",mCashRequired));
+			} else
+			{
+				mInstantButton.interactable = false;
 			}
 		}
 
