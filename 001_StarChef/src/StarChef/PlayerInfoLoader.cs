@@ -108,6 +108,13 @@ namespace StarChef
 							if(currentSprite != null && currentSprite.name == m_FBId)
 							{
 								newSprite = currentSprite;
+								string fbName = CFacebookHandler.SharedManager().GetProfileNameFromID(m_FBId);
+								if(!string.IsNullOrEmpty(fbName) && (theFriend != null && theFriend.mIsFBFriend ||
+								   CFacebookHandler.SharedManager().GetUserID() == m_FBId ||
+								   SCUIDManager.Instance.GetUIDFromStore() == m_UniqueId))
+								{
+									nameString = fbName;
+								}
 							}
 							else
 							{
@@ -149,6 +156,14 @@ namespace StarChef
 							if(currentSprite != null && currentSprite.name == m_GCId)
 							{
 								newSprite = currentSprite;
+								string gcName = SCGameCenterManager.Instance.GetPlayerDisplayNameFromID(m_GCId);
+								IUserProfile gcFriend = SCGameCenterManager.Instance.GetUserProfileWithID(m_GCId);
+								if(!string.IsNullOrEmpty(gcName) && (theFriend != null && theFriend.mIsGCFriend ||
+								   (gcFriend != null && gcFriend.isFriend ||
+								 SCUIDManager.Instance.GetUIDFromStore() == m_UniqueId)))
+								{
+									nameString = gcName;
+								}
 							}
 							else
 							{
