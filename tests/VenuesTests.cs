@@ -329,6 +329,8 @@ namespace Tests
 					{
 						Click(supply.m_Button, 40);
 					}
+					// a tap on the tab of a course already supplied takes nothing more from storage
+					Click(bottom.m_SelectTabAppetiser.GetComponent<Button>(), 40);
 					Dictionary<uint, uint> stock = SCGameStateManager.Instance.GetCookedRecipes();
 					Assert.Equal(new uint[] { 5, 4, 2, 5 }, new[] { stock[7600], stock[7601], stock[7602], stock[7603] });
 

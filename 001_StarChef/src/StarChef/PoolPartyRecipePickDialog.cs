@@ -519,7 +519,7 @@ namespace StarChef
         {
             SCUserPoolPartyRecipeInfo recipeInfo = SCUserDetailsManager.Instance.GetPoolPartyInfo().GetSelectedRecipeInfoWithType(inType);
 
-            if (recipeInfo != null)
+            if (recipeInfo != null && recipeInfo.GetFillCount() != recipeInfo.GetNeedCount())
             {
                 Dictionary<uint,uint> cookedRecipes = SCGameStateManager.Instance.GetCookedRecipes();
                 int haveCount = (int)(cookedRecipes.ContainsKey((uint)recipeInfo.GetId()) ? cookedRecipes[(uint)recipeInfo.GetId()] : 0);
