@@ -146,13 +146,12 @@ public void HandleUnitCountPlus()
 		            if (SCGameEntity.GetGameEntityType((uint)associatedItemInfo.mItemID) == SCGameEntityTypes.eSCGameEntityTypeRecipe)
 		            {
 		                // For an item of recipe type the stock comes from cooked recipes, not from
-		                // raw ingredients. This indexer has no ContainsKey guard, unlike the loops
-		                // below, so it needs the ID to be present in that dictionary.
-		                totalCountOfRequiredIngredient = (int)gameStateManager.GetCookedRecipes()[(uint)associatedItemInfo.mItemID];
+		                // raw ingredients; a recipe never cooked counts as 0.
+		                totalCountOfRequiredIngredient = (int)(gameStateManager.GetCookedRecipes().ContainsKey((uint)associatedItemInfo.mItemID) ? gameStateManager.GetCookedRecipes()[(uint)associatedItemInfo.mItemID] : 0);
 		            }
 		            else
 		            {
-		                totalCountOfRequiredIngredient = (int)gameStateManager.GetAvailableIngredients()[(uint)associatedItemInfo.mItemID];
+		                totalCountOfRequiredIngredient = (int)(gameStateManager.GetAvailableIngredients().ContainsKey((uint)associatedItemInfo.mItemID) ? gameStateManager.GetAvailableIngredients()[(uint)associatedItemInfo.mItemID] : 0);
 		            }
 		            
 		            // The amount needed scales with the chosen servings, so changing the count
