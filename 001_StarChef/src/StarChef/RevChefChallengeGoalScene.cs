@@ -176,6 +176,7 @@ namespace StarChef
             {
                 if (mCanClose)
                 {
+                    mCanClose = false;
                     bool IsAllGoalsCompleted = SCRevChefChallengeEventManager.Instance().CheckAllGoalsCompleted();
                     if(IsAllGoalsCompleted)
                     {
