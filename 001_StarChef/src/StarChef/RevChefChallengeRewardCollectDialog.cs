@@ -281,14 +281,19 @@ namespace StarChef
 				lBoxSkeletonGraphic.AnimationState.SetAnimation(0,"key_open",false);
 				// "key_open" plays once and then the track is queued to "empty".
 				lBoxSkeletonGraphic.AnimationState.AddAnimation(0,"empty",false,0);
-				// ShowRewardMoveAnim runs on every track entry Complete event while the handler
-				// stays attached, not only once.
+				// ShowRewardMoveAnim detaches itself at the first Complete event, so it runs
+				// once, when "key_open" ends.
 				lBoxSkeletonGraphic.AnimationState.Complete += ShowRewardMoveAnim;
 			}
 		}
 
 		public void ShowRewardMoveAnim(TrackEntry inTrackEntry)
 		{
+			SkeletonGraphic lBoxSkeletonGraphic = mChefChallengeBoxAnim.GetComponent<SkeletonGraphic>();
+			if(lBoxSkeletonGraphic != null)
+			{
+				lBoxSkeletonGraphic.AnimationState.Complete -= ShowRewardMoveAnim;
+			}
 			string lImagePath = "assets/images/ui_graphics/chef_challenge/" + SCRevChefChallengeEventManager.Instance().GetRewardItemName() + ".png";
 			mRewardImage.SetGraphics(SCUtilities.GetStringArray(new string[]{lImagePath, null}));
 			mRewardImage.SetColor(SCDefaults.SC_WHITE_COLOR);
