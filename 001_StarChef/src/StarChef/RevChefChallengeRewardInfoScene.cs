@@ -28,6 +28,7 @@ namespace StarChef
 		private Vector3 mRewardDescriptionHolderMovedPos;
 		private Vector3 mScrollButtonMovedPos;
 		private Neuron.CSize screenSize;
+		private bool mIsSlidingOut;
 
 		public override void Awake()
 		{
@@ -112,6 +113,7 @@ namespace StarChef
 		public void ShowSceneSlideInAnimations()
 		{
 			float animDuartion = 0.75f;
+			mIsSlidingOut = false;
 			mHeaderText.gameObject.SetActive(true);
 			// Background is hidden as the header starts moving in.
 			LeanTween.moveLocalY(mHeaderText.gameObject, mHeaderTextOrgPos.y, animDuartion).setEase(LeanTweenType.easeOutCubic).setOnStart(()=>{ mBackBGGO.SetActive(false); });
@@ -138,6 +140,11 @@ namespace StarChef
 
 		public void ShowSceneSlideOutAnimations()
 		{
+			if(mIsSlidingOut)
+			{
+				return;
+			}
+			mIsSlidingOut = true;
 			float animDuartion = 0.5f;
 			LeanTween.moveLocalX(mRewardBoxAnim, mChefChallengeBoxMovedPos.x, animDuartion).setDelay(0.1f).setEase(LeanTweenType.easeOutCubic).setOnComplete(()=>{ mRewardBoxAnim.SetActive(true); });
 			LeanTween.moveLocalX(mRewardDescriptionHolder, mRewardDescriptionHolderMovedPos.x, animDuartion).setDelay(0.1f).setEase(LeanTweenType.easeOutCubic).setOnComplete(()=>{ mRewardDescriptionHolder.SetActive(false); });
