@@ -289,6 +289,7 @@ namespace StarChef
 
                 RectTransform cellView = mDateBlockScrollView.gameObject.GetComponent<RectTransform>();
                 cellView.sizeDelta = new Vector2(cellView.sizeDelta.x, CELL_BOARD_SIZE_HIEGHT);
+                mDateBlockScrollView.enabled = true;
 
                 ReloadDateBlockListView();
             }
