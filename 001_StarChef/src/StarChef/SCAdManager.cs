@@ -550,8 +550,7 @@ namespace StarChef
                                 Neuron.CPoint aScale = aElement.GetScaleValue();
                                 if (aGameObjectInstance.GetIsObjectFlipped())
                                 {
-                                    if (aEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdFBNAdBuilding &&
-                                        aScale.x < 0)
+                                    if (aEntity.GetEntityID() == (uint)SCGameEntityId.eSCGameEntityIdFBNAdBuilding)
                                     {
                                         aScale.x = Mathf.Abs(aScale.x);
                                     }
