@@ -532,7 +532,7 @@ namespace StarChef
 
                 inEle.UpdateChildList(null, null);
 				var eleList = inEle.GetSubElements();
-				int iconID = 0;
+				int iconID = 1;
 						
 				for (int i = 0; i < eleList.Count; i++) 
 				{
@@ -540,8 +540,8 @@ namespace StarChef
 					if (subEle.GetGraphics().Count > 0 && (subEle.GetGraphics()[0].IndexOf("attribute_gift_01") != -1 || subEle.GetGraphics()[0].IndexOf("attribute_gift_11") != -1))
 					{
 						// The first gift slot always shows inEntityIds[0] and does not move
-						// iconID, so with two or more ids the second-kind slot also starts at
-						// index 0.
+						// iconID, so with two or more ids the second-kind slot starts at
+						// index 1.
 						if (inEntityIds.Count >= 1)
 						{
 							subEle.SetColor(SCDefaults.SC_CLEAR_COLOR);
