@@ -183,6 +183,23 @@ namespace Tests
 			}, root);
 		}
 
+		// An archive the server lists that fails every time (it can't be unpacked) holds the loading up no longer: it is
+		// skipped, left out of the asset list, and the restaurant loads.
+		[Fact]
+		public void AnArchiveThatFailsIsSkippedAndTheRestaurantLoads()
+		{
+			NewProcess(folder =>
+			{
+				string assets = Path.Combine(folder, "server", "assets");
+				Directory.CreateDirectory(assets);
+				File.WriteAllText(Path.Combine(assets, "asset_bundle_1.zip"), "kitchen");
+				using (Boot(folder))
+				{
+					Assert.False(SCAssetUpdater.Instance().IsDownloadedAsset(Convert.ToHexString(MD5.HashData(File.ReadAllBytes(Path.Combine(assets, "asset_bundle_1.zip")))).ToLowerInvariant()));
+				}
+			}, NewFolder());
+		}
+
 		// The game of a returning player, loaded from the server (118), is saved to the server (119) by the game's
 		// autosave; a save the server can't take (it stopped) is kept on the device and sent again once the server is back.
 		// A new boot in the same folder starts that game with the same currencies, level and restaurant, under the same

@@ -552,6 +552,8 @@ namespace StarChef
 		{
 			if( mCurrentIndex < mDownloadableAssets.Count )
 			{
+				// skip the failed asset; it stays undownloaded and is picked up on the next update
+				mCurrentIndex += 1;
 				mIsDownLoading = false;
 				DownloadAssetsToCurrentLevel();
 			}
