@@ -1053,7 +1053,7 @@ namespace StarChef
 			CRenderElement aEle = GetRenderElementRef();
 			CRenderElement aChildEle = aEle.ChildWithTag(11202);
 
-			if(aChildEle.GetParentElement() == aEle)
+			if(null == aChildEle || aChildEle.GetParentElement() == aEle)
 			{
 				aEle.SetAlpha(inAlphaValue);
 				aEle.SetIsVisible(inIsVisible);
