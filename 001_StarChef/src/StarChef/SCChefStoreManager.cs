@@ -1044,6 +1044,7 @@ public class SCChefStoreManager
 							lSeqNum = System.Convert.ToInt32(lMessageResponse["seq_num"]);
 						}
 						BuyItemAtIndex(lSeqNum);
+						mUpdateTagets.Remove(lSeqNum);
 						break;
 						
 						// SCM_SET_CHEFSTORE_BALANCE
@@ -1235,6 +1236,7 @@ public class SCChefStoreManager
 								}
 							}			
 						}
+						mUpdateTagets.Remove(lSeqNum);
 						break;
 						// SCM_FOODTRUCK_BUY_ITEM end
 						
