@@ -329,7 +329,7 @@ namespace StarChef
 			{
 				Dictionary<string, object> lGraphicsInfoDict = new Dictionary<string, object>();
 				lGraphicsInfoDict.Add("id", mGraphicsInfos.ElementAt(i).Key);
-				lGraphicsInfoDict.Add("p", mGraphicsInfos.ElementAt(i).Value);
+				lGraphicsInfoDict.Add("p", mGraphicsInfos.ElementAt(i).Value.FirstOrDefault());
 				lGraphicsInfoList.Add(lGraphicsInfoDict);
 			}
 			inWriter.Add("grs", lGraphicsInfoList.ToArray());
