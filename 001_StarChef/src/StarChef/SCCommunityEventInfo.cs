@@ -776,6 +776,7 @@ namespace StarChef
                     }
                     else
                     {
+                        inImage.gameObject.SetActive(true);
                         UIUtilities.FillImage(inImage, graphics[0], callBk, prefixName, false);
                     }
                 }
