@@ -40,6 +40,8 @@ namespace UnityEngine
 
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 
+		public static int Min(int a, int b) { return Math.Min(a, b); }
+
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }

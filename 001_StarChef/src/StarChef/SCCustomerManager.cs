@@ -460,7 +460,7 @@ namespace StarChef
                 if (scenario == 0 || scenario == SCGroupScenaios.eBlackFamilyScenario)
                 {
                     // Family
-                    uint childCount = (uint)(UnityEngine.Random.Range(0, 2) + 1);
+                    uint childCount = (uint)Mathf.Min(UnityEngine.Random.Range(0, 2) + 1, (int)inMaxCustomerCount - 2);
                     SCCharacterObject mom = SpawnNewCustomer(targetId, SCCustomerSubTypes.eSCCustomerTypeFemaleWhite);
                     SCCharacterObject dad = SpawnNewCustomer(targetId, SCCustomerSubTypes.eSCCustomerTypeMaleWhite);
                     if (childCount == 1)
@@ -504,7 +504,7 @@ namespace StarChef
                                                                null);
 
                         // With two children mom takes seat 0, the children seats 1 and 2, and dad
-                        // seat 2 as well, since childCount is 2.
+                        // seat 3, one past the last child.
                         for (uint i = 0; i < childCount; i++)
                         {
                             SCCharacterObject child = SpawnNewCustomer(targetId, UnityEngine.Random.Range(0, 2) == 0 ? SCCustomerSubTypes.eSCCustomerTypeBoyWhite : SCCustomerSubTypes.eSCCustomerTypeGirlWhite);
@@ -519,7 +519,7 @@ namespace StarChef
                         SCMessageDispatcher.Instance().DispatchMessage(SCMessagesID.eSCMessageMoveToChair,
                                                                targetId,
                                                                dad.GetObjectID(),
-                                                               (uint)childCount,
+                                                               (uint)(childCount + 1),
                                                                null);
                     }
 
@@ -577,9 +577,9 @@ namespace StarChef
                     // Couples
                     int blackM = 0;
                     int chineseM = 0;
-                    // One or two couples; the man sits at even seat 2*i and the woman at the next
-                    // odd seat, whatever customerCount is.
-                    int coupleCount = UnityEngine.Random.Range(0, 2) + 1;
+                    // As many couples as fit in customerCount; the man sits at even seat 2*i and
+                    // the woman at the next odd seat.
+                    int coupleCount = customerCount / 2;
                     SCCustomerSubTypes type = SCCustomerSubTypes.eSCCustomerTypeMaleWhite;
                     for (int i = 0; i < coupleCount; ++i)
                     {
