@@ -730,6 +730,9 @@ namespace StarChef
 
 					SCGameEntity lEnt = lChar.GetGameEntityRef();
 					CRenderElement lRender = lChar.GetRenderElementRef();
+					if(lRender != null){
+						lRender.Retain();
+					}
 
 					if(lEnt != null && lRender != null){
 						CPoint lOffsetPt = lEnt.GetDrawOffset(0);
@@ -795,7 +798,7 @@ namespace StarChef
 						{
 							lRender.RemoveFromParent();
 						}
-						// Release balances the Retain taken in ReachedCounterSittingPlace.
+						// Release balances the Retain taken at the start of this method.
 						lRender.Release();
 					}
 				}
