@@ -192,7 +192,7 @@ namespace StarChef
                     }                        
                 }
                 
-                next = UnityEngine.Random.Range(1, 2);
+                next = UnityEngine.Random.Range(1, 5);
                 
                 if(next < 3)       
                 {
