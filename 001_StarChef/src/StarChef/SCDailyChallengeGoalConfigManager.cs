@@ -109,15 +109,16 @@ namespace StarChef
         }
 
         /// <summary>
-        /// Only the time list is replaced on each call. mDailyChallengeGoalInfoList is appended to,
-        /// so loading twice leaves duplicate event ids, and the first-loaded copies still win in
-        /// the lookups. Each array element is expected to be a JSON object, because a non-object
+        /// Both the time list and mDailyChallengeGoalInfoList are replaced on each call, so the
+        /// lookups see the most recently loaded values. Each array element is expected to be a
+        /// JSON object, because a non-object
         /// element becomes null and throws on ContainsKey.
         /// </summary>
         public void InitFromJSON(Dictionary<string, object> inJsonValue)
         {
 			
             mDailyChallengeGoalTimeInfoList = new List<SCDailyChallengeGoalTimeInfo>();
+            mDailyChallengeGoalInfoList = new List<SCDailyChallengeInfo>();
             if (inJsonValue != null)
             {
                 if (inJsonValue.ContainsKey("daily_challenge_info"))
