@@ -971,9 +971,8 @@ public class SCDailyChallengeGoalManager{
 		bool itemFound = false;
         int iCurrentUserLevel = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
         
-        // Loops until a recipe not already chosen is found. When no recipe falls in the level
-        // window, the offset doubles. If the window is empty at an offset of 0, or every candidate
-        // is already in mAlreadyAddedRecipeIds, the loop never ends.
+        // Loops until a recipe not already chosen is found. When no unchosen recipe falls in the
+        // level window, the offset doubles. If the window cannot widen any further, 0 is returned.
         while(!itemFound)
         {
             List<int> new_recipes = new List<int>();
@@ -987,7 +986,8 @@ public class SCDailyChallengeGoalManager{
                 // The window covers unlock levels in [level - offset, level). For example, at
                 // level 10 with offset 3, levels 7 to 9 qualify, and recipes of the current level
                 // are excluded.
-                if(recipeLevel >= iCurrentUserLevel - levelOffset && recipeLevel < iCurrentUserLevel)
+                if(recipeLevel >= iCurrentUserLevel - levelOffset && recipeLevel < iCurrentUserLevel
+                   && (mAlreadyAddedRecipeIds == null || !mAlreadyAddedRecipeIds.Contains(recipeId)))
                 {
                     chosen_recipes.Add(recipeId);
                 }
@@ -1006,7 +1006,11 @@ public class SCDailyChallengeGoalManager{
             else
             {
                 // Widens the window, for example 2, then 4, then 8 levels back. An offset of 0
-                // stays 0.
+                // stays 0, so the search stops when widening cannot add any level.
+                if(levelOffset <= 0 || levelOffset >= iCurrentUserLevel)
+                {
+                    break;
+                }
                 levelOffset = levelOffset * 2;
             }
         }//while ends...
