@@ -77,7 +77,7 @@ namespace StarChef{
 		{
 			mCanRegisterPushNotification = ( PlayerPrefs.GetInt(gCanRegisterPushNotification,1) > 0 );
 
-			mHasBlockedPushNotification = ( PlayerPrefs.GetInt(gHasBlockedPushNotification,1) > 0 );
+			mHasBlockedPushNotification = ( PlayerPrefs.GetInt(gHasBlockedPushNotification,0) > 0 );
 			
 			mCanPlayMusic = ( PlayerPrefs.GetInt(gCanPlayMusic,1) > 0 );
 			
@@ -91,11 +91,12 @@ namespace StarChef{
 
 		public void SetCanRegisterPushNotification(bool inState)
 		{
+			bool wasEnabled = GetCanRegisterPushNotification();
 			mCanRegisterPushNotification = inState;
 			
 			PlayerPrefs.SetInt(gCanRegisterPushNotification, inState ? 1 : 0);
 			
-			if (inState && true != GetCanRegisterPushNotification()) {
+			if (inState && true != wasEnabled) {
 				NotificationInterface.SharedInstance ();
 
 				LocalNotifications.SharedInstance();
