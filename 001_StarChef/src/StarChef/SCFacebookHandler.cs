@@ -439,6 +439,7 @@ public class SCFacebookHandler
 
     public              void                    FBRewardInfoRequestDidFail                  (System.Object inObject)
     {
+        mFBRewardId = string.Empty;
     }
     
     public              void                    PostShareAchievements                       ()
