@@ -1409,9 +1409,8 @@ namespace StarChef {
 					int lGroupId = lFloorObject.GetObjectGroupID();
 					if (!lFoundBasePatterns.ContainsKey(lGroupId)) {
 						lFoundBasePatterns[lGroupId] = (int)lFloorObject.GetGameEntityRef().GetEntityID();
-						// This break ends the scan after the first floor object, so the result
-						// holds at most one pattern with a count of 1.
-						break;
+						// The scan continues so every floor group contributes its pattern.
+						continue;
 					}
 				}
 			}
