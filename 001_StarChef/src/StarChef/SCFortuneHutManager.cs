@@ -244,7 +244,7 @@ namespace StarChef
 							if(aRewardTypeEntityIds[aType].Count == 0)
 							{
 								aRewardTypeEntityIds.Remove(aType);
-								aRewardItemTypes.RemoveAt(anIndex);
+								aRewardItemTypes.RemoveAll(t => t == aType);
 							}
 						}
 						// A short set is not stored, so the old prizes remain and the check runs
