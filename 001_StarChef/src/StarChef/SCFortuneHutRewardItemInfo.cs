@@ -27,6 +27,7 @@ namespace StarChef
 			mId = 0;
 			mEntityType = 0;//eSCGameEntityTypeUnknown
 			mBundleSizeProbDistInfos = new Dictionary<int, int>();
+			mBundleSizeInfos = new Dictionary<int, List<int>>();
 			mLevelOffset = 0;
 			mEntityIds = new List<int>();
 		}
