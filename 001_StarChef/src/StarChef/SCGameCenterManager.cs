@@ -464,9 +464,12 @@ namespace StarChef
 
                                 mUsers.Add(userProfiles[i].id, userProfiles[i]);
 
-                                // Throws if every handler was removed before the response arrived,
+                                // Skipped if every handler was removed before the response arrived,
                                 // since the event is then null.
-                                mUserProfileLoadDidComplete(userProfiles[i]);
+                                if (mUserProfileLoadDidComplete != null)
+                                {
+                                    mUserProfileLoadDidComplete(userProfiles[i]);
+                                }
                             }
                         }
                     }
@@ -529,7 +532,7 @@ namespace StarChef
                 }
             }
 
-            if (mUsers.ContainsKey(inGameCenterID))
+            if (inGameCenterID != null && mUsers.ContainsKey(inGameCenterID))
             {
                 return mUsers[inGameCenterID].userName;
             }
@@ -550,7 +553,7 @@ namespace StarChef
                 }
             }
 
-            if (mUsers.ContainsKey(inGameCenterID))
+            if (inGameCenterID != null && mUsers.ContainsKey(inGameCenterID))
             {
                 return mUsers[inGameCenterID].image;
             }
