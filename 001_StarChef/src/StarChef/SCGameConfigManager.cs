@@ -518,11 +518,20 @@ namespace StarChef
 			destString = GET_CONTENT("assets/config/config_variables.gz");
 			if (destString.Length > 0)
 			{
-				// Deserialize and the cast sit outside the try. A malformed file makes the
-				// coroutine throw here, and every later step, including the completion signal, is
-				// skipped. The same holds for inapp, chef store, order now and misc.
-				System.Object lObject = SCUtilities.Deserialize(destString);
-				Dictionary<string, object> lVariableInfos = (Dictionary<string, object>)lObject;
+				// For inapp, chef store, order now and misc, Deserialize and the cast sit outside
+				// the try, so a malformed file there makes the coroutine throw and every later step,
+				// including the completion signal, is skipped.
+				System.Object lObject = null;
+				Dictionary<string, object> lVariableInfos = null;
+                try
+                {
+                    lObject = SCUtilities.Deserialize(destString);
+                    lVariableInfos = (Dictionary<string, object>)lObject;
+                }
+                catch (Exception e)
+                {
+                    HandleConfigLoadingException(e);
+                }
 				
                 try
                 {
