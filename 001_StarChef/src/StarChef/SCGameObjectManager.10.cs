@@ -284,7 +284,10 @@ namespace StarChef
 													characterEntity2,
 													customerObject.GetTilePosition(),
 													customerObject.GetOutfitSetID(), 0U);
-									characterObject2.SetChairID(newChair.GetObjectID());
+									if (null != newChair)
+									{
+										characterObject2.SetChairID(newChair.GetObjectID());
+									}
 									characterObject2.SetTableID(upgradeTableObject.GetObjectID());
                                     if (characterObject2.GetStateMachine() != null)
                                     {
@@ -424,7 +427,11 @@ namespace StarChef
 				CRenderElement crenderElement1 = renderElementRef.ChildWithTag(SC_OBJECT_BUILD_ELE_TAG);
 				if (null == crenderElement1)
 				{
-					renderElementRef.ChildWithTag(SC_OBJECT_ITEM_ELE_TAG).SetIsVisible(false);  //-- turn off the item cause we will be eating him
+					CRenderElement hiddenItemElement = renderElementRef.ChildWithTag(SC_OBJECT_ITEM_ELE_TAG);
+					if (null != hiddenItemElement)
+					{
+						hiddenItemElement.SetIsVisible(false);  //-- turn off the item cause we will be eating him
+					}
 					crenderElement1 = 
 							SCUnityAnimationController.Instance().GetClonedRenderElement(false);
 					baseFrame.origin = CGeometry.CPointZero;
