@@ -174,8 +174,7 @@ namespace StarChef
 						// Offsets 7 down to -6 are tried along the tile diagonal, 14 probes in
 						// all. The tile coordinate is recomputed each pass so offsets never add
 						// up. For example, a touch tile of (10,20) probes (17,27), (16,26) and so
-						// on down to (4,14). Every matching wall found in the sweep is processed,
-						// not just the first.
+						// on down to (4,14). The sweep stops after the first matching wall.
 						for ( int i = 7; i > -7; i-- )
 						{
 							Neuron.CPoint tileCoord = tileMap.TileCoordForPosition( touchPoint );
@@ -248,6 +247,8 @@ namespace StarChef
 											}
 										}
 									}
+									
+									break;
 								}
 							}
 						}
@@ -329,6 +330,8 @@ namespace StarChef
 											}
 										}
 									}
+									
+									break;
 								}
 							}
 						}
@@ -408,6 +411,8 @@ namespace StarChef
 											}
 										}
 									}
+									
+									break;
 								}
 							}
 						}
