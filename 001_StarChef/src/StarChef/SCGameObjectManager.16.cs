@@ -776,7 +776,7 @@ namespace StarChef
                                 string graphicGraphic = currGraphics[0];
                                 int extIdx = graphicGraphic.LastIndexOf(".");
                                 int undIdx = graphicGraphic.LastIndexOf("_");
-                                string stateSym = graphicGraphic.Substring(undIdx, extIdx - undIdx);
+                                string stateSym = (undIdx >= 0 && extIdx > undIdx) ? graphicGraphic.Substring(undIdx, extIdx - undIdx) : "";
 
                                 if(extIdx >=0 && stateSym == "_d")
                                 {
