@@ -406,7 +406,7 @@ namespace StarChef
                         uint theEntitySubType = theSelectedEntity.GetEntitySubType();
                         // When a subtype 24 decorative is selected, farm items and subtype 11
                         // decoratives are disabled at half alpha and everything else at full
-                        // alpha. PoolPartyGuest is not excluded here, unlike in EnableAllObjects.
+                        // alpha. PoolPartyGuest is excluded here, as in EnableAllObjects.
                         if (theEntityType == SCGameEntityTypes.eSCGameEntityTypeDecorative && theEntitySubType == 24)
                         {
                             for (int i = 0; i < mGameObjectsList.Count; i++)
@@ -422,6 +422,7 @@ namespace StarChef
                                             && theType != SCGameEntityTypes.eSCGameEntityTypeStore
                                             && theType != SCGameEntityTypes.eSCGameEntityTypeCustomer
                                             && theType != SCGameEntityTypes.eSCGameEntityTypeActor
+                                            && theType != SCGameEntityTypes.eSCGameEntityTypePoolPartyGuest
                                             && theType != SCGameEntityTypes.eSCGameEntityTypeParkingLotPart)
                                         {
                                             if (theType == SCGameEntityTypes.eSCGameEntityTypeFarmItems || (theType == SCGameEntityTypes.eSCGameEntityTypeDecorative && theTempSubType == 11))
