@@ -78,7 +78,7 @@ namespace StarChef
                 }
                 #endregion
 
-                List<object> tmpGameObjectList = inJsonObject["objects"] as List<object>;
+                List<object> tmpGameObjectList = inJsonObject.ContainsKey("objects") ? inJsonObject["objects"] as List<object> : null;
                 if (tmpGameObjectList != null)
                 {
                     for (int idx = 0; idx < tmpGameObjectList.Count; idx++)
