@@ -104,9 +104,8 @@ namespace StarChef
                 SkeletonAnimation skeletonAnimation = null;
                 
                 // The Spine rig is expected at child 0, grandchild 0 of the parent game object.
-                // Only childCount > 1 is checked, so a child 0 with no children of its own throws
-                // on GetChild(0).
-                if(childElement.mParGameObject != null && childElement.mParGameObject.transform.childCount > 1)
+                // Child 0 must also have a child of its own for the rig to be read.
+                if(childElement.mParGameObject != null && childElement.mParGameObject.transform.childCount > 1 && childElement.mParGameObject.transform.GetChild(0).childCount > 0)
                 {
                     GameObject spineHolder = childElement.mParGameObject.transform.GetChild(0).GetChild(0).gameObject;
                     skeletonAnimation = spineHolder.GetComponent<SkeletonAnimation>();
@@ -119,9 +118,8 @@ namespace StarChef
                         skeletonAnimation.skeleton.SetSlotsToSetupPose();
                     }
 
-                    // This line reads skeletonAnimation before the null check below, so a holder
-                    // without a SkeletonAnimation throws here.
-                    if(skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).FindAnimation("idle") != null)
+                    // The "idle" animation loops when the rig has one.
+                    if(skeletonAnimation != null && skeletonAnimation.skeletonDataAsset.GetSkeletonData(true).FindAnimation("idle") != null)
                     {
                         skeletonAnimation.state.SetAnimation(0,"idle",true);
                     }
@@ -768,7 +766,7 @@ namespace StarChef
                             {
                                 currentColor = CGeometry.CRectMake(0.9f,0.9f,0.95f,1.0f);
                             }
-                            else if(utilityItem.GetEntityID() == 10188 || utilityItem.GetEntityID() == 10189)
+                            else if((utilityItem != null) && (utilityItem.GetEntityID() == 10188 || utilityItem.GetEntityID() == 10189))
                             {
                                 currentColor = CGeometry.CRectMake(0.9f,0.9f,0.95f,1.0f);
                             }
@@ -786,7 +784,7 @@ namespace StarChef
 
                         // A locked 10118 clears childElement, so the night and day visibility
                         // lists below are skipped while it stays locked.
-                        if( utilityItem.GetEntityID() == 10118)
+                        if( (utilityItem != null) && utilityItem.GetEntityID() == 10118)
                         {
                             int kLockedinitLvl = utilityItem.GetUnlockLevel();
                             int currLvlNum = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
