@@ -382,10 +382,9 @@ namespace StarChef
 					SCObjectLayerManager.Instance.DetachObjectFomLayer(prevObjToRemove.GetGameEntityRef().GetEntityID()); 
 					prevObjToRemove.Release();
 					mGameObjectsMap.Remove(inGameObject.GetObjectID());
-					// These list removals use the incoming object, not prevObjToRemove, so the
-					// replaced object can stay in the draw and update lists.
-					mGameObjectsList.Remove(inGameObject);
-					mGameObjectsUpdateList.Remove(inGameObject);
+					// The replaced object is also dropped from the draw and update lists.
+					mGameObjectsList.Remove(prevObjToRemove);
+					mGameObjectsUpdateList.Remove(prevObjToRemove);
 				}
 			}
 
