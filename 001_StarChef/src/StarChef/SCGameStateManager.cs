@@ -277,8 +277,6 @@ namespace StarChef
 							count += (int)tempItem.mIngredientRequestCount;
 						}	
 					}
-
-					break;
 				}
 			}
 			return count;
@@ -2140,12 +2138,12 @@ namespace StarChef
 				}
 				
 				gardenItems.TrimExcess();
-				// The comparer never returns 0 and returns -1 for both orders of an equal pair, so
-				// the order of items with equal unlock levels is not defined. Items that the star
+				// Sorts by unlock level, highest first; items with equal unlock levels compare as
+				// equal, so their relative order is not defined. Items that the star
 				// rating already unlocks are treated as unlocking at the current level.
 				gardenItems.Sort((entity1, entity2) =>
 				{
-					int ret = -1;
+					int ret = 0;
 
 					uint levelNumber = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 					int starCount = (int)SCUserDetailsManager.Instance.GetStarRating();
@@ -2168,6 +2166,10 @@ namespace StarChef
 					if (unlockLevelEntity1 < unlockLevelEntity2)
 					{
 						ret = 1;
+					}
+					else if (unlockLevelEntity1 > unlockLevelEntity2)
+					{
+						ret = -1;
 					}
 					return ret;
 				});
