@@ -728,7 +728,12 @@ namespace StarChef
 		
         public void GameTimeRequestDidStart(object inValue)
 		{
-			CSceneManager.Instance().CurrentScene().gameObject.GetComponent<SCMainScene>().SetLoadingStage(SCGameLoadingStage.eSCGameLoadingStageRequestServerTime);
+			if (CSceneManager.Instance().CurrentScene() != null && CSceneManager.Instance().CurrentScene().gameObject != null){
+				SCMainScene mainScene = CSceneManager.Instance().CurrentScene().gameObject.GetComponent<SCMainScene>();
+				if (mainScene != null){
+					mainScene.SetLoadingStage(SCGameLoadingStage.eSCGameLoadingStageRequestServerTime);
+				}
+			}
 			SCUnityObjectController.Instance().GenerateInitialGameObjects(true);
 		}
 		
