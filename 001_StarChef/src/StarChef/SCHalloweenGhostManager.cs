@@ -99,6 +99,8 @@ namespace StarChef
 
                 // Runs even if the component lookup above came back null. Every completion of a
                 // looping track fires, so the first loop cycle triggers the hide.
+                skeletonGraphic.AnimationState.Complete -= HalloweenGhostAnimationCompleted;
+                skeletonGraphic.AnimationState.Complete -= RemoveHalloweenGhostAnimation;
                 skeletonGraphic.AnimationState.Complete += RemoveHalloweenGhostAnimation;
             }
         }
@@ -124,6 +126,7 @@ namespace StarChef
              
                 if (skeletonGraphic != null)
                 {
+                    skeletonGraphic.AnimationState.Complete -= RemoveHalloweenGhostAnimation;
                     skeletonGraphic.AnimationState.SetAnimation(0, "hide", false);
                     LeanTween.delayedCall(0.75f, () =>
                     {
