@@ -398,7 +398,7 @@ namespace StarChef
 				// later from a status check reply.
 				mongoId = helpReq.mMongoId;
 			}
-			else if (inRequestState == SCHelpRequestState.eSCHelpRequestStateShared)
+			else if (helpReq != null && inRequestState == SCHelpRequestState.eSCHelpRequestStateShared)
 			{
 				helpReq.mRequestState = inRequestState;
 				mongoId = helpReq.mMongoId;
@@ -666,9 +666,8 @@ namespace StarChef
 			
 			if (SCUserSceneTag.eSCUserSceneSelf == SCUserSceneManager.Instance().GetCurrentUserScene())
 			{
-				// Keys are object ids, so two recipe-less requests for the same object with no
-				// game object make Add throw on the second.
-				Dictionary<int, int> helpReqsToRemove = new Dictionary<int, int>();
+				// Pairs of object id and slot id; one object may appear with several slots.
+				List<KeyValuePair<int, int>> helpReqsToRemove = new List<KeyValuePair<int, int>>();
 				foreach (SCHelpRequest req in mHelpRequests)
 				{
 					//gameObject
@@ -736,7 +735,7 @@ namespace StarChef
 						{
 							// Non-catering requests whose object no longer exists are removed
 							// after the loop, since removing inside it would break the foreach.
-							helpReqsToRemove.Add((int)req.mGameObjectId, req.mSlotId);
+							helpReqsToRemove.Add(new KeyValuePair<int, int>((int)req.mGameObjectId, req.mSlotId));
 						}
 					}
 				}
