@@ -626,8 +626,8 @@ namespace StarChef {
 			List<SCOrder> sortedOrderList = GetSortedOrderList();
 			foreach (SCOrder order in sortedOrderList)
 			{
-				// The list is sorted newest first, so a failing order means the ones after it are
-				// older. The break ends the whole scan at the first order placed too recently.
+				// The list is sorted oldest first, so a failing order means the ones after it are
+				// newer. The break ends the whole scan at the first order placed too recently.
 				bool canSpawnHint = CanSpawnHint(order.GetOrderPlaceTime());
 				if (canSpawnHint == false)
 				{break;}
@@ -1274,11 +1274,11 @@ namespace StarChef {
 
         public int CompareOrderTime(SCOrder order1, SCOrder order2)
         {
-            // Compares the second order's place time against the first, so the list sorts newest
+            // Compares the first order's place time against the second, so the list sorts oldest
             // first. Every order scan that breaks on CanSpawnHint depends on this: once one order
-            // is too recent, every later order is older, and stopping early skips none that would
+            // is too recent, every later order is newer, and stopping early skips none that would
             // pass.
-            return order2.GetOrderPlaceTime().CompareTo(order1.GetOrderPlaceTime());
+            return order1.GetOrderPlaceTime().CompareTo(order2.GetOrderPlaceTime());
         }
 
         bool CanSpawnHint(double inTime)
