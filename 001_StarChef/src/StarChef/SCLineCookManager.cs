@@ -81,13 +81,14 @@ namespace StarChef
 				// The actor list is read once before the loop, so actors that move during the
 				// search are not seen.
 				List<SCGameObject> actors = SCGameObjectManager.Instance.GetGameObjectsOfEntityType( SCGameEntityTypes.eSCGameEntityTypeActor );
-				// Loops until a free tile is found and has no attempt limit. If every candidate
-				// tile is taken or blocked, this never returns.
+				// Tries each candidate once in random order until a free tile is found. If every
+				// candidate tile is taken or blocked, SC_WAITER_DEFAULT_POS is returned.
 				do 
 				{		
 					//pick a random game object
 					int randomGameObjectIndex = UnityEngine.Random.Range( 0, gameObjects.Count );
 					SCGameObject pickedGameObject = gameObjects[ randomGameObjectIndex ];
+					gameObjects.RemoveAt( randomGameObjectIndex );
 					//get its position
 					position = pickedGameObject.GetTilePosition( );
 					// check for its game entity dimensions and accordingly adjust the line cook position
@@ -123,7 +124,11 @@ namespace StarChef
 					{
 						isOkayToChange = false;
 					}
-				}while( !isOkayToChange );
+				}while( !isOkayToChange && gameObjects.Count > 0 );
+				if( !isOkayToChange )
+				{
+					position = SCDefaults.SC_WAITER_DEFAULT_POS;
+				}
 			}	
 
 			return position;
