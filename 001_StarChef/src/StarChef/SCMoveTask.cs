@@ -155,6 +155,7 @@ namespace StarChef
         {
             CShortestPathFinder shortestPathFinder = new CShortestPathFinder(mShouldBlock);
             mPathToFollow = shortestPathFinder.GetPathBetweenTilesForCharacter(mOwner, mDestinationTile);
+            mStillMoving = false;
 
             // An empty path leaves mStillMoving false, and the next Execute completes the task.
             if (mPathToFollow.Count > 0)
