@@ -141,10 +141,10 @@ namespace StarChef
             string jsonStr = SCUtilities.Serialize(new Dictionary<string, object>() { { "common", dicCommon }, { "message_data", inRequestData } });
             string postData = "data";
             // Compressed body: gzip, then base64, then URL-escaped, with encoded=1 telling the
-            // server to reverse this. The uncompressed branch sends the JSON unescaped.
+            // server to reverse this. The uncompressed branch sends the JSON URL-escaped only.
             if (inSendCompressed)
             {
-                byte[] buffer = System.Text.Encoding.ASCII.GetBytes(jsonStr);                
+                byte[] buffer = System.Text.Encoding.UTF8.GetBytes(jsonStr);                
                 MemoryStream ms = new MemoryStream();
                 GZipStream zip = new GZipStream(ms, Unity.IO.Compression.CompressionMode.Compress);
                 zip.Write(buffer, 0, buffer.Length);
@@ -158,7 +158,7 @@ namespace StarChef
             }
             else
             {
-                postData = postData + "=" + jsonStr;
+                postData = postData + "=" + WWW.EscapeURL(jsonStr);
             }                       
 
             Dictionary<string, string> headers = new Dictionary<string, string>();
