@@ -494,8 +494,8 @@ namespace StarChef
 				byte[] data = GetDataForSegmentedAnimation (inName, inSchemaPath);
 				if (data != null) {
 					// The "tutorial_" and "ui/" substrings in the name decide the two flags passed
-					// to Init. The new animation itself is cached and returned, not a clone, so
-					// the first caller shares the cached instance.
+					// to Init. The new animation is cached and the caller gets a clone of it, as
+					// on a cache hit.
 					bool isTutorial = inName.Contains ("tutorial_");
 					bool b_IsUIBase = inName.Contains ("ui/");
 					CSegmentedAnimation newAnim = new CSegmentedAnimation ();
@@ -503,7 +503,7 @@ namespace StarChef
 					// This only runs on a cache miss, so Add cannot hit an existing non-null key.
 					// An existing key holding null would make Add throw, though.
 					mCachedAnims.Add (inName, newAnim);
-					segAnim = newAnim;
+					segAnim = newAnim.Clone ();
 				}
 			}
             mIsCloningAnim = false;
@@ -806,10 +806,12 @@ namespace StarChef
 						
 						if (spineMat != null)
 						{
-							for(int i = 0; i < overlayRenderer.materials.Length; i++)
+							Material[] overlayMats = overlayRenderer.materials;
+							for(int i = 0; i < overlayMats.Length; i++)
 							{
-								overlayRenderer.materials[i] = spineMat;
+								overlayMats[i] = spineMat;
 							}
+							overlayRenderer.materials = overlayMats;
 						}
 					}
 
@@ -942,6 +944,7 @@ namespace StarChef
 				{
 					break;
 				}
+				helper = null;
 			}
 			return helper;
 		}
@@ -1044,10 +1047,12 @@ namespace StarChef
 					    if (spineMat != null)
 					    {
 						    spineMat.shader = Shader.Find("Spine/Skeleton_mod");
-						    for(int i = 0; i < spineRenderer.materials.Length; i++)
+						    Material[] spineMats = spineRenderer.materials;
+						    for(int i = 0; i < spineMats.Length; i++)
 						    {
-							    spineRenderer.materials[i] = spineMat;
+							    spineMats[i] = spineMat;
 						    }
+						    spineRenderer.materials = spineMats;
 					    }
 				    }
 				
