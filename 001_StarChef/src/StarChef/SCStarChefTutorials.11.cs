@@ -1042,10 +1042,11 @@ namespace StarChef
 						if(fortuneTruck.IsParkOn())//keep on focusing truck until it reaches 
 						{
 							FocusCameraOnObject(fortuneTruck.GetObjectID());
+							return true;
 						}
 					}
-					// This runs even after focusing the truck, so focus on object 0 is the last
-					// call made in every case.
+					// This runs only when the truck was not focused above, so focus falls back
+					// to object 0.
 					FocusCameraOnObject(0);//else focus on game
 				}
 				if(tutorialStepNumber == 153)//Tetorial of intro o caterer comming
@@ -1059,6 +1060,7 @@ namespace StarChef
 						SCGameObject catererDude = catererGuyList[0];
 						uint objectId = catererDude.GetObjectID();
 						FocusCameraOnObject(objectId);
+						return true;
 					}
 					FocusCameraOnObject(0);//else focus on game
 				}
@@ -1070,6 +1072,7 @@ namespace StarChef
 						if(fortuneTruck.IsParkOn())//keep on focusing truck until it reaches 
 						{
 							FocusCameraOnObject(fortuneTruck.GetObjectID());
+							return true;
 						}
 					}
 					FocusCameraOnObject(0);//else focus on game
