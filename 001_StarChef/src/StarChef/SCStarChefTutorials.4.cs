@@ -1212,15 +1212,18 @@ namespace StarChef
                     }
                 case 9701:
                     {
-                        // No count check here: an empty list throws at the index below. The camera
+                        // The lounge is activated and highlighted only when one is placed. The camera
                         // goes to a fixed point (47, 143), not onto the lounge.
                         List<SCGameObject> VIPLouge = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10186);
                         RestoreActiveState(false);
                         SCTileMapScene kGameScene = SCUserInterfaceManager.Instance().GetGameScene() as SCTileMapScene;                       
                         CPoint point = new CPoint(47, 143);
                         kGameScene.MoveToPoint(point, null, false);
-                        ActivateObject(VIPLouge[0].GetObjectID());
-                        HighlightObject(VIPLouge[0].GetObjectID(), true);
+                        if (VIPLouge.Count > 0)
+                        {
+                            ActivateObject(VIPLouge[0].GetObjectID());
+                            HighlightObject(VIPLouge[0].GetObjectID(), true);
+                        }
                         break;
                     }
                 case 9702:
@@ -1232,14 +1235,17 @@ namespace StarChef
                     }
                 case 9703:
                     {
-                        // The dialog is used without a null check. Its two tabs are made
+                        // The dialog is used only when it is found. Its two tabs are made
                         // interactable before the active state is reset and the time tab is
                         // highlighted.
                         VIPSystemScene _vIPScene = SceneHandler.Instance().GetDialogScene<VIPSystemScene>(50001);
-                        _vIPScene.mTabVIPTime.interactable = true;
-                        _vIPScene.mTabVIPCenter.interactable = true;
-                        RestoreActiveState(true);
-                        HighlightUIElement(_vIPScene.mTabVIPTime.gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, true, 50001);
+                        if (_vIPScene != null)
+                        {
+                            _vIPScene.mTabVIPTime.interactable = true;
+                            _vIPScene.mTabVIPCenter.interactable = true;
+                            RestoreActiveState(true);
+                            HighlightUIElement(_vIPScene.mTabVIPTime.gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, true, 50001);
+                        }
                         break;
                     }
                 #endregion
