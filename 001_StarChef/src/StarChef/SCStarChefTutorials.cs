@@ -196,9 +196,9 @@ namespace StarChef
 				
 				CRenderElement arrowTag = element.ChildWithTag (SC_OBJECT_ITEM_ARROW_TAG);
 
-				// Arrows for actors are parented to the root element, so the lookup has to search
-				// the root as well, or a second arrow would be added on each call.
-				if(tmpEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor)
+				// Arrows for actors and the root-parented entities are parented to the root element,
+				// so the lookup has to search the root as well, or a second arrow would be added on each call.
+				if(tmpEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeActor || tmpEntity.GetEntityID() == 10095 || (tmpEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeSpecial && tmpEntity.GetEntitySubType() == 4 && tmpEntity.GetEntityID() == 11002))
 				{
 					arrowTag = renderElement.ChildWithTag (SC_OBJECT_ITEM_ARROW_TAG);
 				}
