@@ -146,7 +146,8 @@ namespace Tests
 		// The plot beside the dining room is for sale from the start, once the first tutorial is through (the table's
 		// pay and the level 2 coins added); a tap on its board offers it at its price,
 		// buying takes the coins and starts the construction, whose dialog shows the time left; finishing at once takes
-		// cash, the construction ends, and a tap on the board opens the plot: its tiles take a table.
+		// cash, the construction ends, its ribbons stay as they are while it waits past the game's saves, and a tap on the
+		// board opens the plot: its tiles take a table.
 		[Fact]
 		public void PlotIsBoughtBuiltAndOpened()
 		{
@@ -174,6 +175,10 @@ namespace Tests
 					Application.targetFrameRate = 30;
 					PlayerLoop.Run(60);
 					Assert.Equal(SCGameObjectStates.eSCGameObjectStateTwo, board.GetObjectState());
+					Func<int> ribbons = () => SCGameObjectManager.Instance.GetGameObjectsOfEntityTypeWithTerrainGroupId(SCGameEntityTypes.eSCGameEntityTypeTerrain, 4).Count;
+					int before = ribbons();
+					PlayerLoop.Run(330);
+					Assert.Equal(before, ribbons());
 
 					Assert.False(TableFitsAt(113, 135));
 					TapOn(board);

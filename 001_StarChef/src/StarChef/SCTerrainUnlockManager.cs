@@ -122,10 +122,6 @@ namespace StarChef
                     {
                         SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowTerrainLockedDialog(lUnlockedByLevelNumber, lTileCoord, 0);
                     }
-                    else if (lTerrainGroupID == (int)SCTerrainGroups.eSCTerrainGroupBarParty && IsTerrainGroupUnlocked((int)SCTerrainGroups.eSCTerrainGroupBarParty))
-                    {
-                        SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowTerrainLockedDialog(lUnlockedByLevelNumber, lTileCoord, 0);
-                    }
                     else if (!IsTerrainGroupUnlocked(lTerrainGroupID))
                     {
                         //Check the status and act accordingly
@@ -1902,6 +1898,7 @@ namespace StarChef
         public void SaveTerrainUnlockInfoToJSONWriter(Dictionary<string, object> inWriter, bool inOnlyUpdated, double inToken)
         {
             //Update Constructed Terrain To Unlock List
+            int lPendingGroupCount = this.mConstructedTerrainGroupsBeforeUnlock.Count;
             this.CollectConstructedTerrainToUnlock();
 
             // Writes when there are unsent changes, when an earlier send is still unconfirmed, or
@@ -1955,6 +1952,8 @@ namespace StarChef
                 this.mIsSentToServer = true;
                 this.mUpdateToken = inToken;
             }
+            // Groups collected only for this save are not kept for the next update.
+            this.mConstructedTerrainGroupsBeforeUnlock.RemoveRange(lPendingGroupCount, this.mConstructedTerrainGroupsBeforeUnlock.Count - lPendingGroupCount);
         }
 
         public void UpdatedToServer(double inToken)
