@@ -805,6 +805,7 @@ namespace StarChef
                                     float vel = Mathf.Sqrt((mDistance.x * mDistance.x) + (mDistance.y * mDistance.y));
                                     mPrevVelocity = vel / (float)tmpTime;
                                     mInitialTouchPt = mPrevTouchPt;
+                                    mPreviousTouchTime = currentTime;
                                 }
                                 // Clearing mInitialDistance keeps a later second finger from
                                 // reusing a stale spread.
