@@ -111,7 +111,7 @@ namespace StarChef
 			Vector3 camPosition = this.mMainCamera.localPosition;
 			camPosition.x = camPos.x;
 			camPosition.y = camPos.y;
-			this.mMainCamera.localPosition = camPos;
+			this.mMainCamera.localPosition = camPosition;
 		}
 
 		public CPoint GetCameraPos()
