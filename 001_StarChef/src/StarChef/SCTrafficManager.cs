@@ -378,7 +378,10 @@ namespace StarChef
                     // something scales it up.
                     float givenScale = 0f;
                     Vector3 scaleObj = new Vector3(givenScale, -givenScale, 1.0f);
-                    go.GetRenderElementRef().mParGameObject.GetComponentInChildren<SkeletonAnimation>().transform.localScale = scaleObj;
+                    if (go != null)
+                    {
+                        go.GetRenderElementRef().mParGameObject.GetComponentInChildren<SkeletonAnimation>().transform.localScale = scaleObj;
+                    }
 
                     if (go != null)
                     {
@@ -630,7 +633,7 @@ namespace StarChef
                         uint inCounter = 0;
                         uint index_02 = 0;
                         List<uint> allowedGameEntityIds = new List<uint>(gameEntities.Count);
-                        for (index_02 = 0; index_02 < gameEntities.Count - 1; ++index_02)
+                        for (index_02 = 0; index_02 < gameEntityIds.Count; ++index_02)
                         {
                             SCTiledGameEntity tileEntity = (SCTiledGameEntity)gameEntities[gameEntityIds[(int)index_02]];
                             if (tileEntity != null)
