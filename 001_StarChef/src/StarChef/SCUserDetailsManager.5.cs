@@ -845,7 +845,7 @@ namespace StarChef
 		public void AddViewedOfferPackWithId(string inPackId)
 		{
 			//Add the id when the scroll is completed and stopped
-			if(mViewedOfferPack.IndexOf(inPackId) == mViewedOfferPack.Count - 1)
+			if(mViewedOfferPack.Contains(inPackId) == false)
 			{
 				mViewedOfferPack.Add(inPackId);
 			}
