@@ -149,10 +149,11 @@ namespace StarChef
 				// icon. For example, "utility_type_42" uses entity 42. If the entity is unknown,
 				// the path stays empty.
 				int lPos = inType.LastIndexOf("_");
+				int lParsedId = 0;
 				
-				if(lPos > 0)
+				if(lPos > 0 && int.TryParse(inType.Substring(lPos+1, inType.Length - lPos - 1), out lParsedId))
 				{
-					uint lGameEntityId = (uint) System.Convert.ToInt32(inType.Substring(lPos+1, inType.Length - lPos - 1));
+					uint lGameEntityId = (uint) lParsedId;
 					
 					SCGameEntity lGameEntity = SCGameEntityManager.Instance.GetGameEntity(lGameEntityId);
 					
@@ -760,7 +761,8 @@ namespace StarChef
 		/// </summary>
 		public void SetFortuneHutRewardItemInfos(List<SCRewardItemInfo> inInfos)
 		{
-			mFortuneHutRewardItemInfos.Clear();
+			if(mFortuneHutRewardItemInfos != inInfos)
+				mFortuneHutRewardItemInfos.Clear();
 			mFortuneHutRewardItemInfos = inInfos;
 		}
 		
