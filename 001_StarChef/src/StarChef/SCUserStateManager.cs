@@ -1806,7 +1806,7 @@ namespace StarChef
 			                                            this,
 			                                            UserStateRequestDidStart,
 			                                            UserStateRequestDidComplete,
-			                                            UserStateRequestDidFail, true);
+			                                            UserStateRequestForGCDidFail, true);
 		}
 
 		
