@@ -144,7 +144,7 @@ namespace StarChef
         {
             // The show order mirrors CanShowVideoAd: SuperSonic first, then AdMob, and nothing
             // happens when neither is ready.
-            if (CSuperSonicManager.Instance().isSuperSonicVideoAvaialbityChanged())
+            if (CanShowSuperSonicVideoAd())
             {
                 SCEventManager.Instance.SendSuperSonicVideoAdViewsEvent();
                 // Placement 1 marks the terrain TV; the store uses placement 2.
@@ -171,7 +171,7 @@ namespace StarChef
 
         public void ShowSuperSonicVideoAdInStoreUI()
         {
-            if (CSuperSonicManager.Instance().isSuperSonicVideoAvaialbityChanged())
+            if (CanShowSuperSonicVideoAd())
             {
                 // Here the placement and reward details are written after the show call, unlike
                 // the TV path.
