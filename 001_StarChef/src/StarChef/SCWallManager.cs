@@ -1411,8 +1411,10 @@ namespace StarChef
 				{
 					bool isSpecialWallSelected = false;
 					CPoint tileCoord = CGeometry.CPointMake(0, 0);
-					// This pass reads the dining special lists for every inArea value.
-					List<int> specialObjectList = GetSpecialObjectListForGIDAndLayer((int) tileRegion);
+					// This pass reads the special lists of the area given by inArea.
+					List<int> specialObjectList = (inArea == 1) ? GetKitchenSpecialObjectListForGIDAndLayer((int) tileRegion)
+						: (inArea == 2) ? GetGardenSpecialObjectListForGIDAndLayer((int) tileRegion)
+						: GetSpecialObjectListForGIDAndLayer((int) tileRegion);
 					for (int i = 0; i < specialObjectList.Count; i++)
 					{
 						SCGameObject gameObject = SCGameObjectManager.Instance.GetGameObjectFromId((uint) specialObjectList[i]);
