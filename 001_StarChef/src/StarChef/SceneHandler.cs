@@ -311,19 +311,19 @@ namespace StarChef {
       } 
       
       //UI Scene
-      dialogInfoRef = mUserInterfaceScene.GetComponent<DialogInfo>();
+      dialogInfoRef = mUserInterfaceScene != null ? mUserInterfaceScene.GetComponent<DialogInfo>() : null;
       if (dialogInfoRef != null) {
         tempDict.Add(mUserInterfaceScene.gameObject.transform, dialogInfoRef.zOrder);
       }
       
       //Top Menubar
-      dialogInfoRef = mTopMenu.GetComponent<DialogInfo>();
+      dialogInfoRef = mTopMenu != null ? mTopMenu.GetComponent<DialogInfo>() : null;
       if (dialogInfoRef != null) {
         tempDict.Add(mTopMenu.gameObject.transform, dialogInfoRef.zOrder);
       }
       
       //Neighbour Menu Hud
-      dialogInfoRef = mNeighbourMenuHud.GetComponent<DialogInfo>();
+      dialogInfoRef = mNeighbourMenuHud != null ? mNeighbourMenuHud.GetComponent<DialogInfo>() : null;
       if (dialogInfoRef != null) {
         tempDict.Add(mNeighbourMenuHud.gameObject.transform, dialogInfoRef.zOrder);
       }
