@@ -281,8 +281,8 @@ namespace StarChef
 				}
 				else
 				{
-					// Single unlock: only the deco name (lItem2) goes into slot 1's label.
-					mUnlockedItemNameOne.SetText(lItem2);
+					// Single unlock: only that item's name goes into slot 1's label.
+					mUnlockedItemNameOne.SetText(lNewItemTwo.Length > 0 ? lItem1 : lItem2);
 					mNewText1.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("NEW_CAP"));
 				}
 			}
@@ -305,8 +305,8 @@ namespace StarChef
 		}
 
 		/// <summary>
-		/// Callback version of closing. CloseDialog runs the tutorial callback, the reward check,
-		/// the screen update and the share check again after this method's own calls.
+		/// Callback version of closing. It runs the tutorial callback, the reward check, the
+		/// screen update and the share check once, closing through the base dialog.
 		/// </summary>
 		public void HideDialog(object inObject)
 		{
@@ -328,7 +328,7 @@ namespace StarChef
                 }
             }
 
-            CloseDialog();
+            base.CloseDialog();
 
 			SCUserInterfaceManager.Instance().GetGameScene().UpdateGameScreenForStarUp();
 			SCUserInterfaceManager.Instance().GetUserInterfaceScene().CheckAndShowFBStarUpShareDialog();
