@@ -370,7 +370,9 @@ namespace StarChef
 			
 			// Shows capacity first and the stored count second, with group separators, e.g. 1200
 			// and 35 become "1,200/35".
-			mCapacityValue.SetText(string.Format("{0:n0}/{1:n0}", lCountAvailable, lTotalCountStored));
+			if(mCapacityValue != null) {
+				mCapacityValue.SetText(string.Format("{0:n0}/{1:n0}", lCountAvailable, lTotalCountStored));
+			}
 		}
         
         /// <summary>
