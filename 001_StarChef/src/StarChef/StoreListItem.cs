@@ -72,6 +72,12 @@ namespace StarChef
         m_Icon.gameObject.SetActive(false);
         m_Bg.gameObject.SetActive(false);
       }
+      else
+      {
+        m_CountText.gameObject.SetActive(true);
+        m_Icon.gameObject.SetActive(true);
+        m_Bg.gameObject.SetActive(true);
+      }
     }
 
     public void OnPointerDown(PointerEventData eventData)
