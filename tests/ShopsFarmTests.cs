@@ -488,7 +488,8 @@ namespace Tests
 		}
 
 		// A full vegetable rack refuses the delivered bundle; the storage-full dialog, shown when the delivery dialog
-		// closes, opens the rack's storage listing what it holds and its upgrade, which takes its price and raises the limit.
+		// closes, opens the rack's storage listing what it holds and its upgrade, which takes its price and raises the limit;
+		// the empty fridge's tab says it is empty.
 		[Fact]
 		public void FullStorageRefusesMoreAndShowsWhatItHolds()
 		{
@@ -516,6 +517,8 @@ namespace Tests
 					Click(upgrade.mInstantButton, 30);
 					Assert.Equal(6, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal(40, SCGameStateManager.Instance.GetMaxWoodenCabinetIngredientsCount());
+					Click(storage.mStorageTabRefrigerator.GetComponent<Button>(), 30);
+					Assert.True(storage.mListEmptyText.gameObject.activeSelf);
 				}
 			});
 		}

@@ -190,15 +190,15 @@ namespace StarChef
         public bool IsCurrentTabHasEmptyList()
         {
             bool result = false;
-            if (mCurrentTab == SCStoreSceneHeaderTags.eSCStorageRecipeTab1 && mRefrigeratorDairyIDList.Count == 0)
+            if (mCurrentTab == SCStoreSceneHeaderTags.eSCStorageStoreTab1 && mRefrigeratorDairyIDList.Count == 0)
             {
                 result = true;
             }
-            else if (mCurrentTab == SCStoreSceneHeaderTags.eSCStorageRecipeTab2 && mRefrigeratorMeatStoreIDList.Count == 0)
+            else if (mCurrentTab == SCStoreSceneHeaderTags.eSCStorageStoreTab2 && mRefrigeratorMeatStoreIDList.Count == 0)
             {
                 result = true;
             }
-            else if (mCurrentTab == SCStoreSceneHeaderTags.eSCStorageRecipeTab3 && mRefrigeratorSuperMarketIDList.Count == 0)
+            else if (mCurrentTab == SCStoreSceneHeaderTags.eSCStorageStoreTab3 && mRefrigeratorSuperMarketIDList.Count == 0)
             {
                 result = true;
             }
