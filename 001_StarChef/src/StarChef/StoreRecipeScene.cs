@@ -359,6 +359,7 @@ namespace StarChef
     {
       // This default is only kept if the toggle matches none of the five tabs.
       SCStoreSceneHeaderTags selectedTab = SCStoreSceneHeaderTags.eSCStorageStoreTab1;
+      inTab.interactable = !inTab.isOn;
       if (m_AppetizerTab == inTab)
       {
         selectedTab = SCStoreSceneHeaderTags.eSCStorageRecipeTab1;

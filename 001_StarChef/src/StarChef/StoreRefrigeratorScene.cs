@@ -244,6 +244,7 @@ namespace StarChef
         {
             // An unknown toggle is treated as the dairy tab.
             SCStoreSceneHeaderTags tagValue = SCStoreSceneHeaderTags.eSCStorageStoreTab1;
+            inTab.interactable = !inTab.isOn;
 
             if (m_DairyTab == inTab)
             {

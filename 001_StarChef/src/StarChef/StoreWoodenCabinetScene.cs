@@ -215,6 +215,7 @@ namespace StarChef
 		public void OnTabValueChanged(UnityEngine.UI.Toggle inTab)
 		{
 			SCStoreSceneHeaderTags tag = SCStoreSceneHeaderTags.eSCStorageFarmTab1;
+			inTab.interactable = !inTab.isOn;
 
 			if(m_CropsTab == inTab)
 				tag = SCStoreSceneHeaderTags.eSCStorageFarmTab1;
