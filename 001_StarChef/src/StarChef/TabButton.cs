@@ -41,7 +41,7 @@ namespace StarChef
 
                 if (this.mNormalBGSprite != null && this.mTabIconImage != null)
                 {
-                	this.mTabIconImage.sprite = this.mNormalIconSprite;
+                	this.mTabIconImage.sprite = this.mPressedIconSprite;
                 }
                  
                 // mTabIconImage is used here without a null check, so it must be assigned.
