@@ -62,6 +62,7 @@ namespace StarChef
 
         void SelectTab(TabButton selectedButton)
         {
+            mSelectedTabIndex = mTabButtons.IndexOf(selectedButton);
             foreach (var btn in mTabButtons)
             {
 
