@@ -832,7 +832,7 @@ namespace StarChef
 		
 		public void UpdateControls ()
 		{
-			if (mCoverFlowItems.Count > 0) {
+			if (mCoverFlowItems.Count > 0 && mSelectedItemIndex < mCoverFlowItems.Count) {
 				SCGameEntity entityItem = mCoverFlowItems [mSelectedItemIndex];
 					
 				uint level = 0;
