@@ -291,9 +291,9 @@ namespace StarChef
 
         public void ShowDisplay1()
         {
-            // Assumes mDispObjectOne was assigned; setup skips null displays but this method does
-            // not.
-            mDispObjectOne.SetActive(true);
+            // An unassigned mDispObjectOne is skipped, as setup does for null displays.
+            if (mDispObjectOne != null)
+                mDispObjectOne.SetActive(true);
             mDispObjectHolder1.SetActive(true);
         }
 
@@ -306,7 +306,8 @@ namespace StarChef
             // Revealing the second description starts the chain that shows the chef icon and then
             // the OK button.
             ShowDesc2(null);
-            mDispObjectThree.SetActive(true);
+            if (mDispObjectThree != null)
+                mDispObjectThree.SetActive(true);
             mDispObjectHolder2.SetActive(true);
         }
 
@@ -316,7 +317,8 @@ namespace StarChef
 
         public void ShowDisplay5()
         {
-            mDispObjectFive.SetActive(true);
+            if (mDispObjectFive != null)
+                mDispObjectFive.SetActive(true);
             mDispObjectHolder3.SetActive(true);
         }
 
