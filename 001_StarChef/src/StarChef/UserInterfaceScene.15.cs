@@ -508,12 +508,17 @@ namespace StarChef
                 mVipCrownImage.transform.position = ltPath.point(delta);
             });
 
-            // VIPCrownMoveCompleted is attached only when a callback is supplied. The passed
-            // callback itself is not invoked here.
-            if (inAnimationEndCallback != null)
+            // VIPCrownMoveCompleted always runs when the flight ends, followed by the passed
+            // callback when one is supplied.
+            descr.setOnComplete(() =>
             {
-               descr.setOnComplete(VIPCrownMoveCompleted);
-            }
+                VIPCrownMoveCompleted();
+
+                if (inAnimationEndCallback != null)
+                {
+                    inAnimationEndCallback();
+                }
+            });
         }
 
         public void CoinsMoveAnimationDidComplete(System.Object inElement)
