@@ -15,6 +15,11 @@ public partial class UserInterfaceScene : MonoBehaviour
 	public EntityCollectionDialog ShowEntityCollectionDialog(List<KeyValuePair<int, int>> inEntityInfos, CRenderElement inParentElement, int inTag = SceneHandler.SceneType.EntityCollectionDialog, int inZOrder = SCDefaults.SC_DIALOG_DEFAULT_ZORDER)
 	{
 		EntityCollectionDialog lCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(inTag);
+		if(lCollectionDialog == null)
+		{
+			lCollectionDialog = SCDialogManager.Instance.LoadDialogFor<EntityCollectionDialog>(inTag, inZOrder);
+			SCDialogManager.Instance.SetupAndShowDialog(lCollectionDialog, inZOrder, DialogScene.SC_DIALOG_DEFAULT_PT, 1);
+		}
 		lCollectionDialog.SetEntityInfos(inEntityInfos);
 		lCollectionDialog.ShowSceneFromPoint(false, new Vector2(0.5f, 0.5f));
 		
