@@ -61,6 +61,14 @@ namespace StarChef
       {
         LeanTween.cancel(mPILStausBtn.gameObject);
       }
+      if(LeanTween.isTweening(mVIPStatusButton.gameObject))
+      {
+        LeanTween.cancel(mVIPStatusButton.gameObject);
+      }
+      if(LeanTween.isTweening(mVIPIntroDlgBtn.gameObject))
+      {
+        LeanTween.cancel(mVIPIntroDlgBtn.gameObject);
+      }
       if(LeanTween.isTweening(mDailyCalendarControl.gameObject))
       {
         LeanTween.cancel(mDailyCalendarControl.gameObject);
@@ -209,7 +217,9 @@ namespace StarChef
           mCommunityEventTruckButton.transform.localPosition= mCommunityEventTruckButtonInitPos;
           mSplEventGoalControl.transform.localPosition      = mSplEventGoalControlInitPos;
           mRemyCrossPromoBtn.transform.localPosition        = mRemyCrossPromoBtnInitPos;
-          mPILStausBtn.transform.position                   = mPILStausBtnInitPos;
+          mPILStausBtn.transform.localPosition              = mPILStausBtnInitPos;
+          mVIPStatusButton.transform.localPosition          = mVIPStatusButtonInitPos;
+          mVIPIntroDlgBtn.transform.localPosition           = mVIPIntroDlgBtnInitPos;
           mDailyCalendarControl.transform.localPosition     = mDailyCalendarControlInitPos;
           mDailyCalendarComingSoonCntrl.transform.localPosition     = mDailyCalendarComingSoonCntrlInitPos;
           
@@ -590,9 +600,10 @@ namespace StarChef
           }
           else
           {
-            // The instant show places the store element and icon at their stored start positions.
+            // The instant show places the store element, button and icon at their stored start positions.
             Vector3 lStorePanelPos            = mBottomMenuStoreElementInitPos;
             mBottomMenuStoreElement.transform.localPosition = lStorePanelPos;
+            mBottomMenuStoreButton.gameObject.transform.localPosition = mBottomMenuStoreButtonInitPos;
             mStoreNIcon.transform.localPosition = mStoreNIconInitPos;
           }
         }//..show transition
