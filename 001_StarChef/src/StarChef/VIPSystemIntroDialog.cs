@@ -81,11 +81,11 @@ namespace StarChef
 		}
 
 		/// <summary>
-		/// The dialog's should-show flag is set to true on OK.
+		/// The dialog's should-show flag is set to false on OK.
 		/// </summary>
 		public void OnOKButtonTapped()
 		{ 
-			SCUserDetailsManager.Instance.SetShouldShowVIPSystemIntroDialog(true);
+			SCUserDetailsManager.Instance.SetShouldShowVIPSystemIntroDialog(false);
 
 			if(SCUserDetailsManager.Instance.HasMadeInApp() == true)
 			{
