@@ -287,8 +287,8 @@ namespace StarChef
 				}
 				else
 				{
-					//For super sonic first impression show cash
-					if (SCUserDetailsManager.Instance.GetSuperSonicAdCountPerDay() == 1)
+					//For the first impression of the day show cash
+					if (SCUserDetailsManager.Instance.GetSuperSonicAdCountPerDay() + SCUserDetailsManager.Instance.GetAdMobRewardedVideoAdCountPerDay() == 1)
 					{
 
 						//Defer the rewarding cash till the reward collected to sync the currency display
