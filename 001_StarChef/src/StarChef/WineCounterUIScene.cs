@@ -123,7 +123,7 @@ namespace StarChef
 				{
 					// Removes from the front so each view is destroyed before its list entry goes;
 					// the list ends empty either way.
-					UnityEngine.Object.DestroyObject(this.mScrollCellViewList[0] as UnityEngine.Object);
+					UnityEngine.Object.DestroyObject(((Component)this.mScrollCellViewList[0]).gameObject);
 					this.mScrollCellViewList.RemoveAt(0);
 				}
 				this.mScrollCellViewList.Clear();
