@@ -612,10 +612,10 @@ namespace StarChef
             int nameOffset = imageName.IndexOf("/");
             string strippedImageName = imageName.Substring(nameOffset+1, imageName.Length - (nameOffset+1));
             
-            string depiction = SCGameEntityManager.Instance.GetImagePath(inEntity.GetEntityType(), (int)inEntity.GetEntitySubType());
-            List<string> arrayweduz = new List<string>();
-            arrayweduz.Add(depiction + "/" + strippedImageName);
-            inElement.SetGraphics(arrayweduz);
+            string imagePath = SCGameEntityManager.Instance.GetImagePath(inEntity.GetEntityType(), (int)inEntity.GetEntitySubType());
+            List<string> graphics = new List<string>();
+            graphics.Add(imagePath + "/" + strippedImageName);
+            inElement.SetGraphics(graphics);
             
             int posX = 0;
             int posY = 0;
@@ -639,9 +639,9 @@ namespace StarChef
 
         public void SetTextureForElementWithImage(CRenderElement inElement, string inImagePath, CSize inSize, bool isRotated = false)
         {
-            List<string> arrayweduz = new List<string>();
-            arrayweduz.Add(inImagePath);
-            inElement.SetGraphics(arrayweduz);
+            List<string> graphics = new List<string>();
+            graphics.Add(inImagePath);
+            inElement.SetGraphics(graphics);
             
             int posX = 0;
             int posY = 0;
