@@ -343,7 +343,7 @@ namespace StarChef
 
 						for (int x = 0; x < lOrderCheck.Count; x++) {
 							SCOrder checkOrder = lOrderCheck[x];
-							bool xisneworder = false;
+							bool hasNewRecipe = false;
 							List<SCDeliverableItem> checkOrderDetails = checkOrder.GetOrderDetails ();
 							for (int n = 0; n < checkOrderDetails.Count; n++) {
 								int recId = (int)checkOrderDetails[n].mRecipeID;
@@ -355,12 +355,12 @@ namespace StarChef
 										}
 
 										loverall [recId]++;
-										xisneworder = true;
+										hasNewRecipe = true;
 									}
 								}
 							}
 
-							if (xisneworder) {
+							if (hasNewRecipe) {
 								toverallpen++;
 							}
 						}
@@ -725,7 +725,7 @@ namespace StarChef
 
 				for (int x = 0; x < lOrderCheck.Count; x++) {
 					SCOrder checkOrder = lOrderCheck[x];
-					bool xisneworder = false;
+					bool hasNewRecipe = false;
 					List<SCDeliverableItem> checkOrderDetails = checkOrder.GetOrderDetails ();
 					for (int n = 0; n < checkOrderDetails.Count; n++) {
 						int recId = (int)checkOrderDetails[n].mRecipeID;
@@ -737,12 +737,12 @@ namespace StarChef
 								}
 
 								loverall [recId]++;
-								xisneworder = true;
+								hasNewRecipe = true;
 							}
 						}
 					}
 
-					if (xisneworder) {
+					if (hasNewRecipe) {
 						toverallpen++;
 					}
 				}
@@ -977,8 +977,8 @@ namespace StarChef
 							if (lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree) {
 							
 								int lOtherExistingOrderCount = 0;
-								int lCurrentRecipeFracass = 0;
-								AlreadyOrderedCountForIngredient ((uint)lItemsRelated [k].mItemID, inRecentRecipes, ref lOtherExistingOrderCount, ref lCurrentRecipeFracass);
+								int lRecipeCountInCurrentOrder = 0;
+								AlreadyOrderedCountForIngredient ((uint)lItemsRelated [k].mItemID, inRecentRecipes, ref lOtherExistingOrderCount, ref lRecipeCountInCurrentOrder);
 								// A veg or fruit crop may appear in at most ceil(30%) of all
 								// pending orders, e.g. 10 orders allows 3. With 4 or more orders
 								// and excess mode on, the cap becomes floor(orders * 0.8 *
@@ -996,7 +996,7 @@ namespace StarChef
 								// Zero the weight if the crop already reaches the cap in other
 								// orders, or is already used by a dish in this same order, so one
 								// crop is not drained by many tables.
-								if (lOtherExistingOrderCount >= lPerOverallPenOrders || lCurrentRecipeFracass >= 1) {
+								if (lOtherExistingOrderCount >= lPerOverallPenOrders || lRecipeCountInCurrentOrder >= 1) {
 									lRecipesWeightage [i] = 0;
 								}
 							}
@@ -1240,9 +1240,9 @@ namespace StarChef
 							lRecipesWeightage [i] += 2;
 							if (lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropBig || lGameItemRelatedToRecipe.GetEntitySubType() == (uint)SCFarmItemSubTypes.eSCFarmItemTypeCropTree) {
 								int lOtherExistingOrderCount = 0;
-								int lCurrentRecipeFracass = 0;
+								int lRecipeCountInCurrentOrder = 0;
 
-								AlreadyOrderedCountForIngredient ((uint)lItemsRelated [k].mItemID, inRecentRecipes, ref lOtherExistingOrderCount, ref lCurrentRecipeFracass);
+								AlreadyOrderedCountForIngredient ((uint)lItemsRelated [k].mItemID, inRecentRecipes, ref lOtherExistingOrderCount, ref lRecipeCountInCurrentOrder);
 
 								int lPerOverallPenOrders = Mathf.CeilToInt(mTotalGardenOrders * 0.30f);
 								// In the garden, with 2 or more garden orders and excess mode on,
@@ -1251,7 +1251,7 @@ namespace StarChef
 								if (mTotalGardenOrders >= 2 && applyExcessiveItems) {
 									lPerOverallPenOrders = Mathf.CeilToInt(mTotalGardenOrders * 0.8f);
 								}
-								if (lOtherExistingOrderCount >= lPerOverallPenOrders || lCurrentRecipeFracass >= 1) {
+								if (lOtherExistingOrderCount >= lPerOverallPenOrders || lRecipeCountInCurrentOrder >= 1) {
 									lRecipesWeightage [i] = 0;
 								}
 							}
