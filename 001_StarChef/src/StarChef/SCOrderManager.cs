@@ -1421,11 +1421,11 @@ namespace StarChef
 			// this level's history.
 			int lTotalCount = 0;
 
-			List<SCOrder> lordcheck = mPendingOrders.ToList<SCOrder>();
-			lordcheck.InsertRange(lordcheck.Count, mPendingWaiterOrders);
-			lordcheck.InsertRange (lordcheck.Count, mPendingGardenOrders);
-			for (int i = 0; i < lordcheck.Count; i++) {
-				SCOrder lOrder = lordcheck[i];
+			List<SCOrder> lOrdersToCheck = mPendingOrders.ToList<SCOrder>();
+			lOrdersToCheck.InsertRange(lOrdersToCheck.Count, mPendingWaiterOrders);
+			lOrdersToCheck.InsertRange (lOrdersToCheck.Count, mPendingGardenOrders);
+			for (int i = 0; i < lOrdersToCheck.Count; i++) {
+				SCOrder lOrder = lOrdersToCheck[i];
 				List<SCDeliverableItem> lOrderedItems = lOrder.GetOrderDetails ();
 				for (int j = 0; j < lOrderedItems.Count; j++) {	
 					if (inEntityId == lOrderedItems [j].mRecipeID) {
@@ -1445,11 +1445,11 @@ namespace StarChef
 		{
 			int lTotalCount = 0;
 
-			List<SCOrder> lordcheck = mPendingOrders.ToList<SCOrder>();
-			lordcheck.InsertRange(lordcheck.Count, mPendingWaiterOrders);
-			lordcheck.InsertRange (lordcheck.Count, mPendingGardenOrders);
-			for (int i = 0; i < lordcheck.Count; i++) {
-				SCOrder lOrder = lordcheck[i];
+			List<SCOrder> lOrdersToCheck = mPendingOrders.ToList<SCOrder>();
+			lOrdersToCheck.InsertRange(lOrdersToCheck.Count, mPendingWaiterOrders);
+			lOrdersToCheck.InsertRange (lOrdersToCheck.Count, mPendingGardenOrders);
+			for (int i = 0; i < lOrdersToCheck.Count; i++) {
+				SCOrder lOrder = lOrdersToCheck[i];
 				List<SCDeliverableItem> lOrderedItems = lOrder.GetOrderDetails ();
 
 				// An order counts once if any dish, or any sub-recipe of a dish, uses the
@@ -1490,11 +1490,11 @@ namespace StarChef
 		//gets number of times a particular entity id is repeated in order list...
 		public void AlreadyOrderedCountForIngredient(uint inCropId, List<int> inRecentRecipes, ref int outOtherOrderCount, ref int outRecipeCountInCurrentOrder)
 		{
-			List<SCOrder> lordcheck = mPendingOrders.ToList<SCOrder>();
-			lordcheck.InsertRange(lordcheck.Count, mPendingWaiterOrders);
-			lordcheck.InsertRange (lordcheck.Count, mPendingGardenOrders);
-			for (int i = 0; i < lordcheck.Count; i++) {
-				SCOrder lOrder = lordcheck[i];
+			List<SCOrder> lOrdersToCheck = mPendingOrders.ToList<SCOrder>();
+			lOrdersToCheck.InsertRange(lOrdersToCheck.Count, mPendingWaiterOrders);
+			lOrdersToCheck.InsertRange (lOrdersToCheck.Count, mPendingGardenOrders);
+			for (int i = 0; i < lOrdersToCheck.Count; i++) {
+				SCOrder lOrder = lOrdersToCheck[i];
 				List<SCDeliverableItem> lOrderedItems = lOrder.GetOrderDetails ();
 				for (int j = 0; j < lOrderedItems.Count; j++) {	
 					SCGameEntity lCurRecipe = SCGameEntityManager.Instance.GetGameEntity (lOrderedItems[j].mRecipeID);
@@ -1590,11 +1590,11 @@ namespace StarChef
 					lMinTimeForClass = lOrderSelectionClass[inClassIndex  - 1];
 				}
 
-				List<SCOrder> lordcheck = mPendingOrders.ToList<SCOrder>();
-				lordcheck.InsertRange(lordcheck.Count, mPendingWaiterOrders);
-				lordcheck.InsertRange (lordcheck.Count, mPendingGardenOrders);
-				for (int i = 0; i < lordcheck.Count; i++) {
-					SCOrder lCurOrder = lordcheck[i];
+				List<SCOrder> lOrdersToCheck = mPendingOrders.ToList<SCOrder>();
+				lOrdersToCheck.InsertRange(lOrdersToCheck.Count, mPendingWaiterOrders);
+				lOrdersToCheck.InsertRange (lOrdersToCheck.Count, mPendingGardenOrders);
+				for (int i = 0; i < lOrdersToCheck.Count; i++) {
+					SCOrder lCurOrder = lOrdersToCheck[i];
 					if (lMaxTimeForClass > lCurOrder.GetMaxCookTime () && lMinTimeForClass < lCurOrder.GetMaxCookTime ()) {
 						result++;
 					}
@@ -1692,13 +1692,13 @@ namespace StarChef
             // unconfirmed, or when a full save is asked for. The dirty flag clears here, and the
             // sent flag clears only in UpdatedToServer.
             if (mIsDataUpdated || mIsSentToServer || !inOnlyUpdated) {
-                List<SCOrder> lordcheck = mPendingOrders.ToList<SCOrder>();
-                lordcheck.InsertRange(lordcheck.Count, mPendingWaiterOrders);
-                lordcheck.InsertRange (lordcheck.Count, mPendingGardenOrders);
+                List<SCOrder> lOrdersToCheck = mPendingOrders.ToList<SCOrder>();
+                lOrdersToCheck.InsertRange(lOrdersToCheck.Count, mPendingWaiterOrders);
+                lOrdersToCheck.InsertRange (lOrdersToCheck.Count, mPendingGardenOrders);
                 List<System.Object> lOrdersList = new List<System.Object>();
-                for (int i = 0; i < lordcheck.Count; i++) {
+                for (int i = 0; i < lOrdersToCheck.Count; i++) {
                     Dictionary<string , object> lOrderJson = new Dictionary<string , object>();
-                    SCOrder lOrder = lordcheck[i];
+                    SCOrder lOrder = lOrdersToCheck[i];
                     lOrderJson.Add("or_area_id",  lOrder.GetAreaID());
                     lOrderJson.Add("or_coins",  lOrder.GetCoinPoints());
                     lOrderJson.Add("or_xp",  lOrder.GetXpPoints());
@@ -1902,13 +1902,13 @@ namespace StarChef
 
 		public List<int> GetRequiredItemListToRequestForFoodTruck()//For now, returns one item of each option...
 		{
-			List<SCOrder> lordcheck = mPendingOrders.ToList<SCOrder>();
+			List<SCOrder> lOrdersToCheck = mPendingOrders.ToList<SCOrder>();
 			List<int> lResult = new List<int>();
 			List<int> lRecipeIDs = new List<int>();
 			List<int> lFarmItemIDs = new List<int>();
 
-			for (int i = 0; i < lordcheck.Count; i++) {
-				SCOrder lCurOrder = lordcheck[i];
+			for (int i = 0; i < lOrdersToCheck.Count; i++) {
+				SCOrder lCurOrder = lOrdersToCheck[i];
 				List<SCDeliverableItem> lCurOrderList = lCurOrder.GetOrderDetails();
 				for (int j = 0; j < lCurOrderList.Count; j++) {
 					int lRecipeId = (int)lCurOrderList[j].mRecipeID;
@@ -2010,11 +2010,11 @@ namespace StarChef
 
 		public List<int> GetRequiredIngredientsForSendGift()
 		{
-			List<SCOrder> lordcheck = mPendingOrders.ToList<SCOrder>();
+			List<SCOrder> lOrdersToCheck = mPendingOrders.ToList<SCOrder>();
 
 			List<int> lIngredientIDs = new List<int>();
-			for (int i = 0; i < lordcheck.Count; i++) {
-				SCOrder lCurOrder = lordcheck[i];
+			for (int i = 0; i < lOrdersToCheck.Count; i++) {
+				SCOrder lCurOrder = lOrdersToCheck[i];
 				List<SCDeliverableItem> lCurOrderList = lCurOrder.GetOrderDetails();
 				for (int j = 0; j < lCurOrderList.Count; j++) {
 					int lRecipeId = (int)lCurOrderList[j].mRecipeID;
@@ -2037,11 +2037,11 @@ namespace StarChef
 		}
 		public List<int> GetRequiredGardenItemListToRequestForFoodTruck()//For now, returns one item of each option...
 		{
-			List<SCOrder> lordcheck = mPendingGardenOrders.ToList<SCOrder>();
+			List<SCOrder> lOrdersToCheck = mPendingGardenOrders.ToList<SCOrder>();
 			List<int> lResult = new List<int>();
 			List<int> lFarmItemIDs = new List<int>();
-			for (int i = 0; i < lordcheck.Count; i++) {
-				SCOrder lCurOrder = lordcheck[i];
+			for (int i = 0; i < lOrdersToCheck.Count; i++) {
+				SCOrder lCurOrder = lOrdersToCheck[i];
 				List<SCDeliverableItem> lCurOrderList = lCurOrder.GetOrderDetails();
 				for (int j = 0; j < lCurOrderList.Count; j++) {
 					int lRecipeId = (int)lCurOrderList[j].mRecipeID;
@@ -2092,11 +2092,11 @@ namespace StarChef
 		{
 			Dictionary<uint, int> lAllOrderedRecipes = new Dictionary<uint, int>();
 
-			List<SCOrder> lordcheck = mPendingOrders.ToList<SCOrder>();
-			lordcheck.InsertRange(lordcheck.Count, mPendingWaiterOrders);
-			lordcheck.InsertRange (lordcheck.Count, mPendingGardenOrders);
-			for (int i = 0; i < lordcheck.Count; i++) {
-				SCOrder lOrder = lordcheck[i];
+			List<SCOrder> lOrdersToCheck = mPendingOrders.ToList<SCOrder>();
+			lOrdersToCheck.InsertRange(lOrdersToCheck.Count, mPendingWaiterOrders);
+			lOrdersToCheck.InsertRange (lOrdersToCheck.Count, mPendingGardenOrders);
+			for (int i = 0; i < lOrdersToCheck.Count; i++) {
+				SCOrder lOrder = lOrdersToCheck[i];
 				List<SCDeliverableItem> lDeliverableItems = lOrder.GetOrderDetails();
 				for (int j = 0; j < lDeliverableItems.Count; j++) {
 					SCDeliverableItem lDeliverableItem = lDeliverableItems[j];
