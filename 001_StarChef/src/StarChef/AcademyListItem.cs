@@ -359,7 +359,7 @@ namespace StarChef {
 						// The same cash cost the speed-up button charges, computed here only for
 						// the label; it must match SpeedUpLevelUpgrade or the shown and charged
 						// prices differ.
-						int dCmanna = (int)SCGameVariablesConfigManager.Instance().GetEquivalentCashForTime((uint)remTime, SCTimeLinearType.eSCPurposeGeneral);
+						int speedUpCash = (int)SCGameVariablesConfigManager.Instance().GetEquivalentCashForTime((uint)remTime, SCTimeLinearType.eSCPurposeGeneral);
 						
 						if(SCAcademyManager.Instance().CanUpgradeCharacterForFreeWithEntityId(mItemGameEnityID) == true || SCRevChefChallengeEventManager.Instance().IsEnabledRewardFreeSkipOrSpeedup() == true)
 						{
@@ -367,7 +367,7 @@ namespace StarChef {
 						}
 						else
 						{
-							mTraineeLevelInfo.mSpeedUpCashTxt.SetText(string.Format("{0:n0}", dCmanna));
+							mTraineeLevelInfo.mSpeedUpCashTxt.SetText(string.Format("{0:n0}", speedUpCash));
 						}
 						
 						mTraineeLevelInfo.mTraineeImg.GetComponent<RectTransform>().sizeDelta = new Vector2(mTraineeImageSize.x * 0.8f, mTraineeImageSize.y * 0.8f);
@@ -1062,15 +1062,15 @@ namespace StarChef {
 					
 					// The remaining time is cast to uint, so a negative remainder (training
 					// already overdue) does not reach the cost lookup as a negative number.
-					int dCmanna = (int)SCGameVariablesConfigManager.Instance().GetEquivalentCashForTime((uint)remTime, SCTimeLinearType.eSCPurposeGeneral);
+					int speedUpCash = (int)SCGameVariablesConfigManager.Instance().GetEquivalentCashForTime((uint)remTime, SCTimeLinearType.eSCPurposeGeneral);
 					if(SCAcademyManager.Instance().CanUpgradeCharacterForFreeWithEntityId(mItemGameEnityID) == true || SCRevChefChallengeEventManager.Instance().IsEnabledRewardFreeSkipOrSpeedup() == true)
 					{
-						dCmanna = 0;
+						speedUpCash = 0;
 					}
 					
 					// With a cost of zero this always passes, so free speed-ups never open the
 					// store.
-					if(SCUserDetailsManager.Instance.GetCashCount() >= dCmanna)
+					if(SCUserDetailsManager.Instance.GetCashCount() >= speedUpCash)
 					{
 						SCAcademySlotInfo trainingSlotInfo = SCAcademyManager.Instance().GetSlotInfoForEnityId(mItemGameEnityID);
 						if(trainingSlotInfo != null)
@@ -1078,9 +1078,9 @@ namespace StarChef {
 							bool isVIPMoneyBack = false;
 							// The money-back is queued through the first collectible of subtype 7
 							// before the cash is spent. If that list is empty, no refund is given.
-							if(SCVIPManager.Instance.IsBenefitAvailable(SCVIPBenefit.mSpeedUpTimeMoneyBack) && dCmanna > 0)
+							if(SCVIPManager.Instance.IsBenefitAvailable(SCVIPBenefit.mSpeedUpTimeMoneyBack) && speedUpCash > 0)
 							{
-								int vipMoneyBack = SCVIPManager.Instance.GetMoneyBackValue(SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.mSpeedUpTimeMoneyBack), dCmanna);
+								int vipMoneyBack = SCVIPManager.Instance.GetMoneyBackValue(SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.mSpeedUpTimeMoneyBack), speedUpCash);
 								SCUserInterfaceScene userInterfaceScene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();
 								
 								List<SCGameEntity> collectibleList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, 7);
@@ -1098,14 +1098,14 @@ namespace StarChef {
 								}
 							}
 							
-							// Cash is spent even when dCmanna is zero, in which case nothing is
+							// Cash is spent even when speedUpCash is zero, in which case nothing is
 							// deducted.
-							SCUserDetailsManager.Instance.SpendCash(dCmanna, true);
+							SCUserDetailsManager.Instance.SpendCash(speedUpCash, true);
 							if(SCAcademyManager.Instance().CanUpgradeCharacterForFreeWithEntityId(mItemGameEnityID) == false && SCRevChefChallengeEventManager.Instance().IsEnabledRewardFreeSkipOrSpeedup() == true)
 							{
 								SCRevChefChallengeEventManager.Instance().AddToFreeSkipOrSpeedupCount();
 							}
-							SCEventManager.Instance.SendCashSinksByLevelEvent((int)SCEventCashSinksByLevel.eSCEventCashSinksByLevelAttributeSinkAcademyUpgradeSpeedUp, dCmanna);
+							SCEventManager.Instance.SendCashSinksByLevelEvent((int)SCEventCashSinksByLevel.eSCEventCashSinksByLevelAttributeSinkAcademyUpgradeSpeedUp, speedUpCash);
 							
 							((AcademyUIScene)mDelegate).HideArrow();
 							SCTutorialManager.Instance().GetTutorialHandler().AcademyUITapCallback(6);
