@@ -230,7 +230,7 @@ namespace StarChef
 			// to in place below.
 			mUnlockedItems = SCGameLevelConfigManager.Instance().GetDetailsOfLevel(currentLevelNumber).GetLevelUnlockedEntities();
 
-			var scoobyDoo      = SCGameEntityManager.Instance.GetGameEntity(1021u);
+			var gardenEntity   = SCGameEntityManager.Instance.GetGameEntity(1021u);
 
 			var chefIndes      = new List<uint>();
 			var breadIds       = new List<uint>();
@@ -245,9 +245,9 @@ namespace StarChef
 				// linked to 1021's associated items.
 				if(gameEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeRecipe)
 				{
-					if(scoobyDoo != null && gameEntity.GetHarvestState() == 2)
+					if(gardenEntity != null && gameEntity.GetHarvestState() == 2)
 					{
-						var assocApps = scoobyDoo.GetAssociatedItems();
+						var assocApps = gardenEntity.GetAssociatedItems();
 
 						if (gameEntity.GetEntitySubType() == 5u)
 						{
