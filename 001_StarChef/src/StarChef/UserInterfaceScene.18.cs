@@ -378,10 +378,10 @@ namespace StarChef
 					// setLoopPingPong(1) scales up to 1.2 and back once, so the image returns to
 					// normal size before the pop-up leaves.
 					LeanTween.scale (rewardPopUpScene.mBuildingImage.GetComponent<RectTransform> (), Vector3.one * 1.2f, 0.5f).setLoopPingPong (1).setEase (LeanTweenType.linear).setOnComplete (() => {
-						GameObject castleShade = rewardPopUpScene.gameObject;
+						GameObject popUpObject = rewardPopUpScene.gameObject;
 						// The pop-up waits 0.5 s, then moves back to mStorageFromToObj, where it
 						// first appeared, and closes when it arrives.
-						LeanTween.move (castleShade, mStorageFromToObj.transform.position, 0.5f).setDelay (0.5f).setOnComplete (() => {
+						LeanTween.move (popUpObject, mStorageFromToObj.transform.position, 0.5f).setDelay (0.5f).setOnComplete (() => {
 							rewardPopUpScene.CloseDialog ();
 						});
 					});
