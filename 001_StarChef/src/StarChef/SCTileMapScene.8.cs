@@ -454,10 +454,10 @@ namespace StarChef
 					int dataVal = (int)data;
 					// The dialog uses the first collectible entity of subtype 10. It is skipped if
 					// there is none.
-					List<SCGameEntity> mutantObjectList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, 10);
-					if (mutantObjectList.Count > 0)
+					List<SCGameEntity> collectibleList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, 10);
+					if (collectibleList.Count > 0)
 					{
-						SCGameEntity entity = mutantObjectList[0];
+						SCGameEntity entity = collectibleList[0];
 						if (entity != null) {
 							SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowCollectibleCollectedDialog(entity.GetEntityID(), dataVal, false, false, 3);
 						}
