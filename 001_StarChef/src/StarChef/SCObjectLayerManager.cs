@@ -238,20 +238,20 @@ namespace StarChef
 		{
 			if (inGameObject != null)
 			{            
-				SCTiledGameEntity lWaterDatasheet = (SCTiledGameEntity)inGameObject.GetGameEntityRef();
+				SCTiledGameEntity lTiledEntity = (SCTiledGameEntity)inGameObject.GetGameEntityRef();
 				CPoint lCoordinate = inGameObject.GetTilePosition();
-				CSize lDimension = lWaterDatasheet.GetDimension();	
+				CSize lDimension = lTiledEntity.GetDimension();	
 				uint lObjectID = inGameObject.GetObjectID();
 				
-				SCGameObjectLayer lLayer = SCGameEntityManager.Instance.GetEntityLayer(lWaterDatasheet.GetEntityType(), (int)lWaterDatasheet.GetEntitySubType());
-				uint lRegion = SCGameEntityManager.Instance.GetEntityRegion(lWaterDatasheet.GetEntityType(), (int)lWaterDatasheet.GetEntitySubType());											
+				SCGameObjectLayer lLayer = SCGameEntityManager.Instance.GetEntityLayer(lTiledEntity.GetEntityType(), (int)lTiledEntity.GetEntitySubType());
+				uint lRegion = SCGameEntityManager.Instance.GetEntityRegion(lTiledEntity.GetEntityType(), (int)lTiledEntity.GetEntitySubType());											
 				SCObjectLayerManager.Instance.AddObjectCoordinate(lObjectID, lCoordinate, lDimension, lLayer, lRegion, inGameObject.GetIsObjectFlipped());
 	            // Decorative subtypes 1 and 34 also mark a Special-layer area shifted up 2 tiles
 	            // and 4 tiles taller. DetachObjectFomLayer removes the same area, so both places
 	            // must change together.
-	            if(lWaterDatasheet.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
+	            if(lTiledEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
 	            {
-	                if(lWaterDatasheet.GetEntitySubType() == 1 || lWaterDatasheet.GetEntitySubType() == 34)
+	                if(lTiledEntity.GetEntitySubType() == 1 || lTiledEntity.GetEntitySubType() == 34)
 	                {
 	                    // lCoordinate and lDimension were already passed to the first add, so
 	                    // adjusting them here only affects the Special-layer add.
@@ -281,19 +281,19 @@ namespace StarChef
 			SCGameObject lGameObject = SCGameObjectManager.Instance.GetGameObjectFromId(inObjectID);
 			if (lGameObject != null)
 			{			
-				SCTiledGameEntity lWaterDatasheet = (SCTiledGameEntity)lGameObject.GetGameEntityRef();
-				if(lWaterDatasheet.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeOutsideTraffic)
+				SCTiledGameEntity lTiledEntity = (SCTiledGameEntity)lGameObject.GetGameEntityRef();
+				if(lTiledEntity.GetEntityType() != SCGameEntityTypes.eSCGameEntityTypeOutsideTraffic)
 				{
-					SCGameObjectLayer lLayer = SCGameEntityManager.Instance.GetEntityLayer(lWaterDatasheet.GetEntityType(), (int)lWaterDatasheet.GetEntitySubType());
-					uint lRegion = SCGameEntityManager.Instance.GetEntityRegion(lWaterDatasheet.GetEntityType(), (int)lWaterDatasheet.GetEntitySubType());
+					SCGameObjectLayer lLayer = SCGameEntityManager.Instance.GetEntityLayer(lTiledEntity.GetEntityType(), (int)lTiledEntity.GetEntitySubType());
+					uint lRegion = SCGameEntityManager.Instance.GetEntityRegion(lTiledEntity.GetEntityType(), (int)lTiledEntity.GetEntitySubType());
 					
-					SCObjectLayerManager.Instance.RemoveObjectCoordinate(inObjectID, lGameObject.GetTilePosition(), lWaterDatasheet.GetDimension(), lLayer, lRegion, lGameObject.GetIsObjectFlipped());
-	                if(lWaterDatasheet.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
+					SCObjectLayerManager.Instance.RemoveObjectCoordinate(inObjectID, lGameObject.GetTilePosition(), lTiledEntity.GetDimension(), lLayer, lRegion, lGameObject.GetIsObjectFlipped());
+	                if(lTiledEntity.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
 	                {
-	                    if(lWaterDatasheet.GetEntitySubType() == 1 || lWaterDatasheet.GetEntitySubType() == 34)
+	                    if(lTiledEntity.GetEntitySubType() == 1 || lTiledEntity.GetEntitySubType() == 34)
 	                    {
 	                        CPoint lEntityPos = lGameObject.GetTilePosition();
-	                        CSize lEntityDims = lWaterDatasheet.GetDimension();
+	                        CSize lEntityDims = lTiledEntity.GetDimension();
 	                        
 	                        lEntityPos.y += 2; 
 	                        lEntityDims.height += 4;
@@ -324,9 +324,9 @@ namespace StarChef
 			SCGameObject lGameObject = SCGameObjectManager.Instance.GetGameObjectFromId(inObjectID);
 			if(lGameObject != null)
 			{
-				SCGameEntity lWaterDatasheet = lGameObject.GetGameEntityRef();
-				SCGameEntityTypes lType = lWaterDatasheet.GetEntityType();
-				uint lSubType = lWaterDatasheet.GetEntitySubType();
+				SCGameEntity lGameEntity = lGameObject.GetGameEntityRef();
+				SCGameEntityTypes lType = lGameEntity.GetEntityType();
+				uint lSubType = lGameEntity.GetEntitySubType();
 				
 				if(lType == SCGameEntityTypes.eSCGameEntityTypeFarmItems)
 				{
