@@ -139,7 +139,7 @@ namespace StarChef
         /// </summary>
         public bool HasExpressionOfType(string inType)
         {
-            bool lHasCensed = false;
+            bool lHasExpression = false;
 
             SCCharacterObject lWaiter = (SCCharacterObject)SCGameObjectManager.Instance.GetGameObjectFromId((uint)mWaiterId);
             SCCharacterEntity lWaiterEnt = (SCCharacterEntity)lWaiter.GetGameEntityRef();
@@ -152,13 +152,13 @@ namespace StarChef
                 {
                     if (eKey.Contains(inType) == true)
                     {
-                        lHasCensed = true;
+                        lHasExpression = true;
                         break;
                     }
                 }
             }
 
-            return lHasCensed;
+            return lHasExpression;
         }
 
         /// <summary>
