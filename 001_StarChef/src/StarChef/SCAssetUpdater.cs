@@ -387,16 +387,16 @@ namespace StarChef
 				
 				if( mDownloadableAssets.Count > 0 )
 				{
-					bool lStartupShell = false;
-					for( int i = 0; (i < mDownloadableAssets.Count) && (lStartupShell == false); i++ )
+					bool lHasAssetBundle = false;
+					for( int i = 0; (i < mDownloadableAssets.Count) && (lHasAssetBundle == false); i++ )
 					{
 						if( mDownloadableAssets[i].mAssetName.Contains( "asset_bundle_" ) )
 						{
-							lStartupShell = true;
+							lHasAssetBundle = true;
 						}
 					}
 					
-					if( lStartupShell == true )
+					if( lHasAssetBundle == true )
 					{
 						Dictionary<string, string> lEventParams = new Dictionary<string, string>();
 						lEventParams.Add("Asset_Bundles", "Start");
@@ -477,16 +477,16 @@ namespace StarChef
 				// send locatic event telling we're finished with the asset downloads
 				if( mDownloadableAssets.Count > 0 )
 				{
-					bool lStartupShell = false;
-					for( int i = 0; (i < mDownloadableAssets.Count) && (lStartupShell == false); i++ )
+					bool lHasAssetBundle = false;
+					for( int i = 0; (i < mDownloadableAssets.Count) && (lHasAssetBundle == false); i++ )
 					{
 						if( mDownloadableAssets[i].mAssetName.Contains( "asset_bundle_" ) )
 						{
-							lStartupShell = true;
+							lHasAssetBundle = true;
 						}
 					}
 					
-					if( lStartupShell == true )
+					if( lHasAssetBundle == true )
 					{
 						Dictionary<string, string> lEventParams = new Dictionary<string, string>();
 						lEventParams.Add("Asset_Bundles", "Complete");
