@@ -313,14 +313,14 @@ namespace StarChef
 
                 if (config != null && eventInfoRefreshInterval > 0.0f)
                 {
-                    CommunityEventDialog communityEventarySceneScript = null;
-                    communityEventarySceneScript = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
+                    CommunityEventDialog communityEventDialog = null;
+                    communityEventDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
 
                     // Poll faster in the states where the player is watching, or where the result
                     // is about to change.
                     if (mCommunityEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleting ||
                             config.IsActive() == false ||
-                            (communityEventarySceneScript != null && communityEventarySceneScript.gameObject.activeSelf == true))
+                            (communityEventDialog != null && communityEventDialog.gameObject.activeSelf == true))
                     {
                         int frequentRefreshInterval = SCGameVariablesConfigManager.Instance().GetCommunityEventInfoFrequentRefreshInterval();
                         if (frequentRefreshInterval > 0)
@@ -361,12 +361,12 @@ namespace StarChef
 
                 if (config != null && eventStatusRefreshInterval > 0.0f)
                 {
-                    CommunityEventDialog communityEventarySceneScript = null;
-                    communityEventarySceneScript = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
+                    CommunityEventDialog communityEventDialog = null;
+                    communityEventDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
 
                     if (mCommunityEventInfo.GetState() == (int)SCCommunityEventState.eSCCommunityEventStateCompleting ||
                             config.IsActive() == false ||
-                            (communityEventarySceneScript != null && communityEventarySceneScript.gameObject.activeSelf == true))
+                            (communityEventDialog != null && communityEventDialog.gameObject.activeSelf == true))
                     {
                         int frequentRefreshInterval = SCGameVariablesConfigManager.Instance().GetCommunityEventStatusFrequentRefreshInterval();
                         if (frequentRefreshInterval > 0)
@@ -559,12 +559,12 @@ namespace StarChef
 
                                         if (scene != null)
                                         {
-                                            CommunityEventDialog communityEventarySceneScript = null;
-                                            communityEventarySceneScript = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
+                                            CommunityEventDialog communityEventDialog = null;
+                                            communityEventDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
 
-                                            if (communityEventarySceneScript != null && communityEventarySceneScript.gameObject.activeSelf == true)
+                                            if (communityEventDialog != null && communityEventDialog.gameObject.activeSelf == true)
                                             {
-                                                communityEventarySceneScript.EventInfoDidUpdate(mCommunityEventInfo);
+                                                communityEventDialog.EventInfoDidUpdate(mCommunityEventInfo);
                                             }
                                         }
 
@@ -601,12 +601,12 @@ namespace StarChef
 
                                         if (scene != null)
                                         {
-                                            CommunityEventDialog communityEventarySceneScript = null;
-                                            communityEventarySceneScript = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
+                                            CommunityEventDialog communityEventDialog = null;
+                                            communityEventDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
 
-                                            if (communityEventarySceneScript != null && communityEventarySceneScript.gameObject.activeSelf == true)
+                                            if (communityEventDialog != null && communityEventDialog.gameObject.activeSelf == true)
                                             {
-                                                communityEventarySceneScript.EventStatusDidUpdate(mCommunityEventInfo);
+                                                communityEventDialog.EventStatusDidUpdate(mCommunityEventInfo);
                                             }
                                         }
 
@@ -1079,13 +1079,13 @@ namespace StarChef
                     {
                         if (mEventUISinkCountRefreshDelta <= 0.0f)
                         {
-                            CommunityEventDialog communityEventarySceneScript = null;
-                            communityEventarySceneScript = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
+                            CommunityEventDialog communityEventDialog = null;
+                            communityEventDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SCDialogManager.CommunityEventDialog);
                             int deltaCount = 1;
 
-                            if (communityEventarySceneScript != null)
+                            if (communityEventDialog != null)
                             {
-                                if (communityEventarySceneScript.GetSelectedTab() == communityEventarySceneScript.m_TopPanel.m_GlobalTab)
+                                if (communityEventDialog.GetSelectedTab() == communityEventDialog.m_TopPanel.m_GlobalTab)
                                 {
                                     int diff = mCommunityEventInfo.GetSinkCount() - mCommunityEventInfo.GetUISinkCount();
 
