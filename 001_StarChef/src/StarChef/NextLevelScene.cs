@@ -272,7 +272,7 @@ namespace StarChef
     }
     
     //---------------------------------------------------------------
-    public override void DialogHideComplete(CAnimation cnimatinon)
+    public override void DialogHideComplete(CAnimation cAnimation)
     {
       // The animation argument is dropped and null is passed to the base.
       base.DialogHideComplete(null);
