@@ -152,10 +152,10 @@ namespace Neuron
 		{
 			// Steps the offset back by one and then slides forward by 2 from there, which runs a
 			// slide-in towards the centre.
-			int numncyOfElements = (int)GetNumberOfElements();
-			if(numncyOfElements > 1)			
+			int numberOfElements = (int)GetNumberOfElements();
+			if(numberOfElements > 1)			
 			{
-				if(mOffset<numncyOfElements)
+				if(mOffset<numberOfElements)
 				{	
 					mOffset--;
 					mStartOffset = mOffset;
@@ -180,11 +180,11 @@ namespace Neuron
 			// Rounds to the nearest whole offset to find the centred item. For example, 2.5
 			// becomes 3.
 			int currentOffset = (int)System.Math.Floor(mOffset + 0.5);
-			int numncyOfElements =(int)GetNumberOfElements();
+			int numberOfElements =(int)GetNumberOfElements();
 			int visibleElement = currentOffset+(int)GetVisibleCountOfElementInOneEnd();
-			if(visibleElement>=numncyOfElements)
+			if(visibleElement>=numberOfElements)
 			{
-				visibleElement=numncyOfElements-1;
+				visibleElement=numberOfElements-1;
 			}
 			for(index = currentOffset; index <= (visibleElement); index++)
 			{
@@ -245,10 +245,10 @@ namespace Neuron
 		/// </summary>
 		public void CoverFlowSlideToIndex(int inIndex, int inSlideByIndex)
 		{
-			int numncyOfElements = (int)GetNumberOfElements();
-			if(numncyOfElements > 1)			
+			int numberOfElements = (int)GetNumberOfElements();
+			if(numberOfElements > 1)			
 			{
-				if(mOffset<numncyOfElements && inIndex!=mOffset)
+				if(mOffset<numberOfElements && inIndex!=mOffset)
 				{	
 					if(inIndex==mOffset-1)
 					{
@@ -276,7 +276,7 @@ namespace Neuron
 						DrawSubElements();
 						ShowSlideToRightAnimation(3);
 					}
-					else if(mOffset==numncyOfElements-1)
+					else if(mOffset==numberOfElements-1)
 					{
 						// From the last item, a jump always goes left, whatever the target index.
 						mIsJumpSlide = true;
@@ -330,15 +330,15 @@ namespace Neuron
 		/// <param name="inAssetPath">A list of string contains path for all the cover flow elements.</param>
 		public void CreateCoverFlowElements(List<string> inAssetPath)
 		{
-			int numncyOfElements = (int)GetNumberOfElements();
+			int numberOfElements = (int)GetNumberOfElements();
 			// Circular mode needs more items than the centre plus one side. With one visible item
 			// per end, at least 3 items are required, or circular mode is switched off.
-			if(numncyOfElements<=1+GetVisibleCountOfElementInOneEnd() && mIsCircular)
+			if(numberOfElements<=1+GetVisibleCountOfElementInOneEnd() && mIsCircular)
 			{
 				mIsCircular = false;
 			}
 
-			for (int i = 0; i < numncyOfElements; ++i) 
+			for (int i = 0; i < numberOfElements; ++i) 
 			{
 				// Creates one item per element. Tags start at 401 so that index lookups map
 				// straight to children.
@@ -387,13 +387,13 @@ namespace Neuron
 		public void CreateCoverFlowElements(List <CRenderElement> inRenderElements)
 		{
 
-			int numncyOfElements = (int)GetNumberOfElements();
-			if(numncyOfElements<=1+GetVisibleCountOfElementInOneEnd() && mIsCircular)
+			int numberOfElements = (int)GetNumberOfElements();
+			if(numberOfElements<=1+GetVisibleCountOfElementInOneEnd() && mIsCircular)
 			{
 				mIsCircular = false;
 			}
 
-			for (int i = 0; i < numncyOfElements; ++i) 
+			for (int i = 0; i < numberOfElements; ++i) 
 			{
 				CCoverFlowItem item = new GameObject().AddComponent<CCoverFlowItem>();
 				item.renderElement.SetTag(401 + i);
@@ -426,10 +426,10 @@ namespace Neuron
 		/// <param name="inOffset">Number of offset to be set.</param>
 		public void SetOffset(double inOffset)
 		{
-			int numncyOfElements = (int)GetNumberOfElements();
+			int numberOfElements = (int)GetNumberOfElements();
 			// An out-of-range value is ignored, but the delegate is still told about the current
 			// offset, and the view is still redrawn.
-			if (inOffset < numncyOfElements && inOffset >= 0) 
+			if (inOffset < numberOfElements && inOffset >= 0) 
 			{
 				mOffset = inOffset;
 			}
@@ -1020,15 +1020,15 @@ namespace Neuron
         public void DrawSubElements()
 		{
 			// Nothing is drawn until children exist.
-			int svnum = renderElement.GetSubElements().Count;
+			int subElementCount = renderElement.GetSubElements().Count;
 			
-			if(svnum > 0)
+			if(subElementCount > 0)
 			{	
 				int _index;
-				int allnum = (int)GetNumberOfElements();
+				int elementCount = (int)GetNumberOfElements();
 				// First every item is hidden and reset. Its index is set to 0, which the tap and
 				// slide code read as "not shown".
-				for(_index = 0; _index < allnum; _index++)
+				for(_index = 0; _index < elementCount; _index++)
 				{
 					CCoverFlowItem item  = renderElement.ChildWithTag<CCoverFlowItem>(401 + _index, true);
 					if(item!=null)
@@ -1051,7 +1051,7 @@ namespace Neuron
 				// Items left of the centre. Their z-order grows towards the centre.
 				for (_index = startNum; _index < currentOffset; _index++) 
 				{
-					if(_index>=svnum)
+					if(_index>=subElementCount)
 					{
 						continue;	
 					}
@@ -1067,9 +1067,9 @@ namespace Neuron
 				
 				int endNum = currentOffset + (int)GetVisibleCountOfElementInOneEnd();
 
-				if (endNum >= allnum) 
+				if (endNum >= elementCount) 
 				{
-					endNum = allnum-1;
+					endNum = elementCount-1;
 				}
 				
 				// The centre and the items to its right, drawn from the outside in. Their z-order
@@ -1105,13 +1105,13 @@ namespace Neuron
 			// Same layout as DrawSubElements, but each slot position _index may show a different
 			// item, curIndex. This lets the target's items appear in the slots next to the source
 			// while a jump slides.
-			int svnum = renderElement.GetSubElements().Count;
+			int subElementCount = renderElement.GetSubElements().Count;
 			
-			if(svnum > 0)
+			if(subElementCount > 0)
 			{	
 				int _index;
-				int allnum = (int)GetNumberOfElements();
-				for(_index = 0; _index < allnum; _index++)
+				int elementCount = (int)GetNumberOfElements();
+				for(_index = 0; _index < elementCount; _index++)
 				{
 					CCoverFlowItem item  = renderElement.ChildWithTag<CCoverFlowItem>(401 + _index, true);
 					if(item!=null)
@@ -1176,7 +1176,7 @@ namespace Neuron
 						if(_index>mJumpSourceIndex+1)
 							curIndex=(int)mJumpDestinationIndex-1;	
 					}
-					if(_index>svnum || curIndex<0 || curIndex>=svnum)
+					if(_index>subElementCount || curIndex<0 || curIndex>=subElementCount)
 					{
 						continue;	
 					}
@@ -1247,21 +1247,21 @@ namespace Neuron
 						// In right jumps, slots 2 to 4 past the source show destination - 1,
 						// destination and destination + 1. The modulo also matches slots that have
 						// wrapped past the end.
-						if(_index==mJumpSourceIndex+2 || _index==((int)mJumpSourceIndex+2)%allnum)
+						if(_index==mJumpSourceIndex+2 || _index==((int)mJumpSourceIndex+2)%elementCount)
 						{
 							curIndex=(int)mJumpDestinationIndex-1;
 						}
-						else if(_index==mJumpSourceIndex+3 || _index==((int)mJumpSourceIndex+3)%allnum)
+						else if(_index==mJumpSourceIndex+3 || _index==((int)mJumpSourceIndex+3)%elementCount)
 						{
 							curIndex=(int)mJumpDestinationIndex;
 						}
-						else if(_index==mJumpSourceIndex+4 || _index==((int)mJumpSourceIndex+4)%allnum)
+						else if(_index==mJumpSourceIndex+4 || _index==((int)mJumpSourceIndex+4)%elementCount)
 						{
 							curIndex=(int)mJumpDestinationIndex+1;
 						}							
 					}
 					// Slots whose mapped item falls outside the children are left empty.
-					if(_index<0 || curIndex<0 || curIndex>=svnum)
+					if(_index<0 || curIndex<0 || curIndex>=subElementCount)
 					{
 						continue;	
 					}
