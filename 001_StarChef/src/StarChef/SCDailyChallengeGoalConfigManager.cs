@@ -180,12 +180,12 @@ namespace StarChef
 
 										if (lJSONDailyGoalLevel.ContainsKey("daily_challenge_lvl_info"))
 										{
-										    var llstlvType = lJSONDailyGoalLevel["daily_challenge_lvl_info"] as List<object>;
-										    if (llstlvType != null)
+										    var lLevelInfoList = lJSONDailyGoalLevel["daily_challenge_lvl_info"] as List<object>;
+										    if (lLevelInfoList != null)
 										    {
-										        for (int k = 0; k < llstlvType.Count; k++)
+										        for (int k = 0; k < lLevelInfoList.Count; k++)
 										        {
-										            var lJsonGoalLevelInfo = llstlvType[k] as Dictionary<string, object>;
+										            var lJsonGoalLevelInfo = lLevelInfoList[k] as Dictionary<string, object>;
 										            SCDailyChallengeGoalLevelInfo lDailyGoalLevelInfo = new SCDailyChallengeGoalLevelInfo();
 
                                                     if (lJsonGoalLevelInfo.ContainsKey("lvl"))
