@@ -2781,7 +2781,7 @@ namespace  StarChef
 			}
 
 			int newGoalTimeStamp = 0;
-			int counterints = 0;
+			int dayCount = 0;
 
 			// New Goals:
 			for (int intervalIterator = startDay + 1; intervalIterator <= endDay; intervalIterator++) {
@@ -2801,9 +2801,9 @@ namespace  StarChef
 				localisedStr1d = CUtilities.CStringWithFormat(localisedStr1d, new object[] {calendarLocalisedName});
 				day1d = CUtilities.CStringWithFormat(day1d, new object[] {calendarLocalisedName});
 
-				counterints = counterints + 1;
+				dayCount = dayCount + 1;
 
-				if(counterints == 1)
+				if(dayCount == 1)
 				{
 					// New-goal reminders fire a quarter day into the next day and repeat every day
 					// after. The last day adds a last-day reminder at the same time.
@@ -2837,7 +2837,7 @@ namespace  StarChef
 				}
 			}
 
-			counterints = 0;
+			dayCount = 0;
 			newGoalTimeStamp = 0;
 			timeSpan = dayGLD / 4;
 
@@ -2847,9 +2847,9 @@ namespace  StarChef
 				localisedKey = "LOC_NOTI_DLY_CAL_50_REM_TIM";
 				string localisedStr1a = CLocalizationManager.Instance().GetLocalizedStringForKey(localisedKey, string.Empty);
 
-				counterints = counterints + 1;
+				dayCount = dayCount + 1;
 
-				if (counterints == 1)
+				if (dayCount == 1)
 				{
 					// Fires at the 75% point of the day. Example: a day of 86400 with 10000 s
 					// passed gives 54800.
