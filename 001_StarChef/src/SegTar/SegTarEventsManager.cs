@@ -706,7 +706,7 @@ namespace SegTar {
 							if (l_messageDataDictionary.ContainsKey ("campaign")) {
 								GetCampainInfo (l_messageDataDictionary ["campaign"] as Dictionary<string,object>);
 							}
-						} else if (l_messageType == 201) {//trackEvent
+						} else if (l_messageType == 201) {//trackIAPEvent
 							if (l_messageDataDictionary.ContainsKey ("campaign")) {
 								GetCampainInfo (l_messageDataDictionary ["campaign"] as Dictionary<string,object>);
 							}
@@ -716,7 +716,7 @@ namespace SegTar {
 							mIAPEvents.Clear ();
 						} else if (l_messageType == 207) {//setdetails
 							STEUtilities.SaveDictionaryToFile(mUserdataDict, "sessionuserdata.dat");
-						}  else if (l_messageType == 214) {//iap
+						}  else if (l_messageType == 214) {//game launch complete
 							if (l_messageDataDictionary.ContainsKey ("campaign")) {
 								GetCampainInfo (l_messageDataDictionary ["campaign"] as Dictionary<string,object>);
 							}
