@@ -617,7 +617,7 @@ namespace StarChef
                             }
                         }
 
-                        // Keeps only ids whose subtype is not CHARACTER. The following loop
+                        // Keeps only ids whose subtype is not the Halloween ghost. The following loop
                         // indexes into this filtered list by position.
                         List<uint> gameEntityIds = new List<uint>(gameEntities.Count);
                         gameEntityIds.Clear();
