@@ -1409,8 +1409,6 @@ namespace StarChef {
 					int lGroupId = lFloorObject.GetObjectGroupID();
 					if (!lFoundBasePatterns.ContainsKey(lGroupId)) {
 						lFoundBasePatterns[lGroupId] = (int)lFloorObject.GetGameEntityRef().GetEntityID();
-						// The scan continues so every floor group contributes its pattern.
-						continue;
 					}
 				}
 			}
