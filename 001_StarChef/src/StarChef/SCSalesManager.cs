@@ -86,10 +86,10 @@ namespace StarChef
 			{
 				List<SCGameEntity> gameEntityList = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1);
 				// Sorting by unlock level first means the offers go to the earliest-unlocked
-				// candidates, because the loop below takes list[0..num).
+				// candidates, because the loop below takes candidateIds[0..offerCount).
 				this.SortEntityItems(gameEntityList);
 				uint currentLevelNumber = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-				List<int> list = new List<int>();
+				List<int> candidateIds = new List<int>();
 				foreach (SCGameEntity scgameEntity in gameEntityList)
 				{
 					SCGameEntityTypes entityType = scgameEntity.GetEntityType();
@@ -102,37 +102,37 @@ namespace StarChef
 					{
 						if (scgameEntity.GetPriceCoins() > SCUserDetailsManager.Instance.GetCoinsCount())
 						{
-							list.Add((int)scgameEntity.GetEntityID());
+							candidateIds.Add((int)scgameEntity.GetEntityID());
 						}
 					}
 				}
-				if (list.Count > 0)
+				if (candidateIds.Count > 0)
 				{
-					uint num = 1u;
-					if (list.Count > 1)
+					uint offerCount = 1u;
+					if (candidateIds.Count > 1)
 					{
 						// The float division before Ceiling matters. Integer division would round
 						// 3/2 down to 1 instead of up to 2.
-						num = (uint)Math.Ceiling((double)((float)list.Count / 2f));
+						offerCount = (uint)Math.Ceiling((double)((float)candidateIds.Count / 2f));
 					}
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < offerCount; i++)
 					{
-						SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity((uint)list[i]);
+						SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity((uint)candidateIds[i]);
 						int unlockLevel = gameEntity.GetUnlockLevel();
 						int unlockThresholdLevel = gameEntity.GetUnlockThresholdLevel();
-						int num2 = unlockThresholdLevel - unlockLevel;
-						int num3 = (int)(currentLevelNumber - (uint)unlockLevel);
-						int num4 = 0;
+						int levelSpan = unlockThresholdLevel - unlockLevel;
+						int levelsSinceUnlock = (int)(currentLevelNumber - (uint)unlockLevel);
+						int progressPercent = 0;
 						// Progress runs from 0 at the unlock level to 100 at the threshold level,
 						// capped at 100 from the threshold onward. For example, unlock 5,
 						// threshold 15 and level 11 give 6*100/10 = 60.
 						if ((ulong)currentLevelNumber >= (ulong)((long)unlockThresholdLevel))
 						{
-							num4 = 100;
+							progressPercent = 100;
 						}
 						else
 						{
-							num4 = num3 * 100 / num2;
+							progressPercent = levelsSinceUnlock * 100 / levelSpan;
 						}
 						int applMinPercForSegment = SCSaleInfoConfigManager.Instance.GetApplMinPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
 						int applMaxPercForSegment = SCSaleInfoConfigManager.Instance.GetApplMaxPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
@@ -140,9 +140,9 @@ namespace StarChef
 						// steps of 5, rounded down. For example, min 10, max 50 and progress 60
 						// give 0.4*60/5 = 4.8, truncated to 4, so 10 + 4*5 = 30%. Progress 100
 						// reaches the maximum exactly.
-						double num5 = (double)(applMaxPercForSegment - applMinPercForSegment) / 100.0;
-						int num6 = (int)(num5 * (double)num4 / 5.0);
-						int inPerc = applMinPercForSegment + num6 * 5;
+						double discountPerProgressPercent = (double)(applMaxPercForSegment - applMinPercForSegment) / 100.0;
+						int discountSteps = (int)(discountPerProgressPercent * (double)progressPercent / 5.0);
+						int inPerc = applMinPercForSegment + discountSteps * 5;
 						SCUserDetailsManager.Instance.SetApplianceOfferInfo((int)gameEntity.GetEntityID(), inPerc);
 						// The sale timer starts with the first offer and is not restarted by later
 						// offers in the same round.
@@ -233,114 +233,114 @@ namespace StarChef
 		{
 			if (SCGameVariablesConfigManager.Instance().IsEnabledVirtualItemSale() && SCGameVariablesConfigManager.Instance().IsEnabledDecoVirtualItemSale())
 			{
-				List<int> list = new List<int>();
-				List<int> list2 = new List<int>();
-				list2.Clear();
-				int num = 0;
+				List<int> chosenAreas = new List<int>();
+				List<int> unachievedAreas = new List<int>();
+				unachievedAreas.Clear();
+				int areaCount = 0;
 				Dictionary<int, bool> decoGoalAcheiInfo = SCUserDetailsManager.Instance.GetDecoGoalAcheiInfo();
 				foreach (KeyValuePair<int, bool> keyValuePair in decoGoalAcheiInfo)
 				{
 					if (!keyValuePair.Value)
 					{
-						list2.Add(keyValuePair.Key);
+						unachievedAreas.Add(keyValuePair.Key);
 					}
 				}
-				int count = list2.Count;
+				int count = unachievedAreas.Count;
 				if (count > 0)
 				{
 					if (count == 1)
 					{
-						list.Add(list2[0]);
+						chosenAreas.Add(unachievedAreas[0]);
 					}
 					else
 					{
-						num = list2.Count;
+						areaCount = unachievedAreas.Count;
 						for (int i = 0; i < 2; i++)
 						{
 							// Random.Range with int bounds excludes the upper bound, so the index
-							// stays within list2. On a repeat, the next entry (wrapping around) is
+							// stays within unachievedAreas. On a repeat, the next entry (wrapping around) is
 							// taken instead, which keeps the two picks distinct.
-							int index = UnityEngine.Random.Range(0, num);
-							if (!list.Contains(list2[index]))
+							int index = UnityEngine.Random.Range(0, areaCount);
+							if (!chosenAreas.Contains(unachievedAreas[index]))
 							{
-								list.Add(list2[index]);
+								chosenAreas.Add(unachievedAreas[index]);
 							}
 							else
 							{
-								list.Add(list2[(index + 1) % num]);
+								chosenAreas.Add(unachievedAreas[(index + 1) % areaCount]);
 							}
 						}
 					}
 				}
-				int count2 = list.Count;
-				if (count2 < 2)
+				int chosenCount = chosenAreas.Count;
+				if (chosenCount < 2)
 				{
-					int inStart = count2;
+					int inStart = chosenCount;
 					// Areas 0..2 are always eligible as filler. Area 3 is added only once terrain
 					// group 20 is unlocked.
-					num = 3;
+					areaCount = 3;
 					if (SCTerrainUnlockManager.Instance.IsTerrainGroupUnlocked(20))
 					{
-						num = 4;
+						areaCount = 4;
 					}
 					for (int j = inStart; j < 2; j++)
 					{
-						int num2 = UnityEngine.Random.Range(0, num);
-						if (!list.Contains(num2))
+						int drawnArea = UnityEngine.Random.Range(0, areaCount);
+						if (!chosenAreas.Contains(drawnArea))
 						{
-							list.Add(num2);
+							chosenAreas.Add(drawnArea);
 						}
 						else
 						{
-							list.Add((num2 + 1) % num);
+							chosenAreas.Add((drawnArea + 1) % areaCount);
 						}
 					}
 				}
-				foreach (int num3 in list)
+				foreach (int chosenArea in chosenAreas)
 				{
-					switch (num3)
+					switch (chosenArea)
 					{
 					case 0:
 					{
-						List<int> list3 = new List<int>();
+						List<int> restaurantSubAreas = new List<int>();
 						// Two distinct sub-areas out of 0..3 are chosen the same way. A repeated
 						// draw is shifted to the next value modulo 4.
 						for (int k = 0; k < 2; k++)
 						{
-							int num4 = UnityEngine.Random.Range(0, 4);
-							if (!list3.Contains(num4))
+							int drawnSubArea = UnityEngine.Random.Range(0, 4);
+							if (!restaurantSubAreas.Contains(drawnSubArea))
 							{
-								list3.Add(num4);
+								restaurantSubAreas.Add(drawnSubArea);
 							}
 							else
 							{
-								list3.Add((num4 + 1) % 4);
+								restaurantSubAreas.Add((drawnSubArea + 1) % 4);
 							}
 						}
-						foreach (int inSubArea in list3)
+						foreach (int subArea in restaurantSubAreas)
 						{
-							this.CollectRestaurantOfferDecorativeForSubArea(inSubArea);
+							this.CollectRestaurantOfferDecorativeForSubArea(subArea);
 						}
 						break;
 					}
 					case 1:
 					{
-						List<int> list4 = new List<int>();
+						List<int> kitchenSubAreas = new List<int>();
 						for (int l = 0; l < 2; l++)
 						{
-							int num5 = UnityEngine.Random.Range(0, 4);
-							if (!list4.Contains(num5))
+							int drawnSubArea = UnityEngine.Random.Range(0, 4);
+							if (!kitchenSubAreas.Contains(drawnSubArea))
 							{
-								list4.Add(num5);
+								kitchenSubAreas.Add(drawnSubArea);
 							}
 							else
 							{
-								list4.Add((num5 + 1) % 4);
+								kitchenSubAreas.Add((drawnSubArea + 1) % 4);
 							}
 						}
-						foreach (int inSubArea2 in list4)
+						foreach (int subArea in kitchenSubAreas)
 						{
-							this.CollectKitchenOfferDecorativeForSubArea(inSubArea2);
+							this.CollectKitchenOfferDecorativeForSubArea(subArea);
 						}
 						break;
 					}
@@ -350,22 +350,22 @@ namespace StarChef
 						break;
 					case 3:
 					{
-						List<int> list5 = new List<int>();
+						List<int> gardenSubAreas = new List<int>();
 						for (int m = 0; m < 2; m++)
 						{
-							int num6 = UnityEngine.Random.Range(0, 4);
-							if (!list5.Contains(num6))
+							int drawnSubArea = UnityEngine.Random.Range(0, 4);
+							if (!gardenSubAreas.Contains(drawnSubArea))
 							{
-								list5.Add(num6);
+								gardenSubAreas.Add(drawnSubArea);
 							}
 							else
 							{
-								list5.Add((num6 + 1) % 4);
+								gardenSubAreas.Add((drawnSubArea + 1) % 4);
 							}
 						}
-						foreach (int inSubArea3 in list5)
+						foreach (int subArea in gardenSubAreas)
 						{
-							this.CollectGardenOfferDecorativeForSubArea(inSubArea3);
+							this.CollectGardenOfferDecorativeForSubArea(subArea);
 						}
 						break;
 					}
@@ -382,111 +382,111 @@ namespace StarChef
 		/// </summary>
 		public void CollectRestaurantOfferDecorativeForSubArea(int inSubArea)
 		{
-			List<SCGameEntity> list = new List<SCGameEntity>();
-			List<SCGameEntity> list2 = new List<SCGameEntity>();
-			int num = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
+			List<SCGameEntity> candidates = new List<SCGameEntity>();
+			List<SCGameEntity> subTypeEntities = new List<SCGameEntity>();
+			int currentLevel = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			switch (inSubArea)
 			{
 			case 0:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 2, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 4, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 10, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 2, currentLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 4, currentLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 10, currentLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			case 1:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 5, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 3, currentLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 5, currentLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			case 2:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 9, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 12, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 22, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 9, currentLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 12, currentLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 22, currentLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			case 3:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 8, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 8, currentLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			}
-			List<SCGameEntity> list3 = new List<SCGameEntity>();
-			foreach (SCGameEntity scgameEntity in list)
+			List<SCGameEntity> excludedEntities = new List<SCGameEntity>();
+			foreach (SCGameEntity scgameEntity in candidates)
 			{
 				int unlockStarLevel = SCStarRatingConfigManager.Instance().GetUnlockStarLevel((int)scgameEntity.GetEntityID());
-				int num2 = (int)SCUserDetailsManager.Instance.GetStarRating();
-				if (unlockStarLevel > num2)
+				int starRating = (int)SCUserDetailsManager.Instance.GetStarRating();
+				if (unlockStarLevel > starRating)
 				{
-					list3.Add(scgameEntity);
+					excludedEntities.Add(scgameEntity);
 				}
 				uint entitySubType = scgameEntity.GetEntitySubType();
 				if (entitySubType == 2u || entitySubType == 3u)
 				{
-					if (!this.CanShowOffer(scgameEntity) && !list3.Contains(scgameEntity))
+					if (!this.CanShowOffer(scgameEntity) && !excludedEntities.Contains(scgameEntity))
 					{
-						list3.Add(scgameEntity);
+						excludedEntities.Add(scgameEntity);
 					}
 				}
 			}
 			// Removal happens in a second pass because a List cannot be changed while it is being
 			// enumerated.
-			foreach (SCGameEntity scgameEntity2 in list3)
+			foreach (SCGameEntity excludedEntity in excludedEntities)
 			{
-				if (list.Contains(scgameEntity2))
+				if (candidates.Contains(excludedEntity))
 				{
-					list.Remove(scgameEntity2);
+					candidates.Remove(excludedEntity);
 				}
 			}
 			// Over 20 candidates, 30% are offered, otherwise 50%, both rounded up. For example, 21
 			// candidates give ceil(6.3) = 7, 20 give 10, 3 give 2, and 0 give none.
-			int num3 = list.Count;
-			if (num3 > 20)
+			int offerCount = candidates.Count;
+			if (offerCount > 20)
 			{
-				num3 = (int)Math.Ceiling((double)((float)(30 * num3) / 100f));
+				offerCount = (int)Math.Ceiling((double)((float)(30 * offerCount) / 100f));
 			}
 			else
 			{
-				num3 = (int)Math.Ceiling((double)((float)(50 * num3) / 100f));
+				offerCount = (int)Math.Ceiling((double)((float)(50 * offerCount) / 100f));
 			}
-			for (; num3 != 0; num3--)
+			for (; offerCount != 0; offerCount--)
 			{
-				// The index is drawn from [0, num3). The chosen entity is removed afterwards, so
-				// it is not offered twice in this call. Both the list and num3 shrink by one on
+				// The index is drawn from [0, offerCount). The chosen entity is removed afterwards, so
+				// it is not offered twice in this call. Both the candidates list and offerCount shrink by one on
 				// each pass.
-				int index = UnityEngine.Random.Range(0, num3);
-				SCGameEntity scgameEntity3 = list[index];
-				int unlockLevel = scgameEntity3.GetUnlockLevel();
-				int unlockThresholdLevel = scgameEntity3.GetUnlockThresholdLevel();
-				int num4 = unlockThresholdLevel - unlockLevel;
-				int num5 = num - unlockLevel;
-				int num6 = 0;
+				int index = UnityEngine.Random.Range(0, offerCount);
+				SCGameEntity chosenEntity = candidates[index];
+				int unlockLevel = chosenEntity.GetUnlockLevel();
+				int unlockThresholdLevel = chosenEntity.GetUnlockThresholdLevel();
+				int levelSpan = unlockThresholdLevel - unlockLevel;
+				int levelsSinceUnlock = currentLevel - unlockLevel;
+				int progressPercent = 0;
 				// This uses the same progress and 5-step discount rule as the appliance sale, but
 				// with the decoration min and max for the segment.
-				if (num >= unlockThresholdLevel)
+				if (currentLevel >= unlockThresholdLevel)
 				{
-					num6 = 100;
+					progressPercent = 100;
 				}
 				else
 				{
-					num6 = num5 * 100 / num4;
+					progressPercent = levelsSinceUnlock * 100 / levelSpan;
 				}
 				int decoMinPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMinPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
 				int decoMaxPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMaxPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
-				double num7 = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
-				int num8 = (int)(num7 * (double)num6 / 5.0);
-				int inPerc = decoMinPercForSegment + num8 * 5;
-				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)scgameEntity3.GetEntityID(), inPerc);
+				double discountPerProgressPercent = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
+				int discountSteps = (int)(discountPerProgressPercent * (double)progressPercent / 5.0);
+				int inPerc = decoMinPercForSegment + discountSteps * 5;
+				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)chosenEntity.GetEntityID(), inPerc);
 				if (SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() == 0.0)
 				{
 					SCUserDetailsManager.Instance.SetDecorativeOfferStartTime(SCGameTimeManager.Instance().GetCurrentTime());
 				}
-				if (list.Contains(scgameEntity3))
+				if (candidates.Contains(chosenEntity))
 				{
-					list.Remove(scgameEntity3);
+					candidates.Remove(chosenEntity);
 				}
 			}
 		}
@@ -497,102 +497,102 @@ namespace StarChef
 		/// </summary>
 		public void CollectKitchenOfferDecorativeForSubArea(int inSubArea)
 		{
-			List<SCGameEntity> list = new List<SCGameEntity>();
-			List<SCGameEntity> list2 = new List<SCGameEntity>();
-			int num = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
+			List<SCGameEntity> candidates = new List<SCGameEntity>();
+			List<SCGameEntity> subTypeEntities = new List<SCGameEntity>();
+			int currentLevel = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			switch (inSubArea)
 			{
 			case 0:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 16, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 17, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 21, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 16, currentLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 17, currentLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 21, currentLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			case 1:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 14, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 15, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 14, currentLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 15, currentLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			case 2:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 19, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 20, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 23, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 19, currentLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 20, currentLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 23, currentLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			case 3:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 18, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 18, currentLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			}
-			List<SCGameEntity> list3 = new List<SCGameEntity>();
-			foreach (SCGameEntity scgameEntity in list)
+			List<SCGameEntity> excludedEntities = new List<SCGameEntity>();
+			foreach (SCGameEntity scgameEntity in candidates)
 			{
 				int unlockStarLevel = SCStarRatingConfigManager.Instance().GetUnlockStarLevel((int)scgameEntity.GetEntityID());
-				int num2 = (int)SCUserDetailsManager.Instance.GetStarRating();
-				if (unlockStarLevel > num2)
+				int starRating = (int)SCUserDetailsManager.Instance.GetStarRating();
+				if (unlockStarLevel > starRating)
 				{
-					list3.Add(scgameEntity);
+					excludedEntities.Add(scgameEntity);
 				}
 				uint entitySubType = scgameEntity.GetEntitySubType();
 				if (entitySubType == 16u || entitySubType == 14u)
 				{
-					if (!this.CanShowOffer(scgameEntity) && !list3.Contains(scgameEntity))
+					if (!this.CanShowOffer(scgameEntity) && !excludedEntities.Contains(scgameEntity))
 					{
-						list3.Add(scgameEntity);
+						excludedEntities.Add(scgameEntity);
 					}
 				}
 			}
-			foreach (SCGameEntity scgameEntity2 in list3)
+			foreach (SCGameEntity excludedEntity in excludedEntities)
 			{
-				if (list.Contains(scgameEntity2))
+				if (candidates.Contains(excludedEntity))
 				{
-					list.Remove(scgameEntity2);
+					candidates.Remove(excludedEntity);
 				}
 			}
-			int num3 = list.Count;
-			if (num3 > 20)
+			int offerCount = candidates.Count;
+			if (offerCount > 20)
 			{
-				num3 = (int)Math.Ceiling((double)((float)(30 * num3) / 100f));
+				offerCount = (int)Math.Ceiling((double)((float)(30 * offerCount) / 100f));
 			}
 			else
 			{
-				num3 = (int)Math.Ceiling((double)((float)(50 * num3) / 100f));
+				offerCount = (int)Math.Ceiling((double)((float)(50 * offerCount) / 100f));
 			}
-			for (; num3 != 0; num3--)
+			for (; offerCount != 0; offerCount--)
 			{
-				int index = UnityEngine.Random.Range(0, num3);
-				SCGameEntity scgameEntity3 = list[index];
-				int unlockLevel = scgameEntity3.GetUnlockLevel();
-				int unlockThresholdLevel = scgameEntity3.GetUnlockThresholdLevel();
-				int num4 = unlockThresholdLevel - unlockLevel;
-				int num5 = num - unlockLevel;
-				int num6 = 0;
-				if (num >= unlockThresholdLevel)
+				int index = UnityEngine.Random.Range(0, offerCount);
+				SCGameEntity chosenEntity = candidates[index];
+				int unlockLevel = chosenEntity.GetUnlockLevel();
+				int unlockThresholdLevel = chosenEntity.GetUnlockThresholdLevel();
+				int levelSpan = unlockThresholdLevel - unlockLevel;
+				int levelsSinceUnlock = currentLevel - unlockLevel;
+				int progressPercent = 0;
+				if (currentLevel >= unlockThresholdLevel)
 				{
-					num6 = 100;
+					progressPercent = 100;
 				}
 				else
 				{
-					num6 = num5 * 100 / num4;
+					progressPercent = levelsSinceUnlock * 100 / levelSpan;
 				}
 				int decoMinPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMinPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
 				int decoMaxPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMaxPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
-				double num7 = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
-				int num8 = (int)(num7 * (double)num6 / 5.0);
-				int inPerc = decoMinPercForSegment + num8 * 5;
-				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)scgameEntity3.GetEntityID(), inPerc);
+				double discountPerProgressPercent = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
+				int discountSteps = (int)(discountPerProgressPercent * (double)progressPercent / 5.0);
+				int inPerc = decoMinPercForSegment + discountSteps * 5;
+				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)chosenEntity.GetEntityID(), inPerc);
 				if (SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() == 0.0)
 				{
 					SCUserDetailsManager.Instance.SetDecorativeOfferStartTime(SCGameTimeManager.Instance().GetCurrentTime());
 				}
-				if (list.Contains(scgameEntity3))
+				if (candidates.Contains(chosenEntity))
 				{
-					list.Remove(scgameEntity3);
+					candidates.Remove(chosenEntity);
 				}
 			}
 		}
@@ -603,69 +603,69 @@ namespace StarChef
 		/// </summary>
 		public void CollectBackyardOfferDecorative()
 		{
-			List<SCGameEntity> list = new List<SCGameEntity>();
-			List<SCGameEntity> list2 = new List<SCGameEntity>();
-			int num = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 11, num);
-			list.AddRange(list2);
-			list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 24, num);
-			list.AddRange(list2);
-			List<SCGameEntity> list3 = new List<SCGameEntity>();
-			foreach (SCGameEntity scgameEntity in list)
+			List<SCGameEntity> candidates = new List<SCGameEntity>();
+			List<SCGameEntity> subTypeEntities = new List<SCGameEntity>();
+			int currentLevel = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
+			subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 11, currentLevel);
+			candidates.AddRange(subTypeEntities);
+			subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 24, currentLevel);
+			candidates.AddRange(subTypeEntities);
+			List<SCGameEntity> excludedEntities = new List<SCGameEntity>();
+			foreach (SCGameEntity scgameEntity in candidates)
 			{
 				int unlockStarLevel = SCStarRatingConfigManager.Instance().GetUnlockStarLevel((int)scgameEntity.GetEntityID());
-				int num2 = (int)SCUserDetailsManager.Instance.GetStarRating();
-				if (unlockStarLevel > num2)
+				int starRating = (int)SCUserDetailsManager.Instance.GetStarRating();
+				if (unlockStarLevel > starRating)
 				{
-					list3.Add(scgameEntity);
+					excludedEntities.Add(scgameEntity);
 				}
 			}
-			foreach (SCGameEntity scgameEntity2 in list3)
+			foreach (SCGameEntity excludedEntity in excludedEntities)
 			{
-				if (list.Contains(scgameEntity2))
+				if (candidates.Contains(excludedEntity))
 				{
-					list.Remove(scgameEntity2);
+					candidates.Remove(excludedEntity);
 				}
 			}
-			int num3 = list.Count;
-			if (num3 > 20)
+			int offerCount = candidates.Count;
+			if (offerCount > 20)
 			{
-				num3 = (int)Math.Ceiling((double)((float)(30 * num3) / 100f));
+				offerCount = (int)Math.Ceiling((double)((float)(30 * offerCount) / 100f));
 			}
 			else
 			{
-				num3 = (int)Math.Ceiling((double)((float)(50 * num3) / 100f));
+				offerCount = (int)Math.Ceiling((double)((float)(50 * offerCount) / 100f));
 			}
-			for (; num3 != 0; num3--)
+			for (; offerCount != 0; offerCount--)
 			{
-				int index = UnityEngine.Random.Range(0, num3);
-				SCGameEntity scgameEntity3 = list[index];
-				int unlockLevel = scgameEntity3.GetUnlockLevel();
-				int unlockThresholdLevel = scgameEntity3.GetUnlockThresholdLevel();
-				int num4 = unlockThresholdLevel - unlockLevel;
-				int num5 = num - unlockLevel;
-				int num6 = 0;
-				if (num >= unlockThresholdLevel)
+				int index = UnityEngine.Random.Range(0, offerCount);
+				SCGameEntity chosenEntity = candidates[index];
+				int unlockLevel = chosenEntity.GetUnlockLevel();
+				int unlockThresholdLevel = chosenEntity.GetUnlockThresholdLevel();
+				int levelSpan = unlockThresholdLevel - unlockLevel;
+				int levelsSinceUnlock = currentLevel - unlockLevel;
+				int progressPercent = 0;
+				if (currentLevel >= unlockThresholdLevel)
 				{
-					num6 = 100;
+					progressPercent = 100;
 				}
 				else
 				{
-					num6 = num5 * 100 / num4;
+					progressPercent = levelsSinceUnlock * 100 / levelSpan;
 				}
 				int decoMinPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMinPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
 				int decoMaxPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMaxPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
-				double num7 = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
-				int num8 = (int)(num7 * (double)num6 / 5.0);
-				int inPerc = decoMinPercForSegment + num8 * 5;
-				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)scgameEntity3.GetEntityID(), inPerc);
+				double discountPerProgressPercent = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
+				int discountSteps = (int)(discountPerProgressPercent * (double)progressPercent / 5.0);
+				int inPerc = decoMinPercForSegment + discountSteps * 5;
+				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)chosenEntity.GetEntityID(), inPerc);
 				if (SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() == 0.0)
 				{
 					SCUserDetailsManager.Instance.SetDecorativeOfferStartTime(SCGameTimeManager.Instance().GetCurrentTime());
 				}
-				if (list.Contains(scgameEntity3))
+				if (candidates.Contains(chosenEntity))
 				{
-					list.Remove(scgameEntity3);
+					candidates.Remove(chosenEntity);
 				}
 			}
 		}
@@ -677,105 +677,105 @@ namespace StarChef
 		/// </summary>
 		public void CollectGardenOfferDecorativeForSubArea(int inSubArea)
 		{
-			List<SCGameEntity> list = new List<SCGameEntity>();
-			List<SCGameEntity> list2 = new List<SCGameEntity>();
-			int num = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			int num2 = SCGameStateManager.Instance.GetGardenRestaurantContructedLevel() - 1;
-			num -= num2;
+			List<SCGameEntity> candidates = new List<SCGameEntity>();
+			List<SCGameEntity> subTypeEntities = new List<SCGameEntity>();
+			int gardenLevel = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
+			int levelsBeforeGarden = SCGameStateManager.Instance.GetGardenRestaurantContructedLevel() - 1;
+			gardenLevel -= levelsBeforeGarden;
 			switch (inSubArea)
 			{
 			case 0:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 27, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 28, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 32, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 27, gardenLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 28, gardenLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 32, gardenLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			case 1:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 25, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 26, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 25, gardenLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 26, gardenLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			case 2:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 30, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 31, num);
-				list.AddRange(list2);
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 33, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 30, gardenLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 31, gardenLevel);
+				candidates.AddRange(subTypeEntities);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 33, gardenLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			case 3:
-				list2 = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 29, num);
-				list.AddRange(list2);
+				subTypeEntities = SCGameEntityManager.Instance.GetGameEntityListUnlockedToLevel(SCGameEntityTypes.eSCGameEntityTypeDecorative, 29, gardenLevel);
+				candidates.AddRange(subTypeEntities);
 				break;
 			}
-			List<SCGameEntity> list3 = new List<SCGameEntity>();
-			foreach (SCGameEntity scgameEntity in list)
+			List<SCGameEntity> excludedEntities = new List<SCGameEntity>();
+			foreach (SCGameEntity scgameEntity in candidates)
 			{
 				int unlockStarLevel = SCStarRatingConfigManager.Instance().GetUnlockStarLevel((int)scgameEntity.GetEntityID());
-				int num3 = (int)SCUserDetailsManager.Instance.GetStarRating();
-				if (unlockStarLevel > num3)
+				int starRating = (int)SCUserDetailsManager.Instance.GetStarRating();
+				if (unlockStarLevel > starRating)
 				{
-					list3.Add(scgameEntity);
+					excludedEntities.Add(scgameEntity);
 				}
 				uint entitySubType = scgameEntity.GetEntitySubType();
 				// Subtypes 27 and 25 must pass CanShowOffer.
 				if (entitySubType == 27u || entitySubType == 25u)
 				{
-					if (!this.CanShowOffer(scgameEntity) && !list3.Contains(scgameEntity))
+					if (!this.CanShowOffer(scgameEntity) && !excludedEntities.Contains(scgameEntity))
 					{
-						list3.Add(scgameEntity);
+						excludedEntities.Add(scgameEntity);
 					}
 				}
 			}
-			foreach (SCGameEntity scgameEntity2 in list3)
+			foreach (SCGameEntity excludedEntity in excludedEntities)
 			{
-				if (list.Contains(scgameEntity2))
+				if (candidates.Contains(excludedEntity))
 				{
-					list.Remove(scgameEntity2);
+					candidates.Remove(excludedEntity);
 				}
 			}
-			int num4 = list.Count;
-			if (num4 > 20)
+			int offerCount = candidates.Count;
+			if (offerCount > 20)
 			{
-				num4 = (int)Math.Ceiling((double)((float)(30 * num4) / 100f));
+				offerCount = (int)Math.Ceiling((double)((float)(30 * offerCount) / 100f));
 			}
 			else
 			{
-				num4 = (int)Math.Ceiling((double)((float)(50 * num4) / 100f));
+				offerCount = (int)Math.Ceiling((double)((float)(50 * offerCount) / 100f));
 			}
-			for (; num4 != 0; num4--)
+			for (; offerCount != 0; offerCount--)
 			{
-				int index = UnityEngine.Random.Range(0, num4);
-				SCGameEntity scgameEntity3 = list[index];
-				int unlockLevel = scgameEntity3.GetUnlockLevel();
-				int unlockThresholdLevel = scgameEntity3.GetUnlockThresholdLevel();
-				int num5 = unlockThresholdLevel - unlockLevel;
-				int num6 = num - unlockLevel;
-				int num7 = 0;
-				if (num >= unlockThresholdLevel)
+				int index = UnityEngine.Random.Range(0, offerCount);
+				SCGameEntity chosenEntity = candidates[index];
+				int unlockLevel = chosenEntity.GetUnlockLevel();
+				int unlockThresholdLevel = chosenEntity.GetUnlockThresholdLevel();
+				int levelSpan = unlockThresholdLevel - unlockLevel;
+				int levelsSinceUnlock = gardenLevel - unlockLevel;
+				int progressPercent = 0;
+				if (gardenLevel >= unlockThresholdLevel)
 				{
-					num7 = 100;
+					progressPercent = 100;
 				}
 				else
 				{
-					num7 = num6 * 100 / num5;
+					progressPercent = levelsSinceUnlock * 100 / levelSpan;
 				}
 				int decoMinPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMinPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
 				int decoMaxPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMaxPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
-				double num8 = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
-				int num9 = (int)(num8 * (double)num7 / 5.0);
-				int inPerc = decoMinPercForSegment + num9 * 5;
-				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)scgameEntity3.GetEntityID(), inPerc);
+				double discountPerProgressPercent = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
+				int discountSteps = (int)(discountPerProgressPercent * (double)progressPercent / 5.0);
+				int inPerc = decoMinPercForSegment + discountSteps * 5;
+				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)chosenEntity.GetEntityID(), inPerc);
 				if (SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() == 0.0)
 				{
 					SCUserDetailsManager.Instance.SetDecorativeOfferStartTime(SCGameTimeManager.Instance().GetCurrentTime());
 				}
-				if (list.Contains(scgameEntity3))
+				if (candidates.Contains(chosenEntity))
 				{
-					list.Remove(scgameEntity3);
+					candidates.Remove(chosenEntity);
 				}
 			}
 		}
@@ -791,7 +791,7 @@ namespace StarChef
 			bool result = false;
 			SCTiledGameEntity sctiledGameEntity = (SCTiledGameEntity)inEntity;
 			List<SCTileRegions> placementRegions = sctiledGameEntity.GetPlacementRegions();
-			int num = 0;
+			int shownRegionCount = 0;
 			foreach (SCTileRegions inRegionGID in placementRegions)
 			{
 				uint entitySubType = inEntity.GetEntitySubType();
@@ -809,7 +809,7 @@ namespace StarChef
 							SCGameEntity gameEntityRef = gameObjectFromId.GetGameEntityRef();
 							if (gameEntityRef.GetEntityID() == inEntity.GetEntityID())
 							{
-								num++;
+								shownRegionCount++;
 							}
 						}
 					}
@@ -825,7 +825,7 @@ namespace StarChef
 							SCGameEntity gameEntityRef2 = gameObjectFromId2.GetGameEntityRef();
 							if (gameEntityRef2.GetEntityID() == inEntity.GetEntityID())
 							{
-								num++;
+								shownRegionCount++;
 							}
 						}
 					}
@@ -841,7 +841,7 @@ namespace StarChef
 							SCGameEntity gameEntityRef3 = gameObjectFromId3.GetGameEntityRef();
 							if (gameEntityRef3.GetEntityID() == inEntity.GetEntityID())
 							{
-								num++;
+								shownRegionCount++;
 							}
 						}
 					}
@@ -857,7 +857,7 @@ namespace StarChef
 							SCGameEntity gameEntityRef4 = gameObjectFromId4.GetGameEntityRef();
 							if (gameEntityRef4.GetEntityID() == inEntity.GetEntityID())
 							{
-								num++;
+								shownRegionCount++;
 							}
 						}
 					}
@@ -873,7 +873,7 @@ namespace StarChef
 							SCGameEntity gameEntityRef5 = gameObjectFromId5.GetGameEntityRef();
 							if (gameEntityRef5.GetEntityID() == inEntity.GetEntityID())
 							{
-								num++;
+								shownRegionCount++;
 							}
 						}
 					}
@@ -889,14 +889,14 @@ namespace StarChef
 							SCGameEntity gameEntityRef6 = gameObjectFromId6.GetGameEntityRef();
 							if (gameEntityRef6.GetEntityID() == inEntity.GetEntityID())
 							{
-								num++;
+								shownRegionCount++;
 							}
 						}
 					}
 				}
 			}
 			int countInStock = SCGameStateManager.Instance.GetCountInStock((int)inEntity.GetEntityID());
-			if (placementRegions.Count > num + countInStock)
+			if (placementRegions.Count > shownRegionCount + countInStock)
 			{
 				result = true;
 			}
@@ -975,29 +975,29 @@ namespace StarChef
 		{
 			if (SCUserDetailsManager.Instance.GetApplianceOfferStartTime() > 0.0)
 			{
-				double num = SCUserDetailsManager.Instance.GetApplianceOfferStartTime() + SCSaleInfoConfigManager.Instance.GetApplDuraForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId()) - SCGameTimeManager.Instance().GetCurrentTime();
-				num -= SCGameTimeManager.Instance().GetHoursInSeconds(1.0);
-				if (num > 0.0)
+				double applianceNoticeDelay = SCUserDetailsManager.Instance.GetApplianceOfferStartTime() + SCSaleInfoConfigManager.Instance.GetApplDuraForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId()) - SCGameTimeManager.Instance().GetCurrentTime();
+				applianceNoticeDelay -= SCGameTimeManager.Instance().GetHoursInSeconds(1.0);
+				if (applianceNoticeDelay > 0.0)
 				{
-					string text = CLocalizationManager.Instance().GetLocalizedStringForKey("LOC_NOTI_APPL_OFF_SALE", string.Empty);
+					string applianceNoticeText = CLocalizationManager.Instance().GetLocalizedStringForKey("LOC_NOTI_APPL_OFF_SALE", string.Empty);
 					// The lookup returns the key itself when no translation exists. In that case
 					// the notification is skipped, so the raw key is never shown to the player.
-					if (text != "LOC_NOTI_APPL_OFF_SALE")
+					if (applianceNoticeText != "LOC_NOTI_APPL_OFF_SALE")
 					{
-						SCLocalNotificationManager.Instance.GenerateLocalNotification(text, num, 0);
+						SCLocalNotificationManager.Instance.GenerateLocalNotification(applianceNoticeText, applianceNoticeDelay, 0);
 					}
 				}
 			}
 			if (SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() > 0.0)
 			{
-				double num2 = SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() + SCSaleInfoConfigManager.Instance.GetDecoDuraForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId()) - SCGameTimeManager.Instance().GetCurrentTime();
-				num2 -= SCGameTimeManager.Instance().GetHoursInSeconds(1.0);
-				if (num2 > 0.0)
+				double decorativeNoticeDelay = SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() + SCSaleInfoConfigManager.Instance.GetDecoDuraForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId()) - SCGameTimeManager.Instance().GetCurrentTime();
+				decorativeNoticeDelay -= SCGameTimeManager.Instance().GetHoursInSeconds(1.0);
+				if (decorativeNoticeDelay > 0.0)
 				{
-					string text2 = CLocalizationManager.Instance().GetLocalizedStringForKey("LOC_NOTI_DECO_OFF_SALE", string.Empty);
-					if (text2 != "LOC_NOTI_DECO_OFF_SALE")
+					string decorativeNoticeText = CLocalizationManager.Instance().GetLocalizedStringForKey("LOC_NOTI_DECO_OFF_SALE", string.Empty);
+					if (decorativeNoticeText != "LOC_NOTI_DECO_OFF_SALE")
 					{
-						SCLocalNotificationManager.Instance.GenerateLocalNotification(text2, num2, 0);
+						SCLocalNotificationManager.Instance.GenerateLocalNotification(decorativeNoticeText, decorativeNoticeDelay, 0);
 					}
 				}
 			}
