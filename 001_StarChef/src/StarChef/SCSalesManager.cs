@@ -96,9 +96,9 @@ namespace StarChef
 					uint entitySubType = scgameEntity.GetEntitySubType();
 					int maxQuantityOfEntity = SCGameEntityManager.Instance.GetMaxQuantityOfEntity(entityType, (int)entitySubType, (int)currentLevelNumber);
 					int objectCountOfEntity = SCGameObjectManager.Instance.GetObjectCountOfEntity(scgameEntity);
-					// Both sides are widened to long so a uint level and an int unlock level
+					// Both sides are promoted to long, so a uint level and an int unlock level
 					// compare without sign trouble.
-					if ((long)scgameEntity.GetUnlockLevel() <= (long)((ulong)currentLevelNumber) && objectCountOfEntity < maxQuantityOfEntity)
+					if (scgameEntity.GetUnlockLevel() <= currentLevelNumber && objectCountOfEntity < maxQuantityOfEntity)
 					{
 						if (scgameEntity.GetPriceCoins() > SCUserDetailsManager.Instance.GetCoinsCount())
 						{
@@ -113,7 +113,7 @@ namespace StarChef
 					{
 						// The float division before Ceiling matters. Integer division would round
 						// 3/2 down to 1 instead of up to 2.
-						offerCount = (uint)Math.Ceiling((double)((float)candidateIds.Count / 2f));
+						offerCount = (uint)Math.Ceiling(candidateIds.Count / 2f);
 					}
 					for (int i = 0; i < offerCount; i++)
 					{
@@ -140,8 +140,8 @@ namespace StarChef
 						// steps of 5, rounded down. For example, min 10, max 50 and progress 60
 						// give 0.4*60/5 = 4.8, truncated to 4, so 10 + 4*5 = 30%. Progress 100
 						// reaches the maximum exactly.
-						double discountPerProgressPercent = (double)(applMaxPercForSegment - applMinPercForSegment) / 100.0;
-						int discountSteps = (int)(discountPerProgressPercent * (double)progressPercent / 5.0);
+						double discountPerProgressPercent = (applMaxPercForSegment - applMinPercForSegment) / 100.0;
+						int discountSteps = (int)(discountPerProgressPercent * progressPercent / 5.0);
 						int inPerc = applMinPercForSegment + discountSteps * 5;
 						SCUserDetailsManager.Instance.SetApplianceOfferInfo((int)gameEntity.GetEntityID(), inPerc);
 						// The sale timer starts with the first offer and is not restarted by later
@@ -446,11 +446,11 @@ namespace StarChef
 			int offerCount = candidates.Count;
 			if (offerCount > 20)
 			{
-				offerCount = (int)Math.Ceiling((double)((float)(30 * offerCount) / 100f));
+				offerCount = (int)Math.Ceiling(30 * offerCount / 100f);
 			}
 			else
 			{
-				offerCount = (int)Math.Ceiling((double)((float)(50 * offerCount) / 100f));
+				offerCount = (int)Math.Ceiling(50 * offerCount / 100f);
 			}
 			for (; offerCount != 0; offerCount--)
 			{
@@ -476,8 +476,8 @@ namespace StarChef
 				}
 				int decoMinPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMinPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
 				int decoMaxPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMaxPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
-				double discountPerProgressPercent = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
-				int discountSteps = (int)(discountPerProgressPercent * (double)progressPercent / 5.0);
+				double discountPerProgressPercent = (decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
+				int discountSteps = (int)(discountPerProgressPercent * progressPercent / 5.0);
 				int inPerc = decoMinPercForSegment + discountSteps * 5;
 				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)chosenEntity.GetEntityID(), inPerc);
 				if (SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() == 0.0)
@@ -557,11 +557,11 @@ namespace StarChef
 			int offerCount = candidates.Count;
 			if (offerCount > 20)
 			{
-				offerCount = (int)Math.Ceiling((double)((float)(30 * offerCount) / 100f));
+				offerCount = (int)Math.Ceiling(30 * offerCount / 100f);
 			}
 			else
 			{
-				offerCount = (int)Math.Ceiling((double)((float)(50 * offerCount) / 100f));
+				offerCount = (int)Math.Ceiling(50 * offerCount / 100f);
 			}
 			for (; offerCount != 0; offerCount--)
 			{
@@ -582,8 +582,8 @@ namespace StarChef
 				}
 				int decoMinPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMinPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
 				int decoMaxPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMaxPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
-				double discountPerProgressPercent = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
-				int discountSteps = (int)(discountPerProgressPercent * (double)progressPercent / 5.0);
+				double discountPerProgressPercent = (decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
+				int discountSteps = (int)(discountPerProgressPercent * progressPercent / 5.0);
 				int inPerc = decoMinPercForSegment + discountSteps * 5;
 				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)chosenEntity.GetEntityID(), inPerc);
 				if (SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() == 0.0)
@@ -630,11 +630,11 @@ namespace StarChef
 			int offerCount = candidates.Count;
 			if (offerCount > 20)
 			{
-				offerCount = (int)Math.Ceiling((double)((float)(30 * offerCount) / 100f));
+				offerCount = (int)Math.Ceiling(30 * offerCount / 100f);
 			}
 			else
 			{
-				offerCount = (int)Math.Ceiling((double)((float)(50 * offerCount) / 100f));
+				offerCount = (int)Math.Ceiling(50 * offerCount / 100f);
 			}
 			for (; offerCount != 0; offerCount--)
 			{
@@ -655,8 +655,8 @@ namespace StarChef
 				}
 				int decoMinPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMinPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
 				int decoMaxPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMaxPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
-				double discountPerProgressPercent = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
-				int discountSteps = (int)(discountPerProgressPercent * (double)progressPercent / 5.0);
+				double discountPerProgressPercent = (decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
+				int discountSteps = (int)(discountPerProgressPercent * progressPercent / 5.0);
 				int inPerc = decoMinPercForSegment + discountSteps * 5;
 				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)chosenEntity.GetEntityID(), inPerc);
 				if (SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() == 0.0)
@@ -740,11 +740,11 @@ namespace StarChef
 			int offerCount = candidates.Count;
 			if (offerCount > 20)
 			{
-				offerCount = (int)Math.Ceiling((double)((float)(30 * offerCount) / 100f));
+				offerCount = (int)Math.Ceiling(30 * offerCount / 100f);
 			}
 			else
 			{
-				offerCount = (int)Math.Ceiling((double)((float)(50 * offerCount) / 100f));
+				offerCount = (int)Math.Ceiling(50 * offerCount / 100f);
 			}
 			for (; offerCount != 0; offerCount--)
 			{
@@ -765,8 +765,8 @@ namespace StarChef
 				}
 				int decoMinPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMinPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
 				int decoMaxPercForSegment = SCSaleInfoConfigManager.Instance.GetDecoMaxPercForSegment(SCGameConfigManager.Instance().GetInAppSegGroupId());
-				double discountPerProgressPercent = (double)(decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
-				int discountSteps = (int)(discountPerProgressPercent * (double)progressPercent / 5.0);
+				double discountPerProgressPercent = (decoMaxPercForSegment - decoMinPercForSegment) / 100.0;
+				int discountSteps = (int)(discountPerProgressPercent * progressPercent / 5.0);
 				int inPerc = decoMinPercForSegment + discountSteps * 5;
 				SCUserDetailsManager.Instance.SetDecorativeOfferInfo((int)chosenEntity.GetEntityID(), inPerc);
 				if (SCUserDetailsManager.Instance.GetDecorativeOfferStartTime() == 0.0)
