@@ -59,14 +59,14 @@ namespace StarChef
 			{
 				// The event name must contain a '.'. If it has none, IndexOf returns -1 and
 				// Substring(0, -1) throws ArgumentOutOfRangeException.
-				int num = eventName.IndexOf('.');
-				string key = eventName.Substring(0, num);
+				int dotIndex = eventName.IndexOf('.');
+				string key = eventName.Substring(0, dotIndex);
 				// The name is split at the first dot only. For example, "Tutorial.Step.3" gives
 				// key "Tutorial" and value "Step.3".
 				string value = eventName.Substring(key.Length + 1, eventName.Length - key.Length - 1);
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
-				dictionary.Add(key, value);
-				this.SendLocalyticsEvent(localyticsEventInfo.GetName(), dictionary);
+				Dictionary<string, string> attributes = new Dictionary<string, string>();
+				attributes.Add(key, value);
+				this.SendLocalyticsEvent(localyticsEventInfo.GetName(), attributes);
 			}
 		}
 		/// <summary>
@@ -87,7 +87,7 @@ namespace StarChef
 		{
 			// Spaces become underscores so the name is a single token in the Singular payload. For
 			// example, "Big Pack" becomes "Big_Pack".
-			string text = packName.Replace(" ", "_");
+			string cleanPackName = packName.Replace(" ", "_");
 
 			// The level is narrowed from uint to int so it can be formatted with %d. "level_%03d"
 			// pads it to three digits, so level 7 becomes "level_007".
@@ -164,7 +164,7 @@ namespace StarChef
 					SingularSDK.Event(SCEventNames.INAPP_TRADE_GOODIES_PACK_PURCHASE_SUCCESS_APSALAR, new object[]
 					{
 						"goodies_pack_name",
-						text
+						cleanPackName
 					});
 				}
 				break;
@@ -177,7 +177,7 @@ namespace StarChef
 			// The current purchase number is read before the snapshot is built, so the first
 			// purchase is reported as "Purchase_000". The value is written back as one higher
 			// below.
-			int num = SCUserDetailsManager.Instance.GetInAppPurchaseNumber();
+			int purchaseNumber = SCUserDetailsManager.Instance.GetInAppPurchaseNumber();
 			int daysSinceLastInappPurchase = SCUserDetailsManager.Instance.GetDaysSinceLastInappPurchase();
 			int daysSinceInstall = SCUserDetailsManager.Instance.GetDaysSinceInstall();
 			string lastEventTriggered = SCUserDetailsManager.Instance.GetLastEventTriggered();
@@ -187,7 +187,7 @@ namespace StarChef
 			// install, days since last purchase, coins, cash, last event. For example, pack "Gold"
 			// at 4.99 on level 12 gives "Gold_4_12_...". The (int) cast truncates the cost, so
 			// 4.99 becomes 4.
-			string text2 = Neuron.CUtilities.CStringWithFormat("%s_%d_%d_%d_%d_%d_%d_%s", new object[]
+			string snapshotPayload = Neuron.CUtilities.CStringWithFormat("%s_%d_%d_%d_%d_%d_%d_%s", new object[]
 			{
 				packName,
 				(int)cost,
@@ -202,32 +202,32 @@ namespace StarChef
 			// "Purchase_005". Counts of 1000 and above simply grow wider.
 			string eventName = Neuron.CUtilities.CStringWithFormat("Purchase_%03d", new object[]
 			{
-				num
+				purchaseNumber
 			});
-			SingularSDK.Event("Payer_States", eventName, text2);
+			SingularSDK.Event("Payer_States", eventName, snapshotPayload);
 
 			// The increment happens after the event is sent, so each call consumes exactly one
 			// number, including failed purchases.
-			SCUserDetailsManager.Instance.SetInAppPurchaseNumber(num + 1);
+			SCUserDetailsManager.Instance.SetInAppPurchaseNumber(purchaseNumber + 1);
 			// SegTar in-app events are sent only when the SegTar switch is on and the purchase
 			// succeeded.
 			if (SCGameVariablesConfigManager.Instance().IsSetTarEventsEnabled() && purchaseSuccess)
 			{
 				SegTar.STEInAppEvent sTEInAppEvent = new SegTar.STEInAppEvent();
-				string text3 = string.Empty;
-				string text4 = string.Empty;
+				string bundlePackId = string.Empty;
+				string productId = string.Empty;
 				// The product ID is only filled when packID already contains the bundle
 				// identifier. In that case the bundle prefix is added and then cut off again at
-				// its first match, which leaves text4 equal to packID. When packID does not
-				// contain it, text4 stays empty.
+				// its first match, which leaves productId equal to packID. When packID does not
+				// contain it, productId stays empty.
 				if (packID.Contains(SCUtilities.GetBundleIdentifier()))
 				{
-					text3 = SCUtilities.GetBundleIdentifier() + "." + packID;
+					bundlePackId = SCUtilities.GetBundleIdentifier() + "." + packID;
 				}
 				string bundleIdentifier = SCUtilities.GetBundleIdentifier();
-				if (text3.IndexOf(bundleIdentifier) != -1)
+				if (bundlePackId.IndexOf(bundleIdentifier) != -1)
 				{
-					text4 = text3.Substring(bundleIdentifier.Length + 1);
+					productId = bundlePackId.Substring(bundleIdentifier.Length + 1);
 				}
 				// Only pack types 1 and 2 produce a SegTar event. Each offer type maps to its own
 				// event name, and the currency is always reported as "USD" with a quantity of 1.
@@ -241,7 +241,7 @@ namespace StarChef
 						sTEInAppEvent.eventName = "Normal_Pack_Purchased";
 						sTEInAppEvent.productName = packName;
 						sTEInAppEvent.currencyCode = "USD";
-						sTEInAppEvent.productID = text4;
+						sTEInAppEvent.productID = productId;
 						sTEInAppEvent.productQuanity = 1;
 						sTEInAppEvent.productCost = cost;
 
@@ -252,7 +252,7 @@ namespace StarChef
 						sTEInAppEvent.eventName = "Starter_Pack_Purchased";
 						sTEInAppEvent.productName = packName;
 						sTEInAppEvent.currencyCode = "USD";
-						sTEInAppEvent.productID = text4;
+						sTEInAppEvent.productID = productId;
 						sTEInAppEvent.productQuanity = 1;
 						sTEInAppEvent.productCost = cost;
 
@@ -263,7 +263,7 @@ namespace StarChef
 						sTEInAppEvent.eventName = "Offer_Pack_Purchased";
 						sTEInAppEvent.productName = packName;
 						sTEInAppEvent.currencyCode = "USD";
-						sTEInAppEvent.productID = text4;
+						sTEInAppEvent.productID = productId;
 						sTEInAppEvent.productQuanity = 1;
 						sTEInAppEvent.productCost = cost;
 
@@ -276,7 +276,7 @@ namespace StarChef
 						sTEInAppEvent.eventName = "Booster_Pack_Purchased" + ((boughtCount <= 0u) ? string.Empty : "_Ext");
 						sTEInAppEvent.productName = packName;
 						sTEInAppEvent.currencyCode = "USD";
-						sTEInAppEvent.productID = text4;
+						sTEInAppEvent.productID = productId;
 						sTEInAppEvent.productQuanity = 1;
 						sTEInAppEvent.productCost = cost;
 
@@ -350,7 +350,7 @@ namespace StarChef
 		}
 		public void SendInAppStorePackTappedEvent(int packType, string packName)
 		{
-			string text = packName.Replace(" ", "_");
+			string cleanPackName = packName.Replace(" ", "_");
 
 			string text2 = string.Empty;
 		}
@@ -361,7 +361,7 @@ namespace StarChef
 		/// </summary>
 		public void SendInAppStorePackPurchasedEvent(int packType, string packName, double packCost, bool purchase_success)
 		{
-			string text = packName.Replace(" ", "_");
+			string cleanPackName = packName.Replace(" ", "_");
 
 			string text2 = string.Empty;
 			string text3 = string.Empty;
@@ -372,7 +372,7 @@ namespace StarChef
 					SingularSDK.Event(SCEventNames.INAPP_STORE_PURCHASE_SUCCESS_APSALAR, new object[]
 					{
 						"cash_store",
-						text
+						cleanPackName
 					});
 				}
 				else if (packType == 2)
@@ -380,7 +380,7 @@ namespace StarChef
 					SingularSDK.Event(SCEventNames.INAPP_STORE_PURCHASE_SUCCESS_APSALAR, new object[]
 					{
 						"coin_store",
-						text
+						cleanPackName
 					});
 				}
 			}
@@ -388,20 +388,20 @@ namespace StarChef
 			{
 				// A cancellation is also forwarded to SegTar, and that happens before the Singular
 				// event.
-				this.SendPackPurchaseCancelledEvent(packType, packCost, text);
+				this.SendPackPurchaseCancelledEvent(packType, packCost, cleanPackName);
 				SingularSDK.Event(SCEventNames.INAPP_STORE_PURCHASE_CANCELLED_APSALAR, new object[]
 				{
 					"cash_store",
-					text
+					cleanPackName
 				});
 			}
 			else if (packType == 2)
 			{
-				this.SendPackPurchaseCancelledEvent(packType, packCost, text);
+				this.SendPackPurchaseCancelledEvent(packType, packCost, cleanPackName);
 				SingularSDK.Event(SCEventNames.INAPP_STORE_PURCHASE_CANCELLED_APSALAR, new object[]
 				{
 					"coin_store",
-					text
+					cleanPackName
 				});
 			}
 		}
@@ -417,11 +417,11 @@ namespace StarChef
 			{
 				// The pack number is passed as a format argument alongside a "{0}" placeholder, so
 				// the resulting name depends on how CStringWithFormat treats that placeholder.
-				string text = Neuron.CUtilities.CStringWithFormat("Cash_pack_{0}.purchsed", new object[]
+				string eventName = Neuron.CUtilities.CStringWithFormat("Cash_pack_{0}.purchsed", new object[]
 				{
 					packNum
 				});
-				SingularSDK.Event(text, new object[]
+				SingularSDK.Event(eventName, new object[]
 				{
 					"level_purchased",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber(),
@@ -432,11 +432,11 @@ namespace StarChef
 			}
 			case 2:
 			{
-				string text = Neuron.CUtilities.CStringWithFormat("Coin_pack_{0}.purchsed", new object[]
+				string eventName = Neuron.CUtilities.CStringWithFormat("Coin_pack_{0}.purchsed", new object[]
 				{
 					packNum
 				});
-				SingularSDK.Event(text, new object[]
+				SingularSDK.Event(eventName, new object[]
 				{
 					"level_purchased",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber(),
@@ -447,11 +447,11 @@ namespace StarChef
 			}
 			case 3:
 			{
-				string text = Neuron.CUtilities.CStringWithFormat("Goodie_pack_{0}.purchsed", new object[]
+				string eventName = Neuron.CUtilities.CStringWithFormat("Goodie_pack_{0}.purchsed", new object[]
 				{
 					packNum
 				});
-				SingularSDK.Event(text, new object[]
+				SingularSDK.Event(eventName, new object[]
 				{
 					"level_purchased",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber(),
@@ -464,8 +464,8 @@ namespace StarChef
 			}
 			case 5:
 			{
-				string text = "Personal_pack.purchsed";
-				SingularSDK.Event(text, new object[]
+				string eventName = "Personal_pack.purchsed";
+				SingularSDK.Event(eventName, new object[]
 				{
 					"level_purchased",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber(),
@@ -476,11 +476,11 @@ namespace StarChef
 			}
 			case 6:
 			{
-				string text = Neuron.CUtilities.CStringWithFormat("ChefHats_pack_{0}.purchsed", new object[]
+				string eventName = Neuron.CUtilities.CStringWithFormat("ChefHats_pack_{0}.purchsed", new object[]
 				{
 					packNum
 				});
-				SingularSDK.Event(text, new object[]
+				SingularSDK.Event(eventName, new object[]
 				{
 					"level_purchased",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber(),
@@ -499,7 +499,7 @@ namespace StarChef
 		/// </summary>
 		public void SendStarterPackPurchaseEvents(string packName, double duration, bool purchase_success)
 		{
-			string text = packName.Replace(" ", "_");
+			string cleanPackName = packName.Replace(" ", "_");
 
 			string text2 = string.Empty;
 			string text3 = string.Empty;
@@ -518,7 +518,7 @@ namespace StarChef
 				SingularSDK.Event(SCEventNames.STARTER_PACK_CLOSED_APSALAR, new object[]
 				{
 					"pack_name",
-					text
+					cleanPackName
 				});
 			}
 		}
@@ -527,7 +527,7 @@ namespace StarChef
 			uint currentLevelNumber = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			// The level is appended without padding. For example, "Chef Pack" on level 9 gives
 			// "Chef Pack_lvl9".
-			string text = Neuron.CUtilities.CStringWithFormat("%s_lvl%d", new object[]
+			string packNameWithLevel = Neuron.CUtilities.CStringWithFormat("%s_lvl%d", new object[]
 			{
 				packName,
 				(int)currentLevelNumber
@@ -535,7 +535,7 @@ namespace StarChef
 			SingularSDK.Event(SCEventNames.OFFER_PACK_PURCHASED_APSALAR, new object[]
 			{
 				"offer_packs",
-				text,
+				packNameWithLevel,
 				null
 			});
 		}
@@ -552,10 +552,10 @@ namespace StarChef
 		/// </summary>
 		public void SendVirtualItemPurchaseEvent(string virtualItem, string virtualCurrency, int cost, int quantity)
 		{
-			string text = virtualItem.Replace(" ", "_");
+			string cleanItemName = virtualItem.Replace(" ", "_");
 			// The total spent is cost times quantity in int arithmetic, so very large products
 			// wrap around.
-			int num = cost * quantity;
+			int totalSpent = cost * quantity;
 			if (string.Compare(SCEventNames.VIRTUAL_CURRENCY_CASH, virtualCurrency) == 0)
 			{
 				return;
@@ -569,55 +569,55 @@ namespace StarChef
 				string eventPayLoad = string.Empty;
 				// Buckets are closed at the upper bound. A total of 5 goes to "0_5", 6 goes to
 				// "6_10", and zero or negative totals also land in "0_5".
-				if (num <= 5)
+				if (totalSpent <= 5)
 				{
 					eventPayLoad = "0_5";
 				}
-				else if (num <= 10)
+				else if (totalSpent <= 10)
 				{
 					eventPayLoad = "6_10";
 				}
-				else if (num <= 20)
+				else if (totalSpent <= 20)
 				{
 					eventPayLoad = "11_20";
 				}
-				else if (num <= 30)
+				else if (totalSpent <= 30)
 				{
 					eventPayLoad = "21_30";
 				}
-				else if (num <= 40)
+				else if (totalSpent <= 40)
 				{
 					eventPayLoad = "31_40";
 				}
-				else if (num <= 50)
+				else if (totalSpent <= 50)
 				{
 					eventPayLoad = "41_50";
 				}
-				else if (num <= 75)
+				else if (totalSpent <= 75)
 				{
 					eventPayLoad = "51_75";
 				}
-				else if (num <= 100)
+				else if (totalSpent <= 100)
 				{
 					eventPayLoad = "76_100";
 				}
-				else if (num <= 150)
+				else if (totalSpent <= 150)
 				{
 					eventPayLoad = "101_150";
 				}
-				else if (num <= 200)
+				else if (totalSpent <= 200)
 				{
 					eventPayLoad = "151_200";
 				}
-				else if (num <= 300)
+				else if (totalSpent <= 300)
 				{
 					eventPayLoad = "201_300";
 				}
-				else if (num <= 500)
+				else if (totalSpent <= 500)
 				{
 					eventPayLoad = "301_500";
 				}
-				else if (num <= 1000)
+				else if (totalSpent <= 1000)
 				{
 					eventPayLoad = "501_1000";
 				}
@@ -627,7 +627,7 @@ namespace StarChef
 				}
 				SingularSDK.Event("Goodies.Sink.New", new object[]
 				{
-					text,
+					cleanItemName,
 					eventPayLoad
 				});
 
@@ -1296,244 +1296,244 @@ namespace StarChef
 			});
 			string eventParam = string.Empty;
 			string text = string.Empty;
-			string text2 = string.Empty;
-			string text3 = string.Empty;
-			string text4 = string.Empty;
+			string cashRange = string.Empty;
+			string coinsRange = string.Empty;
+			string goodiesRange = string.Empty;
 			int cashCount = SCUserDetailsManager.Instance.GetCashCount();
 			// Cash buckets are closed at their upper bound. For example, 5 gives "0_5", 50 gives
 			// "21_50" and 50001 gives "Greater_than_50000". Negative balances fall into "0_5".
 			if (cashCount <= 5)
 			{
-				text2 = "0_5";
+				cashRange = "0_5";
 			}
 			else if (cashCount <= 10)
 			{
-				text2 = "6_10";
+				cashRange = "6_10";
 			}
 			else if (cashCount <= 20)
 			{
-				text2 = "11_20";
+				cashRange = "11_20";
 			}
 			else if (cashCount <= 50)
 			{
-				text2 = "21_50";
+				cashRange = "21_50";
 			}
 			else if (cashCount <= 100)
 			{
-				text2 = "51_100";
+				cashRange = "51_100";
 			}
 			else if (cashCount <= 200)
 			{
-				text2 = "101_200";
+				cashRange = "101_200";
 			}
 			else if (cashCount <= 300)
 			{
-				text2 = "201_300";
+				cashRange = "201_300";
 			}
 			else if (cashCount <= 400)
 			{
-				text2 = "301_400";
+				cashRange = "301_400";
 			}
 			else if (cashCount <= 500)
 			{
-				text2 = "401_500";
+				cashRange = "401_500";
 			}
 			else if (cashCount <= 750)
 			{
-				text2 = "501_750";
+				cashRange = "501_750";
 			}
 			else if (cashCount <= 1000)
 			{
-				text2 = "751_1000";
+				cashRange = "751_1000";
 			}
 			else if (cashCount <= 2000)
 			{
-				text2 = "1001_2000";
+				cashRange = "1001_2000";
 			}
 			else if (cashCount <= 3000)
 			{
-				text2 = "2001_3000";
+				cashRange = "2001_3000";
 			}
 			else if (cashCount <= 5000)
 			{
-				text2 = "3001_5000";
+				cashRange = "3001_5000";
 			}
 			else if (cashCount <= 7500)
 			{
-				text2 = "5001_7500";
+				cashRange = "5001_7500";
 			}
 			else if (cashCount <= 10000)
 			{
-				text2 = "7501_10000";
+				cashRange = "7501_10000";
 			}
 			else if (cashCount <= 20000)
 			{
-				text2 = "10001_20000";
+				cashRange = "10001_20000";
 			}
 			else if (cashCount <= 50000)
 			{
-				text2 = "20001_50000";
+				cashRange = "20001_50000";
 			}
 			else
 			{
-				text2 = "Greater_than_50000";
+				cashRange = "Greater_than_50000";
 			}
 			int coinsCount = SCUserDetailsManager.Instance.GetCoinsCount();
 			// The coin buckets are wider and cap at "Greater_than_100000". The range labels must
 			// stay in step with the coin buckets used by the sink and source reports.
 			if (coinsCount <= 5)
 			{
-				text3 = "0_5";
+				coinsRange = "0_5";
 			}
 			else if (coinsCount <= 10)
 			{
-				text3 = "6_10";
+				coinsRange = "6_10";
 			}
 			else if (coinsCount <= 20)
 			{
-				text3 = "11_20";
+				coinsRange = "11_20";
 			}
 			else if (coinsCount <= 50)
 			{
-				text3 = "21_50";
+				coinsRange = "21_50";
 			}
 			else if (coinsCount <= 100)
 			{
-				text3 = "51_100";
+				coinsRange = "51_100";
 			}
 			else if (coinsCount <= 200)
 			{
-				text3 = "101_200";
+				coinsRange = "101_200";
 			}
 			else if (coinsCount <= 500)
 			{
-				text3 = "201_500";
+				coinsRange = "201_500";
 			}
 			else if (coinsCount <= 1000)
 			{
-				text3 = "501_1000";
+				coinsRange = "501_1000";
 			}
 			else if (coinsCount <= 2000)
 			{
-				text3 = "1001_2000";
+				coinsRange = "1001_2000";
 			}
 			else if (coinsCount <= 3000)
 			{
-				text3 = "2001_3000";
+				coinsRange = "2001_3000";
 			}
 			else if (coinsCount <= 4000)
 			{
-				text3 = "3001_4000";
+				coinsRange = "3001_4000";
 			}
 			else if (coinsCount <= 5000)
 			{
-				text3 = "4001_5000";
+				coinsRange = "4001_5000";
 			}
 			else if (coinsCount <= 7500)
 			{
-				text3 = "5001_7500";
+				coinsRange = "5001_7500";
 			}
 			else if (coinsCount <= 10000)
 			{
-				text3 = "7501_10000";
+				coinsRange = "7501_10000";
 			}
 			else if (coinsCount <= 15000)
 			{
-				text3 = "10001_15000";
+				coinsRange = "10001_15000";
 			}
 			else if (coinsCount <= 20000)
 			{
-				text3 = "15001_20000";
+				coinsRange = "15001_20000";
 			}
 			else if (coinsCount <= 25000)
 			{
-				text3 = "20001_25000";
+				coinsRange = "20001_25000";
 			}
 			else if (coinsCount <= 30000)
 			{
-				text3 = "25001_30000";
+				coinsRange = "25001_30000";
 			}
 			else if (coinsCount <= 40000)
 			{
-				text3 = "30001_40000";
+				coinsRange = "30001_40000";
 			}
 			else if (coinsCount <= 50000)
 			{
-				text3 = "40001_50000";
+				coinsRange = "40001_50000";
 			}
 			else if (coinsCount <= 75000)
 			{
-				text3 = "50001_75000";
+				coinsRange = "50001_75000";
 			}
 			else if (coinsCount <= 100000)
 			{
-				text3 = "75001_100000";
+				coinsRange = "75001_100000";
 			}
 			else
 			{
-				text3 = "Greater_than_100000";
+				coinsRange = "Greater_than_100000";
 			}
 			int goodiesCount = SCUserDetailsManager.Instance.GetGoodiesCount();
 			// Goodies use the same ladder as goodies spending in SendVirtualItemPurchaseEvent.
 			if (goodiesCount <= 5)
 			{
-				text4 = "0_5";
+				goodiesRange = "0_5";
 			}
 			else if (goodiesCount <= 10)
 			{
-				text4 = "6_10";
+				goodiesRange = "6_10";
 			}
 			else if (goodiesCount <= 20)
 			{
-				text4 = "11_20";
+				goodiesRange = "11_20";
 			}
 			else if (goodiesCount <= 30)
 			{
-				text4 = "21_30";
+				goodiesRange = "21_30";
 			}
 			else if (goodiesCount <= 40)
 			{
-				text4 = "31_40";
+				goodiesRange = "31_40";
 			}
 			else if (goodiesCount <= 50)
 			{
-				text4 = "41_50";
+				goodiesRange = "41_50";
 			}
 			else if (goodiesCount <= 75)
 			{
-				text4 = "51_75";
+				goodiesRange = "51_75";
 			}
 			else if (goodiesCount <= 100)
 			{
-				text4 = "76_100";
+				goodiesRange = "76_100";
 			}
 			else if (goodiesCount <= 150)
 			{
-				text4 = "101_150";
+				goodiesRange = "101_150";
 			}
 			else if (goodiesCount <= 200)
 			{
-				text4 = "151_200";
+				goodiesRange = "151_200";
 			}
 			else if (goodiesCount <= 300)
 			{
-				text4 = "201_300";
+				goodiesRange = "201_300";
 			}
 			else if (goodiesCount <= 500)
 			{
-				text4 = "301_500";
+				goodiesRange = "301_500";
 			}
 			else if (goodiesCount <= 1000)
 			{
-				text4 = "501_1000";
+				goodiesRange = "501_1000";
 			}
 			else
 			{
-				text4 = "Greater_than_1000";
+				goodiesRange = "Greater_than_1000";
 			}
-			string text5 = text2;
-			string text6 = text3;
-			string text7 = text4;
+			string text5 = cashRange;
+			string text6 = coinsRange;
+			string text7 = goodiesRange;
 			if (isCompleted)
 			{
 				SingularSDK.Event("LevelCompleted",
@@ -1636,15 +1636,15 @@ namespace StarChef
 				sTEvent.eventName = "Level_Completed";
 				sTEvent.numericValue = (double)levelNumber;
 				sTEvent.textValue = "Level_" + levelNumber;
-				Dictionary<string, object> dictionary = new Dictionary<string, object>();
-				dictionary.Add("CashRange", text5);
-				dictionary.Add("CoinRange", text6);
+				Dictionary<string, object> segTarAttributes = new Dictionary<string, object>();
+				segTarAttributes.Add("CashRange", text5);
+				segTarAttributes.Add("CoinRange", text6);
 				int daysSinceInstall = SCUserDetailsManager.Instance.GetDaysSinceInstall();
 				// The day number goes into both the key and the value. For example, day 12 gives
 				// the entry "Day_12" = 12.
 				string key = "Day_" + daysSinceInstall;
-				dictionary.Add(key, daysSinceInstall);
-				sTEvent.attributes = dictionary;
+				segTarAttributes.Add(key, daysSinceInstall);
+				sTEvent.attributes = segTarAttributes;
 
 				SegTar.STEAutoSingletonManager<SegTar.SegTarEventsManager>.Instance.SendEvent(sTEvent);
 
@@ -1655,24 +1655,24 @@ namespace StarChef
 				sTEUserEvent.details = this.GetLevelInfoDict(currentLevel);
 				SegTar.STEAutoSingletonManager<SegTar.SegTarEventsManager>.Instance.SendUserEvent(sTEUserEvent);
 			}
-			Dictionary<string, object> dictionary2 = new Dictionary<string, object>();
-			dictionary2.Add("fb_level", levelNumber);
+			Dictionary<string, object> fbParameters = new Dictionary<string, object>();
+			fbParameters.Add("fb_level", levelNumber);
 			// A null value counts as no value to sum, and the level is passed as the "fb_level"
 			// parameter.
-			Facebook.Unity.FB.LogAppEvent("fb_mobile_level_achieved", default(float?), dictionary2);
+			Facebook.Unity.FB.LogAppEvent("fb_mobile_level_achieved", default(float?), fbParameters);
 			if (isCompleted)
 			{
 				SCEventInfo localyticsEventInfo = SCEventConfigManager.Instance.GetLocalyticsEventInfo(1);
 				if (localyticsEventInfo != null && localyticsEventInfo.CanLog())
 				{
-					Dictionary<string, string> dictionary3 = new Dictionary<string, string>();
-					dictionary3.Add("Completed_Level", levelNumber.ToString());
+					Dictionary<string, string> attributes = new Dictionary<string, string>();
+					attributes.Add("Completed_Level", levelNumber.ToString());
 					// %04d pads the day, so day 7 becomes "Day_0007".
-					dictionary3.Add("Dayz_Since_Install", Neuron.CUtilities.CStringWithFormat("Day_%04d", new object[]
+					attributes.Add("Dayz_Since_Install", Neuron.CUtilities.CStringWithFormat("Day_%04d", new object[]
 					{
 						SCUserDetailsManager.Instance.GetDaysSinceInstall()
 					}));
-					this.SendLocalyticsEvent(localyticsEventInfo.GetName(), dictionary3);
+					this.SendLocalyticsEvent(localyticsEventInfo.GetName(), attributes);
 				}
 			}
 		}
@@ -1719,12 +1719,12 @@ namespace StarChef
 			SCEventInfo localyticsEventInfo = SCEventConfigManager.Instance.GetLocalyticsEventInfo(3);
 			if (localyticsEventInfo != null && localyticsEventInfo.CanLog())
 			{
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
-				dictionary.Add("Star_Up_Achieved", Neuron.CUtilities.CStringWithFormat("Star_%02d", new object[]
+				Dictionary<string, string> attributes = new Dictionary<string, string>();
+				attributes.Add("Star_Up_Achieved", Neuron.CUtilities.CStringWithFormat("Star_%02d", new object[]
 				{
 					starLevel
 				}));
-				this.SendLocalyticsEvent(localyticsEventInfo.GetName(), dictionary);
+				this.SendLocalyticsEvent(localyticsEventInfo.GetName(), attributes);
 			}
 		}
 		/// <summary>
@@ -1733,170 +1733,170 @@ namespace StarChef
 		/// </summary>
 		public void SendStarUpIndividualGoalEvents(int starLevel, int goalType)
 		{
-			string empty = string.Empty;
+			string goalEventName = string.Empty;
 			string empty2 = string.Empty;
 			switch (goalType)
 			{
 			case 1:
-				empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
+				goalEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
 				{
 					starLevel,
 					"Table_place"
 				});
-				SingularSDK.Event(empty, new object[]
+				SingularSDK.Event(goalEventName, new object[]
 				{
 					"level_number",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber()
 				});
 				break;
 			case 2:
-				empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
+				goalEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
 				{
 					starLevel,
 					"Rest_Decor_place"
 				});
-				SingularSDK.Event(empty, new object[]
+				SingularSDK.Event(goalEventName, new object[]
 				{
 					"level_number",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber()
 				});
 				break;
 			case 3:
-				empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
+				goalEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
 				{
 					starLevel,
 					"KitcDecor_place"
 				});
-				SingularSDK.Event(empty, new object[]
+				SingularSDK.Event(goalEventName, new object[]
 				{
 					"level_number",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber()
 				});
 				break;
 			case 4:
-				empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
+				goalEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
 				{
 					starLevel,
 					"FarmDecor_place"
 				});
-				SingularSDK.Event(empty, new object[]
+				SingularSDK.Event(goalEventName, new object[]
 				{
 					"level_number",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber()
 				});
 				break;
 			case 5:
-				empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
+				goalEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
 				{
 					starLevel,
 					"Staff_place"
 				});
-				SingularSDK.Event(empty, new object[]
+				SingularSDK.Event(goalEventName, new object[]
 				{
 					"level_number",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber()
 				});
 				break;
 			case 6:
-				empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
+				goalEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
 				{
 					starLevel,
 					"plot_placement"
 				});
-				SingularSDK.Event(empty, new object[]
+				SingularSDK.Event(goalEventName, new object[]
 				{
 					"level_number",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber()
 				});
 				break;
 			case 7:
-				empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
+				goalEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
 				{
 					starLevel,
 					"friend_additions"
 				});
-				SingularSDK.Event(empty, new object[]
+				SingularSDK.Event(goalEventName, new object[]
 				{
 					"level_number",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber()
 				});
 				break;
 			case 8:
-				empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
+				goalEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
 				{
 					starLevel,
 					"utility_construction"
 				});
-				SingularSDK.Event(empty, new object[]
+				SingularSDK.Event(goalEventName, new object[]
 				{
 					"level_number",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber()
 				});
 				break;
 			case 9:
-				empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
+				goalEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
 				{
 					starLevel,
 					"garden_decors"
 				});
-				SingularSDK.Event(empty, new object[]
+				SingularSDK.Event(goalEventName, new object[]
 				{
 					"level_number",
 					SCUserDetailsManager.Instance.GetCurrentLevelNumber()
 				});
 				break;
 			case 10:
-				empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
+				goalEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.STAR_LEVEL_INDIVIDUAL_GOAL_ACHIEVED_APSALR, new object[]
 				{
 					starLevel,
 					"appliance_addition"
 				});
-				SingularSDK.Event("StarUp_Goal_Details", empty, (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber());
+				SingularSDK.Event("StarUp_Goal_Details", goalEventName, (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber());
 				break;
 			}
 			SCUserDetailsManager.Instance.SetLastEventTriggered("Starup.goal.Achieved");
 			SCEventInfo localyticsEventInfo = SCEventConfigManager.Instance.GetLocalyticsEventInfo(3);
 			if (localyticsEventInfo != null && localyticsEventInfo.CanLog())
 			{
-				string empty3 = string.Empty;
+				string goalLabel = string.Empty;
 				// Only goal types 1 to 8 have a Localytics label. For other types the label stays
 				// empty and nothing goes to Localytics. Some labels differ in case from the
 				// Singular labels above, for example "Plot_placement".
 				switch (goalType)
 				{
 				case 1:
-					empty3 = "Table_place";
+					goalLabel = "Table_place";
 					break;
 				case 2:
-					empty3 = "Rest_Decor_place";
+					goalLabel = "Rest_Decor_place";
 					break;
 				case 3:
-					empty3 = "KitcDecor_place";
+					goalLabel = "KitcDecor_place";
 					break;
 				case 4:
-					empty3 = "FarmDecor_place";
+					goalLabel = "FarmDecor_place";
 					break;
 				case 5:
-					empty3 = "Staff_place";
+					goalLabel = "Staff_place";
 					break;
 				case 6:
-					empty3 = "Plot_placement";
+					goalLabel = "Plot_placement";
 					break;
 				case 7:
-					empty3 = "Friend_additions";
+					goalLabel = "Friend_additions";
 					break;
 				case 8:
-					empty3 = "Utility_construction";
+					goalLabel = "Utility_construction";
 					break;
 				}
-				if (empty3 != string.Empty)
+				if (goalLabel != string.Empty)
 				{
-					Dictionary<string, string> dictionary = new Dictionary<string, string>();
-					dictionary.Add(Neuron.CUtilities.CStringWithFormat("Star_%02d", new object[]
+					Dictionary<string, string> attributes = new Dictionary<string, string>();
+					attributes.Add(Neuron.CUtilities.CStringWithFormat("Star_%02d", new object[]
 					{
 						starLevel
-					}), empty3);
-					this.SendLocalyticsEvent(localyticsEventInfo.GetName(), dictionary);
+					}), goalLabel);
+					this.SendLocalyticsEvent(localyticsEventInfo.GetName(), attributes);
 				}
 			}
 		}
@@ -1931,16 +1931,16 @@ namespace StarChef
 		/// </summary>
 		public void SendSettingsDoubleTapConfirmEvents(bool inState)
 		{
-			int num = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
-			string eventPayLoad = num + "_p";
-			if (flag)
+			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
+			string eventPayLoad = currentLevelNumber + "_p";
+			if (hasMadeInApp)
 			{
-				eventPayLoad = num + "_p";
+				eventPayLoad = currentLevelNumber + "_p";
 			}
 			else
 			{
-				eventPayLoad = num + "_np";
+				eventPayLoad = currentLevelNumber + "_np";
 			}
 			if (inState)
 			{
@@ -2403,12 +2403,12 @@ namespace StarChef
 		public void SendMaxGoodieLimitIncreaseEvents(int incresedLimit)
 		{
 			SCUserDetailsManager.Instance.SetLastEventTriggered("Goodie_Limit_Increase");
-			string empty = string.Empty;
-			empty = Neuron.CUtilities.CStringWithFormat(SCEventNames.GOODIE_LIMIT_INCREASED_APSALR, new object[]
+			string goodieLimitEventName = string.Empty;
+			goodieLimitEventName = Neuron.CUtilities.CStringWithFormat(SCEventNames.GOODIE_LIMIT_INCREASED_APSALR, new object[]
 			{
 				incresedLimit
 			});
-			SingularSDK.Event(empty, new object[]
+			SingularSDK.Event(goodieLimitEventName, new object[]
 			{
 				"Goodie_Limit_Increase",
 				SCUserDetailsManager.Instance.GetCurrentLevelNumber()
@@ -2558,101 +2558,101 @@ namespace StarChef
 		/// </summary>
 		public void SendUtilityLevelUpgradeEvents(int utilityType, int level)
 		{
-			string empty = string.Empty;
+			string coinsRange = string.Empty;
 			int coinsCount = SCUserDetailsManager.Instance.GetCoinsCount();
 			if (coinsCount <= 5)
 			{
-				empty = "0_5";
+				coinsRange = "0_5";
 			}
 			else if (coinsCount <= 10)
 			{
-				empty = "6_10";
+				coinsRange = "6_10";
 			}
 			else if (coinsCount <= 20)
 			{
-				empty = "11_20";
+				coinsRange = "11_20";
 			}
 			else if (coinsCount <= 50)
 			{
-				empty = "21_50";
+				coinsRange = "21_50";
 			}
 			else if (coinsCount <= 100)
 			{
-				empty = "51_100";
+				coinsRange = "51_100";
 			}
 			else if (coinsCount <= 200)
 			{
-				empty = "101_200";
+				coinsRange = "101_200";
 			}
 			else if (coinsCount <= 500)
 			{
-				empty = "201_500";
+				coinsRange = "201_500";
 			}
 			else if (coinsCount <= 1000)
 			{
-				empty = "501_1000";
+				coinsRange = "501_1000";
 			}
 			else if (coinsCount <= 2000)
 			{
-				empty = "1001_2000";
+				coinsRange = "1001_2000";
 			}
 			else if (coinsCount <= 3000)
 			{
-				empty = "2001_3000";
+				coinsRange = "2001_3000";
 			}
 			else if (coinsCount <= 4000)
 			{
-				empty = "3001_4000";
+				coinsRange = "3001_4000";
 			}
 			else if (coinsCount <= 5000)
 			{
-				empty = "4001_5000";
+				coinsRange = "4001_5000";
 			}
 			else if (coinsCount <= 7500)
 			{
-				empty = "5001_7500";
+				coinsRange = "5001_7500";
 			}
 			else if (coinsCount <= 10000)
 			{
-				empty = "7501_10000";
+				coinsRange = "7501_10000";
 			}
 			else if (coinsCount <= 15000)
 			{
-				empty = "10001_15000";
+				coinsRange = "10001_15000";
 			}
 			else if (coinsCount <= 20000)
 			{
-				empty = "15001_20000";
+				coinsRange = "15001_20000";
 			}
 			else if (coinsCount <= 25000)
 			{
-				empty = "20001_25000";
+				coinsRange = "20001_25000";
 			}
 			else if (coinsCount <= 30000)
 			{
-				empty = "25001_30000";
+				coinsRange = "25001_30000";
 			}
 			else if (coinsCount <= 40000)
 			{
-				empty = "30001_40000";
+				coinsRange = "30001_40000";
 			}
 			else if (coinsCount <= 50000)
 			{
-				empty = "40001_50000";
+				coinsRange = "40001_50000";
 			}
 			else if (coinsCount <= 75000)
 			{
-				empty = "50001_75000";
+				coinsRange = "50001_75000";
 			}
 			else if (coinsCount <= 100000)
 			{
-				empty = "75001_100000";
+				coinsRange = "75001_100000";
 			}
 			else
 			{
-				empty = "Greater_than_100000";
+				coinsRange = "Greater_than_100000";
 			}
-			string eventPayLoad = empty;
+			string eventPayLoad = coinsRange;
 			switch (utilityType)
 			{
 			case 1:
@@ -2889,89 +2889,89 @@ namespace StarChef
 		/// </summary>
 		public void SendLevelvsCashCoinSinkEvent(int currencyType, int currencySpent)
 		{
-			string empty = string.Empty;
-			string empty2 = string.Empty;
+			string cashSpentRange = string.Empty;
+			string coinsSpentRange = string.Empty;
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			switch (currencyType)
 			{
 			case 1:
 				if (currencySpent <= 5)
 				{
-					empty = "0_5";
+					cashSpentRange = "0_5";
 				}
 				else if (currencySpent <= 10)
 				{
-					empty = "6_10";
+					cashSpentRange = "6_10";
 				}
 				else if (currencySpent <= 20)
 				{
-					empty = "11_20";
+					cashSpentRange = "11_20";
 				}
 				else if (currencySpent <= 50)
 				{
-					empty = "21_50";
+					cashSpentRange = "21_50";
 				}
 				else if (currencySpent <= 100)
 				{
-					empty = "51_100";
+					cashSpentRange = "51_100";
 				}
 				else if (currencySpent <= 200)
 				{
-					empty = "101_200";
+					cashSpentRange = "101_200";
 				}
 				else if (currencySpent <= 300)
 				{
-					empty = "201_300";
+					cashSpentRange = "201_300";
 				}
 				else if (currencySpent <= 400)
 				{
-					empty = "301_400";
+					cashSpentRange = "301_400";
 				}
 				else if (currencySpent <= 500)
 				{
-					empty = "401_500";
+					cashSpentRange = "401_500";
 				}
 				else if (currencySpent <= 750)
 				{
-					empty = "501_750";
+					cashSpentRange = "501_750";
 				}
 				else if (currencySpent <= 1000)
 				{
-					empty = "751_1000";
+					cashSpentRange = "751_1000";
 				}
 				else if (currencySpent <= 2000)
 				{
-					empty = "1001_2000";
+					cashSpentRange = "1001_2000";
 				}
 				else if (currencySpent <= 3000)
 				{
-					empty = "2001_3000";
+					cashSpentRange = "2001_3000";
 				}
 				else if (currencySpent <= 5000)
 				{
-					empty = "3001_5000";
+					cashSpentRange = "3001_5000";
 				}
 				else if (currencySpent <= 7500)
 				{
-					empty = "5001_7500";
+					cashSpentRange = "5001_7500";
 				}
 				else if (currencySpent <= 10000)
 				{
-					empty = "7501_10000";
+					cashSpentRange = "7501_10000";
 				}
 				else if (currencySpent <= 20000)
 				{
-					empty = "10001_20000";
+					cashSpentRange = "10001_20000";
 				}
 				else if (currencySpent <= 50000)
 				{
-					empty = "20001_50000";
+					cashSpentRange = "20001_50000";
 				}
 				else
 				{
-					empty = "Greater_than_50000";
+					cashSpentRange = "Greater_than_50000";
 				}
-				string eventPayLoad = empty;
+				string eventPayLoad = cashSpentRange;
 				SingularSDK.Event("LevelvsCashSink", new object[]
 				{
 					eventPayLoad,
@@ -2995,97 +2995,97 @@ namespace StarChef
 			case 2:
 				if (currencySpent <= 5)
 				{
-					empty2 = "0_5";
+					coinsSpentRange = "0_5";
 				}
 				else if (currencySpent <= 10)
 				{
-					empty2 = "6_10";
+					coinsSpentRange = "6_10";
 				}
 				else if (currencySpent <= 20)
 				{
-					empty2 = "11_20";
+					coinsSpentRange = "11_20";
 				}
 				else if (currencySpent <= 50)
 				{
-					empty2 = "21_50";
+					coinsSpentRange = "21_50";
 				}
 				else if (currencySpent <= 100)
 				{
-					empty2 = "51_100";
+					coinsSpentRange = "51_100";
 				}
 				else if (currencySpent <= 200)
 				{
-					empty2 = "101_200";
+					coinsSpentRange = "101_200";
 				}
 				else if (currencySpent <= 500)
 				{
-					empty2 = "201_500";
+					coinsSpentRange = "201_500";
 				}
 				else if (currencySpent <= 1000)
 				{
-					empty2 = "501_1000";
+					coinsSpentRange = "501_1000";
 				}
 				else if (currencySpent <= 2000)
 				{
-					empty2 = "1001_2000";
+					coinsSpentRange = "1001_2000";
 				}
 				else if (currencySpent <= 3000)
 				{
-					empty2 = "2001_3000";
+					coinsSpentRange = "2001_3000";
 				}
 				else if (currencySpent <= 4000)
 				{
-					empty2 = "3001_4000";
+					coinsSpentRange = "3001_4000";
 				}
 				else if (currencySpent <= 5000)
 				{
-					empty2 = "4001_5000";
+					coinsSpentRange = "4001_5000";
 				}
 				else if (currencySpent <= 7500)
 				{
-					empty2 = "5001_7500";
+					coinsSpentRange = "5001_7500";
 				}
 				else if (currencySpent <= 10000)
 				{
-					empty2 = "7501_10000";
+					coinsSpentRange = "7501_10000";
 				}
 				else if (currencySpent <= 15000)
 				{
-					empty2 = "10001_15000";
+					coinsSpentRange = "10001_15000";
 				}
 				else if (currencySpent <= 20000)
 				{
-					empty2 = "15001_20000";
+					coinsSpentRange = "15001_20000";
 				}
 				else if (currencySpent <= 25000)
 				{
-					empty2 = "20001_25000";
+					coinsSpentRange = "20001_25000";
 				}
 				else if (currencySpent <= 30000)
 				{
-					empty2 = "25001_30000";
+					coinsSpentRange = "25001_30000";
 				}
 				else if (currencySpent <= 40000)
 				{
-					empty2 = "30001_40000";
+					coinsSpentRange = "30001_40000";
 				}
 				else if (currencySpent <= 50000)
 				{
-					empty2 = "40001_50000";
+					coinsSpentRange = "40001_50000";
 				}
 				else if (currencySpent <= 75000)
 				{
-					empty2 = "50001_75000";
+					coinsSpentRange = "50001_75000";
 				}
 				else if (currencySpent <= 100000)
 				{
-					empty2 = "75001_100000";
+					coinsSpentRange = "75001_100000";
 				}
 				else
 				{
-					empty2 = "Greater_than_100000";
+					coinsSpentRange = "Greater_than_100000";
 				}
-				string eventPayLoad2 = empty2;
+				string eventPayLoad2 = coinsSpentRange;
 				SingularSDK.Event("LevelvsCoinSink", new object[]
 				{
 					eventPayLoad2,
@@ -3118,73 +3118,73 @@ namespace StarChef
 		/// </summary>
 		public void SendLevelvsChefHatSinkEvent(int chefHatType, int currencySpent)
 		{
-			string empty = string.Empty;
-			string empty2 = string.Empty;
+			string preSpentRange = string.Empty;
+			string stdSpentRange = string.Empty;
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			switch (chefHatType)
 			{
 			case 2:
 				if (currencySpent <= 2)
 				{
-					empty = "0_2";
+					preSpentRange = "0_2";
 				}
 				else if (currencySpent <= 5)
 				{
-					empty = "3_5";
+					preSpentRange = "3_5";
 				}
 				else if (currencySpent <= 10)
 				{
-					empty = "6_10";
+					preSpentRange = "6_10";
 				}
 				else if (currencySpent <= 20)
 				{
-					empty = "11_20";
+					preSpentRange = "11_20";
 				}
 				else if (currencySpent <= 30)
 				{
-					empty = "21_30";
+					preSpentRange = "21_30";
 				}
 				else if (currencySpent <= 40)
 				{
-					empty = "31_40";
+					preSpentRange = "31_40";
 				}
 				else if (currencySpent <= 50)
 				{
-					empty = "41_50";
+					preSpentRange = "41_50";
 				}
 				else if (currencySpent <= 75)
 				{
-					empty = "51_75";
+					preSpentRange = "51_75";
 				}
 				else if (currencySpent <= 100)
 				{
-					empty = "76_100";
+					preSpentRange = "76_100";
 				}
 				else if (currencySpent <= 250)
 				{
-					empty = "101_250";
+					preSpentRange = "101_250";
 				}
 				else if (currencySpent <= 500)
 				{
-					empty = "251_500";
+					preSpentRange = "251_500";
 				}
 				else if (currencySpent <= 1000)
 				{
-					empty = "501_1000";
+					preSpentRange = "501_1000";
 				}
 				else if (currencySpent <= 2000)
 				{
-					empty = "1001_2000";
+					preSpentRange = "1001_2000";
 				}
 				else if (currencySpent <= 5000)
 				{
-					empty = "3001_5000";
+					preSpentRange = "3001_5000";
 				}
 				else
 				{
-					empty = "Greater_than_5000";
+					preSpentRange = "Greater_than_5000";
 				}
-				string eventPayLoad = empty;
+				string eventPayLoad = preSpentRange;
 				SingularSDK.Event("LevelvsPre_ChefHatSink", new object[]
 				{
 					eventPayLoad,
@@ -3197,65 +3197,65 @@ namespace StarChef
 			case 1:
 				if (currencySpent <= 2)
 				{
-					empty2 = "0_2";
+					stdSpentRange = "0_2";
 				}
 				else if (currencySpent <= 5)
 				{
-					empty2 = "3_5";
+					stdSpentRange = "3_5";
 				}
 				else if (currencySpent <= 10)
 				{
-					empty2 = "6_10";
+					stdSpentRange = "6_10";
 				}
 				else if (currencySpent <= 20)
 				{
-					empty2 = "11_20";
+					stdSpentRange = "11_20";
 				}
 				else if (currencySpent <= 30)
 				{
-					empty2 = "21_30";
+					stdSpentRange = "21_30";
 				}
 				else if (currencySpent <= 40)
 				{
-					empty2 = "31_40";
+					stdSpentRange = "31_40";
 				}
 				else if (currencySpent <= 50)
 				{
-					empty2 = "41_50";
+					stdSpentRange = "41_50";
 				}
 				else if (currencySpent <= 75)
 				{
-					empty2 = "51_75";
+					stdSpentRange = "51_75";
 				}
 				else if (currencySpent <= 100)
 				{
-					empty2 = "76_100";
+					stdSpentRange = "76_100";
 				}
 				else if (currencySpent <= 250)
 				{
-					empty2 = "101_250";
+					stdSpentRange = "101_250";
 				}
 				else if (currencySpent <= 500)
 				{
-					empty2 = "251_500";
+					stdSpentRange = "251_500";
 				}
 				else if (currencySpent <= 1000)
 				{
-					empty2 = "501_1000";
+					stdSpentRange = "501_1000";
 				}
 				else if (currencySpent <= 2000)
 				{
-					empty2 = "1001_2000";
+					stdSpentRange = "1001_2000";
 				}
 				else if (currencySpent <= 5000)
 				{
-					empty2 = "3001_5000";
+					stdSpentRange = "3001_5000";
 				}
 				else
 				{
-					empty2 = "Greater_than_5000";
+					stdSpentRange = "Greater_than_5000";
 				}
-				string eventPayLoad2 = empty2;
+				string eventPayLoad2 = stdSpentRange;
 				SingularSDK.Event("LevelvsStd_ChefHatSink", new object[]
 				{
 					eventPayLoad2,
@@ -3745,89 +3745,89 @@ namespace StarChef
 		/// </summary>
 		public void SendLevelvsCashCoinSourceEvent(int currencyType, int currencyGained, bool isInAppPurchase = false)
 		{
-			string empty = string.Empty;
-			string empty2 = string.Empty;
+			string cashGainedRange = string.Empty;
+			string coinsGainedRange = string.Empty;
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			switch (currencyType)
 			{
 			case 1:
 				if (currencyGained <= 5)
 				{
-					empty = "0_5";
+					cashGainedRange = "0_5";
 				}
 				else if (currencyGained <= 10)
 				{
-					empty = "6_10";
+					cashGainedRange = "6_10";
 				}
 				else if (currencyGained <= 20)
 				{
-					empty = "11_20";
+					cashGainedRange = "11_20";
 				}
 				else if (currencyGained <= 50)
 				{
-					empty = "21_50";
+					cashGainedRange = "21_50";
 				}
 				else if (currencyGained <= 100)
 				{
-					empty = "51_100";
+					cashGainedRange = "51_100";
 				}
 				else if (currencyGained <= 200)
 				{
-					empty = "101_200";
+					cashGainedRange = "101_200";
 				}
 				else if (currencyGained <= 300)
 				{
-					empty = "201_300";
+					cashGainedRange = "201_300";
 				}
 				else if (currencyGained <= 400)
 				{
-					empty = "301_400";
+					cashGainedRange = "301_400";
 				}
 				else if (currencyGained <= 500)
 				{
-					empty = "401_500";
+					cashGainedRange = "401_500";
 				}
 				else if (currencyGained <= 750)
 				{
-					empty = "501_750";
+					cashGainedRange = "501_750";
 				}
 				else if (currencyGained <= 1000)
 				{
-					empty = "751_1000";
+					cashGainedRange = "751_1000";
 				}
 				else if (currencyGained <= 2000)
 				{
-					empty = "1001_2000";
+					cashGainedRange = "1001_2000";
 				}
 				else if (currencyGained <= 3000)
 				{
-					empty = "2001_3000";
+					cashGainedRange = "2001_3000";
 				}
 				else if (currencyGained <= 5000)
 				{
-					empty = "3001_5000";
+					cashGainedRange = "3001_5000";
 				}
 				else if (currencyGained <= 7500)
 				{
-					empty = "5001_7500";
+					cashGainedRange = "5001_7500";
 				}
 				else if (currencyGained <= 10000)
 				{
-					empty = "7501_10000";
+					cashGainedRange = "7501_10000";
 				}
 				else if (currencyGained <= 20000)
 				{
-					empty = "10001_20000";
+					cashGainedRange = "10001_20000";
 				}
 				else if (currencyGained <= 50000)
 				{
-					empty = "20001_50000";
+					cashGainedRange = "20001_50000";
 				}
 				else
 				{
-					empty = "Greater_than_50000";
+					cashGainedRange = "Greater_than_50000";
 				}
-				string eventPayLoad = empty;
+				string eventPayLoad = cashGainedRange;
 				SingularSDK.Event("LevelvsCashSource", new object[]
 				{
 					eventPayLoad,
@@ -3851,97 +3851,97 @@ namespace StarChef
 			case 2:
 				if (currencyGained <= 5)
 				{
-					empty2 = "0_5";
+					coinsGainedRange = "0_5";
 				}
 				else if (currencyGained <= 10)
 				{
-					empty2 = "6_10";
+					coinsGainedRange = "6_10";
 				}
 				else if (currencyGained <= 20)
 				{
-					empty2 = "11_20";
+					coinsGainedRange = "11_20";
 				}
 				else if (currencyGained <= 50)
 				{
-					empty2 = "21_50";
+					coinsGainedRange = "21_50";
 				}
 				else if (currencyGained <= 100)
 				{
-					empty2 = "51_100";
+					coinsGainedRange = "51_100";
 				}
 				else if (currencyGained <= 200)
 				{
-					empty2 = "101_200";
+					coinsGainedRange = "101_200";
 				}
 				else if (currencyGained <= 500)
 				{
-					empty2 = "201_500";
+					coinsGainedRange = "201_500";
 				}
 				else if (currencyGained <= 1000)
 				{
-					empty2 = "501_1000";
+					coinsGainedRange = "501_1000";
 				}
 				else if (currencyGained <= 2000)
 				{
-					empty2 = "1001_2000";
+					coinsGainedRange = "1001_2000";
 				}
 				else if (currencyGained <= 3000)
 				{
-					empty2 = "2001_3000";
+					coinsGainedRange = "2001_3000";
 				}
 				else if (currencyGained <= 4000)
 				{
-					empty2 = "3001_4000";
+					coinsGainedRange = "3001_4000";
 				}
 				else if (currencyGained <= 5000)
 				{
-					empty2 = "4001_5000";
+					coinsGainedRange = "4001_5000";
 				}
 				else if (currencyGained <= 7500)
 				{
-					empty2 = "5001_7500";
+					coinsGainedRange = "5001_7500";
 				}
 				else if (currencyGained <= 10000)
 				{
-					empty2 = "7501_10000";
+					coinsGainedRange = "7501_10000";
 				}
 				else if (currencyGained <= 15000)
 				{
-					empty2 = "10001_15000";
+					coinsGainedRange = "10001_15000";
 				}
 				else if (currencyGained <= 20000)
 				{
-					empty2 = "15001_20000";
+					coinsGainedRange = "15001_20000";
 				}
 				else if (currencyGained <= 25000)
 				{
-					empty2 = "20001_25000";
+					coinsGainedRange = "20001_25000";
 				}
 				else if (currencyGained <= 30000)
 				{
-					empty2 = "25001_30000";
+					coinsGainedRange = "25001_30000";
 				}
 				else if (currencyGained <= 40000)
 				{
-					empty2 = "30001_40000";
+					coinsGainedRange = "30001_40000";
 				}
 				else if (currencyGained <= 50000)
 				{
-					empty2 = "40001_50000";
+					coinsGainedRange = "40001_50000";
 				}
 				else if (currencyGained <= 75000)
 				{
-					empty2 = "50001_75000";
+					coinsGainedRange = "50001_75000";
 				}
 				else if (currencyGained <= 100000)
 				{
-					empty2 = "75001_100000";
+					coinsGainedRange = "75001_100000";
 				}
 				else
 				{
-					empty2 = "Greater_than_100000";
+					coinsGainedRange = "Greater_than_100000";
 				}
-				string eventPayLoad2 = empty2;
+				string eventPayLoad2 = coinsGainedRange;
 				SingularSDK.Event("LevelvsCoinSource", new object[]
 				{
 					eventPayLoad2,
@@ -3991,27 +3991,27 @@ namespace StarChef
 		/// </summary>
 		public void SendGiftsRandomFriend(int inLevel, int inGiftType, int inItemID, int inCount)
 		{
-			string text = string.Empty;
+			string giftLabel = string.Empty;
 			switch (inGiftType)
 			{
 			case 1:
-				text = "Cash";
+				giftLabel = "Cash";
 				break;
 			case 2:
-				text = "Coins";
+				giftLabel = "Coins";
 				break;
 			case 3:
-				text = "Goodies";
+				giftLabel = "Goodies";
 				break;
 			case 33:
-				text = "Thankyou_Goodies";
+				giftLabel = "Thankyou_Goodies";
 				break;
 			case 4:
 			{
 				SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity((uint)inItemID);
 				if (gameEntity != null)
 				{
-					text = "R_" + gameEntity.GetEntityName();
+					giftLabel = "R_" + gameEntity.GetEntityName();
 				}
 				break;
 			}
@@ -4020,22 +4020,22 @@ namespace StarChef
 				SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity((uint)inItemID);
 				if (gameEntity != null)
 				{
-					text = "I_" + gameEntity.GetEntityName();
+					giftLabel = "I_" + gameEntity.GetEntityName();
 				}
 				break;
 			}
 			}
-			if (text.Length > 0)
+			if (giftLabel.Length > 0)
 			{
 				// The count is appended to the label, so 10 cash gives "Cash_10".
-				text = Neuron.CUtilities.CStringWithFormat("%s_%d", new object[]
+				giftLabel = Neuron.CUtilities.CStringWithFormat("%s_%d", new object[]
 				{
-					text,
+					giftLabel,
 					inCount
 				});
 				SingularSDK.Event("Gifts_Random_Friend", new object[]
 				{
-					text,
+					giftLabel,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						inLevel
@@ -4092,26 +4092,26 @@ namespace StarChef
 		/// </summary>
 		public void SendLikeRestaurantStatus(int inLikeLevel, int inLevel)
 		{
-			string empty = string.Empty;
+			string trophyName = string.Empty;
 			switch (inLikeLevel)
 			{
 			case 0:
-				empty = "bronze_trophy";
+				trophyName = "bronze_trophy";
 				break;
 			case 1:
-				empty = "silver_trophy";
+				trophyName = "silver_trophy";
 				break;
 			case 2:
-				empty = "gold_trophy";
+				trophyName = "gold_trophy";
 				break;
 			}
-			if (empty.Length != 0)
+			if (trophyName.Length != 0)
 			{
 				SingularSDK.Event("Like_Restaurant_Status", new object[]
 				{
 					"Status",
-					empty,
-					empty,
+					trophyName,
+					trophyName,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						inLevel
@@ -4178,79 +4178,79 @@ namespace StarChef
 		/// </summary>
 		public void SendCollectSourceEvent(int inCollectSource, int inAmount, int inLevel)
 		{
-			string empty = string.Empty;
-			string empty2 = string.Empty;
+			string amountRange = string.Empty;
+			string sourceEventName = string.Empty;
 			if (inCollectSource == 2)
 			{
-				empty2 = "Wine Counter [Coin Source]";
+				sourceEventName = "Wine Counter [Coin Source]";
 			}
 			else if (inCollectSource == 6)
 			{
-				empty2 = "Parking Lot [Cash Source]";
+				sourceEventName = "Parking Lot [Cash Source]";
 			}
 			else if (inCollectSource == 4)
 			{
-				empty2 = "Singer Stage [XP Source]";
+				sourceEventName = "Singer Stage [XP Source]";
 			}
 			// The first bucket starts at 1 ("1_25"), but zero and negative amounts also land in
 			// it.
 			if (inAmount <= 25)
 			{
-				empty = "1_25";
+				amountRange = "1_25";
 			}
 			else if (inAmount <= 50)
 			{
-				empty = "26_50";
+				amountRange = "26_50";
 			}
 			else if (inAmount <= 100)
 			{
-				empty = "51_100";
+				amountRange = "51_100";
 			}
 			else if (inAmount <= 200)
 			{
-				empty = "101_200";
+				amountRange = "101_200";
 			}
 			else if (inAmount <= 300)
 			{
-				empty = "201_300";
+				amountRange = "201_300";
 			}
 			else if (inAmount <= 500)
 			{
-				empty = "301_500";
+				amountRange = "301_500";
 			}
 			else if (inAmount <= 1000)
 			{
-				empty = "501_1000";
+				amountRange = "501_1000";
 			}
 			else if (inAmount <= 1500)
 			{
-				empty = "1001_1500";
+				amountRange = "1001_1500";
 			}
 			else if (inAmount <= 2000)
 			{
-				empty = "1501_2000";
+				amountRange = "1501_2000";
 			}
 			else if (inAmount <= 3000)
 			{
-				empty = "2001_3000";
+				amountRange = "2001_3000";
 			}
 			else if (inAmount <= 4000)
 			{
-				empty = "3001_4000";
+				amountRange = "3001_4000";
 			}
 			else if (inAmount <= 5000)
 			{
-				empty = "4001_5000";
+				amountRange = "4001_5000";
 			}
 			else
 			{
-				empty = "5001+";
+				amountRange = "5001+";
 			}
-			if (empty2.Length > 0 && empty.Length > 0)
+			if (sourceEventName.Length > 0 && amountRange.Length > 0)
 			{
-				SingularSDK.Event(empty2, new object[]
+				SingularSDK.Event(sourceEventName, new object[]
 				{
-					empty,
+					amountRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						inLevel
@@ -4260,88 +4260,88 @@ namespace StarChef
 		}
 		public void SendLevelvsSessionsEvent(int inLevel, int inSessions)
 		{
-			string empty = string.Empty;
+			string sessionsRange = string.Empty;
 			if (inSessions <= 5)
 			{
-				empty = "0_5";
+				sessionsRange = "0_5";
 			}
 			else if (inSessions <= 10)
 			{
-				empty = "6_10";
+				sessionsRange = "6_10";
 			}
 			else if (inSessions <= 20)
 			{
-				empty = "11_20";
+				sessionsRange = "11_20";
 			}
 			else if (inSessions <= 50)
 			{
-				empty = "21_50";
+				sessionsRange = "21_50";
 			}
 			else if (inSessions <= 100)
 			{
-				empty = "51_100";
+				sessionsRange = "51_100";
 			}
 			else if (inSessions <= 200)
 			{
-				empty = "101_200";
+				sessionsRange = "101_200";
 			}
 			else if (inSessions <= 500)
 			{
-				empty = "201_500";
+				sessionsRange = "201_500";
 			}
 			else if (inSessions <= 1000)
 			{
-				empty = "501_1000";
+				sessionsRange = "501_1000";
 			}
 			else if (inSessions <= 2000)
 			{
-				empty = "1001_2000";
+				sessionsRange = "1001_2000";
 			}
 			else if (inSessions <= 3000)
 			{
-				empty = "2001_3000";
+				sessionsRange = "2001_3000";
 			}
 			else if (inSessions <= 4000)
 			{
-				empty = "3001_4000";
+				sessionsRange = "3001_4000";
 			}
 			else if (inSessions <= 5000)
 			{
-				empty = "4001_5000";
+				sessionsRange = "4001_5000";
 			}
 			else if (inSessions <= 7500)
 			{
-				empty = "5001_7500";
+				sessionsRange = "5001_7500";
 			}
 			else if (inSessions <= 10000)
 			{
-				empty = "7501_10000";
+				sessionsRange = "7501_10000";
 			}
 			else if (inSessions <= 25000)
 			{
-				empty = "10001_25000";
+				sessionsRange = "10001_25000";
 			}
 			else if (inSessions <= 50000)
 			{
-				empty = "25001_50000";
+				sessionsRange = "25001_50000";
 			}
 			else if (inSessions <= 75000)
 			{
-				empty = "50001_75000";
+				sessionsRange = "50001_75000";
 			}
 			else if (inSessions <= 100000)
 			{
-				empty = "75001_100000";
+				sessionsRange = "75001_100000";
 			}
 			else
 			{
-				empty = "100001+";
+				sessionsRange = "100001+";
 			}
-			if (empty.Length != 0)
+			if (sessionsRange.Length != 0)
 			{
 				SingularSDK.Event("Level_Vs_Sessions", new object[]
 				{
-					empty,
+					sessionsRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						inLevel
@@ -4843,7 +4843,7 @@ namespace StarChef
 		}
 		public void SendHolidayEventTimerTapEvent()
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Holiday_Event_Feature", new object[]
 			{
@@ -4851,13 +4851,13 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("level_%03d_%d", new object[]
 				{
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendHolidayEventCompletedEvent(double time_remain)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			// %f prints the remaining time with six decimals. For example, 12.5 with a payer gives
 			// "12.500000_1".
 			SingularSDK.Event("Holiday_Event_Feature", new object[]
@@ -4866,13 +4866,13 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("%f_%d", new object[]
 				{
 					(float)time_remain,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendHolidayEventGoalCompletedEvent(string recipeName, int count)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Holiday_Event_Feature", new object[]
 			{
@@ -4882,13 +4882,13 @@ namespace StarChef
 					recipeName,
 					count,
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendHolidayEventNotAttemptedEvent()
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Holiday_Event_Feature", new object[]
 			{
@@ -4896,13 +4896,13 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("level_%03d_%d", new object[]
 				{
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendHolidayEventPartialCompletedEvent(int xp, int coins)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Holiday_Event_Feature", new object[]
 			{
@@ -4912,13 +4912,13 @@ namespace StarChef
 					xp,
 					coins,
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyCalendarEventTimerTapEvent()
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Chefs_Challenge_Event_Feature", new object[]
 			{
@@ -4926,26 +4926,26 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("level_%03d_%d", new object[]
 				{
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyCalendarEventCompletedEvent(double time_remain)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			SingularSDK.Event("Chefs_Challenge_Event_Feature", new object[]
 			{
 				"Completed",
 				Neuron.CUtilities.CStringWithFormat("%f_%d", new object[]
 				{
 					(float)time_remain,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyCalendarEventGoalCompletedEvent(string recipeName, int count)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Chefs_Challenge_Event_Feature", new object[]
 			{
@@ -4955,13 +4955,13 @@ namespace StarChef
 					recipeName,
 					count,
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyCalendarEventNotAttemptedEvent()
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Chefs_Challenge_Event_Feature", new object[]
 			{
@@ -4969,13 +4969,13 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("level_%03d_%d", new object[]
 				{
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyCalendarDailyGoalsCompletedEvent()
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			// The calendar day number comes from the daily calendar manager, not from an argument.
 			int dailyCalendarDayNumber = SCDailyCalendarEventManager.Instance.GetDailyCalendarDayNumber();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
@@ -4986,13 +4986,13 @@ namespace StarChef
 				{
 					currentLevelNumber,
 					dailyCalendarDayNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyCalendarDecorOrKeyCollectedEvent(int day)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Chefs_Challenge_Event_Feature", new object[]
 			{
@@ -5000,13 +5000,13 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("level_%03d_%d", new object[]
 				{
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyCalendarFBShareEvent()
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Chefs_Challenge_Event_Feature", new object[]
 			{
@@ -5014,13 +5014,13 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("level_%03d_%d", new object[]
 				{
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendValentineEventTimerTapEvent()
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Valentine_Event_Feature", new object[]
 			{
@@ -5028,26 +5028,26 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("level_%03d_%d", new object[]
 				{
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendValentineEventCompletedEvent(double time_remain)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			SingularSDK.Event("Valentine_Event_Feature", new object[]
 			{
 				"Completed",
 				Neuron.CUtilities.CStringWithFormat("%f_%d", new object[]
 				{
 					(float)time_remain,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendValentineEventGoalCompletedEvent(string recipeName, int count)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Valentine_Event_Feature", new object[]
 			{
@@ -5057,13 +5057,13 @@ namespace StarChef
 					recipeName,
 					count,
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendValentineEventNotAttemptedEvent()
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Valentine_Event_Feature", new object[]
 			{
@@ -5071,13 +5071,13 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("level_%03d_%d", new object[]
 				{
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendValentineEventPartialCompletedEvent(int xp, int coins)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Valentine_Event_Feature", new object[]
 			{
@@ -5087,13 +5087,13 @@ namespace StarChef
 					xp,
 					coins,
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyChallengeTimerTapEvent()
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Daily_Challenge_Feature", new object[]
 			{
@@ -5101,26 +5101,26 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("level_%03d_%d", new object[]
 				{
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyChallengeCompletedEvent(double time_remain)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			SingularSDK.Event("Daily_Challenge_Feature", new object[]
 			{
 				"Completed",
 				Neuron.CUtilities.CStringWithFormat("%f_%d", new object[]
 				{
 					(float)time_remain,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyChallengeGoalCompletedEvent(string recipeName, int count)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Daily_Challenge_Feature", new object[]
 			{
@@ -5130,13 +5130,13 @@ namespace StarChef
 					recipeName,
 					count,
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyChallengeNotAttemptedEvent()
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Daily_Challenge_Feature", new object[]
 			{
@@ -5144,13 +5144,13 @@ namespace StarChef
 				Neuron.CUtilities.CStringWithFormat("level_%03d_%d", new object[]
 				{
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendDailyChallengePartialCompletedEvent(int xp, int coins)
 		{
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 			SingularSDK.Event("Daily_Challenge_Feature", new object[]
 			{
@@ -5160,7 +5160,7 @@ namespace StarChef
 					xp,
 					coins,
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
@@ -5238,36 +5238,36 @@ namespace StarChef
 		public void SendBoosterPackPurchaseEvent(int packType, int currencyType, string productId, int inAmount)
 		{
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			string text = null;
+			string boosterName = null;
 			switch (packType)
 			{
 			case 1:
-				text = "Infinite_Goodies";
+				boosterName = "Infinite_Goodies";
 				break;
 			case 2:
-				text = "Cooking_Time";
+				boosterName = "Cooking_Time";
 				break;
 			case 3:
-				text = "Order_Coins";
+				boosterName = "Order_Coins";
 				break;
 			case 4:
-				text = "Order_XP";
+				boosterName = "Order_XP";
 				break;
 			case 5:
-				text = "Plant_Growth";
+				boosterName = "Plant_Growth";
 				break;
 			case 6:
-				text = "Extra_Crops";
+				boosterName = "Extra_Crops";
 				break;
 			}
-			if (text != null)
+			if (boosterName != null)
 			{
 				switch (currencyType)
 				{
 				case 1:
 					SingularSDK.Event("Booster_Packs_Purchase", new object[]
 					{
-						text,
+						boosterName,
 						Neuron.CUtilities.CStringWithFormat("%d_%s", new object[]
 						{
 							currentLevelNumber,
@@ -5278,7 +5278,7 @@ namespace StarChef
 				case 2:
 					SingularSDK.Event("Booster_Packs_Purchase", new object[]
 					{
-						text,
+						boosterName,
 						Neuron.CUtilities.CStringWithFormat("%d_%s_%d", new object[]
 						{
 							currentLevelNumber,
@@ -5504,103 +5504,103 @@ namespace StarChef
 		public void SendNewWineCounter_CoinsEarned(int coinsEarned)
 		{
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			string empty = string.Empty;
+			string coinsEarnedRange = string.Empty;
 			if (coinsEarned <= 5)
 			{
-				empty = "0_5";
+				coinsEarnedRange = "0_5";
 			}
 			else if (coinsEarned <= 10)
 			{
-				empty = "6_10";
+				coinsEarnedRange = "6_10";
 			}
 			else if (coinsEarned <= 20)
 			{
-				empty = "11_20";
+				coinsEarnedRange = "11_20";
 			}
 			else if (coinsEarned <= 50)
 			{
-				empty = "21_50";
+				coinsEarnedRange = "21_50";
 			}
 			else if (coinsEarned <= 100)
 			{
-				empty = "51_100";
+				coinsEarnedRange = "51_100";
 			}
 			else if (coinsEarned <= 200)
 			{
-				empty = "101_200";
+				coinsEarnedRange = "101_200";
 			}
 			else if (coinsEarned <= 500)
 			{
-				empty = "201_500";
+				coinsEarnedRange = "201_500";
 			}
 			else if (coinsEarned <= 1000)
 			{
-				empty = "501_1000";
+				coinsEarnedRange = "501_1000";
 			}
 			else if (coinsEarned <= 2000)
 			{
-				empty = "1001_2000";
+				coinsEarnedRange = "1001_2000";
 			}
 			else if (coinsEarned <= 3000)
 			{
-				empty = "2001_3000";
+				coinsEarnedRange = "2001_3000";
 			}
 			else if (coinsEarned <= 4000)
 			{
-				empty = "3001_4000";
+				coinsEarnedRange = "3001_4000";
 			}
 			else if (coinsEarned <= 5000)
 			{
-				empty = "4001_5000";
+				coinsEarnedRange = "4001_5000";
 			}
 			else if (coinsEarned <= 7500)
 			{
-				empty = "5001_7500";
+				coinsEarnedRange = "5001_7500";
 			}
 			else if (coinsEarned <= 10000)
 			{
-				empty = "7501_10000";
+				coinsEarnedRange = "7501_10000";
 			}
 			else if (coinsEarned <= 15000)
 			{
-				empty = "10001_15000";
+				coinsEarnedRange = "10001_15000";
 			}
 			else if (coinsEarned <= 20000)
 			{
-				empty = "15001_20000";
+				coinsEarnedRange = "15001_20000";
 			}
 			else if (coinsEarned <= 25000)
 			{
-				empty = "20001_25000";
+				coinsEarnedRange = "20001_25000";
 			}
 			else if (coinsEarned <= 30000)
 			{
-				empty = "25001_30000";
+				coinsEarnedRange = "25001_30000";
 			}
 			else if (coinsEarned <= 40000)
 			{
-				empty = "30001_40000";
+				coinsEarnedRange = "30001_40000";
 			}
 			else if (coinsEarned <= 50000)
 			{
-				empty = "40001_50000";
+				coinsEarnedRange = "40001_50000";
 			}
 			else if (coinsEarned <= 75000)
 			{
-				empty = "50001_75000";
+				coinsEarnedRange = "50001_75000";
 			}
 			else if (coinsEarned <= 100000)
 			{
-				empty = "75001_100000";
+				coinsEarnedRange = "75001_100000";
 			}
 			else
 			{
-				empty = "Greater_than_100000";
+				coinsEarnedRange = "Greater_than_100000";
 			}
 			SCUserDetailsManager.Instance.SetLastEventTriggered("N_Wine_Counter_CoinsEarned");
 			SingularSDK.Event("N_Wine_Counter_CoinsEarned", new object[]
 			{
-				empty,
+				coinsEarnedRange,
 				Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 				{
 					currentLevelNumber
@@ -5879,9 +5879,9 @@ namespace StarChef
 				SCEventInfo localyticsEventInfo = SCEventConfigManager.Instance.GetLocalyticsEventInfo(14);
 				if (localyticsEventInfo != null && localyticsEventInfo.CanLog())
 				{
-					Dictionary<string, string> dictionary = new Dictionary<string, string>();
-					dictionary.Add(channel, count.ToString());
-					this.SendLocalyticsEvent("Game_Referral", dictionary);
+					Dictionary<string, string> attributes = new Dictionary<string, string>();
+					attributes.Add(channel, count.ToString());
+					this.SendLocalyticsEvent("Game_Referral", attributes);
 				}
 				SingularSDK.Event("Game_Referral", new object[]
 				{
@@ -5908,13 +5908,13 @@ namespace StarChef
 		/// </summary>
 		public void SetLevelCustomDimension(int level)
 		{
-			string text = Neuron.CUtilities.CStringWithFormat("Level_%03d", new object[]
+			string dimensionValue = Neuron.CUtilities.CStringWithFormat("Level_%03d", new object[]
 			{
 				level
 			});
-			string @string = PlayerPrefs.GetString("localytics_dimension_level", string.Empty);
-			PlayerPrefs.SetString("localytics_dimension_level", text);
-			Prime31.Localytics.setCustomDimension(0, text.ToString());
+			string previousValue = PlayerPrefs.GetString("localytics_dimension_level", string.Empty);
+			PlayerPrefs.SetString("localytics_dimension_level", dimensionValue);
+			Prime31.Localytics.setCustomDimension(0, dimensionValue.ToString());
 		}
 		/// <summary>
 		/// Config IDs are padded to three digits, so 4 becomes "Config_004", and sent as dimension
@@ -5922,13 +5922,13 @@ namespace StarChef
 		/// </summary>
 		public void SetGameConfigCustomDimension(int configID)
 		{
-			string text = Neuron.CUtilities.CStringWithFormat("Config_%03d", new object[]
+			string dimensionValue = Neuron.CUtilities.CStringWithFormat("Config_%03d", new object[]
 			{
 				configID
 			});
-			string @string = PlayerPrefs.GetString("localytics_dimension_config", string.Empty);
-			PlayerPrefs.SetString("localytics_dimension_config", text);
-			Prime31.Localytics.setCustomDimension(1, text.ToString());
+			string previousValue = PlayerPrefs.GetString("localytics_dimension_config", string.Empty);
+			PlayerPrefs.SetString("localytics_dimension_config", dimensionValue);
+			Prime31.Localytics.setCustomDimension(1, dimensionValue.ToString());
 		}
 		public void CheckAndSetInitialIAPCustomDimension()
 		{
@@ -5942,12 +5942,12 @@ namespace StarChef
 		/// </summary>
 		public void SetIAPCustomDimension(bool hasPurchased)
 		{
-			string text = (!hasPurchased) ? "Non-Payers" : "Payers";
-			string @string = PlayerPrefs.GetString("localytics_dimension_iap", string.Empty);
-			PlayerPrefs.SetString("localytics_dimension_iap", text);
+			string dimensionValue = (!hasPurchased) ? "Non-Payers" : "Payers";
+			string previousValue = PlayerPrefs.GetString("localytics_dimension_iap", string.Empty);
+			PlayerPrefs.SetString("localytics_dimension_iap", dimensionValue);
 
 
-			Prime31.Localytics.setCustomDimension(2, text.ToString());
+			Prime31.Localytics.setCustomDimension(2, dimensionValue.ToString());
 		}
 		public void CheckAndSetInitialIAPPackCustomDimension()
 		{
@@ -5964,18 +5964,18 @@ namespace StarChef
 		{
 			if (!PlayerPrefs.HasKey("localytics_dimension_platform"))
 			{
-				string text = "Google Play";
+				string dimensionValue = "Google Play";
 				PlayerPrefs.SetInt("localytics_dimension_platform", 1);
-				Prime31.Localytics.setCustomDimension(6, text.ToString());
+				Prime31.Localytics.setCustomDimension(6, dimensionValue.ToString());
 			}
 		}
 		public void SetIAPPackCustomDimension(string inPack)
 		{
-			string text = inPack;
-			PlayerPrefs.SetString("localytics_dimension_iap_pack", text);
+			string dimensionValue = inPack;
+			PlayerPrefs.SetString("localytics_dimension_iap_pack", dimensionValue);
 
 
-			Prime31.Localytics.setCustomDimension(3, text.ToString());
+			Prime31.Localytics.setCustomDimension(3, dimensionValue.ToString());
 		}
 		public void CheckAndSetInitialPayerStatusCustomDimension()
 		{
@@ -5991,34 +5991,34 @@ namespace StarChef
 		/// </summary>
 		public void SetPayerStatusCustomDimension(float inTotalIAPCost)
 		{
-			string text = null;
+			string dimensionValue = null;
 			if (inTotalIAPCost <= 0f)
 			{
-				text = "Non_Payers";
+				dimensionValue = "Non_Payers";
 			}
 			else if (inTotalIAPCost <= 3f)
 			{
-				text = "Minnow";
+				dimensionValue = "Minnow";
 			}
 			else if (inTotalIAPCost <= 10f)
 			{
-				text = "Dolphin";
+				dimensionValue = "Dolphin";
 			}
 			else if (inTotalIAPCost <= 300f)
 			{
-				text = "Whale";
+				dimensionValue = "Whale";
 				// Only the Whale tier also sets the Whale sub-tier in dimension 5.
 				this.SetWhalePayerStatusCustomDimension(inTotalIAPCost);
 			}
 			else
 			{
-				text = "Super_Whale";
+				dimensionValue = "Super_Whale";
 			}
-			if (text != null)
+			if (dimensionValue != null)
 			{
 
 
-				Prime31.Localytics.setCustomDimension(4, text.ToString());
+				Prime31.Localytics.setCustomDimension(4, dimensionValue.ToString());
 			}
 		}
 		/// <summary>
@@ -6040,32 +6040,32 @@ namespace StarChef
 		/// </summary>
 		public void SetWhalePayerStatusCustomDimension(float inTotalIAPCost)
 		{
-			string text = null;
+			string dimensionValue = null;
 			if (inTotalIAPCost <= 20f)
 			{
-				text = "Whale_10to20";
+				dimensionValue = "Whale_10to20";
 			}
 			else if (inTotalIAPCost <= 50f)
 			{
-				text = "Whale_20to50";
+				dimensionValue = "Whale_20to50";
 			}
 			else if (inTotalIAPCost <= 100f)
 			{
-				text = "Whale_50to100";
+				dimensionValue = "Whale_50to100";
 			}
 			else if (inTotalIAPCost <= 200f)
 			{
-				text = "Whale_100to200";
+				dimensionValue = "Whale_100to200";
 			}
 			else
 			{
-				text = "Whale_200to300";
+				dimensionValue = "Whale_200to300";
 			}
-			if (text != null)
+			if (dimensionValue != null)
 			{
 
 
-				Prime31.Localytics.setCustomDimension(5, text.ToString());
+				Prime31.Localytics.setCustomDimension(5, dimensionValue.ToString());
 			}
 		}
 		public void SetSpecialEventCustomDimension(bool hasFilledFirstDish)
@@ -6080,11 +6080,11 @@ namespace StarChef
 		}
 		public void SetDailyChallengeCustomDimension(bool hasFilledFirstDish)
 		{
-			string text = (!hasFilledFirstDish) ? "No" : "Filled_First_Dish";
-			PlayerPrefs.SetString("localytics_dimension_daily_challenge", text);
+			string dimensionValue = (!hasFilledFirstDish) ? "No" : "Filled_First_Dish";
+			PlayerPrefs.SetString("localytics_dimension_daily_challenge", dimensionValue);
 
 
-			Prime31.Localytics.setCustomDimension(7, text.ToString());
+			Prime31.Localytics.setCustomDimension(7, dimensionValue.ToString());
 		}
 		public void CheckAndSetInitialDailyCalendarCustomDimension()
 		{
@@ -6095,11 +6095,11 @@ namespace StarChef
 		}
 		public void SetDailyCalendarCustomDimension(bool hasFilledFirstDish)
 		{
-			string text = (!hasFilledFirstDish) ? "No" : "Filled_First_Dish";
-			PlayerPrefs.SetString("localytics_dimension_chf_chlng", text);
+			string dimensionValue = (!hasFilledFirstDish) ? "No" : "Filled_First_Dish";
+			PlayerPrefs.SetString("localytics_dimension_chf_chlng", dimensionValue);
 
 
-			Prime31.Localytics.setCustomDimension(8, text.ToString());
+			Prime31.Localytics.setCustomDimension(8, dimensionValue.ToString());
 		}
 		public void CheckAndSetInitialDailyCalendarEventCompletedCustomDimension()
 		{
@@ -6114,11 +6114,11 @@ namespace StarChef
 		/// </summary>
 		public void SetDailyCalendarEventCompletedCustomDimension(bool hasCompletedEvent)
 		{
-			string text = (!hasCompletedEvent) ? "No" : "Has_Completed_Event";
-			PlayerPrefs.SetString("localytics_dimension_chf_chlng_compltd", text);
+			string dimensionValue = (!hasCompletedEvent) ? "No" : "Has_Completed_Event";
+			PlayerPrefs.SetString("localytics_dimension_chf_chlng_compltd", dimensionValue);
 
 
-			Prime31.Localytics.setCustomDimension(8, text.ToString());
+			Prime31.Localytics.setCustomDimension(8, dimensionValue.ToString());
 		}
 		/// <summary>
 		/// The four community-event setters all write dimension 9, so it holds only the latest
@@ -6126,42 +6126,42 @@ namespace StarChef
 		/// </summary>
 		public void SetCommunityEventContributedFirstItemCustomDimension()
 		{
-			string text = "Cont_First_Item";
-			PlayerPrefs.SetString("com_evnt_cont_fist_itm", text);
+			string dimensionValue = "Cont_First_Item";
+			PlayerPrefs.SetString("com_evnt_cont_fist_itm", dimensionValue);
 
 
-			Prime31.Localytics.setCustomDimension(9, text.ToString());
+			Prime31.Localytics.setCustomDimension(9, dimensionValue.ToString());
 		}
 		public void SetCommunityEventEligibleForGlobalEventCustomDimension()
 		{
-			string text = "Elig_Glob_Evnt";
-			PlayerPrefs.SetString("com_evnt_elig_glob_evnt", text);
+			string dimensionValue = "Elig_Glob_Evnt";
+			PlayerPrefs.SetString("com_evnt_elig_glob_evnt", dimensionValue);
 
 
-			Prime31.Localytics.setCustomDimension(9, text.ToString());
+			Prime31.Localytics.setCustomDimension(9, dimensionValue.ToString());
 		}
 		public void SetCommunityEventGlobalCompletedCustomDimension()
 		{
-			string text = "Evnt_Completed";
-			PlayerPrefs.SetString("com_evnt_glob_comp", text);
+			string dimensionValue = "Evnt_Completed";
+			PlayerPrefs.SetString("com_evnt_glob_comp", dimensionValue);
 
 
-			Prime31.Localytics.setCustomDimension(9, text.ToString());
+			Prime31.Localytics.setCustomDimension(9, dimensionValue.ToString());
 		}
 		public void SetCommunityEventPersonalGoalNotCompletedCustomDimension()
 		{
-			string text = "Pers_Goal_Not_Comp";
-			PlayerPrefs.SetString("com_evnt_per_goal_nt_comp", text);
+			string dimensionValue = "Pers_Goal_Not_Comp";
+			PlayerPrefs.SetString("com_evnt_per_goal_nt_comp", dimensionValue);
 
 
-			Prime31.Localytics.setCustomDimension(9, text.ToString());
+			Prime31.Localytics.setCustomDimension(9, dimensionValue.ToString());
 		}
 		public void SetVIPLevelCustomDimension(int inLevel)
 		{
-			string text = "VIP_Level_" + inLevel.ToString();
+			string dimensionValue = "VIP_Level_" + inLevel.ToString();
 
 
-			Prime31.Localytics.setCustomDimension(7, text.ToString());
+			Prime31.Localytics.setCustomDimension(7, dimensionValue.ToString());
 		}
 		public void SendStar5DialogTapEvent()
 		{
@@ -6872,7 +6872,7 @@ namespace StarChef
 		public void SendCommunityEventPersonalGoal(int inId, int inCount)
 		{
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			SingularSDK.Event("Community_Truck_Event", new object[]
 			{
 				"Personal_Goal",
@@ -6881,14 +6881,14 @@ namespace StarChef
 					inId,
 					currentLevelNumber,
 					inCount,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendCommunityEventPersonalContribution(int inId, int inCount)
 		{
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			SingularSDK.Event("Community_Truck_Event", new object[]
 			{
 				"Personal_Contribution",
@@ -6897,7 +6897,7 @@ namespace StarChef
 					inId,
 					currentLevelNumber,
 					inCount,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
@@ -6908,7 +6908,7 @@ namespace StarChef
 		public void SendCommunityEventAcheivedReward1(int inId, int inCount, int inDay)
 		{
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			SingularSDK.Event("Community_Truck_Event", new object[]
 			{
 				"Reward_1",
@@ -6918,14 +6918,14 @@ namespace StarChef
 					currentLevelNumber,
 					inCount,
 					inDay,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendCommunityEventAcheivedReward2(int inId, int inCount, int inDay)
 		{
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			SingularSDK.Event("Community_Truck_Event", new object[]
 			{
 				"Reward_2",
@@ -6935,14 +6935,14 @@ namespace StarChef
 					currentLevelNumber,
 					inCount,
 					inDay,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendCommunityEventAcheivedReward3(int inId, int inCount, int inDay)
 		{
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			SingularSDK.Event("Community_Truck_Event", new object[]
 			{
 				"Reward_3",
@@ -6952,14 +6952,14 @@ namespace StarChef
 					currentLevelNumber,
 					inCount,
 					inDay,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendCommunityEventNotAttempted(int inId)
 		{
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			SingularSDK.Event("Community_Truck_Event", new object[]
 			{
 				"Not_Attempted",
@@ -6967,14 +6967,14 @@ namespace StarChef
 				{
 					inId,
 					currentLevelNumber,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
 		public void SendCommunityEventGlobalContribution(int inId, int inCount)
 		{
 			int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-			bool flag = SCUserDetailsManager.Instance.HasMadeInApp();
+			bool hasMadeInApp = SCUserDetailsManager.Instance.HasMadeInApp();
 			SingularSDK.Event("Community_Truck_Event", new object[]
 			{
 				"Global_Contribution",
@@ -6983,7 +6983,7 @@ namespace StarChef
 					inId,
 					currentLevelNumber,
 					inCount,
-					flag ? 1 : 0
+					hasMadeInApp ? 1 : 0
 				})
 			});
 		}
@@ -7347,9 +7347,9 @@ namespace StarChef
 			{
 				string key = "Subscribed";
 				string value = (!canPlay) ? "No" : "Yes";
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
-				dictionary.Add(key, value);
-				this.SendLocalyticsEvent(localyticsEventInfo.GetName(), dictionary);
+				Dictionary<string, string> attributes = new Dictionary<string, string>();
+				attributes.Add(key, value);
+				this.SendLocalyticsEvent(localyticsEventInfo.GetName(), attributes);
 			}
 		}
 		public void SendDailyRecommendationsEvent(bool status)
@@ -7359,9 +7359,9 @@ namespace StarChef
 			{
 				string key = "Daily_Recommendations";
 				string value = (!status) ? "Disabled" : "Enabled";
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
-				dictionary.Add(key, value);
-				this.SendLocalyticsEvent(localyticsEventInfo.GetName(), dictionary);
+				Dictionary<string, string> attributes = new Dictionary<string, string>();
+				attributes.Add(key, value);
+				this.SendLocalyticsEvent(localyticsEventInfo.GetName(), attributes);
 			}
 		}
 		/// <summary>
@@ -7426,38 +7426,38 @@ namespace StarChef
 				if (userEventInfo.GetAttributeValueInfos().Count > 0)
 				{
 					double currentTime = SCGameTimeManager.Instance().GetCurrentTime();
-					double time = SCUtilities.GetLocalTime(currentTime);
-					double time2 = SCUtilities.GetLocalTime(userEventInfo.GetTimestamp());
-					bool flag = true;
+					double nowLocalTime = SCUtilities.GetLocalTime(currentTime);
+					double lastSendLocalTime = SCUtilities.GetLocalTime(userEventInfo.GetTimestamp());
+					bool canSend = true;
 					// When force is true the limit is ignored. Otherwise, once the interval in
 					// days has passed since the last send, the count restarts at zero. If the
 					// count has reached the limit, the send is held back. For example, with limit
 					// 1 and interval 1, there is at most one send per day.
 					if (!force && localyticsEventInfo.GetLimit() > 0)
 					{
-						if (localyticsEventInfo.GetInterval() > 0 && SCUtilities.GetDayDifference(time2, time) >= localyticsEventInfo.GetInterval())
+						if (localyticsEventInfo.GetInterval() > 0 && SCUtilities.GetDayDifference(lastSendLocalTime, nowLocalTime) >= localyticsEventInfo.GetInterval())
 						{
 							userEventInfo.SetCount(0);
 						}
 						if (userEventInfo.GetCount() >= localyticsEventInfo.GetLimit())
 						{
-							flag = false;
+							canSend = false;
 						}
 					}
-					if (flag)
+					if (canSend)
 					{
 						int currentLevelNumber = (int)SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 						Dictionary<int, int> attributeValueInfos = userEventInfo.GetAttributeValueInfos();
 						if (attributeValueInfos.Count > 0)
 						{
-							string text = localyticsEventInfo.GetName();
-							Dictionary<string, string> dictionary = new Dictionary<string, string>();
+							string eventName = localyticsEventInfo.GetName();
+							Dictionary<string, string> attributes = new Dictionary<string, string>();
 							foreach (KeyValuePair<int, int> current in attributeValueInfos)
 							{
 								int key = current.Key;
 								int value = current.Value;
 								string attributeName = localyticsEventInfo.GetAttributeName(key);
-								object obj = null;
+								object attributeValue = null;
 								// These event IDs send one Localytics event per attribute with
 								// Type, Level and amount. Event 4 labels its value "Count" and the
 								// rest "Amount". They also go into the combined event below.
@@ -7474,50 +7474,50 @@ namespace StarChef
 								{
 									if (!string.IsNullOrEmpty(attributeName))
 									{
-										Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
-										dictionary2.Add("Type", attributeName);
-										dictionary2.Add("Level", Neuron.CUtilities.CStringWithFormat("Level_%03d", new object[]
+										Dictionary<string, string> singleAttributes = new Dictionary<string, string>();
+										singleAttributes.Add("Type", attributeName);
+										singleAttributes.Add("Level", Neuron.CUtilities.CStringWithFormat("Level_%03d", new object[]
 										{
 											currentLevelNumber
 										}));
 										if (eventID == 4)
 										{
-											dictionary2.Add("Count", value.ToString());
+											singleAttributes.Add("Count", value.ToString());
 										}
 										else
 										{
-											dictionary2.Add("Amount", value.ToString());
+											singleAttributes.Add("Amount", value.ToString());
 										}
                                       
 										
-										this.SendLocalyticsEvent(text, dictionary2);
-										obj = value;
+										this.SendLocalyticsEvent(eventName, singleAttributes);
+										attributeValue = value;
 										result = true;
 									}
 									break;
 								}
 								// Event 3 values are sent as "Goal_<n>" strings.
 								case 3:
-									obj = Neuron.CUtilities.CStringWithFormat("Goal_%d", new object[]
+									attributeValue = Neuron.CUtilities.CStringWithFormat("Goal_%d", new object[]
 									{
 										value
 									});
 									break;
 								default:
-									obj = value;
+									attributeValue = value;
 									break;
 								}
 								// Attributes with no configured name are left out of the combined
 								// event.
-								if (attributeName != null && attributeName.Length > 0 && obj != null)
+								if (attributeName != null && attributeName.Length > 0 && attributeValue != null)
 								{
-									dictionary.Add(attributeName, obj.ToString());
+									attributes.Add(attributeName, attributeValue.ToString());
 								}
 							}
-							if (text != null && dictionary.Count > 0)
+							if (eventName != null && attributes.Count > 0)
 							{
                                 
-								this.SendLocalyticsEvent(text, dictionary);
+								this.SendLocalyticsEvent(eventName, attributes);
 								result = true;
 							}
 
@@ -7565,16 +7565,16 @@ namespace StarChef
 		/// </summary>
 		public bool SendAllPendingLocalyticsEvents(bool force)
 		{
-			bool flag = false;
+			bool anySent = false;
 			Dictionary<int, SCUserEventInfo> userEventInfos = SCUserDetailsManager.Instance.GetUserEventInfos();
 			foreach (KeyValuePair<int, SCUserEventInfo> current in userEventInfos)
 			{
 				if (current.Value != null)
 				{
-					flag = (this.SendLocalyticsEventWithID(current.Value.GetID(), force) || flag);
+					anySent = (this.SendLocalyticsEventWithID(current.Value.GetID(), force) || anySent);
 				}
 			}
-			return flag;
+			return anySent;
 		}
 		public void SendSegTarVirtualCurrencyData()
 		{
@@ -7597,21 +7597,21 @@ namespace StarChef
 		/// </summary>
 		public Dictionary<string, object> GetLevelInfoDict(uint currentLevel)
 		{
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("l", currentLevel);
+			Dictionary<string, object> levelInfo = new Dictionary<string, object>();
+			levelInfo.Add("l", currentLevel);
 			int cashCount = SCUserDetailsManager.Instance.GetCashCount();
-			dictionary.Add("Cash", cashCount);
+			levelInfo.Add("Cash", cashCount);
 			int coinsCount = SCUserDetailsManager.Instance.GetCoinsCount();
-			dictionary.Add("Coin", coinsCount);
+			levelInfo.Add("Coin", coinsCount);
 			int goodiesCount = SCUserDetailsManager.Instance.GetGoodiesCount();
-			dictionary.Add("Goodies", goodiesCount);
-			return dictionary;
+			levelInfo.Add("Goodies", goodiesCount);
+			return levelInfo;
 		}
 		public void SendServerEvent(List<string> msgs)
 		{
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("logs", msgs);
-			SCNetworkInterface.Instance().PostRequest(dictionary, SC_MESSAGE_TYPE.SCM_EVENT_LOGS, null, null, null, null, true);
+			Dictionary<string, object> requestData = new Dictionary<string, object>();
+			requestData.Add("logs", msgs);
+			SCNetworkInterface.Instance().PostRequest(requestData, SC_MESSAGE_TYPE.SCM_EVENT_LOGS, null, null, null, null, true);
 		}
 		public void SendDay1LevelCompleteEvents(string levelNo)
 		{
@@ -7623,37 +7623,37 @@ namespace StarChef
 		/// </summary>
 		public void SendTelraRaEventWithPackId(int attritudeId, int count = 0, string packId = null)
 		{
-			string text = null;
-			string text2 = null;
+			string attributeName = null;
+			string attributeValue = null;
 			switch (attritudeId)
 			{
 			case 1:
-				text = "Luxury_Activate";
-				text2 = count.ToString();
+				attributeName = "Luxury_Activate";
+				attributeValue = count.ToString();
 				break;
 			case 2:
-				text = "Free_Trial_Details";
-				text2 = packId;
+				attributeName = "Free_Trial_Details";
+				attributeValue = packId;
 				break;
 			case 3:
-				text = "Start_Trial";
-				text2 = packId;
+				attributeName = "Start_Trial";
+				attributeValue = packId;
 				break;
 			case 4:
-				text = "Agree_Terms_And_Conditions";
-				text2 = packId;
+				attributeName = "Agree_Terms_And_Conditions";
+				attributeValue = packId;
 				break;
 			case 5:
-				text = "PIL_Purchase_Success";
-				text2 = packId;
+				attributeName = "PIL_Purchase_Success";
+				attributeValue = packId;
 				break;
 			}
 			SCEventInfo localyticsEventInfo = SCEventConfigManager.Instance.GetLocalyticsEventInfo(18);
-			if (localyticsEventInfo != null && text != null && text2 != null && localyticsEventInfo.CanLog())
+			if (localyticsEventInfo != null && attributeName != null && attributeValue != null && localyticsEventInfo.CanLog())
 			{
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
-				dictionary.Add(text, text2);
-				this.SendLocalyticsEvent(localyticsEventInfo.GetName(), dictionary);
+				Dictionary<string, string> attributes = new Dictionary<string, string>();
+				attributes.Add(attributeName, attributeValue);
+				this.SendLocalyticsEvent(localyticsEventInfo.GetName(), attributes);
 			}
 		}
 		/// <summary>
