@@ -1531,16 +1531,13 @@ namespace StarChef
 			{
 				goodiesRange = "Greater_than_1000";
 			}
-			string text5 = cashRange;
-			string text6 = coinsRange;
-			string text7 = goodiesRange;
 			if (isCompleted)
 			{
 				SingularSDK.Event("LevelCompleted",
 					"level_number", levelNumber, 
-					"cash", text5, 
-					"coins", text6, 
-					"goodies", text7);
+					"cash", cashRange, 
+					"coins", coinsRange, 
+					"goodies", goodiesRange);
 			}
 
 			// The last-event marker is updated even when the level was not completed.
@@ -1554,11 +1551,11 @@ namespace StarChef
 					SingularSDK.Event(eventName, new object[]
 					{
 						"cash",
-						text5,
+						cashRange,
 						"coins",
-						text6,
+						coinsRange,
 						"goodies",
-						text7
+						goodiesRange
 					});
 				}
 				else if (levelNumber <= 60 && levelNumber % 5 == 0)
@@ -1566,17 +1563,17 @@ namespace StarChef
 					SingularSDK.Event(eventName, new object[]
 					{
 						"cash",
-						text5,
+						cashRange,
 						"coins",
-						text6,
+						coinsRange,
 						"goodies",
-						text7
+						goodiesRange
 					});
 				}
 
 				SingularSDK.Event("LevelvsCash", new object[]
 				{
-					text5,
+					cashRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						levelNumber
@@ -1584,7 +1581,7 @@ namespace StarChef
 				});
 				SingularSDK.Event("LevelvsCoins", new object[]
 				{
-					text6,
+					coinsRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						levelNumber
@@ -1592,7 +1589,7 @@ namespace StarChef
 				});
 				SingularSDK.Event("LevelvsGoodies", new object[]
 				{
-					text7,
+					goodiesRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						levelNumber
@@ -1606,7 +1603,7 @@ namespace StarChef
 				{
 					SingularSDK.Event("Payers_LevelvsCash", new object[]
 					{
-						text5,
+						cashRange,
 						Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 						{
 							levelNumber
@@ -1614,7 +1611,7 @@ namespace StarChef
 					});
 					SingularSDK.Event("Payers_LevelvsCoins", new object[]
 					{
-						text6,
+						coinsRange,
 						Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 						{
 							levelNumber
@@ -1622,7 +1619,7 @@ namespace StarChef
 					});
 					SingularSDK.Event("Payers_LevelvsGoodies", new object[]
 					{
-						text7,
+						goodiesRange,
 						Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 						{
 							levelNumber
@@ -1637,8 +1634,8 @@ namespace StarChef
 				sTEvent.numericValue = (double)levelNumber;
 				sTEvent.textValue = "Level_" + levelNumber;
 				Dictionary<string, object> segTarAttributes = new Dictionary<string, object>();
-				segTarAttributes.Add("CashRange", text5);
-				segTarAttributes.Add("CoinRange", text6);
+				segTarAttributes.Add("CashRange", cashRange);
+				segTarAttributes.Add("CoinRange", coinsRange);
 				int daysSinceInstall = SCUserDetailsManager.Instance.GetDaysSinceInstall();
 				// The day number goes into both the key and the value. For example, day 12 gives
 				// the entry "Day_12" = 12.
@@ -2652,7 +2649,6 @@ namespace StarChef
 			{
 				coinsRange = "Greater_than_100000";
 			}
-			string eventPayLoad = coinsRange;
 			switch (utilityType)
 			{
 			case 1:
@@ -2667,7 +2663,7 @@ namespace StarChef
 					{
 						level
 					}),
-					eventPayLoad
+					coinsRange
 				});
 				SCUserDetailsManager.Instance.SetLastEventTriggered("Singer_stage_level_upgrade");
 				break;
@@ -2683,7 +2679,7 @@ namespace StarChef
 					{
 						level
 					}),
-					eventPayLoad
+					coinsRange
 				});
 				SCUserDetailsManager.Instance.SetLastEventTriggered("Wine_counter_level_upgrade");
 				break;
@@ -2699,7 +2695,7 @@ namespace StarChef
 					{
 						level
 					}),
-					eventPayLoad
+					coinsRange
 				});
 				SCUserDetailsManager.Instance.SetLastEventTriggered("Parking_Lot_level_upgrade");
 				break;
@@ -2971,10 +2967,9 @@ namespace StarChef
 				{
 					cashSpentRange = "Greater_than_50000";
 				}
-				string eventPayLoad = cashSpentRange;
 				SingularSDK.Event("LevelvsCashSink", new object[]
 				{
-					eventPayLoad,
+					cashSpentRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						currentLevelNumber
@@ -2984,7 +2979,7 @@ namespace StarChef
 				{
 					SingularSDK.Event("Payers_LevelvsCashSink", new object[]
 					{
-						eventPayLoad,
+						cashSpentRange,
 						Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 						{
 							currentLevelNumber
@@ -3085,10 +3080,9 @@ namespace StarChef
 				{
 					coinsSpentRange = "Greater_than_100000";
 				}
-				string eventPayLoad2 = coinsSpentRange;
 				SingularSDK.Event("LevelvsCoinSink", new object[]
 				{
-					eventPayLoad2,
+					coinsSpentRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						currentLevelNumber
@@ -3098,7 +3092,7 @@ namespace StarChef
 				{
 					SingularSDK.Event("Payers_LevelvsCoinSink", new object[]
 					{
-						eventPayLoad2,
+						coinsSpentRange,
 						Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 						{
 							currentLevelNumber
@@ -3184,10 +3178,9 @@ namespace StarChef
 				{
 					preSpentRange = "Greater_than_5000";
 				}
-				string eventPayLoad = preSpentRange;
 				SingularSDK.Event("LevelvsPre_ChefHatSink", new object[]
 				{
-					eventPayLoad,
+					preSpentRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						currentLevelNumber
@@ -3255,10 +3248,9 @@ namespace StarChef
 				{
 					stdSpentRange = "Greater_than_5000";
 				}
-				string eventPayLoad2 = stdSpentRange;
 				SingularSDK.Event("LevelvsStd_ChefHatSink", new object[]
 				{
-					eventPayLoad2,
+					stdSpentRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						currentLevelNumber
@@ -3827,10 +3819,9 @@ namespace StarChef
 				{
 					cashGainedRange = "Greater_than_50000";
 				}
-				string eventPayLoad = cashGainedRange;
 				SingularSDK.Event("LevelvsCashSource", new object[]
 				{
-					eventPayLoad,
+					cashGainedRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						currentLevelNumber
@@ -3840,7 +3831,7 @@ namespace StarChef
 				{
 					SingularSDK.Event("Payers_LevelvsCashSource", new object[]
 					{
-						eventPayLoad,
+						cashGainedRange,
 						Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 						{
 							currentLevelNumber
@@ -3941,10 +3932,9 @@ namespace StarChef
 				{
 					coinsGainedRange = "Greater_than_100000";
 				}
-				string eventPayLoad2 = coinsGainedRange;
 				SingularSDK.Event("LevelvsCoinSource", new object[]
 				{
-					eventPayLoad2,
+					coinsGainedRange,
 					Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 					{
 						currentLevelNumber
@@ -3954,7 +3944,7 @@ namespace StarChef
 				{
 					SingularSDK.Event("Payers_LevelvsCoinSource", new object[]
 					{
-						eventPayLoad2,
+						coinsGainedRange,
 						Neuron.CUtilities.CStringWithFormat("level_%03d", new object[]
 						{
 							currentLevelNumber
