@@ -351,8 +351,6 @@ namespace StarChef
 		public void SendInAppStorePackTappedEvent(int packType, string packName)
 		{
 			string cleanPackName = packName.Replace(" ", "_");
-
-			string text2 = string.Empty;
 		}
 		/// <summary>
 		/// Store purchase outcome. Successes and cancellations are told apart by purchase_success.
@@ -363,8 +361,6 @@ namespace StarChef
 		{
 			string cleanPackName = packName.Replace(" ", "_");
 
-			string text2 = string.Empty;
-			string text3 = string.Empty;
 			if (purchase_success)
 			{
 				if (packType == 1)
@@ -501,8 +497,6 @@ namespace StarChef
 		{
 			string cleanPackName = packName.Replace(" ", "_");
 
-			string text2 = string.Empty;
-			string text3 = string.Empty;
 			if (purchase_success)
 			{
 				SingularSDK.Event(SCEventNames.STARTER_PACK_PURCHASED_APSALAR, new object[]
@@ -1294,8 +1288,6 @@ namespace StarChef
 			{
 				levelNumber
 			});
-			string eventParam = string.Empty;
-			string text = string.Empty;
 			string cashRange = string.Empty;
 			string coinsRange = string.Empty;
 			string goodiesRange = string.Empty;
@@ -1731,7 +1723,6 @@ namespace StarChef
 		public void SendStarUpIndividualGoalEvents(int starLevel, int goalType)
 		{
 			string goalEventName = string.Empty;
-			string empty2 = string.Empty;
 			switch (goalType)
 			{
 			case 1:
@@ -1899,7 +1890,6 @@ namespace StarChef
 		}
 		public void SendWhatsNewRecipeOrderEvent(string recipeName, bool isReceived)
 		{
-			string empty = string.Empty;
 			recipeName = recipeName.Replace(" ", "_");
 		}
 		/// <summary>
@@ -2149,7 +2139,6 @@ namespace StarChef
 		}
 		public void SendStorageUpgradeEvents(int storageType, int upgradedCapacity, bool isSuccess)
 		{
-			string empty = string.Empty;
 			if (isSuccess)
 			{
 				switch (storageType)
@@ -2221,7 +2210,6 @@ namespace StarChef
 		/// </summary>
 		public void SendInstantOptionUsedEvent(int type, string instantUsed, int instantCost)
 		{
-			string empty = string.Empty;
 			instantUsed = instantUsed.Replace(" ", "_");
 			if (SCUserDetailsManager.Instance.GetCurrentLevelNumber() > 4u)
 			{
@@ -2298,7 +2286,6 @@ namespace StarChef
 			{
 				return;
 			}
-			string empty = string.Empty;
 			SCUserDetailsManager.Instance.SetLastEventTriggered("Collectable_received");
 			switch (location)
 			{
@@ -2341,7 +2328,6 @@ namespace StarChef
 		}
 		public void SendDailyLoginBonusReceivedEvent(string collectableType, int amount)
 		{
-			string empty = string.Empty;
 			collectableType = collectableType.Replace(" ", "_");
 			SCUserDetailsManager.Instance.SetLastEventTriggered("RoadSideGift_Collected");
 			SingularSDK.Event(SCEventNames.DAILY_LOGIN_BONUS_COLLECTED, new object[]
@@ -2352,7 +2338,6 @@ namespace StarChef
 		}
 		public void SendPushNotificationEvent(bool allowed)
 		{
-			string empty = string.Empty;
 			SingularSDK.Event(SCEventNames.PUSH_NOTIFICATION, new object[]
 			{
 				"Allowed",
