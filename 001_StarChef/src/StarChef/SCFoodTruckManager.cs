@@ -92,20 +92,20 @@ namespace StarChef
                     {
                         SCFoodTruckItemInfo info = this.mTruckItemInfos[inSeqNum];
                         List<SCGameObject> gameObjectsOfEntityId = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint) this.mCurrentFoodTruckType);
-                        CSize cSize = SCUserInterfaceManager.Instance().GetUIScreenSize();
-                        CPoint point = CGeometry.CPointMake(((float) cSize.width) / 2f, ((float) cSize.height) / 2f);
+                        CSize screenSize = SCUserInterfaceManager.Instance().GetUIScreenSize();
+                        CPoint point = CGeometry.CPointMake(((float) screenSize.width) / 2f, ((float) screenSize.height) / 2f);
                         if (gameObjectsOfEntityId.Count > 0)
                         {
-                            SCVehicle gameObject = gameObjectsOfEntityId[0] as SCVehicle;
-                            if (gameObject != null)
+                            SCVehicle foodTruck = gameObjectsOfEntityId[0] as SCVehicle;
+                            if (foodTruck != null)
                             {
                                 SCTileMapScene tileMapScene = SCGameObjectManager.Instance.GetTileMapScene();
-                                SCTiledGameEntity gameEntityRef = (SCTiledGameEntity) gameObject.GetGameEntityRef();
-                                CPoint tilePosition = gameObject.GetTilePosition();
+                                SCTiledGameEntity gameEntityRef = (SCTiledGameEntity) foodTruck.GetGameEntityRef();
+                                CPoint tilePosition = foodTruck.GetTilePosition();
                                 tilePosition.x -= gameEntityRef.GetDimension().width;
                                 tilePosition.y -= gameEntityRef.GetDimension().height;
-                                CPoint point2 = tileMapScene.GetTileMapInfo().PositionForTileCoord(tilePosition);
-                                point = tileMapScene.GetScreenPoint(point2);
+                                CPoint truckMapPosition = tileMapScene.GetTileMapInfo().PositionForTileCoord(tilePosition);
+                                point = tileMapScene.GetScreenPoint(truckMapPosition);
                             }
                         }
                         SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity((uint) info.mItermID);
@@ -126,37 +126,37 @@ namespace StarChef
             {
                 this.mUpdateTagets.Add(this.mTruckItemInfos.Count, target);
             }
-            Dictionary<string, object> dictionary = new Dictionary<string, object>();
+            Dictionary<string, object> requestData = new Dictionary<string, object>();
             this.mIsCheckingItemStatus = true;
-            List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
+            List<Dictionary<string, object>> itemList = new List<Dictionary<string, object>>();
             for (int i = 0; i < this.mTruckItemInfos.Count; i++)
             {
                 SCFoodTruckItemInfo info = this.mTruckItemInfos[i];
-                Dictionary<string, object> dictionary2 = new Dictionary<string, object>();
-                dictionary2.Add("m_id", info.mMongoId);
+                Dictionary<string, object> itemData = new Dictionary<string, object>();
+                itemData.Add("m_id", info.mMongoId);
                 // seq_num is the item's position in mTruckItemInfos. Replies use it to find the
                 // item, so the list must not be reordered while a request is pending.
-                dictionary2.Add("seq_num", i);
-                dictionary2.Add("user_id", info.mSellerId);
-                dictionary2.Add("entity_id", info.mItermID);
-                dictionary2.Add("slot_id", info.mItermSlotId);
-                list.Add(dictionary2);
+                itemData.Add("seq_num", i);
+                itemData.Add("user_id", info.mSellerId);
+                itemData.Add("entity_id", info.mItermID);
+                itemData.Add("slot_id", info.mItermSlotId);
+                itemList.Add(itemData);
             }
-            dictionary.Add("items", list);
-            SCNetworkInterface.Instance().PostRequest(dictionary, SC_MESSAGE_TYPE.SCM_FOODTRUCK_CHECK_STATUS, this, new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidStart), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidComplete), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidFail), true);
+            requestData.Add("items", itemList);
+            SCNetworkInterface.Instance().PostRequest(requestData, SC_MESSAGE_TYPE.SCM_FOODTRUCK_CHECK_STATUS, this, new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidStart), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidComplete), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidFail), true);
         }
 
         public void CreateAFoodTruckInTerrain()
         {
             // A fetch is needed only on a first run, when no load time is saved or restored.
             // Otherwise the saved window is used.
-            bool flag = true;
+            bool isFirstRun = true;
             double itemLastLoadTime = this.GetItemLastLoadTime();
             if (itemLastLoadTime > 0.0)
             {
-                flag = false;
+                isFirstRun = false;
             }
-            if (flag && !SCGameVariablesConfigManager.Instance().IsChefStoreDisabled())
+            if (isFirstRun && !SCGameVariablesConfigManager.Instance().IsChefStoreDisabled())
             {
                 this.FetchAllItemsFromServer();
             }
@@ -176,26 +176,26 @@ namespace StarChef
                     actualPathToTravel = SCTrafficManager.Instance.GetActualPathToTravel(path);
                     CPoint tileCoordinate = actualPathToTravel[0];
                     SCUtilityItem gameEntity = (SCUtilityItem) SCGameEntityManager.Instance.GetGameEntity(0x2767);
-                    SCVehicle gameObject = SCGameObjectManager.Instance.GetNewTiledGameObject(tileCoordinate, gameEntity.GetEntityType(), gameEntity.GetEntityID(), 0, SCGameObjectStates.eSCGameObjectStateZero, false) as SCVehicle;
-                    if (gameObject != null)
+                    SCVehicle foodTruck = SCGameObjectManager.Instance.GetNewTiledGameObject(tileCoordinate, gameEntity.GetEntityType(), gameEntity.GetEntityID(), 0, SCGameObjectStates.eSCGameObjectStateZero, false) as SCVehicle;
+                    if (foodTruck != null)
                     {
-                        gameObject.SetTerrainGroupID(gameEntity.GetEntryRegion());
-                        gameObject.SetIndexOfSubItem(inDefaultIndex);
-                        gameObject.SetPath(actualPathToTravel);
+                        foodTruck.SetTerrainGroupID(gameEntity.GetEntryRegion());
+                        foodTruck.SetIndexOfSubItem(inDefaultIndex);
+                        foodTruck.SetPath(actualPathToTravel);
                         // A vehicle with a saved load time is moved at a very high speed to follow
                         // its path, then set back to 250. This places it along its route instead
                         // of replaying the whole drive.
-                        if (!flag)
+                        if (!isFirstRun)
                         {
-                            gameObject.SetSpeed(0x48a8);
-                            gameObject.SetFollowPathOn();
-                            gameObject.SetSpeed(250);
+                            foodTruck.SetSpeed(0x48a8);
+                            foodTruck.SetFollowPathOn();
+                            foodTruck.SetSpeed(250);
                         }
                         else
                         {
-                            gameObject.SetFollowPathOn();
+                            foodTruck.SetFollowPathOn();
                         }
-                        gameObject.Release();
+                        foodTruck.Release();
                     }
                 }
             }
@@ -204,24 +204,24 @@ namespace StarChef
             gameObjectsOfEntityId = SCGameObjectManager.Instance.GetGameObjectsOfEntityId(0x2768);
             if (gameObjectsOfEntityId.Count == 0)
             {
-                SCTrafficRegion region2 = SCTrafficDetailsConfigManager.Instance.GetTrafficRegionDetails(inRegionID);
-                if ((region2 != null) && (region2.mRegionPaths.Count > 0))
+                SCTrafficRegion secondTrafficRegion = SCTrafficDetailsConfigManager.Instance.GetTrafficRegionDetails(inRegionID);
+                if ((secondTrafficRegion != null) && (secondTrafficRegion.mRegionPaths.Count > 0))
                 {
-                    List<CPoint> list3 = region2.mRegionPaths[inDefaultIndex];
-                    List<CPoint> list4 = new List<CPoint>();
-                    list4 = SCTrafficManager.Instance.GetActualPathToTravel(list3);
-                    CPoint point2 = list4[0];
-                    SCUtilityItem item2 = (SCUtilityItem) SCGameEntityManager.Instance.GetGameEntity(0x2768);
-                    SCVehicle vehicle2 = SCGameObjectManager.Instance.GetNewTiledGameObject(point2, item2.GetEntityType(), item2.GetEntityID(), 0, SCGameObjectStates.eSCGameObjectStateZero, false) as SCVehicle;
-                    if (vehicle2 != null)
+                    List<CPoint> secondPath = secondTrafficRegion.mRegionPaths[inDefaultIndex];
+                    List<CPoint> secondActualPathToTravel = new List<CPoint>();
+                    secondActualPathToTravel = SCTrafficManager.Instance.GetActualPathToTravel(secondPath);
+                    CPoint secondTileCoordinate = secondActualPathToTravel[0];
+                    SCUtilityItem secondGameEntity = (SCUtilityItem) SCGameEntityManager.Instance.GetGameEntity(0x2768);
+                    SCVehicle secondFoodTruck = SCGameObjectManager.Instance.GetNewTiledGameObject(secondTileCoordinate, secondGameEntity.GetEntityType(), secondGameEntity.GetEntityID(), 0, SCGameObjectStates.eSCGameObjectStateZero, false) as SCVehicle;
+                    if (secondFoodTruck != null)
                     {
-                        CRenderElement renderElementRef = vehicle2.GetRenderElementRef();
-                        vehicle2.HideObject();
-                        vehicle2.SetTerrainGroupID(item2.GetEntryRegion());
-                        vehicle2.SetIndexOfSubItem(inDefaultIndex);
-                        vehicle2.SetPath(list4);
-                        vehicle2.SetParkOff();
-                        vehicle2.Release();
+                        CRenderElement renderElementRef = secondFoodTruck.GetRenderElementRef();
+                        secondFoodTruck.HideObject();
+                        secondFoodTruck.SetTerrainGroupID(secondGameEntity.GetEntryRegion());
+                        secondFoodTruck.SetIndexOfSubItem(inDefaultIndex);
+                        secondFoodTruck.SetPath(secondActualPathToTravel);
+                        secondFoodTruck.SetParkOff();
+                        secondFoodTruck.Release();
                     }
                 }
             }
@@ -231,22 +231,22 @@ namespace StarChef
         {
             this.SetSpeedUpActivated(false);
             this.mIsFreshItemLoaded = false;
-            double num = SCGameTimeManager.Instance().GetCurrentTime();
+            double currentTime = SCGameTimeManager.Instance().GetCurrentTime();
             int foodTruckDisplayTime = SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime();
             // Backdates the load time by one full display period plus a small margin, so a saved
             // or restored time already counts as expired. Example: current time 1000 and display
             // time 300 give 699.9, and 300 - (1000 - 699.9) is negative when the truck next parks.
-            this.mItemLastLoadTime = (num - foodTruckDisplayTime) - 0.10000000149011612;
+            this.mItemLastLoadTime = (currentTime - foodTruckDisplayTime) - 0.10000000149011612;
             this.mTruckItemInfos.Clear();
             this.mIsCheckingItemStatus = true;
-            Dictionary<string, object> dictionary = new Dictionary<string, object>();
+            Dictionary<string, object> requestData = new Dictionary<string, object>();
             uint currentLevelNumber = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-            dictionary.Add("level", (int) currentLevelNumber);
+            requestData.Add("level", (int) currentLevelNumber);
             List<int> requiredItemListToRequestForFoodTruck = new List<int>();
             requiredItemListToRequestForFoodTruck = SCOrderManager.Instance.GetRequiredItemListToRequestForFoodTruck();
-            dictionary.Add("req_items", requiredItemListToRequestForFoodTruck);
+            requestData.Add("req_items", requiredItemListToRequestForFoodTruck);
             requiredItemListToRequestForFoodTruck = SCOrderManager.Instance.GetRequiredGardenItemListToRequestForFoodTruck();
-            dictionary.Add("req_garden_items", requiredItemListToRequestForFoodTruck);
+            requestData.Add("req_garden_items", requiredItemListToRequestForFoodTruck);
             // Both event kinds write the same "chf_chalng_itms" key. Dictionary.Add throws if both
             // events are active with items.
             if (SCDailyCalendarEventManager.Instance.IsShowingAnyDailyCalendarEvent())
@@ -254,7 +254,7 @@ namespace StarChef
                 requiredItemListToRequestForFoodTruck = SCDailyCalendarEventManager.Instance.GetChefChallengeRequiredItemsForFoodTruck();
                 if ((requiredItemListToRequestForFoodTruck != null) && (requiredItemListToRequestForFoodTruck.Count > 0))
                 {
-                    dictionary.Add("chf_chalng_itms", requiredItemListToRequestForFoodTruck);
+                    requestData.Add("chf_chalng_itms", requiredItemListToRequestForFoodTruck);
                 }
             }
             if (SCRevChefChallengeEventManager.Instance().IsShowingAnyChefChallengeEvent())
@@ -262,50 +262,50 @@ namespace StarChef
                 requiredItemListToRequestForFoodTruck = SCRevChefChallengeEventManager.Instance().GetRevChefChallengeRequiredItemsForFoodTruck();
                 if ((requiredItemListToRequestForFoodTruck != null) && (requiredItemListToRequestForFoodTruck.Count > 0))
                 {
-                    dictionary.Add("chf_chalng_itms", requiredItemListToRequestForFoodTruck);
+                    requestData.Add("chf_chalng_itms", requiredItemListToRequestForFoodTruck);
                 }
             }
             requiredItemListToRequestForFoodTruck = SCGameObjectManager.Instance.GetWineCounterRequiredItems();
             if ((requiredItemListToRequestForFoodTruck != null) && (requiredItemListToRequestForFoodTruck.Count > 0))
             {
-                dictionary.Add("win_cntr_itms", requiredItemListToRequestForFoodTruck);
+                requestData.Add("win_cntr_itms", requiredItemListToRequestForFoodTruck);
             }
             if (SCCommunityEventManager.Instance().IsParticipatingInCommunityEvent())
             {
                 KeyValuePair<uint, int> communityEventRecipeID = SCCommunityEventManager.Instance().GetCommunityEventRecipeID();
-                dictionary.Add("comm_evnt_itms", (int) communityEventRecipeID.Key);
+                requestData.Add("comm_evnt_itms", (int) communityEventRecipeID.Key);
             }
             Dictionary<uint, int> poolPartyRecipeList = SCPoolPartyManager.Instance.GetPoolPartyRecipeList();
             if (poolPartyRecipeList.Count > 0)
             {
                 requiredItemListToRequestForFoodTruck = new List<int>();
-                foreach (KeyValuePair<uint, int> pair2 in poolPartyRecipeList)
+                foreach (KeyValuePair<uint, int> poolPartyRecipe in poolPartyRecipeList)
                 {
-                    requiredItemListToRequestForFoodTruck.Add((int) pair2.Key);
+                    requiredItemListToRequestForFoodTruck.Add((int) poolPartyRecipe.Key);
                 }
-                dictionary.Add("pol_prty_itms", requiredItemListToRequestForFoodTruck);
+                requestData.Add("pol_prty_itms", requiredItemListToRequestForFoodTruck);
             }
             Dictionary<uint, int> recipeListForOrderes = SCCateringOrderManager.Instance.GetRecipeListForOrderes();
             if (recipeListForOrderes.Count > 0)
             {
                 requiredItemListToRequestForFoodTruck = new List<int>();
-                foreach (KeyValuePair<uint, int> pair3 in recipeListForOrderes)
+                foreach (KeyValuePair<uint, int> cateringRecipe in recipeListForOrderes)
                 {
-                    requiredItemListToRequestForFoodTruck.Add((int) pair3.Key);
+                    requiredItemListToRequestForFoodTruck.Add((int) cateringRecipe.Key);
                 }
-                dictionary.Add("cat_truk_itms", requiredItemListToRequestForFoodTruck);
+                requestData.Add("cat_truk_itms", requiredItemListToRequestForFoodTruck);
             }
             // Default goods are requested only until the first set is loaded. After that the
             // cached defaults are reused.
             if (this.mDefaultTruckItemInfos.Count == 0)
             {
-                dictionary.Add("needs_default_items", true);
+                requestData.Add("needs_default_items", true);
             }
             if (SCWorkshopManager.Instance().GetBonusPerForEntityWithId(0x2767) > 0)
             {
-                dictionary.Add("extr_slt_cnt", SCWorkshopManager.Instance().GetBonusPerForEntityWithId(0x2767));
+                requestData.Add("extr_slt_cnt", SCWorkshopManager.Instance().GetBonusPerForEntityWithId(0x2767));
             }
-            SCNetworkInterface.Instance().PostRequest(dictionary, SC_MESSAGE_TYPE.SCM_FOODTRUCK_GET_ITEMS, this, new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidStart), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidComplete), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidFail), true);
+            SCNetworkInterface.Instance().PostRequest(requestData, SC_MESSAGE_TYPE.SCM_FOODTRUCK_GET_ITEMS, this, new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidStart), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidComplete), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidFail), true);
         }
 
         public SCFoodTruckItemInfo GetFoodTruckInfo(int inIndex)
@@ -341,64 +341,64 @@ namespace StarChef
             Dictionary<string, object> inData = (Dictionary<string, object>) SCUtilities.Deserialize(inItems);
             if (inData != null)
             {
-                List<object> objArray = inData["items"] as List<object>;
-                if (objArray != null)
+                List<object> itemList = inData["items"] as List<object>;
+                if (itemList != null)
                 {
                     this.mDefaultTruckItemInfos.Clear();
-                    for (int i = 0; i < objArray.Count; i++)
+                    for (int i = 0; i < itemList.Count; i++)
                     {
-                        Dictionary<string, object> dictionary2 = objArray[i] as Dictionary<string, object>;
+                        Dictionary<string, object> itemData = itemList[i] as Dictionary<string, object>;
                         SCFoodTruckItemInfo item = new SCFoodTruckItemInfo();
-                        if (dictionary2.ContainsKey("slot_id"))
+                        if (itemData.ContainsKey("slot_id"))
                         {
-                            item.mItermSlotId = Convert.ToInt32(dictionary2["slot_id"]);
+                            item.mItermSlotId = Convert.ToInt32(itemData["slot_id"]);
                         }
-                        if (dictionary2.ContainsKey("m_id"))
+                        if (itemData.ContainsKey("m_id"))
                         {
-                            item.mMongoId = dictionary2["m_id"] as string;
+                            item.mMongoId = itemData["m_id"] as string;
                         }
-                        if (dictionary2.ContainsKey("entity_id"))
+                        if (itemData.ContainsKey("entity_id"))
                         {
-                            item.mItermID = Convert.ToInt32(dictionary2["entity_id"]);
+                            item.mItermID = Convert.ToInt32(itemData["entity_id"]);
                         }
-                        if (dictionary2.ContainsKey("sale_count"))
+                        if (itemData.ContainsKey("sale_count"))
                         {
-                            item.mSaleCount = Convert.ToInt32(dictionary2["sale_count"]);
+                            item.mSaleCount = Convert.ToInt32(itemData["sale_count"]);
                         }
-                        if (dictionary2.ContainsKey("sale_price"))
+                        if (itemData.ContainsKey("sale_price"))
                         {
-                            item.mSalePrice = Convert.ToInt32(dictionary2["sale_price"]);
+                            item.mSalePrice = Convert.ToInt32(itemData["sale_price"]);
                         }
-                        if (dictionary2.ContainsKey("sale_time"))
+                        if (itemData.ContainsKey("sale_time"))
                         {
-                            item.mSaleTime = Convert.ToInt32(dictionary2["sale_time"]);
+                            item.mSaleTime = Convert.ToInt32(itemData["sale_time"]);
                         }
-                        if (dictionary2.ContainsKey("user_id"))
+                        if (itemData.ContainsKey("user_id"))
                         {
-                            item.mSellerId = dictionary2["user_id"] as string;
+                            item.mSellerId = itemData["user_id"] as string;
                         }
-                        if (dictionary2.ContainsKey("sale_status"))
+                        if (itemData.ContainsKey("sale_status"))
                         {
-                            item.mItemStatus = (SCFoodTruckItemStatus) Convert.ToInt32(dictionary2["sale_status"]);
+                            item.mItemStatus = (SCFoodTruckItemStatus) Convert.ToInt32(itemData["sale_status"]);
                         }
-                        string str = string.Empty;
-                        if (dictionary2.ContainsKey("seller_name_e"))
+                        string encodedSellerName = string.Empty;
+                        if (itemData.ContainsKey("seller_name_e"))
                         {
-                            str = dictionary2["seller_name_e"] as string;
+                            encodedSellerName = itemData["seller_name_e"] as string;
                         }
                         // Prefers the encoded seller name. The plain name is used only when the
                         // encoded one is absent or empty.
-                        if (str.Length > 0)
+                        if (encodedSellerName.Length > 0)
                         {
-                            item.mSellerName = SCUtilities.Base64Decode(SCUtilities.GetURLDecode(str));
+                            item.mSellerName = SCUtilities.Base64Decode(SCUtilities.GetURLDecode(encodedSellerName));
                         }
-                        else if (dictionary2.ContainsKey("seller_name"))
+                        else if (itemData.ContainsKey("seller_name"))
                         {
-                            item.mSellerName = dictionary2["seller_name"] as string;
+                            item.mSellerName = itemData["seller_name"] as string;
                         }
-                        if (dictionary2.ContainsKey("fb_id"))
+                        if (itemData.ContainsKey("fb_id"))
                         {
-                            item.mSellerFBId = dictionary2["fb_id"] as string;
+                            item.mSellerFBId = itemData["fb_id"] as string;
                         }
                         item.mPurchasedUserName = string.Empty;
                         item.mPurchasedUserId = string.Empty;
@@ -431,10 +431,10 @@ namespace StarChef
                 {
                     // The outer object must be a dictionary with a "food_truck_details" key. A
                     // present but non-dictionary value leaves the load time unchanged.
-                    Dictionary<string, object> dictionary = (inJsonValue as Dictionary<string, object>)["food_truck_details"] as Dictionary<string, object>;
-                    if (dictionary != null)
+                    Dictionary<string, object> foodTruckDetails = (inJsonValue as Dictionary<string, object>)["food_truck_details"] as Dictionary<string, object>;
+                    if (foodTruckDetails != null)
                     {
-                        this.mItemLastLoadTime = Convert.ToDouble(dictionary["last_load_time"]);
+                        this.mItemLastLoadTime = Convert.ToDouble(foodTruckDetails["last_load_time"]);
                     }
                 }
                 this.mIsDataLoaded = true;
@@ -448,15 +448,15 @@ namespace StarChef
             List<SCGameObject> gameObjectsOfEntityId = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint) Instance.GetCurrentFoodTruckType());
             if (gameObjectsOfEntityId.Count > 0)
             {
-                SCVehicle gameObject = (SCVehicle) gameObjectsOfEntityId[0];
-                if (gameObject != null)
+                SCVehicle foodTruck = (SCVehicle) gameObjectsOfEntityId[0];
+                if (foodTruck != null)
                 {
-                    if (gameObject.IsFollowPathOn())
+                    if (foodTruck.IsFollowPathOn())
                     {
                         Instance.FetchAllItemsFromServer();
                     }
-                    gameObject.SetParkOn();
-                    gameObject.SetParkDuration(1);
+                    foodTruck.SetParkOn();
+                    foodTruck.SetParkDuration(1);
                 }
             }
         }
@@ -480,18 +480,18 @@ namespace StarChef
                 // The restaurant name is Base64-encoded and then URL-encoded. The receiver
                 // reverses this in the opposite order, URL-decode then Base64-decode, as shown for
                 // the seller names.
-                string urlEncode = SCUtilities.GetURLEncode(SCUtilities.Base64Encode(restaurantNameOfUser));
+                string encodedRestaurantName = SCUtilities.GetURLEncode(SCUtilities.Base64Encode(restaurantNameOfUser));
                 SCUserFaceBookInfo faceBookInfoOfUser = SCUserDetailsManager.Instance.GetFaceBookInfoOfUser();
                 SCFoodTruckItemInfo item = this.mTruckItemInfos[inItemIndex];
-                Dictionary<string, object> dictionary = new Dictionary<string, object>();
-                dictionary.Add("m_id", item.mMongoId);
-                dictionary.Add("seq_num", inItemIndex);
-                dictionary.Add("user_id", item.mSellerId);
-                dictionary.Add("entity_id", item.mItermID);
-                dictionary.Add("slot_id", item.mItermSlotId);
-                dictionary.Add("fb_id", faceBookInfoOfUser.mFaceBookID);
-                dictionary.Add("rest_name_e", urlEncode);
-                dictionary.Add("fb_name", faceBookInfoOfUser.mFaceBookName);
+                Dictionary<string, object> requestData = new Dictionary<string, object>();
+                requestData.Add("m_id", item.mMongoId);
+                requestData.Add("seq_num", inItemIndex);
+                requestData.Add("user_id", item.mSellerId);
+                requestData.Add("entity_id", item.mItermID);
+                requestData.Add("slot_id", item.mItermSlotId);
+                requestData.Add("fb_id", faceBookInfoOfUser.mFaceBookID);
+                requestData.Add("rest_name_e", encodedRestaurantName);
+                requestData.Add("fb_name", faceBookInfoOfUser.mFaceBookName);
                 // Strict mode only reserves the price and credited coins until the server
                 // confirms. The other mode completes the purchase locally right away and sends the
                 // request after.
@@ -531,19 +531,19 @@ namespace StarChef
                 // Marks the item as in flight. Failure and error replies clear this flag on every
                 // item.
                 item.mIsSentToServer = true;
-                SCNetworkInterface.Instance().PostRequest(dictionary, SC_MESSAGE_TYPE.SCM_FOODTRUCK_BUY_ITEM, this, new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidStart), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidComplete), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidFail), true);
+                SCNetworkInterface.Instance().PostRequest(requestData, SC_MESSAGE_TYPE.SCM_FOODTRUCK_BUY_ITEM, this, new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidStart), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidComplete), new SCNetworkInterface.NetworkActionHandler(this.FoodTruckRequestDidFail), true);
             }
         }
 
         public void SaveFoodTruckInfo(Dictionary<string, object> inWriter, bool inOnlyUpdated, double inToken)
         {
-            Dictionary<string, double> dictionary = new Dictionary<string, double>();
+            Dictionary<string, double> foodTruckDetails = new Dictionary<string, double>();
             // Writes when something changed, when an earlier save is still unconfirmed, or when a
             // full save is requested. Each write stores the token that UpdatedToServer must match.
             if ((this.mIsDataUpdated || this.mIsSentToServer) || !inOnlyUpdated)
             {
-                dictionary.Add("last_load_time", this.mItemLastLoadTime);
-                inWriter.Add("food_truck_details", dictionary);
+                foodTruckDetails.Add("last_load_time", this.mItemLastLoadTime);
+                inWriter.Add("food_truck_details", foodTruckDetails);
                 this.mIsDataUpdated = false;
                 this.mIsSentToServer = true;
                 this.mUpdateToken = inToken;
@@ -552,25 +552,25 @@ namespace StarChef
 
         private void SendItemBoughtEvent(SCGameEntity inEntity, SCFoodTruckItemInfo inItemInfo)
         {
-            bool flag = false;
+            bool isDiscounted = false;
             if (SCGameVariablesConfigManager.Instance().GetShouldShowFoodTruckDiscountPercent_New() > 0)
             {
-                int num = inEntity.GetMaximumSalePrice();
-                int num2 = num * inItemInfo.mSaleCount;
+                int maximumSalePrice = inEntity.GetMaximumSalePrice();
+                int fullPrice = maximumSalePrice * inItemInfo.mSaleCount;
                 // Discount percent, rounded up, of the sale price against the full price. Example:
                 // maximum price 10 per unit, 5 units, sale price 35 gives 50 - 35 = 15 of 50, so
                 // 30 percent. A total of 0 would divide by zero in float.
-                int num3 = (int) Math.Ceiling((double) (((num2 - inItemInfo.mSalePrice) * 100f) / ((float) num2)));
+                int discountPercent = (int) Math.Ceiling((double) (((fullPrice - inItemInfo.mSalePrice) * 100f) / ((float) fullPrice)));
                 int foodTruckMinimumDiscountPercent = SCGameVariablesConfigManager.Instance().GetFoodTruckMinimumDiscountPercent();
                 // Purchases at or above the configured minimum discount send the discount event.
                 // All others send the plain bought event.
-                if (num3 >= foodTruckMinimumDiscountPercent)
+                if (discountPercent >= foodTruckMinimumDiscountPercent)
                 {
-                    flag = true;
+                    isDiscounted = true;
                 }
             }
             SCGameEntityTypes entityType = inEntity.GetEntityType();
-            if (flag)
+            if (isDiscounted)
             {
                 SCEventManager.Instance.SendChefsStore_FoodTruckItemBoughtAtDiscountEvent(inEntity.GetEntityName(), inItemInfo.mSaleCount, inItemInfo.mSalePrice, (int) entityType);
             }
@@ -588,30 +588,30 @@ namespace StarChef
         {
             // Routes a reply by message_type and then by status. Replies missing either key, or
             // with any other status, are ignored.
-            Dictionary<string, object> dictionary = inObject as Dictionary<string, object>;
-            if (dictionary.ContainsKey("message_type"))
+            Dictionary<string, object> response = inObject as Dictionary<string, object>;
+            if (response.ContainsKey("message_type"))
             {
-                int num = Convert.ToInt32(dictionary["message_type"]);
-                if (dictionary.ContainsKey("message_data"))
+                int messageType = Convert.ToInt32(response["message_type"]);
+                if (response.ContainsKey("message_data"))
                 {
-                    Dictionary<string, object> dictionary2 = dictionary["message_data"] as Dictionary<string, object>;
-                    if (dictionary2.ContainsKey("status"))
+                    Dictionary<string, object> messageData = response["message_data"] as Dictionary<string, object>;
+                    if (messageData.ContainsKey("status"))
                     {
-                        switch (Convert.ToInt32(dictionary2["status"]))
+                        switch (Convert.ToInt32(messageData["status"]))
                         {
                             case 0x12d:
-                                switch (num)
+                                switch (messageType)
                                 {
                                     case 0xed:
                                     {
-                                        int num2 = Convert.ToInt32(dictionary2["seq_num"]);
+                                        int seqNum = Convert.ToInt32(messageData["seq_num"]);
                                         // In strict mode the goods, coin spend and analytics are
                                         // applied only here, after the server replies. In the
                                         // other mode RequestForPurchaseOfItem applied them before
                                         // sending.
                                         if (SCGameVariablesConfigManager.Instance().IsStrictPurchaseFromFoodTruck())
                                         {
-                                            SCFoodTruckItemInfo info = this.mTruckItemInfos[num2];
+                                            SCFoodTruckItemInfo info = this.mTruckItemInfos[seqNum];
                                             info.mItemStatus = SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased;
                                             // Removes this item's price from the pending total
                                             // added at request time. The total is clamped at 0 so
@@ -643,34 +643,34 @@ namespace StarChef
                                         // BuyItemAtIndex runs in both modes. It calls and removes
                                         // the UI callback registered for this index, or, in strict
                                         // mode with no dialog open, shows the collection popup.
-                                        this.BuyItemAtIndex(num2);
+                                        this.BuyItemAtIndex(seqNum);
                                         break;
                                     }
                                     case 0xee:
                                     {
                                         this.mIsCheckingItemStatus = false;
-                                        List<object> list = dictionary2["items"] as List<object>;
-                                        if (list == null)
+                                        List<object> itemList = messageData["items"] as List<object>;
+                                        if (itemList == null)
                                         {
                                             break;
                                         }
-                                        for (int i = 0; i < list.Count; i++)
+                                        for (int i = 0; i < itemList.Count; i++)
                                         {
-                                            Dictionary<string, object> dictionary3 = list[i] as Dictionary<string, object>;
-                                            int num4 = Convert.ToInt32(dictionary3["seq_num"]);
-                                            if (num4 < this.mTruckItemInfos.Count)
+                                            Dictionary<string, object> itemData = itemList[i] as Dictionary<string, object>;
+                                            int seqNum = Convert.ToInt32(itemData["seq_num"]);
+                                            if (seqNum < this.mTruckItemInfos.Count)
                                             {
-                                                SCFoodTruckItemInfo info2 = this.mTruckItemInfos[num4];
+                                                SCFoodTruckItemInfo info = this.mTruckItemInfos[seqNum];
                                                 // Items already bought locally keep their purchased
                                                 // state. Any other item takes the server status, and
                                                 // "empty" or "purchased" from the server are shown
                                                 // as sold, meaning gone to someone else.
-                                                if (info2.mItemStatus != SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased)
+                                                if (info.mItemStatus != SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased)
                                                 {
-                                                    info2.mItemStatus = (SCFoodTruckItemStatus) Convert.ToInt32(dictionary3["sale_status"]);
-                                                    if ((info2.mItemStatus == SCFoodTruckItemStatus.eSCFoodTruckItemStateEmpty) || (info2.mItemStatus == SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased))
+                                                    info.mItemStatus = (SCFoodTruckItemStatus) Convert.ToInt32(itemData["sale_status"]);
+                                                    if ((info.mItemStatus == SCFoodTruckItemStatus.eSCFoodTruckItemStateEmpty) || (info.mItemStatus == SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased))
                                                     {
-                                                        info2.mItemStatus = SCFoodTruckItemStatus.eSCFoodTruckItemStateSold;
+                                                        info.mItemStatus = SCFoodTruckItemStatus.eSCFoodTruckItemStateSold;
                                                     }
                                                 }
                                             }
@@ -693,10 +693,10 @@ namespace StarChef
                                         {
                                             // With no registered callback, an open and visible
                                             // dialog is refreshed directly instead.
-                                            FoodTruckScene scene2 = SceneHandler.Instance().GetDialogScene<FoodTruckScene>(0x3ac1);
-                                            if ((scene2 != null) && scene2.gameObject.IsVisible())
+                                            FoodTruckScene scene = SceneHandler.Instance().GetDialogScene<FoodTruckScene>(0x3ac1);
+                                            if ((scene != null) && scene.gameObject.IsVisible())
                                             {
-                                                scene2.UpdateItemAllItems(null);
+                                                scene.UpdateItemAllItems(null);
                                             }
                                         }
                                         break;
@@ -704,17 +704,17 @@ namespace StarChef
                                     case 0xec:
                                     {
                                         this.mIsCheckingItemStatus = false;
-                                        bool flag = false;
-                                        bool flag2 = false;
+                                        bool isTruckParked = false;
+                                        bool isDialogVisible = false;
                                         List<SCGameObject> gameObjectsOfEntityId = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint) this.mCurrentFoodTruckType);
                                         if (gameObjectsOfEntityId.Count > 0)
                                         {
-                                            SCVehicle gameObject = gameObjectsOfEntityId[0] as SCVehicle;
-                                            if (gameObject != null)
+                                            SCVehicle foodTruck = gameObjectsOfEntityId[0] as SCVehicle;
+                                            if (foodTruck != null)
                                             {
-                                                FoodTruckScene scene3 = SceneHandler.Instance().GetDialogScene<FoodTruckScene>(0x3ac1);
-                                                flag2 = (scene3 != null) && scene3.gameObject.IsVisible();
-                                                flag = gameObject.IsParkOn();
+                                                FoodTruckScene scene = SceneHandler.Instance().GetDialogScene<FoodTruckScene>(0x3ac1);
+                                                isDialogVisible = (scene != null) && scene.gameObject.IsVisible();
+                                                isTruckParked = foodTruck.IsParkOn();
                                             }
                                         }
                                         // If the truck is parked and the dialog is visible, the
@@ -722,82 +722,82 @@ namespace StarChef
                                         // at do not change. mIsFreshItemLoaded is still set, which
                                         // keeps the failure and error paths from sending the truck
                                         // away.
-                                        if (flag && flag2)
+                                        if (isTruckParked && isDialogVisible)
                                         {
                                             this.mIsFreshItemLoaded = true;
                                             this.mIsCheckingItemStatus = false;
                                         }
                                         else
                                         {
-                                            List<object> list2 = dictionary2["items"] as List<object>;
-                                            if (list2 != null)
+                                            List<object> itemList = messageData["items"] as List<object>;
+                                            if (itemList != null)
                                             {
                                                 // A fresh list replaces the old one completely.
                                                 // Defaults copied in earlier are dropped and their
                                                 // flag is cleared.
                                                 this.mTruckItemInfos.Clear();
                                                 this.mIsLoadedDefaultItems = false;
-                                                for (int j = 0; j < list2.Count; j++)
+                                                for (int j = 0; j < itemList.Count; j++)
                                                 {
-                                                    Dictionary<string, object> dictionary4 = list2[j] as Dictionary<string, object>;
+                                                    Dictionary<string, object> itemData = itemList[j] as Dictionary<string, object>;
                                                     SCFoodTruckItemInfo item = new SCFoodTruckItemInfo();
-                                                    if (dictionary4["m_id"] != null)
+                                                    if (itemData["m_id"] != null)
                                                     {
-                                                        item.mMongoId = dictionary4["m_id"] as string;
+                                                        item.mMongoId = itemData["m_id"] as string;
                                                     }
-                                                    if (dictionary4["slot_id"] != null)
+                                                    if (itemData["slot_id"] != null)
                                                     {
-                                                        item.mItermSlotId = Convert.ToInt32(dictionary4["slot_id"]);
+                                                        item.mItermSlotId = Convert.ToInt32(itemData["slot_id"]);
                                                     }
-                                                    if (dictionary4["entity_id"] != null)
+                                                    if (itemData["entity_id"] != null)
                                                     {
-                                                        item.mItermID = Convert.ToInt32(dictionary4["entity_id"]);
+                                                        item.mItermID = Convert.ToInt32(itemData["entity_id"]);
                                                     }
-                                                    if (dictionary4["sale_count"] != null)
+                                                    if (itemData["sale_count"] != null)
                                                     {
-                                                        item.mSaleCount = Convert.ToInt32(dictionary4["sale_count"]);
+                                                        item.mSaleCount = Convert.ToInt32(itemData["sale_count"]);
                                                     }
-                                                    if (dictionary4["sale_price"] != null)
+                                                    if (itemData["sale_price"] != null)
                                                     {
-                                                        item.mSalePrice = Convert.ToInt32(dictionary4["sale_price"]);
+                                                        item.mSalePrice = Convert.ToInt32(itemData["sale_price"]);
                                                     }
-                                                    if (dictionary4["sale_time"] != null)
+                                                    if (itemData["sale_time"] != null)
                                                     {
-                                                        item.mSaleTime = Convert.ToInt32(dictionary4["sale_time"]);
+                                                        item.mSaleTime = Convert.ToInt32(itemData["sale_time"]);
                                                     }
-                                                    if (dictionary4["user_id"] != null)
+                                                    if (itemData["user_id"] != null)
                                                     {
-                                                        item.mSellerId = dictionary4["user_id"] as string;
+                                                        item.mSellerId = itemData["user_id"] as string;
                                                     }
-                                                    string str2 = string.Empty;
-                                                    if (dictionary4["seller_name_e"] != null)
+                                                    string encodedSellerName = string.Empty;
+                                                    if (itemData["seller_name_e"] != null)
                                                     {
-                                                        str2 = dictionary4["seller_name_e"] as string;
+                                                        encodedSellerName = itemData["seller_name_e"] as string;
                                                     }
-                                                    if (str2.Length > 0)
+                                                    if (encodedSellerName.Length > 0)
                                                     {
                                                         // A seller name that fails to decode is skipped and
                                                         // leaves mSellerName unset. This keeps one bad entry
                                                         // from stopping the rest of the list.
                                                         try
                                                         {
-                                                            item.mSellerName = SCUtilities.Base64Decode(SCUtilities.GetURLDecode(str2));
+                                                            item.mSellerName = SCUtilities.Base64Decode(SCUtilities.GetURLDecode(encodedSellerName));
                                                         }
                                                         catch (Exception)
                                                         {
                                                         }
                                                     }
-                                                    else if (dictionary4.ContainsKey("seller_name") && (dictionary4["seller_name"] != null))
+                                                    else if (itemData.ContainsKey("seller_name") && (itemData["seller_name"] != null))
                                                     {
-                                                        item.mSellerName = dictionary4["seller_name"] as string;
+                                                        item.mSellerName = itemData["seller_name"] as string;
                                                     }
-                                                    if (dictionary4["fb_id"] != null)
+                                                    if (itemData["fb_id"] != null)
                                                     {
-                                                        item.mSellerFBId = dictionary4["fb_id"] as string;
+                                                        item.mSellerFBId = itemData["fb_id"] as string;
                                                     }
-                                                    if (dictionary4["sale_status"] != null)
+                                                    if (itemData["sale_status"] != null)
                                                     {
-                                                        item.mItemStatus = (SCFoodTruckItemStatus) Convert.ToInt32(dictionary4["sale_status"]);
+                                                        item.mItemStatus = (SCFoodTruckItemStatus) Convert.ToInt32(itemData["sale_status"]);
                                                     }
                                                     item.mPurchasedUserName = string.Empty;
                                                     item.mPurchasedUserId = string.Empty;
@@ -808,7 +808,7 @@ namespace StarChef
                                                 // An empty server list does not count as fresh. The
                                                 // next arrival in the shop position then falls back
                                                 // to default goods.
-                                                this.mIsFreshItemLoaded = list2.Count > 0;
+                                                this.mIsFreshItemLoaded = itemList.Count > 0;
                                                 // The truck is parked for 1 second from now, so it
                                                 // leaves soon and comes back with the new goods.
                                                 this.LeaveCurrentFoodTruckToShoping();
@@ -817,15 +817,15 @@ namespace StarChef
                                             // are re-serialized under "items" so the same loader
                                             // used for saved data can parse them. The display cap
                                             // stays the same unless the server sends a new count.
-                                            if (dictionary2.ContainsKey("foodtruck_items"))
+                                            if (messageData.ContainsKey("foodtruck_items"))
                                             {
-                                                Dictionary<string, object> dictionary5 = new Dictionary<string, object>();
-                                                dictionary5.Add("items", dictionary2["foodtruck_items"]);
-                                                string inItems = SCUtilities.Serialize(dictionary5);
+                                                Dictionary<string, object> defaultItemsData = new Dictionary<string, object>();
+                                                defaultItemsData.Add("items", messageData["foodtruck_items"]);
+                                                string inItems = SCUtilities.Serialize(defaultItemsData);
                                                 int inMaxItemDisplayCount = this.mMaxDefaultItemDisplayCount;
-                                                if (dictionary2.ContainsKey("foodtruck_items_count"))
+                                                if (messageData.ContainsKey("foodtruck_items_count"))
                                                 {
-                                                    inMaxItemDisplayCount = Convert.ToInt32(dictionary2["foodtruck_items_count"]);
+                                                    inMaxItemDisplayCount = Convert.ToInt32(messageData["foodtruck_items_count"]);
                                                 }
                                                 this.LoadFoodTruckDefaultItemsFrom(inItems, inMaxItemDisplayCount);
                                             }
@@ -838,14 +838,14 @@ namespace StarChef
                                 break;
 
                             case 0x12e:
-                                switch (num)
+                                switch (messageType)
                                 {
                                     case 0xed:
                                     {
                                         int inSeqNum = 0;
-                                        if (dictionary2.ContainsKey("seq_num"))
+                                        if (messageData.ContainsKey("seq_num"))
                                         {
-                                            inSeqNum = Convert.ToInt32(dictionary2["seq_num"]);
+                                            inSeqNum = Convert.ToInt32(messageData["seq_num"]);
                                         }
                                         // In non-strict mode goods and coins were already applied
                                         // before the request. Here the registered callback is only
@@ -857,72 +857,72 @@ namespace StarChef
                                         }
                                         if (inSeqNum < this.mTruckItemInfos.Count)
                                         {
-                                            SCFoodTruckItemInfo info3 = this.mTruckItemInfos[inSeqNum];
-                                            SCFoodTruckItemStatus eSCFoodTruckItemStateEmpty = SCFoodTruckItemStatus.eSCFoodTruckItemStateEmpty;
+                                            SCFoodTruckItemInfo info = this.mTruckItemInfos[inSeqNum];
+                                            SCFoodTruckItemStatus saleStatus = SCFoodTruckItemStatus.eSCFoodTruckItemStateEmpty;
                                             // The purchase was not completed, so its price leaves
                                             // the pending total, clamped at 0.
-                                            this.mAllPendingItemsPriceCount -= info3.mSalePrice;
+                                            this.mAllPendingItemsPriceCount -= info.mSalePrice;
                                             if (this.mAllPendingItemsPriceCount < 0)
                                             {
                                                 this.mAllPendingItemsPriceCount = 0;
                                             }
-                                            info3.mIsSentToServer = false;
+                                            info.mIsSentToServer = false;
                                             // Coins credited to this purchase are refunded as
                                             // their cash equivalent and then taken back as coins,
                                             // which reverses the credit. mCreditedCoins is cleared
                                             // so this cannot happen twice.
-                                            if (info3.mCreditedCoins > 0)
+                                            if (info.mCreditedCoins > 0)
                                             {
-                                                int inEquivalentCash = (int) SCGameVariablesConfigManager.Instance().GetEquivalentCashForCoins((uint) info3.mCreditedCoins);
+                                                int inEquivalentCash = (int) SCGameVariablesConfigManager.Instance().GetEquivalentCashForCoins((uint) info.mCreditedCoins);
                                                 SCUserDetailsManager.Instance.AddToCashCount(inEquivalentCash, true, false);
-                                                SCUserDetailsManager.Instance.SpendCoins(info3.mCreditedCoins);
-                                                info3.mCreditedCoins = 0;
+                                                SCUserDetailsManager.Instance.SpendCoins(info.mCreditedCoins);
+                                                info.mCreditedCoins = 0;
                                             }
-                                            if (dictionary2.ContainsKey("sale_status"))
+                                            if (messageData.ContainsKey("sale_status"))
                                             {
-                                                eSCFoodTruckItemStateEmpty = (SCFoodTruckItemStatus) Convert.ToInt32(dictionary2["sale_status"]);
+                                                saleStatus = (SCFoodTruckItemStatus) Convert.ToInt32(messageData["sale_status"]);
                                             }
                                             // Without a sale_status in the reply, the item is
                                             // marked empty. A "purchased" reply means another
                                             // player bought it, so it is shown as sold along with
                                             // the buyer's id and name.
-                                            if (eSCFoodTruckItemStateEmpty == SCFoodTruckItemStatus.eSCFoodTruckItemStateEmpty)
+                                            if (saleStatus == SCFoodTruckItemStatus.eSCFoodTruckItemStateEmpty)
                                             {
-                                                info3.mItemStatus = SCFoodTruckItemStatus.eSCFoodTruckItemStateEmpty;
+                                                info.mItemStatus = SCFoodTruckItemStatus.eSCFoodTruckItemStateEmpty;
                                             }
-                                            else if (eSCFoodTruckItemStateEmpty == SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased)
+                                            else if (saleStatus == SCFoodTruckItemStatus.eSCFoodTruckItemStatePurchased)
                                             {
-                                                info3.mItemStatus = SCFoodTruckItemStatus.eSCFoodTruckItemStateSold;
-                                                if (dictionary2["sold_to_user_id"] != null)
+                                                info.mItemStatus = SCFoodTruckItemStatus.eSCFoodTruckItemStateSold;
+                                                if (messageData["sold_to_user_id"] != null)
                                                 {
-                                                    info3.mPurchasedUserId = dictionary2["sold_to_user_id"] as string;
+                                                    info.mPurchasedUserId = messageData["sold_to_user_id"] as string;
                                                 }
-                                                if (dictionary2["name"] != null)
+                                                if (messageData["name"] != null)
                                                 {
-                                                    info3.mPurchasedUserName = dictionary2["name"] as string;
+                                                    info.mPurchasedUserName = messageData["name"] as string;
                                                 }
-                                                string str3 = string.Empty;
-                                                if (dictionary2["name_e"] != null)
+                                                string encodedBuyerName = string.Empty;
+                                                if (messageData["name_e"] != null)
                                                 {
-                                                    str3 = dictionary2["name_e"] as string;
+                                                    encodedBuyerName = messageData["name_e"] as string;
                                                 }
                                                 // An encoded buyer name takes priority over the
                                                 // plain "name" set just above it.
-                                                if (str3.Length > 0)
+                                                if (encodedBuyerName.Length > 0)
                                                 {
-                                                    info3.mPurchasedUserName = SCUtilities.Base64Decode(SCUtilities.GetURLDecode(str3));
+                                                    info.mPurchasedUserName = SCUtilities.Base64Decode(SCUtilities.GetURLDecode(encodedBuyerName));
                                                 }
-                                                else if (dictionary2["name"] != null)
+                                                else if (messageData["name"] != null)
                                                 {
-                                                    info3.mPurchasedUserName = dictionary2["name"] as string;
+                                                    info.mPurchasedUserName = messageData["name"] as string;
                                                 }
                                             }
                                             if (this.mUpdateTagets[inSeqNum].mSelector != null)
                                             {
-                                                SCFoodTruckUpdateTarget target3 = this.mUpdateTagets[inSeqNum];
-                                                if (target3.mSelector != null)
+                                                SCFoodTruckUpdateTarget target = this.mUpdateTagets[inSeqNum];
+                                                if (target.mSelector != null)
                                                 {
-                                                    target3.mSelector((object) inSeqNum);
+                                                    target.mSelector((object) inSeqNum);
                                                 }
                                                 this.mUpdateTagets.Remove(inSeqNum);
                                             }
@@ -939,8 +939,8 @@ namespace StarChef
                                         }
                                         for (int index = 0; index < this.mTruckItemInfos.Count; index++)
                                         {
-                                            SCFoodTruckItemInfo info4 = this.mTruckItemInfos[index];
-                                            info4.mIsSentToServer = false;
+                                            SCFoodTruckItemInfo info = this.mTruckItemInfos[index];
+                                            info.mIsSentToServer = false;
                                         }
                                         break;
 
@@ -948,8 +948,8 @@ namespace StarChef
                                         this.mIsCheckingItemStatus = false;
                                         for (int k = 0; k < this.mTruckItemInfos.Count; k++)
                                         {
-                                            SCFoodTruckItemInfo info5 = this.mTruckItemInfos[k];
-                                            info5.mIsSentToServer = false;
+                                            SCFoodTruckItemInfo info = this.mTruckItemInfos[k];
+                                            info.mIsSentToServer = false;
                                         }
                                         break;
                                 }
@@ -981,10 +981,10 @@ namespace StarChef
             List<SCGameObject> gameObjectsOfEntityId = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint) this.mCurrentFoodTruckType);
             if (gameObjectsOfEntityId.Count > 0)
             {
-                SCVehicle gameObject = gameObjectsOfEntityId[0] as SCVehicle;
-                if (gameObject != null)
+                SCVehicle foodTruck = gameObjectsOfEntityId[0] as SCVehicle;
+                if (foodTruck != null)
                 {
-                    bool flag = SCGameVariablesConfigManager.Instance().IsChefStoreDisabled();
+                    bool isChefStoreDisabled = SCGameVariablesConfigManager.Instance().IsChefStoreDisabled();
                     int disableChefStoreDuration = SCGameVariablesConfigManager.Instance().GetDisableChefStoreDuration();
                     // Default goods are copied in only when the truck list is empty. An in-flight
                     // fetch that has not loaded fresh goods yet leaves an empty list too, so the
@@ -995,8 +995,8 @@ namespace StarChef
                         // Caps the defaults shown at mMaxDefaultItemDisplayCount only when that
                         // cap is positive and below the list size. Example: cap 4 with 6 defaults
                         // shows 4. A cap of 0 or 8 shows all 6.
-                        int num3 = ((this.mMaxDefaultItemDisplayCount > 0) && (this.mMaxDefaultItemDisplayCount < this.mDefaultTruckItemInfos.Count)) ? this.mMaxDefaultItemDisplayCount : this.mDefaultTruckItemInfos.Count;
-                        for (int i = 0; i < num3; i++)
+                        int displayCount = ((this.mMaxDefaultItemDisplayCount > 0) && (this.mMaxDefaultItemDisplayCount < this.mDefaultTruckItemInfos.Count)) ? this.mMaxDefaultItemDisplayCount : this.mDefaultTruckItemInfos.Count;
+                        for (int i = 0; i < displayCount; i++)
                         {
                             SCFoodTruckItemInfo info = this.mDefaultTruckItemInfos[i];
                             // Each default is copied into a new info object. Purchases then change
@@ -1022,67 +1022,67 @@ namespace StarChef
                         this.mIsLoadedDefaultItems = true;
                     }
                     SCTutorialManager.Instance().GetTutorialHandler().FoodTruckReachedDestinationCallback();
-                    gameObject.OpenShop();
+                    foodTruck.OpenShop();
                     SCAudioManager.SC_PLAY_SFX("ahooga_horn_48k");
                     FoodTruckScene scene = SceneHandler.Instance().GetDialogScene<FoodTruckScene>(0x3ac1);
-                    bool flag2 = (scene != null) && scene.gameObject.IsVisible();
+                    bool isDialogVisible = (scene != null) && scene.gameObject.IsVisible();
                     double itemLastLoadTime = this.GetItemLastLoadTime();
-                    double deltaTime = SCGameTimeManager.Instance().GetCurrentTime();
-                    int num5 = SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime();
+                    double currentTime = SCGameTimeManager.Instance().GetCurrentTime();
+                    int foodTruckDisplayTime = SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime();
                     // Seconds left in the current display window, which can be negative. Example:
                     // display time 300, now 1200, last load 1000 gives 100. Last load 800 gives
                     // -100.
-                    int num6 = num5 - ((int) (deltaTime - itemLastLoadTime));
+                    int remainingDisplayTime = foodTruckDisplayTime - ((int) (currentTime - itemLastLoadTime));
                     // A new park period starts only when goods are loaded, the shop dialog is not
                     // visible, and the old window has run out. Only this path resets the load time
                     // and sends the visit event.
-                    if ((this.mIsLoadedDefaultItems || this.mIsFreshItemLoaded) && (!flag2 && (num6 < 0)))
+                    if ((this.mIsLoadedDefaultItems || this.mIsFreshItemLoaded) && (!isDialogVisible && (remainingDisplayTime < 0)))
                     {
-                        if (flag)
+                        if (isChefStoreDisabled)
                         {
-                            gameObject.SetParkDuration(SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime() + disableChefStoreDuration);
+                            foodTruck.SetParkDuration(SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime() + disableChefStoreDuration);
                         }
                         else
                         {
-                            gameObject.SetParkDuration(SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime());
+                            foodTruck.SetParkDuration(SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime());
                         }
                         this.mItemLastLoadTime = SCGameTimeManager.Instance().GetCurrentTime();
                         SCEventManager.Instance.SendFoodTruckVisitEvent();
                     }
                     else if (itemLastLoadTime > 0.0)
                     {
-                        if (num6 < 0)
+                        if (remainingDisplayTime < 0)
                         {
-                            gameObject.SetParkDuration(1);
+                            foodTruck.SetParkDuration(1);
                         }
                         else
                         {
-                            gameObject.SetParkDuration(num6);
+                            foodTruck.SetParkDuration(remainingDisplayTime);
                         }
                         // While the chef store is disabled, the park duration set just above is
                         // replaced by the full display time plus the disable duration.
-                        if (flag)
+                        if (isChefStoreDisabled)
                         {
-                            gameObject.SetParkDuration(SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime() + disableChefStoreDuration);
+                            foodTruck.SetParkDuration(SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime() + disableChefStoreDuration);
                         }
                     }
                     else
                     {
-                        if (flag)
+                        if (isChefStoreDisabled)
                         {
-                            gameObject.SetParkDuration(SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime() + disableChefStoreDuration);
+                            foodTruck.SetParkDuration(SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime() + disableChefStoreDuration);
                         }
                         else
                         {
-                            gameObject.SetParkDuration(SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime());
+                            foodTruck.SetParkDuration(SCFoodTruckConfigManager.Instance.GetFoodTruckDisplayTime());
                         }
                         this.mItemLastLoadTime = SCGameTimeManager.Instance().GetCurrentTime();
                     }
                     // With the shop dialog open, parking is switched off, so the truck cannot
                     // leave while the player is browsing.
-                    if (flag2)
+                    if (isDialogVisible)
                     {
-                        gameObject.SetParkOff();
+                        foodTruck.SetParkOff();
                     }
                 }
             }
@@ -1095,15 +1095,15 @@ namespace StarChef
         /// </summary>
         public void FoodTruckInReloadPosition()
         {
-            bool flag = SCGameVariablesConfigManager.Instance().IsChefStoreDisabled();
+            bool isChefStoreDisabled = SCGameVariablesConfigManager.Instance().IsChefStoreDisabled();
             List<SCGameObject> gameObjectsOfEntityId = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint) this.mCurrentFoodTruckType);
             if (gameObjectsOfEntityId.Count > 0)
             {
-                SCVehicle gameObject = gameObjectsOfEntityId[0] as SCVehicle;
-                if (gameObject != null)
+                SCVehicle foodTruck = gameObjectsOfEntityId[0] as SCVehicle;
+                if (foodTruck != null)
                 {
-                    gameObject.HideObject();
-                    gameObject.SetParkOff();
+                    foodTruck.HideObject();
+                    foodTruck.SetParkOff();
                 }
             }
             if (this.mCurrentFoodTruckType == 0x2767)
@@ -1117,14 +1117,14 @@ namespace StarChef
             gameObjectsOfEntityId = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint) this.mCurrentFoodTruckType);
             if (gameObjectsOfEntityId.Count > 0)
             {
-                SCVehicle vehicle2 = gameObjectsOfEntityId[0] as SCVehicle;
-                if (vehicle2 != null)
+                SCVehicle nextFoodTruck = gameObjectsOfEntityId[0] as SCVehicle;
+                if (nextFoodTruck != null)
                 {
-                    vehicle2.ShowObject();
-                    vehicle2.SetParkOff();
+                    nextFoodTruck.ShowObject();
+                    nextFoodTruck.SetParkOff();
                 }
             }
-            if (!flag)
+            if (!isChefStoreDisabled)
             {
                 this.FetchAllItemsFromServer();
             }
@@ -1137,12 +1137,12 @@ namespace StarChef
             List<SCGameObject> gameObjectsOfEntityId = SCGameObjectManager.Instance.GetGameObjectsOfEntityId((uint) this.mCurrentFoodTruckType);
             if (gameObjectsOfEntityId.Count > 0)
             {
-                SCVehicle gameObject = gameObjectsOfEntityId[0] as SCVehicle;
-                if (gameObject != null)
+                SCVehicle foodTruck = gameObjectsOfEntityId[0] as SCVehicle;
+                if (foodTruck != null)
                 {
-                    gameObject.SetParkOn();
-                    gameObject.SetParkDuration(1);
-                    gameObject.SetParkStartTime(SCGameTimeManager.Instance().GetCurrentTime());
+                    foodTruck.SetParkOn();
+                    foodTruck.SetParkDuration(1);
+                    foodTruck.SetParkStartTime(SCGameTimeManager.Instance().GetCurrentTime());
                 }
             }
         }
