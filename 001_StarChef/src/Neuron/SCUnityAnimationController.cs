@@ -73,23 +73,23 @@ namespace Neuron
             }
             this.m_PrefabList.Clear();
             this.m_PrefabNames.Clear();
-            int num2 = 0;
-            while (num2 < this.m_AnimatorControllerList.Count)
+            int controllerIndex = 0;
+            while (controllerIndex < this.m_AnimatorControllerList.Count)
             {
-                RuntimeAnimatorController controller = this.m_AnimatorControllerList[num2];
-                string str2 = this.m_AnimatorControllerNames[num2];
-                this.m_AnimatorControllerNameMap.Add(str2, controller);
-                num2++;
+                RuntimeAnimatorController controller = this.m_AnimatorControllerList[controllerIndex];
+                string controllerName = this.m_AnimatorControllerNames[controllerIndex];
+                this.m_AnimatorControllerNameMap.Add(controllerName, controller);
+                controllerIndex++;
             }
             this.m_AnimatorControllerList.Clear();
             this.m_AnimatorControllerNames.Clear();
-            int num3 = 0;
-            while (num3 < this.m_SchemaPrefabList.Count)
+            int schemaIndex = 0;
+            while (schemaIndex < this.m_SchemaPrefabList.Count)
             {
-                GameObject obj3 = this.m_SchemaPrefabList[num3];
-                string str3 = this.m_SchemaPrefabNames[num3];
-                this.m_SchemaPrefabNameMap.Add(str3, obj3);
-                num3++;
+                GameObject schemaPrefab = this.m_SchemaPrefabList[schemaIndex];
+                string schemaName = this.m_SchemaPrefabNames[schemaIndex];
+                this.m_SchemaPrefabNameMap.Add(schemaName, schemaPrefab);
+                schemaIndex++;
             }
             this.m_SchemaPrefabList.Clear();
             this.m_SchemaPrefabNames.Clear();
@@ -97,13 +97,13 @@ namespace Neuron
             // other device family are cleared, so these prefabs can no longer be reached later.
             if (StarChef.SCUtilities.IsDeviceIPad())
             {
-                int num4 = 0;
-                while (num4 < this.m_SchemaiPadUIPrefabList.Count)
+                int iPadIndex = 0;
+                while (iPadIndex < this.m_SchemaiPadUIPrefabList.Count)
                 {
-                    GameObject obj4 = this.m_SchemaiPadUIPrefabList[num4];
-                    string str4 = this.m_SchemaiPadUIPrefabNames[num4];
-                    this.m_SchemaiPadUIPrefabNameMap.Add(str4, obj4);
-                    num4++;
+                    GameObject iPadPrefab = this.m_SchemaiPadUIPrefabList[iPadIndex];
+                    string iPadName = this.m_SchemaiPadUIPrefabNames[iPadIndex];
+                    this.m_SchemaiPadUIPrefabNameMap.Add(iPadName, iPadPrefab);
+                    iPadIndex++;
                 }
             }
             else
@@ -113,13 +113,13 @@ namespace Neuron
             }
             if (!StarChef.SCUtilities.IsDeviceIPad())
             {
-                int num5 = 0;
-                while (num5 < this.m_SchemaiPhoneUIPrefabList.Count)
+                int iPhoneIndex = 0;
+                while (iPhoneIndex < this.m_SchemaiPhoneUIPrefabList.Count)
                 {
-                    GameObject obj5 = this.m_SchemaiPhoneUIPrefabList[num5];
-                    string str5 = this.m_SchemaiPhoneUIPrefabNames[num5];
-                    this.m_SchemaiPhoneUIPrefabNameMap.Add(str5, obj5);
-                    num5++;
+                    GameObject iPhonePrefab = this.m_SchemaiPhoneUIPrefabList[iPhoneIndex];
+                    string iPhoneName = this.m_SchemaiPhoneUIPrefabNames[iPhoneIndex];
+                    this.m_SchemaiPhoneUIPrefabNameMap.Add(iPhoneName, iPhonePrefab);
+                    iPhoneIndex++;
                 }
             }
             else
@@ -135,26 +135,26 @@ namespace Neuron
             // that fail them, so those prefabs remain referenced but are never mapped.
             if (StarChef.SCUtilities.IsDeviceIPhone5() || StarChef.SCUtilities.IsDeviceIPhone6() || StarChef.SCUtilities.IsDeviceIPhone6Plus())
             {
-                int num6 = 0;
-                while (num6 < this.m_SchemaiPhone5UIPrefabList.Count)
+                int iPhone5Index = 0;
+                while (iPhone5Index < this.m_SchemaiPhone5UIPrefabList.Count)
                 {
-                    GameObject obj6 = this.m_SchemaiPhone5UIPrefabList[num6];
-                    string str6 = this.m_SchemaiPhone5UIPrefabNames[num6];
-                    this.m_SchemaiPhone5UIPrefabNameMap.Add(str6, obj6);
-                    num6++;
+                    GameObject iPhone5Prefab = this.m_SchemaiPhone5UIPrefabList[iPhone5Index];
+                    string iPhone5Name = this.m_SchemaiPhone5UIPrefabNames[iPhone5Index];
+                    this.m_SchemaiPhone5UIPrefabNameMap.Add(iPhone5Name, iPhone5Prefab);
+                    iPhone5Index++;
                 }
             }
             // Wide-screen layouts are mapped on any wide display, even on a tablet where the list
             // has already been cleared, in which case the loop does nothing.
             if (StarChef.SCUtilities.IsWideScreenDisplay())
             {
-                int num7 = 0;
-                while (num7 < this.m_SchemaiPhoneXUIPrefabList.Count)
+                int iPhoneXIndex = 0;
+                while (iPhoneXIndex < this.m_SchemaiPhoneXUIPrefabList.Count)
                 {
-                    GameObject obj7 = this.m_SchemaiPhoneXUIPrefabList[num7];
-                    string str7 = this.m_SchemaiPhoneXUIPrefabNames[num7];
-                    this.m_SchemaiPhoneXUIPrefabNameMap.Add(str7, obj7);
-                    num7++;
+                    GameObject iPhoneXPrefab = this.m_SchemaiPhoneXUIPrefabList[iPhoneXIndex];
+                    string iPhoneXName = this.m_SchemaiPhoneXUIPrefabNames[iPhoneXIndex];
+                    this.m_SchemaiPhoneXUIPrefabNameMap.Add(iPhoneXName, iPhoneXPrefab);
+                    iPhoneXIndex++;
                 }
             }
             this.mHasStoredRenderElement = this.m_StoredRenderElement != null;
@@ -203,13 +203,13 @@ namespace Neuron
             }
             else if (this.mHasStoredControlElement)
             {
-                GameObject obj3 = UnityEngine.Object.Instantiate<GameObject>(this.m_StoredControlElement);
-                component = obj3.transform.GetChild(0).GetComponent<CControlElement>();
+                GameObject clone = UnityEngine.Object.Instantiate<GameObject>(this.m_StoredControlElement);
+                component = clone.transform.GetChild(0).GetComponent<CControlElement>();
                 if (inGenerateForPool)
                 {
-                    obj3.transform.SetParent(base.gameObject.transform);
-                    obj3.SetActive(false);
-                    this.m_ControlElementPool.Add(obj3);
+                    clone.transform.SetParent(base.gameObject.transform);
+                    clone.SetActive(false);
+                    this.m_ControlElementPool.Add(clone);
                 }
             }
             return component;
@@ -274,17 +274,17 @@ namespace Neuron
             }
             else if (this.mHasStoredRenderElement)
             {
-                GameObject obj3 = UnityEngine.Object.Instantiate<GameObject>(this.m_StoredRenderElement);
-                component = obj3.transform.GetChild(0).GetComponent<CRenderElement>();
+                GameObject clone = UnityEngine.Object.Instantiate<GameObject>(this.m_StoredRenderElement);
+                component = clone.transform.GetChild(0).GetComponent<CRenderElement>();
                 // A freshly instantiated element has every change flag set, so its first update
                 // applies frame, color, alpha, visibility, scale, skew, graphics, shader and
                 // z-order all together. Pooled elements keep whatever flags they had.
                 component.mAnyChanges = ((((((Changes.Frame | Changes.Color) | Changes.Alpha) | Changes.Visibility) | Changes.Scale) | Changes.Skew) | Changes.Graphics) | Changes.Shader | Changes.ZOrder;
                 if (inGenerateForPool)
                 {
-                    obj3.transform.SetParent(base.gameObject.transform);
-                    obj3.SetActive(false);
-                    this.m_RenderElementPool.Add(obj3);
+                    clone.transform.SetParent(base.gameObject.transform);
+                    clone.SetActive(false);
+                    this.m_RenderElementPool.Add(clone);
                 }
             }
             return component;
@@ -301,52 +301,52 @@ namespace Neuron
             GameObject original = null;
             if (inSchemaName.IndexOf("main_ui/") >= 0)
             {
-                bool flag = false;
+                bool foundInMap = false;
                 if ((StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5) && this.m_SchemaiPhoneXUIPrefabNameMap.ContainsKey(inSchemaName))
                 {
                     original = this.m_SchemaiPhoneXUIPrefabNameMap[inSchemaName];
                     original = UnityEngine.Object.Instantiate<GameObject>(original);
-                    flag = true;
+                    foundInMap = true;
                 }
-                if (!flag && ((StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)))
+                if (!foundInMap && ((StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)))
                 {
                     if (this.m_SchemaiPhone5UIPrefabNameMap.ContainsKey(inSchemaName))
                     {
                         original = this.m_SchemaiPhone5UIPrefabNameMap[inSchemaName];
                         original = UnityEngine.Object.Instantiate<GameObject>(original);
-                        flag = true;
+                        foundInMap = true;
                     }
                 }
-                if (!flag && (((StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhone) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)))
+                if (!foundInMap && (((StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhone) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)))
                 {
                     if (this.m_SchemaiPhoneUIPrefabNameMap.ContainsKey(inSchemaName))
                     {
                         original = this.m_SchemaiPhoneUIPrefabNameMap[inSchemaName];
                         original = UnityEngine.Object.Instantiate<GameObject>(original);
-                        flag = true;
+                        foundInMap = true;
                     }
                 }
-                if (!flag && this.m_SchemaiPadUIPrefabNameMap.ContainsKey(inSchemaName))
+                if (!foundInMap && this.m_SchemaiPadUIPrefabNameMap.ContainsKey(inSchemaName))
                 {
                     original = this.m_SchemaiPadUIPrefabNameMap[inSchemaName];
                     original = UnityEngine.Object.Instantiate<GameObject>(original);
-                    flag = true;
+                    foundInMap = true;
                 }
-                if (!flag || (flag && (original == null)))
+                if (!foundInMap || (foundInMap && (original == null)))
                 {
-                    string str = CSceneManager.Instance().GetEffectiveSchemaPath(inSchemaName);
+                    string schemaPath = CSceneManager.Instance().GetEffectiveSchemaPath(inSchemaName);
                     // Resources.Load expects a path relative to a Resources folder. Eleven is the
                     // length of "/Resources/", so for example "Assets/UI/Resources/main_ui/shop"
                     // becomes "main_ui/shop".
-                    int length = str.LastIndexOf("/Resources/");
-                    if (length >= 0)
+                    int resourcesIndex = schemaPath.LastIndexOf("/Resources/");
+                    if (resourcesIndex >= 0)
                     {
-                        str = str.Substring(length + 11);
+                        schemaPath = schemaPath.Substring(resourcesIndex + 11);
                     }
-                    GameObject obj2 = Resources.Load(str, typeof(GameObject)) as GameObject;
-                    if (obj2 != null)
+                    GameObject prefab = Resources.Load(schemaPath, typeof(GameObject)) as GameObject;
+                    if (prefab != null)
                     {
-                        original = UnityEngine.Object.Instantiate<GameObject>(obj2);
+                        original = UnityEngine.Object.Instantiate<GameObject>(prefab);
                     }
                 }
             }
@@ -368,80 +368,80 @@ namespace Neuron
             CRenderElement component = null;
             if (inSchemaName.IndexOf("main_ui/") >= 0)
             {
-                bool flag = false;
+                bool foundInMap = false;
                 if ((StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5) && this.m_SchemaiPhoneXUIPrefabNameMap.ContainsKey(inSchemaName))
                 {
-                    GameObject gameObject = this.m_SchemaiPhoneXUIPrefabNameMap[inSchemaName];
-                    component = gameObject.GetComponent<CRenderElement>();
+                    GameObject iPhoneXPrefab = this.m_SchemaiPhoneXUIPrefabNameMap[inSchemaName];
+                    component = iPhoneXPrefab.GetComponent<CRenderElement>();
                     if (component == null)
                     {
-                        component = gameObject.transform.GetChild(0).GetComponent<CRenderElement>();
+                        component = iPhoneXPrefab.transform.GetChild(0).GetComponent<CRenderElement>();
                     }
-                    flag = true;
+                    foundInMap = true;
                 }
-                if (!flag && ((StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)))
+                if (!foundInMap && ((StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)))
                 {
                     if (this.m_SchemaiPhone5UIPrefabNameMap.ContainsKey(inSchemaName))
                     {
-                        GameObject obj2 = this.m_SchemaiPhone5UIPrefabNameMap[inSchemaName];
-                        component = obj2.GetComponent<CRenderElement>();
+                        GameObject iPhone5Prefab = this.m_SchemaiPhone5UIPrefabNameMap[inSchemaName];
+                        component = iPhone5Prefab.GetComponent<CRenderElement>();
                         if (component == null)
                         {
-                            component = obj2.transform.GetChild(0).GetComponent<CRenderElement>();
+                            component = iPhone5Prefab.transform.GetChild(0).GetComponent<CRenderElement>();
                         }
-                        flag = true;
+                        foundInMap = true;
                     }
                 }
-                if (!flag && (((StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhone) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)))
+                if (!foundInMap && (((StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhone) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)) || (StarChef.SCSchemaManager.GetSchemaType() == StarChef.SCSchemaType.eSCSchemaTypeIPhon5)))
                 {
                     if (this.m_SchemaiPhoneUIPrefabNameMap.ContainsKey(inSchemaName))
                     {
-                        GameObject obj3 = this.m_SchemaiPhoneUIPrefabNameMap[inSchemaName];
-                        component = obj3.GetComponent<CRenderElement>();
+                        GameObject iPhonePrefab = this.m_SchemaiPhoneUIPrefabNameMap[inSchemaName];
+                        component = iPhonePrefab.GetComponent<CRenderElement>();
                         if (component == null)
                         {
-                            component = obj3.transform.GetChild(0).GetComponent<CRenderElement>();
+                            component = iPhonePrefab.transform.GetChild(0).GetComponent<CRenderElement>();
                         }
-                        flag = true;
+                        foundInMap = true;
                     }
                 }
-                // A hit in the iPad map does not set flag, so the Resources path below still runs
+                // A hit in the iPad map does not set foundInMap, so the Resources path below still runs
                 // and replaces the component whenever that load succeeds.
-                if (!flag && this.m_SchemaiPadUIPrefabNameMap.ContainsKey(inSchemaName))
+                if (!foundInMap && this.m_SchemaiPadUIPrefabNameMap.ContainsKey(inSchemaName))
                 {
-                    GameObject obj4 = this.m_SchemaiPadUIPrefabNameMap[inSchemaName];
-                    component = obj4.GetComponent<CRenderElement>();
+                    GameObject iPadPrefab = this.m_SchemaiPadUIPrefabNameMap[inSchemaName];
+                    component = iPadPrefab.GetComponent<CRenderElement>();
                     if (component == null)
                     {
-                        component = obj4.transform.GetChild(0).GetComponent<CRenderElement>();
+                        component = iPadPrefab.transform.GetChild(0).GetComponent<CRenderElement>();
                     }
                 }
-                if (!flag)
+                if (!foundInMap)
                 {
-                    string str = CSceneManager.Instance().GetEffectiveSchemaPath(inSchemaName);
-                    int length = str.LastIndexOf("/Resources/");
-                    if (length >= 0)
+                    string schemaPath = CSceneManager.Instance().GetEffectiveSchemaPath(inSchemaName);
+                    int resourcesIndex = schemaPath.LastIndexOf("/Resources/");
+                    if (resourcesIndex >= 0)
                     {
-                        str = str.Substring(length + 11);
+                        schemaPath = schemaPath.Substring(resourcesIndex + 11);
                     }
-                    GameObject obj5 = Resources.Load(str, typeof(GameObject)) as GameObject;
-                    if (obj5 != null)
+                    GameObject prefab = Resources.Load(schemaPath, typeof(GameObject)) as GameObject;
+                    if (prefab != null)
                     {
-                        component = obj5.GetComponent<CRenderElement>();
+                        component = prefab.GetComponent<CRenderElement>();
                         if (component == null)
                         {
-                            component = obj5.transform.GetChild(0).GetComponent<CRenderElement>();
+                            component = prefab.transform.GetChild(0).GetComponent<CRenderElement>();
                         }
                     }
                 }
             }
             else if (this.m_SchemaPrefabNameMap.ContainsKey(inSchemaName))
             {
-                GameObject obj7 = this.m_SchemaPrefabNameMap[inSchemaName];
-                component = obj7.GetComponent<CRenderElement>();
+                GameObject schemaPrefab = this.m_SchemaPrefabNameMap[inSchemaName];
+                component = schemaPrefab.GetComponent<CRenderElement>();
                 if (component == null)
                 {
-                    component = obj7.transform.GetChild(0).GetComponent<CRenderElement>();
+                    component = schemaPrefab.transform.GetChild(0).GetComponent<CRenderElement>();
                 }
             }
             return component;
@@ -471,15 +471,15 @@ namespace Neuron
             if (!isForUI)
             {
                 string assetPath = this.s_SpineAnimPath + inSchemaName;
-                GameObject obj3 = null;
-                obj3 = CAssetBundleManager.Instance.LoadPrefabFromAssetBundle(assetPath + ".prefab", typeof(GameObject)) as GameObject;
-                if (obj3 == null)
+                GameObject prefab = null;
+                prefab = CAssetBundleManager.Instance.LoadPrefabFromAssetBundle(assetPath + ".prefab", typeof(GameObject)) as GameObject;
+                if (prefab == null)
                 {
-                    obj3 = Resources.Load(assetPath, typeof(GameObject)) as GameObject;
+                    prefab = Resources.Load(assetPath, typeof(GameObject)) as GameObject;
                 }
-                if (obj3 != null)
+                if (prefab != null)
                 {
-                    original = UnityEngine.Object.Instantiate<GameObject>(obj3);
+                    original = UnityEngine.Object.Instantiate<GameObject>(prefab);
                 }
             }
             return original;
@@ -495,16 +495,16 @@ namespace Neuron
             if (s_GlobalRef == null)
             {
                 GameObject interfaceUtilityParent = InterfaceUtility.GetInterfaceUtilityParent();
-                GameObject obj3 = GameObject.Find("AnimationHolder");
-                if (obj3 == null)
+                GameObject holder = GameObject.Find("AnimationHolder");
+                if (holder == null)
                 {
-                    obj3 = new GameObject("AnimationHolder");
-                    obj3.transform.SetParent(interfaceUtilityParent.transform);
-                    s_GlobalRef = obj3.AddComponent<SCUnityAnimationController>();
+                    holder = new GameObject("AnimationHolder");
+                    holder.transform.SetParent(interfaceUtilityParent.transform);
+                    s_GlobalRef = holder.AddComponent<SCUnityAnimationController>();
                 }
                 else
                 {
-                    s_GlobalRef = obj3.GetComponent<SCUnityAnimationController>();
+                    s_GlobalRef = holder.GetComponent<SCUnityAnimationController>();
                 }
             }
             return s_GlobalRef;
