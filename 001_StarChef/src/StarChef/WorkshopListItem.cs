@@ -93,8 +93,8 @@ namespace StarChef
         {
           // Elapsed game time is subtracted from the duration and truncated to whole seconds. For
           // example, 600 - 125.7 gives 474.
-          double num = (double) (int) ((double) workshopSlotInfo.GetUpgradeDuration() - (SCGameTimeManager.Instance().GetCurrentTime() - workshopSlotInfo.GetUpgradeStartTime()));
-          this.mTraineeLevelInfo.mRemTimeTxt.SetText(SCUtilities.GetShortStringForTime(num, false));
+          double remainingTime = (double) (int) ((double) workshopSlotInfo.GetUpgradeDuration() - (SCGameTimeManager.Instance().GetCurrentTime() - workshopSlotInfo.GetUpgradeStartTime()));
+          this.mTraineeLevelInfo.mRemTimeTxt.SetText(SCUtilities.GetShortStringForTime(remainingTime, false));
         }
       }
       // The strike line is resized every frame to match the original-value text width. The text
@@ -108,10 +108,10 @@ namespace StarChef
       }
       if (!this.mTraineeLevelInfo.mOfferDetailHolder.activeSelf)
         return;
-      RectTransform offerStrikeImgTrans1 = this.mTraineeLevelInfo.mOfferStrikeImgTrans;
-      Vector2 sizeDelta1 = offerStrikeImgTrans1.sizeDelta;
-      sizeDelta1.x = (float) ((Component) this.mTraineeLevelInfo.mOfferOriginalCoinsTxt).GetComponent<RectTransform>().sizeDelta.x;
-      offerStrikeImgTrans1.sizeDelta = sizeDelta1;
+      RectTransform coinsOfferStrikeImgTrans = this.mTraineeLevelInfo.mOfferStrikeImgTrans;
+      Vector2 coinsStrikeSizeDelta = coinsOfferStrikeImgTrans.sizeDelta;
+      coinsStrikeSizeDelta.x = (float) ((Component) this.mTraineeLevelInfo.mOfferOriginalCoinsTxt).GetComponent<RectTransform>().sizeDelta.x;
+      coinsOfferStrikeImgTrans.sizeDelta = coinsStrikeSizeDelta;
     }
 
     public void UpdateUI()
@@ -120,15 +120,15 @@ namespace StarChef
       this.mItemGameEnityID = (int) scGameEntity.GetEntityID();
       bool isEntityUnlocked = SCWorkshopManager.Instance().IsEntityUnlocked(scGameEntity);
       this.mIsUnderConstruction = this.IsUnderConstruction(scGameEntity);
-      SCEntityLevelInfo infoForId = SCGameStateManager.Instance.GetEntityLevelInfoForId(this.mItemGameEnityID);
+      SCEntityLevelInfo entityLevelInfo = SCGameStateManager.Instance.GetEntityLevelInfoForId(this.mItemGameEnityID);
       SCWorkshopSlotInfo workshopSlotInfo = SCWorkshopManager.Instance().GetSlotInfoForEnityId(this.mItemGameEnityID);
       this.mOfferGroupType = ((WorkshopUIScene) this.mDelegate).GetGroupTypeForTab(this.mListItemTabName);
       this.mNeedToShoweRemTime = false;
       this.UpdateProfileName(scGameEntity);
       // This must run before UpdateTraineeLevelUpgradeInfo. It sets the next-level upgrade entry,
       // the chef-hat flag and the completion flag that the back face reads.
-      this.UpdateTraineeLevelInfo(scGameEntity, infoForId, workshopSlotInfo, isEntityUnlocked);
-      this.UpdateTraineeLevelUpgradeInfo(scGameEntity, infoForId, workshopSlotInfo, isEntityUnlocked);
+      this.UpdateTraineeLevelInfo(scGameEntity, entityLevelInfo, workshopSlotInfo, isEntityUnlocked);
+      this.UpdateTraineeLevelUpgradeInfo(scGameEntity, entityLevelInfo, workshopSlotInfo, isEntityUnlocked);
     }
 
     private void UpdateTraineeLevelInfo(SCGameEntity listItemGameEnity, SCEntityLevelInfo entityLevelInfo, SCWorkshopSlotInfo slotInfo, bool isEntityUnlocked)
@@ -141,16 +141,16 @@ namespace StarChef
         this.mTraineeLevelInfo.mProfilePicAnimGO.SetActive(false);
       if (isEntityUnlocked)
       {
-        int num1 = 0;
+        int entityLevel = 0;
         if (entityLevelInfo != null)
-          num1 = entityLevelInfo.GetEntityLevel();
+          entityLevel = entityLevelInfo.GetEntityLevel();
         this.mUpgradeLevelInfo.mLevelInfoHolder.SetActive(true);
         int workShopMaxUpgradeLevels = SCGameVariablesConfigManager.Instance().GetWorkShopMaxUpgradeLevels();
         // Progress is the current level over the maximum, so 3 of 10 fills 0.3.
-        this.mUpgradeLevelInfo.mProgressImg.fillAmount = (float) num1 / (float) workShopMaxUpgradeLevels;
-        this.mUpgradeLevelInfo.mUpgradeLeveInfoTxt.SetText(num1.ToString() + "/" + workShopMaxUpgradeLevels.ToString());
+        this.mUpgradeLevelInfo.mProgressImg.fillAmount = (float) entityLevel / (float) workShopMaxUpgradeLevels;
+        this.mUpgradeLevelInfo.mUpgradeLeveInfoTxt.SetText(entityLevel.ToString() + "/" + workShopMaxUpgradeLevels.ToString());
         // The card only counts as complete when the level equals the maximum exactly.
-        this.mHasCompletedAllUpgrades = num1 == SCGameVariablesConfigManager.Instance().GetWorkShopMaxUpgradeLevels();
+        this.mHasCompletedAllUpgrades = entityLevel == SCGameVariablesConfigManager.Instance().GetWorkShopMaxUpgradeLevels();
         if (this.mHasCompletedAllUpgrades)
         {
           ((Component) this.mTraineeLevelInfo.mTrainingCompletedTxt).gameObject.SetActive(true);
@@ -165,7 +165,7 @@ namespace StarChef
           ((Component) this.mTraineeLevelInfo.mTrainingCompletedTxt).gameObject.SetActive(false);
           // The front face prices the next level, so level 3 looks up the entry for level 4. The
           // click handlers use the same field, and they do nothing when it is null.
-          this.mListEntityLevelUpgradeInfo = ((SCTiledGameEntity) listItemGameEnity).GetEntityLevelUpgradeInfoForLevel(num1 + 1);
+          this.mListEntityLevelUpgradeInfo = ((SCTiledGameEntity) listItemGameEnity).GetEntityLevelUpgradeInfoForLevel(entityLevel + 1);
           if (slotInfo == null)
           {
             this.mTraineeLevelInfo.mSpeedUpToTrainHolder.SetActive(false);
@@ -188,12 +188,12 @@ namespace StarChef
                 UIUtilities.FillImageFromResources(this.mTraineeLevelInfo.mOfferCurrencyImg, "assets/images/ui_graphics/gameplay_scene/chef_hat_standard_icon.png", null);
                 ((Component) this.mTraineeLevelInfo.mOfferCurrencyImg).GetComponent<RectTransform>().sizeDelta = new Vector2(this.mOfferCurrencyImageSize.x * 0.8f, this.mOfferCurrencyImageSize.y * 0.8f);
               }
-              bool flag = false;
+              bool hasEventDiscount = false;
               if (SCRevChefChallengeEventManager.Instance().IsEnabledRewardWorkshopTrainDiscount())
-                flag = true;
+                hasEventDiscount = true;
               // && binds before ||. The offer layout shows for a positive group coin discount, or
               // whenever the event discount is on, even with no group offer.
-              if (groupTypeDiscount != null && groupTypeDiscount.GetCoinDiscountPercent() > 0 || flag)
+              if (groupTypeDiscount != null && groupTypeDiscount.GetCoinDiscountPercent() > 0 || hasEventDiscount)
               {
                 ((Component) this.mTraineeLevelInfo.mTraineeImg).GetComponent<RectTransform>().sizeDelta = new Vector2(this.mTraineeImageSize.x * 0.8f, this.mTraineeImageSize.y * 0.8f);
                 Vector3 localPosition = this.mTraineeLevelInfo.mTraineeImg.transform.localPosition;
@@ -208,15 +208,15 @@ namespace StarChef
                   // groupTypeDiscount is known non-null here from the condition above. For
                   // example, 250 hats at 20% gives 250*80/100 = 200, and 99 at 15% truncates to
                   // 84.
-                  int num3 = !flag ? requiredChefHats * (100 - groupTypeDiscount.GetCoinDiscountPercent()) / 100 : requiredChefHats - SCRevChefChallengeEventManager.Instance().GetRewardPercentValue(requiredChefHats);
-                  this.mTraineeLevelInfo.mCoinsTxt.SetText(string.Format("{0:n0}", (object) num3));
+                  int discountedChefHats = !hasEventDiscount ? requiredChefHats * (100 - groupTypeDiscount.GetCoinDiscountPercent()) / 100 : requiredChefHats - SCRevChefChallengeEventManager.Instance().GetRewardPercentValue(requiredChefHats);
+                  this.mTraineeLevelInfo.mCoinsTxt.SetText(string.Format("{0:n0}", (object) discountedChefHats));
                 }
                 else
                 {
                   int requiredCoins = this.mListEntityLevelUpgradeInfo.GetRequiredCoins();
                   this.mTraineeLevelInfo.mOfferOriginalCoinsTxt.SetText(string.Format("{0:n0}", (object) requiredCoins));
-                  int num = !flag ? requiredCoins * (100 - groupTypeDiscount.GetCoinDiscountPercent()) / 100 : requiredCoins - SCRevChefChallengeEventManager.Instance().GetRewardPercentValue(requiredCoins);
-                  this.mTraineeLevelInfo.mCoinsTxt.SetText(string.Format("{0:n0}", (object) num));
+                  int discountedCoins = !hasEventDiscount ? requiredCoins * (100 - groupTypeDiscount.GetCoinDiscountPercent()) / 100 : requiredCoins - SCRevChefChallengeEventManager.Instance().GetRewardPercentValue(requiredCoins);
+                  this.mTraineeLevelInfo.mCoinsTxt.SetText(string.Format("{0:n0}", (object) discountedCoins));
                 }
               }
               else
@@ -301,9 +301,9 @@ namespace StarChef
     {
       if (isEntityUnlocked)
       {
-        int num = 0;
+        int entityLevel = 0;
         if (entityLevelInfo != null)
-          num = entityLevelInfo.GetEntityLevel();
+          entityLevel = entityLevelInfo.GetEntityLevel();
         // This reuses the next-level entry UpdateTraineeLevelInfo stored, so that method has to
         // run first.
         SCEntityLevelUpgradeInfo levelUpgradeInfo = this.mListEntityLevelUpgradeInfo;
@@ -315,7 +315,7 @@ namespace StarChef
           this.mTraineeLevelUpgradeInfo.mTrainToLevelTxt.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("UPGRADE_COMPLT", string.Empty));
         }
         else
-          this.mTraineeLevelUpgradeInfo.mTrainToLevelTxt.SetText(Neuron.CUtilities.CStringWithFormat(CLocalizationManager.Instance().GetLocalizedStringForKey("UPGRADE_TO_LEVEL", string.Empty), num + 1));
+          this.mTraineeLevelUpgradeInfo.mTrainToLevelTxt.SetText(Neuron.CUtilities.CStringWithFormat(CLocalizationManager.Instance().GetLocalizedStringForKey("UPGRADE_TO_LEVEL", string.Empty), entityLevel + 1));
         ((Component) this.mTraineeLevelUpgradeInfo.mUpgradeBenifitTxt).gameObject.SetActive(true);
         ((Component) this.mTraineeLevelUpgradeInfo.mIsBusyTxt).gameObject.SetActive(false);
         if (this.mListItemTabName == WorkshopUITabNames.eWorkshopUITabAppliance)
@@ -340,8 +340,8 @@ namespace StarChef
             {
               // The SLOT text is formatted with an empty argument and its spaces stripped so it
               // can follow the number directly.
-              string str = Neuron.CUtilities.CStringWithFormat(CLocalizationManager.Instance().GetLocalizedStringForKey("SLOT", string.Empty),  string.Empty);
-              this.mTraineeLevelUpgradeInfo.m1stLevelBenifitInfo.mTrainingBenifitTxt.SetText("+" + (object) levelUpgradeInfo.GetBenifitPercent() + str.Replace(" ", string.Empty));
+              string slotText = Neuron.CUtilities.CStringWithFormat(CLocalizationManager.Instance().GetLocalizedStringForKey("SLOT", string.Empty),  string.Empty);
+              this.mTraineeLevelUpgradeInfo.m1stLevelBenifitInfo.mTrainingBenifitTxt.SetText("+" + (object) levelUpgradeInfo.GetBenifitPercent() + slotText.Replace(" ", string.Empty));
             }
             else
               this.mTraineeLevelUpgradeInfo.m1stLevelBenifitInfo.mTrainingBenifitTxt.SetText("+" + (object) levelUpgradeInfo.GetBenifitPercent() + "%");
@@ -354,26 +354,24 @@ namespace StarChef
             this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mBenifitInfoHolder.SetActive(true);
             // This needs an entry for the level below, which exists whenever the level number is
             // above 1.
-            SCEntityLevelUpgradeInfo levelUpgradeInfo1 = ((SCTiledGameEntity) listItemGameEnity).GetEntityLevelUpgradeInfoForLevel(levelUpgradeInfo.GetEntityLevelNumber() - 1);
+            SCEntityLevelUpgradeInfo previousLevelUpgradeInfo = ((SCTiledGameEntity) listItemGameEnity).GetEntityLevelUpgradeInfoForLevel(levelUpgradeInfo.GetEntityLevelNumber() - 1);
             if (this.mItemGameEnityID == 10087)
             {
-              string str = Neuron.CUtilities.CStringWithFormat(CLocalizationManager.Instance().GetLocalizedStringForKey("SLOT", string.Empty),  string.Empty);
+              string slotText = Neuron.CUtilities.CStringWithFormat(CLocalizationManager.Instance().GetLocalizedStringForKey("SLOT", string.Empty),  string.Empty);
               this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mCurrentBenifitTxt.material = (Material) null;
-              string text = "<color=#425731ff>" + (object) levelUpgradeInfo1.GetBenifitPercent() + "</color>";
-              int num1 = levelUpgradeInfo.GetBenifitPercent() - levelUpgradeInfo1.GetBenifitPercent();
-              string str1 = text;
-              string str2 = str1 + "<color=#3ea008ff>+" + (object) num1 + str.Replace(" ", string.Empty) + "</color>";
-              this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mCurrentBenifitTxt.SetText(str2);
+              string previousBenefitText = "<color=#425731ff>" + (object) previousLevelUpgradeInfo.GetBenifitPercent() + "</color>";
+              int benefitGain = levelUpgradeInfo.GetBenifitPercent() - previousLevelUpgradeInfo.GetBenifitPercent();
+              string benefitText = previousBenefitText + "<color=#3ea008ff>+" + (object) benefitGain + slotText.Replace(" ", string.Empty) + "</color>";
+              this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mCurrentBenifitTxt.SetText(benefitText);
               this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mTrainingBenifitTxt.SetText(string.Empty);
             }
             else
             {
               this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mCurrentBenifitTxt.material = (Material) null;
-              string text = "<color=#425731ff>" + (object) levelUpgradeInfo1.GetBenifitPercent() + "%</color>";
-              int num1 = levelUpgradeInfo.GetBenifitPercent() - levelUpgradeInfo1.GetBenifitPercent();
-              string str1 = text;
-              string str2 = str1 + "<color=#3ea008ff>+" + (object) num1 + "%</color>";
-              this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mCurrentBenifitTxt.SetText(str2);
+              string previousBenefitText = "<color=#425731ff>" + (object) previousLevelUpgradeInfo.GetBenifitPercent() + "%</color>";
+              int benefitGain = levelUpgradeInfo.GetBenifitPercent() - previousLevelUpgradeInfo.GetBenifitPercent();
+              string benefitText = previousBenefitText + "<color=#3ea008ff>+" + (object) benefitGain + "%</color>";
+              this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mCurrentBenifitTxt.SetText(benefitText);
               this.mTraineeLevelUpgradeInfo.mAbove1stLevelBenifitInfo.mTrainingBenifitTxt.SetText(string.Empty);
             }
             if (!string.IsNullOrEmpty(imgPath))
@@ -387,16 +385,16 @@ namespace StarChef
           }
           else
           {
-            double num1 = 0.0;
+            double upgradeStartTime = 0.0;
             if (slotInfo != null)
-              num1 = slotInfo.GetUpgradeStartTime();
-            int num2 = levelUpgradeInfo.GetUpgradeTime();
+              upgradeStartTime = slotInfo.GetUpgradeStartTime();
+            int upgradeTime = levelUpgradeInfo.GetUpgradeTime();
             // A start time above 0 means the slot is running. The back face then shows remaining
             // time instead of a price.
-            if (num1 > 0.0)
+            if (upgradeStartTime > 0.0)
             {
-              double num3 = (double) (int) (num2 - (SCGameTimeManager.Instance().GetCurrentTime() - num1));
-              this.mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt.SetText(SCUtilities.GetShortStringForTime(num3, false));
+              double remainingTime = (double) (int) (upgradeTime - (SCGameTimeManager.Instance().GetCurrentTime() - upgradeStartTime));
+              this.mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt.SetText(SCUtilities.GetShortStringForTime(remainingTime, false));
               ((Component) this.mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt).gameObject.SetActive(true);
               this.mNeedToShoweRemTime = true;
             }
@@ -418,10 +416,10 @@ namespace StarChef
               if (groupTypeDiscount != null && groupTypeDiscount.GetTimeDiscountPercent() > 0)
               {
                 ((Component) this.mTraineeLevelUpgradeInfo.mOfferOriginalTimeTxt).gameObject.SetActive(true);
-                this.mTraineeLevelUpgradeInfo.mOfferOriginalTimeTxt.SetText(SCUtilities.GetShortStringForTime(num2, false));
+                this.mTraineeLevelUpgradeInfo.mOfferOriginalTimeTxt.SetText(SCUtilities.GetShortStringForTime(upgradeTime, false));
                 // The struck-through text keeps the full time, and only the shown time is
                 // discounted. The same percentage is applied when the slot is started.
-                num2 = num2 * (100 - groupTypeDiscount.GetTimeDiscountPercent()) / 100;
+                upgradeTime = upgradeTime * (100 - groupTypeDiscount.GetTimeDiscountPercent()) / 100;
                 ((Component) this.mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt).transform.localPosition = this.mTraineeLevelUpgradeInfo.mOfferRequiredUpgradeTimePosHolder.transform.localPosition;
               }
               else
@@ -429,7 +427,7 @@ namespace StarChef
                 ((Component) this.mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt).transform.localPosition = this.mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeOriginalPos;
                 ((Component) this.mTraineeLevelUpgradeInfo.mOfferOriginalTimeTxt).gameObject.SetActive(false);
               }
-              this.mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt.SetText(SCUtilities.GetShortStringForTime(num2, false));
+              this.mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt.SetText(SCUtilities.GetShortStringForTime(upgradeTime, false));
               ((Component) this.mTraineeLevelUpgradeInfo.mRequiredUpgradeTimeTxt).gameObject.SetActive(true);
               this.mTraineeLevelUpgradeInfo.mUpgradeBtn.SetActive(true);
               if (SCWorkshopManager.Instance().CanUpgradeMachineForFreeWithEntityId(this.mItemGameEnityID) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardWorkshopFreeUpgarade())
@@ -438,15 +436,15 @@ namespace StarChef
               }
               else
               {
-                int num3 = !this.mNeedsUpgradeThroughChefHat ? levelUpgradeInfo.GetRequiredCoins() : levelUpgradeInfo.GetRequiredChefHats();
+                int upgradePrice = !this.mNeedsUpgradeThroughChefHat ? levelUpgradeInfo.GetRequiredCoins() : levelUpgradeInfo.GetRequiredChefHats();
                 // The displayed price follows the same order TrainToUpgrade charges. The event
                 // discount comes first, then the group coin discount, and the result is overridden
                 // by free above.
                 if (SCRevChefChallengeEventManager.Instance().IsEnabledRewardWorkshopTrainDiscount())
-                  num3 -= SCRevChefChallengeEventManager.Instance().GetRewardPercentValue(num3);
+                  upgradePrice -= SCRevChefChallengeEventManager.Instance().GetRewardPercentValue(upgradePrice);
                 else if (groupTypeDiscount != null && groupTypeDiscount.GetCoinDiscountPercent() > 0)
-                  num3 = num3 * (100 - groupTypeDiscount.GetCoinDiscountPercent()) / 100;
-                this.mTraineeLevelUpgradeInfo.mAmtToUpgradeBtnTxt.SetText(string.Format("{0:n0}", (object) num3));
+                  upgradePrice = upgradePrice * (100 - groupTypeDiscount.GetCoinDiscountPercent()) / 100;
+                this.mTraineeLevelUpgradeInfo.mAmtToUpgradeBtnTxt.SetText(string.Format("{0:n0}", (object) upgradePrice));
               }
             }
           }
@@ -571,41 +569,41 @@ namespace StarChef
       {
         if (this.mListEntityLevelUpgradeInfo == null)
           return;
-        int num1 = this.mListEntityLevelUpgradeInfo.GetRequiredCoins();
+        int upgradePrice = this.mListEntityLevelUpgradeInfo.GetRequiredCoins();
         if (this.mNeedsUpgradeThroughChefHat)
-          num1 = this.mListEntityLevelUpgradeInfo.GetRequiredChefHats();
+          upgradePrice = this.mListEntityLevelUpgradeInfo.GetRequiredChefHats();
         // The event discount and the group coin discount never stack. When the event discount is
         // on, the group offer is ignored. For example, 1000 coins at a 20% group discount is
         // 1000*80/100 = 800.
         if (SCRevChefChallengeEventManager.Instance().IsEnabledRewardWorkshopTrainDiscount())
-          num1 -= SCRevChefChallengeEventManager.Instance().GetRewardPercentValue(num1);
+          upgradePrice -= SCRevChefChallengeEventManager.Instance().GetRewardPercentValue(upgradePrice);
         else if (SCWorkshopOfferManager.Instance.DoesOfferExistsForType(this.mOfferGroupType))
         {
           SCDiscountInfo groupTypeDiscount = SCWorkshopOfferManager.Instance.GetDiscountInfoForGroupType(this.mOfferGroupType);
           if (groupTypeDiscount != null && groupTypeDiscount.GetCoinDiscountPercent() > 0)
-            num1 = num1 * (100 - groupTypeDiscount.GetCoinDiscountPercent()) / 100;
+            upgradePrice = upgradePrice * (100 - groupTypeDiscount.GetCoinDiscountPercent()) / 100;
         }
         // A free upgrade overrides any discount, so the spend and sink event below get 0.
         if (SCWorkshopManager.Instance().CanUpgradeMachineForFreeWithEntityId(this.mItemGameEnityID) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardWorkshopFreeUpgarade())
-          num1 = 0;
-        bool flag = true;
+          upgradePrice = 0;
+        bool canAfford = true;
         if (this.mNeedsUpgradeThroughChefHat)
         {
           int chefHats = SCUserDetailsManager.Instance.GetChefHats(1);
           // Chef hats that run short open the store for hats. Short coins open an out-of-currency
           // dialog, which retries through OutOfCurrencyDialogBuyDelegate.
-          if (chefHats < num1)
+          if (chefHats < upgradePrice)
           {
-            flag = false;
+            canAfford = false;
             SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowInAppScene(SCCurrencyType.eSCCurrencyChefHats);
           }
         }
-        else if (SCUserDetailsManager.Instance.GetCoinsCount() < num1)
+        else if (SCUserDetailsManager.Instance.GetCoinsCount() < upgradePrice)
         {
-          flag = false;
-          SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyCoins, (uint) num1, new CSelectorWithParam(this.OutOfCurrencyDialogBuyDelegate), null);
+          canAfford = false;
+          SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOutOfCurrencyDialog(SCCurrencyType.eSCCurrencyCoins, (uint) upgradePrice, new CSelectorWithParam(this.OutOfCurrencyDialogBuyDelegate), null);
         }
-        if (!flag)
+        if (!canAfford)
           return;
         SCWorkshopSlotInfo workshopSlotInfo = SCWorkshopManager.Instance().GetSlotInfoForEnityId(this.mItemGameEnityID);
         // An entity that already holds a slot never gets a second one, for example after a retry
@@ -618,11 +616,11 @@ namespace StarChef
         slotInfoForIndex.SetUpgradingEntityId(this.mItemGameEnityID);
         slotInfoForIndex.SetUpgradeStartTime(SCGameTimeManager.Instance().GetCurrentTime());
         int durationInseconds = this.mListEntityLevelUpgradeInfo.GetUpgradeTime();
-        SCDiscountInfo groupTypeDiscount1 = (SCDiscountInfo) null;
+        SCDiscountInfo groupTypeTimeDiscount = (SCDiscountInfo) null;
         if (SCWorkshopOfferManager.Instance.DoesOfferExistsForType(this.mOfferGroupType))
-          groupTypeDiscount1 = SCWorkshopOfferManager.Instance.GetDiscountInfoForGroupType(this.mOfferGroupType);
-        if (groupTypeDiscount1 != null && groupTypeDiscount1.GetTimeDiscountPercent() > 0)
-          durationInseconds = durationInseconds * (100 - groupTypeDiscount1.GetTimeDiscountPercent()) / 100;
+          groupTypeTimeDiscount = SCWorkshopOfferManager.Instance.GetDiscountInfoForGroupType(this.mOfferGroupType);
+        if (groupTypeTimeDiscount != null && groupTypeTimeDiscount.GetTimeDiscountPercent() > 0)
+          durationInseconds = durationInseconds * (100 - groupTypeTimeDiscount.GetTimeDiscountPercent()) / 100;
         slotInfoForIndex.SetUpgradeDuration(durationInseconds);
         // UpdateUI runs after the slot is written, so the front face already shows the countdown
         // when the flip returns to it.
@@ -633,13 +631,13 @@ namespace StarChef
         // sink event logs that amount, 0 included.
         if (this.mNeedsUpgradeThroughChefHat)
         {
-          SCUserDetailsManager.Instance.SpendChefHats(1, num1);
-          this.SendChefHatSinkEventForEntityUpgrade((uint) this.mItemGameEnityID, num1);
+          SCUserDetailsManager.Instance.SpendChefHats(1, upgradePrice);
+          this.SendChefHatSinkEventForEntityUpgrade((uint) this.mItemGameEnityID, upgradePrice);
         }
         else
         {
-          SCUserDetailsManager.Instance.SpendCoins(num1);
-          this.SendCoinSinkEventForEntityUpgrade((uint) this.mItemGameEnityID, num1);
+          SCUserDetailsManager.Instance.SpendCoins(upgradePrice);
+          this.SendCoinSinkEventForEntityUpgrade((uint) this.mItemGameEnityID, upgradePrice);
         }
         // The free-upgrade count only grows when the event reward made it free, not when the
         // workshop manager did.
@@ -662,20 +660,20 @@ namespace StarChef
     {
       if (this.mListEntityLevelUpgradeInfo == null || this.mIsShowingCompletionDialog)
         return;
-      SCWorkshopSlotInfo workshopSlotInfo1 = SCWorkshopManager.Instance().GetSlotInfoForEnityId(this.mItemGameEnityID);
+      SCWorkshopSlotInfo workshopSlotInfo = SCWorkshopManager.Instance().GetSlotInfoForEnityId(this.mItemGameEnityID);
       // Two early exits. A missing upgrade entry stops here. So does a completion dialog this item
       // already triggered, which guards against paying twice.
-      if (workshopSlotInfo1 == null)
+      if (workshopSlotInfo == null)
         return;
       // The remaining seconds decide the cash price. For example, a duration of 600 started 200
       // seconds ago leaves 400 seconds to convert.
-      double num1 = (double) (workshopSlotInfo1.GetUpgradeDuration() - (SCGameTimeManager.Instance().GetCurrentTime() - workshopSlotInfo1.GetUpgradeStartTime()));
-      int num2 = (int) SCGameVariablesConfigManager.Instance().GetEquivalentCashForTime((uint) num1, SCTimeLinearType.eSCPurposeGeneral);
+      double remainingTime = (double) (workshopSlotInfo.GetUpgradeDuration() - (SCGameTimeManager.Instance().GetCurrentTime() - workshopSlotInfo.GetUpgradeStartTime()));
+      int speedUpCost = (int) SCGameVariablesConfigManager.Instance().GetEquivalentCashForTime((uint) remainingTime, SCTimeLinearType.eSCPurposeGeneral);
       // A free speed-up, from the workshop manager or the event reward, makes the price 0. The
       // flow still runs and completes the upgrade.
       if (SCWorkshopManager.Instance().CanUpgradeMachineForFreeWithEntityId(this.mItemGameEnityID) || SCRevChefChallengeEventManager.Instance().IsEnabledRewardFreeSkipOrSpeedup())
-        num2 = 0;
-      if (SCUserDetailsManager.Instance.GetCashCount() < num2)
+        speedUpCost = 0;
+      if (SCUserDetailsManager.Instance.GetCashCount() < speedUpCost)
       {
         SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowInAppScene(SCCurrencyType.eSCCurrencyCash);
       }
@@ -683,33 +681,33 @@ namespace StarChef
       {
         // The slot is looked up again before any money moves, so nothing is spent once the slot is
         // gone.
-        SCWorkshopSlotInfo workshopSlotInfo2 = SCWorkshopManager.Instance().GetSlotInfoForEnityId(this.mItemGameEnityID);
-        if (workshopSlotInfo2 == null)
+        SCWorkshopSlotInfo recheckedSlotInfo = SCWorkshopManager.Instance().GetSlotInfoForEnityId(this.mItemGameEnityID);
+        if (recheckedSlotInfo == null)
           return;
-        SCGameEntity scGameEntity = (SCGameEntity) null;
-        bool flag = false;
-        int num3 = 0;
+        SCGameEntity collectible = (SCGameEntity) null;
+        bool isMoneyBackQueued = false;
+        int moneyBackValue = 0;
         // The VIP money-back only applies when something is actually paid. A free speed-up gives
         // nothing back.
-        if (SCVIPManager.Instance.IsBenefitAvailable(SCVIPBenefit.mSpeedUpTimeMoneyBack) && num2 > 0)
+        if (SCVIPManager.Instance.IsBenefitAvailable(SCVIPBenefit.mSpeedUpTimeMoneyBack) && speedUpCost > 0)
         {
-          num3 = SCVIPManager.Instance.GetMoneyBackValue(SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.mSpeedUpTimeMoneyBack), num2);
+          moneyBackValue = SCVIPManager.Instance.GetMoneyBackValue(SCVIPManager.Instance.GetCurrentVIPBenefit(SCVIPBenefit.mSpeedUpTimeMoneyBack), speedUpCost);
           List<SCGameEntity> collectibles = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeCollectible, 7);
           // The refund is queued on the first collectible in the list. With an empty list nothing
           // is queued and no dialog follows.
           if (collectibles.Count > 0)
           {
-            scGameEntity = collectibles[0];
-            if (scGameEntity != null)
+            collectible = collectibles[0];
+            if (collectible != null)
             {
-              SCCollectiblesConfigManager.Instance().UpdateCollectibleToBeCollected(scGameEntity.GetEntityID(), num3, false);
+              SCCollectiblesConfigManager.Instance().UpdateCollectibleToBeCollected(collectible.GetEntityID(), moneyBackValue, false);
               SCVIPManager.Instance.SetIsVIPRewardCollected(false);
-              flag = true;
+              isMoneyBackQueued = true;
             }
           }
         }
         // Cash is spent before the upgrade is applied. A price of 0 still goes through this call.
-        SCUserDetailsManager.Instance.SpendCash(num2, true);
+        SCUserDetailsManager.Instance.SpendCash(speedUpCost, true);
         // The event counter only moves when the event made this free, not when the workshop
         // manager did.
         if (!SCWorkshopManager.Instance().CanUpgradeMachineForFreeWithEntityId(this.mItemGameEnityID) && SCRevChefChallengeEventManager.Instance().IsEnabledRewardFreeSkipOrSpeedup())
@@ -720,14 +718,14 @@ namespace StarChef
         // class sets it back to false after Awake.
         this.mIsShowingCompletionDialog = true;
         SCWorkshopManager.Instance().UpgradeMachineEntityToNextLevel(this.mItemGameEnityID, true);
-        if (!flag)
+        if (!isMoneyBackQueued)
           return;
         SCUserInterfaceScene userInterfaceScene = SCUserInterfaceManager.Instance().GetUserInterfaceScene();
-        if (scGameEntity == null || num3 <= 0)
+        if (collectible == null || moneyBackValue <= 0)
           return;
         // The money-back dialog only shows when a collectible was queued and the refund is
         // positive.
-        userInterfaceScene.ShowVIPMoneyBackDialog(scGameEntity.GetEntityID(), num3, false);
+        userInterfaceScene.ShowVIPMoneyBackDialog(collectible.GetEntityID(), moneyBackValue, false);
       }
     }
 
@@ -737,14 +735,14 @@ namespace StarChef
     /// </summary>
     private bool IsUnderConstruction(SCGameEntity entity)
     {
-      bool flag = false;
+      bool underConstruction = false;
       if (this.mListItemTabName == WorkshopUITabNames.eWorkshopUITabAppliance)
       {
         SCCookingStationObject cookingStationObject = this.GetCookingStationObject();
         if (cookingStationObject != null && !cookingStationObject.IsAvailableForCooking())
-          flag = true;
+          underConstruction = true;
       }
-      return flag;
+      return underConstruction;
     }
 
     /// <summary>
@@ -753,38 +751,38 @@ namespace StarChef
     /// </summary>
     public SCCookingStationObject GetCookingStationObject()
     {
-      SCCookingStationObject cookingStationObject1 = (SCCookingStationObject) null;
+      SCCookingStationObject matchingStation = (SCCookingStationObject) null;
       int entityId = this.mItemGameEnityID;
       SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity((uint) entityId);
       List<SCGameObject> entitySubType = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(gameEntity.GetEntityType(), gameEntity.GetEntitySubType(), false);
       for (int index = 0; index < entitySubType.Count; ++index)
       {
-        SCCookingStationObject cookingStationObject2 = (SCCookingStationObject) entitySubType[index];
-        if ((int) cookingStationObject2.GetGameEntityRef().GetEntityID() == entityId)
+        SCCookingStationObject cookingStationObject = (SCCookingStationObject) entitySubType[index];
+        if ((int) cookingStationObject.GetGameEntityRef().GetEntityID() == entityId)
         {
-          cookingStationObject1 = cookingStationObject2;
+          matchingStation = cookingStationObject;
           break;
         }
       }
-      return cookingStationObject1;
+      return matchingStation;
     }
 
     private string GetBonusTextKey()
     {
-      string str = string.Empty;
+      string bonusTextKey = string.Empty;
       if (this.mListItemTabName == WorkshopUITabNames.eWorkshopUITabAppliance)
-        str = "APPLNCE_BONUS_TXT";
+        bonusTextKey = "APPLNCE_BONUS_TXT";
       else if (this.mItemGameEnityID == 4001)
-        str = "SOILPLOT_BONUS_TXT";
+        bonusTextKey = "SOILPLOT_BONUS_TXT";
       else if (this.mItemGameEnityID == 4014)
-        str = "SOILLAYER_BONUS_TXT";
+        bonusTextKey = "SOILLAYER_BONUS_TXT";
       else if (this.mItemGameEnityID == 10087)
-        str = "FOODTRUCK_BONUS_TXT";
+        bonusTextKey = "FOODTRUCK_BONUS_TXT";
       else if (this.mItemGameEnityID == 10115)
-        str = "OFFERBOOTH_BONUS_TXT";
+        bonusTextKey = "OFFERBOOTH_BONUS_TXT";
       else if (this.mItemGameEnityID == 10107)
-        str = "CATERTRUCK_BONUS_TXT";
-      return str;
+        bonusTextKey = "CATERTRUCK_BONUS_TXT";
+      return bonusTextKey;
     }
 
     private void UpdateProfileName(SCGameEntity inEntity)
@@ -827,11 +825,11 @@ namespace StarChef
 
     private bool DoesEntityNeedsUpgradeThroughChefHat(SCGameEntity inEntity)
     {
-      bool flag = false;
+      bool needsChefHat = false;
       // Chef-hat upgrades apply only to appliances unlocked at level 50 or above.
       if (this.mListItemTabName == WorkshopUITabNames.eWorkshopUITabAppliance && (int) SCGameStateManager.Instance.GetGameEntityUnlockLevel(inEntity) >= 50)
-        flag = true;
-      return flag;
+        needsChefHat = true;
+      return needsChefHat;
     }
 
     /// <summary>
