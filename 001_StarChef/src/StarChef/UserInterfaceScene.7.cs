@@ -36,8 +36,8 @@ namespace StarChef
 
 		public void EndRedesignMode()
 		{
-			int num = (int)SCTutorialManager.Instance().GetCurrentTutorialNumber();
-			bool flag = SCTutorialManager.Instance().GetIsTutorialActive();
+			int tutorialNumber = (int)SCTutorialManager.Instance().GetCurrentTutorialNumber();
+			bool isTutorialActive = SCTutorialManager.Instance().GetIsTutorialActive();
 			if (this.mUIMode == SCUserInterfaceMode.eUIModeAddNew || this.mUIMode == SCUserInterfaceMode.eUIModeRearrange || this.mUIMode == SCUserInterfaceMode.eUIModeUpgradeStart || this.mUIMode == SCUserInterfaceMode.eUIModeUpgrade || this.mUIMode == SCUserInterfaceMode.eUIModeRearrange)
 			{
 				if (this.mUIMode == SCUserInterfaceMode.eUIModeAddNew)
@@ -48,7 +48,7 @@ namespace StarChef
 					{
 						this.ConfirmAllReplacedObjects();
 					}
-					else if (!flag || (num != 0x22 && num != 0x44a))
+					else if (!isTutorialActive || (tutorialNumber != 0x22 && tutorialNumber != 0x44a))
 					{
 						this.CancelObjectPlacement();
 					}
@@ -59,7 +59,7 @@ namespace StarChef
 				}
 				// The same tutorial gate applies here. In those steps the UI stays in its current
 				// mode and the restaurant is not unpaused.
-				if (!flag || (num != 0x22 && num != 0x44a))
+				if (!isTutorialActive || (tutorialNumber != 0x22 && tutorialNumber != 0x44a))
 				{
 					this.ShowUIMode(SCUserInterfaceMode.eUIModeGamePlay);
 					SCRestaurentManager.Instance.SetIsPaused(false);
@@ -179,17 +179,17 @@ namespace StarChef
 			SCStarChefTutorials tutorialHandler = SCTutorialManager.Instance().GetTutorialHandler();
 			// This asks the tutorial handler about the button first. If it returns true, the menu
 			// bar is left open.
-			bool flag = tutorialHandler.UserInterfaceSceneButtonTappedCallback(5011u);
-			GameObject gameObject = this.mBottomMenuStoreButton.gameObject;
-			GameObject gameObject2 = this.mBottomMenuCloseButton.gameObject;
+			bool handledByTutorial = tutorialHandler.UserInterfaceSceneButtonTappedCallback(5011u);
+			GameObject storeButtonObject = this.mBottomMenuStoreButton.gameObject;
+			GameObject closeButtonObject = this.mBottomMenuCloseButton.gameObject;
 			// This returns if either button object is missing, before any visibility check.
-			if (!(gameObject != null) || !(gameObject2 != null))
+			if (!(storeButtonObject != null) || !(closeButtonObject != null))
 			{
 				return;
 			}
 			// This only toggles when the bar is open, so calling it while the bar is closed does
 			// nothing.
-			if ((gameObject.IsVisible() || gameObject2.IsVisible()) && this.mIsMenuBarVisible && !flag)
+			if ((storeButtonObject.IsVisible() || closeButtonObject.IsVisible()) && this.mIsMenuBarVisible && !handledByTutorial)
 			{
 				this.ShowHideStoreMenuBar();
 			}
@@ -202,30 +202,30 @@ namespace StarChef
 
 		public void MoveStoreMenuBar()
 		{
-			GameObject gameObject = this.mBottomMenu;
-			Button button = this.mBottomMenuStoreButton;
-			GameObject gameObject2 = null;
+			GameObject bottomMenu = this.mBottomMenu;
+			Button storeButton = this.mBottomMenuStoreButton;
+			GameObject closeStateOffTag = null;
 			if (this.mStoreCloseStateOffTag != null)
 			{
-				gameObject2 = this.mStoreCloseStateOffTag.gameObject;
+				closeStateOffTag = this.mStoreCloseStateOffTag.gameObject;
 			}
-			GameObject gameObject3 = this.mStoreNIcon;
-			Button button2 = this.mBottomMenuCloseButton;
-			GameObject gameObject4 = null;
+			GameObject storeNIcon = this.mStoreNIcon;
+			Button closeButton = this.mBottomMenuCloseButton;
+			GameObject openStateOffTag = null;
 			if (this.mStoreOpenStateOffTag != null)
 			{
-				gameObject4 = this.mStoreOpenStateOffTag.gameObject;
+				openStateOffTag = this.mStoreOpenStateOffTag.gameObject;
 			}
-			GameObject gameObject5 = this.mBottomMenuItemHolder;
-			GameObject gameObject6 = this.mBottomMenuStoreElement;
+			GameObject itemHolder = this.mBottomMenuItemHolder;
+			GameObject storeElement = this.mBottomMenuStoreElement;
 			// The store buttons are disabled for the whole slide. StoreMenuAnimationEnded
 			// re-enables them through UpdateBottomBarControl.
 			this.EnableBottomBarControl(false);
-			float width = gameObject5.GetComponent<RectTransform>().rect.width;
-			gameObject5.SetIsVisible(true);
+			float width = itemHolder.GetComponent<RectTransform>().rect.width;
+			itemHolder.SetIsVisible(true);
 			// A second tap during a running tween returns here. The buttons are already disabled
 			// and the holder is visible, but the open flag and mIsMenuBarAnimating stay unchanged.
-			if (LeanTween.isTweening(gameObject5))
+			if (LeanTween.isTweening(itemHolder))
 			{
 				return;
 			}
@@ -238,54 +238,54 @@ namespace StarChef
 				// The holder slides left by its own width plus the close button width, so both end
 				// up off-screen. For example, init x 0, holder 600 and close button 80 gives a
 				// target of -680.
-				float x = this.mBottomMenuItemHolderInitPos.x - width - button2.GetComponent<RectTransform>().rect.width;
-				LeanTween.moveLocalX(gameObject5, x, SCUserInterfaceManager.kUIBottomMainMenuCloseSpeed).setOnComplete(delegate()
+				float targetX = this.mBottomMenuItemHolderInitPos.x - width - closeButton.GetComponent<RectTransform>().rect.width;
+				LeanTween.moveLocalX(itemHolder, targetX, SCUserInterfaceManager.kUIBottomMainMenuCloseSpeed).setOnComplete(delegate()
 				{
-					this.StoreMenuAnimationEnded(gameObject5);
+					this.StoreMenuAnimationEnded(itemHolder);
 				});
-				button2.gameObject.SetIsVisible(true);
+				closeButton.gameObject.SetIsVisible(true);
 				if (SCSalesManager.Instance.HasAnyOffersForAppliances() || SCSalesManager.Instance.HasAnyOffersForDecorative())
 				{
-					if (gameObject4 != null)
+					if (openStateOffTag != null)
 					{
-						gameObject4.SetIsVisible(true);
+						openStateOffTag.SetIsVisible(true);
 					}
 				}
 				// Both branches hide the store button and its element. StoreMenuAnimationEnded
 				// shows them again only once the bar has finished closing.
-				button.gameObject.SetIsVisible(false);
-				if (gameObject2 != null)
+				storeButton.gameObject.SetIsVisible(false);
+				if (closeStateOffTag != null)
 				{
-					gameObject2.SetIsVisible(false);
+					closeStateOffTag.SetIsVisible(false);
 				}
-				gameObject3.SetIsVisible(false);
-				gameObject6.SetIsVisible(false);
+				storeNIcon.SetIsVisible(false);
+				storeElement.SetIsVisible(false);
 				this.ShowBottomRightButtons(true, true);
 			}
 			else
 			{
 				// The holder returns to the position it had when the bar was first laid out.
 				this.mIsMenuBarVisible = true;
-				float x2 = this.mBottomMenuItemHolderInitPos.x;
-				LeanTween.moveLocalX(gameObject5, x2, SCUserInterfaceManager.kUIBottomMainMenuOpenSpeed).setOnComplete(delegate()
+				float targetX = this.mBottomMenuItemHolderInitPos.x;
+				LeanTween.moveLocalX(itemHolder, targetX, SCUserInterfaceManager.kUIBottomMainMenuOpenSpeed).setOnComplete(delegate()
 				{
-					this.StoreMenuAnimationEnded(gameObject5);
+					this.StoreMenuAnimationEnded(itemHolder);
 				});
-				button2.gameObject.SetIsVisible(true);
+				closeButton.gameObject.SetIsVisible(true);
 				if (SCSalesManager.Instance.HasAnyOffersForAppliances() || SCSalesManager.Instance.HasAnyOffersForDecorative())
 				{
-					if (gameObject4 != null)
+					if (openStateOffTag != null)
 					{
-						gameObject4.SetIsVisible(true);
+						openStateOffTag.SetIsVisible(true);
 					}
 				}
-				button.gameObject.SetIsVisible(false);
-				if (gameObject2 != null)
+				storeButton.gameObject.SetIsVisible(false);
+				if (closeStateOffTag != null)
 				{
-					gameObject2.SetIsVisible(false);
+					closeStateOffTag.SetIsVisible(false);
 				}
-				gameObject3.SetIsVisible(false);
-				gameObject6.SetIsVisible(false);
+				storeNIcon.SetIsVisible(false);
+				storeElement.SetIsVisible(false);
 				this.ShowBottomRightButtons(false, true);
 			}
 			this.UpdateCloseSalesTagSparkleAnimation(null);
@@ -294,31 +294,31 @@ namespace StarChef
 
 		public void StoreMenuAnimationEnded(object inObj)
 		{
-			Button button = this.mBottomMenuStoreButton;
-			Button button2 = this.mBottomMenuCloseButton;
-			GameObject gameObject = null;
+			Button storeButton = this.mBottomMenuStoreButton;
+			Button closeButton = this.mBottomMenuCloseButton;
+			GameObject openStateOffTag = null;
 			if (this.mStoreOpenStateOffTag != null)
 			{
-				gameObject = this.mStoreOpenStateOffTag.gameObject;
+				openStateOffTag = this.mStoreOpenStateOffTag.gameObject;
 			}
-			GameObject gameObject2 = this.mBottomMenuStoreElement;
+			GameObject storeElement = this.mBottomMenuStoreElement;
 			// This runs after the slide, so mIsMenuBarVisible already holds the final state set in
 			// MoveStoreMenuBar.
 			if (this.mIsMenuBarVisible)
 			{
-				button.gameObject.SetIsVisible(false);
-				gameObject2.SetIsVisible(false);
+				storeButton.gameObject.SetIsVisible(false);
+				storeElement.SetIsVisible(false);
 			}
 			else
 			{
-				button.gameObject.SetIsVisible(true);
-				gameObject2.SetIsVisible(true);
+				storeButton.gameObject.SetIsVisible(true);
+				storeElement.SetIsVisible(true);
 				// The close button and its sale tag are hidden only after the close slide ends, so
 				// they slide out together with the holder.
-				button2.gameObject.SetIsVisible(false);
-				if (gameObject != null)
+				closeButton.gameObject.SetIsVisible(false);
+				if (openStateOffTag != null)
 				{
-					gameObject.SetIsVisible(false);
+					openStateOffTag.SetIsVisible(false);
 				}
 			}
 			this.mIsMenuBarAnimating = false;
@@ -348,15 +348,15 @@ namespace StarChef
 			GameObject storeTableSetNIcon = this.mStoreTableSetNIcon;
 			GameObject storeStaffsNIcon = this.mStoreStaffsNIcon;
 			GameObject storeDecorativesNIcon = this.mStoreDecorativesNIcon;
-			bool flag = false;
-			bool flag2 = false;
+			bool hasApplianceOffers = false;
+			bool hasDecorativeOffers = false;
 			if (SCSalesManager.Instance.HasAnyOffersForAppliances())
 			{
-				flag = true;
+				hasApplianceOffers = true;
 			}
 			if (SCSalesManager.Instance.HasAnyOffersForDecorative())
 			{
-				flag2 = true;
+				hasDecorativeOffers = true;
 			}
 			// Nothing below the sales checks runs unless every category button and badge is
 			// assigned. The open-state sale tag handling after this block still runs.
@@ -371,48 +371,48 @@ namespace StarChef
 				this.mStoreTableSetOffTag.gameObject.SetIsVisible(false);
 				this.mStoreStaffsOffTag.gameObject.SetIsVisible(false);
 				this.mStoreDecorativesOffTag.gameObject.SetIsVisible(false);
-				GameObject texture = this.mStoreNIcon;
+				GameObject storeNIcon = this.mStoreNIcon;
 				// The store badge counts unlocked terrain entities plus the decorative subtype-1
 				// slots still free at the current level. For example, 2 terrain, a max of 5 and 3
 				// placed gives 2 + (5 - 3) = 4.
-				int num2 = SCGameStateManager.Instance.GetCountOfUnlockedTerrainEntities();
+				int storeBadgeCount = SCGameStateManager.Instance.GetCountOfUnlockedTerrainEntities();
 				GameObject storeButtonObject = this.mBottomMenuStoreButton.gameObject;
-				uint num = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
-				int maxQuantityOfEntity = SCGameEntityManager.Instance.GetMaxQuantityOfEntity(SCGameEntityTypes.eSCGameEntityTypeDecorative, 1, (int)num);
+				uint levelNumber = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
+				int maxQuantityOfEntity = SCGameEntityManager.Instance.GetMaxQuantityOfEntity(SCGameEntityTypes.eSCGameEntityTypeDecorative, 1, (int)levelNumber);
 				List<SCGameObject> gameObjectsOfEntitySubType = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType(SCGameEntityTypes.eSCGameEntityTypeDecorative, 1u, false);
 				int count = gameObjectsOfEntitySubType.Count;
 				// If more subtype-1 decoratives are placed than the max allows, the sum can drop
 				// to zero or below. The badge is then hidden and its text left unchanged.
-				num2 += maxQuantityOfEntity - count;
+				storeBadgeCount += maxQuantityOfEntity - count;
 				if (storeButtonObject.IsVisible())
 				{
-					if (texture != null)
+					if (storeNIcon != null)
 					{
 						// The store badge shows only while the category buttons are disabled,
 						// which means the bar is closed or busy.
-						texture.SetIsVisible(!inState && num2 > 0);
+						storeNIcon.SetIsVisible(!inState && storeBadgeCount > 0);
 					}
-					if (num2 > 0)
+					if (storeBadgeCount > 0)
 					{
-						Text component = this.mStoreNIconText;
-						component.SetText(CUtilities.CStringWithFormat("%d", new object[]
+						Text storeNIconText = this.mStoreNIconText;
+						storeNIconText.SetText(CUtilities.CStringWithFormat("%d", new object[]
 						{
-							num2
+							storeBadgeCount
 						}));
-						SCTextConfigManager.Instance().ApplyTextToTextComponent(component, "unlck_noitif_count", true, false, false);
+						SCTextConfigManager.Instance().ApplyTextToTextComponent(storeNIconText, "unlck_noitif_count", true, false, false);
 					}
 					// The closed-state sale tag appears on the store button only when appliances
 					// or decoratives have an offer.
-					if ((flag || flag2) && this.mStoreCloseStateOffTag != null)
+					if ((hasApplianceOffers || hasDecorativeOffers) && this.mStoreCloseStateOffTag != null)
 					{
 						this.mStoreCloseStateOffTag.gameObject.SetIsVisible(true);
 					}
 				}
 				else
 				{
-					if (texture != null)
+					if (storeNIcon != null)
 					{
-						texture.SetIsVisible(false);
+						storeNIcon.SetIsVisible(false);
 					}
 					if (this.mStoreCloseStateOffTag != null)
 					{
@@ -421,8 +421,8 @@ namespace StarChef
 				}
 				this.UpdateCloseSalesTagSparkleAnimation(null);
 				this.UpdateOpenSalesTagSparkleAnimation(null);
-				int num3 = 0;
-				// When enabling, each button pops in after a staggered delay of num4 times its
+				int unlockedCount = 0;
+				// When enabling, each button pops in after a staggered delay of popInDelay times its
 				// index: 0, 0.01, 0.02, 0.03 and 0.04 seconds. This only happens if its visibility
 				// differs from the requested state.
 				if (inState)
@@ -432,131 +432,131 @@ namespace StarChef
 					// Any pending delayed pop-in on this button is cancelled first, so repeated
 					// enables don't queue duplicate animations.
 					LeanTween.cancel(applianceButton.gameObject, false);
-					float num4 = 0.01f;
-					num3 = SCGameStateManager.Instance.GetCountOfUnlockedApplianceEntities();
-					if (num3 > 0)
+					float popInDelay = 0.01f;
+					unlockedCount = SCGameStateManager.Instance.GetCountOfUnlockedApplianceEntities();
+					if (unlockedCount > 0)
 					{
-						InfoHolder infoHolder = applianceButton.gameObject.GetComponent<InfoHolder>();
-						if (infoHolder == null)
+						InfoHolder applianceInfoHolder = applianceButton.gameObject.GetComponent<InfoHolder>();
+						if (applianceInfoHolder == null)
 						{
-							infoHolder = applianceButton.gameObject.AddComponent<InfoHolder>();
+							applianceInfoHolder = applianceButton.gameObject.AddComponent<InfoHolder>();
 						}
 						// The badge icon is parked on the button and revealed by ButtonPopupDidEnd
 						// when the pop-up animation finishes. That handler then destroys the
 						// holder, so each badge is revealed once per pop-in.
-						infoHolder.SetInfo(storeAppNIcon);
-						Text component2 = this.mStoreAppliancesNIconText;
-						component2.SetText(CUtilities.CStringWithFormat("%d", new object[]
+						applianceInfoHolder.SetInfo(storeAppNIcon);
+						Text storeAppNIconText = this.mStoreAppliancesNIconText;
+						storeAppNIconText.SetText(CUtilities.CStringWithFormat("%d", new object[]
 						{
-							num3
+							unlockedCount
 						}));
-						SCTextConfigManager.Instance().ApplyTextToTextComponent(component2, "unlck_noitif_count", true, false, false);
+						SCTextConfigManager.Instance().ApplyTextToTextComponent(storeAppNIconText, "unlck_noitif_count", true, false, false);
 					}
 					if (applianceButton.gameObject.IsVisible() != inState)
 					{
-						LeanTween.delayedCall(applianceButton.gameObject, num4 * 0f, delegate()
+						LeanTween.delayedCall(applianceButton.gameObject, popInDelay * 0f, delegate()
 						{
 							this.ShowAndAnimateBottomBarControl(applianceButton);
 						});
 					}
 					LeanTween.cancel(farmButton.gameObject, false);
-					num3 = SCGameStateManager.Instance.GetCountOfUnlockedFarmEntities();
-					if (num3 > 0)
+					unlockedCount = SCGameStateManager.Instance.GetCountOfUnlockedFarmEntities();
+					if (unlockedCount > 0)
 					{
-						InfoHolder infoHolder2 = farmButton.gameObject.GetComponent<InfoHolder>();
-						if (infoHolder2 == null)
+						InfoHolder farmInfoHolder = farmButton.gameObject.GetComponent<InfoHolder>();
+						if (farmInfoHolder == null)
 						{
-							infoHolder2 = farmButton.gameObject.AddComponent<InfoHolder>();
+							farmInfoHolder = farmButton.gameObject.AddComponent<InfoHolder>();
 						}
-						infoHolder2.SetInfo(storeFarmItemNIcon);
-						Text component3 = this.mStoreFarmItemNIconText;
-						component3.SetText(CUtilities.CStringWithFormat("%d", new object[]
+						farmInfoHolder.SetInfo(storeFarmItemNIcon);
+						Text storeFarmItemNIconText = this.mStoreFarmItemNIconText;
+						storeFarmItemNIconText.SetText(CUtilities.CStringWithFormat("%d", new object[]
 						{
-							num3
+							unlockedCount
 						}));
-						SCTextConfigManager.Instance().ApplyTextToTextComponent(component3, "unlck_noitif_count", true, false, false);
+						SCTextConfigManager.Instance().ApplyTextToTextComponent(storeFarmItemNIconText, "unlck_noitif_count", true, false, false);
 					}
 					if (farmButton.gameObject.IsVisible() != inState)
 					{
-						LeanTween.delayedCall(farmButton.gameObject, num4 * 1f, delegate()
+						LeanTween.delayedCall(farmButton.gameObject, popInDelay * 1f, delegate()
 						{
 							this.ShowAndAnimateBottomBarControl(farmButton);
 						});
 					}
 					LeanTween.cancel(tableSetButton.gameObject, false);
-					num3 = SCGameStateManager.Instance.GetCountOfUnlockedTableSetEntities();
+					unlockedCount = SCGameStateManager.Instance.GetCountOfUnlockedTableSetEntities();
 					// When no table sets are unlocked, the table set badge falls back to the
 					// number of free decorative subtype-1 slots.
-					if (num3 > 0 || maxQuantityOfEntity > count)
+					if (unlockedCount > 0 || maxQuantityOfEntity > count)
 					{
-						if (num3 == 0)
+						if (unlockedCount == 0)
 						{
-							num3 = maxQuantityOfEntity - count;
+							unlockedCount = maxQuantityOfEntity - count;
 						}
-						InfoHolder infoHolder3 = tableSetButton.gameObject.GetComponent<InfoHolder>();
-						if (infoHolder3 == null)
+						InfoHolder tableSetInfoHolder = tableSetButton.gameObject.GetComponent<InfoHolder>();
+						if (tableSetInfoHolder == null)
 						{
-							infoHolder3 = tableSetButton.gameObject.AddComponent<InfoHolder>();
+							tableSetInfoHolder = tableSetButton.gameObject.AddComponent<InfoHolder>();
 						}
-						infoHolder3.SetInfo(storeTableSetNIcon);
-						Text component4 = this.mStoreTableSetNIconText;
-						component4.SetText(CUtilities.CStringWithFormat("%d", new object[]
+						tableSetInfoHolder.SetInfo(storeTableSetNIcon);
+						Text storeTableSetNIconText = this.mStoreTableSetNIconText;
+						storeTableSetNIconText.SetText(CUtilities.CStringWithFormat("%d", new object[]
 						{
-							num3
+							unlockedCount
 						}));
-						SCTextConfigManager.Instance().ApplyTextToTextComponent(component4, "unlck_noitif_count", true, false, false);
+						SCTextConfigManager.Instance().ApplyTextToTextComponent(storeTableSetNIconText, "unlck_noitif_count", true, false, false);
 					}
 					if (tableSetButton.gameObject.IsVisible() != inState)
 					{
-						LeanTween.delayedCall(tableSetButton.gameObject, num4 * 2f, delegate()
+						LeanTween.delayedCall(tableSetButton.gameObject, popInDelay * 2f, delegate()
 						{
 							this.ShowAndAnimateBottomBarControl(tableSetButton);
 						});
 					}
 					LeanTween.cancel(staffButton.gameObject, false);
-					num3 = SCGameStateManager.Instance.GetCountOfUnlockedStaffEntities();
-					if (num3 > 0)
+					unlockedCount = SCGameStateManager.Instance.GetCountOfUnlockedStaffEntities();
+					if (unlockedCount > 0)
 					{
-						InfoHolder infoHolder4 = staffButton.gameObject.GetComponent<InfoHolder>();
-						if (infoHolder4 == null)
+						InfoHolder staffInfoHolder = staffButton.gameObject.GetComponent<InfoHolder>();
+						if (staffInfoHolder == null)
 						{
-							infoHolder4 = staffButton.gameObject.AddComponent<InfoHolder>();
+							staffInfoHolder = staffButton.gameObject.AddComponent<InfoHolder>();
 						}
-						infoHolder4.SetInfo(storeStaffsNIcon);
-						Text component5 = this.mStoreStaffsNIconText;
-						component5.SetText(CUtilities.CStringWithFormat("%d", new object[]
+						staffInfoHolder.SetInfo(storeStaffsNIcon);
+						Text storeStaffsNIconText = this.mStoreStaffsNIconText;
+						storeStaffsNIconText.SetText(CUtilities.CStringWithFormat("%d", new object[]
 						{
-							num3
+							unlockedCount
 						}));
-						SCTextConfigManager.Instance().ApplyTextToTextComponent(component5, "unlck_noitif_count", true, false, false);
+						SCTextConfigManager.Instance().ApplyTextToTextComponent(storeStaffsNIconText, "unlck_noitif_count", true, false, false);
 					}
 					if (staffButton.gameObject.IsVisible() != inState)
 					{
-						LeanTween.delayedCall(staffButton.gameObject, num4 * 3f, delegate()
+						LeanTween.delayedCall(staffButton.gameObject, popInDelay * 3f, delegate()
 						{
 							this.ShowAndAnimateBottomBarControl(staffButton);
 						});
 					}
 					LeanTween.cancel(decoreButton.gameObject, false);
-					num3 = SCGameStateManager.Instance.GetCountOfUnlockedDecoEntities();
-					if (num3 > 0)
+					unlockedCount = SCGameStateManager.Instance.GetCountOfUnlockedDecoEntities();
+					if (unlockedCount > 0)
 					{
-						InfoHolder infoHolder5 = decoreButton.gameObject.GetComponent<InfoHolder>();
-						if (infoHolder5 == null)
+						InfoHolder decoreInfoHolder = decoreButton.gameObject.GetComponent<InfoHolder>();
+						if (decoreInfoHolder == null)
 						{
-							infoHolder5 = decoreButton.gameObject.AddComponent<InfoHolder>();
+							decoreInfoHolder = decoreButton.gameObject.AddComponent<InfoHolder>();
 						}
-						infoHolder5.SetInfo(storeDecorativesNIcon);
-						Text component6 = this.mStoreDecorativesNIconText;
-						component6.SetText(CUtilities.CStringWithFormat("%d", new object[]
+						decoreInfoHolder.SetInfo(storeDecorativesNIcon);
+						Text storeDecorativesNIconText = this.mStoreDecorativesNIconText;
+						storeDecorativesNIconText.SetText(CUtilities.CStringWithFormat("%d", new object[]
 						{
-							num3
+							unlockedCount
 						}));
-						SCTextConfigManager.Instance().ApplyTextToTextComponent(component6, "unlck_noitif_count", true, false, false);
+						SCTextConfigManager.Instance().ApplyTextToTextComponent(storeDecorativesNIconText, "unlck_noitif_count", true, false, false);
 					}
 					if (decoreButton.gameObject.IsVisible() != inState)
 					{
-						LeanTween.delayedCall(decoreButton.gameObject, num4 * 4f, delegate()
+						LeanTween.delayedCall(decoreButton.gameObject, popInDelay * 4f, delegate()
 						{
 							this.ShowAndAnimateBottomBarControl(decoreButton);
 						});
@@ -593,35 +593,35 @@ namespace StarChef
 					storeDecorativesNIcon.SetIsVisible(inState);
 				}
 			}
-			GameObject gameObject = null;
+			GameObject openStateOffTag = null;
 			if (this.mStoreOpenStateOffTag != null)
 			{
-				gameObject = this.mStoreOpenStateOffTag.gameObject;
+				openStateOffTag = this.mStoreOpenStateOffTag.gameObject;
 			}
 			// The open-state sale tag is always reset first. It is then shown only when there is
 			// an offer, the bar is open and the item holder is visible.
-			if (gameObject != null)
+			if (openStateOffTag != null)
 			{
-				gameObject.SetIsVisible(false);
+				openStateOffTag.SetIsVisible(false);
 			}
-			if (flag || flag2)
+			if (hasApplianceOffers || hasDecorativeOffers)
 			{
-				if (gameObject != null && this.mIsMenuBarVisible)
+				if (openStateOffTag != null && this.mIsMenuBarVisible)
 				{
-					GameObject gameObject2 = this.mBottomMenuItemHolder;
-					if (gameObject2.IsVisible())
+					GameObject itemHolder = this.mBottomMenuItemHolder;
+					if (itemHolder.IsVisible())
 					{
-						gameObject.SetIsVisible(true);
+						openStateOffTag.SetIsVisible(true);
 					}
 				}
 			}
 			// A category's sale tag is shown only on a button that is currently visible. A button
 			// still waiting for its pop-in gets its tag from ButtonPopupDidEnd instead.
-			if (applianceButton != null && applianceButton.gameObject.IsVisible() && flag)
+			if (applianceButton != null && applianceButton.gameObject.IsVisible() && hasApplianceOffers)
 			{
 				this.mStoreAppliancesOffTag.gameObject.SetIsVisible(true);
 			}
-			if (decoreButton != null && decoreButton.gameObject.IsVisible() && flag2)
+			if (decoreButton != null && decoreButton.gameObject.IsVisible() && hasDecorativeOffers)
 			{
 				this.mStoreDecorativesOffTag.gameObject.SetIsVisible(true);
 			}
@@ -632,14 +632,14 @@ namespace StarChef
 			Button button = (Button)inObject;
 			if (button != null)
 			{
-				GameObject gameObject = button.gameObject;
-				this.RemoveBottomBarAnimation(gameObject);
+				GameObject buttonObject = button.gameObject;
+				this.RemoveBottomBarAnimation(buttonObject);
 				// The button is made transparent before the pop-up animation so it does not flash
 				// at full alpha. ButtonPopupDidEnd restores alpha to 1.
-				gameObject.SetAlpha(0f);
-				this.ButtonPopupWillStart(gameObject);
+				buttonObject.SetAlpha(0f);
+				this.ButtonPopupWillStart(buttonObject);
 				AnimationManager animationManager = AnimationManager.Instance();
-				animationManager.LoadGuideAnimationForElement(gameObject, "guide/pop_up_anim", false, new AnimationDidEndSelector(this.ButtonPopupDidEnd));
+				animationManager.LoadGuideAnimationForElement(buttonObject, "guide/pop_up_anim", false, new AnimationDidEndSelector(this.ButtonPopupDidEnd));
 			}
 		}
 
@@ -653,10 +653,10 @@ namespace StarChef
 
 		public void ButtonPopupWillStart(object inObject)
 		{
-			GameObject gameObject = (GameObject)inObject;
-			if (gameObject != null)
+			GameObject buttonObject = (GameObject)inObject;
+			if (buttonObject != null)
 			{
-				gameObject.SetIsVisible(true);
+				buttonObject.SetIsVisible(true);
 			}
 		}
 
@@ -666,16 +666,16 @@ namespace StarChef
 			GuideAnimationElement guideAnimationElement = (GuideAnimationElement)inObject;
 			if (guideAnimationElement != null)
 			{
-				GameObject gameObject = guideAnimationElement.gameObject;
-				gameObject.SetAlpha(1f);
-				InfoHolder component = gameObject.GetComponent<InfoHolder>();
-				if (component != null)
+				GameObject buttonObject = guideAnimationElement.gameObject;
+				buttonObject.SetAlpha(1f);
+				InfoHolder infoHolder = buttonObject.GetComponent<InfoHolder>();
+				if (infoHolder != null)
 				{
 					// The stored info is always a badge GameObject, because only
 					// EnableBottomBarControl sets it.
-					GameObject gameObject2 = (GameObject)component.GetInfo();
-					gameObject2.SetIsVisible(true);
-					UnityEngine.Object.Destroy(component);
+					GameObject badgeIcon = (GameObject)infoHolder.GetInfo();
+					badgeIcon.SetIsVisible(true);
+					UnityEngine.Object.Destroy(infoHolder);
 				}
 				// Sale tags are re-applied here because the buttons may have been hidden when
 				// EnableBottomBarControl checked for offers.
