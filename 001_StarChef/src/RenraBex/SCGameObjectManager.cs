@@ -7,90 +7,90 @@ namespace StarChef
     {
         public void FillRecipeForElement(UnityEngine.UI.Image inObjImage, int inRecipeID, SCCookStates inCookState, bool needsScale, Action<UnityEngine.Texture2D> callBk = null)
         {
-            bool flag = false;
+            bool addedStateImage = false;
             SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity(SCGameEntityTypes.eSCGameEntityTypeRecipe, (uint)inRecipeID);
             string imagePath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeRecipe, 0);
-            UnityEngine.RectTransform component = inObjImage.gameObject.GetComponent<UnityEngine.RectTransform>();
-            Neuron.CSize cSize = Neuron.CGeometry.CSizeMake(component.rect.width, component.rect.height);
-            Neuron.CSize imageSize = gameEntity.GetImageSize(0);
-            Neuron.CPoint cPoint = new Neuron.CPoint(cSize.width / imageSize.width, cSize.height / imageSize.height);
-            Neuron.CPoint pos = new Neuron.CPoint(imageSize.width / 2f, imageSize.height + cSize.height * 0.05f);
+            UnityEngine.RectTransform objImageRectTransform = inObjImage.gameObject.GetComponent<UnityEngine.RectTransform>();
+            Neuron.CSize parentSize = Neuron.CGeometry.CSizeMake(objImageRectTransform.rect.width, objImageRectTransform.rect.height);
+            Neuron.CSize childSize = gameEntity.GetImageSize(0);
+            Neuron.CPoint recipeImgScale = new Neuron.CPoint(parentSize.width / childSize.width, parentSize.height / childSize.height);
+            Neuron.CPoint anchorPoint = new Neuron.CPoint(childSize.width / 2f, childSize.height + parentSize.height * 0.05f);
             // Shrink mode is chosen when the target is under 30% of the image width, or under 28%
             // on retina. It then switches to the "_m" image variant and treats the source size as
             // 0.375 of the original.
-            bool flag2 = cPoint.x < 0.3f;
+            bool displayMobile = recipeImgScale.x < 0.3f;
             if (SCUtilities.IsRetina())
             {
-                flag2 = cPoint.x < 0.28f;
+                displayMobile = recipeImgScale.x < 0.28f;
             }
-            if (flag2)
+            if (displayMobile)
             {
-                imageSize.width *= 0.375f;
-                imageSize.height *= 0.375f;
+                childSize.width *= 0.375f;
+                childSize.height *= 0.375f;
                 // Recomputes the ratio against the reduced size. For example, a 60-wide target
                 // against a 400-wide image gives 0.15; against 150 it gives 0.4. The result is not
                 // used for drawing later in this method.
-                cPoint = new Neuron.CPoint(cSize.width / imageSize.width, cSize.height / imageSize.height);
-                pos = new Neuron.CPoint(imageSize.width / 2f, imageSize.height + cSize.height * 0.05f);
+                recipeImgScale = new Neuron.CPoint(parentSize.width / childSize.width, parentSize.height / childSize.height);
+                anchorPoint = new Neuron.CPoint(childSize.width / 2f, childSize.height + parentSize.height * 0.05f);
             }
             if (gameEntity.GetImageInfos().Count > 1)
             {
-                int num = 1;
-                bool flag3 = false;
+                int imgIndex = 1;
+                bool addPlateImage = false;
                 // Started and HalfDone show image 2 only when at least three images exist. If
                 // those states have just two images, no state image is drawn, and only image 0
                 // lands on inObjImage.
                 if (inCookState == SCCookStates.eSCCookStateStarted || inCookState == SCCookStates.eSCCookStateHalfDone)
                 {
-                    flag3 = true;
+                    addPlateImage = true;
                     if (gameEntity.GetImageInfos().Count > 2)
                     {
-                        num = 2;
+                        imgIndex = 2;
                     }
                 }
-                // flag is set only when a state image went onto inObjImage. Image 0 then goes onto
+                // addedStateImage is set only when a state image went onto inObjImage. Image 0 then goes onto
                 // a child Image so it is layered over the state image instead of replacing it.
-                if (!flag3 || (flag3 && num == 2))
+                if (!addPlateImage || (addPlateImage && imgIndex == 2))
                 {
-                    string imageName = gameEntity.GetImageName(num);
-                    if (flag2)
+                    string imageName = gameEntity.GetImageName(imgIndex);
+                    if (displayMobile)
                     {
                         // Inserts "_m" before the last dot, so "pot.png" becomes "pot_m.png". A
                         // name with no dot is used unchanged.
-                        int num2 = imageName.LastIndexOf(".");
-                        if (num2 != -1)
+                        int index = imageName.LastIndexOf(".");
+                        if (index != -1)
                         {
-                            string text = imageName.Substring(0, num2);
-                            string str = imageName.Substring(num2, imageName.Length - num2);
-                            imageName = text + "_m" + str;
+                            string replaceName = imageName.Substring(0, index);
+                            string extentionStr = imageName.Substring(index, imageName.Length - index);
+                            imageName = replaceName + "_m" + extentionStr;
                         }
                     }
-                    string inPath = imagePath + "/" + imageName;
+                    string plateImgPath = imagePath + "/" + imageName;
                     if (null != inObjImage)
                     {
                         inObjImage.gameObject.SetActive(true);
-                        UIUtilities.FillImage(inObjImage, inPath, callBk, "gen_texture/");
+                        UIUtilities.FillImage(inObjImage, plateImgPath, callBk, "gen_texture/");
                         inObjImage.color = UnityEngine.Color.white;
                         UnityEngine.Color color = inObjImage.color;
                         inObjImage.color = color;
                         inObjImage.preserveAspect = true;
-                        flag = true;
+                        addedStateImage = true;
                     }
                 }
             }
-            string imageName2 = gameEntity.GetImageName(0);
-            if (flag2)
+            string topImageName = gameEntity.GetImageName(0);
+            if (displayMobile)
             {
-                int num3 = imageName2.LastIndexOf(".");
-                if (num3 != -1)
+                int index = topImageName.LastIndexOf(".");
+                if (index != -1)
                 {
-                    string text2 = imageName2.Substring(0, num3);
-                    string str2 = imageName2.Substring(num3, imageName2.Length - num3);
-                    imageName2 = text2 + "_m" + str2;
+                    string replaceName = topImageName.Substring(0, index);
+                    string extentionStr = topImageName.Substring(index, topImageName.Length - index);
+                    topImageName = replaceName + "_m" + extentionStr;
                 }
             }
-            string inPath2 = imagePath + "/" + imageName2;
-            if (flag && null != inObjImage)
+            string topRecipeImgPath = imagePath + "/" + topImageName;
+            if (addedStateImage && null != inObjImage)
             {
                 UnityEngine.UI.Image img = null;
                 if (inObjImage.transform.childCount > 0)
@@ -107,18 +107,18 @@ namespace StarChef
                 {
                     // The new child is named after image 0. It copies the parent's current rect
                     // size so that, with preserveAspect, the overlay fits the same box.
-                    UnityEngine.GameObject gameObject = new UnityEngine.GameObject(imageName2);
-                    gameObject.transform.SetParent(inObjImage.transform);
-                    UnityEngine.RectTransform component2 = inObjImage.GetComponent<UnityEngine.RectTransform>();
-                    UnityEngine.RectTransform rectTransform = gameObject.AddComponent<UnityEngine.RectTransform>();
-                    gameObject.transform.localPosition = new UnityEngine.Vector3(0f, 0f);
-                    gameObject.transform.localScale = UnityEngine.Vector3.one;
-                    rectTransform.SetSizeWithCurrentAnchors(UnityEngine.RectTransform.Axis.Horizontal, component2.rect.width);
-                    rectTransform.SetSizeWithCurrentAnchors(UnityEngine.RectTransform.Axis.Vertical, component2.rect.height);
-                    img = gameObject.AddComponent<UnityEngine.UI.Image>();
+                    UnityEngine.GameObject childObject = new UnityEngine.GameObject(topImageName);
+                    childObject.transform.SetParent(inObjImage.transform);
+                    UnityEngine.RectTransform parentRectTransform = inObjImage.GetComponent<UnityEngine.RectTransform>();
+                    UnityEngine.RectTransform rectTransform = childObject.AddComponent<UnityEngine.RectTransform>();
+                    childObject.transform.localPosition = new UnityEngine.Vector3(0f, 0f);
+                    childObject.transform.localScale = UnityEngine.Vector3.one;
+                    rectTransform.SetSizeWithCurrentAnchors(UnityEngine.RectTransform.Axis.Horizontal, parentRectTransform.rect.width);
+                    rectTransform.SetSizeWithCurrentAnchors(UnityEngine.RectTransform.Axis.Vertical, parentRectTransform.rect.height);
+                    img = childObject.AddComponent<UnityEngine.UI.Image>();
                     img.preserveAspect = true;
                 }
-                UIUtilities.FillImage(img, inPath2, callBk, "gen_texture/");
+                UIUtilities.FillImage(img, topRecipeImgPath, callBk, "gen_texture/");
                 img.raycastTarget = false;
                 inObjImage.color = UnityEngine.Color.white;
                 UnityEngine.Color color2 = inObjImage.color;
@@ -128,7 +128,7 @@ namespace StarChef
                 return;
             }
             // Reached when no state image was drawn. Image 0 then goes directly onto inObjImage.
-            UIUtilities.FillImage(inObjImage, inPath2, callBk, "gen_texture/");
+            UIUtilities.FillImage(inObjImage, topRecipeImgPath, callBk, "gen_texture/");
             inObjImage.raycastTarget = false;
             inObjImage.color = UnityEngine.Color.white;
             UnityEngine.Color color3 = inObjImage.color;
@@ -168,38 +168,38 @@ namespace StarChef
             {
                 Neuron.CRenderElement inCloningSourceElement = Neuron.SCUnityAnimationController.Instance()
                     .GetClonedRenderElement(false);
-                UnityEngine.RectTransform component = objImage.gameObject.GetComponent<UnityEngine.RectTransform>();
+                UnityEngine.RectTransform objImageRectTransform = objImage.gameObject.GetComponent<UnityEngine.RectTransform>();
                 inCloningSourceElement.SetFrame(
-                    Neuron.CGeometry.CRectMake(0f, 0f, component.rect.width, component.rect.height), false);
+                    Neuron.CGeometry.CRectMake(0f, 0f, objImageRectTransform.rect.width, objImageRectTransform.rect.height), false);
                 // The cache key is built from entity type, ID and image name, so each entity gets
                 // its own texture entry.
-                string text = string.Format(
+                string textureName = string.Format(
                     "a_{0}_{1}_{2}.texture",
                     gameEntity.GetEntityType(),
                     gameEntity.GetEntityID(),
                     gameEntity.GetImageName(0)
                 );
                 UnityEngine.Texture2D texture2D =
-                    Neuron.CTextureManager.Instance().LoadTextureWithFile(text, Neuron.TextureAlpha.TextureAlphaHigh);
+                    Neuron.CTextureManager.Instance().LoadTextureWithFile(textureName, Neuron.TextureAlpha.TextureAlphaHigh);
                 if (texture2D == null)
                 {
-                    // flag records whether this call turned on extension-name textures, so that it
+                    // useExtensionNames records whether this call turned on extension-name textures, so that it
                     // can be turned off again right after the coroutine starts. When the setting
                     // was already on, the "_100" suffixed name is requested and the setting is
                     // left as it is.
-                    bool flag = false;
+                    bool useExtensionNames = false;
                     if (Neuron.CGameManagerWrapper.IsExtensionNameTexturesSet())
                     {
-                        text = string.Concat(
-                            Neuron.CUtilities.StringByDeletingPathExtenstion(text),
+                        textureName = string.Concat(
+                            Neuron.CUtilities.StringByDeletingPathExtenstion(textureName),
                             "_100.",
-                            Neuron.CUtilities.PathExtension(text)
+                            Neuron.CUtilities.PathExtension(textureName)
                         );
                     }
                     else
                     {
-                        flag = SCUtilities.IsRetina() || SCUtilities.IsDeviceIPad();
-                        Neuron.CGameManagerWrapper.SetUseExtensionNameTextures(flag);
+                        useExtensionNames = SCUtilities.IsRetina() || SCUtilities.IsDeviceIPad();
+                        Neuron.CGameManagerWrapper.SetUseExtensionNameTextures(useExtensionNames);
                     }
                     Neuron.CCoroutineCreator.Instance().StartCoroutine(GetTextureForGameObject(delegate(UnityEngine.Texture2D outTexObj)
                     {
@@ -227,19 +227,19 @@ namespace StarChef
                         {
                             callBk(texture2D);
                         }
-                    }, inCloningSourceElement, gameEntity, text, true, inShouldUseDetailedSchema));
+                    }, inCloningSourceElement, gameEntity, textureName, true, inShouldUseDetailedSchema));
                     // This runs right after StartCoroutine, so it only covers work the coroutine
                     // does before its first yield.
-                    if (flag)
+                    if (useExtensionNames)
                     {
                         Neuron.CGameManagerWrapper.SetUseExtensionNameTextures(false);
                     }
                 }
                 else
                 {
-                    UnityEngine.Rect rect2 = new UnityEngine.Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height);
+                    UnityEngine.Rect rect = new UnityEngine.Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height);
                     objImage.sprite = UnityEngine.Sprite.Create(
-                        texture2D, rect2, new UnityEngine.Vector2(0.5f, 0.5f), 70f);
+                        texture2D, rect, new UnityEngine.Vector2(0.5f, 0.5f), 70f);
                     objImage.color = UnityEngine.Color.white;
                     inCloningSourceElement.Release();
                     if (callBk != null)
@@ -267,30 +267,30 @@ namespace StarChef
                     objImage.preserveAspect = true;
                 }
 
-                string strPath2;
+                string imageName;
                 if (inEntityType == SCGameEntityTypes.eSCGameEntityTypeSpecial && gameEntity.GetImageInfos().Count > 1)
                 {
-                    strPath2 = gameEntity.GetImageName(1);
+                    imageName = gameEntity.GetImageName(1);
                 }
                 else if (inEntityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems)
                 {
-                    strPath2 = gameEntity.GetIngredientImageName();
+                    imageName = gameEntity.GetIngredientImageName();
                     imagePath =
                         SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients, 0);
                 }
                 else
                 {
-                    strPath2 = gameEntity.GetImageName(0);
+                    imageName = gameEntity.GetImageName(0);
                 }
 
-                string inPath = imagePath + "/" + strPath2;
+                string imageFilePath = imagePath + "/" + imageName;
                 if (inEntityType == SCGameEntityTypes.eSCGameEntityTypeIngredients)
                 {
-                    UIUtilities.FillImage(objImage, inPath, callBk, prefixName);
+                    UIUtilities.FillImage(objImage, imageFilePath, callBk, prefixName);
                 }
                 else
                 {
-                    UIUtilities.FillImage(objImage, inPath, callBk, prefixName);
+                    UIUtilities.FillImage(objImage, imageFilePath, callBk, prefixName);
                     // Color is set only after FillImage, so whatever FillImage leaves on the color
                     // does not override white.
                     objImage.color = UnityEngine.Color.white; // do set after filling
@@ -369,17 +369,17 @@ namespace StarChef
                 childElement.SetFrame(Neuron.CGeometry.CRectMake(0f, 0f, size.width, size.height), false);
                 // Uses a "g_" key, which is separate from the "a_" key the UI-image overload uses
                 // for the same entity.
-                string str = Neuron.CUtilities.CStringWithFormat("g_%d_%d_%s.texture", new object[] {
+                string textureName = Neuron.CUtilities.CStringWithFormat("g_%d_%d_%s.texture", new object[] {
           gameEntity.GetEntityType(),
           gameEntity.GetEntityID(),
           gameEntity.GetImageName(0)
         });
-                UnityEngine.Texture2D texture = Neuron.CTextureManager.Instance().LoadTextureWithFile(str, Neuron.TextureAlpha.TextureAlphaHigh);
+                UnityEngine.Texture2D texture = Neuron.CTextureManager.Instance().LoadTextureWithFile(textureName, Neuron.TextureAlpha.TextureAlphaHigh);
                 if (texture == null)
                 {
                     if (Neuron.CGameManagerWrapper.IsExtensionNameTexturesSet())
                     {
-                        str = Neuron.CUtilities.StringByDeletingPathExtenstion(str) + "_100." + Neuron.CUtilities.PathExtension(str);
+                        textureName = Neuron.CUtilities.StringByDeletingPathExtenstion(textureName) + "_100." + Neuron.CUtilities.PathExtension(textureName);
                     }
                     Neuron.CCoroutineCreator.Instance().StartCoroutine(this.GetTextureForGameObject((UnityEngine.Texture2D outTexObj) =>
                     {
@@ -406,7 +406,7 @@ namespace StarChef
                         childElement.SetScaleValue(Neuron.CGeometry.CPointMake(1f, 1f));
                         Neuron.CRenderElement.UpdateElement(childElement);
                         childElement.Release();
-                    }, childElement, gameEntity, str, true, inShouldUseDetailedSchema));
+                    }, childElement, gameEntity, textureName, true, inShouldUseDetailedSchema));
                 }
                 else
                 {
@@ -433,22 +433,22 @@ namespace StarChef
                 // Centers the child horizontally and aligns its bottom with the bottom of the
                 // frame.
                 childElement.SetFrame(Neuron.CGeometry.CRectMake((size.width-imageSize.width) / 2f, size.height - imageSize.height, imageSize.width, imageSize.height), false);
-                string strPath2;
+                string imageName;
                 if (inEntityType == SCGameEntityTypes.eSCGameEntityTypeSpecial && gameEntity.GetImageInfos().Count > 1)
                 {
-                    strPath2 = gameEntity.GetImageName(1);
+                    imageName = gameEntity.GetImageName(1);
                 }
                 else if (inEntityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems)
                 {
-                    strPath2 = gameEntity.GetIngredientImageName();
+                    imageName = gameEntity.GetIngredientImageName();
                     strPath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeIngredients, 0);
                 }
                 else
                 {
-                    strPath2 = gameEntity.GetImageName(0);
+                    imageName = gameEntity.GetImageName(0);
                 }
-                string inPath = strPath + "/" + strPath2;
-                childElement.SetGraphics(SCUtilities.GetStringArray(inPath));
+                string imageFilePath = strPath + "/" + imageName;
+                childElement.SetGraphics(SCUtilities.GetStringArray(imageFilePath));
                 if (needsScale)
                 {
                     Neuron.CPoint scaleValue = new Neuron.CPoint(size.width / imageSize.width, size.height / imageSize.height);
