@@ -318,13 +318,13 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		if (count2 > 0) {
 			this.FocusCameraOnObject (gameObjectsOfEntitySubType5 [0].GetObjectID ());
 			SCUserInterfaceManager.Instance ().GetGameScene ().SetFollowObjectWithID (gameObjectsOfEntitySubType5 [0].GetObjectID ());
-			bool flag = false;
+			bool cropStatusShown = false;
 			// The crop status UI is shown for the first plot only, taken from the first sub-object
 			// still short of its harvest state and not awaiting collection. The flag stops later
 			// plots from reopening it, while every plot is still activated.
 			foreach (SCGameObject scgameObject3 in gameObjectsOfEntitySubType5) {
 				this.ActivateObject (scgameObject3.GetObjectID ());
-				if (!flag && scgameObject3.GetSubObjects ().Count > 0) {
+				if (!cropStatusShown && scgameObject3.GetSubObjects ().Count > 0) {
 					SCGameObject gameObjectFromId2 = SCGameObjectManager.Instance.GetGameObjectFromId (scgameObject3.GetSubObjects () [0]);
 					if (gameObjectFromId2 != null) {
 						SCGameEntity gameEntityRef = gameObjectFromId2.GetGameEntityRef ();
@@ -332,7 +332,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 						// it is not.
 						if (gameEntityRef != null && (int)gameObjectFromId2.GetObjectState () < gameEntityRef.GetHarvestState () && gameObjectFromId2.GetObjectDesignState () != SCGameObjectDesignStates.eSCGameObjectStateCollectProduct) {
 							SCUserInterfaceManager.Instance ().ShowCropStatusUIWithID (scgameObject3.GetSubObjects () [0]);
-							flag = true;
+							cropStatusShown = true;
 						}
 					}
 				}
@@ -486,11 +486,11 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 133: {
-		List<SCGameObject> list = SCGameObjectManager.Instance.GetGameObjectsOfEntityId ((uint)SCFoodTruckManager.Instance.GetCurrentFoodTruckType ());
-		if (list.Count > 0) {
+		List<SCGameObject> foodTrucks = SCGameObjectManager.Instance.GetGameObjectsOfEntityId ((uint)SCFoodTruckManager.Instance.GetCurrentFoodTruckType ());
+		if (foodTrucks.Count > 0) {
 			// A direct cast is used here, so an object that is not an SCVehicle throws rather than
 			// giving null. The null check only covers a null list entry.
-			SCVehicle scvehicle = (SCVehicle)list [0];
+			SCVehicle scvehicle = (SCVehicle)foodTrucks [0];
 			if (scvehicle != null) {
 				this.FocusCameraOnObject (scvehicle.GetObjectID ());
 				SCUserInterfaceManager.Instance ().GetGameScene ().SetFollowObjectWithID (scvehicle.GetObjectID ());
@@ -508,11 +508,11 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 141: {
-		List<SCGameObject> list2 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (6022u);
-		if (list2.Count > 0) {
-			SCGameObject scgameObject7 = list2 [0];
-			if (scgameObject7 != null) {
-				SCUserInterfaceManager.Instance ().GetGameScene ().SetFollowObjectWithID (scgameObject7.GetObjectID ());
+		List<SCGameObject> deliveryGuys = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (6022u);
+		if (deliveryGuys.Count > 0) {
+			SCGameObject deliveryGuy = deliveryGuys [0];
+			if (deliveryGuy != null) {
+				SCUserInterfaceManager.Instance ().GetGameScene ().SetFollowObjectWithID (deliveryGuy.GetObjectID ());
 			}
 		}
 		break;
@@ -529,21 +529,21 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 151: {
-		List<SCGameObject> list3 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10107u);
-		if (list3.Count > 0) {
-			SCGameObject scgameObject8 = list3 [0];
-			uint objectID = scgameObject8.GetObjectID ();
+		List<SCGameObject> cateringVans = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10107u);
+		if (cateringVans.Count > 0) {
+			SCGameObject cateringVan = cateringVans [0];
+			uint objectID = cateringVan.GetObjectID ();
 			this.FocusCameraOnObject (objectID);
 			SCUserInterfaceManager.Instance ().GetGameScene ().SetFollowObjectWithID (objectID);
 		}
 		break;
 	}
 	case 153: {
-		List<SCGameObject> list4 = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType (SCGameEntityTypes.eSCGameEntityTypeActor, 11u, false);
-		if (list4.Count > 0) {
-			SCGameObject scgameObject9 = list4 [0];
-			uint objectID2 = scgameObject9.GetObjectID ();
-			this.FocusCameraOnObject (objectID2);
+		List<SCGameObject> caterers = SCGameObjectManager.Instance.GetGameObjectsOfEntitySubType (SCGameEntityTypes.eSCGameEntityTypeActor, 11u, false);
+		if (caterers.Count > 0) {
+			SCGameObject caterer = caterers [0];
+			uint objectID = caterer.GetObjectID ();
+			this.FocusCameraOnObject (objectID);
 		}
 		break;
 	}
@@ -620,18 +620,18 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 381: {
-		List<SCGameObject> list5 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10191u);
-		if (list5.Count > 0) {
-			this.ActivateObject (list5 [0].GetObjectID ());
-			this.HighlightObject (list5 [0].GetObjectID (), true);
+		List<SCGameObject> chefChallengeBuildings = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10191u);
+		if (chefChallengeBuildings.Count > 0) {
+			this.ActivateObject (chefChallengeBuildings [0].GetObjectID ());
+			this.HighlightObject (chefChallengeBuildings [0].GetObjectID (), true);
 		}
 		break;
 	}
 	case 212: {
-		List<SCGameObject> list6 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10118u);
-		if (list6.Count > 0) {
-			SCGameObject scgameObject10 = list6 [0];
-			this.FocusCameraOnObject (scgameObject10.GetObjectID ());
+		List<SCGameObject> fortuneHuts = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10118u);
+		if (fortuneHuts.Count > 0) {
+			SCGameObject fortuneHut = fortuneHuts [0];
+			this.FocusCameraOnObject (fortuneHut.GetObjectID ());
 		}
 		break;
 	}
@@ -639,33 +639,33 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().ShowStaffsScene (1, 0u);
 		break;
 	case 233: {
-		List<SCGameObject> list7 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10104u);
-		if (list7.Count > 0) {
-			SCGameObject scgameObject11 = list7 [0];
-			uint objectID3 = scgameObject11.GetObjectID ();
-			this.HighlightObject (objectID3, true);
-			this.FocusCameraOnObject (objectID3);
+		List<SCGameObject> videoAds = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10104u);
+		if (videoAds.Count > 0) {
+			SCGameObject videoAd = videoAds [0];
+			uint objectID = videoAd.GetObjectID ();
+			this.HighlightObject (objectID, true);
+			this.FocusCameraOnObject (objectID);
 		}
 		break;
 	}
 	case 241: {
 		DebugLog.Log ("offer wall tutorial 1");
-		List<SCGameObject> list8 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10115u);
-		if (list8.Count > 0) {
-			SCGameObject scgameObject12 = list8 [0];
-			uint objectID4 = scgameObject12.GetObjectID ();
-			this.HighlightObject (objectID4, true);
-			this.FocusCameraOnObject (objectID4);
+		List<SCGameObject> offerWalls = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10115u);
+		if (offerWalls.Count > 0) {
+			SCGameObject offerWall = offerWalls [0];
+			uint objectID = offerWall.GetObjectID ();
+			this.HighlightObject (objectID, true);
+			this.FocusCameraOnObject (objectID);
 		}
 		break;
 	}
 	case 242: {
 		DebugLog.Log ("offer wall tutorial 2");
-		List<SCGameObject> list9 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10115u);
-		if (list9.Count > 0) {
-			SCGameObject scgameObject13 = list9 [0];
-			uint objectID5 = scgameObject13.GetObjectID ();
-			SCUserInterfaceManager.Instance ().GetGameScene ().ShowObjectUnlockAnimation ((int)objectID5);
+		List<SCGameObject> offerWalls = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10115u);
+		if (offerWalls.Count > 0) {
+			SCGameObject offerWall = offerWalls [0];
+			uint objectID = offerWall.GetObjectID ();
+			SCUserInterfaceManager.Instance ().GetGameScene ().ShowObjectUnlockAnimation ((int)objectID);
 			// The unlock animation is paired with its sound effect.
 			SCAudioManager.SC_PLAY_SFX ("harp_flourish_01");
 		}
@@ -684,23 +684,23 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		this.HighlightUIElement (15029u, 60404u, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 1u, 11041u);
 		break;
 	case 256: {
-		List<SCGameObject> list10 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (1003u);
-		if (list10.Count > 0) {
-			SCGameObject scgameObject14 = list10 [0];
-			uint objectID6 = scgameObject14.GetObjectID ();
-			this.FocusCameraOnObject (objectID6);
+		List<SCGameObject> soupStations = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (1003u);
+		if (soupStations.Count > 0) {
+			SCGameObject soupStation = soupStations [0];
+			uint objectID = soupStation.GetObjectID ();
+			this.FocusCameraOnObject (objectID);
 			// Adds help icon type 2 above the found object.
-			SCGameObjectManager.Instance.AddHelpIcon (objectID6, 2);
+			SCGameObjectManager.Instance.AddHelpIcon (objectID, 2);
 		}
 		break;
 	}
 	case 257: {
-		List<SCGameObject> list11 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (1003u);
-		if (list11.Count > 0) {
-			SCGameObject scgameObject15 = list11 [0];
-			uint objectID7 = scgameObject15.GetObjectID ();
-			this.HighlightObject (objectID7, true);
-			this.ActivateObject (objectID7);
+		List<SCGameObject> soupStations = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (1003u);
+		if (soupStations.Count > 0) {
+			SCGameObject soupStation = soupStations [0];
+			uint objectID = soupStation.GetObjectID ();
+			this.HighlightObject (objectID, true);
+			this.ActivateObject (objectID);
 		}
 		break;
 	}
@@ -723,12 +723,12 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 272: {
-		List<SCGameObject> list12 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10173u);
-		if (list12.Count > 0) {
-			SCGameObject scgameObject16 = list12 [0];
-			uint objectID8 = scgameObject16.GetObjectID ();
-			this.FocusCameraOnObject (objectID8);
-			SCUserInterfaceManager.Instance ().GetGameScene ().SetFollowObjectWithID (objectID8);
+		List<SCGameObject> poolPartyStages = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10173u);
+		if (poolPartyStages.Count > 0) {
+			SCGameObject poolPartyStage = poolPartyStages [0];
+			uint objectID = poolPartyStage.GetObjectID ();
+			this.FocusCameraOnObject (objectID);
+			SCUserInterfaceManager.Instance ().GetGameScene ().SetFollowObjectWithID (objectID);
 		}
 		break;
 	}
@@ -738,12 +738,12 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		SCUserInterfaceManager.Instance ().GetGameScene ().renderElement.PerformSelectorAfterDelay (new CSelector (this.BeginPoolPartyStatusBoardTutorial), 0.6f);
 		break;
 	case 321: {
-		List<SCGameObject> list13 = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10180u);
-		if (list13.Count > 0) {
-			SCGameObject scgameObject17 = list13 [0];
-			uint objectID9 = scgameObject17.GetObjectID ();
-			this.FocusCameraOnObject (objectID9);
-			SCUserInterfaceManager.Instance ().GetGameScene ().SetFollowObjectWithID (objectID9);
+		List<SCGameObject> communityTrucks = SCGameObjectManager.Instance.GetGameObjectsOfEntityId (10180u);
+		if (communityTrucks.Count > 0) {
+			SCGameObject communityTruck = communityTrucks [0];
+			uint objectID = communityTruck.GetObjectID ();
+			this.FocusCameraOnObject (objectID);
+			SCUserInterfaceManager.Instance ().GetGameScene ().SetFollowObjectWithID (objectID);
 		}
 		break;
 	}
