@@ -159,42 +159,42 @@ namespace StarChef
 					specialObject2.SetCurrentSlotLevel(0);
 					specialObject2.SetCurrentStageLevel(0);
 				}
-				SCUtilityItem item2 = (SCUtilityItem)entityRef;
-				List<SCSlotInfo> slotInfos = item2.GetSlotInfos();
+				SCUtilityItem utilityItem = (SCUtilityItem)entityRef;
+				List<SCSlotInfo> slotInfos = utilityItem.GetSlotInfos();
 				// The slot count is the slot level, one more if a stage level is set, and never
 				// below 2; e.g. slot level 1 with stage 1 gives 2, slot level 3 with stage 2 gives
 				// 4.
-				int num = specialObject.GetCurrentSlotLevel();
+				int slotCount = specialObject.GetCurrentSlotLevel();
 				if (specialObject.GetCurrentStageLevel() > 0)
 				{
-					num++;
+					slotCount++;
 				}
-				if (num < 2)
+				if (slotCount < 2)
 				{
-					num = 2;
+					slotCount = 2;
 				}
 				List<SCSlotProcessInfo> slotProcessInfos = specialObject.GetSlotProcessInfos();
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < slotCount; i++)
 				{
 					// Index access assumes the object's process list and the entity's slot list
-					// both hold at least num entries.
-					SCSlotProcessInfo info2 = slotProcessInfos[i];
-					SCSlotInfo info3 = slotInfos[i];
-					info2.mIsUnlocked = true;
+					// both hold at least slotCount entries.
+					SCSlotProcessInfo processInfo = slotProcessInfos[i];
+					SCSlotInfo slotInfo = slotInfos[i];
+					processInfo.mIsUnlocked = true;
 					// Generated once to pick the next ingredient for pricing, then again after it
 					// is moved into mSelectedIngreID so a new upcoming ingredient is chosen.
 					specialObject.GenerateIngredientForSlot(i);
-					SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity(info2.mSelectedNextIngreID);
-					float num4 = gameEntity.GetMaximumSalePrice() * info2.mSelectedCountToProcess;
+					SCGameEntity gameEntity = SCGameEntityManager.Instance.GetGameEntity(processInfo.mSelectedNextIngreID);
+					float totalGain = gameEntity.GetMaximumSalePrice() * processInfo.mSelectedCountToProcess;
 					int bonusPerForEntityWithId = SCAcademyManager.Instance().GetBonusPerForEntityWithId(0x178a);
-					int num6 = Mathf.RoundToInt(num4 * (((float)bonusPerForEntityWithId) / 100f));
-					num4 += num6;
-					info2.mProcessStartTime = SCGameTimeManager.Instance().GetCurrentTime();
+					int academyBonus = Mathf.RoundToInt(totalGain * (((float)bonusPerForEntityWithId) / 100f));
+					totalGain += academyBonus;
+					processInfo.mProcessStartTime = SCGameTimeManager.Instance().GetCurrentTime();
 					// These slots use the plain slot limit with no level increase, and the gain
 					// has only the academy bonus, unlike AddIngredient.
-					info2.mTotalProcessTime = info3.mMaxLimit;
-					info2.mTotalGainCount = (uint)num4;
-					info2.mSelectedIngreID = info2.mSelectedNextIngreID;
+					processInfo.mTotalProcessTime = slotInfo.mMaxLimit;
+					processInfo.mTotalGainCount = (uint)totalGain;
+					processInfo.mSelectedIngreID = processInfo.mSelectedNextIngreID;
 					specialObject.GenerateIngredientForSlot(i);
 				}
 				// One zero-time update lets the object work out remaining times for the new
@@ -221,25 +221,25 @@ namespace StarChef
 
 		public void CollectButtonTapped(int inIndex)
 		{
-			object obj2 = this.mScrollCellViewList[inIndex];
+			object cellView = this.mScrollCellViewList[inIndex];
 			SCSpecialObject specialObject = (SCSpecialObject)SCGameObjectManager.Instance.GetGameObjectFromId((uint)this.mWineCounterObjectID);
 			List<SCSlotInfo> slotInfos = ((SCUtilityItem)specialObject.GetGameEntityRef()).GetSlotInfos();
 			SCSlotInfo info = slotInfos[inIndex];
-			bool flag = info.mEntryRegion == 2;
+			bool isRecipe = info.mEntryRegion == 2;
 			Button button = null;
-			GameObject obj3 = null;
-			if (flag)
+			GameObject coinIcon = null;
+			if (isRecipe)
 			{
-				button = ((RecipeFillView)obj2).mCollectBtn;
-				obj3 = ((RecipeFillView)obj2).mCoinIcon1;
+				button = ((RecipeFillView)cellView).mCollectBtn;
+				coinIcon = ((RecipeFillView)cellView).mCoinIcon1;
 			}
 			else
 			{
-				button = ((FruitFillView)obj2).mCollectBtn;
-				obj3 = ((FruitFillView)obj2).mCoinIcon1;
+				button = ((FruitFillView)cellView).mCollectBtn;
+				coinIcon = ((FruitFillView)cellView).mCoinIcon1;
 			}
 			// The coin icon's position is passed as the starting point of the collect effect.
-			specialObject.CollectValues(obj3.transform.position, inIndex);
+			specialObject.CollectValues(coinIcon.transform.position, inIndex);
 			button.interactable = false;
 			this.mAnimateItemAtIndex = inIndex;
 			this.mAnimationType = SCWineCounterUIAnimType.eSCWineCounterUIAnimTypeCollectStart;
