@@ -15,7 +15,7 @@ namespace StarChef
             SCGameObject inGameObject,
             bool inIsPurchased = false)
         {
-            bool flag = false;
+            bool placed = false;
             if (inGameObject != null)
             {
                 bool soundsEnabled = true;
@@ -23,24 +23,24 @@ namespace StarChef
                 // saved layout is restored plays no tap sounds.
                 if ((UnityEngine.Object)null != (UnityEngine.Object)this.mTilemapScene)
                     soundsEnabled = this.mTilemapScene.IsGameLoadingCompleted();
-                SCTiledGameEntity gameEntityRef1 =
+                SCTiledGameEntity gameEntityRef =
                     (SCTiledGameEntity)inGameObject.GetGameEntityRef();
-                SCGameEntityTypes entityType1 = gameEntityRef1.GetEntityType();
-                uint entitySubType1 = gameEntityRef1.GetEntitySubType();
-                if (entityType1 ==
+                SCGameEntityTypes entityType = gameEntityRef.GetEntityType();
+                uint entitySubType = gameEntityRef.GetEntitySubType();
+                if (entityType ==
                     SCGameEntityTypes.eSCGameEntityTypeDecorative && (
-                    (int)entitySubType1 == 2 ||
-                    (int)entitySubType1 == 16 ||
-                    (int)entitySubType1 == 27 ||
-                    (int)entitySubType1 == 3 ||
-                    (int)entitySubType1 == 14 ||
-                    (int)entitySubType1 == 25 ||
-                    (int)entitySubType1 == 4 ||
-                    (int)entitySubType1 == 17 ||
-                    (int)entitySubType1 == 28 ||
-                    (int)entitySubType1 == 5 ||
-                    (int)entitySubType1 == 15 ||
-                    (int)entitySubType1 == 26
+                    (int)entitySubType == 2 ||
+                    (int)entitySubType == 16 ||
+                    (int)entitySubType == 27 ||
+                    (int)entitySubType == 3 ||
+                    (int)entitySubType == 14 ||
+                    (int)entitySubType == 25 ||
+                    (int)entitySubType == 4 ||
+                    (int)entitySubType == 17 ||
+                    (int)entitySubType == 28 ||
+                    (int)entitySubType == 5 ||
+                    (int)entitySubType == 15 ||
+                    (int)entitySubType == 26
                     )
                 )
                 {
@@ -66,7 +66,7 @@ namespace StarChef
                         crenderElement.RemoveAllChilds(
                             false);
                     }
-                    flag = true;
+                    placed = true;
                     if (soundsEnabled)
                     {
                         SCAudioManager.SC_PLAY_SFX(
@@ -74,10 +74,10 @@ namespace StarChef
                     }
                 }
                 else if (
-									entityType1 == 
+									entityType == 
 									SCGameEntityTypes.eSCGameEntityTypeFarmItems && (
-                    (int)entitySubType1 == 2 || 
-                    (int)entitySubType1 == 3
+                    (int)entitySubType == 2 || 
+                    (int)entitySubType == 3
                     )
                 )
                 {
@@ -100,11 +100,11 @@ namespace StarChef
                         crenderElement.RemoveAllChilds(
                             false);
                     }
-                    flag = true;
+                    placed = true;
                 }
                 else if (
                     this.GetIsEntityIsWallDecorativeOrPillar(
-                        gameEntityRef1))
+                        gameEntityRef))
                 {
                     // The wall check is stricter than the plain position check. If it fails, the
                     // object stays unplaced and the method returns false, but the tap sound still
@@ -117,7 +117,7 @@ namespace StarChef
                         inGameObject.PlaceItemAtCurrentPosition();
                         SCObjectLayerManager.Instance.AttachObjectToLayer(
                             inGameObject);
-                        flag = true;
+                        placed = true;
                         // A new object that has been placed returns the manager to idle, so the
                         // next selection is treated as a rearrangement.
                         if(
@@ -147,7 +147,7 @@ namespace StarChef
                     SCObjectLayerManager.Instance.AttachObjectToLayer(
                         inGameObject);
                     this.EnableIfAnyObjectsDisable(
-                        gameEntityRef1);
+                        gameEntityRef);
                     if(
                         this.mGameObjectManagerState ==
                         SCGameObjectManagerStates.NewObject)
@@ -160,9 +160,9 @@ namespace StarChef
                     // takes over the old table's reservation, dishes, points, note icon, values,
                     // order and customers before the old table is stored and unregistered.
                     if(
-                        entityType1 ==
+                        entityType ==
                         SCGameEntityTypes.eSCGameEntityTypeDecorative &&
-                        ((int)entitySubType1 == 1 || (int)entitySubType1 == 34))
+                        ((int)entitySubType == 1 || (int)entitySubType == 34))
                     {
                             if (mUpgradingObject != null)
                             {
@@ -225,11 +225,11 @@ namespace StarChef
 										}
 										SCUtilityItem utilityItem =
 												(SCUtilityItem)associatedChair.GetGameEntityRef();
-										CRenderElement renderElemRef1 =
+										CRenderElement chairElement =
 												associatedChair.GetRenderElementRef();
-										CRenderElement crenderElement1 =
-												renderElemRef1.ChildWithTag(11202);
-										CRenderElement renderElemRef2 =
+										CRenderElement chairItemElement =
+												chairElement.ChildWithTag(11202);
+										CRenderElement customerElement =
 												customerObject.GetRenderElementRef();
 										List<SCAnimationPlaceInfo> placeInfos =
 												utilityItem.GetAnimationPlaceInfos();
@@ -240,59 +240,59 @@ namespace StarChef
 											for(int index3 = 0;
 												index3 < mTags.Count; ++index3)
 											{
-												CRenderElement crenderElement2 =
-														crenderElement1.ChildWithTag(
+												CRenderElement placeElement =
+														chairItemElement.ChildWithTag(
 																mTags[index3]);
 												if(
 													(UnityEngine.Object)null !=
-													(UnityEngine.Object)crenderElement2)
+													(UnityEngine.Object)placeElement)
 												{
 
 													// The tag-11202 child is fetched before
 													// RemoveAllChilds so that it survives the clear and
 													// can be moved onto the customer's element.
-													CRenderElement crenderElement3 =
-															crenderElement2.ChildWithTag(
+													CRenderElement itemElement =
+															placeElement.ChildWithTag(
 																	 11202);
-													crenderElement2.RemoveAllChilds(
+													placeElement.RemoveAllChilds(
 															false);
-													crenderElement2.SetIsVisible(false);
-													crenderElement2.SetColor(
+													placeElement.SetIsVisible(false);
+													placeElement.SetColor(
 															SCDefaults.SC_CLEAR_COLOR);
-													crenderElement2.ClearGraphics();
+													placeElement.ClearGraphics();
 													if(
 														(UnityEngine.Object)null !=
-														(UnityEngine.Object)crenderElement3)
+														(UnityEngine.Object)itemElement)
 													{
 														// Reparenting this element onto the customer keeps
 														// whatever it shows attached to the customer instead
 														// of the old chair, which is about to be removed.
-														crenderElement3.SetParentElement(
-																renderElemRef2);
+														itemElement.SetParentElement(
+																customerElement);
 													}
 												}
 											}
 										}
-										renderElemRef2.SetIsVisible(true);
+										customerElement.SetIsVisible(true);
 									}
 									SCCharacterEntity characterEntity2 = customer;
 									// The customer is respawned as a new object at the same tile
 									// and with the same outfit. The old customer object is
 									// unregistered at the end of this iteration.
-									SCCharacterObject characterObject2 =
+									SCCharacterObject newCustomerObject =
 											SCCustomerManager.Instance.SpawnCustomer(
 													characterEntity2,
 													customerObject.GetTilePosition(),
 													customerObject.GetOutfitSetID(), 0U);
 									if (null != newChair)
 									{
-										characterObject2.SetChairID(newChair.GetObjectID());
+										newCustomerObject.SetChairID(newChair.GetObjectID());
 									}
-									characterObject2.SetTableID(upgradeTableObject.GetObjectID());
-                                    if (characterObject2.GetStateMachine() != null)
+									newCustomerObject.SetTableID(upgradeTableObject.GetObjectID());
+                                    if (newCustomerObject.GetStateMachine() != null)
                                     {
                                         SCCustomerState gameState =
-                                            (SCCustomerState) characterObject2.GetStateMachine().GetCurrentState();
+                                            (SCCustomerState) newCustomerObject.GetStateMachine().GetCurrentState();
                                         // The new customer's state machine is given the old
                                         // customer's state type and then reloaded, so the customer
                                         // resumes where it was instead of starting over.
@@ -309,11 +309,11 @@ namespace StarChef
 											.GetCustomerPresentState() != SCCustomerStateTypes.eSCExitting)
 									{
 										upgradeTableObject.AddCustomerToArea(
-												characterObject2.GetObjectID());
+												newCustomerObject.GetObjectID());
 									}
 									// Releases the local reference only; the spawned customer
 									// stays owned by the managers that registered it.
-									characterObject2.Release();
+									newCustomerObject.Release();
 									UnregisterGameObject(customerObject);
 								}
 								// The order moves before the new table is registered and before
@@ -349,7 +349,7 @@ namespace StarChef
 									"tap");
 							}
 					}
-                    else if(SCGameEntityManager.Instance.IsEntityIdRestaurantBoard(gameEntityRef1.GetEntityID()))
+                    else if(SCGameEntityManager.Instance.IsEntityIdRestaurantBoard(gameEntityRef.GetEntityID()))
                     {
                         // Placing a restaurant board clears any board upgrade that is still
                         // pending.
@@ -361,12 +361,12 @@ namespace StarChef
                         inGameObject.GetRenderElementRef());
                     this.SetZOrderToCurrentPositionOfObject(
                         inGameObject);
-                    flag = true;
+                    placed = true;
                 }
 
                 // Purchase bookkeeping runs only when placement succeeded. The start time is set
                 // so that state timers count from the moment of purchase.
-                if (flag && inIsPurchased)
+                if (placed && inIsPurchased)
                 {
                     inGameObject.SetIsPurchased();
                     inGameObject.SetObjectStateStartTime(
@@ -375,12 +375,12 @@ namespace StarChef
                     // These farm subtypes also start producing in the backyard and get their yield
                     // calculated as soon as they are bought.
                     if(
-                        entityType1 ==
+                        entityType ==
                         SCGameEntityTypes.eSCGameEntityTypeFarmItems &&
-                        ((int)entitySubType1 == 2 ||
-                        (int)entitySubType1 == 3 ||
-                        (int)entitySubType1 == 4 ||
-                        (int)entitySubType1 == 5 ))
+                        ((int)entitySubType == 2 ||
+                        (int)entitySubType == 3 ||
+                        (int)entitySubType == 4 ||
+                        (int)entitySubType == 5 ))
                     {
                         SCBackYardManager.Instance.StartObject(
 										inGameObject);
@@ -405,7 +405,7 @@ namespace StarChef
                     }
                 }
             }
-            return flag;
+            return placed;
         }
 
         /// <summary>
@@ -424,20 +424,20 @@ namespace StarChef
 						(SCTiledGameEntity)inGameObject.GetGameEntityRef();
 				CRenderElement renderElementRef = inGameObject.GetRenderElementRef();
 				CRect baseFrame = renderElementRef.GetFrame();
-				CRenderElement crenderElement1 = renderElementRef.ChildWithTag(SC_OBJECT_BUILD_ELE_TAG);
-				if (null == crenderElement1)
+				CRenderElement overlayElement = renderElementRef.ChildWithTag(SC_OBJECT_BUILD_ELE_TAG);
+				if (null == overlayElement)
 				{
 					CRenderElement hiddenItemElement = renderElementRef.ChildWithTag(SC_OBJECT_ITEM_ELE_TAG);
 					if (null != hiddenItemElement)
 					{
 						hiddenItemElement.SetIsVisible(false);  //-- turn off the item cause we will be eating him
 					}
-					crenderElement1 = 
+					overlayElement = 
 							SCUnityAnimationController.Instance().GetClonedRenderElement(false);
 					baseFrame.origin = CGeometry.CPointZero;
-					crenderElement1.SetFrame(baseFrame, false);
-					crenderElement1.SortingLayer = renderElementRef.SortingLayer;
-					crenderElement1.SetColor(SCDefaults.SC_CLEAR_COLOR);
+					overlayElement.SetFrame(baseFrame, false);
+					overlayElement.SortingLayer = renderElementRef.SortingLayer;
+					overlayElement.SetColor(SCDefaults.SC_CLEAR_COLOR);
 					
 					string localPath = "delivery/delivery_2x2_anim";
 					// The box size is picked from the entity's footprint, and the later checks
@@ -477,24 +477,24 @@ namespace StarChef
 							toRemove.SetActive(false);
 						}
 						SCSchemaManager.Instance.LoadSpineAnimationForElement(
-						crenderElement1,
+						overlayElement,
 						Instance.GetTileMapScene().renderScene,
 						localPath,
 						System.String.Empty, true, 0, null);
 						// The loaded Spine schema is expected to place the skeleton at
 						// child(0).child(0) of the overlay.
-						GameObject idleStateObject = crenderElement1.transform.GetChild(0).GetChild(0).gameObject;
+						GameObject idleStateObject = overlayElement.transform.GetChild(0).GetChild(0).gameObject;
 						Spine.Unity.SkeletonAnimation skelAnimation =
 							idleStateObject.GetComponent<Spine.Unity.SkeletonAnimation>();
 						Spine.SkeletonData skelData = skelAnimation.SkeletonDataAsset.GetSkeletonData(true);
-						CRect newBaseFrame = crenderElement1.GetFrame();
+						CRect newBaseFrame = overlayElement.GetFrame();
 						newBaseFrame.origin.x = 0;
 						newBaseFrame.origin.y = 0;
 						// The overlay frame is resized to the skeleton's own bounds, with its
 						// origin at the parent's corner.
 						newBaseFrame.size.width = skelData.Width;
 						newBaseFrame.size.height = skelData.Height;
-						crenderElement1.SetFrame(newBaseFrame, false);
+						overlayElement.SetFrame(newBaseFrame, false);
 						
 						if(inDeliveryStatus)
 						{
@@ -519,41 +519,41 @@ namespace StarChef
 								 SCGameEntityManager.Instance.GetImagePath(
 									tileGameEntity.GetEntityType(),
 									(int) tileGameEntity.GetEntitySubType());
-						GameObject go1 = SCUnityAnimationController.Instance().GetAnimationObjectWithName(localPath);
-						if (null != go1)
+						GameObject deliveryBoxObject = SCUnityAnimationController.Instance().GetAnimationObjectWithName(localPath);
+						if (null != deliveryBoxObject)
 						{
-							CRenderElement rendRef = go1.GetComponent<CRenderElement>();
+							CRenderElement rendRef = deliveryBoxObject.GetComponent<CRenderElement>();
 							//add the animation to this guy
-							rendRef.SortingLayer = crenderElement1.SortingLayer;
-							crenderElement1.m_Container = rendRef;
-							crenderElement1.SetIsDirty(true);
-							rendRef.m_ParentElement = crenderElement1;
+							rendRef.SortingLayer = overlayElement.SortingLayer;
+							overlayElement.m_Container = rendRef;
+							overlayElement.SetIsDirty(true);
+							rendRef.m_ParentElement = overlayElement;
 							rendRef.mParGONeeded = true;
 							rendRef.SetupPivotObject();
-							rendRef.UpdateLayerMask(rendRef.gameObject.transform, crenderElement1.gameObject.layer);
+							rendRef.UpdateLayerMask(rendRef.gameObject.transform, overlayElement.gameObject.layer);
 							//-- Set the position and scale
 							CPoint normalScale = CGeometry.CPointMake(1, 1);
-							GameObject parentObjectForDeliveryBox = crenderElement1.gameObject;
+							GameObject parentObjectForDeliveryBox = overlayElement.gameObject;
 							if (rendRef.mParGONeeded == true)
 							{
 								rendRef.mParGameObject.transform.localPosition = new Vector3(0, 0, 0);
 								rendRef.mParGameObject.transform.SetParent(parentObjectForDeliveryBox.transform, false);
 								rendRef.mParGameObject.transform.localScale = new Vector3(normalScale.x, normalScale.y, 1);
-								go1.transform.localScale = new Vector3(1, -1, -2);
+								deliveryBoxObject.transform.localScale = new Vector3(1, -1, -2);
 							}
 								
 							else
 							{
-								go1.transform.SetParent(parentObjectForDeliveryBox.transform, false);
-								go1.transform.localScale = new Vector3(normalScale.x, -normalScale.y, -2);
+								deliveryBoxObject.transform.SetParent(parentObjectForDeliveryBox.transform, false);
+								deliveryBoxObject.transform.localScale = new Vector3(normalScale.x, -normalScale.y, -2);
 							}
 								
-							go1.transform.localPosition = new Vector3(0, 0, 0);
-							int childCountReal = go1.transform.childCount;
+							deliveryBoxObject.transform.localPosition = new Vector3(0, 0, 0);
+							int childCountReal = deliveryBoxObject.transform.childCount;
 							//-- make the delivery box in the same sorting layer
 							for (int index = 0 ; index < childCountReal; index ++)
 							{
-								GameObject childObject = go1.transform.GetChild(index).gameObject;
+								GameObject childObject = deliveryBoxObject.transform.GetChild(index).gameObject;
 								CRenderElement renderElementChild =
 									childObject.GetComponent<CRenderElement>();
 								if (null != renderElementChild)
@@ -564,7 +564,7 @@ namespace StarChef
 										if (graphicsArray.Count > 0)
 										{
 											string path = renderElementChild.Graphics[0];
-											string component =
+											string fileName =
 												CUtilities.LastPathComponent(path);
 											// Particle, fly and dust graphics are loaded from the
 											// shared particles folder. Every other graphic is
@@ -582,13 +582,13 @@ namespace StarChef
 											{
 												path =
 													imagePath + "/construction_assets/" +
-													component;
+													fileName;
 											}
 											else
 											{
 												path =
 													SCDefaults.kSCImagePath + "/particles/" +
-													component;
+													fileName;
 											}
 											List<string> newelementParticle = new List<string>();
 											newelementParticle.Add(path);
@@ -596,13 +596,13 @@ namespace StarChef
 										}
 									}
 									renderElementChild.SortingLayer =
-												crenderElement1.SortingLayer;
+												overlayElement.SortingLayer;
 								}
 							}
 							CRenderElement rendAnimationRef = 
-									go1.GetComponent<CRenderElement>();
+									deliveryBoxObject.GetComponent<CRenderElement>();
 							Animator animatorRef = 
-									go1.GetComponent<Animator>();
+									deliveryBoxObject.GetComponent<Animator>();
 							if (null != rendAnimationRef && null != animatorRef)
 							{
 								rendAnimationRef.BaseController =
@@ -639,35 +639,35 @@ namespace StarChef
 
 							animatorRef.speed = 0;
 							
-							CRect frameForChest = crenderElement1.m_Container.GetFrame();
+							CRect frameForChest = overlayElement.m_Container.GetFrame();
 							// The box is centred horizontally over the base and raised by 128. For
 							// example, a base width of 256 and a box width of 128 give x = 64.
 							frameForChest.origin.x = (baseFrame.size.width - frameForChest.size.width)/2;
 							frameForChest.origin.y = 128;
-							crenderElement1.SetFrame(frameForChest, false);
-							crenderElement1.m_SegAnimPivot = CGeometry.CPointZero;
-							crenderElement1.mIsSegAnimPivotSet = true;
+							overlayElement.SetFrame(frameForChest, false);
+							overlayElement.m_SegAnimPivot = CGeometry.CPointZero;
+							overlayElement.mIsSegAnimPivotSet = true;
 						}
 					}
-					crenderElement1.ClearGraphics();
-					crenderElement1.SetTag(SC_OBJECT_BUILD_ELE_TAG);
-					crenderElement1.SetIsVisible(true);
-					renderElementRef.AddChild(crenderElement1, false);
-					CRenderElement.UpdateElement(crenderElement1);
-					crenderElement1.BringToFront();
+					overlayElement.ClearGraphics();
+					overlayElement.SetTag(SC_OBJECT_BUILD_ELE_TAG);
+					overlayElement.SetIsVisible(true);
+					renderElementRef.AddChild(overlayElement, false);
+					CRenderElement.UpdateElement(overlayElement);
+					overlayElement.BringToFront();
 					// AddChild has taken its own reference, so the local one is dropped here.
-					crenderElement1.Release();
+					overlayElement.Release();
 				}
 				if(inDeliveryStatus)
 				{
 					retVal = true;
 					// Spine boxes have a skeleton under child(0).child(0). Animator boxes have no
 					// children under the overlay itself and use m_Container instead.
-					if(crenderElement1.gameObject.transform.childCount > 0)
+					if(overlayElement.gameObject.transform.childCount > 0)
 					{
-						if(crenderElement1.gameObject.transform.GetChild(0).childCount > 0)
+						if(overlayElement.gameObject.transform.GetChild(0).childCount > 0)
 						{
-							GameObject idleStateObject = crenderElement1.gameObject.transform.GetChild(0).GetChild(0).gameObject;
+							GameObject idleStateObject = overlayElement.gameObject.transform.GetChild(0).GetChild(0).gameObject;
 							Spine.Unity.SkeletonAnimation skelAnimation = 
 								idleStateObject.GetComponent<Spine.Unity.SkeletonAnimation>() ;
 							if(inDeliveryStatus)
@@ -679,9 +679,9 @@ namespace StarChef
 							}
 					   }
 					}
-                    else if(crenderElement1.m_Container != null)
+                    else if(overlayElement.m_Container != null)
                     {
-						GameObject doorOpenAnimationObject = crenderElement1.m_Container.gameObject;
+						GameObject doorOpenAnimationObject = overlayElement.m_Container.gameObject;
 						Animator animRef = doorOpenAnimationObject.GetComponent<Animator>();
 						if(animRef != null)
 						{
@@ -738,63 +738,63 @@ namespace StarChef
             SCGameEntity gameEntityRef = gameObjectFromId.GetGameEntityRef();
             SCGameEntityTypes entityType = gameEntityRef.GetEntityType();
             uint entitySubType = gameEntityRef.GetEntitySubType();
-            CRenderElement renderElementRef1 = gameObjectFromId.GetRenderElementRef();
-            CRenderElement renderElementRef2 = renderElementRef1.ChildWithTag(SC_WATERING_INDICATOR_TAG);
-            CRenderElement renderElement1 = renderElementRef1.ChildWithTag(SC_HELP_INDICATOR_TAG);
-            CRenderElement renderElement2 = renderElementRef1.ChildWithTag(SC_HELPER_INDICATOR_TAG);
+            CRenderElement objectElement = gameObjectFromId.GetRenderElementRef();
+            CRenderElement wateringIcon = objectElement.ChildWithTag(SC_WATERING_INDICATOR_TAG);
+            CRenderElement helpIcon = objectElement.ChildWithTag(SC_HELP_INDICATOR_TAG);
+            CRenderElement helperIcon = objectElement.ChildWithTag(SC_HELPER_INDICATOR_TAG);
             // No watering icon is created while a watering, help or helper callout is already
             // present, so only one callout shows at a time.
-            if((UnityEngine.Object)renderElementRef2 == (UnityEngine.Object)null && (UnityEngine.Object)renderElement1 == (UnityEngine.Object)null && (UnityEngine.Object)renderElement2 == (UnityEngine.Object)null)
+            if((UnityEngine.Object)wateringIcon == (UnityEngine.Object)null && (UnityEngine.Object)helpIcon == (UnityEngine.Object)null && (UnityEngine.Object)helperIcon == (UnityEngine.Object)null)
             {
-                renderElementRef2 = SCUnityAnimationController.Instance().GetClonedRenderElement(false);
-                SCSchemaManager.Instance.LoadSceneSchemaForElement(renderElementRef2, mTilemapScene.renderScene, "terrain/water_collection");
-                renderElementRef2.SetTag(SC_WATERING_INDICATOR_TAG);
-                renderElementRef2.SetIsVisible(false);
-                renderElementRef2.SetColor(SCDefaults.SC_CLEAR_COLOR);
-                renderElementRef2.ClearGraphics();
+                wateringIcon = SCUnityAnimationController.Instance().GetClonedRenderElement(false);
+                SCSchemaManager.Instance.LoadSceneSchemaForElement(wateringIcon, mTilemapScene.renderScene, "terrain/water_collection");
+                wateringIcon.SetTag(SC_WATERING_INDICATOR_TAG);
+                wateringIcon.SetIsVisible(false);
+                wateringIcon.SetColor(SCDefaults.SC_CLEAR_COLOR);
+                wateringIcon.ClearGraphics();
                 // When there is no item element, the icon defaults to depth 100. Either way it
                 // sits one step above the item.
-                float num1 = 100f;
-                CRenderElement renderElement3 = renderElementRef1.ChildWithTag(SC_OBJECT_ITEM_ELE_TAG);
-                if((UnityEngine.Object)renderElement3 != (UnityEngine.Object)null)
+                float itemZOrder = 100f;
+                CRenderElement itemElement = objectElement.ChildWithTag(SC_OBJECT_ITEM_ELE_TAG);
+                if((UnityEngine.Object)itemElement != (UnityEngine.Object)null)
                 {
-                    num1 = renderElement3.GetZorder();
+                    itemZOrder = itemElement.GetZorder();
                 }
-                renderElementRef2.SetZOrder(num1 + 1f);
-                CRect frame1 = renderElementRef2.GetFrame();
-                float width1 = renderElementRef1.GetFrame().size.width;
-                float width2 = renderElementRef2.GetFrame().size.width;
+                wateringIcon.SetZOrder(itemZOrder + 1f);
+                CRect iconFrame = wateringIcon.GetFrame();
+                float objectWidth = objectElement.GetFrame().size.width;
+                float iconWidth = wateringIcon.GetFrame().size.width;
                 // Centres the icon over the object. A parent width of 200 and an icon width of 80
                 // give x = 60.
-                frame1.origin.x = (width1 - width2) / 2f;
+                iconFrame.origin.x = (objectWidth - iconWidth) / 2f;
                 if(entityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && entitySubType == 5U)
                 {
                     // Farm subtype 5 sits 10 units lower than every other object, which all use
                     // -40.
-                    frame1.origin.y = -30f;
+                    iconFrame.origin.y = -30f;
                 }
                 else if(entityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && entitySubType == 4U)
                 {
-                    frame1.origin.y = -40f;
+                    iconFrame.origin.y = -40f;
                 }
                 else
                 {
-                    frame1.origin.y = -40f;
+                    iconFrame.origin.y = -40f;
                 }
-                renderElementRef2.SetFrame(frame1, false);
-                renderElementRef1.AddChild(renderElementRef2, false);
-                renderElementRef2.Release();
+                wateringIcon.SetFrame(iconFrame, false);
+                objectElement.AddChild(wateringIcon, false);
+                wateringIcon.Release();
             }
             // The fade and bounce run only when the icon goes from hidden to visible, so repeated
             // calls do not restart them.
-            if((UnityEngine.Object)renderElementRef2 != (UnityEngine.Object)null && !renderElementRef2.IsVisible())
+            if((UnityEngine.Object)wateringIcon != (UnityEngine.Object)null && !wateringIcon.IsVisible())
             {
-                renderElementRef2.SetIsVisible(true);
-                renderElementRef2.SetAlpha(0.0f);
-                CFadeAnimation CFadeAnimation = new CFadeAnimation().Init(0.3f, 1f);
-                renderElementRef2.RemoveAllAnimations();
-                renderElementRef2.AddAnimation(CFadeAnimation);
-                SCSchemaManager.Instance.LoadGuideAnimationForElement(renderElementRef2, "guide/attribute_tutorial_bounce", true, null);
+                wateringIcon.SetIsVisible(true);
+                wateringIcon.SetAlpha(0.0f);
+                CFadeAnimation fadeAnimation = new CFadeAnimation().Init(0.3f, 1f);
+                wateringIcon.RemoveAllAnimations();
+                wateringIcon.AddAnimation(fadeAnimation);
+                SCSchemaManager.Instance.LoadGuideAnimationForElement(wateringIcon, "guide/attribute_tutorial_bounce", true, null);
             }
         }
 
@@ -828,56 +828,56 @@ namespace StarChef
                 SCGameEntity gameEntityRef = gameObjectFromId.GetGameEntityRef();
                 SCGameEntityTypes entityType = gameEntityRef.GetEntityType();
                 uint entitySubType = gameEntityRef.GetEntitySubType();
-                CRenderElement renderElementRef1 = gameObjectFromId.GetRenderElementRef();
-                CRenderElement renderElement2 = renderElementRef1.ChildWithTag(SC_HELPER_INDICATOR_TAG, false);
-                if((UnityEngine.Object)renderElement2 == (UnityEngine.Object)null)
+                CRenderElement objectElement = gameObjectFromId.GetRenderElementRef();
+                CRenderElement helperIcon = objectElement.ChildWithTag(SC_HELPER_INDICATOR_TAG, false);
+                if((UnityEngine.Object)helperIcon == (UnityEngine.Object)null)
                 {
-                    renderElement2 = SCUnityAnimationController.Instance().GetClonedRenderElement(false);
-                    SCSchemaManager.Instance.LoadSceneSchemaForElement(renderElement2, mTilemapScene.renderScene, "terrain/helper_detail_callout");
-                    renderElement2.SetTag(SC_HELPER_INDICATOR_TAG);
-                    renderElement2.SetIsVisible(false);
-                    renderElement2.SetColor(SCDefaults.SC_CLEAR_COLOR);
-                    renderElement2.ClearGraphics();
-                    float num1 = 100f;
-                    CRenderElement renderElement = renderElementRef1.ChildWithTag(SC_OBJECT_ITEM_ELE_TAG);
-                    if((UnityEngine.Object)renderElement != (UnityEngine.Object)null)
+                    helperIcon = SCUnityAnimationController.Instance().GetClonedRenderElement(false);
+                    SCSchemaManager.Instance.LoadSceneSchemaForElement(helperIcon, mTilemapScene.renderScene, "terrain/helper_detail_callout");
+                    helperIcon.SetTag(SC_HELPER_INDICATOR_TAG);
+                    helperIcon.SetIsVisible(false);
+                    helperIcon.SetColor(SCDefaults.SC_CLEAR_COLOR);
+                    helperIcon.ClearGraphics();
+                    float itemZOrder = 100f;
+                    CRenderElement itemElement = objectElement.ChildWithTag(SC_OBJECT_ITEM_ELE_TAG);
+                    if((UnityEngine.Object)itemElement != (UnityEngine.Object)null)
                     {
-                        num1 = renderElement.GetZorder();
+                        itemZOrder = itemElement.GetZorder();
                     }
-                    renderElement2.SetZOrder(num1 + 1f);
+                    helperIcon.SetZOrder(itemZOrder + 1f);
 
-                    CPoint original_scale = renderElementRef1.GetScaleValue();
+                    CPoint original_scale = objectElement.GetScaleValue();
                     CPoint new_scale = CGeometry.CPointMake(1, 1);
                     // Only the sign of the parent's scale is copied, with magnitude 1. This keeps
                     // the callout mirrored the same way as the object without inheriting its size.
                     new_scale.x = (original_scale.x > 0) ? 1 : -1;
                     new_scale.y = (original_scale.y > 0) ? 1 : -1;
-                    renderElement2.m_Container.SetScaleValue(new_scale);
+                    helperIcon.m_Container.SetScaleValue(new_scale);
 
-                    CRect frame1 = renderElement2.GetFrame();
-                    float width1 = renderElementRef1.GetFrame().size.width;
-                    float width2 = renderElement2.GetFrame().size.width;
-                    frame1.origin.x = (width1 - width2) / 2f;
+                    CRect iconFrame = helperIcon.GetFrame();
+                    float objectWidth = objectElement.GetFrame().size.width;
+                    float iconWidth = helperIcon.GetFrame().size.width;
+                    iconFrame.origin.x = (objectWidth - iconWidth) / 2f;
                     if(entityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && entitySubType == 5U)
                     {
-                        frame1.origin.y = -30f;
+                        iconFrame.origin.y = -30f;
                     }
                     else if(entityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && entitySubType == 4U)
                     {
-                        frame1.origin.y = -40f;
+                        iconFrame.origin.y = -40f;
                     }
                     else
                     {
-                        frame1.origin.y = -40f;
+                        iconFrame.origin.y = -40f;
                     }
-                    renderElement2.SetFrame(frame1, false);
+                    helperIcon.SetFrame(iconFrame, false);
 
                     // set rest name
-                    CTextImageElement textElement = renderElement2.ChildWithTag<CTextImageElement>(11500, true);
+                    CTextImageElement textElement = helperIcon.ChildWithTag<CTextImageElement>(11500, true);
                     SCTextConfigManager.Instance().ApplyConfigToTextElement(textElement, "help_callout_name");
                     textElement.SetShouldDisplayAsTexImage(true);
 
-                    CRenderElement photoContainer = renderElement2.ChildWithTag<CRenderElement>(9500, true);
+                    CRenderElement photoContainer = helperIcon.ChildWithTag<CRenderElement>(9500, true);
 
                     // An unknown helper id falls back to the restaurant name and loads no photo.
                     SCFriendInfo helper = SCFriendInfoManager.Instance.GetFriendInfoWithUniqueId(inHelperId);
@@ -896,17 +896,17 @@ namespace StarChef
                         textElement.SetText(inRestName);
                     }
 
-                    renderElementRef1.AddChild(renderElement2, false);
-                    renderElement2.Release();
+                    objectElement.AddChild(helperIcon, false);
+                    helperIcon.Release();
                 }
-                if((UnityEngine.Object)renderElement2 != (UnityEngine.Object)null && !renderElement2.IsVisible())
+                if((UnityEngine.Object)helperIcon != (UnityEngine.Object)null && !helperIcon.IsVisible())
                 {
-                    renderElement2.SetIsVisible(true);
-                    renderElement2.SetAlpha(0.0f);
+                    helperIcon.SetIsVisible(true);
+                    helperIcon.SetAlpha(0.0f);
                     CFadeAnimation anim = new CFadeAnimation().Init(0.3f, 1f);
-                    renderElement2.RemoveAllAnimations();
-                    renderElement2.AddAnimation(anim);
-                    SCSchemaManager.Instance.LoadGuideAnimationForElement(renderElement2, "guide/attribute_tutorial_bounce", true, null);
+                    helperIcon.RemoveAllAnimations();
+                    helperIcon.AddAnimation(anim);
+                    SCSchemaManager.Instance.LoadGuideAnimationForElement(helperIcon, "guide/attribute_tutorial_bounce", true, null);
                 }
             }
         }
@@ -940,52 +940,52 @@ namespace StarChef
                 SCGameEntity gameEntityRef = gameObjectFromId.GetGameEntityRef();
                 SCGameEntityTypes entityType = gameEntityRef.GetEntityType();
                 uint entitySubType = gameEntityRef.GetEntitySubType();
-                CRenderElement renderElementRef1 = gameObjectFromId.GetRenderElementRef();
-                CRenderElement renderElement1 = renderElementRef1.ChildWithTag(SC_HELP_INDICATOR_TAG);
-                if((UnityEngine.Object)renderElement1 == (UnityEngine.Object)null)
+                CRenderElement objectElement = gameObjectFromId.GetRenderElementRef();
+                CRenderElement helpIcon = objectElement.ChildWithTag(SC_HELP_INDICATOR_TAG);
+                if((UnityEngine.Object)helpIcon == (UnityEngine.Object)null)
                 {
-                    renderElement1 = SCUnityAnimationController.Instance().GetClonedRenderElement(false);
-                    SCSchemaManager.Instance.LoadSceneSchemaForElement(renderElement1, mTilemapScene.renderScene, "terrain/help_callout");
-                    renderElement1.SetTag(SC_HELP_INDICATOR_TAG);
-                    renderElement1.SetIsVisible(false);
-                    renderElement1.SetColor(SCDefaults.SC_CLEAR_COLOR);
-                    renderElement1.ClearGraphics();
-                    float num1 = 100f;
-                    CRenderElement renderElement2 = renderElementRef1.ChildWithTag(SC_OBJECT_ITEM_ELE_TAG);
-                    if((UnityEngine.Object)renderElement2 != (UnityEngine.Object)null)
+                    helpIcon = SCUnityAnimationController.Instance().GetClonedRenderElement(false);
+                    SCSchemaManager.Instance.LoadSceneSchemaForElement(helpIcon, mTilemapScene.renderScene, "terrain/help_callout");
+                    helpIcon.SetTag(SC_HELP_INDICATOR_TAG);
+                    helpIcon.SetIsVisible(false);
+                    helpIcon.SetColor(SCDefaults.SC_CLEAR_COLOR);
+                    helpIcon.ClearGraphics();
+                    float itemZOrder = 100f;
+                    CRenderElement itemElement = objectElement.ChildWithTag(SC_OBJECT_ITEM_ELE_TAG);
+                    if((UnityEngine.Object)itemElement != (UnityEngine.Object)null)
                     {
-                        num1 = renderElement2.GetZorder();
+                        itemZOrder = itemElement.GetZorder();
                     }
-                    renderElement1.SetZOrder(num1 + 1f);
-                    CRect frame1 = renderElement1.GetFrame();
-                    float width1 = renderElementRef1.GetFrame().size.width;
-                    float width2 = renderElement1.GetFrame().size.width;
-                    frame1.origin.x = (width1 - width2) / 2f;
+                    helpIcon.SetZOrder(itemZOrder + 1f);
+                    CRect iconFrame = helpIcon.GetFrame();
+                    float objectWidth = objectElement.GetFrame().size.width;
+                    float iconWidth = helpIcon.GetFrame().size.width;
+                    iconFrame.origin.x = (objectWidth - iconWidth) / 2f;
                     if(entityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && entitySubType == 5U)
                     {
-                        frame1.origin.y = -30f;
+                        iconFrame.origin.y = -30f;
                     }
                     else if(entityType == SCGameEntityTypes.eSCGameEntityTypeFarmItems && entitySubType == 4U)
                     {
-                        frame1.origin.y = -40f;
+                        iconFrame.origin.y = -40f;
                     }
                     else
                     {
-                        frame1.origin.y = -40f;
+                        iconFrame.origin.y = -40f;
                     }
-                    renderElement1.SetFrame(frame1, false);
-                    renderElementRef1.AddChild(renderElement1, false);
-                    renderElement1.Release();
+                    helpIcon.SetFrame(iconFrame, false);
+                    objectElement.AddChild(helpIcon, false);
+                    helpIcon.Release();
                 }
                 // The fade-in and bounce start only when the callout is currently hidden.
-                if((UnityEngine.Object)renderElement1 != (UnityEngine.Object)null && !renderElement1.IsVisible())
+                if((UnityEngine.Object)helpIcon != (UnityEngine.Object)null && !helpIcon.IsVisible())
                 {
-                    renderElement1.SetIsVisible(true);
-                    renderElement1.SetAlpha(0.0f);
-                    CFadeAnimation CFadeAnimation = new CFadeAnimation().Init(0.3f, 1f);
-                    renderElement1.RemoveAllAnimations();
-                    renderElement1.AddAnimation(CFadeAnimation);
-                    SCSchemaManager.Instance.LoadGuideAnimationForElement(renderElement1, "guide/attribute_tutorial_bounce", true, null);
+                    helpIcon.SetIsVisible(true);
+                    helpIcon.SetAlpha(0.0f);
+                    CFadeAnimation fadeAnimation = new CFadeAnimation().Init(0.3f, 1f);
+                    helpIcon.RemoveAllAnimations();
+                    helpIcon.AddAnimation(fadeAnimation);
+                    SCSchemaManager.Instance.LoadGuideAnimationForElement(helpIcon, "guide/attribute_tutorial_bounce", true, null);
                 }
             }
         }
