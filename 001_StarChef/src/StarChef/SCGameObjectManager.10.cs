@@ -275,13 +275,12 @@ namespace StarChef
 										}
 										customerElement.SetIsVisible(true);
 									}
-									SCCharacterEntity characterEntity2 = customer;
 									// The customer is respawned as a new object at the same tile
 									// and with the same outfit. The old customer object is
 									// unregistered at the end of this iteration.
 									SCCharacterObject newCustomerObject =
 											SCCustomerManager.Instance.SpawnCustomer(
-													characterEntity2,
+													customer,
 													customerObject.GetTilePosition(),
 													customerObject.GetOutfitSetID(), 0U);
 									if (null != newChair)
