@@ -185,7 +185,7 @@ public class CollectibleCollectedScene : DialogScene
 				lFolderPath = lFolderPath + "/" + lGameEntity.GetImageName(0);
 				UIUtilities.FillImage(mVipBenefit.m_Img.GetComponent<UI::Image>(),lFolderPath,null,"gen_texture/",true);
 			}								
-            // SC-11014 VIP-Ad Rewards Update Amount
+            // VIP-Ad Rewards Update Amount
 			int individualValue = mCollectedCount / SCVIPManager.Instance.GetCurrentVIPBenefit (SCVIPBenefit.eAdsReward);
 			int multiplierValue = mCollectedCount - individualValue;
 			GameObject_Ext.SetText(m_Collectible.m_Count, string.Format("+{0:n0}", individualValue));

@@ -606,7 +606,7 @@ namespace StarChef
             uint userLevel = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
 
             // If User Level is more than SimMentor/StarChef level, then show Serve button even though needed items are not cooked...
-            // Bug Fix 115350077: Simmentor chit is not serving.
+            // Simmentor chit is not serving.
             if (userLevel > 4)
                 orderPrepared = true;
 
@@ -1059,7 +1059,7 @@ namespace StarChef
                 SCUserAchievementInfo expChefAchivementLevel_2 = SCUserDetailsManager.Instance.GetUserAchievementInfoWithId(SCGameCenterHeader.kGCExperiencedChef_II);
                 SCUserAchievementInfo expChefAchivementLevel_3 = SCUserDetailsManager.Instance.GetUserAchievementInfoWithId(SCGameCenterHeader.kGCExperiencedChef_III);
 
-                // 115483779: Multiple achievement not unlocked on Game Center.Just Experienced Chef in example in this ticket. Issue fixed.
+                // Multiple achievement not unlocked on Game Center.
                 if (expChefAchivementLevel_2.GetValue() == 0)
                     expChefAchivementLevel_2.SetValue(expChefAchivementLevel_1.GetValue());
                 if (expChefAchivementLevel_3.GetValue() == 0)

@@ -537,7 +537,6 @@ namespace StarChef
                     SCGameStateManager.Instance.UseRecipe((uint)recipeInfo.GetId(), needCount);
                     recipeInfo.SetFillCount(needCount);
 
-                    // APSTF-19
                     // if all 4 are filled enable the start play control
                     CheckAndEnableStartPlay();
 

@@ -260,7 +260,7 @@ namespace StarChef
                                             // folder is.
                                             if (images[0].LastIndexOf("candle_glow.png",StringComparison.OrdinalIgnoreCase) != -1)
                                             {
-                                                // bug fix#23726 - Candlelight - Image not shows on cafe table when placed.
+                                                // Candlelight - Image not shows on cafe table when placed.
                                                 string strsPath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeDecorative, 1);
                                                 imgName = strsPath + "/" + imgName;
                                             }
@@ -293,7 +293,7 @@ namespace StarChef
                                 }
                                 else if (decorEntitySubType == 13)
                                 {
-                                    // Bugfix#6105, change the wall image according to the current stove level.
+                                    // Change the wall image according to the current stove level.
 
                                     string decorLevel = String.Empty;
 
@@ -321,7 +321,7 @@ namespace StarChef
 
                                             if (images[0].LastIndexOf("candle_glow.png") != -1)
                                             {
-                                                // bug fix#23726 - Candlelight - Image not shows on cafe table when placed.
+                                                // Candlelight - Image not shows on cafe table when placed.
                                                 string strsPath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeDecorative, 1);
                                                 imgName = strsPath + "/" + imgName;
                                             }
@@ -368,7 +368,7 @@ namespace StarChef
                                 }
                                 else if (decorEntitySubType == 9 || decorEntitySubType == 30)
                                 {
-                                    // Hardcoded part of tables bugid#5927 and#5928
+                                    // Hardcoded part of tables
                                     string tableImg = String.Empty;
 
                                     int lastUnderScoreIndex = imageName.LastIndexOf("_");
@@ -885,7 +885,7 @@ namespace StarChef
                                                 {
                                                     placeHolderElement.SetIsVisible(false);
 
-                                                    //Bugfix#34511, Banquet Hall - Requests icon displayed in other languages are displaying in English.
+                                                    //Banquet Hall - Requests icon displayed in other languages are displaying in English.
                                                     //change schema config conetnt and graphic
                                                     aImagePath = "assets/images/ui_graphics/gameplay_scene";
                                                     List<string> images = placeHolderElement.GetGraphics();
@@ -1081,7 +1081,7 @@ namespace StarChef
                         {
                             if (aUtility.UsesDetailSchema())
                             {
-                                /// bugfix#2530 randomize the animation
+                                /// randomize the animation
                                 SkeletonAnimation skelAnim = null;
                                 GameObject skelAnimGameObj = null;
                                 // The skeleton is looked up two levels down, under the first child
@@ -1122,7 +1122,7 @@ namespace StarChef
                                         }
                                     }
 
-                                    /// bugfix#2628 add the label over the store
+                                    /// add the label over the store
                                     Spine.Slot locationSlot = skelAnim.skeleton.FindSlot("text_location");
                                     if (locationSlot != null)
                                     {
@@ -1151,8 +1151,8 @@ namespace StarChef
                                             spineBoneFollower.bone = locationSlot.Bone;
                                             spineBoneFollower.followLocalScale = true;
                                             // Skeleton flips are not followed by the label.
-                                            spineBoneFollower.followSkeletonFlip = false; // bugfix#8524 Hide all label over store until store flips to day
-                                            // NST_Point16_Market_Cloths_Sign - bugfix#34180
+                                            spineBoneFollower.followSkeletonFlip = false; // Hide all label over store until store flips to day
+                                            // NST_Point16_Market_Cloths_Sign
 
                                             CRenderElement attachRender = new GameObject().AddComponent<CRenderElement>();
                                             attachRender.transform.SetParent(spineBoneGameObj.transform, false);
@@ -1232,7 +1232,6 @@ namespace StarChef
                                         }
                                     }
                                 }
-                                //end of bugfix#2530
                                 inElement.ClearGraphics();
                                 // Show/hide parts of schema according to Decoration
                                 inElement.SetColor(SCDefaults.SC_CLEAR_COLOR);
@@ -1285,7 +1284,7 @@ namespace StarChef
                                                 // animations already attached.
                                                 if (placeHolderElement.m_Container == null)
                                                 {
-                                                    // bugfix#35259 [Scrimp] Error message when attempting to level up store
+                                                    // [Scrimp] Error message when attempting to level up store
                                                     SCSchemaManager.Instance.LoadAnimationForElement(placeHolderElement, mTilemapScene.renderScene, name, string.Empty, aImagePath, true);
                                                 }
                                                 List<CAnimation> animations = placeHolderElement.Animations();
@@ -1367,7 +1366,7 @@ namespace StarChef
                                                         // is loaded, so the skew starts from an unrotated
                                                         // frame.
                                                         textElement.SetRotationAngle(0);
-                                                        //Bugfix#2530 use the configure font and size
+                                                        //Use the configure font and size
                                                         uint fontReduceSize = 10;
                                                         CTextImageElement labelText = ((Component)textElement).gameObject.GetComponent<CTextImageElement>();
                                                         if (aUtility.GetEntitySubType() == 3)
@@ -1411,7 +1410,6 @@ namespace StarChef
                                                         {
                                                             labelText.SetFontWithSize(labelText.GetFontName(), labelText.GetFontSize() - fontReduceSize, true);
                                                         }
-                                                        //end of bugfix#2530
                                                     }
                                                 }
                                             }
@@ -1513,7 +1511,6 @@ namespace StarChef
                                         }
                                     }
                                 }
-                                // end of bugfix#2530
 
                                 // Show/hide parts of schema according to Decoration
                                 uint subType = aUtility.GetEntitySubType();
@@ -1595,7 +1592,7 @@ namespace StarChef
 
                                                     if (placeHolderElement.m_Container == null)
                                                     {
-                                                        // bugfix#35259 [Scrimp] Error message when attempting to level up store
+                                                        // [Scrimp] Error message when attempting to level up store
                                                         SCSchemaManager.Instance.LoadAnimationForElement(placeHolderElement, mTilemapScene.renderScene, name, string.Empty, aImagePath, true);
                                                     }
                                                     List<CAnimation> animations = placeHolderElement.Animations();
@@ -1703,7 +1700,7 @@ namespace StarChef
                                                             SCTextConfigManager.Instance().ApplyConfigToTextElement(labelText, "catering_terrain_hdr");
                                                             textElement.SetRotationAngle(0);
                                                             SCSchemaManager.Instance.LoadGuideAnimationForElement(textElement, "guide/skewed_text");
-                                                            // Bugfix#31473 - Some text is not being translated
+                                                            // Some text is not being translated
                                                             textElement.UseLocalizedTexture(true);
                                                         }
                                                         else
@@ -1783,7 +1780,7 @@ namespace StarChef
                                     }
                                 }
 
-                                //bugfix#2530 modify the burned label to curved label
+                                //modify the burned label to curved label
                                 if (skelAnim != null && aUtility.GetEntityID() == 10187)
                                 {
                                     // The skeleton object is looked up again here because the
@@ -1861,9 +1858,8 @@ namespace StarChef
                                         }
                                     }
                                 }
-                                //end of bugfix#2530
 
-                                //bugfix#3259 set the chef academy to curved label
+                                //set the chef academy to curved label
                                 if (skelAnim != null && aUtility.GetEntityID() == 10190)
                                 {
                                     GameObject skelAnimGameObj = null;
@@ -1935,9 +1931,8 @@ namespace StarChef
                                         }
                                     }
                                 }
-                                //end of bugfix#3259
 
-                                //bugfix#3161 set the academy's and workshop's board to curved label
+                                //set the academy's and workshop's board to curved label
                                 if (skelAnim != null && aUtility.GetEntityID() == 10191)
                                 {
                                     GameObject skelAnimGameObj = null;
@@ -2163,7 +2158,6 @@ namespace StarChef
                                         }
                                     }
                                 }
-                                //end of bugfix#3161
                             }
                             else
                             {

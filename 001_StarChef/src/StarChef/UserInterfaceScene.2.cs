@@ -182,7 +182,7 @@ namespace StarChef
                     CTimeManager.Instance().PerformSelectorOnObjectAfterDelay(new CSelector(CheckAndShowFoodTutorial), this, 1.0f);
                 }
 
-                //Goody Generation Changes SC-2105
+                //Goody Generation Changes
                 if (!SCUserDetailsManager.Instance.GetHasTappedLevelUpDialog())
 				{
 					// Fills goodies up to the maximum once after a level-up. Example: max 20 and
@@ -371,7 +371,6 @@ namespace StarChef
 		}
 
 
-        // SC-1513
         public void MakeCaterTruckBtnInvisible()
         {
             if (mCaterTruckButton.gameObject.IsVisible())

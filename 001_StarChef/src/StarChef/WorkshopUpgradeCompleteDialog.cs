@@ -94,7 +94,7 @@ namespace StarChef
             mHeaderText.SetText(CLocalizationManager.Instance().GetLocalizedStringForKey("FCTRY_UPD_CMPLTD_HDR"));
 
             //This is a special case in the context of upgrades:we need a common languatge key for both appliance and 
-            //fridge shelf entities.Since there is no other option,this solution was suggested.Issue tracked by SC-544
+            //fridge shelf entities.Since there is no other option,this solution was suggested.
             string entityLocID = mEntity.GetEntityName();
             // Entity 4014 is named through a fixed key instead of its entity name. GetDescKeys
             // special-cases the same ID.
