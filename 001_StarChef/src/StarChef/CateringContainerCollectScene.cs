@@ -195,7 +195,7 @@ namespace StarChef
 
       // Lets the catering order dialog, when it is visible, accept recipe or container selection
       // again once this reward finishes.
-      CateringOrderScene _cateringOrderScene =  (CateringOrderScene)SceneHandler.Instance().GetDialogScene(15056);
+      CateringOrderScene _cateringOrderScene =  (CateringOrderScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.CateringOrderScene);
       if( _cateringOrderScene != null && GameObject_Ext.IsVisible(_cateringOrderScene.gameObject) )
         _cateringOrderScene.canSelectRecipeOrContainer = true;
 

@@ -359,7 +359,7 @@ namespace StarChef
             SceneHandler.Instance().ShowEntityCollectionDialog(rewards, 30008, 80);
             SCAudioManager.SC_PLAY_SFX("smooth_flourish_02_48k");
 
-            EntityCollectionDialog entityCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(30008);
+            EntityCollectionDialog entityCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(SceneHandler.SceneType.EntityCollectionDialog);
             // If the collection dialog can't be found, no finish callback gets registered and
             // mCanContribute stays false until OnInstantContributeCancelled is called.
             if (entityCollectionDialog != null)

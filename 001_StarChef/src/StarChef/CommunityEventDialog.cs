@@ -1093,7 +1093,7 @@ namespace StarChef
 						// Dialog id 30008 is the same one ShouldCloseDialog checks, which keeps
 						// this dialog open while a reward is displayed.
 						SceneHandler.Instance().ShowEntityCollectionDialog(itemKeyValueList, 30008, 90);
-						EntityCollectionDialog collectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(30008);
+						EntityCollectionDialog collectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(SceneHandler.SceneType.EntityCollectionDialog);
 						
 						if (collectionDialog != null)
 						{
@@ -1916,7 +1916,7 @@ namespace StarChef
 		
 		private void PersonalGoalRewardCollectionDidFinish(object inObject)
 		{
-			CommunityEventDialog communityDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(15098);
+			CommunityEventDialog communityDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog);
 			
 			// The dialog may have closed while the reward dialog was up. Without this check the
 			// panels would be updated on a hidden dialog.

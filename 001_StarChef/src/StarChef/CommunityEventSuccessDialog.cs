@@ -99,7 +99,7 @@ namespace StarChef
 			// The collection dialog is requested by id 30008; the finish callback is attached only
 			// if that dialog instance is found.
 			SceneHandler.Instance().ShowEntityCollectionDialog(list, 30008, 90);
-			EntityCollectionDialog dialogScene = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(30008);
+			EntityCollectionDialog dialogScene = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(SceneHandler.SceneType.EntityCollectionDialog);
 			if (dialogScene != null)
 			{
 				dialogScene.SetCollectionDidFinishSelector(RewardCollectionDidFinish);

@@ -903,7 +903,7 @@ namespace StarChef
 
             SceneHandler.Instance().ShowEntityCollectionDialog(revealRewardInfos, 30008, 88);
 
-            EntityCollectionDialog entityCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(30008);
+            EntityCollectionDialog entityCollectionDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(SceneHandler.SceneType.EntityCollectionDialog);
             if (entityCollectionDialog != null)
             {
 				SCAudioManager.SC_PLAY_SFX("smooth_flourish_02_48k");
@@ -1435,7 +1435,7 @@ namespace StarChef
                 SCAudioManager.SC_PLAY_MUSIC(SCDefaults.kDefaultMusic);
 
                 // Close Effect
-                EntityCollectionDialog entcollDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(30008);
+                EntityCollectionDialog entcollDialog = SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(SceneHandler.SceneType.EntityCollectionDialog);
                 // An open collection dialog is closed with credit-on-close turned off, so closing
                 // this scene does not grant its rewards again.
                 if(entcollDialog != null && entcollDialog.gameObject.activeSelf) {

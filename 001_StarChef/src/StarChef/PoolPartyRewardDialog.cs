@@ -184,7 +184,7 @@ namespace StarChef
 				collectItemsList.Add(new KeyValuePair<int, int>(12010, xpAmount + bonusXP));
 				
 				SceneHandler.Instance().ShowEntityCollectionDialog( collectItemsList, 30008, 90 );
-				EntityCollectionDialog collectionScene =  SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(30008);
+				EntityCollectionDialog collectionScene =  SceneHandler.Instance().GetDialogScene<EntityCollectionDialog>(SceneHandler.SceneType.EntityCollectionDialog);
 				// The manager is told collection ended only through this callback, after the
 				// collection dialog finishes.
 				if(collectionScene != null) collectionScene.SetCollectionDidFinishSelector(RewardCollectionDidEndCallBack);

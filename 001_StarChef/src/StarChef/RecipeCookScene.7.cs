@@ -361,7 +361,7 @@ public void HandleUnitCountPlus()
 			// This callback can arrive after the dialog has closed. The UI and the shared-state
 			// update only happen while the dialog is still open. Posting achievements happens
 			// either way.
-			if(SceneHandler.Instance().GetDialogScene<RecipeCookScene>(15018) != null)
+			if(SceneHandler.Instance().GetDialogScene<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene) != null)
 			{
 				// Alert text
 				GameObject textPrefab = (GameObject)GameObject.Instantiate(m_RecipeCookSceneTags.m_AlertText.gameObject);

@@ -77,7 +77,7 @@ namespace StarChef
                     yield return www;
                     // The dialog is looked up again after the download, because it may have closed
                     // while the request was running; the sprite is set only if it is still found.
-                    RecommendedMusicDialog recommendedMusicDlg = (RecommendedMusicDialog)SceneHandler.Instance().GetDialogScene(40101);
+                    RecommendedMusicDialog recommendedMusicDlg = (RecommendedMusicDialog)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.RecommendedMusicDialog);
                     if (recommendedMusicDlg != null)
                     {
 						if(string.IsNullOrEmpty(www.error))

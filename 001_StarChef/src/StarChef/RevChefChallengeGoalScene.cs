@@ -180,7 +180,7 @@ namespace StarChef
                     bool IsAllGoalsCompleted = SCRevChefChallengeEventManager.Instance().CheckAllGoalsCompleted();
                     if(IsAllGoalsCompleted)
                     {
-                        CollectibleCollectedScene cScene = SceneHandler.Instance().GetDialogScene<CollectibleCollectedScene>(28005);
+                        CollectibleCollectedScene cScene = SceneHandler.Instance().GetDialogScene<CollectibleCollectedScene>(SceneHandler.SceneType.CollectibleCollectedScene);
                         if (cScene != null)
                         {
                             cScene.SetCollectionDidFinishSelector(null);
@@ -375,7 +375,7 @@ namespace StarChef
             int xpCollected = SCRevChefChallengeEventManager.Instance().CalculateXpValueForEventWithIndexAndCount(inItemIndex, inItemAddedCount);
             SCAudioManager.SC_PLAY_SFX("smooth_flourish_02_48k");
             SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowCollectibleCollectedDialog(12010u, xpCollected, false, false, 3);
-            CollectibleCollectedScene cScene = SceneHandler.Instance().GetDialogScene<CollectibleCollectedScene>(28005);
+            CollectibleCollectedScene cScene = SceneHandler.Instance().GetDialogScene<CollectibleCollectedScene>(SceneHandler.SceneType.CollectibleCollectedScene);
             if (cScene != null)
             {
                 // The reward popup's finish callback re-opens closing and contributing and

@@ -836,7 +836,7 @@ public class SCChefStoreManager
 			}
 			// The tile map and the store dialog are refreshed after every status reply, whether or
 			// not a selector was waiting.
-			ChefStoreScene lChefStoreScene = SceneHandler.Instance().GetDialogScene<ChefStoreScene>(15040);
+			ChefStoreScene lChefStoreScene = SceneHandler.Instance().GetDialogScene<ChefStoreScene>(SceneHandler.SceneType.ChefStoreScene);
 			if (lChefStoreScene != null && GameObject_Ext.IsVisible(lChefStoreScene.gameObject)) {
 				lChefStoreScene.UpdateItemAllItems(null);
 			}

@@ -97,7 +97,7 @@ namespace StarChef {
                 dialog.FacebookLoginDidComplete();
             }
 
-            ChefCircleScene chefCircleScene = SceneHandler.Instance().GetDialogScene<ChefCircleScene>(15029);
+            ChefCircleScene chefCircleScene = SceneHandler.Instance().GetDialogScene<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
             
             if (chefCircleScene != null &&  GameObject_Ext.IsVisible(chefCircleScene.gameObject)) {
                 chefCircleScene.FacebookLoginDidComplete();
@@ -110,7 +110,7 @@ namespace StarChef {
 
 
             // check the settings screen.
-            SettingsScene sceneObj = SceneHandler.Instance().GetDialogScene<SettingsScene>(28006);
+            SettingsScene sceneObj = SceneHandler.Instance().GetDialogScene<SettingsScene>(SceneHandler.SceneType.SettingsScene);
             
             if (sceneObj != null && sceneObj.gameObject.activeSelf == true) {
 

@@ -82,7 +82,7 @@ namespace StarChef
 					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowDailyLoginBonusText();
 					// The dialog is looked up by a fixed scene ID and may be missing, so the ad
 					// flag is only set when it is found.
-					CollectibleCollectedScene collectedScene = (CollectibleCollectedScene)SceneHandler.Instance().GetDialogScene(28005);
+					CollectibleCollectedScene collectedScene = (CollectibleCollectedScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.CollectibleCollectedScene);
 					if(collectedScene != null)
 					{
 						collectedScene.SetCanShowAd(true);

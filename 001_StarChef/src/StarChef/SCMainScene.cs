@@ -1562,7 +1562,7 @@ namespace StarChef
 					}
 				break;
 				case 162:
-					ChefStoreScene shScene = SceneHandler.Instance().GetDialogScene<ChefStoreScene>(15040);
+					ChefStoreScene shScene = SceneHandler.Instance().GetDialogScene<ChefStoreScene>(SceneHandler.SceneType.ChefStoreScene);
 					if(null != shScene)
 					{
 						shScene.UnlockFBSlots();

@@ -616,7 +616,7 @@ namespace StarChef
 				case 123:
 				case 9202:
 					{
-						TutorialSmallTopDialog dialog = SceneHandler.Instance().GetDialogScene<TutorialSmallTopDialog>(25001);
+						TutorialSmallTopDialog dialog = SceneHandler.Instance().GetDialogScene<TutorialSmallTopDialog>(SceneHandler.SceneType.TutorialSmallTopDialog);
 						if( dialog != null )
 						{
 							HighlightUIElement( dialog.mDoneButton.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 25001, 5397 );
@@ -627,7 +627,7 @@ namespace StarChef
 				case 90:
 				case 135:
 				{
-					TutorialSmallBottomDialog dialog = SceneHandler.Instance().GetDialogScene<TutorialSmallBottomDialog>(25002);
+					TutorialSmallBottomDialog dialog = SceneHandler.Instance().GetDialogScene<TutorialSmallBottomDialog>(SceneHandler.SceneType.TutorialSmallBottomDialog);
 					if( dialog != null )
 					{
 						// The highlight arguments still name 25001 even though the dialog here is

@@ -414,7 +414,7 @@ namespace StarChef
         /// </summary>
         public void ShowTutorials()
         {
-            RecipeCookScene scene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(15018);
+            RecipeCookScene scene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene);
             if (scene != null && scene.gameObject.activeSelf)
             {
                 scene.ShowServingsButtons();

@@ -593,7 +593,7 @@ namespace StarChef
 				else if (currentTutorialNumber2 == 9201 || currentTutorialNumber2 == 9202)
 				{
 					SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowChefCircleScene(1, 0);
-					ChefCircleScene dialogScene = SceneHandler.Instance().GetDialogScene<ChefCircleScene>(15029);
+					ChefCircleScene dialogScene = SceneHandler.Instance().GetDialogScene<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
 					if (dialogScene != null && dialogScene.gameObject.activeSelf)
 					{
 						dialogScene.HandleButtonAction(10034);
@@ -631,7 +631,7 @@ namespace StarChef
 		private void OpenChefCircleForTutorials()
 		{
 			SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowChefCircleScene(1, 0);
-			ChefCircleScene dialogScene = SceneHandler.Instance().GetDialogScene<ChefCircleScene>(15029);
+			ChefCircleScene dialogScene = SceneHandler.Instance().GetDialogScene<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
 			if (dialogScene != null && dialogScene.gameObject.activeSelf)
 			{
 				dialogScene.HandleButtonAction(10034);

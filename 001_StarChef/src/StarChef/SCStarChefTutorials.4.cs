@@ -302,7 +302,7 @@ namespace StarChef
                         // highlights are applied only if it is active.
                         SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOrderView(SCApplianceSubTypes.eSCApplianceOrderWheel);
 
-                        OrderViewScene orderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(5202);
+                        OrderViewScene orderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(SceneHandler.SceneType.OrderViewScene);
                         if(orderViewScene != null && orderViewScene.gameObject.activeSelf)
                         {
                             orderViewScene.UpdateOrderViewForTutorialBegin((int)inTutorialNum);
@@ -318,7 +318,7 @@ namespace StarChef
                     {
                         SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowOrderView(SCApplianceSubTypes.eSCApplianceOrderWheel);
 
-                        OrderViewScene orderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(5202);
+                        OrderViewScene orderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(SceneHandler.SceneType.OrderViewScene);
                         // Unlike step 5 this checks only for null, not whether the dialog is
                         // active.
                         if(orderViewScene != null)
@@ -380,7 +380,7 @@ namespace StarChef
                     }
                 case 20:
                     {
-                        IngredientsScene ingredientsScene = SceneHandler.Instance().GetDialogScene<IngredientsScene>(15017);
+                        IngredientsScene ingredientsScene = SceneHandler.Instance().GetDialogScene<IngredientsScene>(SceneHandler.SceneType.IngredientsScene);
                         if(ingredientsScene != null)
                         {
                             HighlightUIElement(ingredientsScene.mIngredientScrollView.gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, true, 15017, 4314);
@@ -406,7 +406,7 @@ namespace StarChef
                     break;
                 case 21:
                     {
-                        IngredientsScene ingredientsScene = SceneHandler.Instance().GetDialogScene<IngredientsScene>(15017);
+                        IngredientsScene ingredientsScene = SceneHandler.Instance().GetDialogScene<IngredientsScene>(SceneHandler.SceneType.IngredientsScene);
                         // The ingredient scene is updated only if it is already active, and this
                         // happens before the store UI is reopened below.
                         if(ingredientsScene != null && ingredientsScene.gameObject.activeSelf)
@@ -530,7 +530,7 @@ namespace StarChef
                         SCUserInterfaceManager.Instance().GetUserInterfaceScene().HighlightRecipeSceneIngredients(false);
                         SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowRecipeSceneClose(true);
 
-                        RecipeCookScene _recipeCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(15018);
+                        RecipeCookScene _recipeCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene);
                         if(_recipeCookScene != null && _recipeCookScene.gameObject.activeSelf)
                         {
                             // The dialog's show and hide animation values are set before button
@@ -618,7 +618,7 @@ namespace StarChef
                     break;
                 case 50:
                     {
-                        BackyardItemsScene kBackYardItemScene = SceneHandler.Instance().GetDialogScene<BackyardItemsScene>(15013);
+                        BackyardItemsScene kBackYardItemScene = SceneHandler.Instance().GetDialogScene<BackyardItemsScene>(SceneHandler.SceneType.BackyardItemsScene);
                         if (kBackYardItemScene != null)
                         {
                             GameObject kTomatoGameObjectImage = null;
@@ -787,7 +787,7 @@ namespace StarChef
                         {
                             SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialSubTypes.eSCSpecialTypeStage, kSingerStages[0].GetObjectID());
                         }
-                        SpecialObjectUIScene kSpecialUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>(17003);
+                        SpecialObjectUIScene kSpecialUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>(SceneHandler.SceneType.SpecialObjectUIScene);
                         if (kSpecialUIScene != null)
                         {
                             HighlightUIElement(kSpecialUIScene.m_CollectBtn.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 17003, 5686);
@@ -804,7 +804,7 @@ namespace StarChef
                         {
                             SCUserInterfaceManager.Instance().ShowSpecialObjectOfType((uint)SCSpecialSubTypes.eSCSpecialTypeStage, kSingerStages[0].GetObjectID());
                         }
-                        SpecialObjectUIScene kSpecialUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>(17003);
+                        SpecialObjectUIScene kSpecialUIScene = SceneHandler.Instance().GetDialogScene<SpecialObjectUIScene>(SceneHandler.SceneType.SpecialObjectUIScene);
                         if (kSpecialUIScene != null)
                         {
                             HighlightUIElement(kSpecialUIScene.m_CoinIcon1, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 17003, 4695, 4696);
@@ -829,7 +829,7 @@ namespace StarChef
                     }
                 case 122:
                     {
-                        RecipeCookScene _recipeCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(15018);
+                        RecipeCookScene _recipeCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene);
                         if(_recipeCookScene != null && _recipeCookScene.gameObject.activeSelf)
                         {
                             _recipeCookScene.SetCoverFlowStateForTutorial(false);
@@ -839,7 +839,7 @@ namespace StarChef
                     }
                 case 123:
                     {
-                        RecipeCookScene _recipeCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(15018);
+                        RecipeCookScene _recipeCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene);
                         if (_recipeCookScene != null && _recipeCookScene.gameObject.activeSelf)
                         {
                             _recipeCookScene.SetCoverFlowStateForTutorial(false);
@@ -950,7 +950,7 @@ namespace StarChef
                     break;
                 case 144:
                     {
-                        OrderNowScene orderNowSCene = SceneHandler.Instance().GetDialogScene<OrderNowScene>(15048);
+                        OrderNowScene orderNowSCene = SceneHandler.Instance().GetDialogScene<OrderNowScene>(SceneHandler.SceneType.OrderNowScene);
                         if (orderNowSCene != null && orderNowSCene.gameObject.activeSelf)
                         {
                             // Cash is set to zero and the close button is hidden before the
@@ -996,7 +996,7 @@ namespace StarChef
                     break;
                 case 147:
                     {
-                        OrderNowScene orderNowSCene = SceneHandler.Instance().GetDialogScene<OrderNowScene>(15048);
+                        OrderNowScene orderNowSCene = SceneHandler.Instance().GetDialogScene<OrderNowScene>(SceneHandler.SceneType.OrderNowScene);
                         if (orderNowSCene != null && orderNowSCene.gameObject.activeSelf)
                         {
                             orderNowSCene.HideCloseButtonForTutorial();
@@ -1261,7 +1261,7 @@ namespace StarChef
 
                 case 369:
                 {
-                    TutorialSmallBottomDialog kTutorialSmallBottomDialog = ( TutorialSmallBottomDialog )SceneHandler.Instance().GetDialogScene( 25002 );
+                    TutorialSmallBottomDialog kTutorialSmallBottomDialog = ( TutorialSmallBottomDialog )SceneHandler.Instance().GetDialogScene( SceneHandler.SceneType.TutorialSmallBottomDialog );
                     if ( kTutorialSmallBottomDialog != null )
                     {
                         // The text depends on the player's state: not authorized uses 02a,
@@ -1286,7 +1286,7 @@ namespace StarChef
                 {
                     // The settings dialog is cast directly; a different dialog type under id 28006
                     // would throw an invalid cast.
-                    SettingsScene kSettingScene = ( SettingsScene )SceneHandler.Instance().GetDialogScene( 28006 );
+                    SettingsScene kSettingScene = ( SettingsScene )SceneHandler.Instance().GetDialogScene( SceneHandler.SceneType.SettingsScene );
                     if(kSettingScene!=null)
                     {
                         HighlightUIElement(kSettingScene.mAppleMusicButton.gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, true, 0, 2004);

@@ -98,7 +98,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		this.HighlightObject (this.mOrderWheelID, true);
 		break;
 	case 287: {
-		OrderViewScene dialogScene = SceneHandler.Instance ().GetDialogScene<OrderViewScene> (5202);
+		OrderViewScene dialogScene = SceneHandler.Instance ().GetDialogScene<OrderViewScene> (SceneHandler.SceneType.OrderViewScene);
 		if (dialogScene != null) {
 			if (SCUtilities.IsTutorialSchemaType2 ()) {
 				// This arrow is added only under schema type 2. The serve button is highlighted
@@ -116,7 +116,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 	case 9210: {
 		SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().ShowOrderViewClose (true);
 		SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().HighlightOrderViewOrders (false);
-		OrderViewScene dialogScene2 = SceneHandler.Instance ().GetDialogScene<OrderViewScene> (5202);
+		OrderViewScene dialogScene2 = SceneHandler.Instance ().GetDialogScene<OrderViewScene> (SceneHandler.SceneType.OrderViewScene);
 		// The dialog is closed only while it is active. This keeps a second close from running on
 		// a dialog that is already hidden.
 		if (dialogScene2 != null && dialogScene2.gameObject.activeSelf) {
@@ -133,7 +133,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 	case 9211: {
 		SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().ShowOrderViewClose (true);
 		SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().HighlightOrderViewOrders (false);
-		OrderViewScene dialogScene3 = SceneHandler.Instance ().GetDialogScene<OrderViewScene> (5202);
+		OrderViewScene dialogScene3 = SceneHandler.Instance ().GetDialogScene<OrderViewScene> (SceneHandler.SceneType.OrderViewScene);
 		if (dialogScene3 != null && dialogScene3.gameObject.activeSelf) {
 			dialogScene3.OnClickCloseButton ();
 		}
@@ -159,7 +159,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		this.ActivateObject (this.mSoupStationID);
 		break;
 	case 16: {
-		RecipeCookScene dialogScene4 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (15018);
+		RecipeCookScene dialogScene4 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (SceneHandler.SceneType.RecipeCookScene);
 		if (dialogScene4 != null) {
 			this.HighlightUIElement (dialogScene4.m_RecipeIngrediantTags [0].m_IngrediantAddButton.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 15018u, 4450u, 4172u, 5172u);
 			this.HighlightUIElement (dialogScene4.m_RecipeIngrediantTags [0].m_IngrediantKartImage.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 15018u, 4450u, 4172u, 4172u);
@@ -175,7 +175,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 	case 1700: {
 		SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().ShowRecipeSceneClose (false);
 		SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().HighlightRecipeSceneIngredients (false);
-		RecipeCookScene dialogScene5 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (15018);
+		RecipeCookScene dialogScene5 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (SceneHandler.SceneType.RecipeCookScene);
 		if (dialogScene5 != null && dialogScene5.gameObject.activeSelf) {
 			// Sets the hide scale and animation durations before the button action, so the dialog
 			// closes with these timings.
@@ -254,7 +254,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	case 1121:
 		if (SCUtilities.IsTutorialSchemaType2 ()) {
-			RecipeCookScene dialogScene6 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (15018);
+			RecipeCookScene dialogScene6 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (SceneHandler.SceneType.RecipeCookScene);
 			if (dialogScene6 != null) {
 				dialogScene6.m_RecipeCookSceneTags.m_CloseButton.SetActive (false);
 				this.HighlightUIElement (dialogScene6.m_RecipeCookDetailsTags.m_CookButton.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 15018u, 4450u, 5151u, 0u);
@@ -263,7 +263,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		}
 		break;
 	case 24: {
-		RecipeCookScene dialogScene7 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (15018);
+		RecipeCookScene dialogScene7 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (SceneHandler.SceneType.RecipeCookScene);
 		if (dialogScene7 != null) {
 			dialogScene7.m_RecipeCookSceneTags.m_CloseButton.SetActive (false);
 			this.HighlightUIElement (dialogScene7.m_RecipeCookDetailsTags.m_CookButton.gameObject, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 15018u, 4450u, 5151u, 0u);
@@ -273,7 +273,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 	}
 	case 1122:
 		if (SCUtilities.IsTutorialSchemaType2 ()) {
-			RecipeCookScene dialogScene8 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (15018);
+			RecipeCookScene dialogScene8 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (SceneHandler.SceneType.RecipeCookScene);
 			if (dialogScene8 != null) {
 				dialogScene8.m_RecipeCookSceneTags.m_CloseButton.SetActive (false);
 				this.HighlightUIElement (dialogScene8.m_RecipeCookTags.m_SpeedupButtonHolder, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 15018u, 4140u, 4144u, 6030u);
@@ -281,7 +281,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		}
 		break;
 	case 25: {
-		RecipeCookScene dialogScene9 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (15018);
+		RecipeCookScene dialogScene9 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (SceneHandler.SceneType.RecipeCookScene);
 		if (dialogScene9 != null) {
 			dialogScene9.m_RecipeCookSceneTags.m_CloseButton.SetActive (false);
 			this.HighlightUIElement (dialogScene9.m_RecipeCookTags.m_SpeedupButtonHolder, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 15018u, 4140u, 4144u, 6030u);
@@ -289,7 +289,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 31: {
-		StarUpGoalDialog dialogScene10 = SceneHandler.Instance ().GetDialogScene<StarUpGoalDialog> (17308);
+		StarUpGoalDialog dialogScene10 = SceneHandler.Instance ().GetDialogScene<StarUpGoalDialog> (SceneHandler.SceneType.StarUpGoalDialog);
 		if (dialogScene10 != null && dialogScene10.gameObject.activeSelf) {
 			dialogScene10.ShowGoalHighlight ();
 		}
@@ -388,7 +388,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		}
 		break;
 	case 84: {
-		ChefCircleScene dialogScene12 = SceneHandler.Instance ().GetDialogScene<ChefCircleScene> (15029);
+		ChefCircleScene dialogScene12 = SceneHandler.Instance ().GetDialogScene<ChefCircleScene> (SceneHandler.SceneType.ChefCircleScene);
 		if (dialogScene12 != null && dialogScene12.gameObject.activeSelf) {
 			dialogScene12.ShowListElementArrowHighlight ();
 		}
@@ -429,7 +429,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		}
 		break;
 	case 119: {
-		SpecialObjectUIScene dialogScene15 = SceneHandler.Instance ().GetDialogScene<SpecialObjectUIScene> (17003);
+		SpecialObjectUIScene dialogScene15 = SceneHandler.Instance ().GetDialogScene<SpecialObjectUIScene> (SceneHandler.SceneType.SpecialObjectUIScene);
 		if (dialogScene15 != null) {
 			this.HighlightUIElement (dialogScene15.m_CloseBtn.gameObject, SCTutHighlightTypes.eSCTutUIElementGlowHighlight, true, 17003u, 5687u, 0u, 0u);
 		}
@@ -439,7 +439,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		SCUserInterfaceManager.Instance ().GetUserInterfaceScene ().BringRedesignButtonToFront (true);
 		break;
 	case 121: {
-		RecipeCookScene dialogScene16 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (15018);
+		RecipeCookScene dialogScene16 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (SceneHandler.SceneType.RecipeCookScene);
 		if (dialogScene16 != null && dialogScene16.gameObject.activeSelf) {
 			this.HighlightUIElement (dialogScene16.m_RecipeCookSceneTags.m_CartControl, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 15018u, 4140u, 5623u, 0u);
 			// On iPad a different cart element and text key are highlighted than on other devices.
@@ -452,7 +452,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 122: {
-		RecipeCookScene dialogScene17 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (15018);
+		RecipeCookScene dialogScene17 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (SceneHandler.SceneType.RecipeCookScene);
 		if (dialogScene17 != null && dialogScene17.gameObject.activeSelf) {
 			dialogScene17.ShowServingsButtons ();
 			this.HighlightUIElement (dialogScene17.m_RecipeCookDetailsTags.m_ServingsBg, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, true, 15018u, 4450u, 4456u, 0u);
@@ -463,7 +463,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		SCTutorialManager.Instance ().GetDetailsOfTutorial (123u).mShouldAnimateOkButton = true;
 		break;
 	case 125: {
-		IngredientsScene dialogScene18 = SceneHandler.Instance ().GetDialogScene<IngredientsScene> (15017);
+		IngredientsScene dialogScene18 = SceneHandler.Instance ().GetDialogScene<IngredientsScene> (SceneHandler.SceneType.IngredientsScene);
 		if (dialogScene18 != null && dialogScene18.gameObject.activeSelf) {
 			this.HighlightUIElement (dialogScene18.mCartIngredientPanel, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, true, 15017u, 4986u, 4568u, 4564u);
 		}
@@ -518,7 +518,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 144: {
-		OrderNowScene dialogScene19 = SceneHandler.Instance ().GetDialogScene<OrderNowScene> (15048);
+		OrderNowScene dialogScene19 = SceneHandler.Instance ().GetDialogScene<OrderNowScene> (SceneHandler.SceneType.OrderNowScene);
 		if (dialogScene19 != null && dialogScene19.gameObject.activeSelf) {
 			// Cash is zeroed and the close button hidden so the player cannot leave before using
 			// the find control.
@@ -705,7 +705,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 261: {
-		RecipeCookScene dialogScene21 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (15018);
+		RecipeCookScene dialogScene21 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (SceneHandler.SceneType.RecipeCookScene);
 		if (dialogScene21 != null && dialogScene21.gameObject.activeSelf) {
 			this.HighlightUIElement (dialogScene21.m_RecipeCookSceneTags.m_HelpRequest, SCTutHighlightTypes.eSCTutUIElementAnimationHighlight, true, 15018u, 9495u, 0u, 0u);
 			dialogScene21.ShowCloseButton (false);
@@ -713,7 +713,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 262: {
-		RecipeCookScene dialogScene22 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (15018);
+		RecipeCookScene dialogScene22 = SceneHandler.Instance ().GetDialogScene<RecipeCookScene> (SceneHandler.SceneType.RecipeCookScene);
 		if (dialogScene22 != null && dialogScene22.gameObject.activeSelf) {
 			// Same target as step 261, but with the highlight flag set to false, and the close
 			// button stays hidden.
@@ -758,7 +758,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		}
 		break;
 	case 369: {
-		TutorialSmallBottomDialog dialogScene23 = (TutorialSmallBottomDialog)SceneHandler.Instance ().GetDialogScene (25002);
+		TutorialSmallBottomDialog dialogScene23 = (TutorialSmallBottomDialog)SceneHandler.Instance ().GetDialogScene (SceneHandler.SceneType.TutorialSmallBottomDialog);
 		if (dialogScene23 != null) {
 			// The text is chosen in order: not authorized comes first, then authorized but unable
 			// to play the catalog, then fully able. Only the first failing check decides which key
@@ -774,7 +774,7 @@ public void RunStarChefTutorial (uint inTutorialNum)
 		break;
 	}
 	case 370: {
-		SettingsScene dialog = (SettingsScene)SceneHandler.Instance ().GetDialogScene (28006);
+		SettingsScene dialog = (SettingsScene)SceneHandler.Instance ().GetDialogScene (SceneHandler.SceneType.SettingsScene);
 		if (dialog != null) {
 			this.HighlightUIElement (dialog.mAppleMusicButton.gameObject, SCTutHighlightTypes.eSCTutUIElementArrowHighlight, true, 0u, 2004u, 0u, 0u);
 		}

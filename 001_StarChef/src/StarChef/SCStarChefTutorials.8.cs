@@ -119,7 +119,7 @@ namespace StarChef
                     }
                     // Dialog 15017 may be closed or inactive. Then the sub-background animation is
                     // skipped, but the step still completes.
-                    IngredientsScene ingredientScene = SceneHandler.Instance().GetDialogScene<IngredientsScene>(15017);
+                    IngredientsScene ingredientScene = SceneHandler.Instance().GetDialogScene<IngredientsScene>(SceneHandler.SceneType.IngredientsScene);
                     if (ingredientScene != null && ingredientScene.gameObject.activeSelf)
                     {
                         ingredientScene.ShowSubBgAnimation(false);
@@ -136,7 +136,7 @@ namespace StarChef
                     }
                     // Unlike step 19, this step only hides and completes when dialog 15017 is
                     // active. Otherwise the press leaves the tutorial on this step.
-                    IngredientsScene ingredientScene1 = SceneHandler.Instance().GetDialogScene<IngredientsScene>(15017);
+                    IngredientsScene ingredientScene1 = SceneHandler.Instance().GetDialogScene<IngredientsScene>(SceneHandler.SceneType.IngredientsScene);
                     if (ingredientScene1 != null && ingredientScene1.gameObject.activeSelf)
                     {
                         ingredientScene1.ShowSubBgAnimation(false);
@@ -151,7 +151,7 @@ namespace StarChef
                         SCEventManager.Instance.SendEvent(SCEventNames.T4_TOMATO_SOUP_INFO_DIALOG_OK_PRESSED, string.Empty);
                         SCEventManager.Instance.SendTutorialEvent(SCEventNames.T4_TOMATO_SOUP_INFO_DIALOG_OK_PRESSED_APSALAR, string.Empty);
                     }
-                    RecipeCookScene recipeCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(15018);
+                    RecipeCookScene recipeCookScene = SceneHandler.Instance().GetDialogScene<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene);
                     if (recipeCookScene != null && recipeCookScene.gameObject.activeSelf)
                     {
                         recipeCookScene.ShowSubBgAnimation(1);
@@ -256,7 +256,7 @@ namespace StarChef
                 case 371:
                     // This uses a direct cast, so if dialog 40103 is of another type it throws
                     // instead of returning null.
-                    RecommendedMusicPopupScene recommendedMusicPopupScene = (RecommendedMusicPopupScene) SceneHandler.Instance().GetDialogScene(40103);
+                    RecommendedMusicPopupScene recommendedMusicPopupScene = (RecommendedMusicPopupScene) SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.RecommendedMusicPopupScene);
                     if (recommendedMusicPopupScene != null)
                     {
                         recommendedMusicPopupScene.Hide();
@@ -651,7 +651,7 @@ namespace StarChef
 		{
             bool result = false;
 
-            OrderViewScene orderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(5202);
+            OrderViewScene orderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(SceneHandler.SceneType.OrderViewScene);
 			if(SCTutorialManager.Instance().GetIsTutorialActive())
 			{
 				uint curTutNum = SCTutorialManager.Instance().GetCurrentTutorialNumber();
@@ -663,7 +663,7 @@ namespace StarChef
 					result = true;
 					break;
 				case 13:
-					OrderViewScene scene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(5202);
+					OrderViewScene scene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(SceneHandler.SceneType.OrderViewScene);
 					if(scene != null)
 					{
 						// Show the tutorial pointer
@@ -721,7 +721,7 @@ namespace StarChef
 				orderViewScene.AddOrderXPAndCoinDetails();
 				orderViewScene.ShowOrderDetails();
 
-                OrderViewScene scene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(5202);
+                OrderViewScene scene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(SceneHandler.SceneType.OrderViewScene);
                 if (scene != null)
 				{
                     if (SCUtilities.IsTutorialSchemaType2())

@@ -375,7 +375,7 @@ namespace StarChef {
 
     public bool IsCommunityEventDialogVisible()
     {
-      CommunityEventDialog dialogRef = GetDialogScene< CommunityEventDialog >( 15098 );
+      CommunityEventDialog dialogRef = GetDialogScene< CommunityEventDialog >( SceneHandler.SceneType.CommunityEventDialog );
       return ( dialogRef != null &&
                dialogRef.gameObject.activeSelf == true );
     }
@@ -413,7 +413,7 @@ namespace StarChef {
       bool isShowing = false;
       
       // Unlike the checks above, registration alone counts as showing; activeSelf is not checked.
-      WorkshopUpgradeCompleteDialog wucDialog = SceneHandler.Instance().GetDialogScene<WorkshopUpgradeCompleteDialog>(15199);
+      WorkshopUpgradeCompleteDialog wucDialog = SceneHandler.Instance().GetDialogScene<WorkshopUpgradeCompleteDialog>(SceneHandler.SceneType.WorkshopUpgradeCompleteDialog);
       if (wucDialog != null) {
         isShowing = true;
       }
@@ -425,7 +425,7 @@ namespace StarChef {
     {
       bool isShowing = false;
       
-      AcademyTrainingCompletedDialog atcDialog = SceneHandler.Instance().GetDialogScene<AcademyTrainingCompletedDialog>(15194);
+      AcademyTrainingCompletedDialog atcDialog = SceneHandler.Instance().GetDialogScene<AcademyTrainingCompletedDialog>(SceneHandler.SceneType.AcademyTrainingCompletedDialog);
       if (atcDialog != null) {
         isShowing = true;
       }

@@ -719,7 +719,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
 	    bool retVal = false;
 		// Uses the same id, 15098, as ShowCommunityEventDialog. It counts only when the dialog
 		// exists and is visible.
-		CommunityEventDialog communityEventDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(15098);
+		CommunityEventDialog communityEventDialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog);
 		if (communityEventDialog != null && communityEventDialog.gameObject.IsVisible())
 		{
 		    retVal = true;
@@ -806,11 +806,11 @@ public partial class UserInterfaceScene  : MonoBehaviour
 
     public void ShowCommunityEventDialog()
     {
-        CommunityEventDialog communityEventDialog = (CommunityEventDialog) SceneHandler.Instance().GetDialogScene(15098);
+        CommunityEventDialog communityEventDialog = (CommunityEventDialog) SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.CommunityEventDialog);
         if (communityEventDialog == null)
         {
             communityEventDialog =
-                (CommunityEventDialog) SCDialogManager.Instance.LoadDialogFor<CommunityEventDialog>(15098, 75);
+                (CommunityEventDialog) SCDialogManager.Instance.LoadDialogFor<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog, 75);
             SCDialogManager.Instance.SetupAndShowDialog(communityEventDialog, 75,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
         }

@@ -18,7 +18,7 @@ namespace StarChef
 		/// </summary>
 		public void ShowCommunityEventPersonalGoalCompleteTutorial()
 		{
-			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(15098);
+			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog);
 			if(dialog != null && dialog.gameObject.IsVisible())
 			{
 				dialog.SetupCommunityEventPersonalGoalCompleteTutorial();
@@ -27,7 +27,7 @@ namespace StarChef
 		
 		public void ShowCommunityEventContributeTapTutorial()
 		{
-			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(15098);
+			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog);
 			if(dialog != null && dialog.gameObject.IsVisible())
 			{
 				dialog.SetupCommunityEventContributeTapTutorial();
@@ -36,7 +36,7 @@ namespace StarChef
 		
 		public void ShowCommunityEventGlobalTutorial()
 		{
-			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(15098);
+			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog);
 			if(dialog != null && dialog.gameObject.IsVisible())
 			{
 				dialog.SetupCommunityEventGobalTutorial();
@@ -49,7 +49,7 @@ namespace StarChef
 		/// </summary>
 		public void EnableCommunityEventCounterControl(bool inState)
 		{
-			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(15098);
+			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog);
 			if(dialog != null && dialog.gameObject.IsVisible())
 			{
 				dialog.EnableCounterButton(inState);
@@ -58,7 +58,7 @@ namespace StarChef
 		
 		public void ShowCommunityEventContributeButtonBounceAnim()
 		{
-			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(15098);
+			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog);
 			if(dialog != null && dialog.gameObject.IsVisible())
 			{
 				// This helper only calls GiveItemToContributeForFree; its name does not say so.
@@ -68,7 +68,7 @@ namespace StarChef
 		
 		public void SelectCommunityEventPersonalTab()
 		{
-			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(15098);
+			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog);
 			if(dialog != null && dialog.gameObject.IsVisible())
 			{
 				dialog.SelectCommunityEventPersonalTab();
@@ -77,7 +77,7 @@ namespace StarChef
 		
 		public void CheckCommunityEventEligibleForFreeContribution()
 		{
-			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(15098);
+			CommunityEventDialog dialog = SceneHandler.Instance().GetDialogScene<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog);
 			if(dialog != null && dialog.gameObject.IsVisible())
 			{
 				dialog.ShowTutorialIfCommunityEventEligibleForFreeContribution();
@@ -109,10 +109,10 @@ namespace StarChef
 			// A dialog that is already loaded is set up again with the new ad and made visible. A
 			// first load sets it up only after SetupAndShowDialog, so the ad is applied after the
 			// dialog is created.
-			FBNativeAdDialog fbDialog = (FBNativeAdDialog)SceneHandler.Instance().GetDialogScene( 15069 );
+			FBNativeAdDialog fbDialog = (FBNativeAdDialog)SceneHandler.Instance().GetDialogScene( SceneHandler.SceneType.FBNativeAdDialog );
 			if(fbDialog == null)
 			{
-				fbDialog = SCDialogManager.Instance.LoadDialogFor<FBNativeAdDialog>(15069, 90);
+				fbDialog = SCDialogManager.Instance.LoadDialogFor<FBNativeAdDialog>(SceneHandler.SceneType.FBNativeAdDialog, 90);
 				SCDialogManager.Instance.SetupAndShowDialog(fbDialog, 90, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
 				fbDialog.SetupWithNativeAd(nativeAd);
 			}
@@ -420,12 +420,12 @@ namespace StarChef
 						SCTileMapScene gameSceneObject = SCGameObjectManager.Instance.GetTileMapScene();
 						Neuron.CPoint p = gameSceneObject.GetTileMapInfo().PositionForTileCoord(objectPosition);
 						Neuron.CPoint screenPoint = gameSceneObject.GetScreenPoint(p);
-						RecipeCookScene recipeCookScene = (RecipeCookScene)SceneHandler.Instance().GetDialogScene(15018);
+						RecipeCookScene recipeCookScene = (RecipeCookScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.RecipeCookScene);
 						// If the recipe dialog is already loaded, nothing is reloaded and no
 						// activity is tracked again.
 						if(recipeCookScene == null)
 						{
-							recipeCookScene = SCDialogManager.Instance.LoadDialogFor<RecipeCookScene>(15018, 45);
+							recipeCookScene = SCDialogManager.Instance.LoadDialogFor<RecipeCookScene>(SceneHandler.SceneType.RecipeCookScene, 45);
 							SCDialogManager.Instance.SetupAndShowDialog(recipeCookScene, 45, new Vector2(screenPoint.x, screenPoint.y), 1, 0, false);
 							recipeCookScene.LoadRecipeDetailsFor((int)inObjectID);
 							SegTar.GameLearningDataManager.Instance.TrackGameActivity(SegTar.eGameActivityType.eCoreLoop);

@@ -583,7 +583,7 @@ namespace StarChef
             
             // A dialog object can exist while inactive, so activeSelf decides whether it counts as
             // showing.
-            StarUpGoalDialog dialog = SceneHandler.Instance().GetDialogScene<StarUpGoalDialog>(17308);
+            StarUpGoalDialog dialog = SceneHandler.Instance().GetDialogScene<StarUpGoalDialog>(SceneHandler.SceneType.StarUpGoalDialog);
             if ((dialog != null) && (dialog.gameObject.activeSelf == true))
             {
                 isShowingDialog = true;
@@ -922,7 +922,7 @@ namespace StarChef
                     uint level = SCUserDetailsManager.Instance.GetCurrentLevelNumber();
                     if(level >= 9 && SceneHandler.Instance() != null)
                     {                        
-                        ChefStoreScene chefStoreScene = SceneHandler.Instance().GetDialogScene<ChefStoreScene>(15040);                                               
+                        ChefStoreScene chefStoreScene = SceneHandler.Instance().GetDialogScene<ChefStoreScene>(SceneHandler.SceneType.ChefStoreScene);                                               
                         if(SCTutorialManager.Instance().IsTutorialStepCompleted(132) && 
                            !SCTutorialManager.Instance().IsTutorialStepCompleted(133))
                         {

@@ -516,7 +516,7 @@ namespace StarChef
 			}
 			
 			SCUserInterfaceManager.Instance().GetGameScene().UpdateTerrainLanguage();
-			SettingsScene settingScn = SceneHandler.Instance().GetDialogScene<SettingsScene>(28006);
+			SettingsScene settingScn = SceneHandler.Instance().GetDialogScene<SettingsScene>(SceneHandler.SceneType.SettingsScene);
 			// The settings text is refreshed only when that dialog exists and is visible.
 			if(settingScn != null && GameObject_Ext.IsVisible(settingScn.gameObject))
 			{
@@ -563,12 +563,12 @@ namespace StarChef
 				SetupRedesignControl();
 				// A reused order view is only re-initialised; a new one is attached to the UI
 				// canvas, set up, initialised and then hidden until it is needed.
-				OrderViewScene orderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(5202);
+				OrderViewScene orderViewScene = SceneHandler.Instance().GetDialogScene<OrderViewScene>(SceneHandler.SceneType.OrderViewScene);
 				
 				if(orderViewScene != null){
 					orderViewScene.InitializeOrderScene();
 				}else{
-					orderViewScene = SCDialogManager.Instance.LoadDialogFor<OrderViewScene>(5202, 45);
+					orderViewScene = SCDialogManager.Instance.LoadDialogFor<OrderViewScene>(SceneHandler.SceneType.OrderViewScene, 45);
 					GameObject uiCanvasObject = SCUtilities.GetCurrentUICanvasObject();
 					GameObject_Ext.AddChild(uiCanvasObject, orderViewScene.gameObject);
 					orderViewScene.SetupScene();
@@ -828,13 +828,13 @@ namespace StarChef
 		public void ShowInAppScene(SCCurrencyType inCurrency)
 		{
 			HideBigUiDialogs();
-			InAppPurchaseScene inAppPurchaseScene = (InAppPurchaseScene)SceneHandler.Instance().GetDialogScene(28000);
+			InAppPurchaseScene inAppPurchaseScene = (InAppPurchaseScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.InAppPurchaseScene);
 			
 			// The tab is chosen only when the scene is first created; if it already exists,
 			// nothing happens, and currencies not listed here keep the default tab.
 			if(inAppPurchaseScene == null)
 			{
-				inAppPurchaseScene = SCDialogManager.Instance.LoadDialogFor<InAppPurchaseScene>(28000, 90);
+				inAppPurchaseScene = SCDialogManager.Instance.LoadDialogFor<InAppPurchaseScene>(SceneHandler.SceneType.InAppPurchaseScene, 90);
 				SCDialogManager.Instance.SetupAndShowDialog(inAppPurchaseScene, 90, DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
 				inAppPurchaseScene.InitializeInAppScene();
 				

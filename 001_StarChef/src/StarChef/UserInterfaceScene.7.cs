@@ -743,12 +743,12 @@ namespace StarChef
 
 		public void ShowIngredientsScene(uint inSubType, CPoint inScreenPoint)
 		{
-			IngredientsScene ingredientsScene = (IngredientsScene)SceneHandler.Instance().GetDialogScene(15017);
+			IngredientsScene ingredientsScene = (IngredientsScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.IngredientsScene);
 			// inSubType and inScreenPoint are used only on first load. An existing dialog is
 			// reshown as it was.
 			if (ingredientsScene == null)
 			{
-				ingredientsScene = SCDialogManager.Instance.LoadDialogFor<IngredientsScene>(15017, 45);
+				ingredientsScene = SCDialogManager.Instance.LoadDialogFor<IngredientsScene>(SceneHandler.SceneType.IngredientsScene, 45);
 				SCDialogManager.Instance.SetupAndShowDialog(ingredientsScene, 45, new Vector2(inScreenPoint.x, inScreenPoint.y), 1, 0, false);
 				ingredientsScene.SelectForIngredientType(inSubType);
 			}
@@ -761,10 +761,10 @@ namespace StarChef
 		public void ShowStaffsScene(int inTab = 0, uint inSelectedEntityID = 0u)
 		{
 			Vector2 rect = this.mStoreStaffsButton.GetComponent<RectTransform>().rect.position;
-			StaffsScene staffsScene = (StaffsScene)SceneHandler.Instance().GetDialogScene(15015);
+			StaffsScene staffsScene = (StaffsScene)SceneHandler.Instance().GetDialogScene(SceneHandler.SceneType.StaffsScene);
 			if (staffsScene == null)
 			{
-				staffsScene = SCDialogManager.Instance.LoadDialogFor<StaffsScene>(15015, 45);
+				staffsScene = SCDialogManager.Instance.LoadDialogFor<StaffsScene>(SceneHandler.SceneType.StaffsScene, 45);
 				// Here the entity and tab are set before SetupAndShowDialog, unlike the appliance
 				// dialog, which gets its id after showing.
 				staffsScene.SelectedEntityID(inSelectedEntityID);
