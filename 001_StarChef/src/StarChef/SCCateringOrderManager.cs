@@ -2556,13 +2556,13 @@ namespace StarChef
 						
 						CRenderElement vehicleRenderEle = vehicle.GetRenderElementRef();
 						
-						CRenderElement BlinkChild = vehicleRenderEle.ChildWithTag(95457, false);
+						CRenderElement BlinkChild = vehicleRenderEle.ChildWithTag(SCGameObjectManager.SC_HELPER_INDICATOR_TAG, false);
 						if (BlinkChild != null)
 						{
 							BlinkChild.RemoveFromParent();
 						}
 						
-						BlinkChild = vehicleRenderEle.ChildWithTag(95456, false);
+						BlinkChild = vehicleRenderEle.ChildWithTag(SCGameObjectManager.SC_HELP_INDICATOR_TAG, false);
 						if (BlinkChild != null)
 						{
 							BlinkChild.RemoveFromParent();

@@ -126,7 +126,7 @@ namespace StarChef
 			CRenderElement aEle = GetRenderElementRef();
 			// The expression is loaded onto the child tagged 11202 when it is present, falling
 			// back to the root element. The child takes the root's sorting layer.
-			CRenderElement aChildEle = aEle.ChildWithTag(11202);
+			CRenderElement aChildEle = aEle.ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG);
 			if (null == aChildEle)
 			{
 				aChildEle = aEle;
@@ -216,7 +216,7 @@ namespace StarChef
 			if (null != aEle)
 			{
 
-				CRenderElement aChildEle = aEle.ChildWithTag(11202);
+				CRenderElement aChildEle = aEle.ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG);
 				if (null == aChildEle)
 				{
 					aChildEle = aEle;
@@ -1051,7 +1051,7 @@ namespace StarChef
 		public override void EnabledObjectWithAlpha(bool inActiveState, bool inIsVisible = true, float inAlphaValue = 1.0f)
 		{
 			CRenderElement aEle = GetRenderElementRef();
-			CRenderElement aChildEle = aEle.ChildWithTag(11202);
+			CRenderElement aChildEle = aEle.ChildWithTag(SCDefaults.SC_OBJECT_ITEM_ELE_TAG);
 
 			if(null == aChildEle || aChildEle.GetParentElement() == aEle)
 			{

@@ -67,12 +67,12 @@ namespace StarChef
 					// Tag 11207 marks the highlight container on the element. The arrow is only
 					// built when that child is absent, so calling again while an arrow is shown
 					// does not stack a second arrow.
-					CRenderElement cRenderElement3 = cRenderElement2.ChildWithTag(11207u);
+					CRenderElement cRenderElement3 = cRenderElement2.ChildWithTag(SC_UI_ELEMENT_HIGHLIGHT_TAG);
 					if (cRenderElement3 == null)
 					{
 						cRenderElement3 = new GameObject().AddComponent<CRenderElement>();
 						cRenderElement2.AddChild(cRenderElement3, false);
-						cRenderElement3.SetTag(11207u);
+						cRenderElement3.SetTag(SC_UI_ELEMENT_HIGHLIGHT_TAG);
 						// On iPad the arrow container takes 80% of the target's scale, and on
 						// other devices 50%. Some tag branches below override this.
 						if (!SCUtilities.IsDeviceIPad())
@@ -298,7 +298,7 @@ namespace StarChef
 					// how the remove branch finds it on the parent. Unlike the arrow, nothing
 					// stops a second glow from being added.
 					CRenderElement cRenderElement5 = new GameObject().AddComponent<CRenderElement>();
-					cRenderElement5.SetTag(11207u);
+					cRenderElement5.SetTag(SC_UI_ELEMENT_HIGHLIGHT_TAG);
 					cRenderElement5.SetZOrder(cRenderElement2.GetZorder() - 1);
 					cRenderElement2.GetParentElement().AddChild(cRenderElement5, false);
 					CRect uIRect = SCUserInterfaceManager.Instance().GetUIRect(cRenderElement2.GetTouchRect());
@@ -403,18 +403,18 @@ namespace StarChef
 			{
 				// The glow was added to the parent, not to the target, so it is looked up and
 				// removed there.
-				if (cRenderElement2.GetParentElement().ChildWithTag(11207u) != null)
+				if (cRenderElement2.GetParentElement().ChildWithTag(SC_UI_ELEMENT_HIGHLIGHT_TAG) != null)
 				{
-					cRenderElement2.GetParentElement().ChildWithTag(11207u).RemoveFromParent();
+					cRenderElement2.GetParentElement().ChildWithTag(SC_UI_ELEMENT_HIGHLIGHT_TAG).RemoveFromParent();
 				}
 			}
 			else if (inHighlightType == SCTutHighlightTypes.eSCTutUIElementAnimationPaper)
 			{
 				SCUtilities.RemoveAnimationWithTag(cRenderElement2, 4);
 			}
-			else if (cRenderElement2.ChildWithTag(11207u) != null)
+			else if (cRenderElement2.ChildWithTag(SC_UI_ELEMENT_HIGHLIGHT_TAG) != null)
 			{
-				cRenderElement2.ChildWithTag(11207u).RemoveFromParent();
+				cRenderElement2.ChildWithTag(SC_UI_ELEMENT_HIGHLIGHT_TAG).RemoveFromParent();
 			}
 		}
 
