@@ -123,7 +123,7 @@ namespace StarChef
             string SpendWeightage = "no_weight_data";
 
             // Integer division by 86400 seconds, so 86399 s is still day 0.
-            int ageInDays = lTime / 86400;
+            int ageInDays = lTime / SCUtilities.SC_SECONDS_PER_DAY;
             if (ageInDays == 0)
             {
                 AgeWigetValue = "newbie";
