@@ -278,7 +278,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         if (pushNotificationDialog == null)
         {
             pushNotificationDialog =
-                (PushNotificationDialog)SCDialogManager.Instance.LoadDialogFor<PushNotificationDialog>(15034, 90);
+                SCDialogManager.Instance.LoadDialogFor<PushNotificationDialog>(15034, 90);
             
             SCDialogManager.Instance.SetupAndShowDialog(pushNotificationDialog, 90,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
@@ -290,7 +290,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         HelpDialogOne helpDialogOne = (HelpDialogOne)SceneHandler.Instance().GetDialogScene(15035);
         if (helpDialogOne == null)
         {
-            helpDialogOne = (HelpDialogOne)SCDialogManager.Instance.LoadDialogFor<HelpDialogOne>(15035, 90);
+            helpDialogOne = SCDialogManager.Instance.LoadDialogFor<HelpDialogOne>(15035, 90);
             SCDialogManager.Instance.SetupAndShowDialog(helpDialogOne, 90,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }
@@ -305,7 +305,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         HelpDialogTwo helpDialogTwo = (HelpDialogTwo)SceneHandler.Instance().GetDialogScene(15036);
         if (helpDialogTwo == null)
         {
-            helpDialogTwo = (HelpDialogTwo)SCDialogManager.Instance.LoadDialogFor<HelpDialogTwo>(15036, 90);
+            helpDialogTwo = SCDialogManager.Instance.LoadDialogFor<HelpDialogTwo>(15036, 90);
             SCDialogManager.Instance.SetupAndShowDialog(helpDialogTwo, 90,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }
@@ -320,7 +320,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         GoalAchievedDialog goalDialog = (GoalAchievedDialog)SceneHandler.Instance().GetDialogScene(15037);
         if (goalDialog == null)
         {
-            goalDialog = (GoalAchievedDialog)SCDialogManager.Instance.LoadDialogFor<GoalAchievedDialog>(15037, 45);
+            goalDialog = SCDialogManager.Instance.LoadDialogFor<GoalAchievedDialog>(15037, 45);
             SCDialogManager.Instance.SetupAndShowDialog(goalDialog, 45,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 1, false);
 
@@ -348,7 +348,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         DailyLoginBonusScene dailyLoginBonusScene = (DailyLoginBonusScene) SceneHandler.Instance().GetDialogScene(15051);
         if (dailyLoginBonusScene == null)
         {
-            dailyLoginBonusScene = (DailyLoginBonusScene) SCDialogManager.Instance.LoadDialogFor<DailyLoginBonusScene>(15051, 45);
+            dailyLoginBonusScene = SCDialogManager.Instance.LoadDialogFor<DailyLoginBonusScene>(15051, 45);
             SCDialogManager.Instance.SetupAndShowDialog(dailyLoginBonusScene, 45,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }
@@ -363,7 +363,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         VideoAdBeginDialog videoAdBeginDialog = (VideoAdBeginDialog) SceneHandler.Instance().GetDialogScene(15052);
         if (videoAdBeginDialog == null)
         {
-            videoAdBeginDialog = (VideoAdBeginDialog)SCDialogManager.Instance.LoadDialogFor<VideoAdBeginDialog>(15052, 45);
+            videoAdBeginDialog = SCDialogManager.Instance.LoadDialogFor<VideoAdBeginDialog>(15052, 45);
             SCDialogManager.Instance.SetupAndShowDialog(videoAdBeginDialog, 45,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }
@@ -415,7 +415,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         MailBoxDialog mailBoxDialog = (MailBoxDialog)SceneHandler.Instance().GetDialogScene(30022);
         if(mailBoxDialog == null)
         {
-            mailBoxDialog = (MailBoxDialog)SCDialogManager.Instance.LoadDialogFor<MailBoxDialog>(30022, 50);
+            mailBoxDialog = SCDialogManager.Instance.LoadDialogFor<MailBoxDialog>(30022, 50);
             SCDialogManager.Instance.SetupAndShowDialog(mailBoxDialog, 50,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }
@@ -513,7 +513,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         PoolPartyRecipePickDialog poolPartyRecipePickDialog = (PoolPartyRecipePickDialog)SceneHandler.Instance().GetDialogScene(15075);
         if(poolPartyRecipePickDialog == null)
         {
-            poolPartyRecipePickDialog = (PoolPartyRecipePickDialog)SCDialogManager.Instance.LoadDialogFor<PoolPartyRecipePickDialog>(15075, 50);
+            poolPartyRecipePickDialog = SCDialogManager.Instance.LoadDialogFor<PoolPartyRecipePickDialog>(15075, 50);
             SCDialogManager.Instance.SetupAndShowDialog(poolPartyRecipePickDialog, 50,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
         }
@@ -524,7 +524,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         PoolPartyStatusDialog poolPartystatusDialog = (PoolPartyStatusDialog)SceneHandler.Instance().GetDialogScene(15076);
         if(poolPartystatusDialog == null)
         {
-            poolPartystatusDialog = (PoolPartyStatusDialog)SCDialogManager.Instance.LoadDialogFor<PoolPartyStatusDialog>(15076, 45);
+            poolPartystatusDialog = SCDialogManager.Instance.LoadDialogFor<PoolPartyStatusDialog>(15076, 45);
             SCDialogManager.Instance.SetupAndShowDialog(poolPartystatusDialog, 45,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }
@@ -537,7 +537,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         PoolPartyRewardDialog poolPartyRewardDialog = (PoolPartyRewardDialog)SceneHandler.Instance().GetDialogScene(15077);
         if(poolPartyRewardDialog == null)
         {
-            poolPartyRewardDialog = (PoolPartyRewardDialog)SCDialogManager.Instance.LoadDialogFor<PoolPartyRewardDialog>(15077, 90);
+            poolPartyRewardDialog = SCDialogManager.Instance.LoadDialogFor<PoolPartyRewardDialog>(15077, 90);
             SCDialogManager.Instance.SetupAndShowDialog(poolPartyRewardDialog, 90,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }
@@ -548,7 +548,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         PoolPartyInfoDialog poolPartyInfoDialog = (PoolPartyInfoDialog)SceneHandler.Instance().GetDialogScene(15078);
         if(poolPartyInfoDialog == null)
         {
-            poolPartyInfoDialog = (PoolPartyInfoDialog)SCDialogManager.Instance.LoadDialogFor<PoolPartyInfoDialog>(15078, 80);
+            poolPartyInfoDialog = SCDialogManager.Instance.LoadDialogFor<PoolPartyInfoDialog>(15078, 80);
             SCDialogManager.Instance.SetupAndShowDialog(poolPartyInfoDialog, 80,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }
@@ -559,7 +559,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         PoolPartyIntroDialog poolPartyIntroDialog = (PoolPartyIntroDialog)SceneHandler.Instance().GetDialogScene(15079);
         if (poolPartyIntroDialog == null)
         {
-            poolPartyIntroDialog = (PoolPartyIntroDialog)SCDialogManager.Instance.LoadDialogFor<PoolPartyIntroDialog>(15079, 80);
+            poolPartyIntroDialog = SCDialogManager.Instance.LoadDialogFor<PoolPartyIntroDialog>(15079, 80);
             SCDialogManager.Instance.SetupAndShowDialog(poolPartyIntroDialog, 80,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }
@@ -574,7 +574,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         ParkingLotDirtyDialog parkingLotDirtyDialog = (ParkingLotDirtyDialog) SceneHandler.Instance().GetDialogScene(40001);
         if (parkingLotDirtyDialog == null)
         {
-            parkingLotDirtyDialog = (ParkingLotDirtyDialog)SCDialogManager.Instance.LoadDialogFor<ParkingLotDirtyDialog>(40001, 80);
+            parkingLotDirtyDialog = SCDialogManager.Instance.LoadDialogFor<ParkingLotDirtyDialog>(40001, 80);
             SCDialogManager.Instance.SetupAndShowDialog(parkingLotDirtyDialog, 80,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
         }
@@ -585,7 +585,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         ParkingLotMaintenanceDialog parkingLotMaintenanceDialog = (ParkingLotMaintenanceDialog)SceneHandler.Instance().GetDialogScene(40002);
         if (parkingLotMaintenanceDialog == null)
         {
-            parkingLotMaintenanceDialog = (ParkingLotMaintenanceDialog)SCDialogManager.Instance.LoadDialogFor<ParkingLotMaintenanceDialog>(40002, 80);
+            parkingLotMaintenanceDialog = SCDialogManager.Instance.LoadDialogFor<ParkingLotMaintenanceDialog>(40002, 80);
             SCDialogManager.Instance.SetupAndShowDialog(parkingLotMaintenanceDialog, 80,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
         }
@@ -696,7 +696,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         if (communityEventIntroDialog == null)
         {
             communityEventIntroDialog =
-                (CommunityEventIntroDialog) SCDialogManager.Instance.LoadDialogFor<CommunityEventIntroDialog>(15097, 80);
+                SCDialogManager.Instance.LoadDialogFor<CommunityEventIntroDialog>(15097, 80);
             SCDialogManager.Instance.SetupAndShowDialog(communityEventIntroDialog, 80,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }    
@@ -707,7 +707,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
 	    CommunityEventStatusDialog communityEventStatusDialog = (CommunityEventStatusDialog) SceneHandler.Instance().GetDialogScene(15102);
 	    if (communityEventStatusDialog == null)
 	    {
-		    communityEventStatusDialog = (CommunityEventStatusDialog) SCDialogManager.Instance.LoadDialogFor<CommunityEventStatusDialog>(
+		    communityEventStatusDialog = SCDialogManager.Instance.LoadDialogFor<CommunityEventStatusDialog>(
 				    15102, 80);
 		    SCDialogManager.Instance.SetupAndShowDialog(communityEventStatusDialog, 80,
 				    DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
@@ -738,7 +738,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
 
         if (rewardClaimDialog == null)
         {           
-            rewardClaimDialog = (FBRewardClaimDialog)SCDialogManager.Instance.LoadDialogFor<FBRewardClaimDialog>(30001, 45);
+            rewardClaimDialog = SCDialogManager.Instance.LoadDialogFor<FBRewardClaimDialog>(30001, 45);
             // The reward info is set only when the dialog is first loaded. If the dialog already
             // exists, the new info is ignored.
             rewardClaimDialog.SetRewardInfo(rwdInfo);
@@ -753,7 +753,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         
         if (rewardErrorDialog == null)
         {           
-            rewardErrorDialog = (FBRewardErrorDialog)SCDialogManager.Instance.LoadDialogFor<FBRewardErrorDialog>(40009, 45);                   
+            rewardErrorDialog = SCDialogManager.Instance.LoadDialogFor<FBRewardErrorDialog>(40009, 45);                   
             rewardErrorDialog.SetRewardInfo(rwdInfo);                        
             SCDialogManager.Instance.SetupAndShowDialog(rewardErrorDialog, 45,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
@@ -769,7 +769,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
 
         if (referFriendDlg == null)
         {
-            referFriendDlg = (ReferFriendShareDialog)SCDialogManager.Instance.LoadDialogFor<ReferFriendShareDialog>(4006, 60);
+            referFriendDlg = SCDialogManager.Instance.LoadDialogFor<ReferFriendShareDialog>(4006, 60);
             SCDialogManager.Instance.SetupAndShowDialog(referFriendDlg, 60,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
         }
@@ -780,7 +780,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         ReferFriendRewardDialog referFriendDlg = SceneHandler.Instance().GetDialogScene<ReferFriendRewardDialog>(4007);
         if (referFriendDlg == null)
         {
-            referFriendDlg = (ReferFriendRewardDialog)SCDialogManager.Instance.LoadDialogFor<ReferFriendRewardDialog>(4007, 60);
+            referFriendDlg = SCDialogManager.Instance.LoadDialogFor<ReferFriendRewardDialog>(4007, 60);
             referFriendDlg.SetRewardType(rwdType);
             SCDialogManager.Instance.SetupAndShowDialog(referFriendDlg, 60,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
@@ -794,7 +794,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         VIPSystemScene vipSystemDialogScene = SceneHandler.Instance().GetDialogScene<VIPSystemScene>(50001);
         if (vipSystemDialogScene == null)
         {
-            vipSystemDialogScene = (VIPSystemScene)SCDialogManager.Instance.LoadDialogFor<VIPSystemScene>(50001, 75);
+            vipSystemDialogScene = SCDialogManager.Instance.LoadDialogFor<VIPSystemScene>(50001, 75);
             SCDialogManager.Instance.SetupAndShowDialog(vipSystemDialogScene, 75,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 1, 0, false);
             // The tab and the new-level flag are applied only on first load, after the dialog is
@@ -810,7 +810,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         if (communityEventDialog == null)
         {
             communityEventDialog =
-                (CommunityEventDialog) SCDialogManager.Instance.LoadDialogFor<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog, 75);
+                SCDialogManager.Instance.LoadDialogFor<CommunityEventDialog>(SceneHandler.SceneType.CommunityEventDialog, 75);
             SCDialogManager.Instance.SetupAndShowDialog(communityEventDialog, 75,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
         }
@@ -822,7 +822,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         if (communityEventSuccessDialog == null)
         {
             communityEventSuccessDialog =
-                (CommunityEventSuccessDialog)SCDialogManager.Instance.LoadDialogFor<CommunityEventSuccessDialog>(15099, 80);
+                SCDialogManager.Instance.LoadDialogFor<CommunityEventSuccessDialog>(15099, 80);
             SCDialogManager.Instance.SetupAndShowDialog(communityEventSuccessDialog, 80,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
         }
@@ -834,7 +834,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         if (communityEventFailureDialog == null)
         {
             communityEventFailureDialog =
-                (CommunityEventFailureDialog)SCDialogManager.Instance.LoadDialogFor<CommunityEventFailureDialog>(15100, 80);
+                SCDialogManager.Instance.LoadDialogFor<CommunityEventFailureDialog>(15100, 80);
             SCDialogManager.Instance.SetupAndShowDialog(communityEventFailureDialog, 80,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
             // The texts are set after setup, and only when the dialog is newly created.
@@ -849,7 +849,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         if (communityEventTopContributorDialog == null)
         {
             communityEventTopContributorDialog =
-                (CommunityEventTopContributorDialog)SCDialogManager.Instance.LoadDialogFor<CommunityEventTopContributorDialog>(15101, 80);
+                SCDialogManager.Instance.LoadDialogFor<CommunityEventTopContributorDialog>(15101, 80);
             SCDialogManager.Instance.SetupAndShowDialog(communityEventTopContributorDialog, 80,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
         }
@@ -861,7 +861,7 @@ public partial class UserInterfaceScene  : MonoBehaviour
         if (communityEventInfoDialog == null)
         {
             communityEventInfoDialog =
-                (CommunityEventInfoDialog)SCDialogManager.Instance.LoadDialogFor<CommunityEventInfoDialog>(15103, 80);
+                SCDialogManager.Instance.LoadDialogFor<CommunityEventInfoDialog>(15103, 80);
             SCDialogManager.Instance.SetupAndShowDialog(communityEventInfoDialog, 80,
                 DialogScene.SC_DIALOG_DEFAULT_PT, 0, 0, false);
             communityEventInfoDialog.SetHeaderText(inHeader);
