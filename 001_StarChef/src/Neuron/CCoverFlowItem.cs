@@ -112,7 +112,7 @@ namespace Neuron
 			{
 			    float  	lScaleValue = (float)(1-Math.Abs(inOffSet)/mItemScaleValue);
 				
-				renderElement.SetScaleValue(CGeometry.CPointMake((float)lScaleValue,(float)lScaleValue));
+				renderElement.SetScaleValue(CGeometry.CPointMake(lScaleValue,lScaleValue));
 			}
 			
 			renderElement.SetZOrder((int)(inParentFrame.size.height + lElementFrame.origin.y));

@@ -228,7 +228,7 @@ public class ApplianceScene : DialogScene, CCoverFlowDelegate
 			
             mLock.SetActive(false);
             
-            mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)1);
+            mCoverFlowItems = SCGameEntityManager.Instance.GetGameEntityList(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1);
             // Must run before the cover flow info is built, because the element count and indices
             // refer to the filtered, sorted list.
             SortCoverFlowItems();

@@ -110,8 +110,8 @@ namespace StarChef
 			// until the auto-scroll in DialogShowComplete finishes.
 			if(mUnlockedItems.Count < 4)
 			{
-				float prefabWidth           = (float)m_UnlockedItemListPrefab.GetComponent<RectTransform>().rect.width;
-				float cellSpacing           = (float)mScrollRect.content.GetComponent<GridLayoutGroup>().spacing.x;
+				float prefabWidth           = m_UnlockedItemListPrefab.GetComponent<RectTransform>().rect.width;
+				float cellSpacing           = mScrollRect.content.GetComponent<GridLayoutGroup>().spacing.x;
 				RectTransform scrollRectRT  = mScrollRect.gameObject.GetComponent<RectTransform>();
 
 				// Width from the prefab width and the grid spacing, each times the item count; the

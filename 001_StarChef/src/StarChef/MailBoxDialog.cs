@@ -550,7 +550,7 @@ namespace StarChef
 			friendInfo.Add("id", friendID);
 			friendInfo.Add("item_state", (int)SCSocialGiftStates.PostStateToOther);
 			friendInfo.Add("type", (int)giftType);
-			friendInfo.Add("count", (int)1);
+			friendInfo.Add("count", 1);
 			List<Dictionary<string, object>> tierItemsList = new List<Dictionary<string, object>>();
 			tierItemsList.Add(friendInfo);
 			mainData.Add("friends", tierItemsList);

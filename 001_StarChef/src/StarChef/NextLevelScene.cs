@@ -807,7 +807,7 @@ namespace StarChef
         if(bHalfSizedSingleDecoration && !SCUtilities.IsDeviceIPad() )
         {
             Vector2 sizeDelta = ListItem.m_ItemImage.GetComponent<RectTransform>().sizeDelta;
-            ListItem.m_ItemImage.GetComponent<RectTransform>().sizeDelta = new Vector2((float)(sizeDelta.x * 0.5f), (float)(sizeDelta.y*0.5f));
+            ListItem.m_ItemImage.GetComponent<RectTransform>().sizeDelta = new Vector2(sizeDelta.x * 0.5f, sizeDelta.y*0.5f);
         }
 
         if( bSingleDecoration ||  ( bHalfSizedSingleDecoration && !SCUtilities.IsDeviceIPad()) )

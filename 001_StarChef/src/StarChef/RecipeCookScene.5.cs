@@ -343,7 +343,7 @@ namespace StarChef
                 int bonusPercentage                                       = SCWorkshopManager.Instance().GetBonusPerForEntityWithId((int)currentUtility.GetEntityID());
 				if(bonusPercentage > 0)
 				{
-					int bonusValue                                            = (int)(Mathf.RoundToInt(cookTimeInSecondes*(bonusPercentage/100f)));
+					int bonusValue                                            = Mathf.RoundToInt(cookTimeInSecondes*(bonusPercentage/100f));
 					// Any positive workshop bonus takes off at least one second, even when
 					// rounding the share gives zero. Example: 5 s at 4 percent rounds to 0, so 1
 					// is subtracted.

@@ -530,11 +530,11 @@ namespace StarChef
                                                     // localized text stays current after reloads. The
                                                     // tags are children inside the callout schema loaded
                                                     // above.
-                                                    CTextImageElement textElement = placeHolderElement.ChildWithTag<CTextImageElement>((int)13511);
+                                                    CTextImageElement textElement = placeHolderElement.ChildWithTag<CTextImageElement>(13511);
                                                     SCTextConfigManager.Instance().ApplyConfigToTextElement(textElement, "pp_rcp_rq_ned");
-                                                    textElement = placeHolderElement.ChildWithTag<CTextImageElement>((int)13512);
+                                                    textElement = placeHolderElement.ChildWithTag<CTextImageElement>(13512);
                                                     SCTextConfigManager.Instance().ApplyConfigToTextElement(textElement, "pp_rcp_rq_btn");
-                                                    textElement = placeHolderElement.ChildWithTag<CTextImageElement>((int)13351);
+                                                    textElement = placeHolderElement.ChildWithTag<CTextImageElement>(13351);
                                                     SCTextConfigManager.Instance().ApplyConfigToTextElement(textElement, "pp_rcp_rq_hve");
 
                                                     CRenderElement progress = placeHolderElement.ChildWithTag((uint)11513);

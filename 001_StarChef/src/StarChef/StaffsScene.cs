@@ -477,7 +477,7 @@ namespace StarChef
 				info.elementYDisplacementValue = -45;
 			} else {
 				info.numberOfElements = mCoverFlowItems.Count;
-				info.gapBetweenElement = (int)130;
+				info.gapBetweenElement = 130;
 				info.visibleCountOfElementInOneEnd = 1;
 				info.elementSize = mElementSize;
 				info.elementScaleValue = 2.2f;
