@@ -12,8 +12,8 @@ namespace StarChef
 	/// The game's own helpers: device checks, time and day arithmetic, time and number strings,
 	/// string and list helpers, and the state shared by the alerts. All members are static.
 	/// This file holds what needs nothing but the engine; the other parts of the class are in
-	/// SCUtilities.2.cs (data and files), SCUtilities.3.cs (language and localized texts) and
-	/// SCUtilities.4.cs (device type, UI, animations and alerts).
+	/// SCUtilities.DataAndFiles.cs (data and files), SCUtilities.Language.cs (language and localized texts) and
+	/// SCUtilities.UI.cs (device type, UI, animations and alerts).
 	/// </summary>
 	public static partial class SCUtilities
 	{
