@@ -1,5 +1,5 @@
 // Stand-in for SimpleJSON's JSONBinaryTag (see JSONNode.cs): the tag that starts each node in the binary form.
-namespace JaldaLor
+namespace SimpleJSON
 {
 	public enum JSONBinaryTag
 	{

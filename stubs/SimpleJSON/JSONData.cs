@@ -1,7 +1,7 @@
 // Stand-in for SimpleJSON's JSONData (see JSONNode.cs): a leaf of the tree, its value kept as text.
 using System.IO;
 
-namespace JaldaLor
+namespace SimpleJSON
 {
 	public class JSONData : JSONNode
 	{

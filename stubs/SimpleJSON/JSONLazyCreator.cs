@@ -1,6 +1,6 @@
 // Stand-in for SimpleJSON's JSONLazyCreator (see JSONNode.cs): what reading a missing entry gives. Writing into it
 // adds a new object under the missing key (or at the end of the array) it stands for.
-namespace JaldaLor
+namespace SimpleJSON
 {
 	public class JSONLazyCreator : JSONNode
 	{

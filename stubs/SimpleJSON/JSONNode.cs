@@ -1,11 +1,11 @@
 // Stand-in for the base of the SimpleJSON library, whose cut-short copy (JSONArray, JSONClass, JSON) sits in the game
-// under namespace JaldaLor: a node of a JSON tree. Parsing hands on to System.Text.Json.
+// under namespace SimpleJSON: a node of a JSON tree. Parsing hands on to System.Text.Json.
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Text.Json;
 
-namespace JaldaLor
+namespace SimpleJSON
 {
 	public class JSONNode
 	{

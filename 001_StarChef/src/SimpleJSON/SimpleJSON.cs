@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
-namespace JaldaLor
+namespace SimpleJSON
 {
 	public class JSONArray : JSONNode, System.Collections.IEnumerable
 	{
