@@ -2253,19 +2253,7 @@ namespace StarChef
                     {
                         mFriendInfoIDMap.Remove(aFriendInfo.mFriendUniqueID);
                     }
-                    string aRemovedId = aFriendInfo.mFriendUniqueID;
-                    mRecentGiftSendersList.RemoveAll(x => x == aRemovedId);
-                    mRecentlyAddedFriendsList.RemoveAll(x => x == aRemovedId);
-                    mActiveFBFriendsList.RemoveAll(x => x == aRemovedId);
-                    mActiveGCFriendsList.RemoveAll(x => x == aRemovedId);
-                    mActiveFollowersList.RemoveAll(x => x == aRemovedId);
-                    mChurningFBFriends.RemoveAll(x => x == aRemovedId);
-                    mChurningGCFriends.RemoveAll(x => x == aRemovedId);
-                    mChurningFollowers.RemoveAll(x => x == aRemovedId);
-                    mChurnedFBFriends.RemoveAll(x => x == aRemovedId);
-                    mChurnedGCFriends.RemoveAll(x => x == aRemovedId);
-                    mChurnedFollwers.RemoveAll(x => x == aRemovedId);
-                    mAllOtherFriends.RemoveAll(x => x == aRemovedId);
+                    GroupAndSortFriendList();
                 }
             }
         }
