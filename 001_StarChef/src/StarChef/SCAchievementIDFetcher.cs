@@ -144,9 +144,9 @@ namespace StarChef
             mAchievementIDs[SCGameCenterHeader.kGCExquisiteDesserts_I]       = "CgkIj53c79QMEAIQOQ";
             mAchievementIDs[SCGameCenterHeader.kGCExquisiteDesserts_II]      = "CgkIj53c79QMEAIQOg";
             mAchievementIDs[SCGameCenterHeader.kGCExquisiteDesserts_III]     = "CgkIj53c79QMEAIQOw";
-            mAchievementIDs[SCGameCenterHeader.kGCArtOfDeepFrying_I]         = "CgkIj53c79QMEAIQOQ";
-            mAchievementIDs[SCGameCenterHeader.kGCArtOfDeepFrying_II]        = "CgkIj53c79QMEAIQOg";
-            mAchievementIDs[SCGameCenterHeader.kGCArtOfDeepFrying_III]       = "CgkIj53c79QMEAIQOw";
+            mAchievementIDs[SCGameCenterHeader.kGCArtOfDeepFrying_I]         = "CgkIj53c79QMEAIQPw";
+            mAchievementIDs[SCGameCenterHeader.kGCArtOfDeepFrying_II]        = "CgkIj53c79QMEAIQQA";
+            mAchievementIDs[SCGameCenterHeader.kGCArtOfDeepFrying_III]       = "CgkIj53c79QMEAIQQQ";
             mAchievementIDs[SCGameCenterHeader.kGCMiddleEastPlatters_I]      = "CgkIj53c79QMEAIQQg";
             mAchievementIDs[SCGameCenterHeader.kGCMiddleEastPlatters_II]     = "CgkIj53c79QMEAIQQw";
             mAchievementIDs[SCGameCenterHeader.kGCMiddleEastPlatters_III]    = "CgkIj53c79QMEAIQRA";
