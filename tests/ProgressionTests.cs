@@ -408,7 +408,7 @@ namespace Tests
 		}
 
 		// A day that offers a booster pack gets the pack; the last configured day comes back every interval of
-		// days, and a day with no offer has no mystery reward.
+		// days, and a day with no offer has no mystery reward. A config loaded again replaces the level tiers.
 		[Fact]
 		public void MysteryRewardFollowsTheDaysOffer()
 		{
@@ -429,6 +429,9 @@ namespace Tests
 			Assert.Equal((int)SCMysteryRewardType.eSCMysteryRewardTypeNone, user.GetMysteryRewardType());
 			Assert.Equal(5, SCDailyLoginConfigManager.Instance.GetNextMysteryRewardDay(2));
 			Assert.Equal(11, SCDailyLoginConfigManager.Instance.GetNextMysteryRewardDay(8));
+
+			SCDailyLoginConfigManager.Instance.InitFromJSON(Json<Dictionary<string, object>>("{'daily_login_info':[{'level_number':0,'coins':20}]}"));
+			Assert.Equal(20, SCLoginBonusManager.Instance.GetLoginBonusBaseCoinsCount());
 		}
 
 		static void CollectiblesAt(double inFirst, double inLast)

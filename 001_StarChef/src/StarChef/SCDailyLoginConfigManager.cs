@@ -44,15 +44,15 @@ namespace StarChef
 
         private void DeleteInstance()
         {
+            mDailyLoginLevelInfoList.Clear();
             mMysteryRewardInfos.Clear();
             mMysteryRewardItemInfos.Clear();
             mMysteryBoosterPackInfos.Clear();
         }
 
         /// <summary>
-        /// The three mystery collections are rebuilt on each call, but the level tier list is only
-        /// appended to. A second load therefore adds tiers after the first set, and the early-break
-        /// lookups stop working as intended. A null inJsonValue leaves every collection unchanged.
+        /// The level tiers and the three mystery collections are rebuilt on each call, so a second
+        /// load replaces the first. A null inJsonValue leaves every collection unchanged.
         /// </summary>
         public void InitFromJSON(Dictionary<string, object> inJsonValue)
         {
