@@ -106,9 +106,8 @@ namespace StarChef
 
                 if(inJsonValue.ContainsKey("music_infos"))
                 {
-                    // Reads "misc_infos" after checking for "music_infos"; if "misc_infos" is
-                    // absent the indexer throws KeyNotFoundException.
-                    Dictionary<string, object> configInfo = inJsonValue["misc_infos"] as Dictionary<string, object>;
+                    // The settings come from "misc_infos"; without it they keep their values.
+                    Dictionary<string, object> configInfo = inJsonValue.ContainsKey("misc_infos") ? inJsonValue["misc_infos"] as Dictionary<string, object> : null;
                     if (configInfo != null)
                     {
                         if (configInfo.ContainsKey("apl_msc_enbld"))
