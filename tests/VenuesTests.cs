@@ -348,10 +348,10 @@ namespace Tests
 			return ",'pp_inf':{'id':1,'lvl':14,'dur':3600,'s':" + inState + ",'msrc':2,'gh_pb':10,'gh_mbc':3,'rcp_bns_dur':600,'rcp_bns_f':60,'m_dur':1800,'m_cns':100" + inMore + "}";
 		}
 
-		// During the party the pool's status board shows the special dishes served (2 servings of 3) and the rating
-		// that the guests' happiness of 10 reached: 2 stars. When the hour is up the party ends and its reward callout's
-		// reward is 200 XP for that rating, 2 for each dish served and 1 for each happiness point, and a chef hat;
-		// collected, the pool is left dirty.
+		// During the party the pool's status board shows the special dishes served (2 servings of 3), the rating
+		// that the guests' happiness of 10 reached: 2 stars, and its first happiness icon lit (the reward's too). When
+		// the hour is up the party ends and its reward callout's reward is 200 XP for that rating, 2 for each dish
+		// served and 1 for each happiness point, and a chef hat; collected, the pool is left dirty.
 		[Fact]
 		public void PoolPartyShowsItsStatusAndItsEndGivesItsReward()
 		{
@@ -364,6 +364,7 @@ namespace Tests
 					PoolPartyStatusDialog status = Open<PoolPartyStatusDialog>(15076);
 					Assert.Equal("x6", status.m_RecipeServedCountText.text);
 					Assert.Equal(new[] { true, true, false }, status.m_RatingIcons.Select(icon => icon.interactable));
+					Assert.Equal(new[] { true, false, false }, status.m_HappinessIcons.Select(icon => icon.interactable));
 					Click(status.transform.Find("OkButton").GetComponent<Button>(), 30);
 
 					Application.targetFrameRate = 30;
@@ -373,6 +374,7 @@ namespace Tests
 					Tap(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10176).Single(), 30);
 					PoolPartyRewardDialog reward = Open<PoolPartyRewardDialog>(15077);
 					Assert.Equal("+222", reward.m_XPAmountText.text);
+					Assert.Equal(new[] { true, false, false }, reward.m_HappinessIcons.Select(icon => icon.interactable));
 					Assert.Equal("+1", reward.m_ChefHatsAmountText.text);
 					Click(reward.m_CollectButton, 30);
 					Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 90);

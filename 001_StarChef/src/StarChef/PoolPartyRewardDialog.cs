@@ -66,17 +66,16 @@ namespace StarChef
 				SCEventManager.Instance.SendPoolPartyStausEvent(happinessLevel, ratingInfo.GetRating(), poolPartyInfo.GetServedSpecialRecipesCount());
 			}
 			
-			// Icons below the happiness level become non-interactable, which is the inverse of the
-			// rating icons, where earned stars are the interactable ones.
+			// Icons below the happiness level become interactable, as earned stars do for the rating.
 			for ( int i=0; i<m_HappinessIcons.Length; i++ )
 			{
 				if ( i < happinessLevel )
 				{
-					m_HappinessIcons[i].interactable = false;
+					m_HappinessIcons[i].interactable = true;
 				}
 				else
 				{
-					m_HappinessIcons[i].interactable = true;
+					m_HappinessIcons[i].interactable = false;
 				}
 			}
 			

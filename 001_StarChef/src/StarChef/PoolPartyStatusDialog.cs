@@ -46,11 +46,11 @@ namespace StarChef
 			{
 				if ( i < happinessLevel )
 				{
-					m_HappinessIcons[i].interactable = false;
+					m_HappinessIcons[i].interactable = true;
 				}
 				else
 				{
-					m_HappinessIcons[i].interactable = true;
+					m_HappinessIcons[i].interactable = false;
 				}
 			}
 			
