@@ -378,10 +378,10 @@ public class CShortestPathFinder
 
     public List<Neuron.CPoint> GetPathBetweenTilesForCharacter(SCCharacterObject inActor, Neuron.CPoint inToPoint)
     {
-        // Any actor from an earlier search is released before the new one is stored.
+        // Any actor from an earlier search is dropped before the new one is stored; the finder
+        // never retained it, so it does not release it.
         if(mActor != null)
         {
-            mActor.Release();
             mActor = null;
         }
 
