@@ -20,7 +20,7 @@ namespace StarChef
         eSCChefCircleBottomScene = 9037,
         eSCChefCircleFriendListSceneCollectCashIcon = 9485,
         eSCChefCircleFriendListSceneVisitText = 11041,
-        eSCChefCircleGiftListScene = 60402,
+        eSCChefCircleGiftListScene = 60403,
         eSCChefCircleFriendReqsListScene = 60404
     }
 
