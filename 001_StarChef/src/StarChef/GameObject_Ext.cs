@@ -191,9 +191,8 @@ namespace StarChef
                         SelectRetinaImage sri = inObj.GetComponent<SelectRetinaImage>();
                         if (sri != null)
                         {
-                            // Paths are read by position: 0 is the normal image and 1 is the
-                            // pressed image. When a third path exists, it replaces m_ImagePath set
-                            // from index 0.
+                            // Paths are read by position: 0 is the normal image, 1 the pressed
+                            // image and 2 the disabled image.
                             if (inImagePaths.Count > 0)
                             {
                                 sri.m_ImagePath = inImagePaths[0];
@@ -204,7 +203,7 @@ namespace StarChef
                             }
                             if (inImagePaths.Count > 2)
                             {
-                                sri.m_ImagePath = inImagePaths[2];
+                                sri.m_DisabledImagePath = inImagePaths[2];
                             }
                             sri.CheckForRetinaImage();
                         }
