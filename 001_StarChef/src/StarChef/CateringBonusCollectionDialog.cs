@@ -179,10 +179,8 @@ namespace StarChef
         void XpCollectionFadeAnimationEnded()
         {
             mAnimIndex++;
-            // CheckForLevelUp runs before AddXP, so the XP it compares against the level goal does
-            // not yet include this bonus.
-            CheckForLevelUp();
             SCUserDetailsManager.Instance.AddXP(mBonusXpVal);
+            CheckForLevelUp();
             if (mAnimIndex == 2)
             {
                 SCUserInterfaceManager.Instance().GetUserInterfaceScene().CloseCateringUISceneForEventCompletion();
