@@ -242,10 +242,8 @@ namespace StarChef
 	void XpCollectionFadeAnimationEnded()
 	{
 		mAnimIndex++;
-		// Level-up is checked before the XP is added, so the comparison uses the XP total from
-		// before this reward.
-		CheckForLevelUp();
 		SCUserDetailsManager.Instance.AddXP(mXpVal);
+		CheckForLevelUp();
 		if(mAnimIndex == 3)
 		{
 			SCUserInterfaceManager.Instance().GetUserInterfaceScene().ShowCateringBonusCollectionScene(mTruckId);
@@ -296,7 +294,7 @@ namespace StarChef
 				uint _remainingXpToNextLevel = _currentLevelDetails.GetGoalXP();
 				
 				SCUserDetailsManager.Instance.CheckForLevelUp();
-				// When the pre-reward XP already meets the level goal, the dialog closes here,
+				// When the XP with this reward meets the level goal, the dialog closes here,
 				// before the remaining animations are counted.
 				if(_userXpCount >= _remainingXpToNextLevel)
 				{

@@ -172,8 +172,8 @@ namespace StarChef
           uint _remainingXpToNextLevel = _currentLevelDetails.GetGoalXP();
 
           SCUserDetailsManager.Instance.CheckForLevelUp();
-          // Uses the XP total from before this reward is added, as in the catering collection
-          // dialog.
+          // The order scene added this reward's XP when the container was filled, so the
+          // total read above includes it, as in the catering collection dialog.
           if(_userXpCount >= _remainingXpToNextLevel)
           {
             base.CloseDialog();
