@@ -252,9 +252,8 @@ namespace StarChef
 					lOrder = orderFromTut;
 				}
 
-				// Garden tables always get a freshly generated order, replacing anything found
-				// above, including a tutorial order.
-				if (lGameObject.GetGameEntityRef().GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable) {
+				// A garden table with no order found above gets a freshly generated garden order.
+				if (lOrder == null && lGameObject.GetGameEntityRef().GetEntitySubType() == (uint)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable) {
 					lOrder = GenerateOrderForGardenTable (inTableID);
 				}
 
