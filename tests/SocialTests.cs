@@ -56,8 +56,9 @@ namespace Tests
 		}
 
 		// Ann plays on the server; Bob's social button opens the Chef Circle listing Matt (the bot) and Ann; a tap on
-		// Ann visits her restaurant with the neighbour HUD; Bob likes it and goes home to his own; visiting again, the
-		// server counts Ann's like and the restaurant shows as liked.
+		// Ann visits her restaurant with the neighbour HUD; with the server gone his like fails and is taken back, the like
+		// button there again; with it back Bob likes it and goes home to his own; visiting again, the server counts Ann's
+		// like and the restaurant shows as liked.
 		[Fact]
 		public void ChefCircleVisitsAndLikesAnotherPlayersRestaurant()
 		{
@@ -65,7 +66,7 @@ namespace Tests
 			NewProcess(folder => { using (BootOn(folder, "a", Game("Ann", 10))) { } }, root);
 			NewProcess(folder =>
 			{
-				using (BootOn(folder, "b", Game("Bob", 10)))
+				using (System.IDisposable server = BootOn(folder, "b", Game("Bob", 10)))
 				{
 					Click(Hud().mSocialButton, 30);
 					ChefCircleScene circle = Open<ChefCircleScene>(SceneHandler.SceneType.ChefCircleScene);
@@ -76,6 +77,12 @@ namespace Tests
 					NeighbourMenuHud neighbour = SceneHandler.Instance().mNeighbourMenuHud;
 					Assert.Equal("Ann", SCUserDetailsManager.Instance.GetRestaurantName());
 					Assert.False(Hud().gameObject.activeInHierarchy);
+					server.Dispose();
+					Click(neighbour.mMenuHudLikeButton, 60);
+					Assert.False(SCRestaurantLikeManager.Instance.HasLikedRestaurant(SCUserStateManager.Instance.GetGameId()));
+					Assert.True(neighbour.mMenuHudLikeButton.gameObject.activeSelf);
+					using var back = new GameServer.LocalGameServer(new System.Uri(System.Environment.GetEnvironmentVariable("GAME_SERVER_URL")).Port,
+						Path.Combine(folder, "server"), Path.Combine(Application.resourcesPath, "assets", "config"));
 					Click(neighbour.mMenuHudLikeButton, 60);
 					Click(neighbour.mMenuHudHomeControl);
 					PlayerLoop.RunUntil(() => SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SceneHandler.Instance().mTopMenu.gameObject.activeSelf, 3000);

@@ -508,12 +508,12 @@ public class SCRestaurantLikeManager
 	
 	/// <summary>
 	/// Rolls back the optimistic like and lowers the matching bot or friend like counter, but never
-	/// below zero. Nothing is rolled back while the user is still in the neighbour restaurant
-	/// scene.
+	/// below zero. It is rolled back only while the user is still in the neighbour restaurant
+	/// scene, whose restaurant the like was for.
 	/// </summary>
 	public void RequestLikeRestaurantDidFail( object inObject )
 	{
-		if( SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneFriend )
+		if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneFriend )
 		{
 			// vote failed, remove the ID of the restaurant
 			RemoveLikedRestaurantId( SCUserStateManager.Instance.GetGameId() );
@@ -521,7 +521,7 @@ public class SCRestaurantLikeManager
 			
 			SCUserInterfaceManager.Instance().GetUserInterfaceScene().UpdateNeighbourTopMenu();
 			
-			if( SCUserSceneManager.Instance().GetCurrentUserScene() != SCUserSceneTag.eSCUserSceneFriend &&
+			if( SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneFriend &&
 				SCBotConfigManager.Instance().CheckIsBotId( SCUserDetailsManager.Instance.GetFaceBookInfo().mFaceBookID ) )
 			{
 				if( SCUserDetailsManager.Instance.GetBotRestaurantLikes () > 0 )
