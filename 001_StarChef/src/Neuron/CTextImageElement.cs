@@ -724,11 +724,11 @@ namespace Neuron
 
 		public void SetText(string text)
 		{
-			// An unchanged string triggers no rebuild. A null argument is compared rather than
-			// stored, because CompareTo treats null as less than any string.
+			// An unchanged string triggers no rebuild. A null argument is stored as an empty
+			// string, so later comparisons and wrapping always have a string.
 			if (mText.CompareTo(text) != 0)
 			{
-				mText = text;
+				mText = text ?? string.Empty;
 				SetIsNeedToUpdate();
 				mShouldUpdateTexImage = true;
 				mShouldResize3DText = true;
