@@ -448,16 +448,18 @@ namespace Tests
 					w.Write(2); w.Write(0); w.Write(1u); w.Write(6); w.Write(2u);
 					w.Write("Objects"); w.Write("objectgroup"); w.Write(4); w.Write(3); w.Write(0); w.Write(0); w.Write(1.0); w.Write(false);
 					w.Write(1); w.Write(5); w.Write(9u);
-					w.Write(1);
+					w.Write(3);
 					w.Write(1); w.Write("maps/floor.png"); w.Write(256); w.Write(128); w.Write(0); w.Write("floor"); w.Write(0); w.Write(64); w.Write(32);
 					w.Write(1); w.Write(3); w.Write(-5);
 					w.Write(1); w.Write("1"); w.Write(1); w.Write("region"); w.Write("kitchen");
+					for (int i = 1; i < 3; i++) { w.Write(1 + 16 * i); w.Write("maps/wall.png"); w.Write(256); w.Write(128); w.Write(0); w.Write("wall"); w.Write(0); w.Write(64); w.Write(32); w.Write(0); w.Write(0); }
 				}
 				WriteFile(path, memory.ToArray());
 			}
 		}
 
-		// The map file: header, tile layers (other layers are read past), tile sets with offset and tile properties.
+		// The map file: header, tile layers (other layers are read past), tile sets with offset and tile properties; a gid
+		// inside a tile set finds that set.
 		[Fact]
 		public void TileMapFileLoadsItsLayersAndTileSets()
 		{
@@ -474,6 +476,8 @@ namespace Tests
 			Assert.Equal(0u, layer.GetGIDAtTileCoord(CGeometry.CPointMake(1f, 1f)));
 			CTileSet tiles = map.GetTileSetForGID(1);
 			Assert.Equal(16, tiles.GetTileCount());
+			Assert.Same(tiles, map.GetTileSetForGID(2));
+			Assert.Equal(33, map.GetTileSetForGID(35).GetFirstGrid());
 			Assert.Equal(-5f, tiles.GetTileOffset().y);
 			Assert.Equal("kitchen", tiles.GetTileProperties(1)["region"]);
 			Assert.Equal(16, map.GetTileObjectHeight());

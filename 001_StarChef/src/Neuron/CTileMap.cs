@@ -198,9 +198,9 @@ namespace Neuron
                         tileSetFound = highTileSetFound;
                     }
 
-                    // Steps both ends inward one index per pass and tests each tile set's range
-                    // [first gid, first gid + tile count).
-                    while (gid > tileSetFound.GetFirstGrid() && gid < highTileSetFound.GetFirstGrid() && highIdx > 0)
+                    // While the gid lies past the low tile set, steps both ends inward one index per
+                    // pass and tests each tile set's range [first gid, first gid + tile count).
+                    while (gid >= tileSetFound.GetFirstGrid() + tileSetFound.GetTileCount() && gid < highTileSetFound.GetFirstGrid() && highIdx > 0)
                     {
                         highIdx -= 1;
                         lowIdx += 1;
@@ -220,8 +220,8 @@ namespace Neuron
                         }
                     }
 
-                    // highIdx reaching 0 is treated as not found.
-                    if (highIdx == 0)
+                    // A search that ends on a tile set starting past the gid found none.
+                    if (gid < tileSetFound.GetFirstGrid())
                     {
                         //not found in tile sets
                         tileSetFound = null;
