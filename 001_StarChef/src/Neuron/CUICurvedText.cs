@@ -106,9 +106,9 @@ namespace Neuron
 					// One full circumference equals 360 degrees: with radius 100, x = 314.16 maps
 					// to half a turn.
 					float unitIncrement = circumference;
-					// The shift is added to the stored radius, so every rebuild with a nonzero y
-					// grows the radius again.
-					_radius += _textShift.y;
+					// The shift is added to a copy of the radius, so the stored radius stays fixed
+					// over rebuilds.
+					float shiftedRadius = _radius + _textShift.y;
 					
 					for(int i = 0; i < sourceVertices.Count; i++)
 					{
@@ -126,19 +126,20 @@ namespace Neuron
 						// circle.
 						Vector3 pos = Quaternion.Euler(0, 0, -unit * 360) * Vector3.up;
 						
-						vertex.position = pos * (_radius) + pos * vertex.position.y;
+						vertex.position = pos * (shiftedRadius) + pos * vertex.position.y;
 						
 						// Moves the circle's top point back to the origin so the baseline stays
 						// where flat text would sit.
-						vertex.position += Vector3.down * _radius;
+						vertex.position += Vector3.down * shiftedRadius;
 						
 						vertex.position.x += _textShift.x;
 						
 						processedVertices.Add(vertex);
 					}
 					
-					// The curved triangles are appended after the flat ones already in the helper
-					// from the base pass.
+					// The flat triangles of the base pass are cleared, so only the curved ones are
+					// drawn.
+					vh.Clear();
 					vh.AddUIVertexTriangleStream(processedVertices);
 				}
 				catch(Exception)

@@ -10,5 +10,7 @@ namespace UnityEngine.UI
 		public void GetUIVertexStream(List<UIVertex> stream) { stream.Clear(); stream.AddRange(m_Vertices); }
 
 		public void AddUIVertexTriangleStream(List<UIVertex> verts) { m_Vertices.AddRange(verts); }
+
+		public void Clear() { m_Vertices.Clear(); }
 	}
 }
