@@ -33,14 +33,6 @@ namespace Tests
 			return SceneHandler.Instance() != null && SceneHandler.Instance().mTopMenu.gameObject.activeSelf;
 		}
 
-		// The server stand-in (back) at the address the game was given, its players under inRoot, the configs of inConfigs
-		// (the shipped ones when null).
-		static IDisposable ServerAt(string inRoot, string inConfigs = null)
-		{
-			int port = new Uri(Environment.GetEnvironmentVariable("GAME_SERVER_URL")).Port;
-			return new LocalGameServer(port, Path.Combine(inRoot, "server"), inConfigs ?? Path.Combine(Application.resourcesPath, "assets", "config"));
-		}
-
 		// The server's own config folder under inRoot: the shipped configs, the loading tips' (lodg_tip_info) written as inTips.
 		static string ServerConfigs(string inRoot, string inTips)
 		{

@@ -58,6 +58,14 @@ namespace Tests
 			}
 		}
 
+		// The server stand-in (back) at the address the game was given, its players under inRoot, the configs of inConfigs
+		// (the shipped ones when null).
+		public static IDisposable ServerAt(string inRoot, string inConfigs = null)
+		{
+			int port = new Uri(Environment.GetEnvironmentVariable("GAME_SERVER_URL")).Port;
+			return new GameServer.LocalGameServer(port, Path.Combine(inRoot, "server"), inConfigs ?? Path.Combine(Application.resourcesPath, "assets", "config"));
+		}
+
 		public static string NewFolder()
 		{
 			return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));

@@ -81,8 +81,7 @@ namespace Tests
 					Click(neighbour.mMenuHudLikeButton, 60);
 					Assert.False(SCRestaurantLikeManager.Instance.HasLikedRestaurant(SCUserStateManager.Instance.GetGameId()));
 					Assert.True(neighbour.mMenuHudLikeButton.gameObject.activeSelf);
-					using var back = new GameServer.LocalGameServer(new System.Uri(System.Environment.GetEnvironmentVariable("GAME_SERVER_URL")).Port,
-						Path.Combine(folder, "server"), Path.Combine(Application.resourcesPath, "assets", "config"));
+					using var back = ServerAt(folder);
 					Click(neighbour.mMenuHudLikeButton, 60);
 					Click(neighbour.mMenuHudHomeControl);
 					PlayerLoop.RunUntil(() => SCUserSceneManager.Instance().GetCurrentUserScene() == SCUserSceneTag.eSCUserSceneSelf && SceneHandler.Instance().mTopMenu.gameObject.activeSelf, 3000);
