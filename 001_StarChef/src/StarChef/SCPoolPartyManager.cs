@@ -211,8 +211,8 @@ namespace StarChef
                 }
                 else
                 {
-                    // Any board without unclean dishes is reused. As the loop is written, a new
-                    // board can be placed for each entry checked before a clean one is found.
+                    // Any board without unclean dishes is reused. A new board is placed only when
+                    // none of them is clean.
                     bool foundCleanSlot = false;
                     foreach (SCGameObject dirtyObject in dirtyObjectList)
                     {
@@ -221,12 +221,12 @@ namespace StarChef
                             foundCleanSlot = true;
                             dirtyBoard = dirtyObject;
                         }
-                        if (!foundCleanSlot)
-                        {
-                            dirtyBoard = SCGameObjectManager.Instance.GetNewTiledGameObject(GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, 10171, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
-                            SCGameObjectManager.Instance.PlaceGameObject(dirtyBoard, false);
-                            dirtyBoard.Release();
-                        }
+                    }
+                    if (!foundCleanSlot)
+                    {
+                        dirtyBoard = SCGameObjectManager.Instance.GetNewTiledGameObject(GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, 10171, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
+                        SCGameObjectManager.Instance.PlaceGameObject(dirtyBoard, false);
+                        dirtyBoard.Release();
                     }
                 }
                 if (dirtyBoard != null)
@@ -267,12 +267,12 @@ namespace StarChef
                             foundCleanSlot = true;
                             maintenanceBoard = maintenanceObject;
                         }
-                        if (!foundCleanSlot)
-                        {
-                            maintenanceBoard = SCGameObjectManager.Instance.GetNewTiledGameObject(GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, 10172, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
-                            SCGameObjectManager.Instance.PlaceGameObject(maintenanceBoard, false);
-                            maintenanceBoard.Release();
-                        }
+                    }
+                    if (!foundCleanSlot)
+                    {
+                        maintenanceBoard = SCGameObjectManager.Instance.GetNewTiledGameObject(GetMaintenancePopupTilePosition(), SCGameEntityTypes.eSCGameEntityTypeTerrain, 10172, 0, SCGameObjectStates.eSCGameObjectStateZero, false);
+                        SCGameObjectManager.Instance.PlaceGameObject(maintenanceBoard, false);
+                        maintenanceBoard.Release();
                     }
                 }
                 if (maintenanceBoard != null)
