@@ -466,6 +466,9 @@ namespace StarChef
 									SCGameCenterAcheivementTracker.Instance.PostAchievementWithIdentifier(SCGameCenterHeader.kGCEverybodyLovesMe_III, 1, true);
 								}
 							}
+							// A request names one truck, recipe and slot, so the scan ends here,
+							// before the recipe dictionary it may have written is enumerated again.
+							return;
 						}
 					}
 				}
@@ -1646,6 +1649,10 @@ namespace StarChef
 				string categoryName = SCCateringOrderConfigManager.Instance.GetEventCategoryNameAtIndex(inEventName, i);
 				int recipeId = GetRecipeIdForEventAndId(inEventName, categoryName, eventInfo.mRecipeList);
 				SCGameEntity recipeEntity = SCGameEntityManager.Instance.GetGameEntity ((uint)recipeId);
+				// As for a truck's next event, a category with no recipe to pick, where the id is
+				// 0, adds no recipe entry.
+				if(recipeEntity == null)
+					continue;
 				int recipeBuildTime = recipeEntity.GetBuildTime ();
 				List<SCAssociatedItemInfo> assItems = recipeEntity.GetAssociatedItems();
 				foreach (SCAssociatedItemInfo itemInfo in assItems)
