@@ -26,13 +26,13 @@ namespace StarChef
         private SCCommunityEventInfo mCommunityEventInfo;
 
         //Time delta variables
-        private float mEventInfoRefreshTime;
-        private float mEventStatusRefreshTime;
-        private float mEventSyncRefreshTime;
+        private double mEventInfoRefreshTime;
+        private double mEventStatusRefreshTime;
+        private double mEventSyncRefreshTime;
         private float mEventUISinkCountRefreshDelta;
 
         //Server Update check intervals
-        private float mEventServerUpdateRefreshTime;
+        private double mEventServerUpdateRefreshTime;
 
         //Constructor
         private SCCommunityEventManager()
@@ -337,7 +337,7 @@ namespace StarChef
                     }
 
                     //Need to handle timezones where time is yet to completed
-                    float refreshDelta = (float)SCGameTimeManager.Instance().GetCurrentTime() - mEventInfoRefreshTime;
+                    float refreshDelta = (float)(SCGameTimeManager.Instance().GetCurrentTime() - mEventInfoRefreshTime);
                     // The request is due when the clock has moved a full interval either way, so a
                     // device clock set backwards still triggers a refresh. For example, with an
                     // interval of 60: a delta of 70 or -70 requests, and a delta of 30 does not.
@@ -382,7 +382,7 @@ namespace StarChef
                     }
 
                     //Need to handle timezones where time is yet to completed
-                    float refreshDelta = (float)SCGameTimeManager.Instance().GetCurrentTime() - mEventStatusRefreshTime;
+                    float refreshDelta = (float)(SCGameTimeManager.Instance().GetCurrentTime() - mEventStatusRefreshTime);
                     // Same two-sided check as for event info, so a clock moved backwards by at
                     // least one interval also makes status due.
                     canRequestEventStatus = ((refreshDelta >= eventStatusRefreshInterval) || (refreshDelta <= -eventStatusRefreshInterval)) ? true : false;
@@ -400,7 +400,7 @@ namespace StarChef
 
             if (eventSyncRefreshInterval > 0.0f)
             {
-                float refreshDelta = (float)SCGameTimeManager.Instance().GetCurrentTime() - mEventSyncRefreshTime;
+                float refreshDelta = (float)(SCGameTimeManager.Instance().GetCurrentTime() - mEventSyncRefreshTime);
                 // Two-sided check against the last sync stamp. A non-positive configured interval
                 // turns syncing off entirely.
                 canSyncEventInfo = ((refreshDelta >= eventSyncRefreshInterval) || (refreshDelta <= -eventSyncRefreshInterval)) ? true : false;
@@ -427,7 +427,7 @@ namespace StarChef
                     RequestDidComplete, RequestEventInfoDidFail, true);
             // The stamp is taken when the request is sent, not when it answers, so a slow response
             // does not cause a second request inside the interval.
-            mEventInfoRefreshTime = (float)SCGameTimeManager.Instance().GetCurrentTime();
+            mEventInfoRefreshTime = SCGameTimeManager.Instance().GetCurrentTime();
         }
 
         //Request event status from the server
@@ -447,7 +447,7 @@ namespace StarChef
             SCNetworkInterface.Instance().PostRequest(postParameters, SC_MESSAGE_TYPE.SCM_COM_EVENT_STATUS, this, RequestDidStart,
                     RequestDidComplete, RequestEventStatusDidFail, true);
             // Sent-time stamp, as for event info.
-            mEventStatusRefreshTime = (float)SCGameTimeManager.Instance().GetCurrentTime();
+            mEventStatusRefreshTime = SCGameTimeManager.Instance().GetCurrentTime();
         }
 
         //Sync event info to the server
@@ -482,7 +482,7 @@ namespace StarChef
 
             // The stamp is updated even when the event has ENDED and nothing was posted, so an
             // ended event is not rechecked on every tick.
-            mEventSyncRefreshTime = (float)SCGameTimeManager.Instance().GetCurrentTime();
+            mEventSyncRefreshTime = SCGameTimeManager.Instance().GetCurrentTime();
         }
 
         //Once request has started to server
@@ -1063,7 +1063,7 @@ namespace StarChef
                             }
 
                             // Restarts the 2 second throttle.
-                            mEventServerUpdateRefreshTime = (float)SCGameTimeManager.Instance().GetCurrentTime();
+                            mEventServerUpdateRefreshTime = SCGameTimeManager.Instance().GetCurrentTime();
                         }
                     }
 
