@@ -1271,13 +1271,12 @@ namespace StarChef
                                             CRenderElement placeHolderElement = inElement.ChildWithTag((uint)placesArray[y], false);
                                             if (null != placeHolderElement)
                                             {
+                                                // Only the smoke animation loads from the appliance
+                                                // folder; the store's other animations keep its own.
+                                                string animImagePath = aImagePath;
                                                 if (name == "appliances/smoke_anim")
                                                 {
-                                                    // This reassigns aImagePath for the rest of the
-                                                    // store case. Every later placeholder then loads its
-                                                    // animation from the appliance folder, even when its
-                                                    // own animation is not the smoke one.
-                                                    aImagePath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1);
+                                                    animImagePath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeAppliance, 1);
                                                 }
                                                 // The animation is loaded only once per placeholder.
                                                 // On later calls, the loop below just restarts the
@@ -1285,7 +1284,7 @@ namespace StarChef
                                                 if (placeHolderElement.m_Container == null)
                                                 {
                                                     // [Scrimp] Error message when attempting to level up store
-                                                    SCSchemaManager.Instance.LoadAnimationForElement(placeHolderElement, mTilemapScene.renderScene, name, string.Empty, aImagePath, true);
+                                                    SCSchemaManager.Instance.LoadAnimationForElement(placeHolderElement, mTilemapScene.renderScene, name, string.Empty, animImagePath, true);
                                                 }
                                                 List<CAnimation> animations = placeHolderElement.Animations();
                                                 for (int j = 0; j < animations.Count; j++)

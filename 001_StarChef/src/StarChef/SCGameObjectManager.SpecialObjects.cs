@@ -258,12 +258,14 @@ namespace StarChef
                                     if (storeInnerEle != null)
                                     {
                                         // The smoke animation loads with the stove image path
-                                        // instead of the store board path.
+                                        // instead of the store board path; the other animations
+                                        // keep the store board path.
+                                        string animImgPath                  = imgPath;
                                         if (animPath == "appliances/smoke_anim")
                                         {
-                                            imgPath     = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceSubTypes.eSCApplianceCookingStation);
+                                            animImgPath = SCGameEntityManager.Instance.GetImagePath(SCGameEntityTypes.eSCGameEntityTypeAppliance, (int)SCApplianceSubTypes.eSCApplianceCookingStation);
                                         }
-                                        SCSchemaManager.Instance.LoadAnimationForElement(storeInnerEle, mTilemapScene.renderScene, animPath, string.Empty, imgPath, true);
+                                        SCSchemaManager.Instance.LoadAnimationForElement(storeInnerEle, mTilemapScene.renderScene, animPath, string.Empty, animImgPath, true);
                                         List<CAnimation> animations     = storeInnerEle.Animations();
                                         for (int animIter = 0; animIter < animations.Count; animIter++)
                                         {
