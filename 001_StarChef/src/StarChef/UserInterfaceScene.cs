@@ -587,9 +587,8 @@ namespace StarChef
         {
             // The shift is relative to the current positions and is never reset. A flip from
             // LandscapeRight to LandscapeLeft adds +26, cancelling the earlier -26. Any reading
-            // other than LandscapeLeft or LandscapeRight, such as FaceUp, keeps the default +26,
-            // so repeated events keep adding to the offset.
-            int kPositionXForIPhoneX = 26;
+            // other than LandscapeLeft or LandscapeRight, such as FaceUp, shifts nothing.
+            int kPositionXForIPhoneX = 0;
 
             if (Input.deviceOrientation == DeviceOrientation.LandscapeLeft)
             {
