@@ -265,8 +265,8 @@ namespace Neuron
                 float tileCoordy = (inBetweenCoordy - inBetweenCoordx);
 
 
-                // Floors before halving, so results can be half-steps such as 1.5.
-                mapTileIndex = CGeometry.CPointMake(Mathf.Floor(tileCoordx) / 2f, Mathf.Floor(tileCoordy) / 2f);
+                // Halves before flooring, so the result is a whole tile index.
+                mapTileIndex = CGeometry.CPointMake(Mathf.Floor(tileCoordx / 2f), Mathf.Floor(tileCoordy / 2f));
             }
             return mapTileIndex;
         }
