@@ -449,7 +449,8 @@ namespace StarChef
                                 if (item.GetEntityType() == SCGameEntityTypes.eSCGameEntityTypeDecorative)
                                 {
                                     if (item.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeTable ||
-                                        item.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable
+                                        item.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypeGardenTable ||
+                                        item.GetEntitySubType() == (UInt32)SCDecorativeSubTypes.eSCDecorativeTypePoolTable
                                        )
                                     {
                                         SCSubItemInfo subItemInfo = item.GetSubItems()[subObject.GetIndexOfSubItem()];
