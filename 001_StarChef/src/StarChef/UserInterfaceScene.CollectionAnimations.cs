@@ -287,7 +287,7 @@ namespace StarChef
             GameObject newCashObj = new GameObject("cash");
             newCashObj.layer = LayerMask.NameToLayer("UI");
 
-            Vector3 localPos = Vector3.zero;
+            Vector3 localPos = tubCashPos;
 
             // Setup parent
             newCashObj.transform.SetParent(SCUtilities.GetCurrentUICanvasObject().transform);
@@ -297,8 +297,8 @@ namespace StarChef
             newCashObj.transform.localScale = Vector3.one; 
 
             cashRectTransform.sizeDelta = newCashObjSize;
-            // anchoredPosition is zero, so the icon starts at the canvas anchor. The tween's start
-            // point is read from the transform, not from inCashPosition.
+            // The icon starts at inCashPosition, taken as a position on the canvas; the tween's
+            // start point is then read from the transform.
             cashRectTransform.anchoredPosition = localPos;
 
             // Add button graphic
@@ -392,7 +392,7 @@ namespace StarChef
         }
 
         /// <summary>
-        /// Like the cash flight, but the start position is honoured. isFromTerrain treats
+        /// Like the cash flight, which always takes its position on the canvas. isFromTerrain treats
         /// inCoinPosition as an anchored canvas position; otherwise it is a world position.
         /// </summary>
         public void ShowCoinsCollectingAnimation(Vector3 inCoinPosition, int inCoinVal, bool isFromTerrain = false, CSelector inAnimationEndCallback = null)
