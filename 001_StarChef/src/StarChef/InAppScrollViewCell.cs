@@ -353,6 +353,9 @@ namespace StarChef
 					mVIPPointsText.SetText(SCVIPConfigManager.Instance().GetVIPPointsForIAPPrice(iapPrice).ToString());
 					string duration = SCUtilities.GetShortStringForTime(SCVIPConfigManager.Instance().GetVIPDurationForIAPPrice(iapPrice), false);
 					mVIPDurationText.SetText(duration);
+
+					// Offer packs show no VIP bonus, so a reused cell hides the one a cash or coin pack set.
+					mVIPCurrentBenefit.gameObject.SetActive(false);
 				}
 			}
 				break;
