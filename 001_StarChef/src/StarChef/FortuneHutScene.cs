@@ -1511,9 +1511,9 @@ namespace StarChef
 
             // Call RewardItemsCollectionAnimationDidEnd() after collecting animations is done
             float currentDelay = SCUserInterfaceManager.Instance().GetUIScreenSize().width / SCUserInterfaceManager.Instance().GetUserInterfaceScene().GetCollectAnimDuration();
-            // The delay is the UI screen width divided by the collect animation duration, so it
-            // grows with screen width; for example a width of 1024 and a duration of 2 gives 512
-            // seconds, with no clamp applied.
+            // The collect animation value is a speed in screen units per second (220, or 440 on
+            // iPad), so the delay is the time a flight takes to cross the screen: a width of 1024
+            // at 440 gives about 2.3 seconds.
             LeanTween.delayedCall(gameObject, currentDelay, ()=>
             {
                 RewardItemsCollectionAnimationDidEnd();
