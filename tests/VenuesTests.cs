@@ -382,6 +382,14 @@ namespace Tests
 					Assert.Equal(1, SCUserDetailsManager.Instance.GetChefHats(1));
 					Assert.Equal((int)SCPoolPartyState.eSCPoolPartyStateDirty, SCUserDetailsManager.Instance.GetPoolPartyInfo().GetState());
 					Assert.Single(SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171));
+
+					// While the waitress is away the parking lot places its own dirty board (flagged with unclean dishes) on the
+					// spot; her return brings the pool's board back after it, and a further spawn reuses the pool's board.
+					SCAcademyManager.Instance().RemoveCharacterWithEntityId(6026);
+					SCParkingLotManager.Instance.SpawnDirtyBoard();
+					SCAcademyManager.Instance().AddedCharacterWithEntityId(6026);
+					SCPoolPartyManager.Instance.SpawnDirtyBoard();
+					Assert.Equal(2, SCGameObjectManager.Instance.GetGameObjectsOfEntityId(10171).Count);
 				}
 			});
 		}
