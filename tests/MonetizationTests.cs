@@ -58,7 +58,7 @@ namespace Tests
 
 		// The top menu's cash button opens the store with the packs of inapp_data. Unpaid, a pack's purchase ends in the
 		// store's failure and credits nothing; paid, it is registered with the server, collected and shown in the top menu,
-		// and the server's in-app tracking answers the total paid.
+		// and the server's in-app tracking answers the total paid; the cash of a collected pack flies from its picture.
 		[Fact]
 		public void StoreCreditsACashPackOnlyWhenTheStorePays()
 		{
@@ -84,6 +84,15 @@ namespace Tests
 					Assert.Equal(260, SCUserDetailsManager.Instance.GetCashCount());
 					Assert.Equal("260", top.mCashText.text);
 					Assert.Equal(4.99, SCUserDetailsManager.Instance.GetTotalCostOfAllInApp(), 2);
+
+					// The next pack, bought as a VIP, comes with its share back; its cash flies from the pack's picture in the
+					// dialog (raised by the VIP row) to the top menu.
+					InAppCollectDialog again = Pay(Buy(store, 0));
+					Vector2 picture = again.mItem2.transform.position;
+					Click(again.mClaimButton, 0);
+					Assert.Equal(picture, SceneHandler.Instance().transform.OfType<RectTransform>().Last(t => t.name == "cash").anchoredPosition);
+					PlayerLoop.Run(60);
+					Assert.Equal("304", top.mCashText.text);
 				}
 			});
 		}
