@@ -286,7 +286,9 @@ namespace Tests
 
 		// At the community event's level the server's answer brings the live event (1): its truck drives in, its intro
 		// (the event's tutorial) is shown, and the truck's tap opens the event; contributing takes the carrots from storage and
-		// sends them to the server, which keeps them with the player. With another player's 15 carrots on the server, a
+		// sends them to the server, which keeps them with the player; the next sync is due once the sync interval (30 s) has
+		// passed on the game's clock, not before (the server's clock set 50 s past a multiple of 128 s: epoch seconds as a
+		// float would step by 128 s there and cross a step within the interval). With another player's 15 carrots on the server, a
 		// contribution that reaches the first personal goal tier (20 carrots) makes the player one of the event's
 		// contributors, which the tutorial tells; after its ok the tier's goodies are given, credited when collected, and the
 		// tutorial's last step tells of the community's total; nothing throws. The next boot's answer gives the total of all
@@ -303,12 +305,18 @@ namespace Tests
 				{
 					CommunityEventDialog community = CommunityFromIntro();
 					Assert.Equal(15, Community().GetSinkCount());
+					Action<double> clock = t => SCGameTimeManager.Instance().GameTimeRequestDidComplete(D("message_type", 117, "message_data", D("status", 301, "server_time", t)));
+					clock(Math.Ceiling((SCGameTimeManager.Instance().GetCurrentTime() - 50) / 128) * 128 + 50);
 					string log = Logged(() =>
 					{
 						Click(community.m_TopPanel.m_PersonalPanel.m_ContributeButton, 60);
 						Assert.Equal(20, Community().GetPlayerInfo().GetSinkCount());
 						Assert.Equal(25, (int)SCGameStateManager.Instance.GetAvailableIngredients()[4550]);
 						Assert.False(Community().NeedsToSyncServer());
+						clock(SCGameTimeManager.Instance().GetCurrentTime() + 20);
+						Assert.False(SCCommunityEventManager.Instance().CanSyncEventInfo());
+						clock(SCGameTimeManager.Instance().GetCurrentTime() + 10);
+						Assert.True(SCCommunityEventManager.Instance().CanSyncEventInfo());
 						TutorialOk();
 						PlayerLoop.RunUntil(() => Open<EntityCollectionDialog>(30008) != null, 60);
 						Click(Open<EntityCollectionDialog>(30008).mBackBGGO.GetComponent<Button>(), 60);
