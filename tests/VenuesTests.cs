@@ -262,6 +262,25 @@ namespace Tests
 			});
 		}
 
+		// The truck's first order is a picnic of three appetizers, of which the player knows two (salad, tomato soup): the
+		// order holds those two and no entry for the third, which has none to pick (the event config is the rule's input).
+		[Fact]
+		public void CateringOrderHoldsOnlyTheRecipesThePlayerKnows()
+		{
+			NewProcess(_ =>
+			{
+				using (Boot(null, Game(12, ",'shw_admy_intro_dlg':false")))
+				{
+					SCCateringOrderConfigManager.Instance.InitFromJSON(Json<Dictionary<string, object>>("{'catering_order_info':[{'evnt_nam':'PICNIC'," +
+						"'evnt_cat':{'appetizer':3},'recipe_lst':{'appetizer':[7600]},'evnt_dur':7200}],'cont_max_cook_time':[{'lvl_no':1,'max_cnt':600}]," +
+						"'reward_percent':[{'lvl_no':1,'xp':50,'coins':50,'chf_hats':1}]}"));
+					TruckArrives();
+					Assert.Equal("PICNIC", Catering("GetCateringOrderEventNameForTruckId", 0));
+					Assert.Equal(new[] { 7600, 7001, 0 }, new[] { 0, 1, 2 }.Select(i => (int)Catering("GetRecipeIdAtIndexForTruck", 0, i)));
+				}
+			});
+		}
+
 		// An order's time is extended by an hour for cash; cancelling it for cash ends it and the truck goes to rest.
 		[Fact]
 		public void CateringOrderIsExtendedThenCancelledForCash()
